@@ -1,0 +1,40 @@
+namespace Peldetix.Toolbox.Module.Atos.Properties {
+    
+    
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "16.10.0.0")]
+    internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase {
+        
+        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+        
+        public static Settings Default {
+            get {
+                return defaultInstance;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("0")]
+        public int AtosDeviceSelectionId {
+            get {
+                return ((int)(this["AtosDeviceSelectionId"]));
+            }
+            set {
+                this["AtosDeviceSelectionId"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool IsSettingsUpgradeNeeded {
+            get {
+                return ((bool)(this["IsSettingsUpgradeNeeded"]));
+            }
+            set {
+                this["IsSettingsUpgradeNeeded"] = value;
+            }
+        }
+    }
+}

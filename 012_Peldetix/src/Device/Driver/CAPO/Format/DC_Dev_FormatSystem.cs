@@ -1,0 +1,3 @@
+namespace Peldetix.Device.Driver.CAPO.Format
+{
+}

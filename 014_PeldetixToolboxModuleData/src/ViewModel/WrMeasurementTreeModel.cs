@@ -1,0 +1,30 @@
+using GalaSoft.MvvmLight.Messaging;
+
+using Peldetix.Toolbox.Database.Entities;
+using Peldetix.Toolbox.Library.MVVM.CommonMessages;
+using Peldetix.Toolbox.Library.MVVM.Extended;
+
+namespace Peldetix.Toolbox.Module.Data.ViewModel
+{
+    public class WrMeasurementTreeModel : BaseMeasurementTreeModel
+    {
+        public WrMeasurementTreeModel(TreeViewItemViewModel root, TreeViewItemViewModel parent, TrafoCheck trafoCheck) : base(root, parent, trafoCheck)
+        {
+            var p = (Profile) parent.ActualObject;
+
+            Identifier = "Winding Resistance";
+
+            OnSelectionAction = () => { NavigateTo(); };
+
+            void NavigateTo()
+            {
+                Controller.CurrentProfile = p;
+                Controller.CurrentTrafoCheck = trafoCheck;
+                Controller.CurrentSelectionType = Common.SelectionType.WRCheck;
+
+                // Winding resistance selections navigate to the HeatRunTest target.
+                Messenger.Default.Send(new NavigationMessage(this, p, trafoCheck, Library.Helpers.NavigationTarget.HeatRunTest, NavigationAction.NavigatedTo));
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Peldetix.Library.CE.DataAdapter
+{
+    public class Library
+    {
+        public Library()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using Peldetix.Device.Driver.InformationHandling;
+
+namespace Peldetix.Device.Driver.CAPO.Format
+{
+	/// <summary>
+	/// Converts one result item of type T into the numeric value used for formatting.
+	/// </summary>
+	public delegate double delGetValue<T>(T res);
+}

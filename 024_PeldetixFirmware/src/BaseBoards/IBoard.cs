@@ -1,0 +1,20 @@
+using Peldetix.Library.CE.Devices;
+using Peldetix.Library.CE.Devices.IO;
+using Peldetix.Library.CE.BaseBoards;
+
+namespace Peldetix.Firmware.BaseBoards
+{
+    /// <summary>
+    /// Board-level I/O: flash lamp, two digital inputs and shutdown.
+    /// </summary>
+    public interface IBoard : IBaseBoard
+    {
+        void SetFlash(bool flashOn);
+        bool Input1 { get; }
+        bool Input2 { get; }
+
+        void LoadSIPS();
+
+        void ShutDown();
+    }
+}

@@ -1,0 +1,26 @@
+namespace Peldetix.Firmware.Settings {
+	using System.Windows.Forms;
+	using Resco.Controls.CommonControls;
+	using Resco.Controls.OutlookControls;
+	using Peldetix.Library.CTD.Devices;
+	using Peldetix.Library.CE.Forms;
+	using Peldetix.Library.CE.GUI;
+	using Peldetix.Firmware.Capo;
+	using Peldetix.Library.CE.Settings;
+	using Peldetix.Library.CE.UserControls;
+	using Peldetix.Library.CE.Extensions;
+	using Peldetix.Firmware.Res;
+	using Firmw_CAPO_V1;
+	using Peldetix.Firmware.BaseBoards;
+
+	/// <summary>
+	/// Each setup tab implements this. ReloadValues fills the controls from the settings, and
+	/// UpdateConfig writes the edited values back.
+	/// </summary>
+	internal interface IuctlSetupPage {
+		void ReloadValues();
+		Resco.Controls.CommonControls.TabPage TapPage { get;}
+		void UpdateConfig();
+		void RefreshPanelColors();
+	}
+}

@@ -1,0 +1,20 @@
+namespace Peldetix.Firmware.BaseBoards
+{
+    /// <summary>
+    /// Adds the flash lamp, two inputs, loading and shutdown to the shared base board contract.
+    /// </summary>
+    public interface IBoard:Peldetix.Library.CE.BaseBoards.IBaseBoard
+    {
+        void SetFlash(bool flashOn);
+        bool Input1
+        {
+            get;
+        }
+        bool Input2
+        {
+            get;
+        }
+        void LoadSIPS();
+        void ShutDown();
+    }
+}

@@ -1,0 +1,18 @@
+namespace Peldetix.Firmware.WR50.Controls
+{
+    /// <summary>
+    /// Adds nothing to WRMuxControl4 and only exposes it through IWRMuxControl.
+    /// </summary>
+    public class WRMuxControl : WRMuxControl4, IWRMuxControl
+    {
+        public WRMuxControl()
+            : base()
+        {
+        }
+
+        public void FindActiveButton(string s)
+        {
+            base.FindActiveButton(s);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Peldetix.Firmware.WR50.HRTCalc
+{
+    /// <summary>
+    /// The numbers are fixed at 0 and 1, so keep them when values are compared or stored as
+    /// integers.
+    /// </summary>
+    public enum HRTMode { Rx = 0, Tx = 1 }
+}

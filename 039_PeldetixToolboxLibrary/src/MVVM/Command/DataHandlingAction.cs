@@ -1,0 +1,23 @@
+namespace Peldetix.Toolbox.Library.MVVM.Command
+{
+    /// <summary>
+    /// Commands for data handling and report output formats.
+    /// </summary>
+    public enum DataHandlingAction
+    {
+        Reload,
+        Update,
+        Show,
+        Close,
+        Exit,
+        AddProfile,
+        AddTrafoCheck,
+        DeleteProfile,
+        DeleteTrafoCheck,
+        GenerateXpsReport,
+        GenerateExcelReport,
+        GenerateHtmlReprot,
+        GeneratePdfReport,
+        PrintReport
+    }
+}

@@ -1,0 +1,10 @@
+namespace Peldetix.Toolbox.Core.Common
+{
+    internal enum CoreAction
+    {
+        /// <summary>
+        /// Action for opening settings window
+        /// </summary>
+        OpenSettingsWindow
+    }
+}

@@ -1,0 +1,11 @@
+namespace Peldetix.Toolbox.Core.Common
+{
+    public enum UpdateType
+    {
+        None,
+
+        ToStableVersion,
+
+        ToReleaseCandidateVersion,
+    }
+}

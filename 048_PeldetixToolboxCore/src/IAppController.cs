@@ -1,0 +1,11 @@
+namespace Peldetix.Toolbox.Core
+{
+    public interface IAppController
+    {
+        #region Methods
+
+        void RunApplication();
+
+        #endregion
+    }
+}

@@ -1,0 +1,7 @@
+using System.Diagnostics.CodeAnalysis;
+
+
+namespace Peldetix.Toolbox.Lite.Core {
+    public partial class App {
+    }
+}
