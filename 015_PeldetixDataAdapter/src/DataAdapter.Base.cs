@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Collections;
-using Peldetix.CompDevice;
 using Peldetix.DataAdapter.Misc;
 using System.Windows.Forms;
 using System.Globalization;
@@ -474,7 +473,7 @@ namespace Peldetix.DataAdapter
 
                 foreach (string str in fileNames)
                 {
-                    int newest = int.Parse(str.Split(new char[] { '_', '-' })[3]);
+                    int newest = int.Parse(Path.GetFileNameWithoutExtension(str).Split(new char[] { '_', '-' })[3]);
 
                     if (intNewest < newest)
                     {

@@ -18,7 +18,12 @@ namespace Peldetix.DataAdapter
 			MinRatio,
 			MaxRatio,
 			SignOnly,
-			TRex
+			TRex,
+			// Namen, unter denen Peldetix.Library.TR die Suchtypen abfragt
+			Min = MinRatio,
+			Max = MaxRatio,
+			Fix = SignOnly,
+			ByAngle = TRex
 		}
 
 // ctors

@@ -8,7 +8,7 @@ using Peldetix.DataAdapter;
 using Peldetix.DataAdapter.Format;
 using System.Globalization;
 using Peldetix.DataAdapter.Misc;
-using Peldetix.DataAdapter.Selector;
+using static Peldetix.DataAdapter.DataAdapter;
 
 namespace Peldetix.DataAdapter
 {

@@ -197,15 +197,12 @@ namespace Peldetix.DataAdapter.Format
                 return _Fmt14;
             }
         }
-        public static FormatWR FormatWR50
+        /// <summary>WR50-Format, statisch aufrufbar (FormatWR50.FormatResult)</summary>
+        public static class FormatWR50
         {
-            get
+            public static string FormatResult(float I, float R, float Range)
             {
-                if (_Fmt50 == null)
-                {
-                    _Fmt50 = new FormatWR(false);
-                }
-                return _Fmt50;
+                return FormatWR.FormatWRxx(false).FormatResult(I, R, Range);
             }
         }
 
@@ -236,7 +233,11 @@ namespace Peldetix.DataAdapter.Format
             {
                 return FormatWR.FormatWR14;
             }
-            return FormatWR.FormatWR50;
+            if (_Fmt50 == null)
+            {
+                _Fmt50 = new FormatWR(false);
+            }
+            return _Fmt50;
         }
         /// <summary>
         /// The threshold is 0.205 A for WR14 and 1.05 A otherwise, matching the upper end of the

@@ -1,4 +1,3 @@
-using PeldetixLicensing;
 
 namespace Peldetix.DataAdapter.License
 {
