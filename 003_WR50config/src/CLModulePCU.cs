@@ -164,6 +164,28 @@ public partial class ClModulePCU : ClModule
 		}
 	}
 
+	/// <summary>
+	/// Sends what is pending, once: the setpoints Umax (M0), current (M1 in the high range, M2 in
+	/// the low range) and dI/dt (M3), then the switch mode. Does nothing until the module is found.
+	/// </summary>
+	public void Control()
+	{
+		if (bModulePresent == false)
+			return;
+		if (bPCUNewSoll)
+		{
+			Drv.ExecCmd("M0" + dblUmax.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			Drv.ExecCmd((RangeHigh ? "M1" : "M2") + dblPCUISoll.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			Drv.ExecCmd("M3" + dblPCUdIdtSoll.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			bPCUNewSoll = false;
+		}
+		if (bNewSetting)
+		{
+			Drv.ExecCmd(strWROnOffCmd);
+			bNewSetting = false;
+		}
+	}
+
 	public void Query(ref ListBox lst)
 	{
 		if (bMakeQuery)

@@ -99,6 +99,42 @@ namespace WR50.config
 
         private bool T20;
 
+        /// <summary>
+        /// Opens the port picked in Combo1, closing it first if it is open, so another pick can be
+        /// opened. With no port picked nothing is opened; a port that cannot be opened is reported.
+        /// </summary>
+        private void Command1_Click(object eventSender, EventArgs eventArgs)
+        {
+            if (Combo1.SelectedIndex < 0)
+                return;
+            try
+            {
+                if (MsComm1.IsOpen)
+                    MsComm1.Close();
+                MsComm1.PortName = Conversions.ToString(Combo1.SelectedItem);
+                MsComm1.Open();
+            }
+            catch (Exception ex)
+            {
+                Interaction.MsgBox(ex.Message, MsgBoxStyle.Critical, MsComm1.PortName);
+            }
+        }
+
+        /// <summary>
+        /// Lists the version each module reports to "v1" through its module object, e.g.
+        /// "UUa: UU,1.95,10.11.07"; a module that does not answer shows "?".
+        /// </summary>
+        private void Command8_Click(object eventSender, EventArgs eventArgs)
+        {
+            ClModule[] modules = { objUU[0], objUU[1], objUU[2], objIU, objLDU, objPCU };
+            List1.Items.Clear();
+            foreach (ClModule m in modules)
+            {
+                List1.Items.Add(m.ToString() + ": " + m.GetVersion().strVersion);
+                Application.DoEvents();
+            }
+        }
+
         private void Command10_Click(object eventSender, EventArgs eventArgs)
         {
             Form newForm;
@@ -200,12 +236,15 @@ namespace WR50.config
 
         private void Form1_Load(object eventSender, EventArgs eventArgs)
         {
-            objUU[0] = new ClModuleUU((ISerialPort2)MsComm1, GALDAVIK_Module.ModUUa);
-            objUU[1] = new ClModuleUU((ISerialPort2)MsComm1, GALDAVIK_Module.ModUUb);
-            objUU[2] = new ClModuleUU((ISerialPort2)MsComm1, GALDAVIK_Module.ModUUc);
-            objIU = new ClModuleIU((ISerialPort2)MsComm1, GALDAVIK_Module.ModIU);
-            objPCU = new ClModulePCU((ISerialPort2)MsComm1, GALDAVIK_Module.ModPCU);
-            objLDU = new ClModuleLDU((ISerialPort2)MsComm1, GALDAVIK_Module.ModLDU);
+            // One port for all: the module objects drive it through SerialPort2, WR50 through MsComm1.
+            ISerialPort2 MsComm1_2 = new SerialPort2();
+            MsComm1 = MsComm1_2.SerPort;
+            objUU[0] = new ClModuleUU(MsComm1_2, GALDAVIK_Module.ModUUa);
+            objUU[1] = new ClModuleUU(MsComm1_2, GALDAVIK_Module.ModUUb);
+            objUU[2] = new ClModuleUU(MsComm1_2, GALDAVIK_Module.ModUUc);
+            objIU = new ClModuleIU(MsComm1_2, GALDAVIK_Module.ModIU);
+            objPCU = new ClModulePCU(MsComm1_2, GALDAVIK_Module.ModPCU);
+            objLDU = new ClModuleLDU(MsComm1_2, GALDAVIK_Module.ModLDU);
 
             // Init Com Select List
             {
@@ -216,10 +255,8 @@ namespace WR50.config
                 withBlock.Add("Com3:");
                 withBlock.Add("Com4:");
             }
-            MsComm1 = new SerialPort();
-
             // The COM port is picked by which storage directory exists: Com1 for the first, Com2
-            // for the second. If neither exists, no item is selected.
+            // for the second. If neither exists, no item is selected and no port name is set.
             if (Directory.Exists(@"\ffsdisk"))
             {
                 // Windows CE 5.0
@@ -233,7 +270,8 @@ namespace WR50.config
                 Combo1.SelectedIndex = 1;
                 T20 = true;
             }
-            MsComm1.PortName = Conversions.ToString(Combo1.SelectedItem);
+            if (Combo1.SelectedIndex >= 0)
+                MsComm1.PortName = Conversions.ToString(Combo1.SelectedItem);
             WR50.InitComm(MsComm1);
 
             ProgRunning = false;

@@ -12,6 +12,40 @@ namespace WR50.config
     /// </summary>
     internal static class SaveConfigFile
     {
+        private const string SetupFile = "WR50Setup.txt";
+
+        /// <summary>
+        /// Saves the setup of the modules as a text report beside the program (WR50Setup.txt,
+        /// overwritten each time): UUa, UUb and UUc, then IU and PCU, each under its own heading.
+        /// </summary>
+        public static void WerteSpeichern()
+        {
+            string file = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), SetupFile);
+            StreamWriter fs = new StreamWriter(file, false);
+            try
+            {
+                fs.WriteLine("WR50 Setup " + DateTime.Now.ToString());
+                byte adr = (byte)WR50.Modules.ModUUa;
+                fs.WriteLine("[UUa]");
+                WR50UU(ref adr, ref fs);
+                adr = (byte)WR50.Modules.ModUUb;
+                fs.WriteLine("[UUb]");
+                WR50UU(ref adr, ref fs);
+                adr = (byte)WR50.Modules.ModUUc;
+                fs.WriteLine("[UUc]");
+                WR50UU(ref adr, ref fs);
+                adr = (byte)WR50.Modules.ModIU;
+                fs.WriteLine("[IU]");
+                IU(ref adr, ref fs);
+                fs.WriteLine("[PCU]");
+                PCU((byte)WR50.Modules.ModPCU, ref fs);
+            }
+            finally
+            {
+                fs.Close();
+            }
+        }
+
         // PCU lesen
         static void PCU(byte ModPCU, ref StreamWriter fs)
         {
@@ -34,7 +68,7 @@ namespace WR50.config
                 fs.WriteLine("Version              : " + Test);
 
             AdrWR = 77;
-            cmd = "m6\r";
+            cmd = "m7\r";
             crc = true;
             WR50.SendCmd(ref AdrWR, ref cmd, ref crc);
             crc = true;
@@ -42,7 +76,7 @@ namespace WR50.config
                 fs.WriteLine("Umax                 : " + Test);
 
             AdrWR = 77;
-            cmd = "m7\r";
+            cmd = "m6\r";
             crc = true;
             WR50.SendCmd(ref AdrWR, ref cmd, ref crc);
             crc = true;

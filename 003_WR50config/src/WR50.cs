@@ -77,6 +77,7 @@ namespace WR50.config
 
         private static string LogBuffer;
         private const string LogFile = "WR50.log";
+        private const string LogFileBin = "WR50.bin";
         private static bool bLoggingRespond = false;
         private static string LogBinBuffer;
         private static double h;
@@ -95,6 +96,45 @@ namespace WR50.config
             }
         }
 
+        /// <summary>
+        /// Appends the binary log (the raw bytes sent and received, one char each) to LogFileBin
+        /// unchanged and empties it.
+        /// </summary>
+        public static void LogBinaryFlush()
+        {
+            if (string.IsNullOrEmpty(LogBinBuffer))
+                return;
+            File.AppendAllText(LogFileBin, LogBinBuffer, global::System.Text.Encoding.GetEncoding(28591));
+            LogBinBuffer = "";
+        }
+
+        /// <summary>
+        /// Logs a sent command as a line of the module address in hex and the readable command,
+        /// e.g. "0x4D v1\n". Like LogText it logs only while ModLogging is nonzero.
+        /// </summary>
+        public static void LogCmd(ref byte adr, ref string Data)
+        {
+            if (ModLogging != 0)
+            {
+                int argd = adr;
+                byte argc = 2;
+                LogBuffer = LogBuffer + WR50.GetHex(ref argd, ref argc) + " " + WR50.CopyString(ref Data) + Constants.vbCrLf;
+            }
+        }
+
+        /// <summary>
+        /// Appends the collected log lines to LogFile and empties the buffer; the binary log is
+        /// flushed with it.
+        /// </summary>
+        public static void LogBufferFlush()
+        {
+            LogBinaryFlush();
+            if (string.IsNullOrEmpty(LogBuffer))
+                return;
+            File.AppendAllText(LogFile, LogBuffer);
+            LogBuffer = "";
+        }
+
         public static void InitComm(SerialPort p)
         {
             comPort = p;      // MSComm1 wird an Unit-Modul übergeben
@@ -110,7 +150,14 @@ namespace WR50.config
                 withBlock.Parity = Parity.Even;    // Parity
                 withBlock.DataBits = 8;         // 8 Datenbits
                 withBlock.ReadBufferSize = 512;     // Buffersize 512 byte
-                withBlock.ParityReplace = (byte)ParityChar;
+                try
+                {
+                    withBlock.ParityReplace = (byte)ParityChar;
+                }
+                catch (NotImplementedException)
+                {
+                    // Mono has no ParityReplace; the other settings stay applied.
+                }
             }
         }
 
@@ -125,7 +172,7 @@ namespace WR50.config
                //// clear buffer
                 Interaction.Beep();
                 temp = Conversions.ToString(comPort.ReadByte());
-                comPort.ReadExisting(); // werfe alles weg
+                if (comPort.BytesToRead > 0) comPort.ReadExisting(); // werfe alles weg
             }
 
             {
@@ -229,7 +276,7 @@ namespace WR50.config
                                 bbb = "";
                                 WR50.LogRespond(ref aaa, ref bbb);
                             }
-                            comPort.ReadExisting(); // werf alles weg
+                            if (comPort.BytesToRead > 0) comPort.ReadExisting(); // werf alles weg
                             return retval;
                         }
                         else
@@ -246,8 +293,8 @@ namespace WR50.config
                 while (GALDAVIK_C >= 16);
 
                 // Bytes after the terminator are discarded so they do not leak into the next
-                // reply.
-                comPort.ReadExisting(); // werf alles weg
+                // reply. Only when some are pending: Mono's ReadExisting waits for a byte otherwise.
+                if (comPort.BytesToRead > 0) comPort.ReadExisting(); // werf alles weg
 
                 // Overwrite return with parity error
                 if (b)

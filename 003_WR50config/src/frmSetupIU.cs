@@ -92,6 +92,26 @@ internal partial class FrmSetupIU
 
     private bool bPCU207;
 
+    [System.Diagnostics.DebuggerNonUserCode()]
+    public FrmSetupIU()
+    {
+        Load += Form3_Load;
+        InitializeComponent();
+        // Gains tab: shunts A (ga) and B (gb) in the columns A1 and B1, C (gc) and D (gd) in A2 and
+        // B2. The label shows the range the module gives as third field, e.g. "... 20.5A ...".
+        Tab = new Gains[]
+        {
+            new Gains(txtShuntA1, txtShuntA1c, lblA1, "ga", "... {0} ...", true),
+            new Gains(txtShuntA2, txtShuntA2c, lblA2, "gc", "... {0} ...", true),
+            new Gains(txtShuntB1, txtShuntB1c, lblB1, "gb", "... {0} ...", true),
+            new Gains(txtShuntB2, txtShuntB2c, lblB2, "gd", "... {0} ...", true)
+        };
+        // The type numbers the IU reports to "vt".
+        cbxWRType.Items.Add(new sNString("WR14", 1));
+        cbxWRType.Items.Add(new sNString("WR14R", 2));
+        cbxWRType.Items.Add(new sNString("WR14RB", 3));
+    }
+
     private void Command1_Click(object eventSender, EventArgs eventArgs)
     {
         Close();
@@ -326,7 +346,7 @@ internal partial class FrmSetupIU
 
         // An item must be selected; with none, reading N throws.
         var type = ((sNString)cbxWRType.SelectedItem).N;
-        if (Query("VT" + type.ToString()) != WR50.GALDAVIK_Responds.GALDAVIK_Terminator)
+        if (Query("VT" + type.ToString() + "\r") != WR50.GALDAVIK_Responds.GALDAVIK_Terminator)
         {
             bError = true;
         }

@@ -992,6 +992,17 @@ namespace Peldetix.FlashLoader
 			}
 		}
 
+		/// <summary>
+		/// Control array of the converted form: Label11[0] is Label11_0, Label11[1] is Label11_1.
+		/// </summary>
+		public Label[] Label11
+		{
+			get
+			{
+				return new Label[] { Label11_0, Label11_1 };
+			}
+		}
+
 		public virtual Label Label9
 		{
 			get
@@ -1794,7 +1805,7 @@ namespace Peldetix.FlashLoader
 			Cmd_PortOpen.Enabled = true;
 			if (FirstTime)
 			{
-				string text2 = Command().ToLower(CultureInfo.InvariantCulture).Replace("/log", "");
+				string text2 = Command().ToLower(CultureInfo.InvariantCulture).Replace("/log", "").Trim();
 				OpenFileDialog1.FileName = "*.a20";
 				if (Directory.Exists(text2))
 				{

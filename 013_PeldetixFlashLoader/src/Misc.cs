@@ -60,6 +60,75 @@ namespace Peldetix.FlashLoader
                 Microsoft.VisualBasic.CompilerServices.ProjectData.ClearProjectError();
 			}
 		}
+		//==========  Load S-Record file (.a20) into FlashData =========================
+		/// <summary>
+		/// Reads S1, S2 and S3 records into FlashData at their addresses; other records (S0, S8,
+		/// S9) only pass the check. Reading stops at the first record that fails Check_SREC_CRC.
+		/// </summary>
+		public static void LoadFlashData(ref string FileName)
+		{
+			string line;
+			int Adr;
+			string data;
+			Microsoft.VisualBasic.CompilerServices.ProjectData.ClearProjectError();
+			try {
+				using (System.IO.StreamReader sr = new System.IO.StreamReader(FileName, System.Text.Encoding.ASCII)) {
+					while (!sr.EndOfStream) {
+						line = sr.ReadLine().Trim();
+						if (Check_SREC_CRC(ref line)) {
+							break;
+						}
+						// Address width follows the record type: S1 4, S2 6, S3 8 hex digits;
+						// the data starts right after the address.
+						switch (Strings.Left(line, 2)) {
+							case "S1":
+								Adr = Conversions.ToInteger("&h" + Strings.Mid(line, 5, 4));
+								data = Strings.Mid(line, 9);
+								ExtractData_SREC(ref data, ref Adr);
+								break;
+							case "S2":
+								Adr = Conversions.ToInteger("&h" + Strings.Mid(line, 5, 6));
+								data = Strings.Mid(line, 11);
+								ExtractData_SREC(ref data, ref Adr);
+								break;
+							case "S3":
+								Adr = Conversions.ToInteger("&h" + Strings.Mid(line, 5, 8));
+								data = Strings.Mid(line, 13);
+								ExtractData_SREC(ref data, ref Adr);
+								break;
+						}
+					}
+				}
+			} catch (Exception exc) {
+				Microsoft.VisualBasic.CompilerServices.ProjectData.SetProjectError(exc);
+				Microsoft.VisualBasic.CompilerServices.ProjectData.ClearProjectError();
+			}
+		}
+		/// <summary>
+		/// True means a bad record: the length is not (count + 2) * 2 characters, or the byte sum
+		/// from the count field through the checksum is not 0xFF in its low 8 bits.
+		/// </summary>
+		public static bool Check_SREC_CRC(ref string Record)
+		{
+			int i;
+			int Cnt;
+			int Sum;
+			try {
+				Cnt = Conversions.ToInteger("&h" + Strings.Mid(Record, 3, 2));
+				if (Strings.Len(Record) != (Cnt + 2) * 2) {
+					return true;
+				}
+				Sum = 0;
+				for (i = 3; i <= Strings.Len(Record); i += 2) {
+					Sum += Conversions.ToInteger("&h" + Strings.Mid(Record, i, 2));
+				}
+				return (Sum & 0xff) != 0xff;
+			} catch (Exception exc) {
+				Microsoft.VisualBasic.CompilerServices.ProjectData.SetProjectError(exc);
+				Microsoft.VisualBasic.CompilerServices.ProjectData.ClearProjectError();
+				return true;
+			}
+		}
 		public static void ClearFlashData()
 		{
 			int i = 0;

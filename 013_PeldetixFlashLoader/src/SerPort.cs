@@ -26,6 +26,36 @@ namespace Peldetix.FlashLoader
                 return;
             sw.WriteLine(cls + text);
         }
+        /// <summary>
+        /// Returns "" at once when nothing is waiting, as on Windows; Mono's ReadExisting waits
+        /// for ReadTimeout (forever by default) and then throws.
+        /// </summary>
+        public new string ReadExisting()
+        {
+            if (BytesToRead == 0)
+                return string.Empty;
+            return base.ReadExisting();
+        }
+
+        /// <summary>
+        /// Mono has no ReceivedBytesThreshold setter (it throws); the value only matters for
+        /// DataReceived, which Mono never raises.
+        /// </summary>
+        public new int ReceivedBytesThreshold
+        {
+            get { return base.ReceivedBytesThreshold; }
+            set
+            {
+                try
+                {
+                    base.ReceivedBytesThreshold = value;
+                }
+                catch (NotImplementedException)
+                {
+                }
+            }
+        }
+
         public new void Write(string text)
         {
             Log("TxD:", text);

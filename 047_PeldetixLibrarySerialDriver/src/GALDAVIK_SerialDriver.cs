@@ -36,6 +36,21 @@ namespace Peldetix.Library.SerialDriver
         public const byte GALDAVIK_NoCom = 16;
 
         /// <summary>
+        /// Codes as constants for case labels on Code: the carriage return that ends a text reply,
+        /// and the three outcomes RecData gives without a status byte: parity error (a malformed
+        /// packet), timeout (Error) and a closed port (NoCom, named "Error").
+        /// </summary>
+        public const byte cGALDAVIK_Terminator = GALDAVIK_Term;
+        public const byte cGALDAVIK_MalformedPacket = GALDAVIK_PE;
+        public const byte cGALDAVIK_timeout = GALDAVIK_Error;
+        public const byte cGALDAVIK_NoAnswerWithError = GALDAVIK_NoCom;
+        /// <summary>
+        /// The ESC character (27); RecData ends a reply only on bytes below 16, so it never returns
+        /// this code.
+        /// </summary>
+        public const byte cGALDAVIK_ESC = 27;
+
+        /// <summary>
         /// Code is the identity of a response: Equals, == and GetHashCode compare only this byte,
         /// never Name.
         /// </summary>
@@ -59,7 +74,7 @@ namespace Peldetix.Library.SerialDriver
         public static GALDAVIK_Responds cGALDAVIK_C10 = new GALDAVIK_Responds(10, "C10");
         public static GALDAVIK_Responds cGALDAVIK_C11 = new GALDAVIK_Responds(11, "C11");
         public static GALDAVIK_Responds cGALDAVIK_C12 = new GALDAVIK_Responds(12, "C12");
-        public static GALDAVIK_Responds cGALDAVIK_Terminator = new GALDAVIK_Responds(13, "\\r");
+        public static GALDAVIK_Responds cGALDAVIK_Term = new GALDAVIK_Responds(13, "\\r");
         public static GALDAVIK_Responds cGALDAVIK_ParityErr = new GALDAVIK_Responds(14, "PE");
         public static GALDAVIK_Responds cGALDAVIK_Error = new GALDAVIK_Responds(15, "Error");
         /// <summary>
@@ -95,7 +110,7 @@ namespace Peldetix.Library.SerialDriver
                 GALDAVIK_Responds.cGALDAVIK_C10,
                 GALDAVIK_Responds.cGALDAVIK_C11,
                 GALDAVIK_Responds.cGALDAVIK_C12,
-                GALDAVIK_Responds.cGALDAVIK_Terminator,
+                GALDAVIK_Responds.cGALDAVIK_Term,
                 GALDAVIK_Responds.cGALDAVIK_ParityErr,
                 GALDAVIK_Responds.cGALDAVIK_Error,
                 GALDAVIK_Responds.cGALDAVIK_NoCom
@@ -153,6 +168,18 @@ namespace Peldetix.Library.SerialDriver
             ModPCU = 13,
             ModGlbA = 14,
             ModGlbB = 15,
+            /// <summary>
+            /// No module address: with eCmd.None (and its aliases) Code is 0, so SendCmd sends the
+            /// command without a prefix byte (CT1, Capo and TR main boards). C takes the whole
+            /// prefix from the command, e.g. eCmd.IU_Rdy.
+            /// </summary>
+            None = 0,
+            kBas = 0,
+            User = 0,
+            _Specific_ = 0,
+            Mk3 = 0,
+            Conc = 0,
+            C = 0,
         };
 
         /// <summary>
@@ -164,7 +191,23 @@ namespace Peldetix.Library.SerialDriver
             Cmd = 64,
             Cmd_S0 = 160,
             Cmd_S1 = 192,
-            Cmd_S2 = 224
+            Cmd_S2 = 224,
+            /// <summary>
+            /// No prefix bits; together with eMod.None the command goes out without a prefix byte.
+            /// </summary>
+            None = 0,
+            kCTT1 = 0,
+            Execute = 0,
+            Msg = 0,
+            Info = 0,
+            /// <summary>
+            /// Ready query of a UU module: 192 | address (192 for UUa).
+            /// </summary>
+            v = 192,
+            /// <summary>
+            /// Ready query of the IU module as a whole prefix byte: 203 = Cmd_S1 | ModIU.
+            /// </summary>
+            IU_Rdy = 203
         }
         public eMod Adr;
         public string Name;
@@ -524,6 +567,14 @@ namespace Peldetix.Library.SerialDriver
         /// order calls from different threads.
         /// </summary>
         static bool MutEx = false;
+
+        /// <summary>
+        /// Without a binary log file.
+        /// </summary>
+        public static void StartLogging(GALDAVIK_Module[] _Modules, string _LogFileComData, string _LogFileDirectory, string _LogFileRootDirectory)
+        {
+            StartLogging(_Modules, _LogFileComData, _LogFileDirectory, _LogFileRootDirectory, null);
+        }
 
         public static void StartLogging(GALDAVIK_Module[] _Modules, string _LogFileComData, string _LogFileDirectory, string _LogFileRootDirectory, string _LogfileBin)
         {

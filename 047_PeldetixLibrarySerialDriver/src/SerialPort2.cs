@@ -87,7 +87,10 @@ namespace Peldetix.Library.SerialDriver
         public string ReadExisting()
         {
             // Characters are decoded with the port's Encoding; the driver uses this only to throw
-            // away pending input.
+            // away pending input. With nothing waiting it returns "" at once, as on Windows; Mono's
+            // ReadExisting would wait for ReadTimeout and throw.
+            if (_SerPort.BytesToRead == 0)
+                return string.Empty;
             return _SerPort.ReadExisting();
         }
 
@@ -136,7 +139,7 @@ namespace Peldetix.Library.SerialDriver
         public string Read()
         {
             // Same as ReadExisting; both are kept because the interface declares both.
-            return _SerPort.ReadExisting();
+            return ReadExisting();
         }
 
         /// <summary>
@@ -199,7 +202,14 @@ namespace Peldetix.Library.SerialDriver
             _SerPort.DataBits = db;
             // The byte put in place of a character with a parity error; GALDAVIK_SerialDriver
             // expects 254 and reports it as a parity error.
-            _SerPort.ParityReplace = ParRep;
+            try
+            {
+                _SerPort.ParityReplace = ParRep;
+            }
+            catch (NotImplementedException)
+            {
+                // Mono has no ParityReplace; the other settings stay applied.
+            }
         }
     }
 }

@@ -198,6 +198,16 @@ namespace Peldetix.Library.TR
                 }
             }
             /// <summary>
+            /// Nur Typ und Spannung (GainX), z.B. für den CMRR-Test in der Messung
+            /// </summary>
+            /// <param name="Cd"></param>
+            /// <param name="Typ"></param>
+            /// <param name="Volt"></param>
+            public Testpoint2(int Cd, eTestTyp Typ, ProfilTypes.VoltageType Volt)
+                : this(Cd, Typ, Volt, 0f, 0f, "")
+            {
+            }
+            /// <summary>
             /// Für CMRR + Widerstand
             /// </summary>
             /// <param name="Cd"></param>

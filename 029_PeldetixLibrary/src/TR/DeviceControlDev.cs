@@ -3339,7 +3339,7 @@ namespace Peldetix.Library.TR
 			ActTrafo.Voltage = Voltage;
 			ActTrafo.Trafo = Peldetix.DataAdapter.ProfilTypes.Gen_Combi_XXxx;
 			ActTrafo.RC = new Peldetix.DataAdapter.RelaisCombination(0, Peldetix.DataAdapter.RelaisCodeH.H1_H0, new Peldetix.DataAdapter.RelaisCodeX("110"));
-            ActTrafo.Standard = Peldetix.DataAdapter.clStandard.Get(Peldetix.DataAdapter.DataAdapter.Standards.VDE0540);
+            ActTrafo.Standard = Peldetix.DataAdapter.clStandard.Get(Peldetix.DataAdapter.DataAdapter.Standards.IEC);
             ExeState = ExecState.Go;
 			OnMeasureStarted(null);
 			SendInfo(TRMessage.Info, "StartCMMR()", $"{ActTrafo.Standard.GetRelaisConf(ActTrafo.RC)}");
@@ -3368,7 +3368,7 @@ namespace Peldetix.Library.TR
 			ActTrafo.Voltage = Voltage;
 			ActTrafo.Trafo = Peldetix.DataAdapter.ProfilTypes.Gen_Combi_XXxx;
 			ActTrafo.RC = new Peldetix.DataAdapter.RelaisCombination(0, Peldetix.DataAdapter.RelaisCodeH.H1_H0, new Peldetix.DataAdapter.RelaisCodeX("000"));
-            ActTrafo.Standard = Peldetix.DataAdapter.clStandard.Get(Peldetix.DataAdapter.DataAdapter.Standards.VDE0540);
+            ActTrafo.Standard = Peldetix.DataAdapter.clStandard.Get(Peldetix.DataAdapter.DataAdapter.Standards.IEC);
             ExeState = ExecState.Go;
 			OnMeasureStarted(null);
 			SendInfo(TRMessage.Info, "StartACOfs()", $"{ActTrafo.Standard.GetRelaisConf(ActTrafo.RC)}");

@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.Device.Requests;
 using Microsoft.Win32;
 using Peldetix.Library.TR.Devices;
 
@@ -115,11 +114,11 @@ namespace Peldetix.Library.TR
             {
                 case TRTypes.eTypes.TR3:
                 case TRTypes.eTypes.TR3Rack:
-                    Device.TRDevice = new TRMark3();
+                    Device.TRDevice = new TR3();
                     return;
                 case TRTypes.eTypes.TRMk3:
                 case TRTypes.eTypes.TRMk3Rack:
-                    Device.TRDevice = new TR3();
+                    Device.TRDevice = new TRMark3();
                     return;
                 default:
                     Device.TRDevice = new TRUnkn();

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Peldetix.Library.TR.DeviceControl;
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.Device.Constant;
 using Peldetix.Library.TR.Devices;
 
 namespace Peldetix.Library.TR

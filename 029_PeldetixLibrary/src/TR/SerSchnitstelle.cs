@@ -1,8 +1,6 @@
 using System;
 using System.IO.Ports;
-using Peldetix.SerialDriver;
 using Peldetix.DataAdapter;
-using Peldetix.Library.Calculation.TR;
 using System.Windows.Forms;
 
 namespace Peldetix.Library.TR
@@ -10,7 +8,7 @@ namespace Peldetix.Library.TR
     /// <summary>
     /// Life cycle of one test step; the two Finished values carry the pass or fail result.
     /// </summary>
-    public enum ExecState { No, Go, Processing, Finished_Ok, Finished_Fail}
+    public enum ExecState { No, Go, Processing, Finished_Ok, Finished_Fail, StartRqst = Go, Finished = Finished_Ok }
 
     /// <summary>
     /// 

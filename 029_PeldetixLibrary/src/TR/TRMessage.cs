@@ -55,6 +55,12 @@ namespace Peldetix.Library.TR
       /// Highest value; as ReportLevel it lets every category through.
       /// </summary>
       All = 6,
+
+      // Namen der Firmware für dieselben Kategorien
+      StateChange = Data,
+      Failure = Exception,
+      Abortion = Exception,
+      Inhibit = Exception,
     }// end enum
 
     /// <summary>

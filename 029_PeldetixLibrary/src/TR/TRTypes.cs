@@ -2,7 +2,6 @@ using System;
 using Peldetix.DataAdapter;
 using Peldetix.Library.TR.DeviceControl;
 using Peldetix.Library.TR.Devices;
-using Peldetix.DataAdapter.Device.Constant;
 using Peldetix.Library.SerialDriver;
 using Peldetix.Library.TR;
 
@@ -22,6 +21,12 @@ namespace Peldetix.Library.TR
             TR3 = 10,
             TR3Rack = 11,
             TRSim = 99,
+
+            // Namen der Firmware für dieselben Typen
+            None = NoDeviceFound,
+            Mk3 = TRMk3,
+            Mk3Rack = TRMk3Rack,
+            Rack = TR3Rack,
         }
 
         public eTypes Code;

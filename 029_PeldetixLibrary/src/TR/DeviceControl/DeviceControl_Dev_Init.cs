@@ -114,7 +114,15 @@ namespace Peldetix.Library.TR.DeviceControl
             PortSetting(Port); //hard to find settings that not gennerate interference
 
             //set up port settings and open port
-            Port.Open();
+            // A port that does not open leaves Equip at NoDevice, so the caller can fall back to
+            // the simulation.
+            try
+            {
+                Port.Open();
+            }
+            catch (Exception)
+            {
+            }
             //if port open, get info!
             if (Port.IsOpen) {
                 //clear buffer, Needed by sync counters

@@ -4,13 +4,9 @@ using System.Windows.Forms;
 using System.Runtime.Remoting.Messaging;
 
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.Device.Requests;
-using Peldetix.DataAdapter.Device.Resonses;
-using Peldetix.DataAdapter.Device.Constant;
 using Peldetix.Library.SerialDriver;
 using Peldetix.Library.TR.DeviceControl;
 
-using Peldetix.ErrorSource;
 namespace Peldetix.Library.TR.Devices
 {
     /// <summary>

@@ -20,7 +20,7 @@ namespace Peldetix.Device.Driver.Flash
 
 
         #region Properties
-        private ShowData sd;
+        protected ShowData sd;
         public static bool FastTransfer = true;
         private int baudrate = 19200;       
         private int RxStartedTicks;
@@ -181,7 +181,7 @@ namespace Peldetix.Device.Driver.Flash
 
         #region Supported Devicecode Methods
         //========================================================================
-        private byte[] supportetDevInq()
+        protected byte[] supportetDevInq()
         {
             this.ser.DiscardInBuffer();
             this.SendCmd(0x20, 30);
@@ -235,7 +235,7 @@ namespace Peldetix.Device.Driver.Flash
         }
 
         //====================================================
-        private bool deviceSel(byte[] devCode)
+        protected bool deviceSel(byte[] devCode)
         {
             this.ser.DiscardInBuffer();
             byte[] cmd = new byte[7];
@@ -312,7 +312,7 @@ namespace Peldetix.Device.Driver.Flash
 
         // cmd:0x11    
         //==============================================================    
-        private bool clkModeSel_cmd(byte clkMode)
+        protected bool clkModeSel_cmd(byte clkMode)
         {
             bool success = false;
             // prepare command
@@ -700,7 +700,7 @@ namespace Peldetix.Device.Driver.Flash
         #region ProgerasureStateMethods          
         //-- Command 40h
         //====================================================================
-        private void progErasureStateTransition_Cmd()
+        protected void progErasureStateTransition_Cmd()
         {
             // command non-idcode
             this.SendCmd(0x40, 0);
@@ -737,7 +737,7 @@ namespace Peldetix.Device.Driver.Flash
 
         //---Command - 4Fh
         //========================================================================
-        private void bootProgStatusInq()
+        protected void bootProgStatusInq()
         {
             string resMode = "not available";
             string resErr = "not available";
@@ -912,7 +912,7 @@ namespace Peldetix.Device.Driver.Flash
 
         //-- Command 43h
         //=================================
-        private void userDataAreaProgSel()
+        protected void userDataAreaProgSel()
         {
             this.SendCmd(0x43, 20);
             int response = (byte)this.ser.ReadByte();
@@ -932,7 +932,7 @@ namespace Peldetix.Device.Driver.Flash
 
         //-- Command 50h
         //==================================================
-        private void _256ByteProg(uint startadr, byte[] datain)
+        protected void _256ByteProg(uint startadr, byte[] datain)
         {
             // 1 command byte, 4 address bytes, 256 data bytes and 1 checksum byte make 262. datain
             // must be no longer than 256 bytes.
@@ -1255,7 +1255,7 @@ namespace Peldetix.Device.Driver.Flash
             return result;
         }
 
-        private void ProgrammProgress(uint blk, uint Adr, bool used, uint BlocksPerLine)
+        protected void ProgrammProgress(uint blk, uint Adr, bool used, uint BlocksPerLine)
         {
             // The block map is only built in Production mode; the other modes log per-command
             // detail instead.

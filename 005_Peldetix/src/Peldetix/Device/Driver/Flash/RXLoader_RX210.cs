@@ -1,6 +1,5 @@
 using System;
 using System.IO.Ports;
-using Peldetix.uController;
 using System.Threading;
 
 namespace Peldetix.Device.Driver.Flash

@@ -37,6 +37,17 @@ namespace Peldetix.Device.Driver.Flash
             mATOS_Main,
             mATOS_TR = 14,
             TR4,
+            // Namen, unter denen die Firmware 024-027 dieselben Boards aufruft
+            Nothing = unkn,
+            MSP = CTT1,
+            CapoSL = CAPO25_Main,
+            Capo50V = CAPO25_OOC,
+            TR = TRMarkIII,
+            WR50 = WR14,
+            WrMux_A = WRMuxA,
+            WrMux_B = WRMuxB,
+            WrMux_C = WRMuxC,
+            WrMux_D = WRMuxD,
         };
 
         public enum eBootLoaderStart
@@ -52,6 +63,11 @@ namespace Peldetix.Device.Driver.Flash
             H8_3687,
             RX210_F52106,
             RX660_F56604,
+            // Namen aus der Firmware 024/025 (RAN 80066/80059 = RX210, 80102/80100 = RX660)
+            H8_3069F = RX210_F52106,
+            H8_38069 = RX210_F52106,
+            H8_3048F = RX660_F56604,
+            RX_70F3503 = RX660_F56604,
         };
 
         public int QuartzFrequency;

@@ -62,7 +62,7 @@ namespace Peldetix.Device.Driver.Flash
 
         public void StartBootLoader()
         {
-            if (H8Board.BootloaderStart == TargetController.BootloaderStartup.COM)
+            if (H8Board.BootloaderStart == TargetController.eBootLoaderStart.RxDCommand)
             {
                 if (!string.IsNullOrEmpty(H8Board.Cmd_StartBoot0))
                 {
@@ -212,7 +212,7 @@ namespace Peldetix.Device.Driver.Flash
                     OnEventProgress(100 * n / 1904);
             }
             i = ser.ReadByte();
-            if (i != data.Arr[Size ])
+            if (i != data.Arr[Size - 1])
                 throw new Exception("Err 8 Echoback Prog");
             i = ser.ReadByte();
             // A final 0xAA confirms the loader has been received.

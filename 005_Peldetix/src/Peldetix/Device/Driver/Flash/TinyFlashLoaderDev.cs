@@ -6,7 +6,6 @@ using System.IO.Ports;
 using System.Globalization;
 using System.Threading;
 using Peldetix.Device.Driver.Flash;
-using PeldeTix.Drivers;
 
 namespace Peldetix.Device.Driver.Flash
 {
@@ -319,7 +318,8 @@ namespace Peldetix.Device.Driver.Flash
                 ser.Write(Board.Cmd_GetVersion);
                 // Waits 500 ms and takes whatever has arrived; no terminator is awaited.
                 Thread.Sleep(500);
-                ret = ser.ReadExisting();
+                // Mono: ReadExisting wartet ohne ReadTimeout, bis etwas ankommt
+                ret = ser.BytesToRead > 0 ? ser.ReadExisting() : string.Empty;
                 ser.Close();
             }
             catch   { }
@@ -361,10 +361,11 @@ namespace Peldetix.Device.Driver.Flash
                 Thread.Sleep(50);
                 // The first reply is discarded and the command sent again; only the second answer
                 // is parsed.
-                ser.ReadExisting();
+                if (ser.BytesToRead > 0)
+                    ser.ReadExisting();
                 ser.Write(Board.Cmd_GetVersion);
                 Thread.Sleep(50);
-                ret = ser.ReadExisting();
+                ret = ser.BytesToRead > 0 ? ser.ReadExisting() : string.Empty;
                 ser.Close();
             }
             catch   { }

@@ -1,0 +1,64 @@
+using System.IO.Ports;
+using System.Linq;
+using WR50.config;
+using Xunit;
+
+namespace WR50config.Tests
+{
+    /// <summary>Setup (behind the access code): the calibration dialogs on the module bus.</summary>
+    public class SetupTests
+    {
+        [Fact]
+        public void Setup_UU_reads_the_module_and_stores_the_edited_gain()
+        {
+            using (BusLine line = new BusLine())
+            using (SerialPort p = line.OpenPort())
+            {
+                FrmSetupUU f = new FrmSetupUU(65);
+                f.SetupGetUU();
+                Assert.Equal(new[] { "UU,1.95,10.11.07", "Channel UUb", "0.0012", "UU 10123-2" },
+                    new[] { f.txtVersion.Text, f.txtRemark.Text, f.txtGainA.Text, f.txtPCUb.Text });
+                f.txtGainA.Text = "0.0031";
+                f.SetupSetUU();
+                Assert.Equal("0.0031,1.0", line.Bus.Modules[1].Values["ga"]);
+                Assert.Equal("UUb Safe", line.Frames.Last());
+            }
+        }
+
+        [Fact]
+        public void Setup_IU_fills_the_gains_tab_and_stores_the_type_without_spoiling_the_next_command()
+        {
+            using (BusLine line = new BusLine())
+            using (SerialPort p = line.OpenPort())
+            {
+                FrmSetupIU f = new FrmSetupIU();
+                f.SetupGetIU();
+                Assert.Equal(new[] { "0.001000", "0.023000", "... 20.5A ...", "0.100000", "0.001000", "... 1A ..." },
+                    new[] { f.txtShuntA1.Text, f.txtShuntA1c.Text, f.lblA1.Text, f.txtShuntB2.Text, f.txtShuntB2c.Text, f.lblB2.Text });
+                Assert.Equal("WR14", f.cbxWRType.Text);
+                f.txtShuntB1c.Text = "0.015";
+                f.cbxWRType.SelectedIndex = 2;
+                f.SetupSetIU();
+                var iu = line.Bus.Modules[11].Values;
+                Assert.Equal(new[] { "0.015,1.00e-1,1A", "3" }, new[] { iu["gb"], iu["vt"] });
+                Assert.Equal(new[] { "IU VT3", "IU Safe" }, line.Frames.Skip(line.Frames.Length - 2).ToArray());
+            }
+        }
+
+        [Fact]
+        public void Setup_PCU_and_LDU_show_limits_and_version()
+        {
+            using (BusLine line = new BusLine())
+            using (SerialPort p = line.OpenPort())
+            {
+                FrmSetupPCU pcu = new FrmSetupPCU();
+                pcu.SetupGetPCU();
+                Assert.Equal(new[] { "PCU,2.07,30.05.05", "55.00", "50.00", "2750" },
+                    new[] { pcu.txtVersion.Text, pcu.txtUmax.Text, pcu.txtImax.Text, pcu.txtPmax.Text });
+                FrmSetupLDU ldu = new FrmSetupLDU();
+                ldu.SetupGetLDU();
+                Assert.Equal("LDU,3.01,12.03.08", ldu.Text1.Text);
+            }
+        }
+    }
+}
