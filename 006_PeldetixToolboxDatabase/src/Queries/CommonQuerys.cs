@@ -1,6 +1,8 @@
 namespace Peldetix.Toolbox.Database.Queries
 {
+    using System.Collections.Generic;
     using System.Linq;
+    using Entities;
     using QueryHelpers;
 
     public static class CommonQuerys
@@ -44,6 +46,48 @@ namespace Peldetix.Toolbox.Database.Queries
                 Description = h.Remarks,
                 SNDevice = h.DeviceSerial,
                 DeviceName = h.DeviceName
+            });
+        }
+            /// <summary>
+        /// Result rows of one vector group over all turn-ratio headers of a check, with the rated
+        /// values of both taps, the profile's allowed deviation and the secondary winding number.
+        /// </summary>
+        public static IEnumerable<TrResultHelperObject> GetCalculatedResultsQuery(ToolboxDatabaseEntities context, TrafoCheck trafoCheck, int vectorGroupId)
+        {
+            return SelectCalculatedResults(context.TRResults.Where(r => r.TRHeader.TrafoCheckId == trafoCheck.Id && r.VectorGroupId == vectorGroupId)).ToList();
+        }
+
+        /// <summary>
+        /// Result rows of one turn-ratio header.
+        /// </summary>
+        public static IEnumerable<TrResultHelperObject> GetCalculatedResultsQuery(ToolboxDatabaseEntities context, TRHeader header)
+        {
+            return SelectCalculatedResults(context.TRResults.Where(r => r.TRHeaderId == header.Id)).ToList();
+        }
+
+        private static IQueryable<TrResultHelperObject> SelectCalculatedResults(IQueryable<TRResult> results)
+        {
+            return results.OrderBy(r => r.Id).Select(r => new TrResultHelperObject
+            {
+                TrHeaderId = r.TRHeaderId,
+                TRResultId = r.Id,
+                Phase = r.Phase,
+                UTestNom = r.UTestNom,
+                CurrentValue = r.CurrentValue,
+                AngleValue = r.AngleValue,
+                Unom = r.SetupTap.Unom,
+                Description = r.SetupTap.Description,
+                Unom1 = r.SetupTap_1.Unom,
+                Description1 = r.SetupTap_1.Description,
+                FakVrtr = r.VectorGroup.FakVRTR,
+                RatioMeasValue = r.RatioMeasValue,
+                RatioMeasurement = r.RatioMeas,
+                Current = r.Current,
+                Angle = r.Angle,
+                UTestAct = r.UTestAct,
+                MaxRatioDev = r.VectorGroup.Profile.MaxRatioDev,
+                VectorGroupId = r.VectorGroupId,
+                WS = r.VectorGroup.WindingSystem_1.WS
             });
         }
     }
