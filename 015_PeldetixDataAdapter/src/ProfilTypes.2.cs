@@ -71,14 +71,18 @@ namespace Peldetix.DataAdapter
         /// </summary>
         public enum eUnit
         {
+            // Weitere Namen aus den Geräteprogrammen; die Reihenfolge hält ToString() bei Voltage/Current
+            Volt = Voltage, V = Voltage, kV = Voltage, U = Voltage,
             /// <summary>
             /// Spannung
             /// </summary>
-            Voltage,
+            Voltage = 0,
+            tr = Voltage,
             /// <summary>
             /// Strom
             /// </summary>
-            Current
+            Current,
+            Ampere = Current, A = Current
         }
         /// <summary>
         /// Flussverteilung

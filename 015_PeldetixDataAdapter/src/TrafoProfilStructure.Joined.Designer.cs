@@ -9167,6 +9167,9 @@ namespace Peldetix.DataAdapter {
         ///</summary>
         public partial class WRHeaderRow : global::System.Data.DataRow {
             #region Members info
+            // Nur im Speicher (WR50 Ergebnisanzeige): Dateigröße der Messung und ob ihre Ergebnisse geladen sind (-1 = nein)
+            public long FileSizeBytes;
+            public int NumOfResultsLoaded;
             public string DeviceNameSn {
                 get { return DeviceName + "  S/N:" + DeviceSerial; }
             }

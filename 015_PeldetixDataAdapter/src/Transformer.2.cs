@@ -539,7 +539,7 @@ namespace Peldetix.DataAdapter
         /// HeaderId and Date are read from the clock separately, so they can differ slightly.
         /// HeaderId is the key and the source of the file name.
         /// </summary>
-        public virtual TrafoProfilStructure.TRHeaderRow AddMeasurementTR(TrafoProfilStructure.TrafoCheckRow TrafoCheck, string DeviceSerial, string DeviceName, string TestVoltage, string Remarks)
+        public virtual TrafoProfilStructure.TRHeaderRow AddMeasurementTR(TrafoProfilStructure.TrafoCheckRow TrafoCheck, string DeviceSerial = "", string DeviceName = "", string TestVoltage = "", string Remarks = "")
         {
             TrafoProfilStructure.TRHeaderRow tr = _structure.TRHeader.NewTRHeaderRow();
             tr.HeaderId = System.DateTime.Now;
@@ -571,7 +571,7 @@ namespace Peldetix.DataAdapter
             }
             return tr;
         }
-        public virtual TrafoProfilStructure.WRHeaderRow AddMeasurementWR(TrafoProfilStructure.TrafoCheckRow TrafoCheck, string DeviceSN, string DeviceName)
+        public virtual TrafoProfilStructure.WRHeaderRow AddMeasurementWR(TrafoProfilStructure.TrafoCheckRow TrafoCheck, string DeviceSN, string DeviceName = "")
         {
             TrafoProfilStructure.WRHeaderRow wr = _structure.WRHeader.NewWRHeaderRow();
             wr.HeaderId = System.DateTime.Now;
@@ -639,7 +639,7 @@ namespace Peldetix.DataAdapter
             return wr;
         }
 
-        public virtual TrafoProfilStructure.TrafoCheckRow AddTrafoCheck(string FirstName, string LastName)
+        public virtual TrafoProfilStructure.TrafoCheckRow AddTrafoCheck(string FirstName, string LastName = "")
         {
             TrafoProfilStructure.TrafoCheckRow tc = _structure.TrafoCheck.NewTrafoCheckRow();
             // Id and Date are the same instant. Measurement names use the id and session file
@@ -1214,7 +1214,10 @@ namespace Peldetix.DataAdapter
             XMLParser.LoadXML(strFileName, tables, _structure);
         }
 
-        public enum eLoadTrafoChecks { AllResult, TRResult, WRResult, CapoResult,CTResult,HeaderOnly };
+        // Namen der Geräteprogramme: alles laden (HeaderResults .. HeaderValues_Profile_Measurements) oder nur die Köpfe,
+        // die Ergebnisse einzeln nachladen (Load_Results_single). AllResult steht dort, wo ToString() sucht.
+        public enum eLoadTrafoChecks { HeaderResults = AllResult, WithAllMeasurements = AllResult, Full = AllResult, All = AllResult, eLTCriticalOnly = AllResult, HeaderValues_Profile_Measurements = AllResult,
+            AllResult = 0, TRResult, WRResult, CapoResult,CTResult,HeaderOnly, Load_Results_single = HeaderOnly };
 
         public void LoadMeasurements(TrafoProfilStructure.TrafoCheckRow TrafoCheck)
         {
@@ -1252,7 +1255,7 @@ namespace Peldetix.DataAdapter
             }
         }
 
-        public void LoadTrafoChecks(bool bLoadMeasurements)
+        public void LoadTrafoChecks(bool bLoadMeasurements = false)
         {
             LoadTrafoChecks(bLoadMeasurements, eLoadTrafoChecks.AllResult);
         }

@@ -6,9 +6,8 @@ namespace Peldetix.DataAdapter
     public class defines
     {
         /// <summary>
-        /// Errors at compile time whenever it is called.
+        /// Bau-Variante WRxx: diese Bibliothek wird für alle Geräte gleich gebaut, der Aufruf (WR50 Main) tut nichts.
         /// </summary>
-        [ObsoleteAttribute("DataAdapter: #define WRxx missing", true)]
         public static void WRxx()
         { }
 

@@ -19,7 +19,7 @@ namespace Peldetix.Device.Capo
     public class CapoDevice : DriverBase, ICapoAdapter
     {
         #region Private fields
-        private const int VENDOR_ID = 0x16F0;
+        private const int VENDOR_ID = 0x16D0;
         private const int PRODUCT_ID = 0x05A9;
         public const string ASYNC_RESULT_HEADER = "@*R0";
         private readonly Regex profileGuidRegex = new Regex(@"PARA\s=\s'(?<guid>[A-Z0-9-]{36})'");

@@ -738,7 +738,7 @@ namespace Peldetix.Device.TRMark3
                             OnDeviceMessage?.Invoke(this, new DeviceMessageEventArgs("Unknown", DeviceMessageType.None));
                             break;
 
-                        case (int)TRStatusCode.Error:
+                        case (int)TRStatusCode.DeviceError:
                             OnDeviceMessage?.Invoke(this, new DeviceMessageEventArgs(e.Data.StatusMessage, DeviceMessageType.Error));
                             break;
 

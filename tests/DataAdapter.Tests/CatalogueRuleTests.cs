@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Peldetix.DataAdapter;
 using Peldetix.DataAdapter.Format;
 using Xunit;
@@ -30,6 +31,18 @@ namespace DataAdapter.Tests
             Assert.True(ProfilTypes.VectorGroups.Ukn.IncBy(3).isUnk);
             Assert.Equal(ProfilTypes.VectorGroups.V1, ProfilTypes.VectorGroups.V11.IncBy(2));
             Assert.Throws<Exception>(() => ProfilTypes.GetTrafoCombination("D", "q", DA.Standards.IEC));
+        }
+
+        [Fact]
+        public void AliasNamesKeepTheMainNameOnScreen()
+        {
+            // Titel, Ausdrucke und GetWSLongName zeigen ToString(); die zweiten Namen dürfen ihn nicht ersetzen
+            Assert.Equal("No Primary Secondary Tertiary Quaternary Quinary Senary Septenary Octonary Nonary Denary",
+                string.Join(" ", Enumerable.Range(0, 11).Select(i => ((DA.WS)i).ToString())));
+            Assert.Equal("Qui", DA.GetWSShortName(DA.WS.Fifth));
+            Assert.Equal("Voltage Current", ProfilTypes.eUnit.tr + " " + ProfilTypes.eUnit.A);
+            Assert.Equal("Continuous TurnRatio", DA.WRMode.Multi + " " + DA.DeviceType.SpyMark2);
+            Assert.Equal("AllResult HeaderOnly", Transformer.eLoadTrafoChecks.Full + " " + Transformer.eLoadTrafoChecks.Load_Results_single);
         }
 
         [Fact]

@@ -26,7 +26,7 @@ namespace Peldetix.Device.Driver.CAPO
       }
     }
 
-    public static bool IsFirmwareFileCapoCompatible(string filename)
+    public static bool IsFirmwareFileCapoCompatible(this string filename)
     {
       // Dots are unescaped, so any character is accepted between the name parts and the numbers.
       string pattern = @"Peldetix.Firmware.Capo.Update.\d+.\d+.\d+.\d+.zip";

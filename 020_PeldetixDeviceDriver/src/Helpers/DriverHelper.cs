@@ -43,6 +43,11 @@ namespace Peldetix.Device.Driver.Helpers
         public const char Utf8BomCharacter = '\uFEFF';
 
         /// <summary>
+        /// Comma separator for string.Split.
+        /// </summary>
+        public static readonly char[] StringSeparatorComma = { ',' };
+
+        /// <summary>
         /// Gets the peldetix x document.
         /// </summary>
         /// <value>The peldetix x document.</value>
@@ -325,7 +330,7 @@ namespace Peldetix.Device.Driver.Helpers
         /// </summary>
         /// <param name="answer">Answer data.</param>
         /// <returns>Read mulitple data.</returns>
-        public static string JoinMultipleAnswers(ExecutionData answer)
+        public static string JoinMultipleAnswers(this ExecutionData answer)
         {
             // A null answer or an empty list both return an empty string and never null.
             if (answer?.MultipleAnswerList == null || answer.MultipleAnswerList.Count == 0)

@@ -39,6 +39,15 @@ namespace Peldetix.Device.Driver.TR
         Reset,
         Set,
         Set1sec,
+
+        // Names the device modules use: TC0 (tap output 0), TC1 (-1), TC2 (+1).
+        First = Reset,
+        Primary = Reset,
+        Neutral = Reset,
+        Second = Set,
+        Secondary = Set,
+        Third = Set1sec,
+        Tertiary = Set1sec,
     }
 
     /// <summary>
@@ -59,6 +68,18 @@ namespace Peldetix.Device.Driver.TR
         DeviceLocal = 19,
         FirmwareUpdateStatus = 80,
         AuthorizationError = 99,
+
+        // Names the device modules use for the same codes ("*0 ok", "*1 unkn", "*3 Emerg",
+        // "*4 Range", "*6 Wait", "*7 TapInput", "*8 Err|Warn", "*9 Msg", "*19 Set to Local").
+        Success = OK,
+        Undefined = Unknown,
+        Emergency = EmergencyButtonPressed,
+        WrongMethodParameter = Range,
+        Information = Wait,
+        Attention = Tapchanger,
+        MessageMCU = Error,
+        MessageUpdate = Message,
+        SPIBusError = DeviceLocal,
     }
 
     /// <summary>

@@ -78,6 +78,15 @@ namespace Peldetix.Device.Driver.WRxx
         WR100,
         WR50_2,
         WRunknown = 4,
+
+        // Names the device module uses (device name WR50-1, WR50-2, anything else).
+        Wr50one = WR50_12,
+        Wr50two = WR50_2,
+        UNKNOWN = WRunknown,
+
+        // Types the Toolbox profile module asks for; the device module never reports them.
+        A5W = 5,
+        WR215 = 6,
     }
 
     /// <summary>

@@ -61,7 +61,13 @@ namespace Peldetix.Device.Driver.WRxx
     {
         NoLocalResultSave = 0,
         SendResult = 1,
-        NoResult = 2
+        NoResult = 2,
+
+        // Names the device module and the Toolbox use: CSTARTNOS, CSTARTRES, CSTART.
+        RunAutomatic = NoLocalResultSave,
+        RequestedCommand = SendResult,
+        Measurement = SendResult,
+        SteadyOperation = NoResult,
     }
 
 
@@ -106,7 +112,15 @@ namespace Peldetix.Device.Driver.WRxx
         Charge = 1,
         On = 2,
         Discharge = 3,
-        None = 4
+        None = 4,
+
+        // Names the device module and the Toolbox use.
+        Ok = Off,
+        V0 = Off,
+        Launch = Charge,
+        Measuring = On,
+        Measure = On,
+        Discharging = Discharge,
     }
 
 

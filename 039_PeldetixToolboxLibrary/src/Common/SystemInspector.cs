@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.IO;
 
 using Peldetix.Toolbox.Library.Controls;
-using Peldetix.Toolbox.Library.Controls.Events;
 using Peldetix.Toolbox.Library.Common.Ressources;
 using Peldetix.Toolbox.Library.Common.Exceptions;
 

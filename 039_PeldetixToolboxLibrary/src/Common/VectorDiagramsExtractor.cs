@@ -4,6 +4,7 @@ using System.Data.Entity;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
+using Peldetix.DataAdapter;
 using Peldetix.DataAdapter.Diagramm;
 using Peldetix.Toolbox.Database;
 using Peldetix.Toolbox.Database.Entities;

@@ -4,7 +4,6 @@ using Peldetix.Toolbox.Database;
 using Peldetix.Toolbox.Database.Common;
 using Peldetix.Toolbox.Database.Entities;
 using Peldetix.Toolbox.Database.Queries;
-using Peldetix.Toolbox.Library.Data.ProfileDataHandling;
 using Peldetix.Toolbox.Library.Helpers;
 using Peldetix.Toolbox.Library.MVVM;
 using Peldetix.Toolbox.Library.MVVM.CommonMessages;

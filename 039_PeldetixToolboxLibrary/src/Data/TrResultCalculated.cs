@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight;
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.ProfilTypes;
+using static Peldetix.DataAdapter.ProfilTypes;
 using Peldetix.Device.Driver.TR.Format;
 using Peldetix.Toolbox.Database;
 using Peldetix.Toolbox.Database.Entities;

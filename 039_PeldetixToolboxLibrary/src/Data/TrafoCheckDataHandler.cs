@@ -5,7 +5,6 @@ using System.Data.Entity.Validation;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
-using Pri.PassiveComponentDevice;
 using Peldetix.Toolbox.Database.Entities;
 using Peldetix.Toolbox.Database.Queries;
 using Peldetix.Toolbox.Library.MessageHandling;

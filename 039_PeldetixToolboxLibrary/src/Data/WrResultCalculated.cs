@@ -4,7 +4,7 @@ using Peldetix.DataAdapter;
 using Peldetix.Toolbox.Database;
 using Peldetix.Toolbox.Database.Queries;
 
-using ToolboxCommon = Peldetix.Toolbox.Library;
+using ToolboxCommon = Peldetix.Toolbox.Library.Data;
 
 namespace Peldetix.Toolbox.Library.Data
 {

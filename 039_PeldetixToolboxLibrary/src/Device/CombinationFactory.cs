@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Peldetix.DataAdapter.DataAdapter;
+using static Peldetix.DataAdapter.DataAdapter;
 
 namespace Peldetix.Toolbox.Library.Device
 {
@@ -88,7 +88,7 @@ namespace Peldetix.Toolbox.Library.Device
         {
             { Standards.IEC, "U V W N" },
             { Standards.ANSI, "Hn / Xn" },
-            { Standards.AUS, "A B C N" }
+            { Standards.Australian, "A B C N" }
         };
 
         /// <summary>
@@ -101,13 +101,13 @@ namespace Peldetix.Toolbox.Library.Device
 
             switch (ws)
             {
-                case WS.PRIM:
+                case WS.Primary:
                     combinations = AnsiPrimary;
                     break;
-                case WS.SEC:
+                case WS.Secondary:
                     combinations = AnsiSecondary;
                     break;
-                case WS.TER:
+                case WS.Tertiary:
                     combinations = AnsiTertiary;
                     break;
                 default:
@@ -136,9 +136,9 @@ namespace Peldetix.Toolbox.Library.Device
         {
             switch (ws)
             {
-                case WS.PRIM:
+                case WS.Primary:
                     return AustralianPrimary;
-                case WS.SEC:
+                case WS.Secondary:
                     return AustralianSecondary;
                 default:
                     var index = (int) ws;
@@ -164,7 +164,7 @@ namespace Peldetix.Toolbox.Library.Device
                 case Standards.ANSI:
                     names = GetAnsiCollection(ws);
                     break;
-                case Standards.AUS:
+                case Standards.Australian:
                     names = GetAustralianCollection(ws);
                     break;
                 case Standards.IEC:

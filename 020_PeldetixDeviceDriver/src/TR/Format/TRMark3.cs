@@ -1,6 +1,7 @@
 using System;
-using Peldetix.DataAdapter.ProfilTypes;
-using Peldetix.Device.Driver.TR.Format.FormatPrefix;
+using static Peldetix.DataAdapter.ProfilTypes;
+using static Peldetix.Device.Driver.CTxx.Format.FormatPrefix;
+using FormatRange = Peldetix.Device.Driver.CTxx.Format.FormatRange;
 using System.Reflection;
 
 namespace Peldetix.Device.Driver.TR.Format

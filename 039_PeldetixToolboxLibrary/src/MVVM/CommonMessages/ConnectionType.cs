@@ -1,13 +1,16 @@
 namespace Peldetix.Toolbox.Library.MVVM.CommonMessages
 {
     /// <summary>
-    /// How a device is attached; None when not connected.
+    /// Interface of a device connection; Usb/UsbType and SerialType are names of USB and Serial.
     /// </summary>
     public enum ConnectionType
     {
         None,
         USB,
-        Serial
+        Usb = USB,
+        UsbType = USB,
+        Serial,
+        SerialType = Serial
     }
  
 }
