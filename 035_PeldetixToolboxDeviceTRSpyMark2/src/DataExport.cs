@@ -1,5 +1,5 @@
 using Peldetix.Toolbox.Library.AddIn;
-using Peldetix.Toolbox.Library.AddIn.ReportDataAdapter;
+using static Peldetix.Toolbox.Library.AddIn.ReportDataAdapter;
 using Peldetix.Toolbox.Library.Common;
 using Peldetix.Toolbox.Library.Common.Ressources;
 using Peldetix.Toolbox.Library.Communication;
@@ -7,7 +7,6 @@ using Peldetix.Toolbox.Library.Driver;
 using Peldetix.Toolbox.Library.Excel;
 using Peldetix.Toolbox.Library.MessageHandling;
 using Peldetix.Toolbox.Device.TRSpyMark2.Driver;
-using Peldetix.Toolbox.Device.TRSpyMark2.Legacy;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -104,7 +104,7 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2
             this.lblParametersDataExport.Name = "lblParametersDataExport";
             this.lblParametersDataExport.Size = new System.Drawing.Size(61, 13);
             this.lblParametersDataExport.TabIndex = 7;
-            this.lblParametersDataExport.Text = "㼿㼿?}";
+            this.lblParametersDataExport.Text = "/ex:export /p:Com1";
             // 
             // cBInterface
             // 

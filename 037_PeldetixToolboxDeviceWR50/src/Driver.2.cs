@@ -83,7 +83,7 @@ namespace Peldetix.Toolbox.Device.WR50
         {
             // The version query serves as the probe; any error in the answer is reported as
             // "device not found".
-            DriverAnswer answer = Execute("?siver", true);
+            ExecutionData answer = Execute("?siver", true);
             return (!answer.HasErrors);
         }
         #endregion

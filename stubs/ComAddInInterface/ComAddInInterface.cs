@@ -15,7 +15,16 @@ namespace Peldetix.Toolbox.Library.Legacy
             byte iParity, byte iDataBits, float fStopBits, byte iProtocol, int iTermination,
             int iWaitPortMilliSecondTimeout, int iCommWindow, out string pbsErrorMessage)
         {
-            Type driverType = string.IsNullOrEmpty(bsDriver) ? null : Type.GetTypeFromProgID(bsDriver);
+            Type driverType = null;
+            try
+            {
+                if (!string.IsNullOrEmpty(bsDriver))
+                    driverType = Type.GetTypeFromProgID(bsDriver);
+            }
+            catch (NotImplementedException)
+            {
+                // Mono has no COM: the lookup throws instead of returning null.
+            }
             if (driverType == null)
             {
                 pbsErrorMessage = string.Format("The COM driver '{0}' is not registered.", bsDriver);

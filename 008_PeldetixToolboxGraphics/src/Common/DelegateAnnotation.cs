@@ -23,9 +23,9 @@ namespace Peldetix.Toolbox.Graphics.Common
         /// Base rendering runs first; the supplied delegate then draws with the same context, so a
         /// null delegate throws here.
         /// </summary>
-        public override void Render(IRenderContext rc, PlotModel model)
+        public override void Render(IRenderContext rc)
         {
-            base.Render(rc, model);
+            base.Render(rc);
             Rendering.Invoke(rc);
         }
     }

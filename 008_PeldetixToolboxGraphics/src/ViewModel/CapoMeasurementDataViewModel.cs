@@ -9,7 +9,6 @@ using Peldetix.Toolbox.Database;
 using Peldetix.Toolbox.Database.Entities;
 using Peldetix.Toolbox.Graphics.Properties;
 using Peldetix.Toolbox.Library.Data;
-using Peldetix.Toolbox.Library.Exceptions;
 using Peldetix.Toolbox.Library.Helpers;
 using Peldetix.Toolbox.Library.MVVM.CommonMessages;
 
@@ -603,7 +602,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
 
         private void CapoHeaderReceived(IdentDataSource<CAPOHeader> capoHeader)
         {
-            DataGridAutoSelectionType = AutoSelectionType.Set;
+            DataGridAutoSelectionType = AutoSelectionType.None;
             if (mTrafoCheck == null)
             {
                 using (ToolboxDatabaseEntities context = new ToolboxDatabaseEntities())

@@ -881,7 +881,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
             {
                 var annotation = new DelegateAnnotation(rc =>
                 {
-                    var legendArea = GraphModel.LegendArea;
+                    var legendArea = GraphModel.Legends.First().LegendArea;
                     var position = new ScreenPoint(legendArea.Center.X - 50, legendArea.Center.Y + 100);
                     rc.DrawText(position, hrtResultReport, OxyColors.Black, null, 11.0, 450.0, 0);
                 }, GraphModel);

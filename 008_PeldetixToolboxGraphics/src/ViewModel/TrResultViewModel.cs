@@ -71,7 +71,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
         private void SetVoltageOrTurnRatioViewMode()
         {
             // Index 0 selects turn ratio; every other index selects voltage.
-            var mode = (TrVrViewSelectedIndex == 0) ? TrResultCalculated.Mode.Tr : TrResultCalculated.Mode.V;
+            var mode = (TrVrViewSelectedIndex == 0) ? TrResultCalculated.Mode.TurnRatio : TrResultCalculated.Mode.VoltageRatio;
             trResultCollection.ToList().ForEach(r => r.SwitchMode(mode));
         }
 

@@ -16,7 +16,6 @@ using Peldetix.Toolbox.Graphics.Common;
 using Peldetix.Toolbox.Library.Helpers;
 using OxyPlot;
 using OxyPlot.Series;
-using Peldetix.Toolbox.Component.Messages;
 using Peldetix.Toolbox.Database;
 using Peldetix.Toolbox.Database.Entities;
 using Peldetix.Toolbox.Grahics.Common;

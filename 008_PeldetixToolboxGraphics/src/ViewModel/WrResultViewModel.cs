@@ -77,13 +77,13 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
         {
             if (messengerInstance == null)
             {
-                this.DataGridAutoSelectionType = AutoSelectionType.SelectFirst;
+                this.DataGridAutoSelectionType = AutoSelectionType.First;
                 this.AutoScrollData = false;
             }
             else
             {
                 MessengerInstance = messengerInstance;
-                this.DataGridAutoSelectionType = AutoSelectionType.SelectLast;
+                this.DataGridAutoSelectionType = AutoSelectionType.Last;
                 this.AutoScrollData = true;
             }
 
@@ -793,14 +793,14 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                 var amount = this.headers.Count((h) => (h.Value.Key == message.Header.Value.Key));
                 if (amount == 0)
                 {
-                    this.headers.Add(message.Header);
+                    this.headers.Add((IdentDataSource<WRHeader>)message.Header);
                 }
 
                 if (!isLoadingHeaders && message.Result != null)
                 {
                     lock (resultsSyncRoot)
                     {
-                        this.results.Add(message.Result);
+                        this.results.Add((IdentDataSource<WrResultCalculated>)message.Result);
                         FillFilterSources();
                     }
 

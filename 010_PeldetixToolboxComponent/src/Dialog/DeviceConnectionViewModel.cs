@@ -18,7 +18,6 @@ namespace Peldetix.Toolbox.Component.Dialog
     using Peldetix.Device.Driver.Helpers;
     using Peldetix.Device.Driver.InformationHandling;
     using Peldetix.Toolbox.Library.Common;
-    using Peldetix.Toolbox.Library.LoggingUtilities;
     using Peldetix.Toolbox.Library.MessageHandling;
     using Peldetix.Toolbox.Library.USB;
 

@@ -6,6 +6,7 @@ using Peldetix.Toolbox.Library.Common;
 using Peldetix.Toolbox.Library.Helpers;
 using Peldetix.Toolbox.Library.MVVM;
 using Peldetix.Toolbox.Library.MVVM.Extended;
+using CommonMessages = Peldetix.Toolbox.Library.MVVM.CommonMessages;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.IO;

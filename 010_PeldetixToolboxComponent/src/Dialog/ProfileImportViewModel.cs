@@ -13,7 +13,6 @@ namespace Peldetix.Toolbox.Component.Dialog
     using Peldetix.Toolbox.Library.Helpers;
     using Peldetix.Toolbox.Library.MessageHandling;
     using Peldetix.Toolbox.Library.MVVM.Extended;
-    using Peldetix.Toolbox.Library.MVVM.Services;
     using System;
     using System.Collections.ObjectModel;
     using System.Globalization;
@@ -633,30 +632,30 @@ namespace Peldetix.Toolbox.Component.Dialog
 
         /// <summary>
         /// Detects the measurement type from the first header element found, checked in this order:
-        /// TR, WR, CT, CAPO. Unknown or missing headers fall back to RatioMeter. Assumes a check
+        /// TR, WR, CT, CAPO. Unknown or missing headers fall back to TurnRatio. Assumes a check
         /// has been selected so xmlMeasurementDataSource is loaded.
         /// </summary>
         private DataAdapter.DeviceType GetSelectedTrafoCheckType()
         {
             if (this.xmlMeasurementDataSource.Root?.Element("TRHeader") != null)
             {
-                return DataAdapter.DeviceType.RatioMeter;
+                return DataAdapter.DeviceType.TurnRatio;
             }
             else if (this.xmlMeasurementDataSource.Root?.Element("WRHeader") != null)
             {
-                return DataAdapter.DeviceType.WindingResistanceMeter;
+                return DataAdapter.DeviceType.WindingResistance;
             }
             else if (this.xmlMeasurementDataSource.Root?.Element("CTHeader") != null)
             {
-                return DataAdapter.DeviceType.TransformerCheck;
+                return DataAdapter.DeviceType.CTT;
             }
             else if (this.xmlMeasurementDataSource.Root?.Element("CAPOHeader") != null)
             {
-                return DataAdapter.DeviceType.OLTCWaveMonitor;
+                return DataAdapter.DeviceType.CAPO;
             }
             else
             {
-                return DataAdapter.DeviceType.RatioMeter;
+                return DataAdapter.DeviceType.TurnRatio;
             }
         }
 
@@ -673,7 +672,7 @@ namespace Peldetix.Toolbox.Component.Dialog
             {
                 var sourceProfile = await this.GetTempProfileObjectAsync();
 
-                var isCapoHeader = this.GetSelectedTrafoCheckType() == DataAdapter.DeviceType.OLTCWaveMonitor;
+                var isCapoHeader = this.GetSelectedTrafoCheckType() == DataAdapter.DeviceType.CAPO;
 
                 var filteredProfiles = await ProfileDataHandler.FindCompatibleProfilesAsync(
                     sourceProfile,

@@ -3,19 +3,11 @@ using log4net;
 using Microsoft.Win32;
 using Peldetix.Toolbox.Database.Entities;
 using Peldetix.Toolbox.Extensibility;
-using Peldetix.Toolbox.Messages.Chart;
-using Peldetix.Toolbox.Model;
-using Peldetix.Toolbox.Model.Data.Common;
-using Peldetix.Toolbox.Model.Data.MeasurementComponents.Graph;
-using Peldetix.Toolbox.Model.Data.Trafocheck;
-using Peldetix.Toolbox.Model.Factory;
-using Peldetix.Toolbox.ViewModels.Dialog;
 using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using static Peldetix.Toolbox.Model.UIManagerEx;
 
 namespace Peldetix.Toolbox.Component.Dialog
 {

@@ -2,6 +2,7 @@ using System.IO;
 using SAPBusinessObjects.WPF.Viewer;
 using System;
 using System.Windows;
+using System.Windows.Threading;
 using System.Reflection;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
@@ -202,9 +203,12 @@ namespace Peldetix.Toolbox.DataExport.Helpers
                             hwnd.Owner = Application.Current.MainWindow;
                             hwnd.Show();
 
-                            // This blocks the calling thread until Loaded fires. If it is the UI
-                            // thread, Loaded cannot fire and the wait never returns.
-                            frr.WaitOne();
+                            // Waits until Loaded fires; the dispatcher keeps running meanwhile,
+                            // so Loaded can fire when this runs on the UI thread.
+                            while (!frr.WaitOne(0))
+                            {
+                                Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.Background, new Action(() => { }));
+                            }
                         }
                         finally
                         {

@@ -76,7 +76,7 @@ namespace Peldetix.Toolbox.DataExport.ViewModel
                 var row = target.CAPOHeader.NewCAPOHeaderRow();
 
                 // A header without inductive results still gets a row with no measured values.
-                foreach (var result in header.CheckResultData.Where(x=>x.IsInductive))
+                foreach (var result in header.CheckResultData.Where(x=>x.IsInductive).SelectMany(CapoReportResult.FromResult))
                 {
                     
 

@@ -14,7 +14,6 @@ using Peldetix.Toolbox.DataExport.Reporting;
 
 using log4net;
 using Peldetix.Device.Driver.CTxx.Format;
-using Peldetix.Toolbox.DataExport.Filtering;
 
 namespace Peldetix.Toolbox.DataExport.ViewModel
 {

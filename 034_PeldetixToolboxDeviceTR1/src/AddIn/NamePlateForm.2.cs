@@ -14,7 +14,6 @@ using Peldetix.Toolbox.Library;
 using Peldetix.Toolbox.Device.TR1 ;
 
 using Peldetix.Toolbox.Library.Driver;
-using Peldetix.Toolbox.Library.Message;
 
 
 // Never forget, your namespace must be free to have only resources

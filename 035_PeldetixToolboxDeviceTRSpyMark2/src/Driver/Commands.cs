@@ -1,9 +1,6 @@
 using Peldetix.Toolbox.Device.TRSpyMark2.Driver;
 using Peldetix.Toolbox.Library;
 using Peldetix.Toolbox.Library.AddIn;
-using Peldetix.Toolbox.Library.AddIn.IO;
-using Peldetix.Toolbox.Library.Helper;
-using Peldetix.Toolbox.Library.Logging;
 using System.Windows.Forms;
 
 namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver

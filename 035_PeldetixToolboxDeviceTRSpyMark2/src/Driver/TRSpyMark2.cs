@@ -18,7 +18,7 @@ using Peldetix.Toolbox.Library.Driver;
 using Peldetix.Toolbox.Library.Driver.DriverEventHandling;
 using Peldetix.Toolbox.Library.Driver.ExceptionHandling;
 using Peldetix.Toolbox.Library.MessageHandling;
-using static DriverParams;
+using static Peldetix.Toolbox.Device.TRSpyMark2.Driver.DriverParams;
 
 namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
 {
@@ -419,8 +419,9 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
                         ConfigureSerialPort(SerialPort);
                         _port.Open();
 
-                        // Stream rausputzen
-                        _port.ReadExisting();
+                        // Stream rausputzen (unter Mono wirft ReadExisting ohne wartende Daten eine TimeoutException)
+                        if (_port.BytesToRead > 0)
+                            _port.ReadExisting();
                         // The first handshake commands may fail while the instrument is still
                         // switching to remote mode. OnCommunicationError is therefore suppressed
                         // until the terminator has been set.
@@ -821,7 +822,8 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
                 }
 
                 // Evt.Störungen im Datenstrom auslesen, um ihn freizubekommen
-                _port.ReadExisting();
+                if (_port.BytesToRead > 0)
+                    _port.ReadExisting();
             }
             catch (Exception e)
             {

@@ -4,8 +4,9 @@ using System.IO.Ports;
 namespace Peldetix.Toolbox.Library.Communication
 {
    /// <summary>
-   /// Serial port of the add-in drivers: one command line out, one answer line back, with the
-   /// line end the driver sets in NewLine. Errors are kept in LastException instead of thrown.
+   /// Serial port of the add-in drivers: one command line out, the answer back, with the line end
+   /// the driver sets in NewLine. An answer of several lines (a stored measurement block) is read
+   /// as long as lines follow. Errors are kept in LastException instead of thrown.
    /// </summary>
    public class Serial : SerialPort, ICommunication
    {
@@ -70,7 +71,10 @@ namespace Peldetix.Toolbox.Library.Communication
          {
             this.DiscardInBuffer();
             this.WriteLine(message);
-            return this.ReadLine();
+            string answer = this.ReadLine();
+            while (LineFollows())
+               answer += this.NewLine + this.ReadLine();
+            return answer.TrimEnd('\r', '\n');
          }
          catch (Exception ex)
          {
@@ -79,5 +83,21 @@ namespace Peldetix.Toolbox.Library.Communication
             return string.Empty;
          }
       }
+
+      /// <summary>
+      /// True when more of the answer arrives within FollowUpMilliseconds.
+      /// </summary>
+      private bool LineFollows()
+      {
+         for (int waited = 0; this.BytesToRead == 0; waited += 10)
+         {
+            if (waited >= FollowUpMilliseconds)
+               return false;
+            System.Threading.Thread.Sleep(10);
+         }
+         return true;
+      }
+
+      private const int FollowUpMilliseconds = 100;
    }
 }

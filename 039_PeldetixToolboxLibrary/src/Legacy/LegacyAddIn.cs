@@ -29,7 +29,12 @@ namespace Peldetix.Toolbox.Library.Legacy {
 		/// </summary>
 		public bool Available {
 			get {
-				return Type.GetTypeFromProgID(_strProgID) != null;
+				// Mono kennt kein COM: GetTypeFromProgID wirft dort NotImplementedException.
+				try {
+					return Type.GetTypeFromProgID(_strProgID) != null;
+				} catch (NotImplementedException) {
+					return false;
+				}
 			}
 		}
 

@@ -1,4 +1,4 @@
-using LevenbergMarquardt;
+using static LevenbergMarquardt;
 
 namespace Peldetix.Toolbox.Graphics.Common.HRT
 {

@@ -5,9 +5,9 @@ namespace Peldetix.Toolbox.Grahics.Common
         /// <summary>
         /// Identifier strings for turn-ratio chart views.
         /// </summary>
-        public const string PHASE = "Phase";
+        public const string Phase = "Phase";
 
-        public const string TAP_1 = "Tap Prim";
-        public const string TAP_2 = "Tap Sec";
+        public const string Tap_Prim = "Tap Prim";
+        public const string Tap_Sec = "Tap Sec";
     }
 }
