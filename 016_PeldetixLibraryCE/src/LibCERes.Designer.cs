@@ -1,4 +1,4 @@
-namespace Peldetix.Library.CE {
+namespace Peldetix.Library.CE.Res {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
@@ -9,7 +9,7 @@ namespace Peldetix.Library.CE {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class LibCERes {
+    public class LibCERes {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
@@ -23,10 +23,10 @@ namespace Peldetix.Library.CE {
         ///   Returns the cached ResourceManager instance used by this class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Resources.ResourceManager ResourceManager {
+        public static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Peldetix.Library.CE.LibCERes", typeof(LibCERes).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Peldetix.Library.CE.Res.LibCERes", typeof(LibCERes).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
@@ -38,7 +38,7 @@ namespace Peldetix.Library.CE {
         ///   resource lookups using this strongly typed resource class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Globalization.CultureInfo Culture {
+        public static global::System.Globalization.CultureInfo Culture {
             get {
                 return resourceCulture;
             }
@@ -48,9 +48,459 @@ namespace Peldetix.Library.CE {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Clear.
+        /// </summary>
+        public static string AddLic_CommandClear {
+            get {
+                return ResourceManager.GetString("AddLic_CommandClear", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete.
+        /// </summary>
+        public static string AddLic_CommandDelete {
+            get {
+                return ResourceManager.GetString("AddLic_CommandDelete", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Full license activated: {0}.
+        /// </summary>
+        public static string AddLic_FullLicensActivated {
+            get {
+                return ResourceManager.GetString("AddLic_FullLicensActivated", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Invalid license key.
+        /// </summary>
+        public static string AddLic_InvalidKey {
+            get {
+                return ResourceManager.GetString("AddLic_InvalidKey", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to License key already used.
+        /// </summary>
+        public static string AddLic_KeyAlreadyUsed {
+            get {
+                return ResourceManager.GetString("AddLic_KeyAlreadyUsed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to License extended by {0} days: {1}.
+        /// </summary>
+        public static string AddLic_LicenseExtended {
+            get {
+                return ResourceManager.GetString("AddLic_LicenseExtended", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Option not available.
+        /// </summary>
+        public static string AddLic_OptionNotAvailable {
+            get {
+                return ResourceManager.GetString("AddLic_OptionNotAvailable", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Add License.
+        /// </summary>
+        public static string AddLic_Title {
+            get {
+                return ResourceManager.GetString("AddLic_Title", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Touchscreen calibration failed.
+        /// </summary>
+        public static string Debug_CalibrateTouchscreenFailedText {
+            get {
+                return ResourceManager.GetString("Debug_CalibrateTouchscreenFailedText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Calibrate Touchscreen.
+        /// </summary>
+        public static string Debug_CalibrateTouchscreenFailedTitle {
+            get {
+                return ResourceManager.GetString("Debug_CalibrateTouchscreenFailedTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cleaning the update directory.
+        /// </summary>
+        public static string FirmwareUpdate_CleanUpdateDirectory {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_CleanUpdateDirectory", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please connect the USB stick with the firmware update.
+        /// </summary>
+        public static string FirmwareUpdate_ConnectUSBKey {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_ConnectUSBKey", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connect USB Stick.
+        /// </summary>
+        public static string FirmwareUpdate_ConnectUSBKeyTitle {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_ConnectUSBKeyTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Copying the update file.
+        /// </summary>
+        public static string FirmwareUpdate_CopyUpdateFile {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_CopyUpdateFile", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error creating the directory {0}.
+        /// </summary>
+        public static string FirmwareUpdate_DirectoryError {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_DirectoryError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Firmware Update Error.
+        /// </summary>
+        public static string FirmwareUpdate_ErrorTitle {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_ErrorTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Extracting the files.
+        /// </summary>
+        public static string FirmwareUpdate_ExtractFiles {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_ExtractFiles", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error copying the update file.
+        /// </summary>
+        public static string FirmwareUpdate_FileCopyError {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_FileCopyError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error deleting the files in {0}.
+        /// </summary>
+        public static string FirmwareUpdate_FileDeleteError {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_FileDeleteError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error extracting the update file.
+        /// </summary>
+        public static string FirmwareUpdate_FileExtractError {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_FileExtractError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The firmware {0} does not support this hardware (installed: {1}).
+        /// </summary>
+        public static string FirmwareUpdate_HardwareNotSupported {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_HardwareNotSupported", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Installing the loader.
+        /// </summary>
+        public static string FirmwareUpdate_InstallLoader {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_InstallLoader", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error installing the loader.
+        /// </summary>
+        public static string FirmwareUpdate_LoaderInstallError {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_LoaderInstallError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error registering the loader.
+        /// </summary>
+        public static string FirmwareUpdate_LoaderRegisterError {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_LoaderRegisterError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No firmware update found on the USB stick.
+        /// </summary>
+        public static string FirmwareUpdate_NoUpdateFound {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_NoUpdateFound", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No Update.
+        /// </summary>
+        public static string FirmwareUpdate_NoUpdateFoundTitle {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_NoUpdateFoundTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Rebooting the system.
+        /// </summary>
+        public static string FirmwareUpdate_RebootSystem {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_RebootSystem", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Setting the SD card wait flag.
+        /// </summary>
+        public static string FirmwareUpdate_SDWaitFlag {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_SDWaitFlag", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Firmware Update.
+        /// </summary>
+        public static string FirmwareUpdate_Title {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_Title", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error accessing the USB stick.
+        /// </summary>
+        public static string FirmwareUpdate_USBKeyAccessError {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_USBKeyAccessError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The firmware {0} is older than the installed firmware {1}. Install anyway?.
+        /// </summary>
+        public static string FirmwareUpdate_WarningOlderVersion {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_WarningOlderVersion", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Older Firmware.
+        /// </summary>
+        public static string FirmwareUpdate_WarningOlderVersionTitle {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_WarningOlderVersionTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error deleting the temporary zip file.
+        /// </summary>
+        public static string FirmwareUpdate_ZipFileDeleteError {
+            get {
+                return ResourceManager.GetString("FirmwareUpdate_ZipFileDeleteError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} days left.
+        /// </summary>
+        public static string LicMgr_DaysLeft {
+            get {
+                return ResourceManager.GetString("LicMgr_DaysLeft", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Expired.
+        /// </summary>
+        public static string LicMgr_Expired {
+            get {
+                return ResourceManager.GetString("LicMgr_Expired", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Full license.
+        /// </summary>
+        public static string LicMgr_FullLicense {
+            get {
+                return ResourceManager.GetString("LicMgr_FullLicense", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SN: .
+        /// </summary>
+        public static string LicMgr_SerialNumber {
+            get {
+                return ResourceManager.GetString("LicMgr_SerialNumber", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to License Manager.
+        /// </summary>
+        public static string LicMgr_Title {
+            get {
+                return ResourceManager.GetString("LicMgr_Title", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Enter New License Key.
+        /// </summary>
+        public static string LicMgr_btnAdd {
+            get {
+                return ResourceManager.GetString("LicMgr_btnAdd", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to License.
+        /// </summary>
+        public static string LicMgr_colLicense {
+            get {
+                return ResourceManager.GetString("LicMgr_colLicense", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Status.
+        /// </summary>
+        public static string LicMgr_colStatus {
+            get {
+                return ResourceManager.GetString("LicMgr_colStatus", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Abort.
+        /// </summary>
+        public static string MB_btnAbort {
+            get {
+                return ResourceManager.GetString("MB_btnAbort", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cancel.
+        /// </summary>
+        public static string MB_btnCancel {
+            get {
+                return ResourceManager.GetString("MB_btnCancel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Check.
+        /// </summary>
+        public static string MB_btnCheck {
+            get {
+                return ResourceManager.GetString("MB_btnCheck", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Clear.
+        /// </summary>
+        public static string MB_btnClear {
+            get {
+                return ResourceManager.GetString("MB_btnClear", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Close.
+        /// </summary>
+        public static string MB_btnClose {
+            get {
+                return ResourceManager.GetString("MB_btnClose", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Ignore.
+        /// </summary>
+        public static string MB_btnIgnore {
+            get {
+                return ResourceManager.GetString("MB_btnIgnore", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Info.
+        /// </summary>
+        public static string MB_btnInfo {
+            get {
+                return ResourceManager.GetString("MB_btnInfo", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Install.
+        /// </summary>
+        public static string MB_btnInstall {
+            get {
+                return ResourceManager.GetString("MB_btnInstall", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No.
+        /// </summary>
+        public static string MB_btnNo {
+            get {
+                return ResourceManager.GetString("MB_btnNo", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to OK.
         /// </summary>
-        internal static string MB_btnOK {
+        public static string MB_btnOK {
             get {
                 return ResourceManager.GetString("MB_btnOK", resourceCulture);
             }
@@ -59,25 +509,187 @@ namespace Peldetix.Library.CE {
         /// <summary>
         ///   Looks up a localized string similar to Print.
         /// </summary>
-        internal static string MB_btnPrint {
+        public static string MB_btnPrint {
             get {
                 return ResourceManager.GetString("MB_btnPrint", resourceCulture);
             }
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Refresh.
+        /// </summary>
+        public static string MB_btnRefresh {
+            get {
+                return ResourceManager.GetString("MB_btnRefresh", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Retry.
+        /// </summary>
+        public static string MB_btnRetry {
+            get {
+                return ResourceManager.GetString("MB_btnRetry", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Save to USB.
         /// </summary>
-        internal static string MB_btnSaveUSB {
+        public static string MB_btnSaveUSB {
             get {
                 return ResourceManager.GetString("MB_btnSaveUSB", resourceCulture);
             }
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Set.
+        /// </summary>
+        public static string MB_btnSet {
+            get {
+                return ResourceManager.GetString("MB_btnSet", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Test Page.
+        /// </summary>
+        public static string MB_btnTestPage {
+            get {
+                return ResourceManager.GetString("MB_btnTestPage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Yes.
+        /// </summary>
+        public static string MB_btnYes {
+            get {
+                return ResourceManager.GetString("MB_btnYes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Emulation.
+        /// </summary>
+        public static string PrtUsb_PrinterEmul {
+            get {
+                return ResourceManager.GetString("PrtUsb_PrinterEmul", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Printer.
+        /// </summary>
+        public static string PrtUsb_Printername {
+            get {
+                return ResourceManager.GetString("PrtUsb_Printername", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to USB Printer.
+        /// </summary>
+        public static string PrtUsb_Title {
+            get {
+                return ResourceManager.GetString("PrtUsb_Title", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to USB Printer.
+        /// </summary>
+        public static string PrtUsb_USBPrinter {
+            get {
+                return ResourceManager.GetString("PrtUsb_USBPrinter", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to negative.
+        /// </summary>
+        public static string SIPNumeric_Negative {
+            get {
+                return ResourceManager.GetString("SIPNumeric_Negative", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please enter a number.
+        /// </summary>
+        public static string SIPNumeric_NoFloat {
+            get {
+                return ResourceManager.GetString("SIPNumeric_NoFloat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please enter a whole number.
+        /// </summary>
+        public static string SIPNumeric_NoInt {
+            get {
+                return ResourceManager.GetString("SIPNumeric_NoInt", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The value must be between {0} and {1}.
+        /// </summary>
+        public static string SIPNumeric_OutOfRangeError {
+            get {
+                return ResourceManager.GetString("SIPNumeric_OutOfRangeError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to positive.
+        /// </summary>
+        public static string SIPNumeric_Positive {
+            get {
+                return ResourceManager.GetString("SIPNumeric_Positive", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The value must be {0}.
+        /// </summary>
+        public static string SIPNumeric_PositiveNegativeError {
+            get {
+                return ResourceManager.GetString("SIPNumeric_PositiveNegativeError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Language.
+        /// </summary>
+        public static string Setup_Language_Title {
+            get {
+                return ResourceManager.GetString("Setup_Language_Title", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to USB printer available.
+        /// </summary>
+        public static string Setup_USBPrinter_Available {
+            get {
+                return ResourceManager.GetString("Setup_USBPrinter_Available", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to USB printer not available.
+        /// </summary>
+        public static string Setup_USBPrinter_NotAvailable {
+            get {
+                return ResourceManager.GetString("Setup_USBPrinter_NotAvailable", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Error!.
         /// </summary>
-        internal static string Status_Error {
+        public static string Status_Error {
             get {
                 return ResourceManager.GetString("Status_Error", resourceCulture);
             }
@@ -86,16 +698,304 @@ namespace Peldetix.Library.CE {
         /// <summary>
         ///   Looks up a localized string similar to OK!.
         /// </summary>
-        internal static string Status_OK {
+        public static string Status_OK {
             get {
                 return ResourceManager.GetString("Status_OK", resourceCulture);
             }
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Blue.
+        /// </summary>
+        public static string SysColor_Blue {
+            get {
+                return ResourceManager.GetString("SysColor_Blue", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Green.
+        /// </summary>
+        public static string SysColor_Green {
+            get {
+                return ResourceManager.GetString("SysColor_Green", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Red.
+        /// </summary>
+        public static string SysColor_Red {
+            get {
+                return ResourceManager.GetString("SysColor_Red", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Palette.
+        /// </summary>
+        public static string SysColor_TabPalette {
+            get {
+                return ResourceManager.GetString("SysColor_TabPalette", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to User Defined.
+        /// </summary>
+        public static string SysColor_TabUserDefined {
+            get {
+                return ResourceManager.GetString("SysColor_TabUserDefined", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Color.
+        /// </summary>
+        public static string SysColor_Titel {
+            get {
+                return ResourceManager.GetString("SysColor_Titel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Date.
+        /// </summary>
+        public static string SysTime_Date {
+            get {
+                return ResourceManager.GetString("SysTime_Date", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Format.
+        /// </summary>
+        public static string SysTime_Format {
+            get {
+                return ResourceManager.GetString("SysTime_Format", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Time.
+        /// </summary>
+        public static string SysTime_Time {
+            get {
+                return ResourceManager.GetString("SysTime_Time", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Date / Time.
+        /// </summary>
+        public static string SysTime_Title {
+            get {
+                return ResourceManager.GetString("SysTime_Title", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error setting ActiveSync auto connect to {0}.
+        /// </summary>
+        public static string SystemCheck_ActiveSyncSetError {
+            get {
+                return ResourceManager.GetString("SystemCheck_ActiveSyncSetError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ActiveSync.
+        /// </summary>
+        public static string SystemCheck_ActiveSyncSetErrorTitle {
+            get {
+                return ResourceManager.GetString("SystemCheck_ActiveSyncSetErrorTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error setting the digital IO value {0}.
+        /// </summary>
+        public static string SystemCheck_DigitalIOSetError {
+            get {
+                return ResourceManager.GetString("SystemCheck_DigitalIOSetError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Digital IO.
+        /// </summary>
+        public static string SystemCheck_DigitalIOSetErrorTitle {
+            get {
+                return ResourceManager.GetString("SystemCheck_DigitalIOSetErrorTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error setting the explorer value {0}.
+        /// </summary>
+        public static string SystemCheck_ExplorerSetError {
+            get {
+                return ResourceManager.GetString("SystemCheck_ExplorerSetError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Explorer.
+        /// </summary>
+        public static string SystemCheck_ExplorerSetErrorTitle {
+            get {
+                return ResourceManager.GetString("SystemCheck_ExplorerSetErrorTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The data memory is almost full. Please delete measurements.
+        /// </summary>
+        public static string SystemCheck_NoMemory {
+            get {
+                return ResourceManager.GetString("SystemCheck_NoMemory", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Memory.
+        /// </summary>
+        public static string SystemCheck_NoMemoryTitle {
+            get {
+                return ResourceManager.GetString("SystemCheck_NoMemoryTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error deleting the registry key {0}.
+        /// </summary>
+        public static string SystemCheck_RegistryKeyDeleteError {
+            get {
+                return ResourceManager.GetString("SystemCheck_RegistryKeyDeleteError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Registry.
+        /// </summary>
+        public static string SystemCheck_RegistryKeyDeleteErrorTitle {
+            get {
+                return ResourceManager.GetString("SystemCheck_RegistryKeyDeleteErrorTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error deleting the desktop symbol {0}.
+        /// </summary>
+        public static string SystemCheck_RegistryKeyExplorerDesktopSetError {
+            get {
+                return ResourceManager.GetString("SystemCheck_RegistryKeyExplorerDesktopSetError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Desktop.
+        /// </summary>
+        public static string SystemCheck_RegistryKeyExplorerDesktopSetErrorTitle {
+            get {
+                return ResourceManager.GetString("SystemCheck_RegistryKeyExplorerDesktopSetErrorTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The system configuration has changed. The system will restart.
+        /// </summary>
+        public static string SystemCheck_SystemConfigurationHasChanged {
+            get {
+                return ResourceManager.GetString("SystemCheck_SystemConfigurationHasChanged", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to System Configuration.
+        /// </summary>
+        public static string SystemCheck_SystemConfigurationHasChangedTitle {
+            get {
+                return ResourceManager.GetString("SystemCheck_SystemConfigurationHasChangedTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error setting the taskbar to auto hide.
+        /// </summary>
+        public static string SystemCheck_TaskbarSetError {
+            get {
+                return ResourceManager.GetString("SystemCheck_TaskbarSetError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Taskbar.
+        /// </summary>
+        public static string SystemCheck_TaskbarSetErrorTitle {
+            get {
+                return ResourceManager.GetString("SystemCheck_TaskbarSetErrorTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error creating the USB printer driver.
+        /// </summary>
+        public static string SystemCheck_USBPRNCreateError {
+            get {
+                return ResourceManager.GetString("SystemCheck_USBPRNCreateError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to USB Driver.
+        /// </summary>
+        public static string SystemCheck_USBPRNCreateErrorTitle {
+            get {
+                return ResourceManager.GetString("SystemCheck_USBPRNCreateErrorTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error creating the USB function driver.
+        /// </summary>
+        public static string SystemCheck_USBSer1 {
+            get {
+                return ResourceManager.GetString("SystemCheck_USBSer1", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error creating the USB serial class driver.
+        /// </summary>
+        public static string SystemCheck_USBSer2 {
+            get {
+                return ResourceManager.GetString("SystemCheck_USBSer2", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error writing the wallpaper.
+        /// </summary>
+        public static string SystemCheck_WallpaperDeleteError {
+            get {
+                return ResourceManager.GetString("SystemCheck_WallpaperDeleteError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Wallpaper.
+        /// </summary>
+        public static string SystemCheck_WallpaperDeleteErrorTitle {
+            get {
+                return ResourceManager.GetString("SystemCheck_WallpaperDeleteErrorTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to ! Error !.
         /// </summary>
-        internal static string USBKey_Error {
+        public static string USBKey_Error {
             get {
                 return ResourceManager.GetString("USBKey_Error", resourceCulture);
             }
@@ -104,7 +1004,7 @@ namespace Peldetix.Library.CE {
         /// <summary>
         ///   Looks up a localized string similar to USB connector not available.
         /// </summary>
-        internal static string USBKey_NotAvaiable {
+        public static string USBKey_NotAvaiable {
             get {
                 return ResourceManager.GetString("USBKey_NotAvaiable", resourceCulture);
             }
@@ -113,7 +1013,7 @@ namespace Peldetix.Library.CE {
         /// <summary>
         ///   Looks up a localized string similar to Save successfull to.
         /// </summary>
-        internal static string USBKey_SaveSuccess {
+        public static string USBKey_SaveSuccess {
             get {
                 return ResourceManager.GetString("USBKey_SaveSuccess", resourceCulture);
             }
@@ -122,7 +1022,7 @@ namespace Peldetix.Library.CE {
         /// <summary>
         ///   Looks up a localized string similar to Error writing to USB connector.
         /// </summary>
-        internal static string USBKey_WriteError {
+        public static string USBKey_WriteError {
             get {
                 return ResourceManager.GetString("USBKey_WriteError", resourceCulture);
             }

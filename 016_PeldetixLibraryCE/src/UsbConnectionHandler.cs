@@ -31,6 +31,14 @@ namespace Peldetix.Library.CE
         // registry related
         private const string REG_CONFIG_PATH = @"Peldetix GmbH\USB Socket";
         private const string REG_HOST_TCP_PORT = "HostPort";
+        /// <summary>
+        /// Wert mit der Adresse des Hosts; fehlt er, gilt DefaultHostAddress.
+        /// </summary>
+        public const string REG_HOST_ADDRESS = "HostAddress";
+        /// <summary>
+        /// Adresse des Hosts am anderen Ende des USB-Kabels (RNDIS).
+        /// </summary>
+        public const string DefaultHostAddress = "192.168.55.100";
         #endregion
 
         private TcpClient _tcpClient;
@@ -106,6 +114,8 @@ namespace Peldetix.Library.CE
         {
             int regKey = Registry.OpenKey(Registry.RootKey.HKEY_CURRENT_USER, REG_CONFIG_PATH);
             int port = Registry.QueryValueInteger(regKey, REG_HOST_TCP_PORT);
+            IPAddress address = HostAddress(Registry.QueryValueString(regKey, REG_HOST_ADDRESS));
+            Registry.CloseKey(ref regKey);
             try
             {
                 if (_tcpClient != null)
@@ -116,20 +126,27 @@ namespace Peldetix.Library.CE
             catch
             {   // no further action required
             }
-            _tcpClient = new TcpClient(port);
+            _tcpClient = new TcpClient(address, port);
             _tcpClient.HandleMessage += new TcpClient.HandleMessageDelegate(TcpClient_HandleMessage);
         }
         #endregion
+
+        /// <summary>
+        /// Adresse aus der Einstellung; leer oder ungültig gilt DefaultHostAddress.
+        /// </summary>
+        internal static IPAddress HostAddress(string setting)
+        {
+            IPAddress ip;
+            if (!string.IsNullOrEmpty(setting) && IPAddress.TryParse(setting.Trim(), out ip))
+                return ip;
+            return IPAddress.Parse(DefaultHostAddress);
+        }
 
         /// <summary>
         /// Provides TCP client connectivity.
         /// </summary>
         private class TcpClient : IDisposable
         {
-            /// <summary>
-            /// IP address of the connection in the USB cable
-            /// </summary>
-            private readonly IPAddress IP_ADDRESS = IPAddress.Parse("192.168.55.100");
             private System.Net.Sockets.TcpClient _client;
             private System.Threading.Thread _receiveThread;
             private System.Net.Sockets.Socket _host;
@@ -149,12 +166,12 @@ namespace Peldetix.Library.CE
             /// Initializes a new instance of the <see cref="TcpClient"/> class.
             /// </summary>
             /// <param name="port">The port.</param>
-            public TcpClient(int port)
+            public TcpClient(IPAddress address, int port)
             {
                 try
                 {
                     _client = new System.Net.Sockets.TcpClient();
-                    _client.Connect(IP_ADDRESS, port);
+                    _client.Connect(address, port);
                     _host = _client.Client;
                     _receiveThread = new System.Threading.Thread(ReceiveThreadProc);
                     _receiveThread.Name = "ReceiveThreadProc()";

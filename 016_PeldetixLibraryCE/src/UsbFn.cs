@@ -45,9 +45,22 @@ namespace Peldetix.Library.CE
         /// </summary>
         private int ComPortUSB=4;
 
+        private IBaseBoard iboard;
+
         public UsbFn(BaseBoard board, int ProductId)
         {
             this.board = board;
+            this.ComPortUSB = board.ComPortUSBSerial;
+            this.ProcuctId = ProductId;
+        }
+
+        /// <summary>
+        /// Wie oben für ein Board, das die Firmware über ihr IBoard (IBaseBoard) kennt.
+        /// </summary>
+        public UsbFn(IBaseBoard board, int ProductId)
+        {
+            this.board = board as BaseBoard;
+            this.iboard = board;
             this.ComPortUSB = board.ComPortUSBSerial;
             this.ProcuctId = ProductId;
         }
@@ -111,7 +124,10 @@ namespace Peldetix.Library.CE
                 _rk.Close();
             }
 
-           board.SetRegistry4ActiveSync(bActivated, ProductName, ComPortUSB, ProcuctId);
+           if (iboard != null)
+               iboard.SetRegistry4ActiveSync(bActivated, ProductName, ComPortUSB, ProcuctId);
+           else
+               board.SetRegistry4ActiveSync(bActivated, ProductName, ComPortUSB, ProcuctId);
         }
     }
 }

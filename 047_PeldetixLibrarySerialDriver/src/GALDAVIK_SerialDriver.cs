@@ -45,10 +45,10 @@ namespace Peldetix.Library.SerialDriver
         public const byte cGALDAVIK_timeout = GALDAVIK_Error;
         public const byte cGALDAVIK_NoAnswerWithError = GALDAVIK_NoCom;
         /// <summary>
-        /// The ESC character (27); RecData ends a reply only on bytes below 16, so it never returns
-        /// this code.
+        /// The status byte a main board (CT1) ends the reply to an executed command with: the Ok
+        /// code, as a constant for case labels (SendCommandOk's "Okay" case).
         /// </summary>
-        public const byte cGALDAVIK_ESC = 27;
+        public const byte cGALDAVIK_ESC = GALDAVIK_Ok;
 
         /// <summary>
         /// Code is the identity of a response: Equals, == and GetHashCode compare only this byte,

@@ -6,7 +6,6 @@ using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CE.Res;
 using Peldetix.Library.CE.Resources;
 using System.Drawing;
-using Peldetix.Library.CE.Drivers.BarcodeScanner.ZbarInterface;
 
 
 
@@ -32,7 +31,13 @@ namespace Peldetix.Library.CE.BaseBoards
             Dark,
             Dusk,
             Dawn,
-            Bright
+            Bright,
+
+            // Namen der Board-Klassen für dieselben Stufen
+            Off = Dark,
+            OFF = Dark,
+            ON = Bright,
+            Full = Bright
         }
         public string PathAppExe
         {
@@ -44,7 +49,12 @@ namespace Peldetix.Library.CE.BaseBoards
         {
             // CodeBase gives the path of the executing assembly, so this is the folder the library
             // was loaded from, always with a trailing backslash.
-            PathAppExe = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase) + @"\";
+            string codeBase = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
+            // Desktop frameworks give a file URI (file:///...), CE a plain path.
+            Uri uri;
+            if (Uri.TryCreate(codeBase, UriKind.Absolute, out uri) && uri.IsFile)
+                codeBase = uri.LocalPath;
+            PathAppExe = System.IO.Path.GetDirectoryName(codeBase) + @"\";
         }
 
         public virtual string PathFirmware

@@ -3,9 +3,7 @@ using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 using Microsoft.Win32;
 using Peldetix.Library.CE.Settings;
-using Peldetix.Library.CE.Data;
 using Peldetix.Library.CE.Forms;
-using Peldetix.Library.BaseClasses;
 
 namespace Peldetix.Library.CE.BaseBoards
 {
@@ -392,7 +390,7 @@ namespace Peldetix.Library.CE.BaseBoards
             get { return 4; }
         }
 
-        public override void InstallNewUSBDriver(ref bool bMissingConfig, BaseBoard.UsbFn usbfn)
+        public override void InstallNewUSBDriver(ref bool bMissingConfig, UsbFn usbfn)
         {
         }
 
@@ -457,6 +455,24 @@ namespace Peldetix.Library.CE.BaseBoards
             {
                 return @"\USB HD\";
             }
+        }
+
+        /// <summary>
+        /// Kein Tegra-T20/iMX6-Modul.
+        /// </summary>
+        public bool isT20iMX6
+        {
+            get { return false; }
+        }
+
+        public string PathUSBExportReport
+        {
+            get { return System.IO.Path.Combine(PathUSBKey, @"Peldetix\Reports"); }
+        }
+
+        public string PathUSBExportCSV
+        {
+            get { return System.IO.Path.Combine(PathUSBKey, @"Peldetix\Export"); }
         }
 
         public override void InitializeDisplay()

@@ -449,6 +449,13 @@ namespace Peldetix.Library.CE.BaseBoards
         {
         }
 
+        /// <summary>
+        /// Das NetDCU8-Board hat keinen ADS1240; der Chip-Select hat keine Wirkung.
+        /// </summary>
+        public override void SetADS1240CS(bool Active)
+        {
+        }
+
         public override void SetInterface(bool On)
         {
             SetPort(DIOInterface, On);
@@ -604,6 +611,24 @@ namespace Peldetix.Library.CE.BaseBoards
         public string PathUSBKey
         {
             get { return @"\Hard disk\"; }
+        }
+
+        /// <summary>
+        /// Kein Tegra-T20/iMX6-Modul.
+        /// </summary>
+        public bool isT20iMX6
+        {
+            get { return false; }
+        }
+
+        public string PathUSBExportReport
+        {
+            get { return System.IO.Path.Combine(PathUSBKey, @"Peldetix\Reports"); }
+        }
+
+        public string PathUSBExportCSV
+        {
+            get { return System.IO.Path.Combine(PathUSBKey, @"Peldetix\Export"); }
         }
 
         public override void Reboot(bool cold)

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Color = System.Drawing.Color;
+using Peldetix.Controls;
 
 
 namespace Peldetix.Library.CE.Controls

@@ -17,6 +17,14 @@ namespace Peldetix.Library.CE.Controls
         /// </summary>
         /// <param name="pnl">Panel for adding the buttons</param>
         /// <param name="btns">Array of buttons</param>
+        /// <summary>
+        /// Fünf Knöpfe an ihren Plätzen (null lässt einen Platz frei).
+        /// </summary>
+        public static void SetCmdButtons(Control pnl, Button b1, Button b2, Button b3, Button b4, Button b5)
+        {
+            SetCmdButtons(pnl, new Button[] { b1, b2, b3, b4, b5 });
+        }
+
         public static void SetCmdButtons(Control pnl, Button[] btns)
         {
             SetCmdButtons(pnl, btns, (string[])null);

@@ -252,6 +252,42 @@ namespace Peldetix.Library.CE.Controls
                 return;
             }
 
+            // DisableControl (z. B. die Befehlsleiste) ist gesperrt, solange die Eingabe offen ist.
+            Control disable = DisableControl;
+            bool wasEnabled = disable != null && disable.Enabled;
+            if (wasEnabled)
+                disable.Enabled = false;
+            try
+            {
+                EnterValue();
+            }
+            finally
+            {
+                if (wasEnabled)
+                    disable.Enabled = true;
+            }
+
+            base.OnClick(e);
+        }
+
+        /// <summary>
+        /// Control, das gesperrt wird, solange die Eingabe (Tastatur) offen ist; null = keines.
+        /// </summary>
+        public Control DisableControl { get; set; }
+
+        /// <summary>
+        /// Das Feld kennt keine Teilauswahl (die Eingabe ersetzt immer den ganzen Text);
+        /// SelectAll setzt den Fokus auf das Feld.
+        /// </summary>
+        public void SelectAll()
+        {
+            Focus();
+            Invalidate();
+        }
+
+        private void EnterValue()
+        {
+
             // Title kann noch von außen gesetzt werden
             String sTitle = Title;
             if (String.IsNullOrEmpty(sTitle))
@@ -323,8 +359,6 @@ namespace Peldetix.Library.CE.Controls
             {
                 TextChangedSIP(this, null);
             }
-
-            base.OnClick(e);
         }
 
         public void Activate()

@@ -11,7 +11,12 @@ namespace Peldetix.Library.CE.DeviceControl
 	/// </summary>
 	public class BoolFlagGroup
 	{
-		public enum eScanResponse { InvalidData, Error, ok };
+		/// <summary>
+		/// Ergebnis von ScanBits. ResetError (Name der CT1-Firmware) ist Error: ein Fehler-Flag
+		/// ist gesetzt und muss mit ErrorResetCode quittiert werden. None: keine Auswertung
+		/// (z. B. falsche Länge, vom Aufrufer geliefert).
+		/// </summary>
+		public enum eScanResponse { InvalidData, Error, ok, None, ResetError = Error, Ok = ok };
 
 		private uint MaskError;
 		private uint MaskWarning;
@@ -33,7 +38,7 @@ namespace Peldetix.Library.CE.DeviceControl
 				_grp = value;
 				foreach (BoolFlag bf in value)
 				{
-					if (bf.ErrCl == BoolFlag.ErrorClass.Fehler)
+					if (bf.IsErrorFlag)
 					{ MaskError |= bf.Mask; }
 					if (bf.ErrCl == BoolFlag.ErrorClass.Warnung)
 					{ MaskWarning |= bf.Mask; }
@@ -120,7 +125,7 @@ namespace Peldetix.Library.CE.DeviceControl
 			uint Code = 0;
 			foreach (BoolFlag Bit in Group)
 			{
-				if (Bit.ErrCl == BoolFlag.ErrorClass.Fehler)
+				if (Bit.IsErrorFlag)
 				{
 					if (Bit.Value)
 					{
@@ -164,7 +169,7 @@ namespace Peldetix.Library.CE.DeviceControl
 			foreach (BoolFlag Bit in Group)
 			{
 				Bit.ReadBit(DataCode);
-				if (Bit.ErrCl == BoolFlag.ErrorClass.Fehler)
+				if (Bit.IsErrorFlag)
 				{
 					ErrorFlag = ErrorFlag || Bit.Value;
 				}
@@ -183,7 +188,27 @@ namespace Peldetix.Library.CE.DeviceControl
 	{
 		public delegate void DelOnChange(BoolFlag bf);
 
-		public enum ErrorClass { NoMsg, Fehler, Warnung, Info };
+		/// <summary>
+		/// Art des Flags. NoMsg..Info geben die Schwere an. MAIN, LVR und TRAFO (CT1) geben die
+		/// Baugruppe an; dort bestimmt die Kategorie der Nachricht (TRM_pos) die Schwere.
+		/// </summary>
+		public enum ErrorClass { NoMsg, Fehler, Warnung, Info, MAIN, LVR, TRAFO };
+
+		/// <summary>
+		/// True für Fehler-Flags: Klasse Fehler, oder eine Baugruppen-Klasse (MAIN, LVR, TRAFO)
+		/// mit einer Nachricht der Kategorie Error oder Exception.
+		/// </summary>
+		public bool IsErrorFlag
+		{
+			get
+			{
+				if (ErrCl == ErrorClass.Fehler)
+					return true;
+				if (ErrCl >= ErrorClass.MAIN && TRM_pos != null)
+					return TRM_pos.Cat == DCMessage.eMessageCat.Error || TRM_pos.Cat == DCMessage.eMessageCat.Exception;
+				return false;
+			}
+		}
 
 		public ErrorClass ErrCl;
 		public DelOnChange OnChange, OnChangeSet;
@@ -256,6 +281,14 @@ namespace Peldetix.Library.CE.DeviceControl
 		{
 			TRM_pos = pos;
 			TRM_neg = neg;
+		}
+
+		/// <summary>
+		/// Flag mit einer Nachricht für beide Flanken.
+		/// </summary>
+		public BoolFlag(byte _ByteNum, byte _BitNum, string _Name, ErrorClass w, DCMessage.ErrorCode msg)
+			: this(_ByteNum, _BitNum, _Name, w, msg, msg)
+		{
 		}
 
 		public BoolFlag(byte _ByteNum, byte _BitNum, string _Name, ErrorClass w)

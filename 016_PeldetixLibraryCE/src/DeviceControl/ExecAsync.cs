@@ -28,11 +28,22 @@ namespace  Peldetix.Library.CE.DeviceControl
             Finished,
         }
 
+        /// <summary>
+        /// Antwort von GOandWAIT. Die Firmwares nennen dieselben Werte verschieden: OK, ok,
+        /// Finished und Response sind Ok (die Aufgabe wurde beendet); NoRequest ist Timeout (die
+        /// Aufgabe wurde nicht rechtzeitig angenommen und beendet).
+        /// </summary>
         public enum eResp
         {
             Ok=0,
             Error,
             Timeout,
+
+            OK = Ok,
+            ok = Ok,
+            Finished = Ok,
+            Response = Ok,
+            NoRequest = Timeout,
         }
 
         private eState State;

@@ -88,7 +88,7 @@ namespace Peldetix.Library.CE.DeviceManage
         DeviceAttachedEventHandler bv;
         DeviceAttachedEventHandler bw;
 
-        private CEDeviceNotificator()
+        public CEDeviceNotificator()
         {
 
         }

@@ -4,7 +4,6 @@ using System.Threading;
 using Peldetix.Library.CE.BaseBoards;
 using Peldetix.Library.CE.Drivers;
 using Peldetix.Library.CE.Forms;
-using Peldetix.Library.CE.TaskViewForms;
 
 namespace Peldetix.Library.CE.DeviceManage
 {

@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Text;
 using Peldetix.Library.CE.BaseBoards;
-using Peldetix.Library.CE.System;
 
 namespace Peldetix.Library.CE.Drivers
 {
@@ -480,6 +479,14 @@ namespace Peldetix.Library.CE.Drivers
 		public void LineFeed(double scale)
 		{
 			addRow(scale * printce.GetTextHeight(" "));
+		}
+
+		/// <summary>
+		/// Eine Textzeile Vorschub in der aktuellen Schrift.
+		/// </summary>
+		public void LineFeed()
+		{
+			LineFeed(1.0);
 		}
 
 		void addRow(string str)

@@ -7,7 +7,7 @@ using System.Threading;
 using Peldetix.Library.CE.BaseBoards;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CE.Settings;
-using Peldetix.Library.CE.ZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 using Peldetix.Library.CE.Res;
 
 namespace Peldetix.Library.CE.FirmwareUpdate

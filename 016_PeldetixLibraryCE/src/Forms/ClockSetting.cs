@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Peldetix.Library.CE;
-using Peldetix.Library.CE.Classes;
 using System.Resources;
 using Peldetix.Library.CE.Resources;
 

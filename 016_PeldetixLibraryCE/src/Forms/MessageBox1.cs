@@ -45,6 +45,14 @@ namespace Peldetix.Library.CE.Forms
                 return System.Windows.Forms.MessageBox.Show(text, caption);
         }
         /// <summary>
+        /// Wie die Variante mit defaultButton; der erste Knopf ist vorgewählt.
+        /// </summary>
+        public static System.Windows.Forms.DialogResult Show(string text, string caption, System.Windows.Forms.MessageBoxButtons buttons, System.Windows.Forms.MessageBoxIcon icon)
+        {
+            return Show(text, caption, buttons, icon, System.Windows.Forms.MessageBoxDefaultButton.Button1);
+        }
+
+        /// <summary>
         /// When redirected, the result is the answer the default button would give. Example: YesNo
         /// with Button2 gives No. Any combination not listed, such as Button3 on YesNo, gives OK.
         /// </summary>

@@ -218,6 +218,14 @@ namespace Peldetix.Library.CE.Forms
         }
 
         /// <summary>
+        /// OK-Meldung mit Titel.
+        /// </summary>
+        public static DialogResult Show(string Title, string Message)
+        {
+            return Show(Title, Message, MessageBoxButtons.OK);
+        }
+
+        /// <summary>
         /// Set the Button Text
         /// </summary>
         /// <param name="left"></param>

@@ -12,7 +12,7 @@ namespace Peldetix.Library.CE.Forms
 	{
 		#region private members
 
-		public enum DialogStatus { Normal, Abort };
+		public enum DialogStatus { Normal, Abort, Cancel = Abort, Break = Abort };
 
 		private DialogStatus _status = DialogStatus.Normal;
 

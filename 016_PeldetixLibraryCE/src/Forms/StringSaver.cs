@@ -78,5 +78,17 @@ namespace Peldetix.Library.CE.Forms
             }
             return strResult;
         }
+
+        /// <summary>
+        /// Meldet, dass fileName auf den USB-Stick gespeichert wurde (Ordner und Dateiname auf
+        /// getrennten Zeilen).
+        /// </summary>
+        public static void ShowMessageSuccessfullToUSB(string fileName)
+        {
+            string shown = fileName ?? string.Empty;
+            int cut = Math.Max(shown.LastIndexOf('\\'), shown.LastIndexOf('/'));
+            shown = shown.Insert(cut + 1, "\r\n");
+            MessageBox2.Show(LibCERes.Status_OK, LibCERes.USBKey_SaveSuccess + " \r\n" + shown, MessageBoxButtons.OK);
+        }
     }
 }

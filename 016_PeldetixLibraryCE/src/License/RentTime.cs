@@ -9,7 +9,7 @@ using Microsoft.Win32;
 
 
 
-namespace Peldetix.Library.CE.License
+namespace Peldetix.Library.CE.LicenseManager
 {
     public enum CheckLicenseResult
     {
@@ -21,6 +21,36 @@ namespace Peldetix.Library.CE.License
         FullLicense,
         LicenseExtended,
         OptionNotAvailable,
+
+        // Namen der Firmwares für dieselben Ergebnisse
+        eUnlocked = Ok,
+        Success = Ok,
+        Successfully = Ok,
+        ciValidRunexCode = Ok,
+        ePermanent = FullLicense,
+        SuccessFullLicense = FullLicense,
+        ValidationSuccessful = FullLicense,
+        ciFullLicense = FullLicense,
+        eExtended = LicenseExtended,
+        SuccessExtended = LicenseExtended,
+        Extended = LicenseExtended,
+        ciRenttimeExtended = LicenseExtended,
+        eNokOption = OptionNotAvailable,
+        OptionNotPurchased = OptionNotAvailable,
+        UnsupportableDevice = OptionNotAvailable,
+        ciInvalidOption = OptionNotAvailable,
+        eNokUsed = KeyAlreadyUsed,
+        RenttimeAlreadyExtended = KeyAlreadyUsed,
+        AlreadyExtended = KeyAlreadyUsed,
+        ciLicenseOutdated = KeyAlreadyUsed,
+        eNokCode = InvalidCode,
+        WrongValue = InvalidCode,
+        ValidationFailed = InvalidCode,
+        ciInvalidFormat = InvalidCode,
+        eNokSerieNo = InvalidSignature,
+        WrongBoardID = InvalidSignature,
+        WrongSerialNumber = InvalidSignature,
+        ciInvalidChecksum = InvalidSignature,
     }
 
     public abstract class RentTimeBase
@@ -179,7 +209,7 @@ namespace Peldetix.Library.CE.License
                 SaveData();
         }
 
-        protected long GetRemainingRentTime(ushort Opt)
+        protected internal long GetRemainingRentTime(ushort Opt)
         {
             if (Opt >= _RentTimeData.LastRentDays.Length)
                 return 0;
@@ -193,18 +223,39 @@ namespace Peldetix.Library.CE.License
 
         }
 
-        protected bool IsValidLicense(ushort Opt)
+        protected internal bool IsValidLicense(ushort Opt)
         {
             return IsFullLicense(Opt)
                 || GetRemainingRentTime(Opt) > 0;
         }
 
-        protected bool IsFullLicense(ushort Opt)
+        protected internal bool IsFullLicense(ushort Opt)
         {
             return (this._RentTimeData.LastRentDays[Opt]) == SIG_FULL_LIC;
         }
 
-        protected CheckLicenseResult CheckLicenseCode(ulong Din,
+        /// <summary>
+        /// Prüft einen Lizenzcode: die Zeichenkette wird als Zahl gelesen, mit der Seriennummer
+        /// des Geräts entschlüsselt und von CheckLicenseCode ausgewertet. KVer ist die eingegebene
+        /// Zahl.
+        /// </summary>
+        public CheckLicenseResult CheckLicense(string strLicenseKey, out short nCode, out short nDaysExtended, out ushort nOption, out long KVer)
+        {
+            return CheckLicense(strLicenseKey, SerialNumber, out nCode, out nDaysExtended, out nOption, out KVer);
+        }
+
+        /// <summary>
+        /// Wie CheckLicense, mit der angegebenen Seriennummer als Schlüssel.
+        /// </summary>
+        public CheckLicenseResult CheckLicense(string strLicenseKey, string strSerialNumber, out short nCode, out short nDaysExtended, out ushort nOption, out long KVer)
+        {
+            Encoding encoding = new Encoding();
+            KVer = encoding.NumberFromString(strLicenseKey ?? string.Empty);
+            long code = encoding.Entschl_28Bit_Key(KVer, strSerialNumber ?? string.Empty);
+            return CheckLicenseCode((ulong)code, out nCode, out nDaysExtended, out nOption);
+        }
+
+        protected virtual CheckLicenseResult CheckLicenseCode(ulong Din,
             out short nCode,
             out short nDaysExtended,
             out ushort nOption)
@@ -305,26 +356,111 @@ namespace Peldetix.Library.CE.License
         }
         #endregion
 
+        #region Abstract members of the device
+
+        /// <summary>Seriennummer des Geräts (Schlüssel der Lizenzcodes).</summary>
+        protected abstract string SerialNumber { get; }
+
+        /// <summary>
+        /// Seriennummer des Geräts, für Anzeigen (LicenseManager).
+        /// </summary>
+        internal string SerialNumberText
+        {
+            get { return SerialNumber; }
+        }
+
+        /// <summary>Anzeigename einer Option.</summary>
+        public abstract string GetOptionString(int nOption);
+
+        /// <summary>
+        /// Startwerte einer neuen Mietzeit (nach InitRentTimeArray); ohne Überschreibung keine.
+        /// </summary>
+        public virtual void InitRentTime()
+        {
+        }
+        #endregion
+
         #region Abstract members to access persistent renttime data
 
-        protected abstract void Save();
+        // Werte der Mietzeit in der Registry (HKEY_LOCAL_MACHINE\)
+        private const string REGISTRY_RTC_KEY = @"\";
+        private const string REGISTRY_RTC_VALUE_LASTSWITCHON = "RTCLastSwitchOn";
+        private const string REGISTRY_RTC_VALUE_LASTRENTDAYS = "RTCLastRentDays";
+        private const string REGISTRY_RTC_VALUE_SIGNATUR = "RTCSignatur";
+        private const string REGISTRY_RTC_VALUE_USEDBITS = "RTCUsedBits";
+        private const string REGISTRY_RTC_VALUE_ACTRENTDAY = "RTCActRentDay";
 
-        protected abstract void Load();
+        /// <summary>
+        /// Speichert die Mietzeitdaten in der Registry.
+        /// </summary>
+        protected virtual void Save()
+        {
+            int hKey = Registry.OpenKey(Registry.RootKey.HKEY_LOCAL_MACHINE, REGISTRY_RTC_KEY);
+            if (hKey == 0)
+                return;
+            Registry.SetValue(hKey, REGISTRY_RTC_VALUE_LASTSWITCHON, (int)_RentTimeData.LastSwitchOn);
+            Registry.SetValue(hKey, REGISTRY_RTC_VALUE_ACTRENTDAY, (int)_RentTimeData.ActRentDay);
+            Registry.SetValue(hKey, REGISTRY_RTC_VALUE_SIGNATUR, (int)_RentTimeData.Signatur);
+            string[] days = new string[_RentTimeData.LastRentDays.Length];
+            for (int i = 0; i < days.Length; i++)
+                days[i] = _RentTimeData.LastRentDays[i].ToString();
+            Registry.SetValue(hKey, REGISTRY_RTC_VALUE_LASTRENTDAYS, string.Join(",", days));
+            Registry.SetValue(hKey, REGISTRY_RTC_VALUE_USEDBITS, Convert.ToBase64String(_RentTimeData.UsedBits));
+            Registry.CloseKey(ref hKey);
+        }
+
+        /// <summary>
+        /// Liest die Mietzeitdaten aus der Registry; fehlende Werte lassen die Daten leer
+        /// (ohne Signatur, so dass LoadData sie neu anlegt).
+        /// </summary>
+        protected virtual void Load()
+        {
+            int hKey = Registry.OpenKey(Registry.RootKey.HKEY_LOCAL_MACHINE, REGISTRY_RTC_KEY);
+            if (hKey == 0)
+                return;
+            try
+            {
+                _RentTimeData.LastSwitchOn = (ushort)Registry.QueryValueInteger(hKey, REGISTRY_RTC_VALUE_LASTSWITCHON);
+                _RentTimeData.ActRentDay = (ushort)Registry.QueryValueInteger(hKey, REGISTRY_RTC_VALUE_ACTRENTDAY);
+                _RentTimeData.Signatur = (ushort)Registry.QueryValueInteger(hKey, REGISTRY_RTC_VALUE_SIGNATUR);
+                string days = Registry.QueryValueString(hKey, REGISTRY_RTC_VALUE_LASTRENTDAYS);
+                if (!string.IsNullOrEmpty(days))
+                {
+                    string[] d = days.Split(',');
+                    for (int i = 0; i < d.Length && i < _RentTimeData.LastRentDays.Length; i++)
+                        _RentTimeData.LastRentDays[i] = ushort.Parse(d[i]);
+                }
+                string bits = Registry.QueryValueString(hKey, REGISTRY_RTC_VALUE_USEDBITS);
+                if (!string.IsNullOrEmpty(bits))
+                {
+                    byte[] b = Convert.FromBase64String(bits);
+                    Array.Copy(b, _RentTimeData.UsedBits, Math.Min(b.Length, _RentTimeData.UsedBits.Length));
+                }
+            }
+            catch (Exception)
+            {
+                _RentTimeData.Signatur = 0;
+            }
+            finally
+            {
+                Registry.CloseKey(ref hKey);
+            }
+        }
         #endregion Abstract members to access persistent renttime data
 
         #region Can be overwritten
 
-        protected abstract bool IsOptionAvailable(ushort nOption);
+        public abstract bool IsOptionAvailable(int nOption);
         #endregion
 
         #region Private Procedures
         #region Persistance
-        private void SaveData()
+        protected void SaveData()
         {
             this.Save();
         }
 
-        private void LoadData()
+        protected void LoadData()
         {
             this.Load();
 
@@ -337,14 +473,14 @@ namespace Peldetix.Library.CE.License
         #endregion
 
         #region Private wrappers
-        private ushort ToDay
+        protected ushort ToDay
         {
             get
             {
                 return (ushort)((DateTime.Today.Date - BASE_DATE).Days);
             }
         }
-        private void ExtendRenttime(ushort Opt, short dt)
+        protected void ExtendRenttime(ushort Opt, short dt)
         {
             if (Opt >= _RentTimeData.LastRentDays.Length)
                 return;
@@ -363,7 +499,7 @@ namespace Peldetix.Library.CE.License
                 _RentTimeData.LastRentDays[Opt]++;
         }
 
-        private void UseDays(ushort x)
+        protected void UseDays(ushort x)
         {
             if (_RentTimeData.ActRentDay > x)
                 _RentTimeData.ActRentDay -= x;
@@ -371,12 +507,12 @@ namespace Peldetix.Library.CE.License
                 _RentTimeData.ActRentDay = 0;
             SaveData();
         }
-        private void SetFullLicense(ushort Opt)
+        protected void SetFullLicense(ushort Opt)
         {
             _RentTimeData.LastRentDays[Opt] = SIG_FULL_LIC;
         }
 
-        private bool CheckBit(int Adr)
+        protected bool CheckBit(int Adr)
         {
             BitArray bb = new BitArray(_RentTimeData.UsedBits);
 
@@ -387,11 +523,11 @@ namespace Peldetix.Library.CE.License
 
         }
 
-        private void WriteBit(int Adr)
+        protected void WriteBit(int Adr)
         {
             WriteBit(Adr, true);
         }
-        private void WriteBit(int Adr, bool flag)
+        protected void WriteBit(int Adr, bool flag)
         {
             BitArray bb = new BitArray(_RentTimeData.UsedBits);
 
@@ -403,7 +539,7 @@ namespace Peldetix.Library.CE.License
 
         }
 
-        private void InitRentTimeArray()
+        protected void InitRentTimeArray()
         {
             _RentTimeData.LastSwitchOn = (ToDay);
             _RentTimeData.ActRentDay = (ToDay);
@@ -413,16 +549,17 @@ namespace Peldetix.Library.CE.License
             BitArray bb = new BitArray(8 * 128, false);
             bb.CopyTo(_RentTimeData.UsedBits, 0);
             _RentTimeData.Signatur = MARKE;
+            InitRentTime();
 
             SaveData();
         }
 
-        private void UnPackData(ulong Din, out ulong a17, out ulong b11)
+        protected void UnPackData(ulong Din, out ulong a17, out ulong b11)
         {
             a17 = Din & 0x1FFFF;
             b11 = Din >> 17;
         }
-        private ulong PackData(ulong a17, ulong b11)
+        protected ulong PackData(ulong a17, ulong b11)
         {
             return (a17 & 0x1FFFF) | ((b11 & 0x7FF) << 17);
 

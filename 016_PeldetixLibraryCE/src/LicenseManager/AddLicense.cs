@@ -461,10 +461,17 @@ public class AddLicense : PopUpForm
 
 	public AddLicense() { }
 
+	/// <summary>
+	/// True, wenn das Formular mit Config und RentTime aufgebaut wurde (nicht der leere
+	/// Konstruktor).
+	/// </summary>
+	public bool IsInitialized { get; private set; }
+
 	public AddLicense(Config cfg, RentTimeBase rt)
 	{
 		_cfg = cfg;
 		_rt = rt;
+		IsInitialized = true;
 
 		this.InitializeComponent();
 

@@ -100,7 +100,10 @@ namespace Peldetix.Library.CE.Mathematics
         public double MaxVal = double.NegativeInfinity;
         public double MinVal = double.PositiveInfinity;
 
-        public MinMax(double[] arr)
+        /// <summary>
+        /// Grenzen der Werte; auch einzeln aufgezählt, z. B. new MinMax(start, end).
+        /// </summary>
+        public MinMax(params double[] arr)
         {
             if (arr == null) return;
             for (int i = 0; i < arr.Length; i++)
@@ -141,6 +144,20 @@ namespace Peldetix.Library.CE.Mathematics
 
         public MinMax()
         {
+        }
+
+        /// <summary>
+        /// Gemeinsame Grenzen mehrerer MinMax (null-Einträge werden übergangen).
+        /// </summary>
+        public MinMax(params MinMax[] parts)
+        {
+            if (parts == null) return;
+            foreach (MinMax m in parts)
+            {
+                if (m == null) continue;
+                if (m.MinVal < MinVal) MinVal = m.MinVal;
+                if (m.MaxVal > MaxVal) MaxVal = m.MaxVal;
+            }
         }
 
         /// <summary>

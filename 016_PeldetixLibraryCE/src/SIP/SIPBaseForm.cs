@@ -408,6 +408,19 @@ namespace Peldetix.Library.CE.SIP
 					case Commands.Close:
 						this.Hide();
 						break;
+					case Commands.ESC:
+						this.RaiseKeyboardEvent(Keys.Escape,true);
+						this.RaiseKeyboardEvent(Keys.Escape,false);
+						break;
+					case Commands.Fn1:
+					case Commands.Fn2:
+					case Commands.Fn3:
+					case Commands.Fn4:
+						// Fn1..Fn4 senden die Funktionstasten F1..F4.
+						Keys fkey = Keys.F1 + (_CurrentKeyDef.Command - Commands.Fn1);
+						this.RaiseKeyboardEvent(fkey,true);
+						this.RaiseKeyboardEvent(fkey,false);
+						break;
 				}
 			}
 			else
@@ -474,6 +487,13 @@ namespace Peldetix.Library.CE.SIP
 			Cut = 2,
 			Paste = 3,
 			Clear = 4,
+			ESC = 5,
+			Fn1 = 6,
+			Fn2 = 7,
+			Fn3 = 8,
+			Fn4 = 9,
+			CmdToUnits = 10,
+			CmdToUnits2 = 11,
 			UserDefined = 98,
 			Close = 99
 		}

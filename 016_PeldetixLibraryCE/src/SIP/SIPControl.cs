@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using Peldetix.Library.CE.Classes;
 using Peldetix.Library.CE.Forms;
 namespace Peldetix.Library.CE.SIP
 {
@@ -52,7 +51,7 @@ namespace Peldetix.Library.CE.SIP
 		#endregion
 		#region Enumerations
 		private enum SIPStatus {SIPF_OFF = 0x00, SIPF_ON = 0x01}
-		public enum SIPMode {Alphanumeric, Numeric, NumericWithUnits}
+		public enum SIPMode {Alphanumeric, Numeric, NumericWithUnits, InputFloat = Numeric}
 		#endregion
 		#region Class Members
 		private static SIPBaseForm _SIP;

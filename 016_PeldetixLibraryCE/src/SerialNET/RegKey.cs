@@ -3,7 +3,6 @@ using System.IO.Ports;
 using System.Text;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using Peldetix.Hardware.Common;
 using System.Linq;
 
 namespace SerialNET

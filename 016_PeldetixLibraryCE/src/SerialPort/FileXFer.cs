@@ -6,7 +6,18 @@ namespace Peldetix.Library.CE.SerialPort
 {
     public static class FileXFer
     {
-        private const string TmpXfer = @"\TmpXfr.tmp";
+        /// <summary>
+        /// Zwischendatei der Übertragung im Ordner der Zieldatei (auf dem Gerät z. B.
+        /// \FlashDisk\TmpXfr.tmp), damit das abschliessende Move auf demselben Datenträger bleibt.
+        /// </summary>
+        private static string TmpXfer
+        {
+            get
+            {
+                string dir = string.IsNullOrEmpty(DestFileName) ? null : Path.GetDirectoryName(DestFileName);
+                return Path.Combine(string.IsNullOrEmpty(dir) ? @"\" : dir, "TmpXfr.tmp");
+            }
+        }
         static public int Filesize;
         public static string DestFileName;
         public static int actFileSize;
@@ -42,13 +53,12 @@ namespace Peldetix.Library.CE.SerialPort
             {
                 byte[] buff = System.Convert.FromBase64String(data);
 
-                using (StreamWriter sw = new StreamWriter(TmpXfer, true))
+                // Appends the block. (A BinaryWriter inside a StreamWriter closed the file before the
+                // StreamWriter flushed it, which desktop frameworks report as an error.)
+                using (FileStream fs = new FileStream(TmpXfer, FileMode.Append, FileAccess.Write))
                 {
-                    using (BinaryWriter bw = new BinaryWriter(sw.BaseStream, System.Text.Encoding.Default))
-                    {
-                        bw.Write(buff);
-                        actFileSize += buff.Length;
-                    }
+                    fs.Write(buff, 0, buff.Length);
+                    actFileSize += buff.Length;
                 }
             }
             catch

@@ -6,6 +6,8 @@ namespace Peldetix.Library.CE.SerialPort
         DTR = 2,
         RTS = 1,
         XonXoff = 4,
+        /// <summary>RTS/CTS (Name der WR50-Firmware).</summary>
+        HardwareFlow = RTS,
     }
 
     public enum SerialParity
@@ -15,6 +17,7 @@ namespace Peldetix.Library.CE.SerialPort
         Odd = 1,
         Mark = 3,
         Space = 4,
+        None = No,
     }
 
     public enum SerialStopBits

@@ -7,6 +7,15 @@ namespace Peldetix.Library.CE.Settings
 {
     public class CfgColor : Cfg
     {
+        /// <summary>
+        /// Der Wert der Einstellung (lesend), z. B. if (cfg.X &amp;&amp; ...) oder color = cfg.Farbe.
+        /// Schreiben geht nur über Value, damit die Einstellung ihr Objekt behält.
+        /// </summary>
+        public static implicit operator System.Drawing.Color(CfgColor c)
+        {
+            return c == null ? System.Drawing.Color.Empty : c.Value;
+        }
+
         public CfgColor(String Key, Color Default)
         {
             this.Key = Key;

@@ -37,6 +37,15 @@ namespace Peldetix.Library.CE.Settings
 
     public class CfgBool : Cfg
     {
+        /// <summary>
+        /// Der Wert der Einstellung (lesend), z. B. if (cfg.X &amp;&amp; ...) oder color = cfg.Farbe.
+        /// Schreiben geht nur über Value, damit die Einstellung ihr Objekt behält.
+        /// </summary>
+        public static implicit operator bool(CfgBool c)
+        {
+            return c == null ? false : c.Value;
+        }
+
         #region Constructor
         public CfgBool(string Key) : this(Key, false) { }
 
@@ -102,6 +111,15 @@ namespace Peldetix.Library.CE.Settings
 
     public class CfgInt32 : Cfg
     {
+        /// <summary>
+        /// Der Wert der Einstellung (lesend), z. B. if (cfg.X &amp;&amp; ...) oder color = cfg.Farbe.
+        /// Schreiben geht nur über Value, damit die Einstellung ihr Objekt behält.
+        /// </summary>
+        public static implicit operator int(CfgInt32 c)
+        {
+            return c == null ? 0 : c.Value;
+        }
+
         #region Constructor
         public CfgInt32(string Key) : this(Key, 0) { }
 
@@ -201,6 +219,15 @@ namespace Peldetix.Library.CE.Settings
 
     public class CfgString : Cfg
     {
+        /// <summary>
+        /// Der Wert der Einstellung (lesend), z. B. if (cfg.X &amp;&amp; ...) oder color = cfg.Farbe.
+        /// Schreiben geht nur über Value, damit die Einstellung ihr Objekt behält.
+        /// </summary>
+        public static implicit operator string(CfgString c)
+        {
+            return c == null ? null : c.Value;
+        }
+
         #region Constructor
         public CfgString(string Key) : this(Key, "") { }
 
@@ -264,6 +291,15 @@ namespace Peldetix.Library.CE.Settings
 
     public class CfgFloat : Cfg
     {
+        /// <summary>
+        /// Der Wert der Einstellung (lesend), z. B. if (cfg.X &amp;&amp; ...) oder color = cfg.Farbe.
+        /// Schreiben geht nur über Value, damit die Einstellung ihr Objekt behält.
+        /// </summary>
+        public static implicit operator float(CfgFloat c)
+        {
+            return c == null ? 0f : c.Value;
+        }
+
         #region Constructor
         public CfgFloat(string Key) : this(Key, 0) { }
 

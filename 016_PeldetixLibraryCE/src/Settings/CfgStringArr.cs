@@ -15,7 +15,7 @@ namespace Peldetix.Library.CE.Settings
         public CfgStringArr(String Key, Int32 Length)
             : this(Key, new string[Length]) { }
 
-        public CfgStringArr(String Key, String[] Default)
+        public CfgStringArr(String Key, params String[] Default)
         {
             this.Key = Key;
             _Default = Default;

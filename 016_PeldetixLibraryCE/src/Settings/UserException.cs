@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Peldetix.Library.CE.Screens;
 
 namespace Peldetix.Library.CE.Settings
 {

@@ -139,7 +139,7 @@ namespace Peldetix.Controls
     /// The array must be non-empty, since its first entry becomes the sort column. Set it before
     /// DataSource so the first data is sorted.
     /// </summary>
-    public void SetDataMembers(DataMemberColumn[] value)
+    public void SetDataMembers(params DataMemberColumn[] value)
     {
       this._DataMembers = value;
       this.SortColumnBound = value[0];

@@ -1,9 +1,7 @@
 using Peldetix.Library.CE.Forms;
 using Resco.Controls.OutlookControls;
-using Resco.OutlookControls;
 using System;
 using Resco;
-using Resco.Graphics;
 
 using System.Windows.Forms;
 using System.Drawing;

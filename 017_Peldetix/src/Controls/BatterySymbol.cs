@@ -19,7 +19,7 @@ namespace Peldetix.Controls
 	/// <summary>
 	/// Power supply and charging display
 	/// </summary>
-	public class BatterySymbol : Control
+	public class BatterySymbol : System.Windows.Forms.Control
 	{
 		/// <summary>
 		/// Percent scale 0 to 100. At 20 or below the fill is red, at 40 or below orange, otherwise

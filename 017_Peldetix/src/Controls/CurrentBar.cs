@@ -6,7 +6,7 @@ using System.Drawing;
 
 namespace Peldetix.Controls
 {
-    public class CurrentBar : Control
+    public class CurrentBar : System.Windows.Forms.Control
     {
 
         private int _Value = 0;

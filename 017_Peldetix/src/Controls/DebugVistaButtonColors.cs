@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using Peldetix.Library.CE.Forms;
 using Resco.Controls.OutlookControls;
-using Resco.OutlookControls;
 using Resco;
 
 namespace Peldetix.Controls

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using Peldetix.Library.CE.Resources;
 using System.Windows.Forms;
-using Peldetix.Library.CE.Resources.Manifest;
 
 using OurPopupChangerButton = Peldetix.Controls.VistaButton;
 

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using Peldetix.Library.CE.Resources;
 using System.Windows.Forms;
-using Peldetix.Library.CE.Resources.Manifest;
 
 namespace Peldetix.Controls
 {
@@ -15,7 +14,11 @@ namespace Peldetix.Controls
         {
             USB,
             Internal,
-            Abort
+            Abort,
+            // Namen der Firmwares für dieselbe Wahl
+            CT1 = Internal,
+            eSAVE_TO_DEVICE = Internal,
+            eSAVE_TO_KEY = USB
         }
 
         public SaveAs.eSelection Selection { get; private set; }

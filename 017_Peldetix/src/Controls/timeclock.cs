@@ -162,12 +162,14 @@ namespace Peldetix.Controls
         {
             get
             {
-                return this.lblAm.ForeColor;
+                // The control's own colour, which the setter keeps equal to the labels'. (Reading
+                // a label here would ask this control again for a label without a colour of its
+                // own.)
+                return base.ForeColor;
             }
             set
             {
-                // Pushed to every label because each keeps its own colour; the getter reads one of
-                // them as representative.
+                // Pushed to every label because each keeps its own colour.
                 base.ForeColor = this.lblAm.ForeColor = this.lblClockdp.ForeColor = this.lblClockhh.ForeColor = this.lblClockmm.ForeColor = value;
             }
         }

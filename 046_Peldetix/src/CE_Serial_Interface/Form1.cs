@@ -39,9 +39,9 @@ namespace CE_Serial_Interface
         private bool DB;
         private bool KillThread;
 
-		private SerialNET_T.Port P1 = new SerialNET_T.Port();
+		private SerialNETT.Port P1 = new SerialNETT.Port();
 
-		private SerialNET_T.Port P2 = new SerialNET_T.Port();
+		private SerialNETT.Port P2 = new SerialNETT.Port();
         // Digital IO Instance
 		private DigitalIO DIO = DigitalIO.GetInstance();
 
@@ -421,25 +421,25 @@ namespace CE_Serial_Interface
                     P2.BaudRate = 19200;
                 }
 
-                P1.Handshake = SerialNET_T.Handshake.None;
-                P2.Handshake = SerialNET_T.Handshake.None;
+                P1.Handshake = SerialNET.Handshake.None;
+                P2.Handshake = SerialNET.Handshake.None;
 
                 if (p1 < 0)
                 {
-                    P1.Parity = SerialNET_T.Parity.No;
+                    P1.Parity = SerialNET.Parity.No;
                 }
                 else
                 {
-                    P1.Parity = SerialNET_T.Parity.Even;
+                    P1.Parity = SerialNET.Parity.Even;
                 }
 
                 if (p2 < 0)
                 {
-                    P2.Parity = SerialNET_T.Parity.No;
+                    P2.Parity = SerialNET.Parity.No;
                 }
                 else
                 {
-                    P2.Parity = SerialNET_T.Parity.Even;
+                    P2.Parity = SerialNET.Parity.Even;
                 }
 
                 P1.ComPort = Math.Abs(p1);

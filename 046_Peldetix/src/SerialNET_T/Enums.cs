@@ -1,4 +1,4 @@
-namespace SerialNET_T
+namespace SerialNET
 {
     /// <summary>
     /// Values are powers of two.

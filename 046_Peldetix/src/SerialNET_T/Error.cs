@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace SerialNET_T
+namespace SerialNET
 {
     /// <summary>
     /// Holds an error handle from the native serial library and turns a nonzero error number into

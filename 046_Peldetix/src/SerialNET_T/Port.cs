@@ -1,6 +1,7 @@
-namespace SerialNET_T
+namespace SerialNETT
 {
     using System;
+    using SerialNET;
 
     /// <summary>
     /// Wraps one serial port handle. Setters that change the line settings rewrite the DCB right

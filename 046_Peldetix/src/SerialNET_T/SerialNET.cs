@@ -3,7 +3,7 @@ using System;
 using System.Windows.Forms ;
 using System.Runtime.InteropServices;
 
-namespace SerialNET_T
+namespace SerialNET
 {
   #region *** 1.) WIN32 Api declarations and package globals ***
 
@@ -115,6 +115,17 @@ namespace SerialNET_T
         internal const int CLRIR		              = 11;
         internal const int SETBREAK		          = 8;
         internal const int SETIR		              = 10;
+        /// <summary>
+        /// Root key of the machine-wide registry, for the registry calls of SerialNET.Port.
+        /// </summary>
+        internal const uint HKEY_LOCAL_MACHINE    = 0x80000002;
+        /// <summary>
+        /// The DCB flag bits of DTCflags as plain values, for code that builds the Flags word itself.
+        /// </summary>
+        internal const uint fBinary               = (uint)DTCflags.fBinary;
+        internal const uint fParity               = (uint)DTCflags.fParity;
+        internal const uint fOutX                 = (uint)DTCflags.fOutX;
+        internal const uint fInX                  = (uint)DTCflags.fInX;
         /// <summary>
         /// Passed by pointer to native code. C# structs default to sequential layout, so the five
         /// fields must stay in this order and stay 32-bit.
@@ -676,7 +687,7 @@ namespace SerialNET_T
   #endregion *** 1.) WIN32 Api declarations and package globals ***
 
   #region *** 2.) parser class ***
-	internal class SerialParser
+	internal partial class SerialParser
 	{
 		#region byte / string conversion
 		

@@ -8,5 +8,10 @@ namespace Peldetix.Library.CE.Controls.ChartControl
             : base()
         {
         }
+
+        internal new Series this[int index]
+        {
+            get { return (Series)base[index]; }
+        }
     }
 }

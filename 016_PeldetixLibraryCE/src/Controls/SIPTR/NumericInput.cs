@@ -1604,12 +1604,13 @@ namespace Peldetix.Library.CE.Controls.SIPTR
         /// Builds the shared instance ahead of time, so the first Input call does not pay the
         /// construction cost. Input also creates it on demand if this was never called.
         /// </summary>
-        public static void CreateInstance()
+        public static NumericInput CreateInstance()
         {
             if (_this == null)
             {
                 _this = new NumericInput();
             }
+            return _this;
         }
 
 

@@ -35,12 +35,13 @@ namespace Peldetix.Library.CE.Controls.SIPTR
 
         }
 
-        public static void CreateInstance()
+        public static TextInput CreateInstance()
         {
             if (_this == null)
             {
                 _this = new TextInput();
             }
+            return _this;
         }
         #endregion
 
@@ -82,10 +83,8 @@ namespace Peldetix.Library.CE.Controls.SIPTR
 
                 // Always default to lower case
                 _this.toUpper = false;
-                // Show, Update and the keyboard refresh draw the form and its keys before
-                // ShowDialog starts the modal loop.
-                _this.Show();
-                _this.Update();
+                // The keyboard is redrawn before ShowDialog starts the modal loop. (The device also
+                // showed the form first; desktop frameworks refuse ShowDialog on a visible form.)
                 _this.customKeyboard1.Refresh();
                 _this.ShowDialog();
 

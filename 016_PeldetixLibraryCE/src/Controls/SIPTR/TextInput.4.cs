@@ -4,10 +4,7 @@ using System.Net.Sockets;
 using System.Windows.Forms;
 using Resco.Controls.Keyboard;
 using Microsoft.Win32;
-using Peldetix.Library.TGlobal;
 using Peldetix.Library.CE.Forms;
-using Peldetix.Library.CE.Screen;
-using Peldetix.DBAccess;
 using Peldetix.DataAdapter;
 
 #endregion

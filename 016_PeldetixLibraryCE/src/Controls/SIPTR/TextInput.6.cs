@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using Peldetix.Library.CE.Forms;
-using Peldetix.Library.DataAdapter;
 using Resco.Controls.Keyboard;
 
 namespace Peldetix.Library.CE.Controls.SIPTR

@@ -4,7 +4,7 @@ using Peldetix.Library.CE.Forms;
 
 namespace Peldetix.Library.CE.Controls.SIPTR
 {
-	public class TextInput : PopUpForm
+	public partial class TextInput : PopUpForm
 	{
         /// <summary>
         /// Static, so one value is shared across every TextInput instance.

@@ -16,6 +16,11 @@ namespace Peldetix.Library.CE.SIP.WR
 			Cut = 2,
 			Paste = 3,
 			Clear = 4,
+			Action_Left = 5,
+			Action_Right = 6,
+			Action_Up = 7,
+			Action_Down = 8,
+			Action_CloseKeyboard = 9,
 			UserDefined = 98,
 			Close = 99
 		}
@@ -311,10 +316,25 @@ namespace Peldetix.Library.CE.SIP.WR
                         break;
 
                     case Commands.Close:
+                    case Commands.Action_CloseKeyboard:
                         {
                             this.Hide();
                             // Setting DialogResult ends a running ShowDialog.
                             this.DialogResult = DialogResult.OK;
+                        }
+                        break;
+
+                    case Commands.Action_Left:
+                    case Commands.Action_Right:
+                    case Commands.Action_Up:
+                    case Commands.Action_Down:
+                        {
+                            // Die Pfeiltasten bewegen die Einfügemarke.
+                            Keys arrow = _CurrentKeyDef.Command == Commands.Action_Left ? Keys.Left :
+                                         _CurrentKeyDef.Command == Commands.Action_Right ? Keys.Right :
+                                         _CurrentKeyDef.Command == Commands.Action_Up ? Keys.Up : Keys.Down;
+                            RaiseKeyboardEvent(arrow, true);
+                            RaiseKeyboardEvent(arrow, false);
                         }
                         break;
                 }

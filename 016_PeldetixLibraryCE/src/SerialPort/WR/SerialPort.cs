@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO.Ports;
 using System.Threading;
-using SerialNET;
 
 namespace Peldetix.Library.CE.SerialPort.WR
 {

@@ -71,6 +71,14 @@ namespace Peldetix.Library.CE.SerialPort.WR
         #region class members
 
         /// <summary>
+        /// Ein Zeichen je Byte (Latin-1): die Antworten der Mux-Einheiten (RecOk = 0xF0 | Adresse)
+        /// werden als Zeichen mit den Bytes verglichen. Auf dem Gerät war das Encoding.Default
+        /// (Codepage 1252, gleiche Zeichen für 0xA0..0xFF); unter Mono ist Encoding.Default UTF-8
+        /// und machte aus diesen Bytes U+FFFD.
+        /// </summary>
+        private static readonly Encoding PortEncoding = Encoding.GetEncoding(28591);
+
+        /// <summary>
         /// nCOM == -1 builds an unconfigured port: it has no name and no defaults, is not opened,
         /// and gets no spooler thread. Any other value opens the port and starts the spooler, so
         /// the constructor throws if the port cannot be opened.
@@ -80,7 +88,7 @@ namespace Peldetix.Library.CE.SerialPort.WR
             _port = new SerP(new System.IO.Ports.SerialPort());
             if (nCOM == -1) return;
             ((ISerialPortProvider)this).ComPort = nCOM;
-            (SerPort).Encoding = Encoding.Default;
+            (SerPort).Encoding = PortEncoding;
             Init();
         }
 
@@ -91,7 +99,7 @@ namespace Peldetix.Library.CE.SerialPort.WR
         public SerialPortWRMUXProvider(System.IO.Ports.SerialPort p)
         {
             _port = new SerP(p);
-            (SerPort).Encoding = Encoding.Default;
+            (SerPort).Encoding = PortEncoding;
             Init();
         }
 
@@ -717,9 +725,8 @@ namespace Peldetix.Library.CE.SerialPort.WR
                 int ActWrMux = 0;
                 // Present units are packed from index 0 in WRMuxs order.
                 foreach (WRMUX m in WRMuxs) if (m.boolPresent) ActiveWRMuxs[ActWrMux++] = m;
-                // An empty chain leaves slot 0 null, so the is-test fails and WRxx.OwnAdress keeps
-                // its old value.
-                if (ActiveWRMuxs[0] is WRxx) WRxx.OwnAdress = (ActiveWRMuxs[0] as WRxx).cAdr;
+                // An empty chain leaves slot 0 null, so WRxx.OwnAdress keeps its old value.
+                if (ActiveWRMuxs[0] != null) WRxx.OwnAdress = ActiveWRMuxs[0].cAdr;
                 FireWRMuxChainEvent();
             }
         }
@@ -877,12 +884,25 @@ namespace Peldetix.Library.CE.SerialPort.WR
 
         }
 
+        /// <summary>
+        /// Art der gefundenen Mux-Kette (ScanWRMux). None und Invalid sind die Namen der
+        /// WR50-Firmware für none und WrongAdresses. Manual, Internal3, P_CHAIN und Q_CHAIN sind
+        /// Betriebsarten anderer Mux-Hardware, die die Firmware abfragt; dieser Provider meldet sie
+        /// nie (er erkennt nur Gebe und die WRMUX-Kette).
+        /// </summary>
         public enum eWRMUXMode
         {
             none = 0,
             Gebe = 1,
             WRMUX = 2,
-            WrongAdresses = 3
+            WrongAdresses = 3,
+            Manual = 4,
+            Internal3 = 5,
+            P_CHAIN = 6,
+            Q_CHAIN = 7,
+
+            None = none,
+            Invalid = WrongAdresses
         }
     }
 }

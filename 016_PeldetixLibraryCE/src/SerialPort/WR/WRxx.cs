@@ -346,7 +346,17 @@ namespace Peldetix.Library.CE.SerialPort.WR
             ATOSunsafe = 2,
             ATOSTR = 3,
             ATOSsafe = 4,
-            ATOSUnkn = 5
+            ATOSUnkn = 5,
+
+            // Namen der WR50-Firmware für dieselben Zustände: StandBy = bereit und sicher,
+            // Locking = ein Gerät misst (TR) und sperrt die anderen, Protecting = geschützt,
+            // ProtectingOther = ein anderes Gerät hat Not-Aus ausgelöst.
+            StandBy = ATOSsafe,
+            Locking = ATOSTR,
+            Protecting = ATOSprotected,
+            ProtectingOther = ATOSEmergency,
+            Unsafe = ATOSunsafe,
+            Unknown = ATOSUnkn
         }
 
 	}

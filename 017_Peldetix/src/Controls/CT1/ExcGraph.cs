@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Peldetix.Library.CE.Mathematics;
-using Peldetix.Library.CT1.DeviceControlDev;
+using static Peldetix.Library.CT1.DeviceControlDev;
 using Peldetix.Library.CT1.MeasurementData;
 using Peldetix.Library.CT1.MeasurementWinding;
 namespace Peldetix.Controls.CT1

@@ -6,8 +6,6 @@ using System.Linq;
 
 using Peldetix;
 using Peldetix.Library;
-using Peldetix.Library.Text;
-using Peldetix.Library.Messages;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Mathematics;
 using Peldetix.Library.CT1;
@@ -16,7 +14,6 @@ using Peldetix.Device.Driver;
 using Peldetix.Device.Driver.CTxx;
 using Peldetix.Device.Driver.CTxx.Format;
 using System.Text;
-using Peldetix.Library.IO;
 using Peldetix.Library.CT1.DeviceControl;
 
 namespace Peldetix.Library.CT1

@@ -38,6 +38,10 @@ namespace Peldetix.Library.CT1 {
             CT1_All = new GALDAVIK_Module[] { CT1_Cmd };
 
             Device = new DeviceParameter();
+            // The values of all results are formatted through this device (MeasurementValue,
+            // uCRawData ...), also before a board is identified and in the simulation; Initialize
+            // puts the identified device here.
+            Device.CTDevice = new Devices.CTT1();
             // InitEvents creates MainErrCnt, which the Ready entry action of the state machine
             // uses, so it has to run before InitMainStateActions.
             InitEvents();
@@ -151,9 +155,9 @@ namespace Peldetix.Library.CT1 {
 
             ReadTypeAndVersion();
 
-            // Any type code other than _0 gets the unknown-device profile, which changes how
+            // Any type code other than CTT1 gets the unknown-device profile, which changes how
             // values are formatted in host messages.
-            if (Device.Equip.CT1Type.Code == Devices.eCT1._0) Device.CTDevice = new Devices.CTT1();
+            if (Device.Equip.CT1Type.Code == CTTypes.eTypes.CTT1) Device.CTDevice = new Devices.CTT1();
             else Device.CTDevice = new Devices.CTUnkn();
 
             _Drv.SerPort.Close();
@@ -735,8 +739,8 @@ namespace Peldetix.Library.CT1 {
             return SendCommandOk(cmd, MessageOk, 0);
         }
         /// <summary>
-        /// Only the ESC response counts as success. Everything else, including a plain Ok code, is
-        /// reported as ErrRespNotOk and returns false.
+        /// Only the Ok status (cGALDAVIK_ESC) counts as success. Everything else, including a text
+        /// reply, is reported as ErrRespNotOk and returns false.
         /// </summary>
         public bool SendCommandOk(string cmd, string MessageOk, int TimeOut)
         {
@@ -1646,7 +1650,7 @@ namespace Peldetix.Library.CT1 {
 
         #endregion
         #region SYS_RW
-                public enum eCmdManualMode { NoCmd, GoTR, GoDegauss, GoExci }
+                public enum eCmdManualMode { NoCmd, GoTR, GoDegauss, GoExci, StartTR = GoTR, StartExci = GoExci, Continue = GoDegauss }
         public eCmdManualMode CmdManualMode;
 
         private void CheckSysRead()

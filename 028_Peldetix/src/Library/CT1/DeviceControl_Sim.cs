@@ -6,7 +6,6 @@ using SerialDriver = Peldetix.Library.SerialDriver;
 using Peldetix.Library.CE.DeviceControl;
 using System.Collections;
 using Peldetix.Library.CT1.Devices;
-using Peldetix.Library.CT1.LogData;
 
 namespace Peldetix.Library.CT1
 {
@@ -34,9 +33,17 @@ namespace Peldetix.Library.CT1
         #region EventHandling
         public System.Windows.Forms.Timer _Timer;
 
+        /// <summary>
+        /// Like the device, a measurement starts only from Ready; the timer then delivers the
+        /// results and ends it.
+        /// </summary>
         public void StartMeasurement(MeasureParameter parameter, bool IncludeTR)
         {
-
+            if (!ActState.isReady()) return;
+            ActualParameter = parameter;
+            Sim_Timer = 0;
+            ActState.Set(Status.Working);
+            OnMeasureStarted(null);
         }
 
         public void StartMeasurement(List<MeasureParameter> parameter)
@@ -72,6 +79,7 @@ namespace Peldetix.Library.CT1
             Device.Equip.Name = "SIM";
             Device.Equip.iSN = 342099;
             Device.Equip.CT1Type = CTTypes.CTT1Sim;
+            SetDevice(CTTypes.eTypes.CTT1Sim);
 
             _Timer.Interval = 100;
             _Timer.Enabled = true;
@@ -129,6 +137,7 @@ namespace Peldetix.Library.CT1
         /// </summary>
         public void Stop()
         {
+            if (ActState.isWorking()) ActState.Set(Status.Ready);
             OnMeasureEnded(null);
         }
 
@@ -157,7 +166,8 @@ namespace Peldetix.Library.CT1
         /// <summary>
         /// Sim_Timer only advances while the state is Working, adding one timer interval per tick.
         /// With a 100 ms interval, a result is raised on every tick once more than 4000 ms have
-        /// been counted, which first happens on the 42nd working tick.
+        /// been counted, which first happens on the 42nd working tick; past 5000 ms the
+        /// measurement ends (Ready, MeasureEnded).
         /// </summary>
         void _Timer_Tick(object sender, EventArgs e)
         {
@@ -169,11 +179,34 @@ namespace Peldetix.Library.CT1
                         if (Sim_Timer > Sim_FirstResult)
                         {
                             DeviceControl.GotResultEventArgs a = new DeviceControl.GotResultEventArgs();
+                            // Turns ratio of phase A at the set test voltage (1 V without one,
+                            // as the TR_Uh pre-run of the device)
+                            a.MeasureType = ActualParameter.MeasureType;
+                            if (ActualParameter.Outputs != null)
+                            {
+                                a.Wndg = new MeasurementWinding.Winding(ActualParameter.Outputs);
+                                a.Setup = a.Wndg.ToString();
+                            }
+                            a.TimeRel = Sim_Timer * 0.001;
+                            a.Ux_V = a.UxSet_V = ActualParameter.Utest != null ? ActualParameter.Utest.Value : 1.0;
+                            a.Ix_A = Sim_PhaseA_Itest;
+                            a.TR = Sim_PhaseA_Ratio;
+                            a.Uh_V = a.Ux_V / Sim_PhaseA_Ratio;
+                            a.Angle = Sim_PhaseA_Angle;
+                            a.Calc();
+                            a.MeasureState = MeasurementData.MeasurementState.Turnsratio;
+                            a.ResultValues = new MeasurementData.MeasurementResultValuesAsTurnsratio(a.Ux_V, a.Uh_V, a.TR, a.MeasureState, a.Wndg, a.Angle);
+                            a.bLastResult = Sim_Timer + _Timer.Interval > Sim_AutoStop;
                             OnGotResult(a);
                         }
                         break;
                 }
                 Sim_Timer += _Timer.Interval;
+                if (Sim_Timer > Sim_AutoStop)
+                {
+                    ActState.Set(Status.Ready);
+                    OnMeasureEnded(null);
+                }
             }
             else
             {

@@ -14,7 +14,9 @@ namespace Peldetix.Library.CT1
     {
         public enum eTypes : int
         {
-            NoDeviceFound = -1, CTT1 = 0, CTT1Rack = 1, unkn = 98, CTT1Sim = 99
+            NoDeviceFound = -1, CTT1 = 0, CTT1Rack = 1, Diag = 97, unkn = 98, CTT1Sim = 99,
+            // Name der Firmware für den CTT1
+            CTT1_VD = CTT1
         };
 
 

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.ComponentModel;
 using Peldetix.Library.CE.Forms;
 
-namespace Peldetix.Library.Forms
+namespace Peldetix.Library.CE.Forms
 {
 	public class StringViewer : ExtendedForm
 	{
@@ -23,9 +23,9 @@ namespace Peldetix.Library.Forms
         {
             InitializeComponent();
 
-            this.btnPrint.Text = Peldetix.Library.CE.LibCERes.MB_btnPrint;
-            this.btnClose.Text = Peldetix.Library.CE.LibCERes.MB_btnOK;
-            this.btnSave.Text = Peldetix.Library.CE.LibCERes.MB_btnSaveUSB;
+            this.btnPrint.Text = Peldetix.Library.CE.Res.LibCERes.MB_btnPrint;
+            this.btnClose.Text = Peldetix.Library.CE.Res.LibCERes.MB_btnOK;
+            this.btnSave.Text = Peldetix.Library.CE.Res.LibCERes.MB_btnSaveUSB;
 
             txtInfo.Text     = text;
             lblTitle.Text    = caption;

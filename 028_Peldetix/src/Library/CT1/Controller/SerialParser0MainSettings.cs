@@ -13,7 +13,7 @@ namespace Peldetix.Library.CT1.Controller
         /// The numeric value is sent as is in gSAGL, so the order of these members is part of the
         /// protocol.
         /// </summary>
-        public enum eGotoLimits { Normal = 0, Extended1, Extended2, Full };     // Selbst vereinbart
+        public enum eGotoLimits { Normal = 0, Extended1, Extended2, Full, None = Normal, Voltage = Full };     // Selbst vereinbart
 
         public struct CT1Settings
         {

@@ -21,7 +21,15 @@ namespace Peldetix.Library.CT1.DeviceControl
 			sp.PortName = ComPort;
 			
 			PortSetting(sp);
-			sp.Open();
+			// A port that does not open leaves Equip at NoDevice, so the caller can fall back to
+			// the simulation.
+			try
+			{
+				sp.Open();
+			}
+			catch (Exception)
+			{
+			}
 
             if(sp.IsOpen)
             {
@@ -40,7 +48,7 @@ namespace Peldetix.Library.CT1.DeviceControl
                 while ((--attemps > 0) && (!Device.Equip.CT1Type.isPresent));
             }
             // switch device type depending on what was found.
-			if (Device.Equip.CT1Type.Code == CTTypes.eTypes.CT1)
+			if (Device.Equip.CT1Type.Code == CTTypes.eTypes.CTT1)
 			{
 				CTDevice = new Devices.CTT1();
 			}

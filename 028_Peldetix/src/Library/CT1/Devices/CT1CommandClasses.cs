@@ -1,9 +1,7 @@
 using System;
 using Peldetix.Library.CE.Misc;
 using Peldetix.Library.CE.Settings;
-using Peldetix.Library.CE.Language;
 using Peldetix.Library.CE.DeviceControl;
-using Peldetix.Library.CE.Report;
 using Peldetix.Library.SerialDriver;
 
 using Peldetix.Library.CT1.MeasurementWinding;

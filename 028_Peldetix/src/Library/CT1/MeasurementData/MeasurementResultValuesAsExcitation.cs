@@ -43,7 +43,7 @@ namespace Peldetix.Library.CT1.MeasurementData
                 : base(Ux, Ix, Ux, MeasurementState.Excitation, wndng)
         {
         }
-        public MeasurementResultValuesAsExcitation(double Ux, double Ix, MeasurementState mode,Winding wndng) :
+        public MeasurementResultValuesAsExcitation(double Ux, double Ix, MeasurementState mode,Winding wndng = null) :
             base(Ux, Ix, double.NaN, mode,wndng)
         {
         }

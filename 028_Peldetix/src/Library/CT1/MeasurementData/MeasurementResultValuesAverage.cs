@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Peldetix.Library.CT1.LogData;
 
 namespace Peldetix.Library.CT1.MeasurementData
 {

@@ -37,6 +37,11 @@ namespace Peldetix.Library.CT1.MeasurementData
             ///  reclac knp forced
             /// </summary>
             CalcForced,
+
+            ///<summary>
+            ///  name used by the firmware for CalcCond
+            /// </summary>
+            Nearest = CalcCond,
         };
 
 
@@ -324,6 +329,27 @@ namespace Peldetix.Library.CT1.MeasurementData
             return _Winding.ToString() + " (" + Count.ToString() + " Values)";
         }
 
+
+        /// <summary>
+        /// Erregungsspannungen bei den Strömen IxACTs (siehe CalcHelper.GetACT)
+        /// </summary>
+        public MeasurementResultValuesAsExcitation[] GetACT(float[] IxACTs, int count)
+        {
+            return CalcHelper.GetACT(this, IxACTs, count);
+        }
+
+        /// <summary>
+        /// Erregungsströme bei den Spannungen UxACTs (siehe CalcHelper.GetAVT)
+        /// </summary>
+        public MeasurementResultValuesAsExcitation[] GetAVT(float[] UxACTs, int count)
+        {
+            return CalcHelper.GetAVT(this, UxACTs, count);
+        }
+
+        public void DeleteActualACTValues()
+        {
+            CalcHelper.DeleteActualACTValues(this);
+        }
 
         public void SortValue1(bool Desc)
         {

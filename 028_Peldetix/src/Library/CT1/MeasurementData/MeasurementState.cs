@@ -46,8 +46,52 @@ namespace Peldetix.Library.CT1.MeasurementData
 
         ACT,
 
-        Impedance
+        Impedance,
 
+        // Zustände, die nur die Firmware (Anzeige, Archiv, Host) verwendet
+        KP,
+        UkneeII,
+        UkneeRecalc,
+        TRU0,
+        TRI0,
+        TI_ACDC,
+        TI_ACDC_Fast,
+        AVT_Test,
+        OFF,
+        CT1_MAG_MEASU_DONE,
 
+        // Namen, unter denen Firmware und Anzeige dieselben Zustände führen
+        Idle = Standby,
+        Calib = Calibration,
+        Finish = Ok,
+        ExcitationCurve = Excitation,
+        ResultInitialExcitation = Excitation,
+        DINGRAPH_REQU_DONE = Excitation,
+        TR = Turnsratio,
+        TurnsRatio = Turnsratio,
+        Results1ToXScan = Turnsratio,
+        TRMEAS_DONE = Turnsratio,
+        ResultTurnsRatioAsTRError = ResultTR,
+        UkneeIII = ResultASA1050,
+        ExcitationCurveU11 = ResultASA1050,
+        CalcType_ASA1050 = ResultASA1050,
+        ASA1050CFCKP_REQU_DONE = ResultASA1050,
+        UkneeIV = ResultIEEE30,
+        ExcitationCurveU30 = ResultIEEE30,
+        CalcType_IEEE30 = ResultIEEE30,
+        IEEECFCKP30_REQU_DONE = ResultIEEE30,
+        UkneeV = ResultIEEE45,
+        ExcitationCurveU45 = ResultIEEE45,
+        CalcType_IEEE45 = ResultIEEE45,
+        IEEECFCKP45_REQU_DONE = ResultIEEE45,
+        ActualRawImpedance = ACT,
+        ResultExciAndCompMetering = ACT,
+        ACTest = ACT,
+        Imp = Impedance,
+        OverallImpedance = Impedance,
+        VoltageImpedanceZ = Impedance,
+        ResultImipedanceMetering = Impedance,
+        CURRCOMP_MEASU_DONE = Impedance,
+        VoltageHighresistanceOhm = UkneeRecalc,
     }
 }

@@ -21,7 +21,19 @@ namespace Peldetix.Library.CT1.Serial
         /// <summary>
         /// The setup of the controller is done by stored calibration factors.
         /// </summary>
-        Saved
+        Saved,
+        /// <summary>
+        /// Results are only shown (measurement started and read by the host or loaded from the archive).
+        /// </summary>
+        Remote,
+        /// <summary>
+        /// Long-term test started from the service menu, set up like Auto.
+        /// </summary>
+        InteractiveSync,
+        /// <summary>
+        /// The name the firmware uses for Auto.
+        /// </summary>
+        Instrument = Auto
     
 
     }

@@ -133,7 +133,27 @@ namespace Peldetix.Library.CT1.Devices
 
         MDeTrNoSt,
 
-
+        // Messarten der Firmware (Host-Befehl M, Meldungen der Grenzwerte)
+        U,
+        I,
+        Ik,
+        Ikmt,
+        Ud,
+        UZ5,
+        Ical,
+        SDI,
+        PMAR,
+        PMAS,
+        PM85,
+        Excitation,
+        Ratio,
+        Imp_CurrentLimit,
+        Degauss_VoltageLimit,
+        Degauss_CurrentLimit,
+        Exci_VoltLimit_Flux,
+        Exci_Phase_Voltage_Limit,
+        Exci_CurrentLimit,
+        Exci_VoltageLimit,
     }
 
 
