@@ -42,7 +42,7 @@ namespace DeviceDriver.Tests
                 Assert.Equal(2, export.Root.Elements(export.Root.Name.Namespace + "CTHeader").Count());
 
                 driver.Disconnect();
-                Assert.Equal("SL", sim.Commands.Last());
+                Assert.True(Wait.Until(() => sim.Commands.LastOrDefault() == "SL"), string.Join(" | ", sim.Commands));
                 Assert.False(driver.IsSerialConnected);
             }
         }

@@ -51,7 +51,7 @@ namespace DeviceDriver.Tests
                 Assert.False(driver.IsEmergencyPressed);
 
                 driver.Disconnect();
-                Assert.Equal("SL", sim.Commands.Last());
+                Assert.True(Wait.Until(() => sim.Commands.LastOrDefault() == "SL"), string.Join(" | ", sim.Commands));
                 Assert.False(driver.IsConnected);
                 Assert.True(ConnectionManager.Instance.IsFree(Modules.OpenUsb(PRODUCT)));
             }

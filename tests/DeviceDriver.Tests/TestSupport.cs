@@ -90,5 +90,13 @@ namespace DeviceDriver.Tests
 
             throw new TimeoutException("expected event not raised");
         }
+
+        /// <summary>
+        /// For a command the driver sends without waiting for an answer: true once the instrument has it.
+        /// </summary>
+        public static bool Until(Func<bool> condition, int timeout = 5000)
+        {
+            return System.Threading.SpinWait.SpinUntil(condition, timeout);
+        }
     }
 }

@@ -42,7 +42,7 @@ namespace DeviceDriver.Tests
                 Assert.Equal("?dm 0", sim.Commands.Last());
 
                 driver.Disconnect();
-                Assert.Equal("SL", sim.Commands.Last());
+                Assert.True(Wait.Until(() => sim.Commands.LastOrDefault() == "SL"), string.Join(" | ", sim.Commands));
             }
         }
     }

@@ -211,6 +211,7 @@ namespace LibraryCE.Tests
         public TestBoard(string root) { _root = root; }
 
         public override string PathFirmware { get { return _root + "/"; } }
+        public string PathConfig { get { return System.IO.Path.Combine(PathDisk, "Config"); } }
         public override void Reboot(bool cold) { Reboots++; }
         protected override void CreateFirmwareShortcut() { }
         protected override string WallPaperPath { get { return string.Empty; } }

@@ -12,6 +12,7 @@ namespace Peldetix.Library.CE.BaseBoards
     {
         string PathAppExe { get; }
         string PathFirmware { get; }
+        string PathConfig { get; }
         string PathDisk { get; }
         string PathSDCard { get; }
         string PathUSBKey { get; }

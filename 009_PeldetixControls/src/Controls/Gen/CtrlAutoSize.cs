@@ -7,6 +7,8 @@ using System.Windows.Forms;
 
 namespace Peldetix.Controls.Controls.Gen
 {
+    // Peldetix.Control (017) verdeckt sonst System.Windows.Forms.Control
+    using Control = System.Windows.Forms.Control;
     public static class CtrlAutoSize
     {
         public static void AutoSize(Control Parent, int[] RelSizes, Control[] ctr)

@@ -4,6 +4,8 @@ using Peldetix.Library.CE.Settings;
 using System.Windows.Forms;
 
 namespace Peldetix.Controls.Controls.Gen {
+    // Peldetix.Control (017) verdeckt sonst System.Windows.Forms.Control
+    using Control = System.Windows.Forms.Control;
     public class ucSettings : UserControl {
         /// <summary>
         /// Relative widths for lblName, txbParameter and lblEinheit, in that order.

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using Peldetix.Library.SerialDriver;
 using Peldetix.Library.CE.DeviceControl;
-using Peldetix.Library.CE.Equipment;
 
 namespace Peldetix.Library.CTD
 {

@@ -6,7 +6,7 @@ namespace Peldetix.Library.CTD
         /// The numeric codes are what the device reports; NoDeviceFound is -1 so that it never
         /// collides with a real code.
         /// </summary>
-        public enum eTypes{NoDeviceFound=-1,unkn=0,CAPO25=1,CAPO12=2,CAPO25Rack=3,CAPO12Rack=4}
+        public enum eTypes{NoDeviceFound=-1,unkn=0,CAPO25=1,CAPO12=2,CAPO25Rack=3,CAPO12Rack=4,CAPO25Sim=5,None=unkn}
        
         public static readonly CAPOTypes NoDevice = new CAPOTypes(eTypes.NoDeviceFound, "NoDeviceFound");
         public static readonly CAPOTypes unkn = new CAPOTypes(eTypes.unkn, "unkn");
@@ -14,6 +14,8 @@ namespace Peldetix.Library.CTD
         public static readonly CAPOTypes CAPO12 = new CAPOTypes(eTypes.CAPO12, "CAPO12");
         public static readonly CAPOTypes CAPO25Rack = new CAPOTypes(eTypes.CAPO25Rack, "CAPO2.5R");
         public static readonly CAPOTypes CAPO12Rack = new CAPOTypes(eTypes.CAPO12Rack, "CAPO12R");
+        // Simulation (DeviceControl_Sim)
+        public static readonly CAPOTypes CAPO25Sim = new CAPOTypes(eTypes.CAPO25Sim, "CAPO2.5Sim") { isSimulation = true };
 
         // alle Typen, ausser NoDevice und Unknown
         public static readonly CAPOTypes[] AllCAPO25 

@@ -71,13 +71,13 @@ namespace Peldetix.Library.CTD
             switch ((CAPOTypes.eTypes)Type)
             {
                 case CAPOTypes.eTypes.CAPO25:
-                    Device.CapoDevice = new Devices.Capo25();
+                    Device.SetCapoDevice(new Devices.Capo25());
                     break;
                 case CAPOTypes.eTypes.CAPO25Sim:
-                    Device.CapoDevice = new Devices.Capo25();
+                    Device.SetCapoDevice(new Devices.Capo25());
                     break;
                 default:
-                    Device.CapoDevice = new Devices.CapoUnkn();
+                    Device.SetCapoDevice(new Devices.CapoUnkn());
                     break;
 
             }
@@ -85,17 +85,58 @@ namespace Peldetix.Library.CTD
         }
 
         /// <summary>
-        /// The request is accepted and ignored, and no MeasureStarted or GotResult event is raised.
+        /// Simulated measurement: Working, then one reading (GotResultEventArgs.TestData) per
+        /// second on the timer; a single measurement ends after its measuring time.
         /// </summary>
         public void StartMeasurement(MeasureParameter parameter)
         {
-
-            
+            StartMeasurement(new System.Collections.ObjectModel.Collection<MeasureParameter>(new MeasureParameter[] { parameter }));
         }
 
         public void StartMeasurement(System.Collections.ObjectModel.Collection<MeasureParameter> parameter)
         {
-            
+            if (!ActState.isReady()) return;
+            SimQueue = new Queue<MeasureParameter>(parameter);
+            ActState.Set(Status.Working, Status.WorkingMeasure);
+            NextSimParameter();
+            OnMeasureStarted(EventArgs.Empty);
+        }
+
+        private Queue<MeasureParameter> SimQueue;
+        private int SimStart, SimNext;
+        private bool SimFirst;
+
+        private void NextSimParameter()
+        {
+            ActualParameter = SimQueue.Dequeue();
+            SimStart = SimNext = Environment.TickCount;
+            SimFirst = true;
+        }
+
+        private void SimTick()
+        {
+            if (Environment.TickCount - SimNext < 0) return;
+            SimNext += 1000;
+            CapoMeasureMode mode = ActualParameter.MeasureMode ?? CapoMeasureMode.SingleNormal;
+            int rel = Environment.TickCount - SimStart;
+            DeviceControl.GotResultEventArgs res = DeviceControl.GotResultEventArgs.TestData(0);
+            res.Cxp_unfilt = res.Cxp;
+            res.Ux = ActualParameter.Amp != null ? ActualParameter.Amp.Utest_V : 0;
+            res.Freq = ActualParameter.Freq != null ? ActualParameter.Freq.As_Hz() : 50;
+            res.Ix = res.Itrms_mA = (float)(2 * Math.PI * res.Freq * res.Cxp * res.Ux * 1000);
+            res.MeasParameter = ActualParameter;
+            res.Time = Environment.TickCount;
+            res.RelTime_s = rel * 0.001;
+            res.ValidResults = true;
+            res.MeasFlgs.bFirst = SimFirst;
+            res.MeasFlgs.bShow = true;
+            res.MeasFlgs.bLast = mode.Mode == CapoMeasureMode.eMeasMode.Single && rel >= mode.MeasTime_ms;
+            SimFirst = false;
+            OnGotResult(res);
+            if (!res.MeasFlgs.bLast) return;
+            if (SimQueue.Count > 0) { NextSimParameter(); return; }
+            ActState.Set(Status.Ready);
+            OnMeasureEnded(EventArgs.Empty);
         }
 
         public event EventHandler<NewSettingsEventArgs> EventNewSettings;
@@ -121,6 +162,9 @@ namespace Peldetix.Library.CTD
         {
             
         }
+        public void StartLogging(string Logfile, string LogDirectory, string LogDirectoryRoot, string Header)
+        {
+        }
         public void StopLogging()
         {
             
@@ -129,6 +173,7 @@ namespace Peldetix.Library.CTD
         {
             // The event fires even when no measurement was started, and handlers receive null as
             // the event args.
+            if (ActState.isWorking()) ActState.Set(Status.Ready);
             OnMeasureEnded(null);
         }
 
@@ -167,9 +212,9 @@ namespace Peldetix.Library.CTD
         
         private void _Timer_Tick(object sender, EventArgs e)
         {
-            // While the state is Working the tick returns at once, so a running state is never
-            // replaced by Ready.
-            if (ActState.Major.Actual == Status.Working) { return; }
+            // While the state is Working the tick only runs the simulated measurement, so a running
+            // state is never replaced by Ready.
+            if (ActState.Major.Actual == Status.Working) { SimTick(); return; }
 
             // Only an initialising state moves to Ready. Once that has happened, later ticks
             // change nothing until the state is back in init.
@@ -212,6 +257,7 @@ namespace Peldetix.Library.CTD
 
         public IOilCorrectionTable OilCorrTab { get; set; }
         public bool NewSettingsAllowed { get; set; }
+        public FanControl Fan { get; set; }
 
         protected virtual void OnMeasureEnded(EventArgs e)
         {

@@ -51,6 +51,7 @@ namespace Peldetix.Library.CTD
 
         // Logging Functions (MeasurmentLog) Methods
         void StartLogging(string Logfile, string LogDirectory, string LogDirectoryRoot);
+        void StartLogging(string Logfile, string LogDirectory, string LogDirectoryRoot, string Header);
         void StopLogging();
 
         DeviceConfig Config { get; }

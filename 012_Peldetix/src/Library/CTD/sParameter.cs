@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Peldetix.Library.CTD.DeviceControl;
-using Peldetix.DataAdapter.ProfilTypes;
+using static Peldetix.DataAdapter.ProfilTypes;
 using System.Collections.ObjectModel;
 
 namespace Peldetix.Library.CTD

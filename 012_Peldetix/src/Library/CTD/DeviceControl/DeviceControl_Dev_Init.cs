@@ -23,7 +23,15 @@ namespace Peldetix.Library.CTD.DeviceControl
    serial.PortName = ComPort;
    PortSetting(serial);
 
-   serial.Open();
+   // A port that does not open leaves the unit at NoDevice (CapoUnkn), so the caller can fall
+   // back to the simulation.
+   try
+    {
+    serial.Open();
+    }
+   catch (Exception)
+    {
+    }
    if (serial.IsOpen)
     {
     // A first ggv that ends without a terminator is sent once more.

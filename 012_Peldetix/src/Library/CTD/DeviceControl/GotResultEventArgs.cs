@@ -1,7 +1,7 @@
 using System;
 using Peldetix.Library.CTD.Devices;
 using Peldetix.Library.CE.Mathematics;
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 
 namespace Peldetix.Library.CTD.DeviceControl
 {

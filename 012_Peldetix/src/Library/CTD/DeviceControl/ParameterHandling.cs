@@ -116,7 +116,8 @@ namespace Peldetix.Library.CTD.DeviceControl
 		        	val = new Version(0,0);
 		        	return true;
 		        }
-                val = new Version(parameter);
+                // Die Platine meldet "V1.03"
+                val = new Version(parameter.TrimStart('V', 'v'));
             }
             catch{val = new Version(0, 0); return true;}
             return false;

@@ -9,7 +9,7 @@ namespace Peldetix.Library.CTD.Devices
         public enum eSpeed { Slow, Fast }
         public eSpeed Speed;
 
-        public enum eCond {Auto,Forced}
+        public enum eCond {Auto,Forced,SelfCal_25}
         public eCond Condition;
 
         public CalibParameter(eSpeed speed, eCond Condition)

@@ -4,7 +4,6 @@ using Peldetix.Library.CE;
 using Peldetix.Library.CTD.DeviceControl;
 using Peldetix.DataAdapter;
 using Peldetix.Device.Driver;
-using Peldetix.Device.Driver.RS232;
 using Peldetix.Device.Driver.CAPO;
 using System.Drawing;
 using Peldetix.Device.Driver.CAPO.Format;
@@ -39,6 +38,11 @@ namespace Peldetix.Library.CTD.Devices
                     return 12000;
             } 
         }
+
+        /// <summary>
+        /// CAPO 2.5 without voltage limit (simulation).
+        /// </summary>
+        public Capo25() : this(false, false, false) { }
 
         /// <summary>
         /// Sets the static model flags first, so that InitFormat and the voltage configuration
@@ -270,6 +274,15 @@ namespace Peldetix.Library.CTD.Devices
             get;
             private set;
         }
+        private Peldetix.Device.Driver.CAPO.Format.FormatCapo.Freq<GotResultEventArgs> FormatFreqFull;
+        /// <summary>
+        /// Checks MoreFreqResolution on every access, like FormatTand_TandPercent.
+        /// </summary>
+        public Peldetix.Device.Driver.CAPO.Format.FormatCapo.Freq<GotResultEventArgs> FormatFreq_
+        {
+            get { return MoreFreqResolution ? FormatFreqFull : FormatFreq; }
+        }
+        public bool MoreFreqResolution { get; set; }
         public Peldetix.Device.Driver.CAPO.Format.FormatCapo.Freq<GotResultEventArgs> FormatFreq
         {
             get;
@@ -362,6 +375,7 @@ namespace Peldetix.Library.CTD.Devices
             FormatIx = new FormatCapo.I_NX<GotResultEventArgs>((r) => { return r.Ix; });
             FormatIt = new FormatCapo.I_T<GotResultEventArgs>((r) => { return r.Itrms_mA; });
             FormatFreq = new FormatCapo.Freq<GotResultEventArgs>((r) => { return r.Freq; });
+            FormatFreqFull = new FormatCapo.Freq<GotResultEventArgs>((r) => { return r.Freq; }, true);
             FormatTemp = new FormatCapo.Temp<GotResultEventArgs>((r) => { return r.Temp; });
             FormatMQual = new FormatCapo.MeasQ<GotResultEventArgs>((r) => { return r.RatioQual; });
             FormatVolt = new FormatCapo.Volt<GotResultEventArgs>((r) => { return r.Ux; });

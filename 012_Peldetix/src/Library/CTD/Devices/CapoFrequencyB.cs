@@ -8,7 +8,7 @@ namespace Peldetix.Library.CTD.Devices
 {
     public class CapoFrequencyB : CapoCommand,ICaption
     {
-        public enum eFreqType { Single, Pair }
+        public enum eFreqType { Single, Pair, Fixed = Single }
         public int Freq_mHz { get; private set; }
         public int FreqLow_mHz { get; private set; }
         public int FreqHigh_mHz { get; private set; }

@@ -1,6 +1,5 @@
 using System;
 
-using Peldetix.Library.CE.Converter;
 using Peldetix.Library.CE.Misc;
 using Peldetix.Library.SerialDriver;
 
@@ -74,8 +73,8 @@ namespace Peldetix.Library.CTD.Devices
             // OK and terminator replies are accepted; any other code raises ExcWrongParameter.
             switch (rsp.Code)
             {
-                case GenAdr.CHP_OK:
-                case GenAdr.CHP_Terminator:
+                case GALDAVIK_Responds.GALDAVIK_Ok:
+                case GALDAVIK_Responds.cGALDAVIK_Terminator:
                     return;
             }
             base.ExecResp(rsp);

@@ -1,4 +1,3 @@
-using Peldetix.Library.CTD.Services;
 using Peldetix.Library.CE.Misc;
 
 namespace Peldetix.Library.CTD.Devices

@@ -2,7 +2,6 @@ using System;
 using Peldetix.Library.CE.Misc;
 using Peldetix.Library.CTD.DeviceControl;
 using Peldetix.Library.SerialDriver;
-using Peldetix.Library.AppTools;
 
 namespace Peldetix.Library.CTD.Devices 
 {

@@ -4,7 +4,11 @@ namespace Peldetix.Library.CTD.Devices
 	{
 		public enum eCapoSweepMode
 		{
-			single = 0, cont=1, multi=2, fsweep=3, usweep=4, iexci = 5, multi_fsweep=6, multi_usweep = 7
+			single = 0, cont=1, multi=2, fsweep=3, usweep=4, iexci = 5, multi_fsweep=6, multi_usweep = 7,
+			// Namen der Firmware (Druck, Anzeige, Auswahl) fuer dieselben Arten
+			Trafo = multi, multifreq = multi, currexci = iexci, IExciYN = iexci,
+			fSweep = fsweep, SWEEPF = fsweep, uSweep = usweep, SWEEPU = usweep,
+			fSweepN = multi_fsweep, SWEEPFA = multi_fsweep, uSweepN = multi_usweep, SWEEPUA = multi_usweep
 		}
 		/// <summary>
 		/// Matching ignores case. Null or empty text gives single, and unknown text gives cont.

@@ -1,5 +1,4 @@
 using System;
-using Peldetix.Library.CE.Converter;
 using Peldetix.Library.CE.Misc;
 using Peldetix.Library.SerialDriver;
 
@@ -32,6 +31,9 @@ namespace Peldetix.Library.CTD.Devices
 		/// The index is 4 while the name says TP5; the command uses the index.
 		/// </summary>
 		public static readonly CapoTPFilter TP5_0Hz8 	= new CapoTPFilter(4,"TP5 0.8Hz");
+		// Namen der Firmware (Stoerunterdrueckung) fuer dieselben Filter
+		public static readonly CapoTPFilter TP2_05_auto = TP2_0Hz5;
+		public static readonly CapoTPFilter TP4_08_auto = TP5_0Hz8;
         
         public static readonly CapoTPFilter[] AllFilters = new CapoTPFilter[] { 
                   TP_No, 

@@ -2,7 +2,6 @@ namespace Peldetix.Library.CTD.Devices
 {
 	using System.Collections.Generic;
 	using Peldetix.Library.SerialDriver;
-	using Helper.SettingsFile;
 	using Peldetix.Library.CTD.DeviceControl;
 			
 	/// <summary>

@@ -36,5 +36,10 @@ namespace Peldetix.Library.CTD.Devices
         N__fa__b_____,
         // 1/f * (A_E'_fne)
         S__fa________,
+
+        // Namen der Firmware (DebugAdjustIFR) fuer dieselben Modelle
+        Polynom3 = N__fa__b__cf_,
+        Linear = X__a__bf__cff,
+        Delt_f = S__fa________,
     }
 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Rtc = Peldetix.Library.CE.DeviceControl;
 using Peldetix.Library.CE.Misc;
 using Peldetix.Library.CTD.DeviceControl;
-using Peldetix.Library.DataAdapter;
 using Peldetix.Library.CE.DeviceControl;
 using Peldetix.Library.SerialDriver;
 

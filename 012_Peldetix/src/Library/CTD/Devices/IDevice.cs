@@ -94,6 +94,11 @@ namespace Peldetix.Library.CTD.Devices
         FormatCapo.I_NX<GotResultEventArgs> FormatInx { get; }
         FormatCapo.I_NX<GotResultEventArgs> FormatIx { get; }   // [mA]
         FormatCapo.Freq<GotResultEventArgs> FormatFreq { get; }
+        /// <summary>
+        /// FormatFreq, or with MoreFreqResolution the frequency with up to three decimals.
+        /// </summary>
+        FormatCapo.Freq<GotResultEventArgs> FormatFreq_ { get; }
+        bool MoreFreqResolution { get; set; }
         FormatCapo.I_T<GotResultEventArgs> FormatIt { get; }
 
         FormatCapo.Temp<GotResultEventArgs> FormatTemp { get; }

@@ -1,5 +1,4 @@
 using System;
-using Peldetix.Library.CE.ClampObj.Combo;
 using Peldetix.Library.CE.Misc;
 using Peldetix.Library.SerialDriver;
 using System.Windows.Forms;

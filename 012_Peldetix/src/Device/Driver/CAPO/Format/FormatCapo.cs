@@ -454,7 +454,13 @@ namespace Peldetix.Device.Driver.CAPO.Format
         }
         public class Freq<T> : FormatBase<T>
         {
+            /// <summary>
+            /// Stays false with the single-argument constructor, so one decimal at most is shown.
+            /// </summary>
+            bool FullReso;
+
             public Freq(delGetValue<T> getValue):base(getValue){}
+            public Freq(delGetValue<T> getValue, bool full) : base(getValue) { FullReso = full; }
             public override string Unit(double value)
             {
                 return "Hz";
@@ -463,6 +469,9 @@ namespace Peldetix.Device.Driver.CAPO.Format
             {
                 if (double.IsInfinity(value))return "∞";
                 if (double.IsNaN(value)) return "---.-";
+                // With full resolution, up to three decimals are kept and trailing zeros are
+                // dropped. For example, 50.1234 prints "50.123" and 50 prints "50".
+                if (FullReso) return string.Format("{0:0.###}", value);
                 // Values whose one-decimal rounding is whole print without a decimal: 50.04 and
                 // 49.96 both give "50", while 50.3 gives "50.3".
                 if (Math.Round(value,0)==Math.Round(value,1)) 
