@@ -5,17 +5,7 @@ using Peldetix.Library.CE.Settings;
 
 namespace Peldetix.Controls
 {
-	/// <summary>
-	/// Get the actual number of the battery or network symbol to display
-	/// </summary>
-	public enum eBatterySymbol
-	{
-        None,
-        Charging,
-        Battery,
-        PS,
-        Aux
-    }
+	// eBatterySymbol: dieselbe Aufzählung steht in 009 src/eBatterySymbol.cs, das Peldetix.Library.CE mitbaut.
 	/// <summary>
 	/// Power supply and charging display
 	/// </summary>
