@@ -13,6 +13,8 @@ using System.Windows.Data;
 
 namespace Peldetix.Toolbox.Module.Atos.Common
 {
+    using Device = Peldetix.Toolbox.Database.Entities.Device;
+
     internal class AtosMemberDeviceExtractConverter : IValueConverter
     {
         #region Public Methods and Operators

@@ -18,6 +18,8 @@ using System.Windows.Data;
 
 namespace Peldetix.Toolbox.Module.Atos.Common
 {
+    using Device = Peldetix.Toolbox.Database.Entities.Device;
+
     /// <summary>
     /// Wraps one Device row for the setup screen. All wrappers in ATOS mode share one static list,
     /// and their channel choices are kept unique across that list.

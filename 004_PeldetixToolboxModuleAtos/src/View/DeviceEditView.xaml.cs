@@ -6,6 +6,8 @@ using System.Windows;
 
 namespace Peldetix.Toolbox.Module.Atos.View
 {
+    using Device = Peldetix.Toolbox.Database.Entities.Device;
+
     /// <summary>
     /// Interaction logic for DeviceEditView.xaml
     /// </summary>

@@ -17,6 +17,8 @@ using System.Windows.Data;
 
 namespace Peldetix.Toolbox.Module.Atos.ViewModel
 {
+    using Device = Peldetix.Toolbox.Database.Entities.Device;
+
     /// <summary>
     /// Edits a single Device entity directly and validates it through IDataErrorInfo. Mux holds the
     /// routing as ';'-separated pairs of mux letter and channel digit, for example "A1;C3".

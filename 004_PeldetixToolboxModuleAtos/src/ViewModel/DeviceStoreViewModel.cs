@@ -151,7 +151,7 @@ namespace Peldetix.Toolbox.Module.Atos.ViewModel
             // connects and disconnects the drivers itself.
             if (ConnectionManager.Instance.OpenConnections)
             {
-                MessengerInstance.Send(new WarningDialogMessage(this, DeviceToResource.StaticUi.CANCEL, null));
+                MessengerInstance.Send(new WarningDialogMessage(this, DeviceToResource.StaticUi.DEVICE_IS_IN_USE_ERROR, null));
                 return;
             }
 

@@ -1,3 +1,4 @@
+using System.Reflection;
 using System.Windows;
 using System.Windows.Media;
 
@@ -10,12 +11,12 @@ namespace Peldetix.Toolbox.Library.Helpers
     public static class UiHelper
     {
         /// <summary>
-        /// The nearest visual ancestor of type T, or null.
+        /// The nearest visual ancestor of type T (with that Name, when name is given), or null.
         /// </summary>
-        public static T FindVisualParent<T>(this DependencyObject child) where T : DependencyObject
+        public static T FindVisualParent<T>(this DependencyObject child, string name = null) where T : DependencyObject
         {
             var parent = child == null ? null : VisualTreeHelper.GetParent(child);
-            while (parent != null && !(parent is T))
+            while (parent != null && (!(parent is T) || (!string.IsNullOrEmpty(name) && (parent as FrameworkElement)?.Name != name)))
             {
                 parent = VisualTreeHelper.GetParent(parent);
             }
@@ -51,6 +52,20 @@ namespace Peldetix.Toolbox.Library.Helpers
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// Removes every handler of the routed event from the element (read from its handler store).
+        /// </summary>
+        public static void RemoveRoutedEventHandlers(this UIElement element, RoutedEvent routedEvent)
+        {
+            var store = typeof(UIElement).GetProperty("EventHandlersStore", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(element, null);
+            var handlers = store?.GetType().GetMethod("GetRoutedEventHandlers", BindingFlags.Instance | BindingFlags.Public)
+                ?.Invoke(store, new object[] { routedEvent }) as RoutedEventHandlerInfo[];
+            foreach (var handler in handlers ?? new RoutedEventHandlerInfo[0])
+            {
+                element.RemoveHandler(routedEvent, handler.Handler);
+            }
         }
     }
 }

@@ -1,12 +1,12 @@
 using Peldetix.Toolbox.Database.Entities;
-using Peldetix.Toolbox.Module.Brirenia.Common;
+using Peldetix.Toolbox.Module.Atos.Common;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Data;
 
-namespace Peldetix.Toolbox.Module.Brirenia.ViewModel
+namespace Peldetix.Toolbox.Module.Atos.ViewModel
 {
     internal class TempSensorChannelConfigViewModel : GalaSoft.MvvmLight.ViewModelBase
     {
@@ -29,7 +29,7 @@ namespace Peldetix.Toolbox.Module.Brirenia.ViewModel
             {
                 // Old entries are removed from each device before regenerating, so repeated calls
                 // do not stack duplicates.
-                args.ToList().ForEach(x => x.AssociatedBrireniaMemberObject?.TempSensorConfig?.Clear());
+                args.ToList().ForEach(x => x.AssociatedAtosMemberObject?.TempSensorConfig?.Clear());
                 ConfigCollection.Clear();
 
                 var configDict = Helper.TempSensorConfigurations;
@@ -46,7 +46,7 @@ namespace Peldetix.Toolbox.Module.Brirenia.ViewModel
                             ExternalCh = configDict.ElementAt(counter).Value,
                         };
 
-                        item.AssociatedBrireniaMemberObject?.TempSensorConfig.Add(entity);
+                        item.AssociatedAtosMemberObject?.TempSensorConfig.Add(entity);
                         ConfigCollection.Add(entity);
 
                         counter++;
