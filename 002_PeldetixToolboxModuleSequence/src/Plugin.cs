@@ -4,13 +4,10 @@ using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using Peldetix.Toolbox.Extensibility;
 using Peldetix.Toolbox.Library.Helpers;
-using Peldetix.Toolbox.Module.Sequence.Adapters.TestView;
 using Peldetix.Toolbox.Module.Sequence.Editors;
 using Peldetix.Toolbox.Module.Sequence.Properties;
 using Peldetix.Toolbox.Module.Sequence.View;
 using Peldetix.Toolbox.Module.Sequence.ViewModel;
-using Peldetix.Toolbox.Module.Sequence.ViewModel.TestProcess;
-using Peldetix.Toolbox.Module.Sequence.Workers;
 using Peldetix.Toolbox.Module.Profile.Common;
 using log4net;
 
@@ -68,7 +65,7 @@ namespace Peldetix.Toolbox.Module.Sequence
         {
             // Expects args[0] to be a string id and args[1] an IModuleController; a shorter array
             // throws IndexOutOfRangeException, and a wrong type throws InvalidCastException.
-            object[] controller = new SequenceController[] { new SequenceController((string)args[0], (IModuleController)args[1])};
+            object[] controller = new SequenceController[] { new SequenceController((string)args[0], (Profile.Common.IModuleController)args[1])};
             return controller;
         }
 

@@ -37,6 +37,7 @@ using Peldetix.Toolbox.Library.MVVM;
 using Peldetix.Toolbox.Library.MVVM.Extended;
 
 using AggregateException = System.AggregateException;
+using Application = System.Windows.Application;
 using DriverBase = Peldetix.Device.Driver.Common.DriverBase;
 
 namespace Peldetix.Toolbox.Core
@@ -296,7 +297,8 @@ namespace Peldetix.Toolbox.Core
             // caller skips Run, so the process ends.
             if (mutexExists)
             {
-                MessageBoxFactory.ShowError((Window)SplashScreenWindow, StaticUi.APPLICATION_ALREADY_RUNNING_ERROR);
+                // The splash lives on its own thread, so the box it owns is shown there.
+                ((Window)SplashScreenWindow).Dispatcher.Invoke(() => MessageBoxFactory.ShowError((Window)SplashScreenWindow, StaticUi.APPLICATION_ALREADY_RUNNING_ERROR));
                 SplashScreenWindow.LoadComplete();
             }
 
@@ -427,7 +429,7 @@ namespace Peldetix.Toolbox.Core
                 applicationMessengerInstance.Register<CoreAction>(this,
                     message =>
                     {
-                        if (message == CoreAction.OpenCoreSettings)
+                        if (message == CoreAction.OpenSettingsWindow)
                         {
                             ExtendedDispatcher.CheckBeginInvokeOnUI(() =>
                             {
@@ -462,7 +464,7 @@ namespace Peldetix.Toolbox.Core
                     {
                         ExtendedDispatcher.CheckBeginInvokeOnUI(() =>
                         {
-                            var dialog = new CustomDialogContentView(message.Caption, message.DialogSize, message.DialogControl);
+                            var dialog = new CustomDialogContentView(message.Caption, message.DialogSize, (System.Windows.Controls.UserControl)message.DialogControl);
 
                             // Only modal dialogs get the main window as owner. Async dialogs are
                             // shown modeless and unowned.

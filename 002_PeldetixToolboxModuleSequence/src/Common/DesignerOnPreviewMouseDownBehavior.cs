@@ -21,13 +21,13 @@ namespace Peldetix.Toolbox.Module.Sequence.Common
         protected override void OnAttached()
         {
             base.OnAttached();
-            this.AssociatedObject.PreviewMouseDown += this.DesignerOnPreviewMouseDownBehaviorPreviewMouseDown;
+            this.AssociatedObject.PreviewMouseDown += DesignerOnPreviewMouseDownBehaviorPreviewMouseDown;
         }
 
         protected override void OnDetaching()
         {
             base.OnDetaching();
-            this.AssociatedObject.PreviewMouseDown -= this.DesignerOnPreviewMouseDownBehaviorPreviewMouseDown;
+            this.AssociatedObject.PreviewMouseDown -= DesignerOnPreviewMouseDownBehaviorPreviewMouseDown;
         }
 
         private static void DesignerOnPreviewMouseDownBehaviorPreviewMouseDown(object sender, MouseButtonEventArgs e)

@@ -360,7 +360,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
             {
                 switch (TapChangerModeChannelA)
                 {
-                    case TapChangerSwitchMode.Automatic:
+                    case TapChangerSwitchMode.Auto:
                         atos.Base.FirstDisplayContext.IsAutomaticTapChanger = true;
                         break;
                     default:
@@ -373,7 +373,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
             {
                 switch (TapChangerModeChannelB)
                 {
-                    case TapChangerSwitchMode.Automatic:
+                    case TapChangerSwitchMode.Auto:
                         atos.Base.SecondDisplayContext.IsAutomaticTapChanger = true;
                         break;
                     default:
@@ -386,7 +386,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
             {
                 switch (TapChangerModeChannelC)
                 {
-                    case TapChangerSwitchMode.Automatic:
+                    case TapChangerSwitchMode.Auto:
                         atos.Base.ThirdDisplayContext.IsAutomaticTapChanger = true;
                         break;
                     default:
@@ -399,7 +399,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
             {
                 switch (TapChangerModeChannelD)
                 {
-                    case TapChangerSwitchMode.Automatic:
+                    case TapChangerSwitchMode.Auto:
                         atos.Base.FourthDisplayContext.IsAutomaticTapChanger = true;
                         break;
                     default:

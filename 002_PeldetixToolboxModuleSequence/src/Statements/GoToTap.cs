@@ -13,7 +13,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using GalaSoft.MvvmLight.Messaging;
 using Peldetix.Toolbox.Library.Data;
-using Peldetix.Toolbox.Library.Enums;
 using Peldetix.Toolbox.Library.Helpers;
 using Peldetix.Toolbox.Library.MVVM;
 using Peldetix.Toolbox.Library.MVVM.Extended;

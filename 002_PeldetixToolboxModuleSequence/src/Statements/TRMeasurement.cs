@@ -325,7 +325,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
 
             // Fire-and-forget: Start runs on a task, and the result claims synchronous completion
             // so EndExecute is called without waiting for it.
-            TaskHelper.RunSimpleTaskAsync(() => Start(atos, dataService), GetType());
+            TaskHelper.RunSimpleTaskAsync(() => Start(atos, dataService), GetType(), nameof(BeginExecute));
 
             return new ActivityAsyncResult
             {

@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
 using Peldetix.Toolbox.Library.MVVM;
 using Peldetix.Toolbox.Library.MVVM.Extended;
-using Peldetix.Toolbox.Library.ExtensionMethods;
 using Peldetix.Toolbox.Module.Profile.ViewModel;
 using Peldetix.Toolbox.Module.Sequence.Editors;
 using Peldetix.Toolbox.Module.Sequence.Resources;

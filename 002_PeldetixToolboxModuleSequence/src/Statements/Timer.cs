@@ -8,7 +8,6 @@ using System.Drawing;
 using System.Threading;
 using System.Threading.Tasks;
 using Peldetix.Toolbox.Library.MVVM;
-using Peldetix.Toolbox.Library.ExtensionMethods;
 using Peldetix.Toolbox.Module.Profile.ViewModel;
 using Peldetix.Toolbox.Module.Sequence.Common;
 using Peldetix.Toolbox.Module.Sequence.Editors;

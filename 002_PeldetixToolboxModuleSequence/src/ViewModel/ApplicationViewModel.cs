@@ -33,6 +33,7 @@ using System.Threading.Tasks;
 using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
+using Timer = System.Timers.Timer;
 
 namespace Peldetix.Toolbox.Module.Sequence.ViewModel
 {

@@ -20,7 +20,7 @@ using log4net;
 using Peldetix.Toolbox.Component.Dialog;
 using Peldetix.Toolbox.Library.Helpers;
 
-namespace Peldetix.Toolbox.Module.Data.Controller
+namespace Peldetix.Toolbox.Module.Data.Common
 {
     /// <summary>
     /// Controller class for the main module controller.

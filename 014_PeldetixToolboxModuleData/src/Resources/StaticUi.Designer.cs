@@ -1309,5 +1309,41 @@ namespace Peldetix.Toolbox.Module.Data.Resources {
                 return ResourceManager.GetString("WR_MEASUREMENTS", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to CAPO Results.
+        /// </summary>
+        public static string CAPO_RESULTS {
+            get {
+                return ResourceManager.GetString("CAPO_RESULTS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to CT Results.
+        /// </summary>
+        public static string CT_RESULTS {
+            get {
+                return ResourceManager.GetString("CT_RESULTS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to TR Results.
+        /// </summary>
+        public static string TR_RESULTS {
+            get {
+                return ResourceManager.GetString("TR_RESULTS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to WR Results.
+        /// </summary>
+        public static string WR_RESULTS {
+            get {
+                return ResourceManager.GetString("WR_RESULTS", resourceCulture);
+            }
+        }
     }
 }

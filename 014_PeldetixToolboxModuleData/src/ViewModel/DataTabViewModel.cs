@@ -313,7 +313,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
 							RaiseCommandCanExecuteChanged();
 							break;
 
-						case NavigationAction.ProfileSelection:
+						case NavigationAction.SimpleSelected:
 							currentProfile = m.MasterProfile;
 							RaiseCommandCanExecuteChanged();
 							break;

@@ -4,7 +4,6 @@ using log4net;
 using Peldetix.Toolbox.Library;
 using Peldetix.Toolbox.Library.MVVM;
 using Peldetix.Toolbox.Library.MVVM.CommonMessages;
-using Peldetix.Toolbox.Library.Security;
 using Peldetix.Toolbox.Database;
 using Peldetix.Toolbox.Database.Entities;
 using Peldetix.Toolbox.Module.Data.Common;

@@ -16,7 +16,6 @@ using log4net;
 using Peldetix.Toolbox.Database;
 using Peldetix.Toolbox.DataExport;
 using Peldetix.Toolbox.Grahics.Common;
-using Peldetix.Toolbox.Library.Enums;
 using Peldetix.Toolbox.Library.Helpers;
 using Peldetix.Toolbox.Module.Data.Common;
 using Peldetix.Toolbox.Module.Data.View;
@@ -1016,8 +1015,9 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
             using (ToolboxDatabaseEntities _context = new ToolboxDatabaseEntities())
             {
                 List<short> _result = await (from tc in _context.TrafoChecks.Where(tc => tc.Id == this.controller.CurrentTrafoCheck.Id)
-                                             join mh in _context.WRMeasureHeaders on tc.Id equals mh.TrafoCheckId
-                                             select mh.ChID).ToListAsync();
+                                             join mh in _context.WRHeaders on tc.Id equals mh.TrafoCheckId
+                                             from r in mh.WRResults
+                                             select r.SetupTap.WindingSystem.WS).ToListAsync();
 
                 this.ViewTypeCollection.Clear();
 
@@ -1031,13 +1031,13 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
                     }
                 }
 
-                // Duplicates collapse first, so headers on channels 1, 1 and 2 count as two and
+                // Duplicates collapse first, so results on winding systems 1, 1 and 2 count as two and
                 // leave only the fixed entries in the list.
                 if (_result.Distinct().Count() > 2)
                 {
                     for (int _index = 2; _index < _result.Distinct().Count(); _index++)
                     {
-                        // Winding names follow the count of distinct channel ids. Three distinct
+                        // Winding names follow the count of distinct winding systems. Three distinct
                         // ids give index 2 only, which adds "Tertiary" after the fixed view types.
                         // Two or fewer add nothing, because the loop only runs when the count
                         // exceeds two.

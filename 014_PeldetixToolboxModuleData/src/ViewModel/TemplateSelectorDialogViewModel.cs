@@ -130,6 +130,8 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
             // The default view makes its first item current, so OK can be enabled as soon as any
             // template exists. For an empty list CurrentItem stays null.
             TemplateViewSource = CollectionViewSource.GetDefaultView(source);
+            // The view is bound before the query ends, so the list is announced once it is there.
+            RaisePropertyChanged(nameof(TemplateViewSource));
         }
     }
 }

@@ -42,7 +42,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
 			{
 				// Only the action is checked here, not the navigation target, so any
 				// profile-selection message reloads the symbols.
-				if (m.Action == NavigationAction.ProfileSelection)
+				if (m.Action == NavigationAction.SimpleSelected)
 				{
 					InitializeGraphicsAsync(m.MasterProfile);
 				}

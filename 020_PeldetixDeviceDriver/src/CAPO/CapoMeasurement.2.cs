@@ -2,7 +2,10 @@ namespace Peldetix.Device.Driver.CAPO
 {
     public enum CapoMeasurementModeDummyEnum
     {
-        none
+        none,
+
+        // Names the profile module (041) uses.
+        Null = none
     }
 
     public enum CapoMeasurementStatus

@@ -29,6 +29,9 @@ namespace Peldetix.Device.Driver.Common
         Serial = 1,
         Usb = 2,
         All = 3,
+
+        // The profile module's (041) ATOS group, whose members are connected each on its own.
+        AtosConnection = 4,
     }
 
     /// <summary>
@@ -134,6 +137,11 @@ namespace Peldetix.Device.Driver.Common
         /// enum, such as TRMeasurementMode, can be passed as the mode.
         /// </summary>
         void StartMeasure<T>(T mode, IntermediateResultDisplay showIntermediateResults) where T : struct, IConvertible;
+
+        /// <summary>
+        /// Starts a measurement with intermediate results shown (form the profile module uses).
+        /// </summary>
+        void StartMeasure<T>(T mode) where T : struct, IConvertible;
 
         void StopMeasure();
 
@@ -625,6 +633,11 @@ namespace Peldetix.Device.Driver.Common
         public abstract void SetConfiguration<T>(T parameter) where T : ConfigurationBase;
 
         public abstract void StartMeasure<T>(T mode, IntermediateResultDisplay showIntermediateResults) where T : struct, IConvertible;
+
+        public void StartMeasure<T>(T mode) where T : struct, IConvertible
+        {
+            StartMeasure(mode, IntermediateResultDisplay.Show);
+        }
 
         public abstract void StopMeasure();
 

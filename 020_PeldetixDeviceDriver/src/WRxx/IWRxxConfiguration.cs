@@ -99,6 +99,12 @@ namespace Peldetix.Device.Driver.WRxx
         Percent_0_10,
         Percent_0_05,
         Percent_0_02,
+
+        // Names the profile module (041) uses.
+        Q0Diff = Percent_0_20,
+        Q1Diff = Percent_0_10,
+        Q2Diff = Percent_0_05,
+        Q3Diff = Percent_0_02,
     }
 
     /// <summary>
@@ -111,6 +117,13 @@ namespace Peldetix.Device.Driver.WRxx
         t_15s,
         t_30s,
         t_60s,
+
+        // Names the profile module (041) uses.
+        Time5 = t_5s,
+        Time10 = t_10s,
+        Time15 = t_15s,
+        Time30 = t_30s,
+        Time60 = t_60s,
     }
 
     /// <summary>

@@ -42,7 +42,12 @@ namespace Peldetix.Device.Driver.WRxx
         i_300s = 300,
         i_360s = 360,
         i_600s = 600,
-        i_900s = 900
+        i_900s = 900,
+
+        // Names the profile module (041) uses.
+        Time1 = i_1s, Time2 = i_2s, Time3 = i_3s, Time4 = i_4s, Time5 = i_5s, Time10 = i_10s, Time15 = i_15s,
+        Time30 = i_30s, Time60 = i_60s, Time90 = i_90s, Time120 = i_120s, Time180 = i_180s, Time240 = i_240s,
+        Time300 = i_300s, Time360 = i_360s, Time600 = i_600s, Time900 = i_900s
     }
 
     /// <summary>
@@ -54,7 +59,10 @@ namespace Peldetix.Device.Driver.WRxx
         Al = 1,
         No = 2,
         User = 3,
-        None = 4
+        None = 4,
+
+        // Name the profile module (041) uses: no correction on the device (the module corrects).
+        Both = None
     }
 
     public enum WRxxMeasurementMode : int
@@ -74,7 +82,11 @@ namespace Peldetix.Device.Driver.WRxx
     public enum WRxxQualityAssistantMode : int
     {
         ON = 1,
-        OFF = 0
+        OFF = 0,
+
+        // Names the profile module (041) uses.
+        Enable = ON,
+        Disable = OFF
     }
 
 
@@ -86,7 +98,15 @@ namespace Peldetix.Device.Driver.WRxx
         Ohm_1km = 3,
         Ohm_1ft = 4,
         Ohm_100ft = 5,
-        Ohm_1kft = 6
+        Ohm_1kft = 6,
+
+        // Names the profile module (041) uses.
+        OhmPerMeter = Ohm_1m,
+        OhmPerHundredMeter = Ohm_100m,
+        OhmPerKilometer = Ohm_1km,
+        OhmPerFoot = Ohm_1ft,
+        OhmPerHundredFoot = Ohm_100ft,
+        OhmPerKiloFoot = Ohm_1kft
     }
 
 
@@ -99,8 +119,12 @@ namespace Peldetix.Device.Driver.WRxx
         Iton = 1,
         Poor = 2,
         Fair = 3,
-        Good = 4
+        Good = 4,
 
+        // Names the profile module (041) uses.
+        Moderate = Fair,
+        // The profile module's best level; no device reports it.
+        Excellent = 5
     }
 
     /// <summary>
@@ -151,7 +175,11 @@ namespace Peldetix.Device.Driver.WRxx
         Relay10, 
         Relay11,
         Relay12, 
-        Relay13
+        Relay13,
+
+        // Names the profile module (041) uses.
+        RelayPerNutrer = Relay12,
+        RealyCrossTab = Relay13
     }
 
     #endregion

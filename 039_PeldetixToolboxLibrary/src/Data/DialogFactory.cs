@@ -160,7 +160,7 @@ namespace Peldetix.Toolbox.Library.Data
         /// <summary>
         /// A null or empty description just leaves the dialog without a prompt.
         /// </summary>
-        public static string DirectorySelector(string description)
+        public static string DirectorySelector(string description = null)
         {
             string path = null;
             if (!Helpers.UnitTestDetector.IsInUnitTest)

@@ -254,7 +254,8 @@ namespace Peldetix.Toolbox.Library.Data
         /// <summary>
         /// The profile rows of the device format, the mirror of DataImporter's profile import.
         /// </summary>
-        private static void FillProfileStructure(TrafoProfilStructure.ProfilesRow row, Profile profile)
+        private static void FillProfileStructure(TrafoProfilStructure.ProfilesRow row, Profile profile,
+            IDictionary<int, TrafoProfilStructure.SetupTapsRow> taps = null, IDictionary<int, TrafoProfilStructure.VectorGroupsRow> vectorGroups = null)
         {
             var structure = (TrafoProfilStructure)row.Table.DataSet;
             row.Name = profile.Name;
@@ -281,7 +282,11 @@ namespace Peldetix.Toolbox.Library.Data
                 windings[ws.Id] = wsRow;
                 foreach (var tap in ws.SetupTaps.OrderBy(t => t.Id))
                 {
-                    structure.SetupTaps.AddSetupTapsRow(wsRow, tap.Description, tap.Unom ?? 0f, tap.Inom ?? 0f, tap.Rnom ?? 0f);
+                    var tapRow = structure.SetupTaps.AddSetupTapsRow(wsRow, tap.Description, tap.Unom ?? 0f, tap.Inom ?? 0f, tap.Rnom ?? 0f);
+                    if (taps != null)
+                    {
+                        taps[tap.Id] = tapRow;
+                    }
                 }
 
                 foreach (var phase in ws.WSPhases.OrderBy(p => p.Id))
@@ -294,9 +299,100 @@ namespace Peldetix.Toolbox.Library.Data
             {
                 var vgRow = structure.VectorGroups.AddVectorGroupsRow(windings[vg.WindingSystemId], windings[vg.WindingSystemId1],
                     vg.VectorGroupDescription, vg.TapPos, vg.TRUTest, vg.FakVRTR, row, vg.Caption);
+                if (vectorGroups != null)
+                {
+                    vectorGroups[vg.Id] = vgRow;
+                }
                 foreach (var relais in vg.VGRelaisConfigs.OrderBy(r => r.Id))
                 {
                     structure.VGRelaisConfs.AddVGRelaisConfsRow(vgRow, string.IsNullOrEmpty(relais.Phase) ? ' ' : relais.Phase[0], relais.RelaisConfig);
+                }
+            }
+        }
+
+        #endregion
+
+        #region Export to folder
+
+        /// <summary>
+        /// Writes the profile in the device/archive data format into a new folder under path (the
+        /// layout DataImporter reads back): profil.xml and, with includeMeasurements, the trafo
+        /// checks with their TR and WR measurements. The profile is read from the database by its Id.
+        /// </summary>
+        public static void Export(string path, Profile profile, bool includeMeasurements = true)
+        {
+            log.Info($"Exporting profile {profile.Name}, id {profile.Id} to {path}, measurements {includeMeasurements}...");
+            Profile stored;
+            using (var context = new ToolboxDatabaseEntities())
+            {
+                IQueryable<Profile> query = context.Profiles.AsNoTracking()
+                    .Include(p => p.WindingSystems.Select(w => w.SetupTaps))
+                    .Include(p => p.WindingSystems.Select(w => w.WSPhases))
+                    .Include(p => p.VectorGroups.Select(v => v.VGRelaisConfigs));
+                if (includeMeasurements)
+                {
+                    query = query
+                        .Include(p => p.TrafoChecks.Select(c => c.TRHeaders.Select(h => h.TRResults)))
+                        .Include(p => p.TrafoChecks.Select(c => c.WRHeaders.Select(h => h.WRResults)));
+                }
+
+                stored = query.Single(p => p.Id == profile.Id);
+            }
+
+            var transformer = new Transformer(path, stored.Owner ?? string.Empty, true);
+            var taps = new Dictionary<int, TrafoProfilStructure.SetupTapsRow>();
+            var vectorGroups = new Dictionary<int, TrafoProfilStructure.VectorGroupsRow>();
+            FillProfileStructure(transformer.Profil, stored, taps, vectorGroups);
+            if (includeMeasurements)
+            {
+                FillMeasurements(transformer.Profil, stored, taps, vectorGroups);
+            }
+
+            transformer.SaveAll();
+            log.Info($"Profile {profile.Name} exported to {transformer.ProfileFilePath}");
+        }
+
+        /// <summary>
+        /// The trafo check, TR and WR rows of the data format, the mirror of DataImporter's
+        /// measurement import. Rows are linked by their date keys.
+        /// </summary>
+        private static void FillMeasurements(TrafoProfilStructure.ProfilesRow row, Profile profile,
+            IDictionary<int, TrafoProfilStructure.SetupTapsRow> taps, IDictionary<int, TrafoProfilStructure.VectorGroupsRow> vectorGroups)
+        {
+            var structure = (TrafoProfilStructure)row.Table.DataSet;
+            foreach (var check in profile.TrafoChecks.OrderBy(c => c.Date))
+            {
+                var checkRow = structure.TrafoCheck.AddTrafoCheckRow(check.Date, row, check.Date, check.AddInfoRelativeHumidity,
+                    check.AddInfoTemperature, check.OperatorFirstName, check.OperatorSurname, check.Remarks);
+
+                foreach (var header in check.TRHeaders.OrderBy(h => h.Date))
+                {
+                    var headerRow = structure.TRHeader.AddTRHeaderRow(header.Date, checkRow, header.Date, header.DeviceName,
+                        header.DeviceSerial, header.Testvoltage, header.Remarks);
+                    foreach (var result in header.TRResults.OrderBy(r => r.Id))
+                    {
+                        structure.TRResults.AddTRResultsRow(headerRow, vectorGroups[result.VectorGroupId], taps[result.SetupTapId], taps[result.SetupTapId1],
+                            string.IsNullOrEmpty(result.Phase) ? ' ' : result.Phase[0], result.UTestNom, result.CurrentValue ?? float.NaN,
+                            result.AngleValue ?? float.NaN, result.RatioMeasValue ?? float.NaN, result.RelaisConfig, result.RatioMeas,
+                            result.Current, result.Angle, result.UTestAct ?? float.NaN);
+                    }
+                }
+
+                foreach (var header in check.WRHeaders.Where(h => h.Date.HasValue).OrderBy(h => h.Date))
+                {
+                    var headerRow = structure.WRHeader.AddWRHeaderRow(header.Date.Value, checkRow, header.Date.Value, header.TCT1Enable,
+                        header.TCT2Enable, header.TCT3Enable, header.TCT4Enable, header.TCT5Enable, header.TCT6Enable, header.TCTExtEnable,
+                        header.IRange, header.LCEnabled, header.LCCCorrectTo, header.LCLenght, header.FixIntervalTime, header.IntervalCount,
+                        header.IntervalTime, header.AutoStopAct, header.AutoStopTime, header.DeviceName, header.DeviceSerial, header.TCTEnable,
+                        header.AutoStopRel, header.Mode, header.Remarks);
+                    foreach (var result in header.WRResults.OrderBy(r => r.Id))
+                    {
+                        structure.WRResults.AddWRResultsRow(headerRow, result.Date, taps[result.SetupTapId], result.TimeRel, result.Connect,
+                            result.Temp1 ?? float.NaN, result.Temp2 ?? float.NaN, result.Temp3 ?? float.NaN, result.Temp4 ?? float.NaN,
+                            result.Temp5 ?? float.NaN, result.Temp6 ?? float.NaN, result.TempExt ?? float.NaN, result.RPreValue ?? float.NaN,
+                            result.RValue ?? result.RPreValue ?? float.NaN, string.IsNullOrEmpty(result.R) ? result.RPre : result.R,
+                            result.I ?? float.NaN, result.IRange ?? float.NaN, result.UUChannel, result.Phase, result.RPre);
+                    }
                 }
             }
         }

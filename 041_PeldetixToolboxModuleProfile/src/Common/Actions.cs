@@ -19,5 +19,9 @@ public enum Actions
 	AddTab,
 	CloseTab,
 	UpdateCaptionSources,
-	SetRelaysConfigurations
+	SetRelaysConfigurations,
+	Refresh,
+	Profile,
+	ObjectProfileChanged,
+	DialogLoaded
 }

@@ -13,5 +13,6 @@ public enum ConfigurationMode
 	CT,
 	CAPO,
 	ATOS,
-	Sequence
+	Sequence,
+	NoConnection
 }

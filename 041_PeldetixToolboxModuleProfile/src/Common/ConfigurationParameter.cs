@@ -127,7 +127,7 @@ namespace Peldetix.Toolbox.Module.Profile.Common
         {
             get
             {
-                var sequenceModule = ModuleController.Instance.GetModule("sequence");
+                var sequenceModule = Extensibility.ModuleController.Instance.GetModule("sequence");
                 // Calls the sequence module on each access. The result must be an object array
                 // whose first element is an ISequence, or the casts throw.
                 return (ISequence)((object[])sequenceModule.Value.GetValues(id, Controller))[0];

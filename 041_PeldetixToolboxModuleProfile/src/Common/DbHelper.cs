@@ -126,7 +126,7 @@ namespace Peldetix.Toolbox.Module.Profile.Common
 
           // All entities are written in one save, so the failure of one entity writes nothing at
           // all.
-          await context.SaveAsync();
+          await LongTimeoutSaver.SaveAsync(context);
 
           // Reload picks up the values the database generated before the profile is sent to the
           // navigation.
@@ -137,7 +137,7 @@ namespace Peldetix.Toolbox.Module.Profile.Common
       }
       catch (System.Data.Entity.Validation.DbEntityValidationException e)
       {
-        Messenger.Default.Send(new ErrorDialogMessage(Database.Common.Helpers.GetValidationErrorMessage(e)));
+        Messenger.Default.Send(new ErrorDialogMessage(Peldetix.Toolbox.Database.Common.Helpers.GetValidationErrorMessage(e)));
       }
     }
 
@@ -207,7 +207,7 @@ namespace Peldetix.Toolbox.Module.Profile.Common
         // The relay configs already on the group are not checked, so running this twice adds
         // duplicates.
         CreateRelayConfigurations(std, context, ref importId, trafoCombi, group);
-        int numRows = await context.SaveAsync();
+        int numRows = await LongTimeoutSaver.SaveAsync(context);
         log.Info($"Created relay configurations for vector group {vg.Caption}, affected rows {numRows}");
       }
     }
@@ -229,7 +229,7 @@ namespace Peldetix.Toolbox.Module.Profile.Common
         // get the combination chiffre for limb i and and the given combination
         RelaisCombination rc = ProfilTypes.GetRelaisCombination(trafoCombi, vecto);
         // Phases[i] is indexed by limb, so Phases must have at least trafoCombi.Limbs entries.
-        string relaisCode = ProfilTypes.GetRelaisConfig(ProfilTypes.Phases[i], rc, std);
+        string relaisCode = ProfilTypes.GetRelaisConfig(ProfilTypes.Phases[i], rc, std, (DataAdapter.WS)vectorGroup.WindingSystem.WS, (DataAdapter.WS)vectorGroup.WindingSystem_1.WS);
         VGRelaisConfig vgRelaisConfig = new VGRelaisConfig
         {
           VectorGroup = vectorGroup,

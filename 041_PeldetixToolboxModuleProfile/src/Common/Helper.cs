@@ -359,7 +359,7 @@ namespace Peldetix.Toolbox.Module.Profile.Common
         /// </summary>
         /// <param name="memberCollection">The collection to check.</param>
         /// <returns></returns>
-        public static bool AllAtosMemberAreFree(ICollection<Toolbox.Database.Entities.AtosMember> memberCollection)
+        public static bool AllAtosMemberAreFree(this ICollection<Toolbox.Database.Entities.AtosMember> memberCollection)
         {
             // Returns false if any member's device is already in use. Only the first busy member
             // is named in the error dialog.

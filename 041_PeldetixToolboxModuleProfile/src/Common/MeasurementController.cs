@@ -19,7 +19,6 @@ using Peldetix.Toolbox.Database.Common;
 using Peldetix.Toolbox.Database.Entities;
 using Peldetix.Toolbox.Database.Queries;
 using Peldetix.Toolbox.Library;
-using Peldetix.Toolbox.Library.Atos;
 using Peldetix.Toolbox.Library.Data;
 using Peldetix.Toolbox.Library.Helpers;
 using Peldetix.Toolbox.Library.MessageHandling;

@@ -1,4 +1,4 @@
-namespace Peldetix.Toolbox.Module.Profile.ResourceModel
+namespace Peldetix.Toolbox.Module.Profile.Common
 {
   /// <summary>
   /// Carries popup text inside a message object.

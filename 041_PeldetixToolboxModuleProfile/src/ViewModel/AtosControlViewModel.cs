@@ -1277,14 +1277,14 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                     if (member.Interface.ToUpperInvariant().Contains("USB"))
                     {
                         usbDevice = Helper.GetDeviceWithSerial(member.Device.Serial);
-                        comType = CommunicationTypes.UsbCommunication;
+                        comType = CommunicationTypes.Usb;
                     }
                     else if (member.Interface.ToUpperInvariant().Contains("COM"))
-                        comType = CommunicationTypes.SerialCommunication;
+                        comType = CommunicationTypes.Serial;
 
                     // A USB turn-ratio member must be present and report a product string starting
                     // with "tr". Otherwise the configuration is rejected and nothing is connected.
-                    if (comType == CommunicationTypes.UsbCommunication &&
+                    if (comType == CommunicationTypes.Usb &&
                         (usbDevice == null || !usbDevice.Info.ProductString.StartsWith("tr", StringComparison.OrdinalIgnoreCase)))
                     {
                         MessengerInstance.Send(new PopupMessage(MessageType.Error, MessageCollection.CheckConfiguration));

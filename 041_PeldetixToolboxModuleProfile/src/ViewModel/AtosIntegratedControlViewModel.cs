@@ -11,6 +11,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
 
+    using Peldetix.Toolbox.Library.MVVM;
     using Peldetix.Toolbox.Module.Profile.Common;
     using System.Linq.Expressions;
 

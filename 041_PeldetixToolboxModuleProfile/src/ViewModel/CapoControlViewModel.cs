@@ -13,6 +13,7 @@ using Peldetix.Toolbox.Database;
 using Peldetix.Toolbox.Database.Entities;
 using Peldetix.Toolbox.Library.Data;
 using Peldetix.Toolbox.Library.Helpers;
+using Peldetix.Toolbox.Library.MVVM;
 using Peldetix.Toolbox.Library.MVVM.CommonMessages;
 using Peldetix.Toolbox.Module.Profile.Common;
 using GalaSoft.MvvmLight;

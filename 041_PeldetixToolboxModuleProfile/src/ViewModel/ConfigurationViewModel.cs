@@ -7,6 +7,7 @@ using Peldetix.Device.Driver.Common;
 using Peldetix.Device.Driver.Helpers;
 using Peldetix.Toolbox.Database;
 using Peldetix.Toolbox.Library.Extensions;
+using Peldetix.Toolbox.Library.MVVM;
 using Peldetix.Toolbox.Library.USB;
 using Peldetix.Toolbox.Module.Profile.Common;
 using System;
@@ -113,7 +114,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                 ConfigurationSelectionSource.Add(
                     new ConfigurationParameter(
                         mode,
-                        CommunicationTypes.UsbBus,
+                        CommunicationTypes.Usb,
                         controller.CurrentId,
                         usbDeviceInstance));
 
@@ -181,7 +182,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 
         private void InitializeMessengers()
         {
-            Messenger messenger = Messenger.Default;
+            IMessenger messenger = Messenger.Default;
 
             messenger.Register<NotificationMessage>(this, m =>
             {

@@ -14,7 +14,7 @@ using Peldetix.Device.Driver.Helpers;
 using Peldetix.Toolbox.Library.MVVM;
 using Peldetix.Toolbox.Library.USB;
 using Peldetix.Toolbox.Module.Profile.Common;
-using static Peldetix.Toolbox.Library.MVVM.CommonMessages;
+using Peldetix.Toolbox.Library.MVVM.CommonMessages;
 
 namespace Peldetix.Toolbox.Module.Profile.ViewModel
 {
@@ -493,8 +493,8 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
         /// <returns>items</returns>
         private static IEnumerable<string> GetConnectionTypesItems()
         {
-            yield return ConnectionType.Usb.ToString();
-            yield return ConnectionType.Serial.ToString();
+            yield return nameof(ConnectionType.USB);
+            yield return nameof(ConnectionType.Serial);
         }
 
         /// <summary>
@@ -790,8 +790,8 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
         private void SetConnectionType()
         {
             // Only the exact string "USB" selects USB; any other value, including "usb", falls to
-            // Serial. The items come from ConnectionType.ToString(), so the enum names must match
-            // this literal.
+            // Serial. The items are the member names USB and Serial (ToString of an aliased value
+            // gives any of its names), so the USB item matches this literal.
             connectionType = connectionTypeSelection == "USB" ? ConnectionType.Usb : ConnectionType.Serial;
         }
 

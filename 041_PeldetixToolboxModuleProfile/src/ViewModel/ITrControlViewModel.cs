@@ -3,7 +3,6 @@ using Peldetix.Toolbox.Database.Entities;
 using Peldetix.Toolbox.Library.Data;
 using Peldetix.Toolbox.Module.Profile.Common;
 using Peldetix.Toolbox.Module.Profile.ViewModel.Extended;
-using Peldetix.Toolbox.Module.Profile.ViewModel.Measurement;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;

@@ -8,7 +8,6 @@ using GalaSoft.MvvmLight.Messaging;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
-using Peldetix.Toolbox.Module.Profile.ViewModel.Measurement;
 
 namespace Peldetix.Toolbox.Module.Profile.ViewModel
 {

@@ -5,14 +5,12 @@ using Peldetix.Toolbox.Library;
 using Peldetix.Toolbox.Library.MVVM;
 using Peldetix.Toolbox.Library.MVVM.CommonMessages;
 using Peldetix.Toolbox.Module.Profile.Common;
-using Peldetix.Toolbox.Module.Profile.Model;
 using Peldetix.Toolbox.Module.Profile.View;
 using System;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Threading.Tasks;
 using System.Windows;
-using Xceed.Wpf.AvalonDock.Layout;
 
 namespace Peldetix.Toolbox.Module.Profile.ViewModel
 {
@@ -220,6 +218,9 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                 string windowTitle = string.Format(CultureInfo.InvariantCulture, "WINDOW_TITLE {0}", this.ProfileEditBoxModel.TrafoProfile.Name);
 
                 this.controller.ModuleMessenger.Send(new InternalMessage<string>(this.id, this, windowTitle));
+                // The edit box and the windings were loaded before the profile was stored.
+                this.controller.ModuleMessenger.Send(new InternalMessage<Actions>(this.id, Actions.Profile));
+                this.controller.ModuleMessenger.Send(new InternalMessage<Actions>(this.id, Actions.Refresh));
                 this.controller.ModuleMessenger.Send(new NotificationMessage("{D509D21B-3B68-4580-ABC1-A313FEB53B80}"));
             }
             else

@@ -1,7 +1,7 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using MvvmValidation;
-using Peldetix.DataAdapter.ProfilTypes;
+using static Peldetix.DataAdapter.ProfilTypes;
 using Peldetix.Device.Driver.Common;
 using Peldetix.Toolbox.Library.MessageHandling;
 using Peldetix.Toolbox.Module.Profile.Common;

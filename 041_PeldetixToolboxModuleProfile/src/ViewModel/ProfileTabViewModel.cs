@@ -6,9 +6,13 @@ using Peldetix.Toolbox.Database;
 using Peldetix.Toolbox.Database.Entities;
 using Peldetix.Toolbox.Database.Queries;
 using Peldetix.Toolbox.Extensibility;
+using IModuleController = Peldetix.Toolbox.Module.Profile.Common.IModuleController;
+using ModuleController = Peldetix.Toolbox.Extensibility.ModuleController;
+using CommunicationTypes = Peldetix.Device.Driver.Common.CommunicationTypes;
 using Peldetix.Toolbox.Library.Communication;
 using Peldetix.Toolbox.Library.Data;
 using Peldetix.Toolbox.Library.Helpers;
+using Peldetix.Toolbox.Library.MVVM;
 using Peldetix.Toolbox.Library.MVVM.CommonMessages;
 using Peldetix.Toolbox.Library.MVVM.Extended;
 using Peldetix.Toolbox.Module.Profile.Common;
@@ -53,8 +57,10 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
             switch (mode)
             {
                 case NavigationAction.CreateNewFile:
+                case NavigationAction.New:
                     this.profile = new Database.Entities.Profile();
                     break;
+                case NavigationAction.Open:
                 case NavigationAction.OpenFile:
                 case NavigationAction.OpenTemplate:
                 case NavigationAction.OpenFromGridView:
@@ -323,7 +329,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
             }
 
             IConfigurationParameter parameter =
-                new ConfigurationParameter(ConfigurationMode.Sequence, CommunicationTypes.Unkown, this.controller.CurrentId)
+                new ConfigurationParameter(ConfigurationMode.Sequence, CommunicationTypes.None, this.controller.CurrentId)
                     {
                         Controller = this.controller
                     };

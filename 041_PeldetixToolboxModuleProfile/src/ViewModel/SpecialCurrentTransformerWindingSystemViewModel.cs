@@ -1,3 +1,4 @@
+using Peldetix.Toolbox.Library.MVVM;
 using Peldetix.Toolbox.Module.Profile.Validation;
 using Peldetix.Toolbox.Module.Profile.Common;
 using Peldetix.Toolbox.Module.Profile.Resources;

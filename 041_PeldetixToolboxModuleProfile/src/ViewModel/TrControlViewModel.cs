@@ -3,10 +3,8 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using log4net;
 using MahApps.Metro.Controls.Dialogs;
-using Peldetix.DataAdapter.Helper;
 using Peldetix.Device.Driver;
 using Peldetix.Device.Driver.Common;
-using Peldetix.Device.Driver.Data;
 using Peldetix.Device.Driver.Helpers;
 using Peldetix.Device.Driver.InformationHandling;
 using Peldetix.Device.Driver.Scheduling;
@@ -19,8 +17,6 @@ using Peldetix.Toolbox.Library.Device;
 using Peldetix.Toolbox.Library.MVVM;
 using Peldetix.Toolbox.Library.MVVM.CommonMessages;
 using Peldetix.Toolbox.Library.MVVM.Extended;
-using Peldetix.Toolbox.Library.MVVM.ViewModel;
-using Peldetix.Toolbox.Library.MVVM.ViewModel.Extended;
 using Peldetix.Toolbox.Module.Profile.Common;
 using Peldetix.Toolbox.Module.Profile.Properties;
 using Peldetix.Toolbox.Module.Profile.Resources;
@@ -594,7 +590,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                         }
 
                         controller.IsConnected = false;
-                        controller.SetSecurityMode(false);
+                        controller.SetSecurityMode(false, driver.IsEmergencyPressed);
                         MessengerInstance.Send(new ConsoleMessage(MessageCollection.ConnectionClosed));
                     }
                 }
@@ -1396,7 +1392,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                 // time.
                 bool checkAndUpdateTheseResults = await CheckResultsWithVectorGroupAsync();
 
-                SetVoltageSelectionValue(controller.CurrentWindingSystemSelection);
+                SetVoltageSelectionValue((int)controller.CurrentWindingSystemSelection);
 
                 // If results for the selected vector group already exist, suppression is lifted
                 // before the check so it can select the matching header. Otherwise suppression

@@ -6,11 +6,10 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight;
-using Peldetix.Toolbox.Component.ViewModel;
 using Peldetix.Toolbox.Database.Queries;
 using Peldetix.Toolbox.Database.QueryHelpers;
 using Peldetix.Toolbox.Graphics;
-using Peldetix.Toolbox.Library.Helper;
+using Peldetix.Toolbox.Library.MVVM;
 using Peldetix.Toolbox.Module.Profile.Common;
 
 namespace Peldetix.Toolbox.Module.Profile.ViewModel

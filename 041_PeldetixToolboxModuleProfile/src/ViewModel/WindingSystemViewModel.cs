@@ -327,7 +327,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
             }
         }
 
-        public Visibility VectorGroupVisible => WindingSystem != WindingSystemType.HighWinding ? Visibility.Visible : Visibility.Collapsed;
+        public Visibility VectorGroupVisible => WindingSystem != WindingSystemType.Primary ? Visibility.Visible : Visibility.Collapsed;
 
         public WindingSystemType WindingSystem { get; private set; }
 
@@ -768,7 +768,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                     var coefficient = ModuleController.RemoveTemperatureLabel(UserMaterialCoefficient);
                     await controller.ChangeMaterialCodeAsync("User", (int)WindingSystem, coefficient);
                 }
-                if (WindingSystem != WindingSystemType.HighWinding)
+                if (WindingSystem != WindingSystemType.Primary)
                 {
                     await controller.ChangeTrUtestAsync(TRUtest, (int)WindingSystem);
                 }

@@ -117,7 +117,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
         {
             // In offline mode the method returns before clearing, so any models already shown stay
             // in place.
-            if (controller.Mode == CommonMessages.NavigationAction.Offline) return;
+            if (controller.Mode == Library.MVVM.CommonMessages.NavigationAction.Offline) return;
             // Both views are emptied before the awaited query, so stale models are not displayed
             // while loading.
             Windings.Clear();

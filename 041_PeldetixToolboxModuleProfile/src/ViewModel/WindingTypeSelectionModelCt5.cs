@@ -60,19 +60,19 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
             };
 
 
-            var primaryWindingTypeModel = new WindingTypeModel(DataAdapter.DataAdapter.WS.Primary
+            var primaryModel = new WindingTypeModel(DataAdapter.DataAdapter.WS.Primary
                                                                , ProfilTypes.strWinding.Winding_C_
                                                                , fixedTapInfos: primaryTaps);
 
             var secondaryWindingTypeModel = new WindingTypeModel(DataAdapter.DataAdapter.WS.Secondary
                                                                  , ProfilTypes.strWinding.Winding_C_
-                                                                 , primaryWindingTypeModel.WindingType
+                                                                 , primaryModel.WindingType
                                                                  , fixedTapInfos: secondaryTaps)
             {
                 SelectedVectorGroupIndex = 1
             };
 
-            return new[] { primaryWindingTypeModel, secondaryWindingTypeModel };
+            return new[] { primaryModel, secondaryWindingTypeModel };
         }
     }
 }

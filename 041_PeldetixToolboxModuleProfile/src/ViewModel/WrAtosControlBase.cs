@@ -14,7 +14,6 @@ using Peldetix.Toolbox.Library.MVVM;
 using Peldetix.Toolbox.Library.MVVM.CommonMessages;
 using Peldetix.Toolbox.Library.MVVM.Extended;
 using Peldetix.Toolbox.Module.Profile.Common;
-using Peldetix.Toolbox.Module.Profile.Common.EventsArgs;
 using Peldetix.Toolbox.Module.Profile.Resources;
 using Peldetix.Toolbox.Module.Profile.ViewModel.Extended;
 using System;

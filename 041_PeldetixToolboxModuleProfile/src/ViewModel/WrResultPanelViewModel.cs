@@ -2,7 +2,7 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using log4net;
-using Peldetix.DataAdapter.DataAdapter;
+using static Peldetix.DataAdapter.DataAdapter;
 using Peldetix.DataAdapter.Mux;
 using Peldetix.Device.Driver.Common;
 using Peldetix.Device.Driver.InformationHandling;
@@ -33,6 +33,15 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 {
 	public class WrResultPanelViewModel : ViewModelBase, IWrResultPanelViewModel
 	{
+		/// <summary>
+		/// Index of the ON and OFF entries in OnOffChannelSelectionSource.
+		/// </summary>
+		public enum SwitchButtonState
+		{
+			On = 0,
+			Off = 1
+		}
+
 
 		public WrResultPanelViewModel(
 			IMeasurementController controller,

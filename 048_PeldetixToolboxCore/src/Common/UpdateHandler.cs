@@ -31,7 +31,6 @@ namespace Peldetix.Toolbox.Core.Common
         private const string HEADER_BROWSER_DESCRIPTION = "Peldetix T-Base";
         private const string UPDATE_EXE_FILE = "update.exe";
         private const string USER_AGENT = "user-agent";
-        private const string XML_FILE_ADRESS = "http://update.vendor.example/files/srv.xml";
         private const string XML_NODE_DESCRIPTION = "description";
         private const string XML_NODE_DESTINATION = "destination";
 
@@ -205,7 +204,7 @@ namespace Peldetix.Toolbox.Core.Common
                             node = xmlDocument.DocumentElement.SelectSingleNode(XML_NODE_FILENAME_PRO_RC);
                             break;
                     }
-                    fileUrl = "http://update.vendor.example/files/" + node.InnerText;
+                    fileUrl = Settings.Default.UpdateFilesAddress + node.InnerText;
 
                     ExtendedDispatcher.CheckBeginInvokeOnUI(
                         () =>
@@ -295,7 +294,7 @@ namespace Peldetix.Toolbox.Core.Common
                 {
                     wc.Encoding = System.Text.Encoding.UTF8;
                     wc.Headers.Add(USER_AGENT, HEADER_BROWSER_DESCRIPTION + " " + currentApplicationVersion);
-                    var urlAddress = string.Format("{0}?={1}", XML_FILE_ADRESS, Guid.NewGuid());
+                    var urlAddress = string.Format("{0}?={1}", Settings.Default.UpdateXmlFileAddress, Guid.NewGuid());
                     log.Debug("Downloading, url: " + urlAddress);
                     var xmlText = wc.DownloadString(urlAddress);
 

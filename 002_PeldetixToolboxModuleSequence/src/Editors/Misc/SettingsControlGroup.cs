@@ -10,6 +10,7 @@ using Peldetix.Toolbox.Database;
 using Peldetix.Toolbox.Database.Entities;
 using Peldetix.Toolbox.Library.Data;
 using Peldetix.Toolbox.Library.Helpers;
+using Peldetix.Toolbox.Library.MVVM;
 using Peldetix.Toolbox.Module.Profile.Common;
 
 namespace Peldetix.Toolbox.Module.Sequence.Editors.Misc

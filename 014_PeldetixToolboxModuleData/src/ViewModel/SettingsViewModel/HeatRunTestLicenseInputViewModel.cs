@@ -6,7 +6,7 @@ using GalaSoft.MvvmLight.Command;
 
 using Peldetix.Device.Driver.Helpers;
 using Peldetix.Toolbox.Library.Device;
-using Peldetix.Toolbox.Library.LicenseCode.RentTimeWRxx;
+using static Peldetix.Toolbox.Library.LicenseCode.RentTimeWRxx;
 
 namespace Peldetix.Toolbox.Module.Data.ViewModel.SettingsViewModel
 {

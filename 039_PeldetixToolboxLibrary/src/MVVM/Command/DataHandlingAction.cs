@@ -7,6 +7,7 @@ namespace Peldetix.Toolbox.Library.MVVM.Command
     {
         Reload,
         Update,
+        Refresh = Update,
         Show,
         Close,
         Exit,

@@ -32,7 +32,6 @@ namespace Peldetix.Toolbox.Library.MVVM.CommonMessages
         UPDATE_EDITOR_VIEW = Update,
         Lock,
         Unlock,
-        Unlocked = Unlock,
         Close,
         Closed = Close,
         CLOSE_EDITOR_VIEW = Close,
@@ -69,5 +68,6 @@ namespace Peldetix.Toolbox.Library.MVVM.CommonMessages
         SimpleSelected,
         TrafoEdited,
         Unloading,
+        Unlocked,
     }
 }

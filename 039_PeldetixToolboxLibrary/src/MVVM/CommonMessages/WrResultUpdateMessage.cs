@@ -7,6 +7,14 @@ namespace Peldetix.Toolbox.Library.MVVM.CommonMessages
     public class WrResultUpdateMessage : MessageBase
     {
 
+        /// <summary>
+        /// A new header without a result yet.
+        /// </summary>
+        public WrResultUpdateMessage(int profileId, TrafoCheck trafoCheck, IIdentDataSource<WRHeader> header)
+            : this(profileId, trafoCheck, header, null)
+        {
+        }
+
         public WrResultUpdateMessage(int profileId, TrafoCheck trafoCheck, IIdentDataSource<WRHeader> header, IIdentDataSource<WrResultCalculated> result)
         {
             Set(profileId, trafoCheck, header, result);

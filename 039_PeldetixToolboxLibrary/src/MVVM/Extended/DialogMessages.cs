@@ -130,6 +130,11 @@ namespace Peldetix.Toolbox.Library.MVVM.Extended
             Icon = MessageBoxImage.Question;
         }
 
+        public QuestionDialogMessage(object sender, string content, Action<MessageBoxResult> callback)
+            : this(sender, content, callback, MessageBoxButton.YesNo)
+        {
+        }
+
         public QuestionDialogMessage(object sender, string content, Action<MessageBoxResult> callback, MessageBoxButton button)
             : base(sender, content, callback)
         {

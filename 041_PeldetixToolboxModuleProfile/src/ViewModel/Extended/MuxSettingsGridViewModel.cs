@@ -7,7 +7,8 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Peldetix.Toolbox.Module.Profile.Common;
 using Peldetix.Toolbox.Library.Data;
-using Peldetix.DataAdapter.DataAdapter;
+using Peldetix.Toolbox.Library.MVVM;
+using static Peldetix.DataAdapter.DataAdapter;
 using Peldetix.DataAdapter.Mux;
 using System;
 

@@ -9,6 +9,7 @@ using GalaSoft.MvvmLight.Messaging;
 using Peldetix.Toolbox.Database;
 using Peldetix.Toolbox.Database.Entities;
 using Peldetix.Toolbox.Library.Data;
+using Peldetix.Toolbox.Library.MVVM;
 using Peldetix.Toolbox.Module.Profile.Common;
 
 namespace Peldetix.Toolbox.Module.Profile.ViewModel.Extended

@@ -13,6 +13,7 @@ namespace Peldetix.Toolbox.Core.ViewModels.SettingsViewModel
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
     using Peldetix.Toolbox.Database;
+    using Peldetix.Toolbox.Library.MVVM.CommonMessages;
     using Peldetix.Toolbox.Library.MVVM.Extended;
     using Peldetix.Toolbox.Core.StaticResources;
     using Peldetix.Toolbox.Core.Properties;
