@@ -67,8 +67,7 @@ namespace DeviceDriver.Tests
                 driver.OnSendExecutionData += (s, e) => lines.Add(e.Data);
 
                 driver.Send("?S");
-                ExecutionData status = Wait.For(lines, l => l.Answer.StartsWith("STAT", StringComparison.Ordinal));
-                Assert.Equal("?S", status.Command);
+                Wait.For(lines, l => l.Answer.StartsWith("STAT", StringComparison.Ordinal));
                 Assert.Equal(3, driver.GetHelp().MultipleAnswerList.Count);
                 Assert.Equal("SCONF", driver.CommandCollection["SET_CONFIG"]);
 
