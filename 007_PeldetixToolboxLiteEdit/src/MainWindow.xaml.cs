@@ -42,6 +42,13 @@ namespace Peldetix.Toolbox.Lite.Edit
             DataContext = model;
             crystalViewer.Loaded += CrystalViewerLoaded;
             crystalViewer.ViewerCore.ReportLoaded += ViewerCore_ReportLoaded;
+            // The viewer shows the model's document; one set before the viewer is loaded is handed
+            // on in CrystalViewerLoaded.
+            model.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == nameof(ReportWindowModel.Document) && crystalViewer.IsLoaded)
+                    crystalViewer.ViewerCore.ReportSource = model.Document;
+            };
             // The window is restored before it is shown, so the saved bounds apply to the first
             // layout.
             RestoreWindowStateAndSize();
@@ -127,6 +134,8 @@ namespace Peldetix.Toolbox.Lite.Edit
             {
                 LoadOpenProfileButton();
                 HandleSidePanelToggleButton();
+                if (model.Document != null)
+                    crystalViewer.ViewerCore.ReportSource = model.Document;
             }
             finally
             {

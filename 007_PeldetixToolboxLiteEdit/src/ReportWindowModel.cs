@@ -17,8 +17,8 @@ using log4net;
 using Microsoft.Win32;
 using Peldetix.Toolbox.Database;
 using Peldetix.Toolbox.Database.Entities;
+using Peldetix.Toolbox.Component.Common.Models;
 using Peldetix.Toolbox.DataExport;
-using Peldetix.Toolbox.DataExport.Extensions;
 using Peldetix.Toolbox.Grahics.Common;
 using Peldetix.Toolbox.Lite.Edit.Common;
 using Peldetix.Toolbox.Lite.Edit.Properties;
@@ -28,6 +28,7 @@ using Peldetix.Toolbox.Library.Helpers;
 using Peldetix.Toolbox.Library.MessageHandling;
 using Peldetix.Toolbox.Library.MVVM;
 using Peldetix.Toolbox.Library.MVVM.Extended;
+using CommonMessages = Peldetix.Toolbox.Library.MVVM.CommonMessages;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
@@ -574,6 +575,32 @@ namespace Peldetix.Toolbox.Lite.Edit
         {
             FillTrGraphTypeSelectionSource();
             await CheckAndNarrowTrGraphSelectionTypeCollectionAsync(checkId);
+        }
+
+        /// <summary>
+        /// Fills the <see cref="ReportWindowModel.graphTypeCollection" /> for WR: "All", then the
+        /// winding systems (Primary, Secondary, Tertiary) that hold results of the check.
+        /// </summary>
+        private async Task GetWrViewTypeSelectionSourceAsync(int checkId)
+        {
+            using (var context = new ToolboxDatabaseEntities())
+            {
+                var query = from h in context.WRHeaders.Where(h => h.TrafoCheckId == checkId)
+                            from r in h.WRResults
+                            select r.SetupTap.WindingSystem.WS;
+
+                var windingSystems = (await query.Distinct().ToListAsync()).OrderBy(ws => ws);
+
+                graphTypeCollection.Add("All");
+                foreach (var ws in windingSystems)
+                {
+                    // WS counts from 1 (1 = Primary).
+                    if (ws > 0 && ws <= WS_SELECTION_SOURCE.Length)
+                        graphTypeCollection.Add(WS_SELECTION_SOURCE[ws - 1]);
+                }
+
+                GraphTypeCollectionView.MoveCurrentToFirst();
+            }
         }
 
         private void ImportCrystal()

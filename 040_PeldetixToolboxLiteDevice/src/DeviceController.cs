@@ -506,7 +506,9 @@ namespace Peldetix.Toolbox.Lite.Device
                 {
                     Driver.OnDeviceMessage -= Driver_OnDeviceMessage;
 
-                    await Task.Run(() => Driver?.Disconnect());
+                    // Close clears Driver right after starting this, so the driver is taken now.
+                    var driver = Driver;
+                    await Task.Run(() => driver.Disconnect());
                 }
             }
             finally
@@ -528,7 +530,7 @@ namespace Peldetix.Toolbox.Lite.Device
             {
                 string dataGuid = null;
                 string customerGuid = null;
-                Driver.CheckNewData(ref dataGuid, ref customerGuid);
+                Driver.CheckNewData(out dataGuid, out customerGuid);
             });
         }
 
@@ -597,9 +599,9 @@ namespace Peldetix.Toolbox.Lite.Device
                         //Check for device activities
                         if (!cancellationToken.IsCancellationRequested)
                         {
-                            // The last reported guids are passed back on the next call and reset
-                            // to null whenever no new data is reported.
-                            if (Driver.CheckNewData(ref lastDataGuid, ref lastCustomerGuid))
+                            // The driver sets both guids on every call; they are reset to null
+                            // whenever no new data is reported.
+                            if (Driver.CheckNewData(out lastDataGuid, out lastCustomerGuid))
                             {
                                 log.Info($"{Driver.DeviceName} new data notification, profile id:{lastDataGuid} | measurement id: {lastCustomerGuid}");
 

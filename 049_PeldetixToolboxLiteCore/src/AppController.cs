@@ -24,8 +24,9 @@ namespace Peldetix.Toolbox.Lite.Core
         private const string PELDETIX_FILE_FOLDER = "Peldetix";
         private const string DATA_DIRECTORY = "DataDirectory";
         private const string DEVICES_DIR = "Devices";
-        private const string RESOURCES_URI = "Resources\\AppResources.xaml";
-        private const string START_LOGO = "Images\\startlogo.png";
+        // WPF stores its resources under forward-slash names ("images/startlogo.png").
+        private const string RESOURCES_URI = "Resources/AppResources.xaml";
+        private const string START_LOGO = "Images/startlogo.png";
         private const string TBL_DIRECTORY = "TBL";
 
         public static readonly Version CR_MINIMUM_VERSION = new Version("13.0.21");

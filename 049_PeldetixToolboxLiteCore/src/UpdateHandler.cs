@@ -38,8 +38,6 @@ namespace Peldetix.Toolbox.Lite.Core
 
         private const string USER_AGENT = "user-agent";
 
-        private const string XML_FILE_ADRESS = "http://update.peldetix.example/files/srv.xml";
-
         private const string XML_NODE_DESCRIPTION = "description";
 
         private const string XML_NODE_DESTINATION = "destination";
@@ -249,7 +247,7 @@ namespace Peldetix.Toolbox.Lite.Core
 
                         }
 
-                    fileUrl = "http://update.peldetix.example/files/" + downloadFileNameNode.InnerText;
+                    fileUrl = Settings.Default.UpdateFilesAddress + downloadFileNameNode.InnerText;
 
                     Messenger . Default . Send ( new QuestionDialogMessage ( Resources . UPDATE_AVAILABLE, r =>
                         {
@@ -396,7 +394,7 @@ namespace Peldetix.Toolbox.Lite.Core
 
                     client.Headers.Add(USER_AGENT, "Peldetix T-Base-Lite " + currentApplicationVersion);
 
-                    string url = string . Format ( "{0}?={1}", XML_FILE_ADRESS, Guid . NewGuid () ) ;
+                    string url = string . Format ( "{0}?={1}", Settings . Default . UpdateXmlFileAddress, Guid . NewGuid () ) ;
 
                     log . Debug ( "Downloading, url: " + url );
 

@@ -48,6 +48,7 @@ namespace Peldetix.Toolbox.Library.Communication
       USB = Usb,
       usb = Usb,
       SpecialUsb = 3,
-      PeldetixTRSlave = 4
+      PeldetixTRSlave = 4,
+      USBPower = 5
    }
 }

@@ -21,7 +21,7 @@ namespace Peldetix.Toolbox.Lite.Core.Common
 
 		private void OnDialogMessageReceived(ErrorDialogMessage messageArgs)
 		{
-			var result = MessageBox.Show(this, messageArgs.Content, Resources.TBASE_LITE, messageArgs.Button, MessageBoxImage.Hand);
+			var result = MessageBox.Show(this, messageArgs.Content, Properties.Resources.TBASE_LITE, messageArgs.Button, MessageBoxImage.Hand);
 			messageArgs.ProcessCallback(result);
 		}
 	}

@@ -9,7 +9,6 @@ using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using Peldetix.Toolbox.Library.MVVM.Extended;
 using Peldetix.Toolbox.Lite.Device;
-using Peldetix.Toolbox.Lite.Device.Table;
 using DialogManager = MahApps.Metro.Controls.Dialogs.DialogManager;
 using DialogMessage = Peldetix.Toolbox.Library.MVVM.Extended.DialogMessage;
 

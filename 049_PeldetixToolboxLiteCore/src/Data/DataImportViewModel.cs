@@ -425,9 +425,7 @@ namespace Peldetix.Toolbox.Lite.Core.Data
 
 		private void AddCapoItemsToImportList(IList<MeasurementItem> list, MeasurementItem item, int profileGuid)
 		{
-			// This gate tests CTResults, not CAPO results, so CAPO data is only considered when CT
-			// results exist.
-			if (item.DataSet.CTResults.Rows.Count > 0)
+			if (item.DataSet.CAPOResult.Rows.Count > 0)
 			{
 				// Max over an empty sequence of nullable values yields null, so a check never
 				// imported before is always added.

@@ -51,5 +51,29 @@ namespace Peldetix.Toolbox.Lite.Core.Properties {
                 this["IsFirstRun"] = value;
             }
         }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://update.peldetix.example/files/srv.xml")]
+        public string UpdateXmlFileAddress {
+            get {
+                return ((string)(this["UpdateXmlFileAddress"]));
+            }
+            set {
+                this["UpdateXmlFileAddress"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://update.peldetix.example/files/")]
+        public string UpdateFilesAddress {
+            get {
+                return ((string)(this["UpdateFilesAddress"]));
+            }
+            set {
+                this["UpdateFilesAddress"] = value;
+            }
+        }
     }
 }
