@@ -5,6 +5,7 @@
 //   mono WR50ModuleBus.exe [link]        link defaults to "Com1:"
 using System;
 using System.Runtime.InteropServices;
+using Peldetix.Stubs.FlashBoardDevice;
 
 namespace Peldetix.Stubs.WR50ModuleBus
 {

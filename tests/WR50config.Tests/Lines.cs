@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading;
 using Peldetix.Library.SerialDriver;
 using Peldetix.Stubs.WR50ModuleBus;
+using Peldetix.Stubs.FlashBoardDevice;
 using Xunit;
 
 // WR50 keeps its port in a static field: the tests run one after another.
