@@ -42,12 +42,14 @@ namespace Peldetix.Library.CE
         }
 
         /// <summary>
-        /// Speichert das Bildschirmfoto als fileName im Format format.
+        /// Speichert das Bildschirmfoto als fileName im Format format (über einen FileStream, damit
+        /// Gerätepfade mit "\" auch unter Mono/MONO_IOMAP gelten; Bitmap.Save(Pfad) umgeht das).
         /// </summary>
         public void SnapScreenFile(string fileName, ImageFormat format)
         {
             using (Bitmap bmp = Snap())
-                bmp.Save(fileName, format);
+            using (System.IO.FileStream fs = System.IO.File.Create(fileName))
+                bmp.Save(fs, format);
         }
     }
 }

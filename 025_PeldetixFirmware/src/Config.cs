@@ -77,6 +77,12 @@ namespace Peldetix.Firmware
         public CfgString ModeSweepValues9;
         public CfgInt32 InterferenceSuppresion;
         public bool bShow_inductive;
+        public CfgBool AutoPrintResults;
+        public CfgBool RotateDisplay;
+        public CfgString CSVSep;
+        private CfgInt32 _Standard;
+        public CfgInt32 ExtraAverageTime;
+        public CfgFloat LineFreq;
 
         private CfgInt32 _SimulationDevice;
         private static Config _this;
@@ -183,6 +189,14 @@ namespace Peldetix.Firmware
 
             // Allowed range is 0 to 2.
             InterferenceSuppresion = new CfgInt32("InterferenceSuppersion", 0, 0, 2);
+            AutoPrintResults = new CfgBool("AutoPrintResults", false);
+            RotateDisplay = new CfgBool("RotateDisplay", false);
+            CSVSep = new CfgString("CSVSep", ";");
+            _Standard = new CfgInt32("Standard", (int)Peldetix.DataAdapter.DataAdapter.Standards.IEC);
+            // 0: normale Mittelung, 1: verlängert (Service-Code)
+            ExtraAverageTime = new CfgInt32("ExtraAverageTime", 0);
+            // Netzfrequenz der Störunterdrückung
+            LineFreq = new CfgFloat("LineFreq", 50f);
             _SimulationDevice = new CfgInt32("SimulationDevice", 1);
             OilCorrection = new OilCorrection();
             _DevNot = CEDeviceNotificator.GetInstance();
@@ -205,7 +219,7 @@ namespace Peldetix.Firmware
                 ModeSweepValues4, ModeSweepValues5, ModeSweepValues6, ModeSweepValues7, ModeSweepValues8,
                 ModeSweepValues9,
                 ShowLengthCorrection, LenCorrType, LenCorrLengthDUT, NoSingleAutoStore, ShowTand_Percent,
-                InterferenceSuppresion
+                InterferenceSuppresion, AutoPrintResults, RotateDisplay, CSVSep, _Standard, ExtraAverageTime, LineFreq
             };
             // An empty group is added to ArrConfig ahead of the settings group.
             // ArrConfigWithDefault gets only the settings group.
@@ -453,6 +467,26 @@ namespace Peldetix.Firmware
         }
 
         public bool DisplayVoltageRatio { get; set; }
+
+        /// <summary>
+        /// Host-Befehle mitschreiben (DebugMonitor); gilt bis zum Neustart.
+        /// </summary>
+        public bool DebugHostTrace { get; set; }
+
+        public Peldetix.DataAdapter.DataAdapter.Standards Standard
+        {
+            get { return (Peldetix.DataAdapter.DataAdapter.Standards)_Standard.Value; }
+            set { _Standard.Value = (int)value; }
+        }
+
+        /// <summary>
+        /// Alle Einträge als "Schlüssel=Wert"-Zeilen, z. B. für den Fehlerbericht.
+        /// </summary>
+        public void ListParameter(System.Text.StringBuilder sb)
+        {
+            foreach (Cfg[] group in ArrConfig)
+                CfgColor.ListParameter(group, sb);
+        }
 
         public override Version GetApplicationVersion
         {

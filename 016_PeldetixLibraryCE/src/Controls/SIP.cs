@@ -30,6 +30,18 @@ namespace Peldetix.Library.CE.Controls
             return s;
         }
 
+        /// <summary>
+        /// Texteingabe mit Rückmeldung: true bei Abbruch (text bleibt), false bei OK (text ist die Eingabe).
+        /// </summary>
+        public static bool InputText(string title, ref string text)
+        {
+            string s = TextInput.Input(title, text);
+            if (TextInput.LastDialogResult != System.Windows.Forms.DialogResult.OK)
+                return true;
+            text = s;
+            return false;
+        }
+
         public static string InputNumeric(string title, string text)
         {
             return NumericInput.Input(title, text);

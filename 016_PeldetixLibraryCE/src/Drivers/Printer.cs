@@ -14,7 +14,9 @@ namespace Peldetix.Library.CE.Drivers
         OneQuater,
         Half,
         Normal,
-        Double
+        Double,
+
+        Bitmap_1x1 = Normal
     }
 
     /// <summary>
@@ -27,7 +29,8 @@ namespace Peldetix.Library.CE.Drivers
         Deg180,
         Deg270,
 
-        Rotate90c = Deg90
+        Rotate90c = Deg90,
+        Rotate_r90 = Deg90
     }
 
     /// <summary>

@@ -137,6 +137,25 @@ namespace Peldetix.Library.CE.Forms
             return list;
         }
 
+        /// <summary>
+        /// Klick auf ein Label des Formulars (nach RegisterEvents).
+        /// </summary>
+        public delegate void LabelClickEventHandler(Label sender, MouseEventArgs e);
+        public event LabelClickEventHandler LabelClick;
+
+        /// <summary>
+        /// Meldet Klicks auf alle Labels des Formulars, auch verschachtelte, über LabelClick.
+        /// </summary>
+        protected void RegisterEvents()
+        {
+            foreach (Control c in GetAllChildControls(this))
+            {
+                Label label = c as Label;
+                if (label != null)
+                    label.MouseUp += (s, e) => { if (LabelClick != null) LabelClick(label, e); };
+            }
+        }
+
         public void RegisterTextBoxValidator(TextBox textBox, Validator validator)
         {
             _lastValid[textBox] = textBox.Text;

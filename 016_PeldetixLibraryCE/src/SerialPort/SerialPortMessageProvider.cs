@@ -8,7 +8,7 @@ namespace Peldetix.Library.CE.SerialPort
     /// <summary>
     /// Provider der Host-Schnittstelle: ein Empfangsthread (_thdRecMessage) sammelt die ankommenden
     /// Zeichen zu Nachrichten (bis CR oder LF, einschliesslich) und meldet jede neue Nachricht mit
-    /// NewData. ReadLine* und Read liefern die nächste Nachricht aus der Warteschlange,
+    /// NewData (die Nachricht ist der sender). ReadLine* und Read liefern die nächste Nachricht aus der Warteschlange,
     /// InBufferCount ist die Zahl der wartenden Nachrichten.
     /// </summary>
     public class SerialPortMessageProvider : SerialPortNativeProvider
@@ -52,22 +52,23 @@ namespace Peldetix.Library.CE.SerialPort
                         continue;
                     }
                     char ch = (char)_port.ReadByte();
-                    bool complete = false;
+                    string complete = null;
                     lock (_messages)
                     {
                         _current.Append(ch);
                         if (ch == '\r' || ch == '\n')
                         {
-                            _messages.Enqueue(_current.ToString());
+                            complete = _current.ToString();
+                            _messages.Enqueue(complete);
                             _current.Length = 0;
-                            complete = true;
                         }
                     }
-                    if (complete)
+                    if (complete != null)
                     {
                         _messageArrived.Set();
+                        // die Firmwares (HostDrv) erhalten die Nachricht als sender
                         if (NewData != null)
-                            NewData(this, EventArgs.Empty);
+                            NewData(complete, EventArgs.Empty);
                     }
                 }
             }

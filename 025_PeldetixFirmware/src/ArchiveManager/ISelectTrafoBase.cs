@@ -7,17 +7,11 @@ namespace Peldetix.Firmware.ArchiveManager {
 	using Resco.Controls.OutlookControls;
 	using Resco.Controls.SmartGrid;
 	using Microsoft.WindowsCE.Forms;
-	using Peldetix.Library.CE.Extensions;
-	using Peldetix.Library.CE.SmartDevice;
 	using Peldetix.Firmware.Res;
 	using Peldetix.Library.CTD.Devices;
-	using Peldetix.Library.CE.GoFControls;
-	using Peldetix.Library.CE.SIPS;
-	using Peldetix.Library.CTD.Extensions;
 	using Peldetix.DataAdapter;
 	using Peldetix.Library.CE.Forms;
 	using Peldetix.Library.CE.Settings;
-	using Peldetix.Library.CE.Tables;
 
 	/// <summary>
 	/// The trafo selection dialog can take its data from the device or from a USB key. The Force

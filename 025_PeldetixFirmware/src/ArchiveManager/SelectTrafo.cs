@@ -7,6 +7,8 @@ using System.Windows.Forms;
 
 namespace Peldetix.Firmware.ArchiveManager
 {
+  using Control = System.Windows.Forms.Control;
+
   /// <summary>
   /// Holds one shared selection dialog used both for managing transformers and for picking one.
   /// </summary>

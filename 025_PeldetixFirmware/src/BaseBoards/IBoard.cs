@@ -1,9 +1,7 @@
 namespace Peldetix.Firmware.BaseBoards {
-	using Peldetix.Library.CE.Extensions;
 	using Peldetix.Library.CE.Settings;
 	using Peldetix.Firmware.Settings;
 	using Peldetix.Library.CE.BaseBoards;
-	using Firmw_CAPO_V1;
 
 	/// <summary>
 	/// A board adds a flash output, two digital inputs, SIPS loading and shutdown to the base
@@ -15,5 +13,7 @@ namespace Peldetix.Firmware.BaseBoards {
 		bool Input2 { get; }
 		void LoadSIPS();
 		void ShutDown();
+		string PathLoader { get; }
+		string PathMeasurement { get; }
 	}
 }

@@ -2,10 +2,7 @@ using System;
 using Peldetix.Library.CE.DeviceManage;
 using Peldetix.Library.CTD;
 using System.Windows.Forms;
-using OpenNETCF.Drawing;
 using OpenNETCF.Win32;
-using OpenNETCF.WindowsCE;
-using Peldetix.Library.CTD.Res;
 using Peldetix.Firmware.BaseBoards;
 
 namespace Peldetix.Firmware.Capo

@@ -6,7 +6,6 @@ using System.IO.Ports;
 using System.Windows.Forms;
 using Microsoft.WindowsCE.Forms;
 using Peldetix.Library.CTD;
-using Peldetix.Library.CTD.Data;
 using Peldetix.Library.CTD.Devices;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Forms;
@@ -23,6 +22,7 @@ namespace Peldetix.Firmware.Capo
     using Peldetix.Firmware.Drivers.Prt;
     using Peldetix.Firmware.TR.Settings;
     using Peldetix.Firmware.Capo.DataAdapters;
+    using Log = Peldetix.Library.CE.Log;
 
     /// <summary>
     /// Service-code menu. A numeric code typed by the technician is looked up in the shared code
@@ -253,7 +253,7 @@ namespace Peldetix.Firmware.Capo
 
             SB.AppendLine("List Com Ports");
             // GetPortNames lists what the system registry reports, whether or not a port is open.
-            foreach (string p in SerialPort.GetPortNames())
+            foreach (string p in System.IO.Ports.SerialPort.GetPortNames())
             {
                 SB.AppendLine(p);
             }

@@ -5,7 +5,7 @@ using TinyFlashLoaderDev;
 using System.Windows.Forms;
 using Peldetix.Device.Driver.Flash;
 using Peldetix.Library.CTD.Devices;
-using Peldetix.Library.CTD.CAPOTypes;
+using static Peldetix.Library.CTD.CAPOTypes;
 
 namespace Peldetix.Firmware.FirmwareUpdate
 {

@@ -9,6 +9,7 @@ using Peldetix.Library.CE.DeviceControl;
 using Peldetix.Library.CE.Controls;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CE.Mathematics;
+using DeviceControl = Peldetix.Library.CTD.DeviceControl;
 
 namespace Peldetix.Firmware.Settings
 {

@@ -11,6 +11,7 @@ using Peldetix.Library.CE.DeviceControl;
 using Peldetix.Library.CE.Controls;
 using System.Threading;
 using System.Drawing;
+using DeviceControl = Peldetix.Library.CTD.DeviceControl;
 
 namespace Peldetix.Firmware.Settings
 {

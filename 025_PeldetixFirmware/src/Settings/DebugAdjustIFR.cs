@@ -9,7 +9,7 @@ using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CTD;
 using Peldetix.Library.CTD.DeviceControl;
 using Peldetix.Library.CTD.Devices;
-using Peldetix.Library.CTD.sParameter;
+using static Peldetix.Library.CTD.sParameter;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.DeviceControl;
 using Peldetix.Library.CE.Controls;

@@ -9,6 +9,8 @@ using Peldetix.Library.CE.DeviceControl;
 
 namespace Peldetix.Firmware.Settings
 {
+    using Control = System.Windows.Forms.Control;
+
     public class DebugCref : ExtendedForm
     {
         /// <summary>

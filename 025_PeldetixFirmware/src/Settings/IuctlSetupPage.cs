@@ -4,13 +4,9 @@ namespace Peldetix.Firmware.Settings {
 	using Resco.Controls.OutlookControls;
 	using Peldetix.Library.CTD.Devices;
 	using Peldetix.Library.CE.Forms;
-	using Peldetix.Library.CE.GUI;
 	using Peldetix.Firmware.Capo;
 	using Peldetix.Library.CE.Settings;
-	using Peldetix.Library.CE.UserControls;
-	using Peldetix.Library.CE.Extensions;
 	using Peldetix.Firmware.Res;
-	using Firmw_CAPO_V1;
 	using Peldetix.Firmware.BaseBoards;
 
 	/// <summary>

@@ -3,7 +3,6 @@ using Peldetix.Firmware.Res;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Drivers;
 using Peldetix.Library.CE.Forms;
-using Peldetix.Library.CE.Reamon07;
 using Peldetix.Library.CE.Settings;
 using System;
 using System.ComponentModel;

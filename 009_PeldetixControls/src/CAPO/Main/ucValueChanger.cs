@@ -11,7 +11,10 @@ namespace Peldetix.Controls.CAPO.Main
     /// </summary>
     public class ucValueChanger : UserControl
     {
-        public enum eAction { DEC, dec, inc, INC, Enter };
+        public enum eAction { DEC, dec, inc, INC, Enter,
+            // Namen der Capo-Firmware (Frequenz- und Spannungswahl)
+            eMinusTen = DEC, eMinusOne = dec, ePlusOne = inc, ePlusTen = INC, eEdit = Enter,
+            Dec100 = DEC, Dec10 = dec, Inc10 = inc, Inc100 = INC, Edit = Enter };
         public delegate void delChangerAction(eAction ACTION);
 
         private System.ComponentModel.IContainer components = null;

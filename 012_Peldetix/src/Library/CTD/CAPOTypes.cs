@@ -6,7 +6,7 @@ namespace Peldetix.Library.CTD
         /// The numeric codes are what the device reports; NoDeviceFound is -1 so that it never
         /// collides with a real code.
         /// </summary>
-        public enum eTypes{NoDeviceFound=-1,unkn=0,CAPO25=1,CAPO12=2,CAPO25Rack=3,CAPO12Rack=4,CAPO25Sim=5,None=unkn}
+        public enum eTypes{NoDeviceFound=-1,unkn=0,CAPO25=1,CAPO12=2,CAPO25Rack=3,CAPO12Rack=4,CAPO25Sim=5,None=unkn,CapoSLv1=6}
        
         public static readonly CAPOTypes NoDevice = new CAPOTypes(eTypes.NoDeviceFound, "NoDeviceFound");
         public static readonly CAPOTypes unkn = new CAPOTypes(eTypes.unkn, "unkn");

@@ -131,6 +131,7 @@ namespace Peldetix.Library.CTD
             res.MeasFlgs.bFirst = SimFirst;
             res.MeasFlgs.bShow = true;
             res.MeasFlgs.bLast = mode.Mode == CapoMeasureMode.eMeasMode.Single && rel >= mode.MeasTime_ms;
+            res.MeasFlgs.bStore = res.MeasFlgs.bLast && mode.AutoStore;
             SimFirst = false;
             OnGotResult(res);
             if (!res.MeasFlgs.bLast) return;

@@ -5,7 +5,6 @@ using Resco.Controls.OutlookControls;
 
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.BaseBoards;
-using Peldetix.Library.CE.BaseBoards.Systems;
 using Peldetix.Library.CE.DeviceControl;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CE.Misc;
@@ -14,22 +13,7 @@ using Peldetix.Firmware.BaseBoards;
 using Peldetix.Library.CTD;
 using Peldetix.Library.CTD.Devices;
 
-using Peldetix.Firmware.Capo.Calibration;
-using Peldetix.Firmware.Capo.Drivers.DrvComm0;
-using Peldetix.Firmware.Capo.Drivers.DrvEMode35;
-using Peldetix.Firmware.Capo.Drivers.DrvEMode40;
-using Peldetix.Firmware.Capo.Drivers.DrvEMode45;
-using Peldetix.Firmware.Capo.Drivers.DrvEMode46;
-using Peldetix.Firmware.Capo.Drivers.DrvEMode47;
-using Peldetix.Firmware.Capo.Drivers.DrvEMode48;
-using Peldetix.Firmware.Capo.Drivers.DrvEMode49;
-using Peldetix.Firmware.Capo.Drivers.DrvEMode51;
-using Peldetix.Firmware.Capo.Drivers.DrvEMUI;
 using Peldetix.Firmware.Capo.Drivers.DrvHost;
-using Peldetix.Firmware.Capo.Drivers.DrvIO;
-using Peldetix.Firmware.Capo.Drivers.DrvLX;
-using Peldetix.Firmware.Capo.Drivers.DrvMeasureTimes;
-using Peldetix.Firmware.Capo.Drivers.DrvPreMeasTest;
 
 using Peldetix.Firmware.Capo.Measurement;
 

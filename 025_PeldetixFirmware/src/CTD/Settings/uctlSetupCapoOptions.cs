@@ -6,8 +6,6 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using Peldetix.Firmware.Res;
-using Peldetix.Library.CE.Device.Keyboard;
-using Peldetix.Library.CE.Properties;
 using Peldetix.Library.CE.Resources;
 using Resco.Controls.CommonControls;
 using Resco.Controls.OutlookControls;

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Resco.Controls.CommonControls;
 
-using Peldetix.Library.CE.Extensions;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CE.Resources;
 using Peldetix.Firmware.BaseBoards;

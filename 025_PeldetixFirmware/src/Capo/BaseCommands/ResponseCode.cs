@@ -1,8 +1,6 @@
 namespace Peldetix.Firmware.Capo.BaseCommands {
 	using System;
-	using Peldetix.Library.CE.Extensions;
 	using Peldetix.Library.CTD.Devices;
-	using Firmw_CAPO_V1.Error;
 
 	/// <summary>
 	/// The members are numbered in order from 0, so the position of each one is its code. Adding or

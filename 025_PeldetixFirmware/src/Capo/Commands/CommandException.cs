@@ -9,7 +9,7 @@ namespace Peldetix.Firmware.Capo.Commands
     /// </summary>
     public class CommandException : Exception
     {
-        private BaseCommand _BaseCommand = null;
+        private BaseCommand _BaseCommand;
         private string _Sent = null;
         private string _Received = null;
 
@@ -27,7 +27,7 @@ namespace Peldetix.Firmware.Capo.Commands
 
         /// <summary>
         /// Sent and Received are set to empty here, while the three constructors above leave them
-        /// and Command null.
+        /// and Command at its default.
         /// </summary>
         public CommandException(string message, BaseCommand cmd)
             : base(message)

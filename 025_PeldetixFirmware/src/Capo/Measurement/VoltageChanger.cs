@@ -7,7 +7,8 @@ using Peldetix.Controls;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CE.Misc;
 using Peldetix.Library.CTD.Devices;
-using Peldetix.Library.CTD.Devices.Capo25;
+using static Peldetix.Library.CTD.Devices.Capo25;
+using Devices = Peldetix.Library.CTD.Devices;
 
 namespace Peldetix.Firmware.Capo.Measurement
 {

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using Peldetix.Library.CE.Settings;
 using Peldetix.Library.CTD;
 using Peldetix.Library.CTD.Devices;
-using Peldetix.Library.CTD.Devices.Capo25;
+using static Peldetix.Library.CTD.Devices.Capo25;
 
 using Peldetix.Controls;
 using Peldetix.Controls.CAPO;

@@ -5,8 +5,8 @@ using System.IO;
 using System.Windows.Forms;
 
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.TrafoProfilStructure;
-using Peldetix.DataAdapter.ProfilTypes;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.ProfilTypes;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Controls;
 using Peldetix.Library.CE.Forms;

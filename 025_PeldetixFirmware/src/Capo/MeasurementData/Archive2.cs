@@ -1,4 +1,5 @@
 using Peldetix.DataAdapter;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using Peldetix.Library.CE.Misc;
 
 namespace Peldetix.Firmware.Capo.MeasurementData

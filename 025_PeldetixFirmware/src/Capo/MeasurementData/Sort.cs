@@ -1,4 +1,4 @@
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using System;
 using System.Collections.Generic;
 using System.Linq;

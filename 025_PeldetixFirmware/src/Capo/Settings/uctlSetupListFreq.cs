@@ -4,7 +4,6 @@ using System;
 using Peldetix.Library.CE.Controls;
 using Peldetix.Library.CE.Controls.SIPTR;
 
-using Peldetix.Library.CE.Core;
 using Peldetix.Library.CE;
 
 using Peldetix.Library.CTD;
@@ -44,7 +43,7 @@ public class uctlSetupListFreq: uctlSetupList
 
              // The stored selection picks which of the ten lists starts active; its order matches
              // the array above.
-             LoadData(Limits, (int) cfg.FreqSweepSelect, "Freq[Hz]");
+             LoadData(Limits, cfg.FreqSweepSelect, "Freq[Hz]");
              
     }
 

@@ -1,4 +1,3 @@
-using Peldetix.Library.CE.Diagnostics;
 using Peldetix.DataAdapter;
 using Peldetix.Firmware.Drivers.Prt.CAPO;
 

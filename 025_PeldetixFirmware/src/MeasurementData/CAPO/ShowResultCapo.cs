@@ -29,7 +29,7 @@ using Peldetix.Firmware.Drivers.Prt;
 using Peldetix.Controls;
 using Peldetix.Library.CE.Controls;
 
-using Config = Peldetix.Firmware.Capo.Settings.Config;
+using Config = Peldetix.Firmware.Config;
 
 using TP = Peldetix.DataAdapter.TrafoProfilStructure;
 using Peldetix.DataAdapter;

@@ -32,7 +32,7 @@ namespace Peldetix.Firmware.MeasurementData.CAPO
             return c;
         }
 
-        public static Style NewStyle(string Name, Alignment align, Font fnt)
+        public static Style NewStyle(string Name, Alignment align, Font fnt = null)
         {
             Style s = new Style();
             s.TextAlignment = align;

@@ -1,5 +1,5 @@
 using Peldetix.Library.CE.Controls;
-using Peldetix.Library.CE.Controls.SipEnums;
+using static Peldetix.Library.CE.Controls.SipEnums;
 
 namespace Peldetix.Firmware.TR.Controls
 {

@@ -4,7 +4,6 @@ using Peldetix.Firmware.Res;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Firmware.TR.MeasurementData;
-using Peldetix.Library.CE.Forms.uscBase;
 using Peldetix.DataAdapter;
 using Peldetix.Firmware.Capo.DataAdapters;
 using Peldetix.Firmware.Capo.MeasurementData;

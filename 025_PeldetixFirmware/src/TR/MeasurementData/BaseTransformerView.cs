@@ -6,8 +6,7 @@ using Peldetix.DataAdapter;
 using Resco.Controls.OutlookControls;
 using Peldetix.Library.CE.Controls;
 using System.Drawing;
-using Peldetix.DataAdapter.TrafoProfilStructure;
-using Peldetix.Library.CE.Other;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using Peldetix.Firmware.Capo.DataAdapters;
 using Peldetix.Firmware.Capo.MeasurementData;
 using Peldetix.Firmware.Drivers.Prt;
@@ -16,6 +15,9 @@ using Peldetix.Firmware.Res;
 
 namespace Peldetix.Firmware.TR.MeasurementData
 {
+	using Control = System.Windows.Forms.Control;
+	using Shortcut = Resco.Controls.OutlookControls.Shortcut;
+
 	/// <summary>
 	/// Form showing one transformer's nameplate and stored results. Any transformer other than the
 	/// live measurement instance is treated as archived, which changes the results caption, the

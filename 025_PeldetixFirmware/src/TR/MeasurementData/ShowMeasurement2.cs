@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using Peldetix.Controls;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CTD.Devices;
@@ -12,7 +12,6 @@ using Peldetix.Library.CE.Controls;
 using Peldetix.Firmware.Drivers.Prt;
 using Peldetix.Firmware.Res;
 using Peldetix.Firmware.CTD;
-using Peldetix.Library.CE.Tools;
 
 using Resco.Controls.SmartGrid;
 

@@ -2,6 +2,8 @@ using System.Windows.Forms;
 
 namespace Peldetix.Firmware.TR.MeasurementData
 {
+    using Control = System.Windows.Forms.Control;
+
     /// <summary>
     /// Shows the transformer nameplate fields, each bound to a column of the transformer profile.
     /// AllowEdit switches the text boxes between editable and read-only.

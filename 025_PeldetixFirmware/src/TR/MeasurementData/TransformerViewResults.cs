@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using Peldetix.DataAdapter;
 using System.Linq;
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using Peldetix.Firmware.Capo.DataAdapters;
 
 namespace Peldetix.Firmware.TR.MeasurementData

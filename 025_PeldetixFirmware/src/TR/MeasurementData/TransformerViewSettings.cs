@@ -8,6 +8,8 @@ using System.Windows.Forms;
 
 namespace Peldetix.Firmware.TR.MeasurementData
 {
+  using Control = System.Windows.Forms.Control;
+
   /// <summary>
   /// Settings panel for the allowed ratio deviation and the standard of a transformer profile;
   /// values are bound to the profile row, not stored here.

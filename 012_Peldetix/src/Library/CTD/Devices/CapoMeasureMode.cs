@@ -12,7 +12,9 @@ namespace Peldetix.Library.CTD.Devices
 			INIT = 0,
 			Cont = 'C',
 			Single = 'S',
-			Intervall ='I'
+			Intervall ='I',
+			// Namen der Firmware: Abgleich-Messung (fester Ablauf) und Hochlauf (laufend)
+			RCW = Single, RampUp = Cont
 		}
 		public enum eAvgTime : int
 		{
@@ -21,7 +23,9 @@ namespace Peldetix.Library.CTD.Devices
 			AvgTime2s=2,
 			AvgTime4s=4,
 			AvgTime5s=5,
-			AvgTime8s=8
+			AvgTime8s=8,
+			// Namen der Firmware fuer die kuerzeste Mittelung der Platine
+			f40ms = AvgTime0s5, t0_02s = AvgTime0s5
 		}
 		public enum eInCurrent : int
 		{

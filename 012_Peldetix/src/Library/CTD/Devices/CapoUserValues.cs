@@ -29,6 +29,7 @@ namespace Peldetix.Library.CTD.Devices
 	{
 		public CapoUserVolt() : base(1500) { }
         public CapoUserVolt(int U) : base(U) {}
+        public CapoUserVolt(float U) : base((int)(U + 0.5)) {}
 		public void SetValue(float f) 
 		{
 		    // Rounds half up for positive values. The Utest_V setter then applies abs and the

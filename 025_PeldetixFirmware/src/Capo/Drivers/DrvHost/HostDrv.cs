@@ -5,16 +5,12 @@ using System.Windows.Forms;
 using System.Globalization;
 using System.Text;
 using Peldetix.Library.CTD.Devices;
-using Peldetix.Library.CTD.Devices.IO;
-using Peldetix.Device.Driver.CAPO.Library;
 using Peldetix.Library.CTD.DeviceControl;
 using Peldetix.Library.CTD;
 using Peldetix.Library.CE.SerialPort;
 using Peldetix.Library.CE.Drivers;
 using Peldetix.Library.CE;
 using Peldetix.Device.Driver.CAPO.Format;
-using Peldetix.Library.CTD.Devices.Capo;
-using Peldetix.Firmware.Capo.Util;
 using Peldetix.Firmware.Capo.Drivers.DrvHost.CMD;
 using Microsoft.WindowsCE.Forms;
 

@@ -4,6 +4,7 @@ using Peldetix.Library.CTD;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CE.DeviceControl;
 using Peldetix.Firmware.Capo.Drivers.DrvHost.CMD;
+using DeviceControl = Peldetix.Library.CTD.DeviceControl;
 
 namespace Peldetix.Firmware.Capo.Drivers.DrvHost
 {
@@ -30,7 +31,7 @@ namespace Peldetix.Firmware.Capo.Drivers.DrvHost
         {
             UserLockOut frm = GetInstance;
             frm.TopMost = true;
-            Library.CTD.DeviceControlDev dc = Library.CTD.DeviceControlDev.GetInstance();
+            IDeviceControl dc = Main.GetInstance().DC;
             // Handlers are attached only once, so calling LockOut again only re-shows the form and
             // does not send duplicate events to the host.
             if (!isActive)
@@ -136,7 +137,7 @@ namespace Peldetix.Firmware.Capo.Drivers.DrvHost
             // case.
             if (isActive)
             {
-                Library.CTD.DeviceControlDev dc = Library.CTD.DeviceControlDev.GetInstance();
+                IDeviceControl dc = Main.GetInstance().DC;
                 Library.CE.Forms.MessageBox1.RedirectMessage -= MessageBox1_RedirectMessage;
                 Library.CE.Forms.MessageBox2.RedirectMessage -= MessageBox2_RedirectMessage;
                 // Removing a new delegate instance works because delegate equality compares the

@@ -1,10 +1,10 @@
 using System;
 using System.Text;
-using Peldetix.Library.CE.io;
 using Peldetix.Library.CE;
 using Peldetix.DataAdapter;
 using Peldetix.Library.CTD;
 using Peldetix.Library.CTD.Devices;
+using DeviceControl = Peldetix.Library.CTD.DeviceControl;
 
 namespace Peldetix.Firmware.Capo.Drivers.Export
 {

@@ -4,10 +4,11 @@ namespace Peldetix.Firmware.Drivers.Prt.CAPO {
 	using System.Windows.Forms;
 	using System.Drawing;
 	using System.Drawing.Imaging;
-	using Peldetix.Library.CE.Extensions;
 	using Peldetix.Library.CE.Settings;
 	using Peldetix.Library.CTD.Devices;
 	using Peldetix.DataAdapter;
+	using Peldetix.Library.CE.Drivers;
+	using Config = Peldetix.Firmware.Config;
 	
 	/// <summary>
 	/// Prints insulation test reports on the built-in thermal printer. One shared instance is
@@ -260,7 +261,7 @@ namespace Peldetix.Firmware.Drivers.Prt.CAPO {
 			// PrintMeasurementDetailComp resets it at its end.
 			this.WriteDirect("\x1BF\x0\x08");
 			if (Compact == ePrintCompact.iexci) {
-				this.WriteTableRow(TableRowL3, Step, this._dev.FormatIx.Format(Result.Ix, "{0} {1}"), this._dev.FormatPwr.Format(TrafoProfilStructure.CAPOResultRow.Calc_P(Result), "{0} {1}"), "\x1BH0");
+				this.WriteTableRow(TableRowL3, Step, this._dev.FormatIx.Format(Result.Ix, "{0} {1}"), this._dev.FormatPwr.Format(Peldetix.Library.CTD.DeviceControl.GotResultEventArgs.Calc_P(Result), "{0} {1}"), "\x1BH0");
 			} else {
 				// When the result counts as inductive, it is shown as Lx with a quality factor Q
 				// instead of Cx with tanδ or PF.
@@ -299,7 +300,7 @@ namespace Peldetix.Firmware.Drivers.Prt.CAPO {
 						if (Single.IsNaN(Result.fOilCorrFactor)) {
 							co_for_tand = "-.--";
 						} else {
-							co_for_tand = this._dev.FormatPF.Format(TrafoProfilStructure.CAPOResultRow.Calc_PFco(Result), "{0}{1}");
+							co_for_tand = this._dev.FormatPF.Format(Peldetix.Library.CTD.DeviceControl.GotResultEventArgs.Calc_PFco(Result), "{0}{1}");
 						}
 						this.WriteTableRow(TableComp[3], string.Format("PF(T)={0}", co_for_tand),"\x1BH0");
 					};
@@ -310,7 +311,7 @@ namespace Peldetix.Firmware.Drivers.Prt.CAPO {
 						if (Single.IsNaN(Result.fOilCorrFactor)) {
 							co_for_tand = "-.--";
 						} else {
-							co_for_tand = this._dev.FormatTand_TandPercent.Format(TrafoProfilStructure.CAPOResultRow.Calc_Tandco(Result));
+							co_for_tand = this._dev.FormatTand_TandPercent.Format(Peldetix.Library.CTD.DeviceControl.GotResultEventArgs.Calc_Tandco(Result));
 						}
 						this.WriteTableRow(TableComp[3], string.Format("{0}(T)={1}", TAND, co_for_tand), "\x1BH0");
 					};
@@ -321,17 +322,17 @@ namespace Peldetix.Firmware.Drivers.Prt.CAPO {
 			// The current, power and component lines appear only in the full layout. Compact keeps
 			// just test voltage and temperature.
 			if (!Compact) {
-				this.WriteTableRow(TableComp[2], this._dev.FormatIx.Format(Result.Ix, "Itx:  {0} {1}"), this._dev.FormatIx.Format(TrafoProfilStructure.CAPOResultRow.Calc_I_at10k(Result.Utest, Result.Ix), "{0}{1}@10k"));
+				this.WriteTableRow(TableComp[2], this._dev.FormatIx.Format(Result.Ix, "Itx:  {0} {1}"), this._dev.FormatIx.Format(Peldetix.Library.CTD.DeviceControl.GotResultEventArgs.Calc_I_at10k(Result.Utest, Result.Ix), "{0}{1}@10k"));
 				// The two current components are labelled Im/Ife for inductive results and Ic/Ir
 				// for capacitive ones. The same calculations produce both pairs.
 				if (Capo25.Calc_Is_Inductive(Result.fCx, Result.Freq)) {
-					this.WriteTableRow(TableComp[2], this._dev.FormatIx.Format(TrafoProfilStructure.CAPOResultRow.Calc_Im(Result), "Im:   {0} {1}"), this._dev.FormatIx.Format(TrafoProfilStructure.CAPOResultRow.Calc_Ife(Result), "Ife:  {0} {1}"));
+					this.WriteTableRow(TableComp[2], this._dev.FormatIx.Format(Peldetix.Library.CTD.DeviceControl.GotResultEventArgs.Calc_Im(Result), "Im:   {0} {1}"), this._dev.FormatIx.Format(Peldetix.Library.CTD.DeviceControl.GotResultEventArgs.Calc_Ife(Result), "Ife:  {0} {1}"));
 				} else {
-					this.WriteTableRow(TableComp[2], this._dev.FormatIx.Format(TrafoProfilStructure.CAPOResultRow.Calc_Im(Result), "Ic:   {0} {1}"), this._dev.FormatIx.Format(TrafoProfilStructure.CAPOResultRow.Calc_Ife(Result), "Ir:   {0} {1}"));
+					this.WriteTableRow(TableComp[2], this._dev.FormatIx.Format(Peldetix.Library.CTD.DeviceControl.GotResultEventArgs.Calc_Im(Result), "Ic:   {0} {1}"), this._dev.FormatIx.Format(Peldetix.Library.CTD.DeviceControl.GotResultEventArgs.Calc_Ife(Result), "Ir:   {0} {1}"));
 				};
-				this.WriteTableRow(TableComp[2], this._dev.FormatPwr.Format(TrafoProfilStructure.CAPOResultRow.Calc_P(Result), "P:    {0} {1}"), this._dev.FormatPwr10kV.Format(TrafoProfilStructure.CAPOResultRow.Calc_P_at10kV(Result), "{0} {1}"));
+				this.WriteTableRow(TableComp[2], this._dev.FormatPwr.Format(Peldetix.Library.CTD.DeviceControl.GotResultEventArgs.Calc_P(Result), "P:    {0} {1}"), this._dev.FormatPwr10kV.Format(Peldetix.Library.CTD.DeviceControl.GotResultEventArgs.Calc_P_at10kV(Result), "{0} {1}"));
 				if (Result.bOilTempCorr) {
-					this.WriteTableRow(TableComp[2], this._dev.FormatPwr.Format(TrafoProfilStructure.CAPOResultRow.Calc_Pco(Result), "P(T): {0} {1}"), this._dev.FormatPwr10kV.Format(TrafoProfilStructure.CAPOResultRow.Calc_Pco_at10kV(Result), "{0} {1}"));
+					this.WriteTableRow(TableComp[2], this._dev.FormatPwr.Format(Peldetix.Library.CTD.DeviceControl.GotResultEventArgs.Calc_Pco(Result), "P(T): {0} {1}"), this._dev.FormatPwr10kV.Format(Peldetix.Library.CTD.DeviceControl.GotResultEventArgs.Calc_Pco_at10kV(Result), "{0} {1}"));
 				};
 			};
 			// This resets the control sequence that was sent before the result value line.

@@ -30,13 +30,13 @@ namespace Peldetix.Firmware.Capo.Drivers.DrvHost.CMD
             }
             StringBuilder sb = new StringBuilder();
             sb.Append("STAT,");
-            sb.Append(DeviceControlDev.GetInstance().ActState.ToString());
+            sb.Append(_main.DC.ActState.ToString());
             sb.Append(",");
             sb.Append(DeviceControlDev.CapoFlgs.OOC_SafetySwitch.Value ? 't' : 'f');
             sb.Append(DeviceControlDev.CapoFlgs.OOC_Emergency_pressed.Value ? 't' : 'f');
             sb.Append(DeviceControlDev.CapoFlgs.OOC_HVGndOpen.Value ? 't' : 'f');
             // The fourth letter is high-voltage on, taken from the device state, not from a flag.
-            sb.Append(_dc.ActState.isHighVolt() ? 't' : 'f');
+            sb.Append(_main.DC.ActState.isHighVolt() ? 't' : 'f');
 
 
             resp = sb.ToString();

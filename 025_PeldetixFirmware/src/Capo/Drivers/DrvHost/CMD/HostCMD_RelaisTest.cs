@@ -1,10 +1,8 @@
 using System;
 using Peldetix.Library.CE.DeviceControl;
-using Peldetix.Library.CE.Messages;
 using Peldetix.Library.CTD;
 using Peldetix.Library.CTD.Devices;
-using Peldetix.Library.CTD.Devices.Capo25;
-using Peldetix.Library.CTD.DevMsgs.Capo;
+using static Peldetix.Library.CTD.Devices.Capo25;
 using Peldetix.Firmware.TR;
 using Peldetix.Firmware.TR.Settings;
 

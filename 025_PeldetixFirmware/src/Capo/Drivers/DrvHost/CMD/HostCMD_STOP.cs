@@ -18,7 +18,7 @@ namespace Peldetix.Firmware.Capo.Drivers.DrvHost.CMD
             CMDStartShowResults = false;
             CMDFullResults = false;
 
-            DeviceControlDev.GetInstance().StopMeasurement();
+            _main.DC.StopMeasurement();
            
             resp = "*0 ok";
         }

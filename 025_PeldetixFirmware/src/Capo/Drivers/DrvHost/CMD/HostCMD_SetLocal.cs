@@ -1,6 +1,3 @@
-using Peldetix.Library.CE.Tools;
-using Peldetix.Library.CE.Devices;
-using Peldetix.Library.CTD.Communication;
 
 namespace Peldetix.Firmware.Capo.Drivers.DrvHost.CMD
 {

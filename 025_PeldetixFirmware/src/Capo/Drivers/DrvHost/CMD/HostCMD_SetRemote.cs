@@ -1,6 +1,3 @@
-using Peldetix.Library.CTD.Communication;
-using Peldetix.Library.CE.Tools;
-using Peldetix.Library.CTD.Configuration;
 
 namespace Peldetix.Firmware.Capo.Drivers.DrvHost.CMD
 {

@@ -1,0 +1,119 @@
+using System;
+using System.IO;
+using System.Linq;
+using Peldetix.DataAdapter;
+using Peldetix.Firmware;
+using Peldetix.Firmware.Capo;
+using Peldetix.Firmware.Capo.DataAdapters;
+using Peldetix.Firmware.Capo.MeasurementData;
+using Peldetix.Firmware.DataAdapters;
+using Peldetix.Firmware.Drivers.Prt;
+using Xunit;
+
+namespace FirmwareCapo.Tests
+{
+    public class ArchiveTests
+    {
+        static void HaveResult(Main m)
+        {
+            Assert.True(App.WaitFor(() => !m.DC.ActState.isWorking(), 60000));
+            if (DataAdapterMeasurement.GetInstance.GetCAPOResults().Length == 0)
+                MeasurementTests.Measure(m);
+        }
+
+        /// <summary>
+        /// Save (current test object with its Capo measurement) goes into the device archive (ARCHIVE folder of the
+        /// board), the archive lists it, and Load makes it the current test object again with a new trafo check.
+        /// </summary>
+        [Fact]
+        public void SaveToDeviceArchive_AndLoadBack()
+        {
+            Main m = App.Main;
+            HaveResult(m);
+            DataAdapterMeasurement da = DataAdapterMeasurement.GetInstance;
+            int guid = App.Ui(() =>
+            {
+                da.Profil.Name = "Bushing 7";
+                Archive.SaveCurrentTransformer();
+                return da.Profil.Guid;
+            });
+            TransformerFast t = DataAdapterDeviceFast.GetInstance.GetTransformer(guid);
+            Assert.NotNull(t);
+            Assert.Equal("Bushing 7", t.ProfilRow.Name);
+            Assert.True(Archive.isDataSavedInArchive(DataAdapterDeviceFast.GetInstance));
+            Assert.NotEmpty(Directory.GetFiles(t.TransformerFolder2, "TC_*"));
+
+            int checks = App.Ui(() =>
+            {
+                Archive.LoadTransformer(t.LoadTransformer(false));
+                return da.TrafoChecks.Length;
+            });
+            Assert.Equal(guid, da.Profil.Guid);
+            Assert.Equal("Bushing 7", da.Profil.Name);
+            Assert.Equal(1, checks);
+            Assert.Empty(da.GetCAPOResults());
+        }
+
+        /// <summary>Export copies the archived test object onto the USB key (PELDETIX\DATA) and lists it there.</summary>
+        [Fact]
+        public void ExportToUsbKey()
+        {
+            Main m = App.Main;
+            HaveResult(m);
+            DataAdapterMeasurement da = DataAdapterMeasurement.GetInstance;
+            using (Redirect r = new Redirect())
+            {
+                TransformerFast t = App.Ui(() =>
+                {
+                    da.Profil.Name = "Export 1";
+                    Archive.SaveCurrentTransformer();
+                    TransformerFast f = DataAdapterDeviceFast.GetInstance.GetTransformer(da.Profil.Guid);
+                    Archive.ImportExport(true, new TransformerFast[] { f });
+                    return f;
+                });
+                Assert.Contains(Peldetix.Firmware.Res.MainRes.Result_SuccessfullyExportedTitle, r.All);
+                Assert.NotNull(DataAdapterKeyFast.GetInstance.GetTransformer(t.ProfilRow.Guid));
+                string onKey = Path.Combine(App.UsbKey, "PELDETIX/DATA");
+                Assert.NotEmpty(Directory.GetFiles(onKey, "Profil.xml", SearchOption.AllDirectories));
+            }
+        }
+
+        /// <summary>
+        /// CSV export (results screen, print menu "CSV"): the selected measurement as CSV onto the USB key
+        /// (Peldetix\Export), one line per result.
+        /// </summary>
+        [Fact]
+        public void CsvExportToUsbKey()
+        {
+            Main m = App.Main;
+            HaveResult(m);
+            var header = Config.GetInstance.CurrentMeasurement;
+            using (Redirect r = new Redirect())
+            {
+                App.Ui(() =>
+                {
+                    var sb = new Peldetix.Firmware.Capo.Drivers.Export.ExportCSVCAPO(Config.GetInstance.CSVSep.Value)
+                        .CSVExportMeasurement(DataAdapterMeasurement.GetInstance, new[] { header });
+                    Archive.SaveCurrentTransformerAsCSV(Archive.ExportPathCSV, "CAPO_test.csv", sb);
+                });
+                Assert.Contains(Peldetix.Firmware.Res.MainRes.Result_CSVSuccessfullyExported, r.All);
+            }
+            string csv = File.ReadAllText(Path.Combine(App.UsbKey, "Peldetix/Export/CAPO_test.csv"));
+            foreach (var res in header.GetCAPOResultRows())
+                Assert.Contains((1e12 * res.fCx).ToString("F2"), csv);
+        }
+
+        /// <summary>Print (no USB printer): the measurement goes to the serial thermal printer (COM8).</summary>
+        [Fact]
+        public void PrintToSerialThermalPrinter()
+        {
+            Main m = App.Main;
+            HaveResult(m);
+            var header = Config.GetInstance.CurrentMeasurement;
+            App.PrinterLine.Clear();
+            App.Ui(() => UniversalPrinter.GetInstance.PrintMeasurement(DataAdapterMeasurement.GetInstance, new[] { header }, false));
+            string cx = header.GetCAPOResultRows().Last().Cx;
+            Assert.True(App.WaitFor(() => App.PrinterLine.Received.Contains(cx), 10000), App.PrinterLine.Received);
+        }
+    }
+}
