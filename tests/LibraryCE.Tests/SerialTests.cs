@@ -65,6 +65,8 @@ namespace LibraryCE.Tests
                 pty.Write("M1\rM2\r");
                 Assert.Equal("M1\r", port.ReadLineCR(2000));
                 Assert.Equal("M2\r", port.ReadLineCR(2000));
+                // NewData folgt der Nachricht in der Warteschlange nach
+                SpinWait.SpinUntil(() => Volatile.Read(ref messages) == 2, 2000);
                 Assert.Equal(2, messages);
                 port.Close();
             }
