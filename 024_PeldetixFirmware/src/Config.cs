@@ -98,6 +98,29 @@ namespace Peldetix.Firmware {
         public bool ShowKneePointInGraph { get; set; }
 
         public CfgBool Recalibration = new CfgBool("Recalibration", false);
+        public CfgBool AutoPrintResults = new CfgBool("AutoPrintResults", false);
+        public CfgBool CursorVisible = new CfgBool("CursorVisible", false);
+        public CfgBool RotateDisplay = new CfgBool("RotateDisplay", false);
+        public CfgString CSVSep = new CfgString("CSVSep", ";");
+        private CfgInt32 _Standard = new CfgInt32("Standard", (int)Peldetix.DataAdapter.DataAdapter.Standards.IEC);
+        public bool DebugHostTrace { get; set; }
+
+        /// <summary>
+        /// Werte von SnapScreen: 0 aus, 1 Bildschirmfoto auf den USB-Stick, 2 zusätzlich drucken.
+        /// </summary>
+        public enum ESnap {
+            None = 0,
+            Screenshot = 1,
+            Printer = 2
+        };
+
+        /// <summary>
+        /// Werte von ExciGraphSize: 0 volle Größe, 1 vergrößerter Graph (Service-Code "Zoom Graph").
+        /// </summary>
+        public enum Graphsize {
+            Normal = 0,
+            Zoom = 1
+        };
 
         public Peldetix.DataAdapter.DataAdapter.Standards Standard {
             get { return (Peldetix.DataAdapter.DataAdapter.Standards)this._Standard.Value; }
@@ -190,7 +213,8 @@ namespace Peldetix.Firmware {
                                  MeasResTypesDisp, ACTValues, AVTValues, MaxRatioDev,
                                  PrintGraph, PrintACT, SelectedWindings, NormalizeTo, MeasureMode,
                                  PrintImp, PrintTR, PrintSelection, PrintSummary, ExciGraphSize, 
-                                 StartWithTR};
+                                 StartWithTR,
+                                 AutoPrintResults, CursorVisible, RotateDisplay, CSVSep, _Standard};
 
             // An empty group is added before the real one; the position of arr in ArrConfig may
             // depend on it.
@@ -249,6 +273,22 @@ namespace Peldetix.Firmware {
         }
 
         public override void ResetValuesApp() {
+        }
+
+        /// <summary>
+        /// Alle gespeicherten Einstellungen auf ihre Vorgabe zurücksetzen.
+        /// </summary>
+        public void ResetValues() {
+            SetDefaults();
+            ResetValuesApp();
+        }
+
+        /// <summary>
+        /// Schreibt alle Einstellungen (Name und Wert) in sb.
+        /// </summary>
+        public void ListParameter(System.Text.StringBuilder sb) {
+            foreach (Cfg[] group in ArrConfig)
+                CfgColor.ListParameter(group, sb);
         }
 
         protected override void MakesVersionUpdates() {

@@ -11,7 +11,6 @@ using Peldetix.Firmware.CT1;
 using Peldetix.Firmware.CT1.MeasurementData;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CE.Resources;
-using Peldetix.Library.CE.Rendering;
 using Peldetix.Controls;
 using Resco.Controls.SmartGrid;
 using NetThread = System.Threading.Thread;

@@ -1,5 +1,3 @@
-using Peldetix.Library.CE.Devices;
-using Peldetix.Library.CE.Devices.IO;
 using Peldetix.Library.CE.BaseBoards;
 
 namespace Peldetix.Firmware.BaseBoards
@@ -16,5 +14,10 @@ namespace Peldetix.Firmware.BaseBoards
         void LoadSIPS();
 
         void ShutDown();
+        string PathLoader { get; }
+        string PathConfig { get; }
+        string PathMeasurement { get; }
+        string PathArchiveRoot { get; }
+        string PathArchive { get; }
     }
 }

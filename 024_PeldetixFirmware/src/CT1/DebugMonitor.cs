@@ -470,7 +470,7 @@ namespace Peldetix.Firmware.CT1
 					DeviceControlDev dc = DeviceControlDev.GetInstance();
 					// CodeBase gives the path of the running assembly, so files and the Database
 					// folder are looked up next to the executable, not in the working directory.
-					String strPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+					String strPath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 					strOut.AppendFormat("Application Path:\r\n{0}\r\n\r\n", strPath);
 					IBoard board = ActualBoard.GetBoard;
 					GetAllFileInfo(strOut);
@@ -553,7 +553,7 @@ namespace Peldetix.Firmware.CT1
 		public static void GetAllFileInfo( StringBuilder strInfo )
 		{
 			strInfo.AppendLine("Files:");
-			String strPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+			String strPath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 			// Executables are listed before libraries, each group sorted by full path on its own.
 			List<string> l = new List<string>( Directory.GetFiles(strPath, "*.exe") );
 			l.Sort();

@@ -409,13 +409,11 @@ namespace Peldetix.Firmware.CT1 {
 
 			this.BackColor = System.Drawing.Color.AliceBlue;
 
-			TraforPorfil tp = _config.CurrentTransformerProfil;
+			TrafoProfilStructure.ProfilesRow tp = _config.CurrentTransformerProfil;
 			CmdButton.SetCmdButtons(pnlCmdButtons, new System.Windows.Forms.Button[] { btnNew, btnInfo, btnResult, btnSetup, btnArchive },
 				new String[] { Res.MainRes.MB_btnNew, Res.MainResCT.MB_btnInfo, Res.MainRes.MB_btnResult, Res.MainResCT.Options_Menu_Title, Res.MainRes.MB_btnArchive });
 
 			Show();
-
-			var TraceOsc = Firmware.Drivers.Prt.Printer.GetInstance;
 
 			uctrMeasurementStarter1.ActionGo += new EventHandler(uctrMeasurementStarter1_ActionGo);
 			uctrTapconfig1.ActionChanged += new EventHandler(uctrTapconfig1_ActionChanged);
@@ -433,7 +431,7 @@ namespace Peldetix.Firmware.CT1 {
 			};
 
 			RegisterEvents();
-			((Control)clkTime).Click += (s, e) => Setup.GetInstance().btnClockSettings_Click(s, e);
+			((System.Windows.Forms.Control)clkTime).Click += (s, e) => Setup.GetInstance().btnClockSettings_Click(s, e);
 			// Clicking the product label opens About. Clicking any name or serial number label
 			// opens the transformer info, the same as the Info button.
 			this.LabelClick += delegate(System.Windows.Forms.Label s, System.Windows.Forms.MouseEventArgs e) {
@@ -574,6 +572,8 @@ namespace Peldetix.Firmware.CT1 {
 			timer.Capture();
 
 			_config.DeviceControl = DC;
+			// Printer liest DC.Device beim Erzeugen: erst hier, wenn DC gesetzt ist
+			var TraceOsc = Firmware.Drivers.Prt.Printer.GetInstance;
 			var type_BoardCode = DC.Device.CTDevice; // dummy to call static ctor before driver is initialized!
 			Library.CT1.Controller.SerialParserDriver.serdrv = DC._sp;
 

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 
-using Rte = Resco.CommonControls;
-using Roc = Resco.OutlookControls;
 
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Forms;
@@ -22,6 +20,7 @@ using Peldetix.DataAdapter;
 using ServiceCodeBase = Peldetix.Library.CE.Settings.ServiceCodeBase;
 using ServiceCodeItem = Peldetix.Library.CE.Settings.ServiceCodeItem;
 using SCLevel = Peldetix.Library.CE.Settings.SCLevel;
+using Log = Peldetix.Library.CE.Log;
 
 using SettingsTR = Peldetix.Firmware.TR.Settings;
 
@@ -29,9 +28,6 @@ using Peldetix.Firmware.BaseBoards;
 using Peldetix.Firmware.CT1.Drivers;
 using Peldetix.Firmware.CT1.Drivers.DrvHost;
 using Peldetix.Firmware.CT1.Res;
-using Peldetix.Firmware.CT1.Serial.SerialCmd.Get;
-using Peldetix.Firmware.CT1.Serial.SerialCmd.Cmd;
-using Peldetix.Firmware.CT1.Serial.SerialCmd.Set;
 
 using Peldetix.Firmware.CT1.Measurement;
 
@@ -240,7 +236,7 @@ namespace Peldetix.Firmware.CT1
 
             private DialogResult Ex_DebugDio()
             {
-                using (Settings.DebugDIO dbg = new Settings.DebugDIO())
+                using (Firmware.Settings.DebugDIO dbg = new Firmware.Settings.DebugDIO())
                 {
                     dbg.ShowDialog();
                 }
@@ -437,7 +433,7 @@ namespace Peldetix.Firmware.CT1
                 {
                     case "0": MessageBox.Show("Set to IEC", "Enter Standard", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1); std.Standard = DataAdapter.DataAdapter.Standards.IEC; break;
                     case "1": MessageBox.Show("Set to ANSI", "Enter Standard", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1); std.Standard = DataAdapter.DataAdapter.Standards.ANSI; break;
-                    case "2": MessageBox.Show("Set to AUS", "Enter Standard", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1); std.Standard = DataAdapter.DataAdapter.Standards.AUS; break;
+                    case "2": MessageBox.Show("Set to AUS", "Enter Standard", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1); std.Standard = DataAdapter.DataAdapter.Standards.Australian; break;
                 }
                 return DialogResult.OK;
             }
@@ -474,7 +470,7 @@ namespace Peldetix.Firmware.CT1
             private DialogResult Ex_ShowOptions(params object[] objs)
             {
                 bool IsWriteAllowed = (bool)objs[0];
-                using (Settings.DebugOption dbg = new Settings.DebugOption(IsWriteAllowed))
+                using (Firmware.Settings.DebugOption dbg = new Firmware.Settings.DebugOption(IsWriteAllowed))
                 {
                     dbg.ShowDialog();
                 }
@@ -517,7 +513,7 @@ namespace Peldetix.Firmware.CT1
 
             private DialogResult Ex_ShowSafety(params object[] objs)
             {
-                using (Settings.DebugSafety dbg = new Settings.DebugSafety())
+                using (Firmware.Settings.DebugSafety dbg = new Firmware.Settings.DebugSafety())
                 {
                     dbg.ShowDialog();
                 }
@@ -720,7 +716,7 @@ namespace Peldetix.Firmware.CT1
                 // An empty code reopens the debug monitor only after "131199" has unlocked service
                 // mode once. The unlock flag is static and is never reset here, so it lasts for
                 // the whole process.
-                string code = NumericKeyboard.GetCode(MainResCT.Setup_ServiceModeLoginTitle);
+                string code = NumericKeyboard7.GetCode(MainResCT.Setup_ServiceModeLoginTitle);
 
                 if(code.Length==0 && _sServiceModeUnlocked)
                 {
@@ -744,7 +740,7 @@ namespace Peldetix.Firmware.CT1
             #region ServiceCodes
             private DialogResult ExShowMessageQueue()
             {
-                Settings.DebugMessages2 dxf = Settings.DebugMessages2.GetInstance;
+                Firmware.Settings.DebugMessages2 dxf = Firmware.Settings.DebugMessages2.GetInstance;
                 dxf.ShowDialog();
                 return DialogResult.OK;
             }

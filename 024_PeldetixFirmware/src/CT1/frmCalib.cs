@@ -4,8 +4,8 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Peldetix.Library.CT1;
+using Controller = Peldetix.Library.CT1.Controller;
 
-using Peldetix.Library.CT1.Mess;
 using Peldetix.Library.CE;
 using Peldetix.Firmware.CT1.Res;
 

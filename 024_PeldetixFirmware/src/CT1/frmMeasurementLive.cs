@@ -13,7 +13,7 @@ using Peldetix.Library.CT1.MeasurementData;
 using Peldetix.Firmware.CT1.MeasurementData;
 using Peldetix.Firmware.CT1.Filehandling.Model;
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using Peldetix.Firmware.CT1.DataAdapters;
 using System.IO;
 using Peldetix.Firmware.Drivers.Prt;
@@ -30,11 +30,11 @@ using Peldetix.Firmware.CT1.Drivers.DrvHost;
 using Peldetix.Firmware.CT1.Drivers.DrvHost.CMD;
 using Peldetix.Control.Controls.CT1.View;
 using Peldetix.Library.CT1.Calculate;
-using Peldetix.Firmware.CT1.Global_Vars;
 using Peldetix.Controls.CT1;
 using Peldetix.Library.CE.Controls;
 using Peldetix.Library.CE.Forms;
 using MeasurementWinding = Peldetix.Library.CT1.MeasurementWinding;
+using DeviceControl = Peldetix.Library.CT1.DeviceControl;
 using BoolFlag = Peldetix.Library.CE.DeviceControl.BoolFlag;
 using DCMessage = Peldetix.Library.CE.DeviceControl.DCMessage;
 
@@ -311,6 +311,9 @@ namespace Peldetix.Firmware.CT1
 
             HostMeasParameter = MeasPara;
 
+            // _mode ist statisch: nach einer Ergebnisansicht steht es auf Remote (nur Ansicht), und
+            // ProcessData verwürfe die Werte dieser Messung
+            _mode = LiveMeasurementControlMode.Instrument;
             _sp = SerialParser.GetInstance(LiveMeasurementControlMode.Instrument);
 
             // Config aktualisieren.

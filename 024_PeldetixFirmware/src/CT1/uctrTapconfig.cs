@@ -4,11 +4,9 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Peldetix.Library.CE;
-using Peldetix.Library.CE.Events;
 using Peldetix.Library.CT1;
-using Peldetix.Library.CT1.Link;
-using Peldetix.Library.CT1.Results;
 using Peldetix.Controls.CT1;
+using MeasurementWinding = Peldetix.Library.CT1.MeasurementWinding;
 
 namespace Peldetix.Firmware.CT1
 {

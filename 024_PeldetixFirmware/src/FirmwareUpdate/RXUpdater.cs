@@ -9,7 +9,7 @@ using Peldetix.Device.Driver.Flash;
 using Peldetix.Firmware.BaseBoards;
 using Peldetix.Library.CT1.Devices;
 using System.Threading;
-using Peldetix.Library.CT1.CTTypes;
+using static Peldetix.Library.CT1.CTTypes;
 using Peldetix.Library.CE;
 
 namespace Peldetix.Firmware.FirmwareUpdate

@@ -9,6 +9,7 @@ using Peldetix.Firmware;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Controls;
 using Peldetix.Library.CE.DeviceControl;
+using DeviceControl = Peldetix.Library.CT1.DeviceControl;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Firmware.BaseBoards;
 

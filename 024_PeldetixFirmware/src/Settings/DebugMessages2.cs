@@ -79,7 +79,7 @@ namespace Peldetix.Firmware.Settings
             }
             IBoard getBoard = ActualBoard.GetBoard;
             Path.Combine(getBoard.PathUSBKey, @"PELDETIX\EXCEPTIONS\");
-            StringSaver.SaveString(ActualBoard.GetBoard.PathUSBKey, @"Peldetix\logs\", "LogFile_{0}_{1:yyMMdd_HHmm}.log", content.ToString(), new object[] { this._config.SerialNumber });
+            StringSaver.SaveString(ActualBoard.GetBoard.PathUSBKey, @"Peldetix\logs\", "LogFile_{0}_{1:yyMMdd_HHmm}.log", content.ToString(), this._config.SerialNumber);
         }
 
         protected override void Dispose(bool disposing)

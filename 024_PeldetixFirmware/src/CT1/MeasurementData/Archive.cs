@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Peldetix.DataAdapter;
 using Peldetix.Firmware.BaseBoards;
 using Peldetix.Firmware.CT1.DataAdapters;
-using Peldetix.Firmware.CT1.Drivers.Measurement;
 using Peldetix.Firmware.DataAdapters;
 using Peldetix.Firmware.TR.MeasurementData;
 using Peldetix.Library.CE;
@@ -49,13 +48,13 @@ namespace Peldetix.Firmware.CT1.MeasurementData
 
         /// <summary>
         /// Runs once on first use of Archive; the wait cursor covers loading Config and building
-        /// the export path, which sits under the USB stick root at PELDETIX\EXPORT.
+        /// the export path, which sits under the USB stick root at Peldetix\Export.
         /// </summary>
         static Archive()
         {
             Cursor.Current = Cursors.WaitCursor;
             _config = Config.GetInstance;
-            ExportPathCSV = FileSystem.BuildPath(ActualBoard.GetBoard.PathUSBKey, "PELDETIX\\EXPORT");
+            ExportPathCSV = FileSystem.BuildPath(ActualBoard.GetBoard.PathUSBKey, "Peldetix\\Export");
             Cursor.Current = Cursors.Default;
         }
 
@@ -318,6 +317,8 @@ namespace Peldetix.Firmware.CT1.MeasurementData
                     _adapterMeasurement.Profil.Name = string.Empty;
                     _adapterMeasurement.Profil.Caption2 = "CT";
                     _adapterMeasurement.Profil.Standard = _config.Standard;
+                    // Grenze der Übersetzungsabweichung aus der Einstellung (sonst DBNull bis zur Seite "Limits")
+                    _adapterMeasurement.Profil.MaxRatioDev = _config.MaxRatioDev.Value;
                     if (GUID != -1)
                         _adapterMeasurement.Profil.Guid = GUID;
 

@@ -7,7 +7,7 @@ using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CT1.MeasurementWinding;
 
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 
 using System.Drawing;
 
@@ -46,7 +46,7 @@ namespace Peldetix.Firmware.CT1.MeasurementData
         protected TransformerViewSettings _cSettings = new TransformerViewSettings();
         protected TransformerViewResults _cResults = new TransformerViewResults();
 
-        Control[] AllPanels;
+        System.Windows.Forms.Control[] AllPanels;
 
         /// <summary>
         /// the profil has been changed
@@ -97,7 +97,7 @@ namespace Peldetix.Firmware.CT1.MeasurementData
 
             // The order must match the shortcut order: rated, nameplate, limits, results.
             // ShowControl selects the page by shortcut index.
-            AllPanels = new Control[] { trafoConfig, trafoAddInfo, trafoSettings, trafoResults };
+            AllPanels = new System.Windows.Forms.Control[] { trafoConfig, trafoAddInfo, trafoSettings, trafoResults };
             trafoSettings.Visible = false ;
 
             CmdButton.SetCmdButtons( pnlCmdButtons, new Button[] { btnResult, btnDiagram, btnDelete, btnPrint, btnOK },
@@ -346,9 +346,9 @@ namespace Peldetix.Firmware.CT1.MeasurementData
         /// registers all controls to pnlSettings to detect mousescroll
         /// </summary>
         /// <param name="ctrl"></param>
-        public void RegisterControl(Control ctrl)
+        public void RegisterControl(System.Windows.Forms.Control ctrl)
         {
-            foreach (Control c in ctrl.Controls)
+            foreach (System.Windows.Forms.Control c in ctrl.Controls)
             {
                 try
                 {
@@ -429,11 +429,11 @@ namespace Peldetix.Firmware.CT1.MeasurementData
         //------------------------------------------------------------------------------------
         void ShowControl ( Int32 Ctr )
         {
-            foreach ( Control c in AllPanels )
+            foreach ( System.Windows.Forms.Control c in AllPanels )
             {
                 c.Visible = false ;
             }
-            Control ctrShow = AllPanels[ Ctr ];
+            System.Windows.Forms.Control ctrShow = AllPanels[ Ctr ];
             ctrShow.Visible = true;
             ctrShow.Location = new Point ( 0, 0 );
             // Delete is shown only on the results page, only for a stored transformer, and only

@@ -34,14 +34,14 @@ namespace Peldetix.Firmware.CT1.MeasurementData
         public TransformerViewAddInfo()
         {
             InitializeComponent();
-            txtName.Validation = Peldetix.Library.CE.Controls.SipEnums.eValidation.Char | Peldetix.Library.CE.Controls.SipEnums.eValidation.Number;
+            txtName.Validation = Peldetix.Library.CE.Controls.SipEnums.eValidation.AlfaOrNumberFreeText;
             // The serial number accepts any input. All other fields accept only characters and
             // numbers.
             txtSN.Validation = Peldetix.Library.CE.Controls.SipEnums.eValidation.All;
-            txtLocation.Validation = Peldetix.Library.CE.Controls.SipEnums.eValidation.Char | Peldetix.Library.CE.Controls.SipEnums.eValidation.Number;
-            txtManufacturer.Validation = Peldetix.Library.CE.Controls.SipEnums.eValidation.Char | Peldetix.Library.CE.Controls.SipEnums.eValidation.Number;
-            txtType.Validation = Peldetix.Library.CE.Controls.SipEnums.eValidation.Char | Peldetix.Library.CE.Controls.SipEnums.eValidation.Number;
-            txtRemarks.Validation = Peldetix.Library.CE.Controls.SipEnums.eValidation.Char | Peldetix.Library.CE.Controls.SipEnums.eValidation.Number;
+            txtLocation.Validation = Peldetix.Library.CE.Controls.SipEnums.eValidation.AlfaOrNumberFreeText;
+            txtManufacturer.Validation = Peldetix.Library.CE.Controls.SipEnums.eValidation.AlfaOrNumberFreeText;
+            txtType.Validation = Peldetix.Library.CE.Controls.SipEnums.eValidation.AlfaOrNumberFreeText;
+            txtRemarks.Validation = Peldetix.Library.CE.Controls.SipEnums.eValidation.AlfaOrNumberFreeText;
       
 
             //set label
@@ -96,7 +96,7 @@ namespace Peldetix.Firmware.CT1.MeasurementData
         /// </summary>
         private void EnableDisable(bool Enable)
         {
-            foreach (Control virct in this.Controls)
+            foreach (System.Windows.Forms.Control virct in this.Controls)
             {
                 if (typeof(Peldetix.Library.CE.Controls.TextBox2) == virct.GetType())
                 {

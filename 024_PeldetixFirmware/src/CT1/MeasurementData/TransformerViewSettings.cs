@@ -5,6 +5,7 @@ namespace Peldetix.Firmware.CT1.MeasurementData
     using Peldetix.Firmware.CT1.Res;
     using Peldetix.Library.CE.Controls;
     using Peldetix.Library.CE.Settings;
+    using Config = Peldetix.Firmware.Config;
     using Peldetix.Library.CT1;
     using Peldetix.DataAdapter;
     using System;

@@ -99,7 +99,7 @@ namespace Peldetix.Firmware.CT1.MeasurementData
 				bAllowEdit = value;
 				// Only direct children whose type is exactly TextBox2 are toggled; subclasses or
 				// nested boxes keep their state.
-				foreach (Control control in base.Controls)
+				foreach (System.Windows.Forms.Control control in base.Controls)
 				{
 					if (control.GetType() == typeof(TextBox2))
 					{

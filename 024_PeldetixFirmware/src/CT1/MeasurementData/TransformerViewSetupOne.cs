@@ -86,7 +86,7 @@ namespace Peldetix.Firmware.CT1.MeasurementData
             set
             {
                 bAllowEdit = value;
-                foreach (Control ctl in Controls)
+                foreach (System.Windows.Forms.Control ctl in Controls)
                 {
                     // Exact type match: only these two text box types toggle, subclasses and other
                     // controls stay unchanged.

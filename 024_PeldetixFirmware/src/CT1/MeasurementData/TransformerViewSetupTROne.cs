@@ -1,16 +1,13 @@
 using Peldetix.Firmware.CT1;
 using Peldetix.Library.CE.Controls;
-using Peldetix.Library.CE.Util;
 using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
 using Peldetix.DataAdapter;
-using Peldetix.Library.CE.Language;
-using Peldetix.DataAdapter.TrafoProfilStructure;
-using Peldetix.Firmware.Applications.TR.Setup;
-using Peldetix.Library.CT1.DeviceControlDev;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.Library.CT1.DeviceControlDev;
 using Peldetix.Firmware.TR.Controls;
 using Peldetix.Firmware.BaseBoards;
 namespace Peldetix.Firmware.CT1.MeasurementData
@@ -253,7 +250,7 @@ namespace Peldetix.Firmware.CT1.MeasurementData
             set
             {
                 bAllowEdit = value;
-                foreach (Control oControl in this.Controls)
+                foreach (System.Windows.Forms.Control oControl in this.Controls)
                 {
                     // The exact type is compared, so subclasses of these text boxes are not
                     // switched.

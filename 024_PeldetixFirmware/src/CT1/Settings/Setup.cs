@@ -14,6 +14,8 @@ using System.Data;
 using System.Windows.Forms.Layout;
 using Peldetix.Library.CE.LicenseManager;
 using Peldetix.Library.CT1;
+using Peldetix.Library.CE;
+using ColorDialog = Peldetix.Library.CE.Forms.ColorDialog;
 
 namespace Peldetix.Firmware.CT1.Settings
 {
@@ -597,11 +599,11 @@ namespace Peldetix.Firmware.CT1.Settings
         /// Walks the whole control tree, because the image buttons sit inside tab pages, and makes
         /// every ImageButton visible; the designer creates them hidden.
         /// </summary>
-        private void ShowIB(Control.ControlCollection cc)
+        private void ShowIB(System.Windows.Forms.Control.ControlCollection cc)
         {
             Resco.Controls.OutlookControls.ImageButton obj;
 
-            foreach (Control ctl in cc)
+            foreach (System.Windows.Forms.Control ctl in cc)
             {
                 obj = ctl as Resco.Controls.OutlookControls.ImageButton;
                 if (obj != null)

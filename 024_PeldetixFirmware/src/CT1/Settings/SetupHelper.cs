@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using Resco.OutlookControls;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CE.Settings;
 

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.IO;
 
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using Peldetix.Firmware.CT1.Drivers.Prt;
 using Peldetix.Library.CE;
 using Peldetix.Library.CT1.MeasurementData;
@@ -12,7 +12,6 @@ using Peldetix.Library.CT1;
 using Peldetix.Firmware.CT1.Res;
 using Peldetix.Firmware.BaseBoards;
 
-using Peldetix.Firmware.CT1.Measurement.Report;
 using Peldetix.Library.CE.Forms;
 
 namespace Peldetix.Firmware.Drivers.Prt

@@ -12,7 +12,7 @@ using Peldetix.Library.CE.Controls;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CE;
 using Peldetix.Library.CT1;
-using Peldetix.Library.CT1.DeviceControlDev;
+using static Peldetix.Library.CT1.DeviceControlDev;
 using System.Drawing;
 
 namespace Peldetix.Firmware.TR.Settings
@@ -41,6 +41,10 @@ namespace Peldetix.Firmware.TR.Settings
             this(eTestAutoStart.Interactive,false,null,-1)
         {
             
+        }
+        public DebugRelaisTest(eTestAutoStart AutoStart, bool ShowAll) :
+            this(AutoStart, ShowAll, null, -1)
+        {
         }
         public System.Collections.ArrayList List=new System.Collections.ArrayList();
         /// <summary>

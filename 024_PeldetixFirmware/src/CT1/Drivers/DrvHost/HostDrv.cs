@@ -16,7 +16,7 @@ namespace Peldetix.Firmware.CT1.Drivers.DrvHost
     using Library.CE;
     using Library.CE.Drivers;
     using Library.CE.SerialPort;
-    using Settings.ConfigHelper;
+    using static Settings.ConfigHelper;
 
 
     public class HostDrv : IDisposable

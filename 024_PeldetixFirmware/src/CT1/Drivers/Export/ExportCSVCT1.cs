@@ -13,17 +13,14 @@ using Peldetix.Library.CT1.DeviceControl;
 using Peldetix.Library.CT1.MeasurementData;
 using Peldetix.Library.CT1.MeasurementWinding;
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using Peldetix.Device.Driver.CTxx.Format;
 
 using Peldetix.Firmware.CT1.Res;
 using Peldetix.Firmware.Drivers.Prt;
 using Peldetix.Firmware.CT1.Drivers.Prt;
-using Peldetix.Firmware.Drivers.File;
 
 using Peldetix.Controls.CT1;
-using Peldetix.Controls.CommonTranslated;
-using Peldetix.Firmware.CT1.Dialogs;
 
 namespace Peldetix.Firmware.CT1.Drivers.Export
 {
@@ -31,7 +28,7 @@ namespace Peldetix.Firmware.CT1.Drivers.Export
     /// Writes one finished measurement as delimited text: report header, nameplate, then per tap
     /// the knee points, turns ratio and error, excitation, impedance and an optional curve image.
     /// </summary>
-    public class ExportCSVCT1
+    public partial class ExportCSVCT1
     {
         readonly string cSep = ("\t"); //Separator
 
@@ -322,7 +319,9 @@ namespace Peldetix.Firmware.CT1.Drivers.Export
 				// the name has no ".csv" the Replace changes nothing and the image overwrites that
 				// file.
 				filename = filename.Replace(".csv", "_" + wndng + ".png");
-				myGraphCtrl.getGraph().Save(filename, System.Drawing.Imaging.ImageFormat.Png);
+				// über einen FileStream: Bitmap.Save(Pfad) umgeht unter Mono die Abbildung der Gerätepfade ("\")
+				using (FileStream fs = File.Create(filename))
+					myGraphCtrl.getGraph().Save(fs, System.Drawing.Imaging.ImageFormat.Png);
 			}
 
 		}

@@ -11,10 +11,9 @@ using Peldetix.Library.CE.Misc;
 
 using Peldetix.Library.CT1.Devices;
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.DataAdapter;
+using static Peldetix.DataAdapter.DataAdapter;
 using Peldetix.Library.CT1.MeasurementData;
 using Peldetix.Library.CE.Drivers;
-using Peldetix.Library.CT1.Drivers.DevDrivers;
 using Peldetix.Library.CT1;
 
 namespace Peldetix.Firmware.CT1.Drivers.Prt

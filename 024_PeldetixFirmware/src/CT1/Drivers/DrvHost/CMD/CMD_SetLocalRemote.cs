@@ -5,10 +5,8 @@ using Peldetix.Library.CE.Settings;
 using Peldetix.Library.CT1;
 
 using Peldetix.Firmware.BaseBoards;
-using Peldetix.Firmware.Calibrations;
 
 using Peldetix.Library.CE.Controls;
-using Peldetix.Firmware.Common;
 
 namespace Peldetix.Firmware.CT1.Drivers.DrvHost.CMD
 {

@@ -70,7 +70,7 @@ namespace Peldetix.Firmware.CT1.Drivers.DrvHost.CMD
 		{
 		}
 
-		protected HostCMD(string Command, string Descprion, bool SetRemote, HOption[] Options)
+		protected HostCMD(string Command, string Descprion, bool SetRemote, params HOption[] Options)
 			: this(new SubCommand(Command, Descprion, Options), SetRemote)
 		{
 		}

@@ -5,8 +5,6 @@ using Peldetix.DataAdapter;
 using Peldetix.DataAdapter.Misc;
 using Peldetix.Firmware.CT1.DataAdapters;
 using Peldetix.Firmware.DataAdapters;
-using Peldetix.Library.CT1.Device;
-using Peldetix.Control.Devices.SerialDriver;
 using System.Xml;
 using System.IO;
 using System.Globalization;

@@ -1,5 +1,4 @@
 using System;
-using Peldetix.Control.Devices.SerialDriver;
 
 namespace Peldetix.Firmware.CT1.Drivers.DrvHost.CMD
 {

@@ -1,6 +1,5 @@
 using System;
 using Peldetix.Library.CT1;
-using Peldetix.Library.CT1.Drivers.Execute;
 using Peldetix.Library.CE.DeviceControl;
 
 namespace Peldetix.Firmware.CT1.Drivers.DrvHost.CMD

@@ -1,5 +1,4 @@
 using Peldetix.Library.CT1.Devices;
-using Peldetix.Library.CT1.Measurement;
 using Peldetix.Library.CT1;
 
 namespace Peldetix.Firmware.CT1.Drivers.DrvHost.CMD

@@ -1,4 +1,3 @@
-using Peldetix.Firmware.WinCE;
 using Peldetix.Firmware.BaseBoards;
 using Peldetix.Firmware.BaseBoards.CT1;
 using Peldetix.Firmware.CT1.Drivers.DrvHost.CMD;

@@ -7,7 +7,6 @@ using Peldetix.Library.CT1.Devices;
 
 using Peldetix.Library.CE.Settings;
 
-using Peldetix.Library.CT1.InputOutput;
 
 namespace Peldetix.Firmware.CT1.Drivers.DrvHost.CMD
 {

@@ -1,0 +1,72 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Peldetix.DataAdapter;
+using Peldetix.Firmware;
+using Peldetix.Firmware.CT1;
+using Xunit;
+using Xunit.Abstractions;
+using Peldetix.Library.CT1.MeasurementData;
+
+namespace FirmwareCT1.Tests
+{
+    public class MeasurementTests
+    {
+        readonly ITestOutputHelper log;
+        public MeasurementTests(ITestOutputHelper log) { this.log = log; }
+
+        /// <summary>
+        /// Start (auto, excitation and ratio) on the selected winding: the live view runs the board's excitation ramp,
+        /// finds the knee points and stores them with the current measurement.
+        /// </summary>
+        [Fact]
+        public void AutoMeasurementStoresKneePoints()
+        {
+            Main m = App.Main;
+            var trafo = Config.GetInstance.CurrentTransformer;
+            IAsyncResult r = App.Begin(() => App.Call(m, "uctrMeasurementStarter1_ActionGo", null, EventArgs.Empty));
+            frmMeasurementLive live = App.Dialog<frmMeasurementLive>();
+            Assert.True(App.WaitFor(() => App.Ui(() => trafo.GetCTResults().Length) > 0, 60000), "no results stored");
+            App.Click(live, Peldetix.Firmware.CT1.Res.MainResCT.MB_btnBack);
+            App.End(r);
+
+            var rows = App.Ui(() => trafo.GetCTResults());
+            Assert.All(rows, x => Assert.Equal("X1-X2", x.SetupTapsRow.Bezeichnung));
+            // the board's excitation curve has its IEEE 45° knee at 100 V
+            var kp45 = rows.Single(x => x.ResultType == MeasurementState.ResultIEEE45.ToString());
+            Assert.InRange(kp45.Value1, 90, 110);
+            double asa = rows.Single(x => x.ResultType == MeasurementState.ResultASA1050.ToString()).Value1;
+            double ieee30 = rows.Single(x => x.ResultType == MeasurementState.ResultIEEE30.ToString()).Value1;
+            Assert.True(asa > ieee30 && ieee30 > kp45.Value1);
+            Assert.Equal(25, rows.Count(x => x.ResultType == MeasurementState.Excitation.ToString()));
+            // stored in the measurement folder, not yet in the archive
+            Assert.True(System.IO.File.Exists(System.IO.Path.Combine(App.FlashDisk, "MEASUREMENT", "Measurement.xml")));
+            Assert.True(App.Ui(() => Peldetix.Firmware.CT1.MeasurementData.Archive.isUnsafedData()));
+        }
+    
+        /// <summary>
+        /// The board stops the ramp with a limit error (Uh limit): the error is shown to the user and the run ends.
+        /// </summary>
+        [Fact]
+        public void BoardErrorIsReported()
+        {
+            Main m = App.Main;
+            var trafo = Config.GetInstance.CurrentTransformer;
+            App.Board.Board.ErrorAfterRamp = "UhLim";
+            try
+            {
+                IAsyncResult r = App.Begin(() => App.Call(m, "uctrMeasurementStarter1_ActionGo", null, EventArgs.Empty));
+                frmMeasurementLive live = App.Dialog<frmMeasurementLive>();
+                Form box = App.DialogWith(Peldetix.Firmware.CT1.Res.MainResCT.Msg_Error_UhLim, 60000);
+                App.Answer(box, DialogResult.OK);
+                App.Click(live, Peldetix.Firmware.CT1.Res.MainResCT.MB_btnBack);
+                App.End(r);
+                Assert.Equal("gMSTP", App.Board.Board.Commands.Last(c => c != "gif" && c != "gACK"));
+            }
+            finally
+            {
+                App.Board.Board.ErrorAfterRamp = null;
+            }
+        }
+    }
+}
