@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Peldetix.Library.CE.BaseBoards;
 using Peldetix.Firmware.BaseBoards.WR;
-using Peldetix.Library.CE.HAL.SDK;
 using Microsoft.WindowsCE.Forms;
 namespace Peldetix.Firmware.BaseBoards {
 	public static class ActualBoard {

@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 
-using Peldetix.Library.CE.Commands;
 using Peldetix.Library.CE.BaseBoards;
 
 namespace Peldetix.Firmware.BaseBoards
@@ -23,6 +22,12 @@ namespace Peldetix.Firmware.BaseBoards
         {
             get;
         }
+
+        string PathConfig { get; }
+        string PathUpdate { get; }
+        string PathLoader { get; }
+        string PathArchive { get; }
+        string PathMeasurement { get; }
 
         void LoadSIPS();
         void SetExt2(bool On);

@@ -174,7 +174,7 @@ namespace Peldetix.Firmware.WR50
 
 			switch (iResult)
 			{
-				case LicenseManager.CheckLicenseResult.RentalActivated :
+				case Peldetix.Library.CE.LicenseManager.CheckLicenseResult.Ok :
 					DisableAll();
 
 					Config config = Config.GetInstance;
@@ -235,7 +235,7 @@ namespace Peldetix.Firmware.WR50
 
 					break;
 				
-				case LicenseManager.CheckLicenseResult.FullLicensActivated :
+				case Peldetix.Library.CE.LicenseManager.CheckLicenseResult.FullLicense :
 					DisableAll();
 					// Underscores in the option name become spaces for display, so an option named
 					// A_B is shown as "A B".
@@ -243,23 +243,23 @@ namespace Peldetix.Firmware.WR50
 					break;
 
 				// Packages Extended
-				case LicenseManager.CheckLicenseResult.RentalExtended :
+				case Peldetix.Library.CE.LicenseManager.CheckLicenseResult.LicenseExtended :
 					DisableAll();
 					SetStatus(string.Format(ResWR.MainRes.AddLic_LicenseExtended, nParam3, iOption.ToString().Replace("_", " ")));
 					break;
 				
 				// The failure results skip DisableAll, so Clear stays enabled and the technician
 				// can wipe the key and try again.
-				case LicenseManager.CheckLicenseResult.OptionNotAvailable :
+				case Peldetix.Library.CE.LicenseManager.CheckLicenseResult.OptionNotAvailable :
 					SetStatus(ResWR.MainRes.AddLic_OptionNotAvailable, true);
 					break;
 
-				case LicenseManager.CheckLicenseResult.OptionAlreadyActivated :
+				case Peldetix.Library.CE.LicenseManager.CheckLicenseResult.KeyAlreadyUsed :
 					SetStatus(ResWR.MainRes.AddLic_KeyAlreadyUsed, true);
 					break;
 
-				case LicenseManager.CheckLicenseResult.Valid :
-				case LicenseManager.CheckLicenseResult.Unknown :
+				case Peldetix.Library.CE.LicenseManager.CheckLicenseResult.InvalidCode :
+				case Peldetix.Library.CE.LicenseManager.CheckLicenseResult.InvalidSignature :
 					// A key that activates nothing can still toggle the high-current warning
 					// through its generation number; any other number is reported as an invalid
 					// key in red.

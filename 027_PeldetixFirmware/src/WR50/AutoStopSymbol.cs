@@ -6,7 +6,7 @@ namespace Peldetix.Firmware.WR50
     /// Round lamp drawn as a filled ellipse with an outline; a centre colour of Transparent draws
     /// nothing but the parent's background.
     /// </summary>
-    public class AutoStopSymbol : Control
+    public class AutoStopSymbol : System.Windows.Forms.Control
     {
         #region private member
         private Color _Color = Color.Transparent;

@@ -50,7 +50,12 @@ namespace Peldetix.Firmware.WR50
             lstwrheader.Add(WrHeader);
 
             // The root dir for Smartphones is Device, which is not a valid path
-            RootDir = "\\" + FileName.Split('\\')[1];
+            // On the device the file lies on a drive ("\USB HD\..."), whose root folder must
+            // exist; a path that does not start with a backslash (desktop) needs its own folder.
+            if (FileName.StartsWith("\\"))
+                RootDir = "\\" + FileName.Split('\\')[1];
+            else
+                RootDir = Path.GetDirectoryName(FileName);
 
             // Extract path
             PathDir = Path.GetDirectoryName(FileName);

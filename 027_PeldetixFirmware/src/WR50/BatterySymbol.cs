@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace Peldetix.Firmware.WR50
 {
-	public class BatterySymbol : Control
+	public class BatterySymbol : System.Windows.Forms.Control
 	{
 		public	enum	Symbol{
 			None,
@@ -53,7 +53,7 @@ namespace Peldetix.Firmware.WR50
 		{
 			ChargeTicker.Interval=_BatteryChargeInterval;
 			ChargeTicker.Tick +=new EventHandler(ChargeTicker_Tick);
-			_cfg = Config.GetInstance();
+			_cfg = Config.GetInstance;
 			// The control stays hidden until a symbol other than None is set.
 			Visible=false;
 			

@@ -155,6 +155,16 @@ namespace Peldetix.Firmware.WR50
 
         public CfgFloat MaxRatioDev;
 
+        public CfgBool CursorVisible;
+        public CfgBool RotateDisplay;
+        public CfgString CSVSep;
+
+        public delegate void delColorChange();
+        /// <summary>
+        /// Neue Farben gesetzt (SetNewColor)
+        /// </summary>
+        public event delColorChange OnColorChange;
+
         private CfgInt32Arr _WRNoProfil = new CfgInt32Arr("", new int[] { 1, 2, 3 });
 
         private static Config _this;
@@ -255,6 +265,9 @@ namespace Peldetix.Firmware.WR50
             RemoteStart = new CfgBool("RemoteStart", false);
 
             MaxRatioDev = new CfgFloat("MaxRatioDev", 0.5F, 0, 5);
+            CursorVisible = new CfgBool("CursorVisible", false);
+            RotateDisplay = new CfgBool("RotateDisplay", false);
+            CSVSep = new CfgString("CSVSep", ";", ";");
             #endregion Defaults
             #region Ladet Parameter bzw trägt in Liste ein für Add Parameter
             // Load order follows array order. arr is registered in both ArrConfig and
@@ -1038,9 +1051,48 @@ namespace Peldetix.Firmware.WR50
             get { return Path.Combine(Firmware.BaseBoards.ActualBoard.GetBoard.PathFirmware, @"WRxx.log"); }
         }
 
+        private Library.TR.Devices.IDevice _TRDevice;
+        /// <summary>
+        /// Das TR-Gerät für Profile und Druck: der WR hat keine TR-Karte, es gilt das Gerät für
+        /// unbekannte Typen.
+        /// </summary>
         public Library.TR.Devices.IDevice TRDevice
         {
-            get { return Library.TR.Devices.IDevice.GetInstance(); }
+            get
+            {
+                if (_TRDevice == null) _TRDevice = new Library.TR.Devices.TRUnkn();
+                return _TRDevice;
+            }
+        }
+
+        public bool DebugHostTrace { get; set; }
+
+        /// <summary>
+        /// Alle Einträge auf ihre Standardwerte, dann die Werte der Anwendung.
+        /// </summary>
+        public void ResetValues()
+        {
+            SetDefaults();
+            ResetValuesApp();
+        }
+
+        /// <summary>
+        /// Meldet allen Empfängern jede Einstellung neu.
+        /// </summary>
+        public void FireAllOnChange()
+        {
+            foreach (Cfg[] group in ArrConfig)
+                foreach (Cfg cfg in group)
+                    cfg.FireOnChange();
+        }
+
+        /// <summary>
+        /// Die neuen Farben sichern und anzeigen lassen.
+        /// </summary>
+        public void SetNewColor()
+        {
+            Save();
+            if (OnColorChange != null) OnColorChange();
         }
 
         public bool SimpleMode { get; set; }

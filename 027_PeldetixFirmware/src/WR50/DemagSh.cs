@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using Peldetix.Firmware.WR50.DevControl;
-using Peldetix.Firmware.WR50.Drivers.Host;
+using static Peldetix.Firmware.WR50.Drivers.Host;
 using Peldetix.Firmware.WR50.Measurement;
 using Peldetix.Firmware.WR50.ResWR;
 using Peldetix.Library.CE.Forms;

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using Peldetix.Firmware.WR50.DevControl;
 using Peldetix.Firmware.WR50;
 using Peldetix.Library.CE.Misc;
 using Peldetix.Library.CE.Mathematics;
@@ -71,6 +72,8 @@ namespace Peldetix.Firmware.WR50
             public int DC_Ticks_1;
 
             public bool boolPSOn;
+            /// <summary>Fortschritt der Entmagnetisierung in Prozent</summary>
+            public float Progress;
             public int UUChannel4Demag { get; set; }
             public bool UUNegSign;
         }
@@ -90,6 +93,9 @@ namespace Peldetix.Firmware.WR50
             eStepPrepare1,
             eStepPrepare2,
             eStepDemag,
+            // Stufenweise Entmagnetisierung: Netzteil ein bzw. Entladen
+            eStepOn,
+            eStepDis,
         }
 
         public bool bAutomatic = true;
@@ -101,6 +107,19 @@ namespace Peldetix.Firmware.WR50
         class DeMagCycle
         {
             float[] DemagDecrease = new float[] { 0.8f, 0.6f, 0.4f, 0.2f, 0.1f, 0.05f };
+            /// <summary>
+            /// Stufen für Demag3: NumOfSteps Faktoren Decay^1 .. Decay^N (Decay^N = EndValue).
+            /// </summary>
+            public void Configure(int NumOfSteps, float EndValue)
+            {
+                if (NumOfSteps < 1) return;
+                float decay = (float)Math.Pow(EndValue, 1f / NumOfSteps);
+                DemagDecrease = new float[NumOfSteps];
+                for (int i = 0; i < NumOfSteps; i++)
+                    DemagDecrease[i] = (float)Math.Pow(decay, i + 1);
+            }
+            public int Count
+            { get { return DemagDecrease.Length; } }
             int DemagCycle;
             public int N
             { get { return DemagCycle; } }
@@ -141,7 +160,16 @@ namespace Peldetix.Firmware.WR50
         public DemagData dd;
         DeMagCycle DeMagCyc = new DeMagCycle();
 
-        private enum eRelaisCmd {
+        /// <summary>
+        /// Zustand der stufenweisen Entmagnetisierung (Demag3): aktuelle Relaisstellung.
+        /// </summary>
+        public class Demag3Data
+        {
+            public eRelaisCmd Relay = eRelaisCmd.Normal;
+        }
+        public Demag3Data dm3 = new Demag3Data();
+
+        public enum eRelaisCmd {
             Normal,   // equals false
             Invers,   // equals true
             Change
@@ -151,7 +179,7 @@ namespace Peldetix.Firmware.WR50
         {
             this.dc = dc;
 
-            _cfg = Config.GetInstance();
+            _cfg = Config.GetInstance;
 
             dd.strLogText = new StringBuilder();
             dd.UUChannel4Demag = 0;     // -> UU1
@@ -234,7 +262,7 @@ namespace Peldetix.Firmware.WR50
         {
             if (dc.OnCommandDemag == null)
             {
-                dc.OnCommandDemag += new DeviceControl.delCommandDemag(CommandDemag1);
+                dc.OnCommandDemag += new DeviceControl.delCommand(CommandDemag1);
             }
         }
 
@@ -243,7 +271,28 @@ namespace Peldetix.Firmware.WR50
             dd.Step = eSteps.eStepIdle;
             // Removal matches a delegate by target and method, so a fresh delegate for the same
             // method unsubscribes the one added in Demag1Start.
-            dc.OnCommandDemag -= new DeviceControl.delCommandDemag(CommandDemag1);
+            dc.OnCommandDemag -= new DeviceControl.delCommand(CommandDemag1);
+        }
+
+        /// <summary>
+        /// Stufenweise Entmagnetisierung mit NumOfSteps Stufen bis EndValue des Anfangsflusses.
+        /// </summary>
+        public void Demag3Config(float _Itest, float _Utest, int NumOfSteps, float EndValue)
+        {
+            Demag1Config(_Itest, _Utest);
+            DeMagCyc.Configure(NumOfSteps, EndValue);
+            dd.Progress = 0;
+        }
+
+        /// <summary>
+        /// Ablauf zurück in den Ruhezustand (nach Ende oder Abbruch).
+        /// </summary>
+        public void ResetSM()
+        {
+            SubStatus = 0;
+            dd.Step = eSteps.eStepIdle;
+            dd.Status = 0;
+            dd.Progress = 0;
         }
 
         public void Demag1Config(float _Itest, float _Utest)
@@ -282,6 +331,7 @@ namespace Peldetix.Firmware.WR50
                     break;
             }
 
+            dm3.Relay = dd.IInvers ? eRelaisCmd.Invers : eRelaisCmd.Normal;
             if (dd.IInvers)
                 dc._LDU.SetRelais(Commands.LDU.eRelaisCodes.Cross, true);
             else
@@ -407,11 +457,12 @@ namespace Peldetix.Firmware.WR50
                 case 0:     // do nothing
                     InfoLine("Idle");
                     dd.Step = eSteps.eStepIdle;
-                    if (dc.SubStatus == DeviceControl.DeviceSubStatus.Init) // update status
+                    if (dc.SubStatus == DeviceControl.eDeviceSubStatus.Init) // update status
                     {
-                        dc.SubStatus = DeviceControl.DeviceSubStatus.Ready;
+                        dc.SubStatus = DeviceControl.eDeviceSubStatus.Ready;
+                        // langsame Methode: stufenweise Entmagnetisierung (Demag2/Demag3)
                         if (LangsameVersion)
-                            SetState(1, "Init");
+                            SetState(101, "Init");
                         else
                             SetState(1, "Init");
                     }
@@ -476,7 +527,7 @@ namespace Peldetix.Firmware.WR50
                     }
                     if ((dd.StatusTicks > 5000) &&
                         (dd.eAutoStop == AutoStop.QualityType.None) &&
-                        (dc._Result.PCU.Status.FunctionStatus != Peldetix.Firmware.WR50.Commands.PCU.FunctionStatus.Ramp))
+                        (dc._Result.PCU.Status.FunctionStatus != Peldetix.Firmware.WR50.Commands.PCU.eFunctionStatus.Ramp))
                     {   // next step when not in ramp up
                         bNext = bAutomatic;
                     }
@@ -498,7 +549,7 @@ namespace Peldetix.Firmware.WR50
                         dc._LDU.Discharge(Commands.LDU.DischargeMode.Off);
                         dc._LDU.BeeperEnable(false);
 
-                        dc._PCU.SwitchOff_DelayedSafe();
+                        dc.PCUSwitchOff_DelayedSafe();
                         dd.boolPSOn = false;
 
                         if (isUUANotConnected())
@@ -592,12 +643,12 @@ namespace Peldetix.Firmware.WR50
                     // the flux is stable. After 20 stable calls it advances regardless.
                     if ((Math.Abs(dd.Ix) >= 0.98 * dd.Itest_Messung1) ||
                         ((Math.Abs(dd.Ix) >= Math.Abs(((Math.Abs(dd.Itest_Messung1) < 5.0f) ? 0.6 : 0.8f) * dd.Itest_Messung1)) &&
-                        (dc._Result.PCU.Status.FunctionStatus != Peldetix.Firmware.WR50.Commands.PCU.FunctionStatus.Ramp) &&
+                        (dc._Result.PCU.Status.FunctionStatus != Peldetix.Firmware.WR50.Commands.PCU.eFunctionStatus.Ramp) &&
                          ((dd.eAutoStop == AutoStop.QualityType.None) || (CntStabil > 3))) || (CntStabil > 20))
                         bNext = bAutomatic;
                     if (bNext)
                     {
-                        dc._PCU.SwitchOff_DelayedSafe();
+                        dc.PCUSwitchOff_DelayedSafe();
                         dd.boolPSOn = false;
                         dc._LDU.DischargeAuto(Commands.LDU.DischargeAutoMode.Normal);
                         SetState(22, "MR2:Off"); // next
@@ -651,7 +702,7 @@ namespace Peldetix.Firmware.WR50
                     else
                         CntStabil = 0;
                     if (Timer.IF_End() && (Math.Abs(dd.Ix) >= Math.Abs(0.1f * dd.Itest_Messung1)) &&
-                        (dc._Result.PCU.Status.FunctionStatus != Peldetix.Firmware.WR50.Commands.PCU.FunctionStatus.Ramp) &&
+                        (dc._Result.PCU.Status.FunctionStatus != Peldetix.Firmware.WR50.Commands.PCU.eFunctionStatus.Ramp) &&
                         ((dd.eAutoStop == AutoStop.QualityType.None) || (CntStabil > 3)))
                         bNext = bAutomatic;
                     if (bNext)
@@ -659,7 +710,7 @@ namespace Peldetix.Firmware.WR50
                         // The flux reached in this direction is kept for the log before the supply
                         // is switched off.
                         dd.PsiMax = dd.Psi;
-                        dc._PCU.SwitchOff_DelayedSafe();
+                        dc.PCUSwitchOff_DelayedSafe();
                         dd.boolPSOn = false;
 
                         SetUsupplyUmaxRamp(Math.Abs(dd.Ux), 3.0f);
@@ -754,7 +805,7 @@ namespace Peldetix.Firmware.WR50
                     if (Math.Abs(dd.Psi) >= Math.Abs(dd.Psi_Demag) || bNext || Timer.IF_End())
                     {
                         dc._LDU.BeeperEnable(true);
-                        dc._PCU.SwitchOff();
+                        dc.PCUSwitchOff();
                         dd.boolPSOn = false;
                         if (_cfg.bWR14)
                             dc._LDU.Discharge(Commands.LDU.DischargeMode.Off);
@@ -787,7 +838,7 @@ namespace Peldetix.Firmware.WR50
                 case 90:    // Wait on PS, LDU
                     InfoLine("Wait End");
                     dc._LDU.BeeperEnable(true);
-                    dc._PCU.SwitchOff();
+                    dc.PCUSwitchOff();
                     dd.boolPSOn = false;
 
                     SetUsupplyUmaxRamp(50.0f);
@@ -804,7 +855,7 @@ namespace Peldetix.Firmware.WR50
                 case 99:    // Succesful
                     // The run is not finished until the device reports a safe state. Until then
                     // each callback only refreshes the info line.
-                    if (dc.IsSafe)
+                    if (dc.isSafe(DeviceControl.eWRSystem.WR))
                     {
                         InfoLine("End");
                         SetRelais(eRelaisCmd.Normal);
@@ -814,14 +865,14 @@ namespace Peldetix.Firmware.WR50
                             SetState(0, dd.ResultMsg.ToString());
                         // Leaving state 99 returns to 0 and to eStepIdle, so isActive becomes
                         // false only here or in Demag1Stop.
-                        dc.Status = DeviceControl.DeviceStatus.Off;
+                        dc.Status = DeviceControl.eDeviceStatus.Off;
                         dc._LDU.BeeperEnable(true);
 
                         log.Add(dd.strLogText.ToString());
                         log.WriteToFile(@"\demag.log");
 
                         dd.Step = eSteps.eStepIdle;
-                        dc.SubStatus = DeviceControl.DeviceSubStatus.Idle;
+                        dc.SubStatus = DeviceControl.eDeviceSubStatus.Idle;
                     }
                     else
                         InfoLine("Discharge");
@@ -979,7 +1030,7 @@ namespace Peldetix.Firmware.WR50
                     // Unlike CommandDemag1, this advances only after the full timer has elapsed,
                     // with no 4 s setup check.
                     if (Timer.IF_End() && (dd.eAutoStop == AutoStop.QualityType.None) &&
-                        (dc._Result.PCU.Status.FunctionStatus != Peldetix.Firmware.WR50.Commands.PCU.FunctionStatus.Ramp))   // next step
+                        (dc._Result.PCU.Status.FunctionStatus != Peldetix.Firmware.WR50.Commands.PCU.eFunctionStatus.Ramp))   // next step
                         bNext = bAutomatic;
 
                     if (bNext)
@@ -988,7 +1039,7 @@ namespace Peldetix.Firmware.WR50
                             dc._PCU.SetSupplyUmax(1.0f);
                         dc._LDU.Discharge(Commands.LDU.DischargeMode.Off);
                         dc._LDU.BeeperEnable(false);
-                        dc._PCU.SwitchOff_DelayedSafe();
+                        dc.PCUSwitchOff_DelayedSafe();
                         if (isUUANotConnected())
                         {
                             SetState(190, "Connection Voltage Channels A misssing");
@@ -1060,14 +1111,14 @@ namespace Peldetix.Firmware.WR50
                     InfoLine("M2C");
                     dd.eAutoStop = _AutoStop.CheckFinish(dd.Ix);
                     if (Timer.IF_End() && (dd.eAutoStop == AutoStop.QualityType.None) &&
-                        (dc._Result.PCU.Status.FunctionStatus != Peldetix.Firmware.WR50.Commands.PCU.FunctionStatus.Ramp))   // next step
+                        (dc._Result.PCU.Status.FunctionStatus != Peldetix.Firmware.WR50.Commands.PCU.eFunctionStatus.Ramp))   // next step
                         bNext = bAutomatic;
                     if (bNext)
                     {
                         // The plain voltage integral is used as the flux here, with no resistance
                         // correction.
                         dd.PsiMax = dd.Int_Ux;
-                        dc._PCU.SwitchOff_DelayedSafe();
+                        dc.PCUSwitchOff_DelayedSafe();
                         if (_cfg.bWR14)
                             dc._LDU.DischargeAuto(Commands.LDU.DischargeAutoMode.Normal);
                         else
@@ -1135,6 +1186,8 @@ namespace Peldetix.Firmware.WR50
                     // The timeout is 1.5 times the estimate, and at least 5 s.
                     t = Math.Max(5000, dd.EstTime_ms + (dd.EstTime_ms / 2));
                     SetState(162, string.Format("M3D to={0}", t.ToString()));
+                    dd.Step = eSteps.eStepOn;
+                    dd.Progress = 100f * DeMagCyc.N / DeMagCyc.Count;
                     dc._PCU.SwitchOn1();
                     ClearIntegrate();
                     Timer.Begin(t);
@@ -1149,7 +1202,7 @@ namespace Peldetix.Firmware.WR50
                     InfoLine(string.Format("M3Ch:{0},{1:P0}", DeMagCyc.N, DeMagCyc.DecreaseFactor));
                     if (Math.Abs(dd.Int_Ux) >= Math.Abs(dd.Psi_Demag) || bNext)
                     {
-                        dc._PCU.SwitchOff_DelayedSafe();
+                        dc.PCUSwitchOff_DelayedSafe();
                         dc._LDU.Discharge(Commands.LDU.DischargeMode.Pmax);
                         // The last cycle goes straight to the end states. Every other cycle waits
                         // for discharge in 163 and then starts the next, smaller cycle.
@@ -1170,6 +1223,7 @@ namespace Peldetix.Firmware.WR50
 
                 case 163:   // wait PS LDU
                     InfoLine("M3Dis");
+                    dd.Step = eSteps.eStepDis;
                     LogData(1);
                     if (dc._Result.PCU.Status.SaveStatus == 0 || dc._Result.PCU.StatusDelOff == 0 || bNext)
                     {
@@ -1183,7 +1237,7 @@ namespace Peldetix.Firmware.WR50
                 case 190:    // Wait on PS, LDU
                     InfoLine("Wait End");
                     dc._LDU.BeeperEnable(true);
-                    dc._PCU.SwitchOff();
+                    dc.PCUSwitchOff();
                     dc._LDU.DischargeAuto(Commands.LDU.DischargeAutoMode.q50);
                     for (int n = 0; n < dc._Result.UU.Length; n++)
                     {
@@ -1195,7 +1249,7 @@ namespace Peldetix.Firmware.WR50
                     break;
 
                 case 199:    // Succesful
-                    if (dc.IsSafe)
+                    if (dc.isSafe(DeviceControl.eWRSystem.WR))
                     {
                         InfoLine("End");
                         // Reaching this state always reports success, even after an abort or
@@ -1203,14 +1257,14 @@ namespace Peldetix.Firmware.WR50
                         dd.ResultMsg = eResult.eResultOk;
                         SetRelais(eRelaisCmd.Normal);
                         SetState(0, "Successful");
-                        dc.Status = DeviceControl.DeviceStatus.Off;
+                        dc.Status = DeviceControl.eDeviceStatus.Off;
                         dc._LDU.BeeperEnable(true);
 
                         log.Add(dd.strLogText);
                         log.WriteToFile(@"\demag.log");
 
                         dd.Step = eSteps.eStepIdle;
-                        dc.SubStatus = DeviceControl.DeviceSubStatus.Idle;
+                        dc.SubStatus = DeviceControl.eDeviceSubStatus.Idle;
                     }
                     else
                         InfoLine("Discharge");

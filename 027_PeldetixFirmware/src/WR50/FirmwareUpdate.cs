@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Diagnostics;
 using System.IO;
-using Peldetix.Library.CE.ZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Forms;
 using System.Windows.Forms;
@@ -10,7 +10,6 @@ using Peldetix.Library.CE.FirmwareUpdate;
 using Peldetix.Firmware.BaseBoards;
 using Peldetix.Firmware.WR50.ResWR;
 using Peldetix.Firmware.WR50.DevControl;
-using Peldetix.Firmware.WR50.Update;
 using Peldetix.Firmware.WR50.Commands;
 
 #pragma warning disable 618

@@ -168,6 +168,10 @@ namespace Peldetix.Firmware.WR50
             float A20FileVersionHighest = 0f;
             float A20FileVersion;
 
+            // No update folder (e.g. no SD card): nothing to offer.
+            if (!System.IO.Directory.Exists(Path))
+                return A20File;
+
             // The trailing '*' also matches .a20.tmp files left by an interrupted update.
             string[] strings = System.IO.Directory.GetFiles(Path, Search_Pattern_All);
             foreach (string filename in strings)
@@ -207,6 +211,8 @@ namespace Peldetix.Firmware.WR50
 
         public static void DeleteA20Files()
         {
+            if (!System.IO.Directory.Exists(Path))
+                return;
             string[] strings = System.IO.Directory.GetFiles(Path, Search_Pattern_Uni);
             foreach (string filename in strings)
             {

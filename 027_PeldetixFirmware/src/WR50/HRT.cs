@@ -5,10 +5,8 @@ using System.Drawing;
 using System.IO;
 using System.Drawing.Imaging;
 
-using Peldetix.Firmware.WR50.Resources;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Controls.ChartControl;
-using Peldetix.Library.CE.Controls.UserControls;
 using Peldetix.Library.CE.Mathematics;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Firmware.WR50.Drivers;

@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Peldetix.Library.CE.Forms;
-using Abstraction;
-using HRT;
 
 namespace Peldetix.Firmware.WR50
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Controls;
 using Peldetix.Library.CE.Controls.ChartControl;

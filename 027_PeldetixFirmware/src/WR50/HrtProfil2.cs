@@ -895,7 +895,7 @@ namespace Peldetix.Firmware.WR50
             Chart.YAxisMax       = appMax;
             Chart.YAxisMin       = appMin;
 
-            ScaleYAxis(Chart.YAxisMax, Chart.YAxisMin, _cfg.Format.GetResolution(d.fRange) * mul);
+            ScaleYAxis((float)Chart.YAxisMax, (float)Chart.YAxisMin, _cfg.Format.GetResolution(d.fRange) * mul);
 
             Chart.YScaleFormatString = string.Format("{{0}} {0}", d.Approx.cUnit);
             Chart.Refresh();
@@ -932,7 +932,7 @@ namespace Peldetix.Firmware.WR50
                 Chart.YAxisMax       = appMax;
                 Chart.YAxisMin       = appMin;
 
-                ScaleYAxis(Chart.YAxisMax, Chart.YAxisMin, _cfg.Format.GetResolution(d.fRange) * mul);
+                ScaleYAxis((float)Chart.YAxisMax, (float)Chart.YAxisMin, _cfg.Format.GetResolution(d.fRange) * mul);
 
                 Chart.YScaleFormatString = string.Format("{{0}} {0}", d.Approx.cUnit);
             }
@@ -1029,9 +1029,9 @@ namespace Peldetix.Firmware.WR50
                     case 0: // Print
                         // For tap charts, no header or parameter lines are printed.
                         if (ActDataRow.ParaType == ParameterType.Time)
-                            Prt.PrintDiagrams(ActTrafo, ActDataRow.WRHeaderRow, ActDataRow.Bez, HRTPrtInfo, ActDataRow.Tap, Bmp);
+                            Prt.PrintDiagrams(ActTrafo, ActDataRow.WRHeaderRow, ActDataRow.Bez, HRTPrtInfo, ActDataRow.Tap, Bmp, null);
                         else
-                            Prt.PrintDiagrams(ActTrafo, null,                   ActDataRow.Bez, null,        ActDataRow.Tap, Bmp);
+                            Prt.PrintDiagrams(ActTrafo, null,                   ActDataRow.Bez, null,        ActDataRow.Tap, Bmp, null);
                         break;
 
                     case 1: // Export PDF

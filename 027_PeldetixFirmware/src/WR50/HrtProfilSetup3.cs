@@ -527,7 +527,7 @@ namespace Peldetix.Firmware.WR50
         {
             try
             {
-                float f = Format.FormatWR.Parse_Prefix(boxm.Text);
+                float f = global::Peldetix.DataAdapter.Format.FormatWR.Parse_Prefix(boxm.Text);
                 if (f < Min || f > Max)
                 {
                     MessageBox1.Show(Caption, ResWR.MainRes.HrtSetup_InvalidValueTitle ,

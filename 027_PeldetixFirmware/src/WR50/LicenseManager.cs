@@ -7,7 +7,6 @@ using System.Resources;
 using System.Net.NetworkInformation;
 using Peldetix.Firmware.WR50.DevControl;
 
-using Peldetix.Firmware.TP_FW;
 namespace Peldetix.Firmware.WR50
 {
 	public class LicenseManager : Peldetix.Library.CE.Forms.PopUpForm

@@ -53,7 +53,7 @@ namespace Peldetix.Firmware.WR50
             this.chkR2Visible = new System.Windows.Forms.CheckBox();
             this.pnlSetupTitle = new System.Windows.Forms.Panel();
             this.batterySymbol1 = new Peldetix.Library.CE.Controls.BatterySymbol();
-            this.ctrSysTime = new Peldetix.Firmware.TR.Controls.TimeClock();
+            this.ctrSysTime = new Peldetix.Controls.TimeClock();
             this.lblSetupTitle = new System.Windows.Forms.Label();
             this.pnlSetup = new System.Windows.Forms.Panel();
             this.pnlTempResult = new System.Windows.Forms.Panel();
@@ -68,7 +68,7 @@ namespace Peldetix.Firmware.WR50
             this.lblTempCorrectionTitle = new System.Windows.Forms.Label();
             this.pnlTempCorrection = new System.Windows.Forms.Panel();
             this.pnlCurrentBackground = new System.Windows.Forms.Panel();
-            this.ctlCurrentBar1 = new Peldetix.Firmware.WR50.CurrentBar();
+            this.ctlCurrentBar1 = new Peldetix.Firmware.TR.CurrentBar();
             this.pnlR3Title = new System.Windows.Forms.Panel();
             this.ctrTapSelect3 = new Peldetix.Firmware.WR50.Controls.ctrTapSelect();
             this.lblMux3 = new System.Windows.Forms.Label();

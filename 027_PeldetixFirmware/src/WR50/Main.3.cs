@@ -7,15 +7,9 @@ using Resco;
 using Resco.Controls.AdvancedTree;
 using Resco.Controls.SmartGrid;
 
-using Peldetix.Library.CE.Hardware;
-using Peldetix.Library.CE.Utility;
 using Peldetix.Library.CE.Forms;
-using Peldetix.Library.CE.Utility.ColorScheme;
 
-using Peldetix.Firmware.WR50.DB;
 using Peldetix.Firmware.WR50.Drivers.Base;
-using Peldetix.Firmware.WR50.Properties;
-using Peldetix.Firmware.WR50.Forms2.SystemMessage;
 
 using TinyFlashLoaderDev;
 

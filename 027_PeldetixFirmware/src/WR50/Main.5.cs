@@ -6,16 +6,13 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Peldetix.Firmware.BaseBoards;
-using Peldetix.Firmware.Defines;
 using Peldetix.Firmware.Drivers;
 using Peldetix.Firmware.Drivers.Prt;
-using Peldetix.Firmware.Forms.Style;
 using Peldetix.Firmware.WR.Drivers;
-using Peldetix.Firmware.WR.Forms;
 using Peldetix.Firmware.WR.Profil.DataAdapters;
 using Peldetix.Firmware.WR50.Commands;
-using Peldetix.Firmware.WR50.Commands.PCU;
-using Peldetix.Firmware.WR50.Commands.WR14;
+using static Peldetix.Firmware.WR50.Commands.PCU;
+using static Peldetix.Firmware.WR50.Commands.WR14;
 using Peldetix.Firmware.WR50.DevControl;
 using Peldetix.Firmware.WR50.Drivers;
 using Peldetix.Firmware.WR50.FCID;
@@ -30,6 +27,7 @@ using Peldetix.Library.CE.Resources;
 using Peldetix.Library.CE.Settings;
 using Peldetix.Library.CE.SerialPort.WR;
 using Peldetix.DataAdapter;
+using Host = Peldetix.Firmware.WR50.Drivers.Host;
 
 namespace Peldetix.Firmware.WR50
 {
@@ -427,8 +425,6 @@ namespace Peldetix.Firmware.WR50
 
 
     #endregion public variables
-
-    static Main _this = null;
 
     public static Main GetInstance()
     {

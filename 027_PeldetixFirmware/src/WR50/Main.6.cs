@@ -219,7 +219,7 @@ namespace Peldetix.Firmware.WR50
             if ((_Mode == MeasurementMode.Interval) && (_ModeIntervalTimer == 0))
             {
                 this._ModeIntervalTimerActivated = true;
-                this._ModeIntervalPreStartTimer = true;
+                Main._ModeIntervalPreStartTimer = true;
 
                 HrtTempStart = new TempData() { Temp1 = _Result.fTemp1, Temp2 = _Result.fTemp2, Temp3 = _Result.fTemp3 };
             }
@@ -280,7 +280,7 @@ namespace Peldetix.Firmware.WR50
                 {
                     HrtTempStart = new TempData() { Temp1 = _Result.fTemp1, Temp2 = _Result.fTemp2, Temp3 = _Result.fTemp3 };
                     this._ModeIntervalTimerActivated = true;
-                    this._ModeIntervalPreStartTimer = true;
+                    Main._ModeIntervalPreStartTimer = true;
                     return;
                 }
 
@@ -288,7 +288,7 @@ namespace Peldetix.Firmware.WR50
                 {
                     this._ModeIntervalTimerActivated = false;
                     _ModeIntervalTimer = 0;
-                    this._ModeIntervalPreStartTimer = false;
+                    Main._ModeIntervalPreStartTimer = false;
                     RefreshStatus(true);
                 }
                 return;
@@ -334,11 +334,11 @@ namespace Peldetix.Firmware.WR50
             // A stop during an active interval run ends the run and resets the countdown. It does
             // not do this while the pre-start flag is still set, so a countdown armed for the next
             // start survives the stop.
-            if ((this._Mode == MeasurementMode.Interval) && (this._ModeIntervalPreStartTimer == false))
+            if ((this._Mode == MeasurementMode.Interval) && (Main._ModeIntervalPreStartTimer == false))
             {
                 this._ModeIntervalTimerActivated = false;
                 _ModeIntervalTimer = 0;
-                this._ModeIntervalPreStartTimer = false;
+                Main._ModeIntervalPreStartTimer = false;
                 RefreshStatus(true);
             }
             _DoNotStoreNextMeasurement = false;
@@ -424,16 +424,16 @@ namespace Peldetix.Firmware.WR50
             {
                 if (inContact)
                 {
-                    if ((btnStart.Enabled == true) && (Win32Window.GetActiveWindow() == this._this.Handle)) btnStart_Click(null, null);
+                    if ((btnStart.Enabled == true) && (Win32Window.GetActiveWindow() == Main._this.Handle)) btnStart_Click(null, null);
                 }
                 else if (_dc.Status != DeviceControl.eDeviceStatus.Off) btnStop_Click(null, null);
                 LastInContact = inContact;
             }
         }
 
-        private void Main_ControlClick(Control sender, MouseEventArgs e)
+        private void Main_ControlClick(System.Windows.Forms.Control sender, MouseEventArgs e)
         {
-            if ((btnSetup.Enabled) && (Remote == eRemote.False))
+            if ((btnSetup.Enabled) && (Remote == RemoteMode.Local))
             {
                 if ((sender == this.lblRange) || (sender == this.lblRangeValue))
                 {
@@ -455,7 +455,7 @@ namespace Peldetix.Firmware.WR50
 
         private void Main_PanelClick(Panel sender, MouseEventArgs e)
         {
-            if ((btnSetup.Enabled) && (Remote == eRemote.False))
+            if ((btnSetup.Enabled) && (Remote == RemoteMode.Local))
             {
                 if (sender == this.pnlStatus)
                 {
@@ -647,13 +647,13 @@ namespace Peldetix.Firmware.WR50
                 // measured from it.
                 if (_ModeIntervalTimer == 0)
                 {
-                    this._ModeIntervalStartTime = GetTime.Now;
+                    Main._ModeIntervalStartTime = GetTime.Now;
                     //This is the time start
                     _ModeIntervalTimer = 1;
                     _ModeIntervalStartTimeTicks = Environment.TickCount;
                 }
 
-                TimeSpan TimeAver = GetTime.Now - this._ModeIntervalStartTime;
+                TimeSpan TimeAver = GetTime.Now - Main._ModeIntervalStartTime;
 
                 // Despite its name, this holds the elapsed seconds since the interval start,
                 // rounded to the nearest second. It stays 0 during the first half second.
@@ -689,7 +689,7 @@ namespace Peldetix.Firmware.WR50
                     this._IntervalAlreadyStarted = true;
                     if (_cfg.FixInterValTime.Value)
                     {
-                        TimeSpan ts = StoreIntervalTimeElappedTime - this._ModeIntervalStartTime;
+                        TimeSpan ts = StoreIntervalTimeElappedTime - Main._ModeIntervalStartTime;
                         int seconds = ts.Seconds;
                         // Floors the elapsed time down to a whole multiple of the interval. Only
                         // the seconds part of the span (0-59) is used, so elapsed minutes and
@@ -698,7 +698,7 @@ namespace Peldetix.Firmware.WR50
                         // That time is already past, so the first result is stored at once.
                         int remain = (seconds / _cfg.MeasurementModeIntervalTime.Value) * _cfg.MeasurementModeIntervalTime.Value;
                         TimeSpan rs = TimeSpan.FromSeconds(remain);
-                        _NextAutoMeasurement = this._ModeIntervalStartTime + rs;
+                        _NextAutoMeasurement = Main._ModeIntervalStartTime + rs;
                     }
                     else
                     {
@@ -711,7 +711,7 @@ namespace Peldetix.Firmware.WR50
                 {
                     boolAutoStore = true;
 
-                    TimeSpan StoreIntervalTimeDurationElappedTime = StoreIntervalTimeElappedTime - this._ModeIntervalStartTime;
+                    TimeSpan StoreIntervalTimeDurationElappedTime = StoreIntervalTimeElappedTime - Main._ModeIntervalStartTime;
 
                     StoreCurrentResult(StoreIntervalTimeDurationElappedTime);
 
@@ -819,7 +819,7 @@ namespace Peldetix.Firmware.WR50
             if (_cfg.UChannels.isCh1Act)
             {
                 //--- channel  1  ------------------------------------------
-                if (_dc.GetChannelStatus(0) != DeviceControl.eChannelStatus.NC)
+                if (_dc.GetChannelStatus(0) != DeviceControl.eChannelState.NotAvailable)
                 {
                     if (chkR1Visible.Checked == true)
                     {
@@ -857,7 +857,7 @@ namespace Peldetix.Firmware.WR50
             if (_cfg.UChannels.isCh2Act)
             {
                 //--- channel  2  ------------------------------------------
-                if (_dc.GetChannelStatus(1) != DeviceControl.eChannelStatus.NC)
+                if (_dc.GetChannelStatus(1) != DeviceControl.eChannelState.NotAvailable)
                 {
                     if (chkR2Visible.Checked == true)
                     {
@@ -890,7 +890,7 @@ namespace Peldetix.Firmware.WR50
             if (_cfg.UChannels.isCh3Act)
             {
                 //--- channel  3  ------------------------------------------
-                if (_dc.GetChannelStatus(2) != DeviceControl.eChannelStatus.NC)
+                if (_dc.GetChannelStatus(2) != DeviceControl.eChannelState.NotAvailable)
                 {
                     if (chkR3Visible.Checked == true)
                     {
@@ -930,7 +930,7 @@ namespace Peldetix.Firmware.WR50
                 // the first result time, so stored durations count from the countdown start.
                 if (_Mode == MeasurementMode.Interval)
                 {
-                    _MeasurementStart = this._ModeIntervalStartTime;
+                    _MeasurementStart = Main._ModeIntervalStartTime;
                 }
                 else
                 {

@@ -2,10 +2,10 @@ namespace Peldetix.Firmware.WR50
 {
     using Microsoft.WindowsCE.Forms;
     using Peldetix.DataAdapter.Format;
-    using Peldetix.Firmware.BaseBoards.ActualBoard;
+    using static Peldetix.Firmware.BaseBoards.ActualBoard;
     using Peldetix.Firmware.WR50.Commands;
-    using Peldetix.Firmware.WR50.Commands.PCU;
-    using Peldetix.Firmware.WR50.Commands.WR14;
+    using static Peldetix.Firmware.WR50.Commands.PCU;
+    using static Peldetix.Firmware.WR50.Commands.WR14;
     using Peldetix.Firmware.WR50.DevControl;
     using Peldetix.Firmware.WR50.Drivers;
     using Peldetix.Firmware.WR50.Measurement;
@@ -13,7 +13,6 @@ namespace Peldetix.Firmware.WR50
     using Peldetix.Firmware.WR50.ResWR;
     using Peldetix.Firmware.WR50.Settings;
     using Peldetix.Library.CE;
-    using Peldetix.Library.CE.DataAccess;
     using Peldetix.Library.CE.Controls;
     using Peldetix.Library.CE.Forms;
     using System;
@@ -61,9 +60,9 @@ namespace Peldetix.Firmware.WR50
                     bool functionStatusChanged = status.FunctionStatus != this._LastStatus.FunctionStatus;
                     // Listeners are told only when the safe flag of the ATOS status actually
                     // flips.
-                    if ((isSave != this._LastStatus.isSave()) && (this.isSaveChanged != null))
+                    if ((isSave != this._LastStatus.isSave()) && (this.OnStatusChange != null))
                     {
-                        this.isSaveChanged(status.FunctionStatus, isSave);
+                        this.OnStatusChange(status.FunctionStatus, isSave);
                     }
                     // Both snapshots are updated before the switch, so a nested refresh triggered
                     // from inside it compares against the new state.
@@ -368,7 +367,7 @@ namespace Peldetix.Firmware.WR50
         {
             // Once a shutdown has begun, a settings refresh closes the firmware instead of
             // applying the settings.
-            if (Peldetix.Firmware.WR50.Settings.Setup.ShutdownInitiated)
+            if (Setup.ShutdownInitiated)
             {
                 this.ShutdownFirmware();
             }
@@ -539,7 +538,7 @@ namespace Peldetix.Firmware.WR50
             // voltage checks.
             if (!this._dc.WR14Type.hasBattery)
             {
-                this.batterySymbol1.CurrentSymbol = eBatterySymbol.eNoBat;
+                this.batterySymbol1.CurrentSymbol = Peldetix.Controls.eBatterySymbol.None;
                 if (this._BatStateMessage != null)
                 {
                     ((Control) this._BatStateMessage).Hide();
@@ -550,7 +549,7 @@ namespace Peldetix.Firmware.WR50
             // removed.
             if (this._dc.WR14ChargerOn)
             {
-                this.batterySymbol1.CurrentSymbol = eBatterySymbol.eCharger;
+                this.batterySymbol1.CurrentSymbol = Peldetix.Controls.eBatterySymbol.Charging;
                 this._BatLow = false;
                 this._BatLowStart = DateTime.Now;
                 this._BatTooLowStart = DateTime.Now;
@@ -563,12 +562,12 @@ namespace Peldetix.Firmware.WR50
                 bool onBattery = (powerState == ePowerStates.ePwrStbyBat) || (powerState == ePowerStates.ePwrOnBat) || (powerState == ePowerStates.ePwrActBat);
                 if (!onBattery)
                 {
-                    this.batterySymbol1.CurrentSymbol = eBatterySymbol.eOther;
+                    this.batterySymbol1.CurrentSymbol = Peldetix.Controls.eBatterySymbol.PS;
                     ((Control) this._BatStateMessage).Hide();
                 }
                 else
                 {
-                    this.batterySymbol1.CurrentSymbol = eBatterySymbol.eBat;
+                    this.batterySymbol1.CurrentSymbol = Peldetix.Controls.eBatterySymbol.Battery;
                     // Below 14000 mV (0x36b0) the battery is too low. After 10 s a countdown
                     // message appears with the time left to 40 s; for example, 15 s into the
                     // condition it shows 25000 ms. Past 40 s the PCU is switched off, the idle
@@ -854,8 +853,7 @@ namespace Peldetix.Firmware.WR50
             try
             {
                 this.DeviceControlNewResult();
-                this.Demag.UpdateResults();
-                this.DemagSh.UpdateResults();
+                DemagSh.UpdateResults();
                 DebugVariables2.UpdateResults();
                 this.RefreshTemperature();
                 if (this.OnNewResults != null)

@@ -17,7 +17,6 @@ using Peldetix.Library.CE.SerialPort.WR;
 using Peldetix.DataAdapter;
 
 using Peldetix.Firmware;
-using Peldetix.Firmware.WR.Configuration;
 using Peldetix.Firmware.WR.Profil.DataAdapters;
 
 using Peldetix.Firmware.WR50.DevControl;
@@ -40,7 +39,7 @@ namespace Peldetix.Firmware.WR50
         public delegate int ShowCursorInvoker(bool show);
 
 
-        private void InvokeWorkAround(Control ctrl, EventHandler EvHand, int Limit)
+        private void InvokeWorkAround(System.Windows.Forms.Control ctrl, EventHandler EvHand, int Limit)
         {
             int i = 0;
             IAsyncResult res = ctrl.BeginInvoke(EvHand);
@@ -105,10 +104,10 @@ namespace Peldetix.Firmware.WR50
                 {
                     // --- Firmware Update? ---
                     System.Version ActualVersion = Config.GetInstance.GetApplicationVersion;
-                    FirmwareUpdate.FirmwareFile LatestFw = null;
-                    FirmwareUpdate fu = new Peldetix.Library.CE.FirmwareUpdate();
+                    Peldetix.Library.CE.FirmwareUpdate.FirmwareFile LatestFw = null;
+                    FirmwareUpdate fu = new FirmwareUpdate();
                     ArrayList files = fu.FindAllFirmwareFiles();
-                    foreach (FirmwareUpdate.FirmwareFile fw in files)
+                    foreach (Peldetix.Library.CE.FirmwareUpdate.FirmwareFile fw in files)
                     {
                         if (fw.Version > ActualVersion)
                         {
@@ -138,7 +137,7 @@ namespace Peldetix.Firmware.WR50
             }
         }
 
-        internal delegate void AutoUpdateInvoker(FirmwareUpdate.FirmwareFile FwFile);
+        internal delegate void AutoUpdateInvoker(Peldetix.Library.CE.FirmwareUpdate.FirmwareFile FwFile);
 
         private void ctrTapSelect_Change(DataAdapter.DataAdapter.WS Ws, int TapPos)
         {
@@ -248,6 +247,10 @@ namespace Peldetix.Firmware.WR50
             Single = 0,
             Continuous = 1,
             Interval = 2,
+            // Einzelmessung: speichern von Hand bzw. nach stabilen Werten
+            Manual = Single,
+            // AutoStop immer aktiv (kein Modus der Konfiguration)
+            Stable = 3,
         }
 
         public static Boolean _ModeIntervalPreStartTimer = false;
@@ -267,6 +270,12 @@ namespace Peldetix.Firmware.WR50
             // WR50 will remain in Remote mode
             // !!! will possible cause inconsistent behaviour
             RemoteLLO,
+
+            // vor der ersten Zuweisung
+            Unknown,
+
+            // Host-Kommandos: "kein Remote" = lokal
+            None = Local,
         }
         #endregion
 
@@ -296,6 +305,7 @@ namespace Peldetix.Firmware.WR50
                 string SrcProfilFileName = @"\profil.xml";
                 string DestTransformerDir;
                 string DestProfilFileName;
+                DataAdapterFast da;
 
                 switch (cmd)
                 {
@@ -463,7 +473,6 @@ namespace Peldetix.Firmware.WR50
                         {
                             case eArchiv.Internal:
                             case eArchiv.USBKey:
-                                DataAdapterFast da;
                                 da = GetDA(Archive);
                                 tr = new Transformer("\\", false, false, true);
                                 if (da.GetProfilDirectory(tr.Profil.Guid).Length > 0)

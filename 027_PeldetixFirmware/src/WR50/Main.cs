@@ -9,11 +9,9 @@ using Peldetix.Library.CE.DeviceManage;
 using Peldetix.Firmware.WR;
 using Peldetix.Firmware.WR.Profil.DataAdapters;
 using Peldetix.Firmware.WR.Profil;
-using Peldetix.Firmware.WR.Profil.Drivers;
-using Peldetix.Firmware.WR.Profil.PCU;
 using Peldetix.Firmware.WR50.DevControl;
 using Peldetix.Firmware.WR50.Drivers;
-using Peldetix.Firmware.WR50.Commands.PCU;
+using static Peldetix.Firmware.WR50.Commands.PCU;
 using Peldetix.Firmware.WR50.Controls;
 using Peldetix.Firmware.WR50.Commands;
 
@@ -71,8 +69,8 @@ namespace Peldetix.Firmware.WR50
 		private TempCorrSymbol ctlTempCorrR1;
 		private TempCorrSymbol ctlTempCorrR2;
 		private TempCorrSymbol ctlTempCorrR3;
-        public CurrentBar ctlCurrentBar1;
-		private Peldetix.Firmware.TR.Controls.TimeClock ctrSysTime;
+        public Peldetix.Firmware.TR.CurrentBar ctlCurrentBar1;
+		private Peldetix.Controls.TimeClock ctrSysTime;
         private Panel pnlStatusFrame;
         private Button btnDemag;
         private Label lblMux1;
@@ -117,8 +115,8 @@ namespace Peldetix.Firmware.WR50
         public static Main _this = null;
 
         private Host _host = null;
-        DeviceControl.MeasurementData _Result = null;
-        DeviceControl.MeasurementData _ResultS = null;
+        DeviceControl.MeasurementData _Result;
+        DeviceControl.MeasurementData _ResultS;
         /// <summary>
         /// DateTime.MinValue serves as the "not yet set" value for both timestamps, since DateTime
         /// cannot be null.

@@ -3,7 +3,8 @@ namespace Peldetix.Firmware.WR50 {
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    internal class MainRes {
+    // Texte, die nur ResWR.MainRes hat, kommen über die Basisklasse
+    internal class MainRes : Peldetix.Firmware.WR50.ResWR.MainRes {
         
         private static global::System.Resources.ResourceManager resourceMan;
         

@@ -9,7 +9,8 @@ namespace Peldetix.Firmware.WR50 {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class MainRes2 {
+    // Texte, die nur ResWR.MainRes2 hat, kommen über die Basisklasse
+    internal class MainRes2 : Peldetix.Firmware.WR50.ResWR.MainRes2 {
         
         private static global::System.Resources.ResourceManager resourceMan;
         

@@ -34,7 +34,7 @@ namespace Peldetix.Firmware.WR50
 
 		public ushort GetRemainingRentTime(RentTimeOption Option)
 		{
-			return GetRemainingRentTime((ushort)Option);
+			return (ushort)GetRemainingRentTime((ushort)Option);
 		}
 		
 		public bool IsValidLicense(RentTimeOption Option)

@@ -1,9 +1,7 @@
 using System.Windows.Forms;
 
 using Peldetix.Library.CE.Mathematics;
-using Peldetix.Library.CE.Commands;
 using Peldetix.Firmware.WR50.Commands;
-using Peldetix.Library.CE.Basic;
 
 namespace Peldetix.Firmware.WR50
 {

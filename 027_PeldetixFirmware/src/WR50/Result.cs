@@ -11,8 +11,10 @@ using Peldetix.Library.CE;
 using Peldetix.Library.CE.Misc;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Firmware.WR50.Drivers;
-using Peldetix.Firmware.WR50.Drivers.Host;
+using static Peldetix.Firmware.WR50.Drivers.Host;
 using Peldetix.Firmware.WR50.MeasurementData;
+using Peldetix.Firmware.WR50.DevControl;
+using Peldetix.Firmware.Drivers.Prt;
 
 namespace Peldetix.Firmware.WR50
 {

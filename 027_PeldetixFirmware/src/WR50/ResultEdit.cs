@@ -46,7 +46,7 @@ namespace Peldetix.Firmware.WR50
 			this.Top = Peldetix.Library.CE.WinCE.ScreenHeight / 2 - this.Height / 2;
 		}
 
-		private void setTextColumn(Control ctrl, DataRow dr, int Channel, bool TrimOhm)
+		private void setTextColumn(System.Windows.Forms.Control ctrl, DataRow dr, int Channel, bool TrimOhm)
 		{
 			try
 			{
@@ -64,11 +64,11 @@ namespace Peldetix.Firmware.WR50
 		private struct ChannelStruct
 		{
 			public int Channel;
-			public Control ResBeforeControl;
-			public Control ResCurrentControl;
-			public Control ResAfterControl;
-			public Control ResCurrentControlUnit;
-			public Control ResCurrentControlCaption;
+			public System.Windows.Forms.Control ResBeforeControl;
+			public System.Windows.Forms.Control ResCurrentControl;
+			public System.Windows.Forms.Control ResAfterControl;
+			public System.Windows.Forms.Control ResCurrentControlUnit;
+			public System.Windows.Forms.Control ResCurrentControlCaption;
 		}
 		private struct ChannelModStruct
 		{

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Data;
 using System.IO;
 using System.Windows.Forms;
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using Peldetix.Firmware.BaseBoards;
 using Peldetix.Firmware.Drivers.Prt;
 using Peldetix.Firmware.WR50.ResWR;

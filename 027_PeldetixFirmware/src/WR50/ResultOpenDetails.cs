@@ -4,7 +4,6 @@ using System.Data;
 using System.Windows.Forms;
 
 using Peldetix.Library.CE.Forms;
-using Peldetix.Library.CE.Windows.Forms;
 #endregion
 
 namespace Peldetix.Firmware.WR50

@@ -33,7 +33,7 @@ namespace Peldetix.Firmware.WR50
             this.cText = new Resco.Controls.SmartGrid.Column();
             this.cItest = new Resco.Controls.SmartGrid.Column();
             this.cCh = new Resco.Controls.SmartGrid.Column();
-			this.smgHeader = new Peldetix.Firmware.TR.Controls.AdvSmartGrid();
+			this.smgHeader = new Peldetix.Controls.AdvSmartGrid();
 			this.cHTime = new Resco.Controls.SmartGrid.Column();
 			this.cHMode = new Resco.Controls.SmartGrid.Column();
 			this.cHRange = new Resco.Controls.SmartGrid.Column();
@@ -337,7 +337,7 @@ namespace Peldetix.Firmware.WR50
 		private System.Windows.Forms.Button btnClose;
 		private System.Windows.Forms.Button btnShowDetails;
 		private Resco.Controls.SmartGrid.SmartGrid smgDetails;
-		private Peldetix.Firmware.TR.Controls.AdvSmartGrid smgHeader;
+		private Peldetix.Controls.AdvSmartGrid smgHeader;
 		private Resco.Controls.SmartGrid.Column cTime;
 		private Resco.Controls.SmartGrid.Column cCh;
 		private Resco.Controls.SmartGrid.Column cCaption;

@@ -2,22 +2,13 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using Peldetix.Library.CE;
-using Peldetix.Firmware.PmacCom;
 using Peldetix.Firmware.Drivers;
-using Peldetix.Firmware.Setup;
 using Peldetix.Firmware.WR50.ResWR;
-using Peldetix.Firmware.WR50.InstrumentMain;
 using Peldetix.Firmware.BaseBoards;
 using Peldetix.Library.CE.Settings;
-using Peldetix.Library.CE.Most;
 using Peldetix.Library.CE.Misc;
 using Peldetix.Firmware;
-using Peldetix.Library.CE.Input;
 using Peldetix.Firmware.TR.MeasurementData;
-using Peldetix.Firmware.TR.TTChannel;
-using Peldetix.Firmware.Demagnetization;
-using Peldetix.Firmware.Phases;
-using Peldetix.Firmware.Demagnetization.Sh;
 using Peldetix.Firmware.TR;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Firmware.WR50.Settings;
@@ -72,35 +63,35 @@ namespace Peldetix.Firmware.WR50
         }
         private static DialogResult ExDemagForm1()
         {
-            Peldetix.Firmware.WR50.InstrumentMain.Demag f = Demag.GetInstance();
+            DemagSh f = DemagSh.GetInstance(Main._this);
             f.LangsameMethode = false;
             f.ShowDialog();
-            Demag.CloseInstance();
+            DemagSh.CloseInstance();
             return DialogResult.OK;
         }
         private static DialogResult ExDemagForm2()
         {
-            Peldetix.Firmware.WR50.InstrumentMain.Demag f = Demag.GetInstance();
+            DemagSh f = DemagSh.GetInstance(Main._this);
             f.LangsameMethode = true;
             f.ShowDialog();
-            Demag.CloseInstance();
+            DemagSh.CloseInstance();
             return DialogResult.OK;
         }
         private static DialogResult ExDemagShForm1()
         {
-            DemagSh f = DemagSh.GetInstance(Peldetix.Firmware.WR50.InstrumentMain.Main._this);
+            DemagSh f = DemagSh.GetInstance(Main._this);
 
             f.LangsameMethode = false;
             f.ShowDialog();
-            Demag.CloseInstance();
+            DemagSh.CloseInstance();
             return DialogResult.OK;
         }
         private static DialogResult ExDemagShForm2()
         {
-            DemagSh f = DemagSh.GetInstance(Peldetix.Firmware.WR50.InstrumentMain.Main._this);
+            DemagSh f = DemagSh.GetInstance(Main._this);
             f.LangsameMethode = true;
             f.ShowDialog();
-            Demag.CloseInstance();
+            DemagSh.CloseInstance();
             return DialogResult.OK;
         }
         /// <summary>
@@ -233,7 +224,7 @@ namespace Peldetix.Firmware.WR50
             // reboot.
             if (MessageBox.Show("Please Confirm", "DRANONIA RM50 ?", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1) == DialogResult.OK)
             {
-                Peldetix.Firmware.WR50.DevControl.Config.GetInstance.bDranoniaMR50 = true;                
+                Peldetix.Firmware.WR50.Config.GetInstance.bDranoniaMR50 = true;                
             }
             return DialogResult.OK;
         }
@@ -242,7 +233,7 @@ namespace Peldetix.Firmware.WR50
 
             if (MessageBox.Show("Please Confirm", "Peldetix WR50-12?", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1) == DialogResult.OK)
             {
-                Peldetix.Firmware.WR50.DevControl.Config.GetInstance.bDranoniaMR50 = false;
+                Peldetix.Firmware.WR50.Config.GetInstance.bDranoniaMR50 = false;
             }
             return DialogResult.OK;
         }
@@ -255,10 +246,10 @@ namespace Peldetix.Firmware.WR50
             switch (MessageBox.Show(String.Format("Show Ground Message? (Current: {0})",cfg.WR14WarningGround.Value ? "Yes" : "No" ),"Please Confirm", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Exclamation, cfg.WR14WarningGround.Value ? MessageBoxDefaultButton.Button1 : MessageBoxDefaultButton.Button2))
             {
                 case DialogResult.Yes:
-                    DevControl.Config.GetInstance.WR14WarningGround.Value = true;
+                    Config.GetInstance.WR14WarningGround.Value = true;
                     break;
                 case DialogResult.No:
-                    DevControl.Config.GetInstance.WR14WarningGround.Value = false;
+                    Config.GetInstance.WR14WarningGround.Value = false;
                     break;
                 case DialogResult.Cancel:break;
             }            
@@ -274,7 +265,7 @@ namespace Peldetix.Firmware.WR50
             bool b = (bool)CompB[0];
             if (MessageBox.Show(CompB[1].ToString(), MainRes2.Status_PleaseConfirm, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1) == DialogResult.OK)
             {                
-                DevControl.Config.GetInstance.PDU_KompB = b;
+                Config.GetInstance.PDU_KompB = b;
             }
             return DialogResult.OK;
         }
@@ -288,9 +279,9 @@ namespace Peldetix.Firmware.WR50
             Config.WRTypes type = (Config.WRTypes)param[0];
             if (MessageBox.Show(param[1].ToString(), MainRes2.Status_PleaseConfirm, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1) == DialogResult.OK)
             {
-                DevControl.Config.GetInstance._WRType.Value = (int)type;
-                DevControl.Config.GetInstance.Type = type;
-                DevControl.Config.GetInstance.Simulation.Value = true;
+                Config.GetInstance._WRType.Value = (int)type;
+                Config.GetInstance.Type = type;
+                Config.GetInstance.Simulation.Value = true;
             }
             return DialogResult.OK;
         }
@@ -374,7 +365,7 @@ namespace Peldetix.Firmware.WR50
                 r = 50.0f / x;
                 s += string.Format("{0:G5}  / {1}", x, cfg.Format.FormatResult(r, x, cfg.MeasurementRange.Value));
 
-                if (MessageBox2.Show(string.Format("Format Numbers {0}", Setup.Setup.FormatCurrentRange(cfg.MeasurementRange.Value)), s, MessageBoxButtons.OKCancel) == DialogResult.Cancel) break;
+                if (MessageBox2.Show(string.Format("Format Numbers {0}", Setup.FormatCurrentRange(cfg.MeasurementRange.Value)), s, MessageBoxButtons.OKCancel) == DialogResult.Cancel) break;
             }
             return DialogResult.OK;
         }
@@ -627,7 +618,7 @@ namespace Peldetix.Firmware.WR50
         /// </summary>
         public static DialogResult ShowDialog()
         {
-            string Code = NumericKeyboard.GetCode(MainRes.Setup_ServiceModeLoginTitle);
+            string Code = NumericKeyboard7.GetCode(MainRes.Setup_ServiceModeLoginTitle);
             // An empty code reopens the debug login only after a successful login in this session
             // has set sServiceModeUnlocked. Before that, an empty code goes on to the normal scan.
             if (Code.Length == 0 && sServiceModeUnlocked )

@@ -12,12 +12,8 @@ namespace Peldetix.Firmware.WR50
     using Peldetix.Firmware.BaseBoards;
     using Peldetix.Library.CE;
     using Peldetix.Library.CE.Forms;
-    using Peldetix.Library.CE.Hardware.BARCODE.WR;
-    using Peldetix.Library.CE.MobilePhoneControls;
     using Peldetix.Library.CE.Settings;
     using Peldetix.Library.CE.SIP.WR;
-    using Peldetix.Library.CE.SmartGridControl;
-    using Peldetix.Library.CE.SmartGridControl.WR;
 
     /// <summary>
     /// Main class
@@ -90,36 +86,47 @@ namespace Peldetix.Firmware.WR50
                     }
                         
                     string testString = "abcdefghijklmnopqrstuvwxyc\r";
-                    SerialPort serialPort = new SerialPort(new Library.CE.SerialPort.WR.SerialPortStandardProvider());
-
-                    serialPort.BaudRate = 19200;
-                    serialPort.Parity = Parity.None;
-                    serialPort.DataBits = 8;
-                    serialPort.StopBits = StopBits.One;
-                    serialPort.Handshake = Handshake.XOnXOff;
-                    serialPort.Timeout = 10000;
-
-                    const int serialPortComIndex = 3;
-                    
-                    Version version = ActualBoard.GetBoard.GetBaseBoardInfo.Vers;
-                    
-                    // Boards with version major 1 have the printer on COM2; all others use COM3.
-                    if (version.Major == 1)
+                    bool printerOk = false;
+                    // A printer port that cannot be opened or used fails the printer test like a
+                    // missing echo; the result file is still completed.
+                    try
                     {
-                        serialPort.ComPort = 2;
-                    }
-                    else
-                    {
-                        serialPort.ComPort = serialPortComIndex;
-                    }
+                        SerialPort serialPort = new SerialPort(new Library.CE.SerialPort.WR.SerialPortStandardProvider());
+
+                        serialPort.BaudRate = 19200;
+                        serialPort.Parity = Parity.None;
+                        serialPort.DataBits = 8;
+                        serialPort.StopBits = StopBits.One;
+                        serialPort.Handshake = Handshake.XOnXOff;
+                        serialPort.Timeout = 10000;
+
+                        const int serialPortComIndex = 3;
                     
-                    serialPort.Open();
-                    serialPort.Write(testString);
-                    // The test passes only if the printer port echoes the same text back,
-                    // including the trailing CR, to the ReadLineCR call.
-                    string resultString = serialPort.ReadLineCR(100);
+                        Version version = ActualBoard.GetBoard.GetBaseBoardInfo.Vers;
+                    
+                        // Boards with version major 1 have the printer on COM2; all others use COM3.
+                        if (version.Major == 1)
+                        {
+                            serialPort.ComPort = 2;
+                        }
+                        else
+                        {
+                            serialPort.ComPort = serialPortComIndex;
+                        }
+                    
+                        serialPort.Open();
+                        serialPort.Write(testString);
+                        // The test passes only if the printer port echoes the same text back,
+                        // including the trailing CR, to the ReadLineCR call.
+                        string resultString = serialPort.ReadLineCR(100);
+                        printerOk = resultString == testString;
+                    }
+                    catch (Exception)
+                    {
+                        printerOk = false;
+                    }
                         
-                    if (resultString != testString)
+                    if (!printerOk)
                     {
                         resultFile.WriteLine("Test Printer failed");
                     }
@@ -128,6 +135,10 @@ namespace Peldetix.Firmware.WR50
                     // test adds one line.
                     resultFile.Flush();
                     resultFile.Close();
+                    // The printer port object keeps its dispatch thread until it is finalized;
+                    // the test mode ends the process the way the other modes do.
+                    WinCE.ExitApplication();
+                    return;
                 }
 
                 if (mainArg0 == MainArg_Exception)
@@ -249,7 +260,10 @@ namespace Peldetix.Firmware.WR50
                     strInfo.Replace(NL, NLSubstitude);
                     // The crash report is shown by a new instance of this same executable, started
                     // through the "/exception" branch, and this process then exits.
-                    WinCE.ExecuteApplication(exePath, strInfo.ToString(), false, false);
+                    // Where no second instance can be started (no CreateProcess), the report goes
+                    // to the error output instead of being lost.
+                    if (!WinCE.ExecuteApplication(exePath, strInfo.ToString(), false, false))
+                        Console.Error.WriteLine(strInfo.ToString().Replace(NLSubstitude, NL));
 
                     WinCE.ExitApplication();
                     return;
@@ -274,7 +288,11 @@ namespace Peldetix.Firmware.WR50
         public static void GetAllFileInfo(StringBuilder strInfo)
         {
             strInfo.Append("Files:" + NL);
-            string appDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            string codeBase = Assembly.GetExecutingAssembly().GetName().CodeBase;
+            // On the desktop CodeBase is a file: URI, on the device a plain path.
+            if (codeBase.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
+                codeBase = new Uri(codeBase).LocalPath;
+            string appDir = Path.GetDirectoryName(codeBase);
             // Executables are listed before DLLs, both from the running assembly's own directory.
             string[] files = Directory.GetFiles(appDir, "*.exe");
             AddFileInfo(strInfo, files);

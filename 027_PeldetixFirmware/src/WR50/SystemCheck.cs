@@ -197,7 +197,7 @@ namespace Peldetix.Firmware.WR50
             Registry.CloseKey(ref hRegKey);
 
             // AutoCnct is enforced only when the configuration enables ActiveSync.
-            if (Config.GetInstance().ActiveSync)
+            if (Config.GetInstance.ActiveSync)
             {
                 hRegKey = Registry.OpenKey(Peldetix.Library.CE.Registry.RootKey.CURRENT_USER, "\\ControlPanel\\Comm");
                 int aActiveSyncAutoCnct = Registry.QueryValueInteger(hRegKey, "AutoCnct");

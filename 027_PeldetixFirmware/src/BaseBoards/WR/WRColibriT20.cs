@@ -2,7 +2,6 @@ using System.IO;
 using System.Windows.Forms;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.BaseBoards;
-using Peldetix.Library.CE.Language;
 using Peldetix.Firmware.WR50;
 using Microsoft.WindowsCE.Forms;
 
@@ -50,6 +49,18 @@ namespace Peldetix.Firmware.BaseBoards.WR
             get { return PathDisk + "WR50_LOADER\\"; }
         }
         #endregion
+
+        /// <summary>
+        /// Die USB-Seriell-Kennung gilt, wenn der Registry-Eintrag die Seriennummer des Geräts
+        /// trägt (so schreibt SetRegistry4ActiveSync sie ohne ActiveSync).
+        /// </summary>
+        public bool isUSBSerialNumberValid()
+        {
+            Microsoft.Win32.RegistryKey rk = Registry.LocalMachine.OpenSubKey(USBSerialClassKey, false);
+            if (rk == null) return false;
+            object sn = rk.GetValue("SerialNumber");
+            return sn != null && sn.ToString() == Config.GetInstance.SerialNumberDash;
+        }
 
         #region properties
         public string PathConfig

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Microsoft.WindowsCE.Forms;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.BaseBoards;
-using Resco.SmartGrid;
 
 using Peldetix.Firmware.WR50;
 

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Peldetix.Firmware.TR.Controls;
+using Peldetix.Controls;
 using Peldetix.Firmware.TR.Res;
 using Peldetix.Library.CE.Forms;
-using Peldetix.Firmware.TR.Helpers;
 using Peldetix.Firmware.WR50;
+using MainRes = Peldetix.Firmware.TR.Res.MainRes;
 
 namespace Peldetix.Firmware.TR.Measurement {
   public class PopupChanger : PopUpForm {

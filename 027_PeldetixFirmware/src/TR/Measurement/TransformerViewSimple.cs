@@ -192,7 +192,7 @@ namespace Peldetix.Firmware.TR.Measurement
         {
             DataAdapter.TrafoProfilStructure.WindingSystemRow wsRow = Transformer.WindingSystems[Wdg];
             DataAdapter.TrafoProfilStructure.SetupTapsRow[] taps = Transformer.GetTaps(wsRow);
-            ProfilTypes.eWinding WSName = ProfilTypes.GetWinding(wsRow.Schaltgruppe);
+            ProfilTypes.strWinding WSName = ProfilTypes.GetWinding(wsRow.Schaltgruppe);
             TrafoProfilStructure.VectorGroupsRow vg = null;
             // Winding system 0 has no vector group. System i takes VectorGroups[i-1], and only
             // while that index exists. Otherwise the node shows no group.

@@ -5,13 +5,11 @@ using System.Drawing;
 using System.Windows.Forms;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CE.Controls;
-using Peldetix.Library.TR.Res;
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.ProfilTypes;
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.ProfilTypes;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using Peldetix.Firmware.WR.Profil.DataAdapters;
 using Peldetix.Firmware.WR.Profil;
-using Peldetix.Firmware.WR50.Forms;
 using Peldetix.Firmware.TR.Res;
 using Peldetix.Firmware.WR;
 using System.Threading;
@@ -548,7 +546,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
 			// goes negative when the row is wider than the panel.
 			return (pnlWindings0.Size.Width - Count * width - (Count - 1) * SymbolButtonsdX) / 2;
 		}
-		private  void AddWinding(strWinding Winding, DataAdapter.WS WindingType, int width, ref int PosX)
+		private  void AddWinding(strWinding Winding, DataAdapter.DataAdapter.WS WindingType, int width, ref int PosX)
 		{
 			if (Winding != null)
 			{
@@ -646,7 +644,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
 			// Width of the each Symbols
 			int width = SymbolButtonsWidth6;
 			// The first entry must be a primary winding
-			if (Symbol.WindingType == DataAdapter.WS.PR)
+			if (Symbol.WindingType == DataAdapter.DataAdapter.WS.Primary)
 			{
 				int count = GetPrimWindings().Length;
 				// Width of the each Symbols
@@ -832,7 +830,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
 			bool CurrentIsWinding = type == typeof(WindingSymbol);
 			if (IsOneOneCombi)
 			{
-				if (CurrentIsWinding && (SelectedWinding.WindingType == DataAdapter.WS.PR))
+				if (CurrentIsWinding && (SelectedWinding.WindingType == DataAdapter.DataAdapter.WS.Primary))
 				{
 					this.transfomerView_MouseDown(transformerWindings.vectorSymbolSec, null);
 				}
@@ -848,14 +846,14 @@ namespace Peldetix.Firmware.TR.MeasurementData
 				if (CurrentIsWinding)
 					switch (SelectedWinding.WindingType)
 					{
-						case DataAdapter.WS.PR :
+						case DataAdapter.DataAdapter.WS.Primary :
 							this.transfomerView_MouseDown(transformerWindings.wSSec, null);
 							break;
 
-						case DataAdapter.WS.SE :
+						case DataAdapter.DataAdapter.WS.Secondary :
 							this.transfomerView_MouseDown(transformerWindings.vectorSymbolSec, null);
 							break;
-						case DataAdapter.WS.TR :
+						case DataAdapter.DataAdapter.WS.Tertiary :
 							this.transfomerView_MouseDown(transformerWindings.vectorSymbolTer, null);
 							break;
 					}
@@ -899,16 +897,16 @@ namespace Peldetix.Firmware.TR.MeasurementData
 		{
 			WindingSymbol W = (WindingSymbol)sender;
 			transformerWindings.SetWinding(W.Winding, SelectedWinding);
-			if (this.SelectedWinding.WindingType == DataAdapter.WS.PR)
+			if (this.SelectedWinding.WindingType == DataAdapter.DataAdapter.WS.Primary)
 			{
 				if (this.IsOneOneCombi)
 				{
-					transformerWindings.SetWinding(SelectedWinding.Winding, DataAdapter.WS.SE);
-					transformerWindings.SetWinding(SelectedWinding.Winding, DataAdapter.WS.TR);
+					transformerWindings.SetWinding(SelectedWinding.Winding, DataAdapter.DataAdapter.WS.Secondary);
+					transformerWindings.SetWinding(SelectedWinding.Winding, DataAdapter.DataAdapter.WS.Tertiary);
 				}
 				// Search for Valid Winding Combination for Secondary
 				try { ProfilTypes.GetWindingCombination (this.transformerWindings.wSPrim.Winding.PrimId, this.transformerWindings.wSSec.Winding.SecId); }
-				catch { transformerWindings.SetWinding(null, DataAdapter.WS.SE); }
+				catch { transformerWindings.SetWinding(null, DataAdapter.DataAdapter.WS.Secondary); }
 			}
 			// Search for Valid Winding Combination for Tertiary
 			try
@@ -916,7 +914,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
 				if (this.transformerWindings.chkTertiary.Checked && (this.transformerWindings.wSTer != null))
 					ProfilTypes.GetWindingCombination (this.transformerWindings.wSPrim.Winding.PrimId, this.transformerWindings.wSTer.Winding.SecId); 
 			}
-			catch { transformerWindings.SetWinding(null, DataAdapter.WS.TR);}
+			catch { transformerWindings.SetWinding(null, DataAdapter.DataAdapter.WS.Tertiary);}
 			
 			this.CheckVector(this.transformerWindings.vectorSymbolSec, true);
 			this.CheckVector(this.transformerWindings.vectorSymbolTer, true);

@@ -1,8 +1,4 @@
 using Peldetix.DataAdapter;
-using Peldetix.Firmware.TR.Enums;
-using Peldetix.Library.CE.Space;
-using Peldetix.Library.CE.Files;
-using Peldetix.Library.CE.Gemeinsam;
 using Peldetix.Library.CE.Misc;
 
 namespace Peldetix.Firmware.TR.MeasurementData

@@ -6,6 +6,7 @@ using Peldetix.Firmware.WR50;
 using Peldetix.Firmware.TR.Res;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CE.Controls;
+using MainRes = Peldetix.Firmware.TR.Res.MainRes;
 
 #pragma warning disable 108
 

@@ -9,10 +9,10 @@ using Peldetix.Firmware.TR.Res;
 
 using Resco.Controls.SmartGrid;
 
-using Peldetix.Firmware.TR.Controls;
+using Peldetix.Controls;
 
-using Peldetix.Firmware.TR.Appl;
 using Peldetix.Firmware.WR50;
+using MainRes = Peldetix.Firmware.TR.Res.MainRes;
 
 #pragma warning disable 108,114
 

@@ -6,21 +6,14 @@ namespace Peldetix.Firmware.TR.MeasurementData
     using System.Drawing.Drawing2D;
 
     using Peldetix.Library.CE.Forms;
-    using Peldetix.Library.CE.SerialPort.TR;
-    using Peldetix.Library.CE.Logging;
-    using Peldetix.Library.CE.Colors;
-    using Peldetix.Library.CE.Files;
     using Peldetix.Library.CE.Resources;
 
     using Peldetix.Firmware.WR;
-    using Peldetix.Firmware.TR.Controls;
-    using Peldetix.Firmware.TR.SerialPort;
-    using Peldetix.Firmware.TR.Messages;
-    using Peldetix.Firmware.TR.SerialPort.Arguments;
+    using Peldetix.Controls;
 
 
     using Peldetix.DataAdapter;
-    using Peldetix.DataAdapter.ProfilTypes;
+    using static Peldetix.DataAdapter.ProfilTypes;
 
     #endregion
     /// <summary>

@@ -1,4 +1,4 @@
-using Peldetix.Firmware.TR.Controls;
+using Peldetix.Controls;
 
 namespace Peldetix.Firmware.TR.MeasurementData
 {

@@ -3,9 +3,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.WR;
-using Peldetix.DataAdapter.ProfilTypes;
-using Peldetix.Firmware.TR.Controls;
+using static Peldetix.DataAdapter.ProfilTypes;
+using Peldetix.Controls;
 
 namespace Peldetix.Firmware.TR.MeasurementData
 {

@@ -5,10 +5,8 @@ using System.ComponentModel;
 
 using Resco.Controls.OutlookControls;
 using Peldetix.Library.CE.Forms;
-using Peldetix.Library.ComTrade;
 using Peldetix.Firmware.WR50;
 using Peldetix.Firmware.WR50.Commands;
-using Peldetix.Firmware.WR50.Commands.FRD;
 using Peldetix.DataAdapter;
 
 

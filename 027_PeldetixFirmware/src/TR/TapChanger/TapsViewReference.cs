@@ -6,10 +6,6 @@ using Resco.Controls.SmartGrid;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Controls;
-using Peldetix.DataAdapter.Datasets;
-using Peldetix.Library.CE.DBTable.SQLOption;
-using Peldetix.Library.CE.Service;
-using Peldetix.Library.CE.Devices.Device;
 using Peldetix.Firmware.TR.Controls;
 
 namespace Peldetix.Firmware.TR.TapChanger

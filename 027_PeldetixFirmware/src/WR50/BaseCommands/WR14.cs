@@ -1,5 +1,3 @@
-using Peldetix.DataAdapter.DataAdapter.FileDefs;
-using Peldetix.Firmware.WR50.Drivers.HRT;
 
 namespace Peldetix.Firmware.WR50.BaseCommands
 {

@@ -1,6 +1,5 @@
 using System;
 
-using Peldetix.Library.CE.Commands;
 
 namespace Peldetix.Firmware.WR50.Commands
 {

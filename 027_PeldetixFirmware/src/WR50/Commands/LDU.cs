@@ -263,7 +263,12 @@ namespace Peldetix.Firmware.WR50.Commands
         {
             AutoA = 0,
             AutoB = 1,
-            Test = 2
+            Test = 2,
+            // Namen der Geräteablaufsteuerung für dieselben Betriebsarten
+            Automatic = AutoA,
+            Normal = AutoA,
+            q50 = AutoB,
+            Resistance = Test
         }
 
 
@@ -288,7 +293,10 @@ namespace Peldetix.Firmware.WR50.Commands
             Cross = 1,
             Short = 2,
             Open = 3,
-            Unknown = 4
+            Unknown = 4,
+            // Messstrom in Normal- bzw. Gegenrichtung
+            MessStrom = Normal,
+            MessStrom_Rev = Cross
         }
 
         #endregion

@@ -247,7 +247,8 @@ namespace Peldetix.Firmware.WR50.Commands
 		{
 			none = 0,
 			Umax_6 = 6,
-			Umax_55 = 55
+			Umax_55 = 55,
+			ubUmax_55V = Umax_55
 		}
 
 		public bool SetSupplyIset(float Value)
@@ -410,7 +411,11 @@ namespace Peldetix.Firmware.WR50.Commands
 		{
 			Unknown = -1,
 			Safe = 0,
-			Unsafe = 1
+			Unsafe = 1,
+			// Schutzschaltung hat ausgelöst
+			ProtectActive = 2,
+			// kein gültiger Zustand (Startwert der Anzeige)
+			Error = 3
 		}
 
 		/// <summary>

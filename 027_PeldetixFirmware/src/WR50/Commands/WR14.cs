@@ -1,9 +1,6 @@
 using System;
 
-using Peldetix.Firmware.TR.Shared;
-using Peldetix.Firmware.TRCommands;
 using Peldetix.Library.CE.Forms;
-using Peldetix.Library.CE.IO.Ports;
 using Peldetix.Firmware.WR50.BaseCommands;
 
 namespace Peldetix.Firmware.WR50.Commands {

@@ -27,7 +27,7 @@ namespace Peldetix.Firmware.WR50.Controls
             set;
         }
 
-        System.Windows.Forms.Control lblBez
+        System.Windows.Forms.Label lblBez
         {
             get;
         }

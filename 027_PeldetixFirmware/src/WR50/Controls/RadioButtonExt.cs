@@ -24,11 +24,11 @@ namespace Peldetix.Firmware.WR50.Controls
 		/// Checks every RadioButtonExt whose Bef equals s. A null collection or an empty s does
 		/// nothing.
 		/// </summary>
-		public static void FindActiveButton(Control.ControlCollection Arr, string s)
+		public static void FindActiveButton(System.Windows.Forms.Control.ControlCollection Arr, string s)
 		{
 			if (Arr == null || string.IsNullOrEmpty(s)) return;
 
-			foreach (Control c in Arr)
+			foreach (System.Windows.Forms.Control c in Arr)
 			{
 				RadioButtonExt rbe = c as RadioButtonExt;
 				if (rbe != null)

@@ -2,6 +2,7 @@ using System;
 using Peldetix.DataAdapter;
 using TrafoProfilStructure = Peldetix.DataAdapter.TrafoProfilStructure;
 using Peldetix.Library.CE;
+using Peldetix.Library.CE.Mathematics;
 
 namespace Peldetix.Firmware.WR50.Controls
 {
@@ -129,8 +130,10 @@ namespace Peldetix.Firmware.WR50.Controls
 
 		public void Load(Transformer ActualTrafo)
 		{
-			// The first winding system always gets an empty tap list.
-			if (WS == Peldetix.DataAdapter.DataAdapter.WS._1ST) //1st ws doesn't need tap info.
+			// The first slot (index 0, no winding system: channel not assigned) always gets an
+			// empty tap list. Slot 1 is WS1, which the profile-less measurement uses for every
+			// channel and whose tap Main stores with each result.
+			if (WS == Peldetix.DataAdapter.DataAdapter.WS.No) //1st ws doesn't need tap info.
 			{
 				Init();
 				return;

@@ -1,9 +1,9 @@
 namespace Peldetix.Firmware.WR50.Controls
 {
     /// <summary>
-    /// Adds nothing to WRMuxControl4 and only exposes it through IWRMuxControl.
+    /// Adds nothing to WRMuxControl3 and only exposes it through IWRMuxControl.
     /// </summary>
-    public class WRMuxControl : WRMuxControl4, IWRMuxControl
+    public class WRMuxControl : WRMuxControl3, IWRMuxControl
     {
         public WRMuxControl()
             : base()

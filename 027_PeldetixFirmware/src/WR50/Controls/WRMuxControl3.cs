@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Peldetix.Library.WR50;
 
 namespace Peldetix.Firmware.WR50.Controls
 {
@@ -347,7 +346,7 @@ namespace Peldetix.Firmware.WR50.Controls
 
                 SkipNextClick = true;
 
-                if (OnNewSettings != null) OnNewSettings(this, NewBez, RadioBezCmd);
+                if (OnNewSettings != null) OnNewSettings(Reference is int ? (int)Reference : 0, NewBez, RadioBezCmd, string.Empty);
             }
         }
 
@@ -426,7 +425,7 @@ namespace Peldetix.Firmware.WR50.Controls
         public void FindActiveButton(string s)
         {
             if (string.IsNullOrEmpty(s)) return;
-            foreach (Control ctrl in this.Controls)
+            foreach (System.Windows.Forms.Control ctrl in this.Controls)
             {
                 RadioButtonExt2 RadioBtn = ctrl as RadioButtonExt2;
                 if (RadioBtn != null) if (RadioBtn.Bef == s)
@@ -492,7 +491,7 @@ namespace Peldetix.Firmware.WR50.Controls
             if (cbExpert.Checked)
             {
                 Multiselect = true;
-                foreach (Control ctrl in this.Controls)
+                foreach (System.Windows.Forms.Control ctrl in this.Controls)
                 {
                     RadioButtonExt2 RadioBtn = ctrl as RadioButtonExt2;
                     if (RadioBtn != null) if (ActRadioButton_1 != null)
@@ -504,7 +503,7 @@ namespace Peldetix.Firmware.WR50.Controls
             else
             {
                 Multiselect = false;
-                foreach (Control ctrl in this.Controls)
+                foreach (System.Windows.Forms.Control ctrl in this.Controls)
                 {
                     RadioButtonExt2 RadioBtn = ctrl as RadioButtonExt2;
                     if (RadioBtn != null) RadioBtn.Enabled = true;

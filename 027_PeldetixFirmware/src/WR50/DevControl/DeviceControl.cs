@@ -330,7 +330,8 @@ namespace Peldetix.Firmware.WR50.DevControl
           {
             float new_Rx;
             new_Rx = this._Measurement.Ch[i].dSpannung / this._Measurement.dStrom;   // R = U / I
-            new_Rx *= this._fLengthKorr;
+            // The uncorrected value stays uncorrected as on the board path (GetResults); the
+            // length factor is applied once, to dWidKorrLC/dWidKorrLCTC below.
             if (new_Rx == 0)
               new_Rx = 1e-12f;
 
@@ -1601,8 +1602,21 @@ namespace Peldetix.Firmware.WR50.DevControl
         }
         else
         {
-          _portBoards.ClearBuffers();
-          waitTime = this.WaitForNewResults(); 
+          try
+          {
+            _portBoards.ClearBuffers();
+            waitTime = this.WaitForNewResults();
+          }
+          catch (Exception)
+          {
+            // A board port that cannot be used (not opened, no device behind it) counts as a
+            // failed poll like a missing answer; the loop keeps running so the status shows the
+            // communication error instead of the thread ending.
+            this._FailCounter++;
+            this.RaiseCommandExceptionEvent();
+            waitTime = int.MinValue;
+            System.Threading.Thread.Sleep(WAITFORRESULT_TIMEOUT);
+          }
         }
         timegraph.Capture(2);
         // The start time is taken after the wait, so the wait is not part of the 250 ms. A pass
@@ -2907,6 +2921,7 @@ namespace Peldetix.Firmware.WR50.DevControl
 
     public enum eDeviceStatus
     {
+      Unknown = -3,
       FirstInit = -2,
       Idle = -1,
       Off = 0,

@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using System.IO;
 using Peldetix.Firmware.WR50.Commands;
-using Peldetix.Firmware.WR50.Commands.FCI;
+using static Peldetix.Firmware.WR50.Commands.FCI;
 
 using Peldetix.Firmware.WR50;
 using Peldetix.Library.CE.Forms;

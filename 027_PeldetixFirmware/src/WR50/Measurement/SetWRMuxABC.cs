@@ -5,20 +5,24 @@ using System.Drawing;
 using Peldetix.Library.CE;
 using Peldetix.Firmware.WR50.Controls;
 using Peldetix.Library.CE.SerialPort;
+using Peldetix.Library.CE.SerialPort.WR;
 using Peldetix.Library.CE.Forms;
 
 using Peldetix.Firmware.WR50.Drivers;
 
 namespace Peldetix.Firmware.WR50.Measurement
 {
-    public class SetWRMuxABC : ExtendedForm
+    /// <summary>
+    /// WR-Mux-Einstellung der drei Kanäle (Relais je Mux, Zuordnung Kanal-Mux, Reinigung).
+    /// </summary>
+    public class SetWRMuxABC3 : ExtendedForm
     {
         private System.ComponentModel.IContainer components;
         private Peldetix.Firmware.WR50.Controls.WRMuxControl WRMuxCtr1;
         private System.Windows.Forms.Button btnOK;
         private System.Windows.Forms.Label lblState;
 
-        private static SetWRMuxABC _this;
+        private static SetWRMuxABC3 _this;
         private SerialPortWRMUXProvider Prov;
 
 
@@ -254,14 +258,14 @@ namespace Peldetix.Firmware.WR50.Measurement
 
         private static object mutex = new object();
 
-        public static SetWRMuxABC GetInstance()
+        public static SetWRMuxABC3 GetInstance()
         {
 
             if (_this == null)
             {
                 lock (mutex)
                 {
-                    _this = new SetWRMuxABC();
+                    _this = new SetWRMuxABC3();
                 }
             }
             return _this;
@@ -269,7 +273,7 @@ namespace Peldetix.Firmware.WR50.Measurement
 
         #endregion
 
-        private SetWRMuxABC()
+        private SetWRMuxABC3()
         { 
             bInit = true;
 
@@ -277,8 +281,8 @@ namespace Peldetix.Firmware.WR50.Measurement
 
             AllCtr = new CtrWRMuxOne[] { ctrCh1, ctrCh2, ctrCh3 };
 
-            _cfg = Config.GetInstance();
-            Prov = Drivers.Printer.CreateInstance()._portPrinter._provider as SerialPortWRMUXProvider;
+            _cfg = Config.GetInstance;
+            Prov = Peldetix.Firmware.WR.Drivers.Prt.Printer.GetInstance._portPrinter._provider as SerialPortWRMUXProvider;
        
             AllPages = new TabPage[] { tpgMux1, tpgMux2, tpgMux3 };
             AllMux = new WRMuxControl[] { WRMuxCtr1,WRMuxCtr2,WRMuxCtr3};
@@ -302,21 +306,21 @@ namespace Peldetix.Firmware.WR50.Measurement
 
             // Padding with three spaces lets the indexing below succeed when the stored string is
             // shorter than three characters or empty; a space means no mux on that channel.
-            string s = _cfg.MuxConfigString+"   ";
+            string s = _cfg.MuxConfigString.Value+"   ";
             ctrCh1.MxChar = s[0];
             ctrCh2.MxChar = s[1];
             ctrCh3.MxChar = s[2];
 
             // Removes pages from the back first, so index 2 is removed before index 1 and the
             // remaining indices still match.
-            if (_cfg.UChannels < 3)
+            if (_cfg.UChannels.Num < 3)
             {
                 tabControl1.TabPages.RemoveAt(2);
                 ctrCh3.Visible = false;
                 ctrCh3.MxChar = ' ';
             }
 
-            if (_cfg.UChannels < 2)
+            if (_cfg.UChannels.Num < 2)
             {
                 tabControl1.TabPages.RemoveAt(1);
                 ctrCh2.Visible = false;
@@ -361,7 +365,7 @@ namespace Peldetix.Firmware.WR50.Measurement
 
             this.RefreshState();
 
-            if (Prov.WRMuxChainMode == SerialPortWRMUXProvider.eWRMUXMode.found)
+            if (Prov.WRMuxChainMode == SerialPortWRMUXProvider.eWRMUXMode.WRMUX)
                 lblChain.Text = string.Format("Mux {0} found", Prov.WRMuxChain);
             else
                 lblChain.Text = "No Mux found";
@@ -388,13 +392,13 @@ namespace Peldetix.Firmware.WR50.Measurement
                     item.MxChar = ' ';
             }
             // Builds the three-character config string, for example 'A', ' ', 'B' gives "A B".
-            _cfg.MuxConfigString = string.Empty + ctrCh1.MxChar + ctrCh2.MxChar + ctrCh3.MxChar;
+            _cfg.MuxConfigString.Value = string.Empty + ctrCh1.MxChar + ctrCh2.MxChar + ctrCh3.MxChar;
             ActiveWRMuxs[0]= WRMUX.Get(ctrCh1.MxChar);
             ActiveWRMuxs[1] = WRMUX.Get(ctrCh2.MxChar);
             ActiveWRMuxs[2] = WRMUX.Get(ctrCh3.MxChar);
             CheckChain();
          
-            Main._this.RefreshWrMuxChain(Prov.WRMuxChainMode);
+            Main._this.RefreshWrMuxChain(Prov.WRMuxChainMode, Prov.WRMuxChain);
 
             Nur1x = false;
 
@@ -542,19 +546,20 @@ namespace Peldetix.Firmware.WR50.Measurement
         }
 
         public event dlgNewSettings OnNewSettings;
-        private void CheckedChange(IWRMuxControl ctr, string Bez, string RC)
+        private void CheckedChange(int Ch, string Bez, string RC, string ProfilString)
         {
+            IWRMuxControl ctr = AllMux[Ch];
             ctr.lblBez.Text = Bez;
             WRMUX WrMux = ActiveWRMuxs[(int)ctr.Reference];
             if (OnNewSettings != null)
-                OnNewSettings(ctr, Bez, RC);
+                OnNewSettings(Ch, Bez, RC, ProfilString);
             if (WrMux != null)
             {
 
                 TRAutoSelcet(WrMux.cAdr, RC);
                 // Relay settings are only sent to the device when DeviceControl reports a safe
                 // state; otherwise only the status text changes.
-                if (DeviceControl.GetInstance().IsSafe)
+                if (DevControl.DeviceControl.GetInstance().isSafe(DevControl.DeviceControl.eWRSystem.ATOS))
                 {
                     WrMux.RelaisConfig = RC;
                     if (WrMux.boolPresent)
@@ -602,7 +607,7 @@ namespace Peldetix.Firmware.WR50.Measurement
                 {
                     item.Enabled = value;
                 }
-                foreach (Control item in AllCtr)
+                foreach (System.Windows.Forms.Control item in AllCtr)
                 {
                     item.Enabled = value;
                 }
@@ -623,13 +628,13 @@ namespace Peldetix.Firmware.WR50.Measurement
             switch (_muxId)
             {
                 case 1:
-                    _cfg.WRMux2Labels = Labels;
+                    _cfg.WRMuxLabels2.Value = Labels;
                     break;
                 case 2:
-                    _cfg.WRMux3Labels = Labels;
+                    _cfg.WRMuxLabels3.Value = Labels;
                     break;
                 default:
-                    _cfg.WRMux1Labels = Labels;
+                    _cfg.WRMuxLabels1.Value = Labels;
                     break;
             }
             WRMuxControl muxCtrl = AllMux[_muxId];
@@ -646,14 +651,14 @@ namespace Peldetix.Firmware.WR50.Measurement
             {
                 case 1:
                     {
-                        return _cfg.WRMux2Labels;
+                        return _cfg.WRMuxLabels2.Value;
                     };
                 case 2:
                     {
-                        return _cfg.WRMux3Labels;
+                        return _cfg.WRMuxLabels3.Value;
                     };
                 default:
-                    return _cfg.WRMux1Labels;
+                    return _cfg.WRMuxLabels1.Value;
             };
         }
 
@@ -695,16 +700,15 @@ namespace Peldetix.Firmware.WR50.Measurement
             {
                 switch (Prov.WRMuxChainMode)
                 {
-                    case SerialPortWRMUXProvider.eWRMUXMode.found:
+                    case SerialPortWRMUXProvider.eWRMUXMode.WRMUX:
                         lblState.Text = string.Format("Connected to Mux {0}", Prov.WRMuxChain);
                         lblState.ForeColor = Color.Green;
                         break; ;
-                    case SerialPortWRMUXProvider.eWRMUXMode.unknown:
-                    case SerialPortWRMUXProvider.eWRMUXMode.nodevice:
+                    case SerialPortWRMUXProvider.eWRMUXMode.none:
                         lblState.Text = "No Mux connected";
                         lblState.ForeColor = Color.Black;
                         break;
-                    case SerialPortWRMUXProvider.eWRMUXMode.error:
+                    case SerialPortWRMUXProvider.eWRMUXMode.Invalid:
                         lblState.ForeColor = Color.Red;
                         lblState.Text = string.Format("Wrong Mux Configuration {0}", Prov.WRMuxChain);
                         break;
@@ -808,7 +812,7 @@ namespace Peldetix.Firmware.WR50.Measurement
 
             if (bInit) return;
 
-            Main._this.RefreshWrMuxChain(Prov.WRMuxChainMode);
+            Main._this.RefreshWrMuxChain(Prov.WRMuxChainMode, Prov.WRMuxChain);
 
             if (!Setup.isInitialized) return;
             // The error box is shown once until a chain change or ShowDialog resets ErrorReported.
@@ -836,7 +840,7 @@ namespace Peldetix.Firmware.WR50.Measurement
 
         private void btnAuto_Click(object sender, EventArgs e)
         {
-            if (Prov.WRMuxChainMode == SerialPortWRMUXProvider.eWRMUXMode.found)
+            if (Prov.WRMuxChainMode == SerialPortWRMUXProvider.eWRMUXMode.WRMUX)
             {
                 ctrCh1.MxChar = Prov.ActiveWRMuxs[0] != null ? Prov.ActiveWRMuxs[0].cAdr : ' ';
                 ctrCh2.MxChar = Prov.ActiveWRMuxs[1] != null ? Prov.ActiveWRMuxs[1].cAdr : ' ';
@@ -863,6 +867,39 @@ namespace Peldetix.Firmware.WR50.Measurement
             frm.ShowDialog();
         }
 
+
+        /// <summary>
+        /// Neue Bezeichnung eines Kanals (Phase und Klemmen aus dem Profil) auf seiner Mux-Seite.
+        /// </summary>
+        public void UpdateCaption(int Ch, string Phase, string ProfilString)
+        {
+            if (Ch < 0 || Ch >= AllMux.Length) return;
+            AllMux[Ch]._lblBez.Text = string.IsNullOrEmpty(ProfilString) ? Phase : ProfilString;
+        }
+
+        /// <summary>
+        /// Reinigungshinweis nach den Schaltspielen der zugeordneten Mux neu bestimmen.
+        /// </summary>
+        public void RefreshCleanState()
+        {
+            bool bReqest = false;
+            foreach (WRMUX wr in ActiveWRMuxs)
+                if (wr != null)
+                    bReqest |= wr.MuxCycles.CheckCleaning();
+            lblClean.Text = bReqest ? "Mux Contacts should be cleaned" : string.Empty;
+            lblClean.Visible = btnClean.Visible = bReqest;
+        }
+
+        /// <summary>
+        /// Das Netzteil schaltet ein: die zugeordneten Mux zählen ein Schaltspiel, ihr Zähler wird
+        /// neu gelesen.
+        /// </summary>
+        public static void PowerSupplySwitchedOn()
+        {
+            foreach (WRMUX wr in ActiveWRMuxs)
+                if (wr != null && wr.boolPresent)
+                    wr.QueryMuxCycles();
+        }
 
         private bool _boolErrorReported = false;
         private bool ErrorReported { get { return _boolErrorReported; } set { _boolErrorReported = value; } }

@@ -9,11 +9,8 @@ using System.Resources;
 using System.ComponentModel;
 
 using Peldetix.Library.CE.Forms;
-using Peldetix.Library.CE.Ports;
-using Peldetix.Library.CE.Helpers;
 
 #if FLASHLOADER
-using TinyFlashLoaderDevelopment;
 #endif
 
 namespace Peldetix.Firmware.WR50.Measurement
@@ -273,6 +270,19 @@ namespace Peldetix.Firmware.WR50.Measurement
 		/// </summary>
 		~SetWRMuxLabels()
 		{
+		}
+
+		/// <summary>
+		/// The form uses the input panel for its text boxes (set in InitializeComponent).
+		/// </summary>
+		public bool SIPEnabled { get; set; }
+
+		/// <summary>
+		/// Closes the input panel.
+		/// </summary>
+		public void HideSIP()
+		{
+			Peldetix.Library.CE.SIP.SIPControl.HideSIP();
 		}
 
 		public new DialogResult ShowDialog()

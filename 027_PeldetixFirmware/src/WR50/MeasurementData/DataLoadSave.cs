@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using util = Peldetix.Library.CE.Util;
 using System.Data;
 using Peldetix.Library.CE.Forms;
-using Peldetix.Library.CE.Extensions;
 using System.Windows.Forms;
 using Peldetix.Firmware.WR50.ResWR;
 using System.IO;

@@ -3,7 +3,6 @@ using System.Drawing;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Controls.ChartControl;
 using Peldetix.Library.CE.Mathematics;
-using Peldetix.Library.CE.Utils.Types;
 using Peldetix.Firmware.WR50.HRTCalc;
 using Peldetix.DataAdapter;
 using System.Windows.Forms;

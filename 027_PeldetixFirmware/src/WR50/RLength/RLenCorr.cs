@@ -4,7 +4,6 @@ using System.Xml.XPath;
 
 using System.Windows.Forms;
 
-using Peldetix.CE;
 using Microsoft.WindowsCE.Forms;
 
 namespace Peldetix.Firmware.WR50.RLength

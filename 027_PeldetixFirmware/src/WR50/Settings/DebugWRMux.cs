@@ -18,7 +18,6 @@ using Peldetix.Library.CE.FirmwareUpdate;
 
 using Peldetix.Firmware.WR50.ResWR;
 using WRUp = Peldetix.Firmware.WR;
-using WRUpDL = Peldetix.Firmware.WR.Downloader;
 
 
 

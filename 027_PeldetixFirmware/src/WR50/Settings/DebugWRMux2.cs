@@ -2,13 +2,11 @@ namespace Peldetix.Firmware.WR50.Settings
 {
     using System.Windows.Forms;
 
-    using Peldetix.Firmware.WR.Controls;
     using Peldetix.Firmware.WR.Drivers.Prt;
     using Peldetix.Firmware.WR50.Controls;
     using Peldetix.Firmware.WR50.Measurement;
 
     using Peldetix.Library.CE.SerialPort.WR;
-    using Peldetix.Library.CE.Logging;
     using Peldetix.Library.CE.Resources;
     using Peldetix.Library.CE.Forms;
 

@@ -6,14 +6,12 @@ using System.IO.Ports;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Controls;
 using Peldetix.Library.CE.SerialPort;
-using Peldetix.Library.CE.Extensions;
 using System.Threading;
 using Peldetix.Library.CE.Forms;
 using System.ComponentModel;
 
 using Peldetix.Firmware.WR.Drivers.Prt;
 using Peldetix.Firmware.WR50.ResWR;
-using Peldetix.Firmware.WR50.PrintDocument;
 using Peldetix.Firmware.WR50.DevControl;
 using Peldetix.Firmware.WR50.MeasurementData;
 using Peldetix.Library.CE.SerialPort.WR;

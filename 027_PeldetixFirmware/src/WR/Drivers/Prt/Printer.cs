@@ -16,6 +16,8 @@ using Peldetix.Firmware.TR;
 using Peldetix.Firmware.TR.Res;
 using Peldetix.Firmware.BaseBoards;
 using System.Windows.Forms;
+using MainRes = Peldetix.Firmware.TR.Res.MainRes;
+using ResWR = Peldetix.Firmware.WR50.ResWR;
 
 
 namespace Peldetix.Firmware.WR.Drivers.Prt
@@ -61,6 +63,10 @@ namespace Peldetix.Firmware.WR.Drivers.Prt
             : base(Config.GetInstance, new SerialPortWRMUXProvider(Config.GetInstance.ComPortPrinter))
         {
             _cfg = Config.GetInstance;
+            // The WR-MUX provider opens its port itself (and starts its spooler); the port counts
+            // as open then, even if opening it again by number was refused.
+            if (!_PortOpen && _portPrinter._provider.Enabled)
+                _PortOpen = true;
             SetupTables();
         }
 

@@ -17,6 +17,7 @@ using Peldetix.Library.TR.Devices;
 using WRHeaderRow = Peldetix.DataAdapter.TrafoProfilStructure.WRHeaderRow;
 using Transformer = Peldetix.DataAdapter.Transformer;
 using TrafoProfilStructure = Peldetix.DataAdapter.TrafoProfilStructure;
+using MainRes = Peldetix.Firmware.TR.Res.MainRes;
 
 namespace Peldetix.Firmware.WR.Drivers.Prt
 {

@@ -1,8 +1,6 @@
 using System.Security;
 using System.IO;
-using Peldetix.Library.Data;
 using Peldetix.Library;
-using Peldetix.Library.AT;
 using Peldetix.Firmware.BaseBoards;
 using Peldetix.Library.CE;
 using Peldetix.DataAdapter;

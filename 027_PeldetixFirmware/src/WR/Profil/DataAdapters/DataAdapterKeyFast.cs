@@ -3,6 +3,7 @@ using Peldetix.DataAdapter;
 using Peldetix.Firmware.BaseBoards;
 using Peldetix.Firmware.TR.Res;
 using Peldetix.Firmware.WR50;
+using MainRes = Peldetix.Firmware.TR.Res.MainRes;
 
 namespace Peldetix.Firmware.WR.Profil.DataAdapters
 {

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using Peldetix.Library.CE.SerialPort;
 using Peldetix.Library.CE.SerialPort.WR;
-using Peldetix.Library.CE.Utils.Interface;
 using Peldetix.Firmware.WR50.Drivers;
 using Parity = System.IO.Ports.Parity;
 using StopBits = System.IO.Ports.StopBits;

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 
 using Peldetix.Library.CE.SerialPort;
-using Peldetix.Firmware.WR50.Libraries;
 using Peldetix.Firmware.WR50;
 
 namespace Peldetix.Firmware.WR50.Drivers.Base {
