@@ -1646,6 +1646,7 @@ namespace Peldetix.DataAdapter {
                 this.columnProfilId.Unique = true;
                 this.columnName.DefaultValue = "";
                 this.columnStd.DefaultValue = ((short)(0));
+                this.columnWRTCRef.DefaultValue = ((float)(25F));
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]

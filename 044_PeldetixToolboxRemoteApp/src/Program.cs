@@ -5,6 +5,7 @@ namespace Peldetix.Toolbox.RemoteApp {
     using Peldetix.Toolbox.RemoteApp.Remote.Drivers;
     using System;
     using System.Windows.Forms;
+    using Driver = Peldetix.Toolbox.RemoteApp.NetDCU;
 
     internal class Program : DeviceBase {
         [STAThread]

@@ -48,7 +48,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote
         private Config()
         {
             #region Initialize Data Stores
-            cfg = Library.Config.GetInstance();
+            cfg = Peldetix.Toolbox.Library.Config.GetInstance();
             #endregion
             LoadConfig();
         }
@@ -117,8 +117,8 @@ namespace Peldetix.Toolbox.RemoteApp.Remote
             get
             {
                 // A new SystemInspector is created on every read.
-                var si = new Library.Common.SystemInspector();
-                return si.GetFolderForSavingData;
+                var si = new Peldetix.Toolbox.Library.Common.SystemInspector();
+                return si.FolderToSaveData;
             }
         }
 

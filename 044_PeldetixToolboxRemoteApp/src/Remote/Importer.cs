@@ -6,7 +6,6 @@ using Peldetix.Toolbox.RemoteApp.Remote;
 using Peldetix.Toolbox.RemoteApp.Remote.DataAdapters;
 using Peldetix.Toolbox.RemoteApp.Remote.Drivers;
 using Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base;
-using Peldetix.Toolbox.RemoteApp.Remote.Drivers.Data;
 using DevExpress.XtraTreeList.Nodes;
 using System.Drawing;
 using Peldetix.DataAdapter;

@@ -445,7 +445,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote {
             foreach ( Peldetix.Toolbox.Library.Communication.CommunicationTypes com in CurrentDevice.ComTypes ) {
                 switch ( com ) {
                     case Peldetix.Toolbox.Library.Communication.CommunicationTypes.Serial:
-                        String[] ports = SerialPort.GetPortNames();
+                        String[] ports = GetSerialPortNames();
                         foreach ( String ss in ports ) {
                             bitmConnection.Strings.Add( ss );
                         }
@@ -470,6 +470,26 @@ namespace Peldetix.Toolbox.RemoteApp.Remote {
                     bitmConnection.Caption = bitmConnection.Strings[0];
                 }
             }
+        }
+
+        /// <summary>
+        /// The serial ports of this machine. Mono on Linux lists tty device paths there, which the
+        /// drivers cannot open (they take COMn and open it as a file in the current folder); on Linux
+        /// the COMn entries of the current folder (links to ttys) are listed instead.
+        /// </summary>
+        private static String[] GetSerialPortNames() {
+            if ( Environment.OSVersion.Platform != PlatformID.Unix ) {
+                return SerialPort.GetPortNames();
+            }
+            List<String> ports = new List<String>();
+            foreach ( String file in Directory.GetFileSystemEntries( Environment.CurrentDirectory ) ) {
+                String name = Path.GetFileName( file );
+                if ( System.Text.RegularExpressions.Regex.IsMatch( name, "^com[0-9]+$", System.Text.RegularExpressions.RegexOptions.IgnoreCase ) ) {
+                    ports.Add( name.ToUpperInvariant() );
+                }
+            }
+            ports.Sort( StringComparer.Ordinal );
+            return ports.ToArray();
         }
 
         private void btnNewProfil_Click( object sender, EventArgs e ) {

@@ -1,3 +1,4 @@
+using System;
 using System.Management;
 
 namespace Peldetix.Toolbox.RemoteApp.Remote.DataAdapters
@@ -57,7 +58,16 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.DataAdapters
            string id = "";
            string wmiQuery = "SELECT ProcessorId FROM Win32_Processor";
            ManagementObjectSearcher searcher = new ManagementObjectSearcher(wmiQuery);
-           ManagementObjectCollection mcollection = searcher.Get();
+           ManagementObjectCollection mcollection;
+           try
+           {
+              mcollection = searcher.Get();
+           }
+           catch (NotImplementedException)
+           {
+              // Mono has no WMI: the processor id stays empty there.
+              return id;
+           }
            // Each returned processor overwrites id, so the last one listed wins. With no
            // processors the empty string is returned, and a null property gives null.
            foreach (ManagementObject mo in mcollection)

@@ -26,7 +26,16 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.DataAdapters
       String procId = "";
       String query = "SELECT ProcessorId FROM Win32_Processor";
       ManagementObjectSearcher searcher = new ManagementObjectSearcher(query);
-      ManagementObjectCollection moc = searcher.Get();
+      ManagementObjectCollection moc;
+      try
+      {
+        moc = searcher.Get();
+      }
+      catch (NotImplementedException)
+      {
+        // Mono has no WMI: the processor id stays empty there.
+        return procId;
+      }
       // With several processors, the last one's id wins; with none, the result is empty.
       foreach (ManagementObject mo in moc)
       {

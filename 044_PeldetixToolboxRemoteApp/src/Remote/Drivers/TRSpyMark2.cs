@@ -16,7 +16,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers
 {
     public class TRSpyMark2 : ITurnRatio, IDevice, IAddIn
     {
-        protected Peldetix.Toolbox.Device.TRSpyMark2.Driver.TRSpyMark2 drv;
+        protected Peldetix.Toolbox.Device.TRSpyMark2.Driver.TRSpyMark2 drv = new Peldetix.Toolbox.Device.TRSpyMark2.Driver.TRSpyMark2();
 
         public struct GetDatabaseGeneralInfo
         {
@@ -48,7 +48,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers
 
         public struct GetDatabaseRefInfo
         {
-            public Peldetix.Toolbox.Device.TRSpyMark2.Driver.TRSpyMark2.REF_INFO_RETURN_TYPE ReturnType;
+            public DriverParams.REF_INFO_RETURN_TYPE ReturnType;
             public float TurnRatio;
             public float VoltageRatio;
             public Single PrimaryVoltage;
@@ -57,12 +57,12 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers
 
         public struct GetDatabaseRefInfo2
         {
-            public Peldetix.Toolbox.Device.TRSpyMark2.Driver.TRSpyMark2.REF_INFO_RETURN_TYPE ReturnType;
+            public DriverParams.REF_INFO_RETURN_TYPE ReturnType;
             public float TurnRatio;
             public float VoltageRatio;
             public float PrimaryVoltage;
             public float SecondaryVoltage;
-            public Peldetix.Toolbox.Device.TRSpyMark2.Driver.TRSpyMark2.TapChangerSide TapChangerSide;
+            public DriverParams.TAP_CHANGER_SIDE TapChangerSide;
             public short RefTap;
             public float TapStep1;
             public short RefTapStep2LowerLimit;
@@ -212,11 +212,11 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers
                 // tapsPrim[0] and tapsSec[0] need at least one tap on each side, else
                 // IndexOutOfRangeException. The operator is sent as an empty string.
                 drv.SetTrafoType(VecGrp.WSPrimary.WindingStruct.PrimId, VecGrp.WSSecondary.WindingStruct.SecId, VecGrp.Kennzahl.Bez, VecGrp.TRUtest, tapsPrim.Length.ToString(), tapsPrim[0].Bezeichnung);
-                drv.SetTrafoStandard(Transformer.Profil.Standard);
+                drv.SetTrafoStandard((DriverParams.STANDARDS)Transformer.Profil.Standard);
                 drv.SetAddInfo(Transformer.Profil.AddInfoTrafoType, Transformer.Profil.AddInfoTrafoSN, string.Empty, Transformer.Profil.AddInfoTrafoLocation, Transformer.Profil.AddInfoTrafoRemarks);
 
-                Single zwPrim = Convert.ToSingle(tapsPrim[0].Unom);
-                Single zwSec = Convert.ToSingle(tapsSec[0].Unom);
+                double zwPrim = Convert.ToDouble(tapsPrim[0].Unom);
+                double zwSec = Convert.ToDouble(tapsSec[0].Unom);
 
                 // Locals are passed by ref so the driver can write to them without touching the
                 // tap rows.
@@ -231,6 +231,8 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers
             // transformer, trafo check and TR measurement, and all of them share the device serial
             // and name read once below.
             if (!this.Connected) return;
+            // The importer hands in no adapter; the records go into a new one.
+            if (StructAdapter == null) StructAdapter = new DataAdapters.Remote();
 
             int count = drv.GetDatabaseRecordCount();
             String serialnr = drv.GetSerialNumber();
@@ -266,17 +268,17 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers
                     ref DataBaseHeader.DatabaseTrafoRelaisConfig.WindingSystem
                 );
 
-                // The record index i becomes the transformer Id, and the standard is always IEC4
-                // here. LastTap is FirstTap plus the tap count, so FirstTap 1 with 17 taps gives
+                // The record index i becomes the transformer's name, and the standard is always
+                // IEC here. LastTap is FirstTap plus the tap count, so FirstTap 1 with 17 taps gives
                 // LastTap 18.
                 Transformer objTransformer = StructAdapter.AddTransformer(
-                    Id: i.ToString(),
-                    Std: DataAdapter.DataAdapter.Standards.IEC4,
-                    Name: string.Empty,
+                    Name: i.ToString(),
+                    Standard: DataAdapter.DataAdapter.Standards.IEC,
+                    SN: string.Empty,
                     Location: DataBaseHeader.DatabaseAddInfo.Location,
-                    PrimarySetup: DataBaseHeader.DatabaseTrafoType.PrimaryGroup,
-                    SecondarySetup: DataBaseHeader.DatabaseTrafoType.SecondaryGroup,
-                    Vectorgroup: ProfilTypes.VectorGroups.Get(DataBaseHeader.DatabaseTrafoType.VectorGroup),
+                    Schaltgruppe1: DataBaseHeader.DatabaseTrafoType.PrimaryGroup,
+                    Schaltgruppe2: DataBaseHeader.DatabaseTrafoType.SecondaryGroup,
+                    VectorGroup: ProfilTypes.VectorGroups.Get(DataBaseHeader.DatabaseTrafoType.VectorGroup),
                     FirstTap: DataBaseHeader.DatabaseTrafoType.FirstTap,
                     LastTap: DataBaseHeader.DatabaseTrafoType.FirstTap + DataBaseHeader.DatabaseTrafoType.Taps
                 );
@@ -323,24 +325,26 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers
                 for (int n = 0; n < DataBaseResults.DatabaseTrafoData.RecordCount; n++)
                 {
                     // Record n maps to tap number n + FirstTap, looked up by name on the primary
-                    // side; with FirstTap 1, record 0 is tap "1". Every phase array must hold at
-                    // least RecordCount entries, or GetValue throws.
-                    var tap = objTransformer.GetTap(DataAdapter.DataAdapter.WS.Primary, Convert.ToString((n + DataBaseHeader.DatabaseTrafoType.FirstTap)));
-                    var res = objTransformer.GetResultTR(objTrafoHeader, tap.SetupTapsId, 0, 'A');
+                    // side (positive taps are named "+1", "+2"...); the secondary stays on its first
+                    // tap. Every phase array must hold at least RecordCount entries, or GetValue throws.
+                    int tapNo = n + DataBaseHeader.DatabaseTrafoType.FirstTap;
+                    var tap = objTransformer.GetTap(DataAdapter.DataAdapter.WS.Primary, tapNo <= 0 ? Convert.ToString(tapNo) : "+" + tapNo);
+                    int tapSec = objTransformer.GetTaps(objTransformer.GetWindingSystem(DataAdapter.DataAdapter.WS.Secondary))[0].SetupTapsId;
+                    var res = objTransformer.GetResultTR(objTrafoHeader, tap.SetupTapsId, tapSec, 'A');
                     {
                         res.RatioMeasValue = Convert.ToSingle(DataBaseResults.DatabaseTrafoData.RatioA.GetValue(n));
                         res.AngleValue = Convert.ToSingle(DataBaseResults.DatabaseTrafoData.PhaseA.GetValue(n));
                         res.CurrentValue = Convert.ToSingle(DataBaseResults.DatabaseTrafoData.CurrentA.GetValue(n));
                     }
 
-                    res = objTransformer.GetResultTR(objTrafoHeader, tap.SetupTapsId, 0, 'B');
+                    res = objTransformer.GetResultTR(objTrafoHeader, tap.SetupTapsId, tapSec, 'B');
                     {
                         res.RatioMeasValue = Convert.ToSingle(DataBaseResults.DatabaseTrafoData.RatioB.GetValue(n));
                         res.AngleValue = Convert.ToSingle(DataBaseResults.DatabaseTrafoData.PhaseB.GetValue(n));
                         res.CurrentValue = Convert.ToSingle(DataBaseResults.DatabaseTrafoData.CurrentB.GetValue(n));
                     }
 
-                    res = objTransformer.GetResultTR(objTrafoHeader, tap.SetupTapsId, 0, 'C');
+                    res = objTransformer.GetResultTR(objTrafoHeader, tap.SetupTapsId, tapSec, 'C');
                     {
                         res.RatioMeasValue = Convert.ToSingle(DataBaseResults.DatabaseTrafoData.RatioC.GetValue(n));
                         res.AngleValue = Convert.ToSingle(DataBaseResults.DatabaseTrafoData.PhaseC.GetValue(n));
@@ -493,13 +497,13 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers
             {
                 drv.ComPort = _driverSettings.PortName;
                 drv.Simulation = _driverSettings.Simulation;
-                Peldetix.Toolbox.Device.TRSpyMark2.Driver.TRSpyMark2.OPEN_STATUS status = Peldetix.Toolbox.Device.TRSpyMark2.Driver.TRSpyMark2.OPEN_STATUS.NO_ERROR;
+                DriverParams.OPEN_STATUS status = DriverParams.OPEN_STATUS.OPS_OK;
 
                 // Simulation never opens the port, so status stays NO_ERROR. A port error returns
                 // quietly without raising the connected event.
                 if (!drv.Simulation) status = drv.OpenPort();
 
-                if (status != Peldetix.Toolbox.Device.TRSpyMark2.Driver.TRSpyMark2.OPEN_STATUS.NO_ERROR) return;
+                if (status != DriverParams.OPEN_STATUS.OPS_OK) return;
                 // The firmware version text must parse as a Version. If it does not, the exception
                 // lands in the empty catch below and OnDeviceConnected is never raised.
                 Version version = new Version(drv.GetFirmwareVersion().ToString());
@@ -559,7 +563,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers
 
         protected override void SetStandard(DataAdapter.DataAdapter.Standards standard)
         {
-            drv.SetTrafoStandard(standard);
+            drv.SetTrafoStandard((DriverParams.STANDARDS)standard);
         }
 
         protected override string GetSerial()

@@ -7,13 +7,11 @@ using System.Threading;
 using System.Windows.Forms;
 
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using Peldetix.Toolbox.Device.TRSpyMark2.Driver;
 using Peldetix.Toolbox.Library;
 using Peldetix.Toolbox.Library.Driver;
-using Peldetix.Toolbox.Library.Reports;
 using Peldetix.Toolbox.RemoteApp.Remote.DataAdapters;
-using Peldetix.Toolbox.RemoteApp.Remote.TrafoImporter;
 using Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base;
 
 using Type = System.Type;
@@ -102,7 +100,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers
         {
             // Everything is read from the archive source and DARemote is replaced by a new Remote
             // adapter.
-            Peldetix.Toolbox.Device.TRSpyMark2.Driver.TRSpyMark2.eDataExSource source = Peldetix.Toolbox.Device.TRSpyMark2.Driver.TRSpyMark2.eDataExSource.Archiv;
+            DriverParams.E_DATA_EX_SOURCE source = DriverParams.E_DATA_EX_SOURCE.Internal;
             ArrayList transfList = new ArrayList();
             drv.DataExGetTransformers(source, new Peldetix.DataAdapter.TrafoProfilStructure.ProfilesDataTable(), transfList);
             DARemote = new Peldetix.Toolbox.RemoteApp.Remote.DataAdapters.Remote();
@@ -184,7 +182,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers
         {
             driver.Disconnect();
 
-            Remote.Drivers.Main fm = new Main(driver, this);
+            Remote.Main fm = new Remote.Main(driver, this);
             fm.ShowDialog();
 
             return true;
@@ -247,12 +245,12 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers
                 drv.ComPort = _driverSettings.PortName;
                 drv.Simulation = _driverSettings.Simulation;
 
-                Peldetix.Toolbox.Device.TRSpyMark2.Driver.TRSpyMark2.OPEN_STATUS status = Peldetix.Toolbox.Device.TRSpyMark2.Driver.TRSpyMark2.OPEN_STATUS.OPEN_OK;
+                DriverParams.OPEN_STATUS status = DriverParams.OPEN_STATUS.OPS_OK;
                 // In simulation the port is never opened and status stays OPEN_OK.
                 if (!drv.Simulation)
                     status = drv.OpenPort();
 
-                if (status != Peldetix.Toolbox.Device.TRSpyMark2.Driver.TRSpyMark2.OPEN_STATUS.OPEN_OK)
+                if (status != DriverParams.OPEN_STATUS.OPS_OK)
                     return;
 
                 // Get firmware version
@@ -296,7 +294,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers
 
         protected override void SetStandard(Peldetix.DataAdapter.DataAdapter.Standards standard)
         {
-            drv.SetTrafoStandard(standard);
+            drv.SetTrafoStandard((DriverParams.STANDARDS)standard);
         }
 
         protected override string GetSerial()

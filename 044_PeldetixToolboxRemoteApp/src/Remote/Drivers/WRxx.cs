@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using DevExpress.XtraBars.Docking;
 using Peldetix.DataAdapter;
 using Peldetix.Toolbox.Library.AddIn;
 using Peldetix.Toolbox.Library.Communication;

@@ -9,16 +9,9 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Columns;
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.ProfilTypes;
-using Peldetix.Library.Scheme;
-using Peldetix.Library.Scheme.Elements;
-using Peldetix.Scan;
-using Peldetix.Scan.SchemeTranslator;
+using static Peldetix.DataAdapter.ProfilTypes;
 using Peldetix.Toolbox.RemoteApp.Remote.DataAdapters;
-using Peldetix.Toolbox.RemoteApp.Remote.GUI.TestVoltage;
-using Peldetix.Toolbox.RemoteApp.Remote.LinkCalculation;
-using TRSpyMark2.COM.API;
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 
 namespace Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig
 {

@@ -1,5 +1,5 @@
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using Peldetix.Toolbox.RemoteApp.Remote.DataAdapters;
 using System.Data;
 using System.Windows.Forms;

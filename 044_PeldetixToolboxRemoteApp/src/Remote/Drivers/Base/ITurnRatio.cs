@@ -7,7 +7,6 @@ using System.Threading;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.Services;
 using Peldetix.Toolbox.Library.Driver;
 
 namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
@@ -383,7 +382,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
                 {
                     // The licence is checked against the device serial before any control is
                     // disabled. On failure nothing else changes.
-                    if (!DataAdapter.Services.Config.getInstance().CheckLicense(Serial))
+                    if (!Config.getInstance().CheckLicense(Serial))
                     {
                         XtraMessageBox.Show(MainRes.Device_InvalidLicense_Message, MainRes.Device_InvalidLicense_Title, MessageBoxButtons.OK);
                         return;

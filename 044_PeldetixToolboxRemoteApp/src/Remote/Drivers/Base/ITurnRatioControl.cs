@@ -6,7 +6,6 @@ using Peldetix.DataAdapter;
 using Peldetix.Library.TR.Devices;
 using Peldetix.Toolbox.RemoteApp.Library;
 using Peldetix.Toolbox.RemoteApp.Remote.DataAdapters;
-using DevExpress.XtraEditors.DXErrorProvider;
 
 namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
 {
@@ -27,9 +26,9 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
             get { return this; }
         }
 
-        public DataAdapter.DeviceType DeviceType
+        public DataAdapter.DataAdapter.DeviceType DeviceType
         {
-            get { return DataAdapter.DeviceType.TR; }
+            get { return DataAdapter.DataAdapter.DeviceType.TurnRatio; }
         }
 
         /// <summary>
@@ -95,7 +94,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
         public void ShowReport(DataRow Measurement, Transformer Transformer)
         {
             CurrentMeasurement = (TrafoProfilStructure.TRHeaderRow)Measurement;
-            Peldetix.Toolbox.RemoteApp.Remote.Rports.ITurnRatioReport rep = new Rports.ITurnRatioReport(Transformer);
+            ITurnRatioReport rep = new ITurnRatioReport(Transformer);
             // When the standard report is turned off, a layout file is loaded over the default
             // report.
             if (!Config.getInstance().UseStandardReportTurnRatio)
@@ -124,7 +123,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
         protected void SetCurrentDevice()
         {
             CurrentDevice = new TRUnkn();
-            IDevice iD = null;
+            Peldetix.Library.TR.Devices.IDevice iD = null;
             iD = new Peldetix.Library.TR.Devices.TRMark3();
             if (CurrentMeasurement.DeviceName == iD.DeviceName)
             {
@@ -228,7 +227,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
         
         #endregion
 
-        protected IDevice CurrentDevice = new TRUnkn();
+        protected Peldetix.Library.TR.Devices.IDevice CurrentDevice = new TRUnkn();
         protected Transformer Transformer;
         protected TrafoProfilStructure.TRHeaderRow CurrentMeasurement;
         protected TapChangerExt tapChangerExtended;
@@ -257,7 +256,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
                 ProfilTypes.VoltageType selectedVoltageType = ProfilTypes.VoltageType.GetVoltageType(CurrentVectorGroup.TRUtest);
                 foreach (TrafoProfilStructure.TRResultsRow r in results)
                 {
-                    if (r.Voltage != null)
+                    if (!r.IsUTestNomNull() && r.Voltage != null)
                     {
                         selectedVoltageType = r.Voltage;
                         break;

@@ -1,7 +1,6 @@
 using System;
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.ProfilTypes;
-using Peldetix.DataAdapter.TrafoProfilStructureTableAdapters;
+using static Peldetix.DataAdapter.ProfilTypes;
 using System.Threading;
 using System.Windows.Forms;
 using System.Drawing;
@@ -303,14 +302,14 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
         {
             //Raise the event
             if (MeasureEnded != null) MeasureEnded(this, e);
-            btnStore.Enabled = CurrentMeasurement.Mode == (int)Peldetix.DataAdapter.DataAdapter.WRMode.Interval;
+            btnStore.Enabled = WRModeCode.ToMode(CurrentMeasurement.Mode) == Peldetix.DataAdapter.DataAdapter.WRMode.Interval;
             EnableMeasure(true, true);
         }
 
 
         protected Peldetix.DataAdapter.DataAdapter.WRMode CurrentMeasurementMode
         {
-            get { return (Peldetix.DataAdapter.DataAdapter.WRMode)CurrentMeasurement.Mode; }
+            get { return WRModeCode.ToMode(CurrentMeasurement.Mode); }
         }
 
 
@@ -475,9 +474,9 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
             pBCurrent.EditValue = Convert.ToInt32(this.CurrentResultInfo.Itest * 1000);
 
             #region Temperatures
-            lblTemperature1.Text = Format.FormatTemperature(CurrentResult.Temp1);
-            lblTemperature2.Text = Format.FormatTemperature(CurrentResult.Temp2);
-            lblTemperature3.Text = Format.FormatTemperature(CurrentResult.Temp3);
+            lblTemperature1.Text = Peldetix.DataAdapter.Format.FormatWR.FormatTemperature(CurrentResult.Temp1);
+            lblTemperature2.Text = Peldetix.DataAdapter.Format.FormatWR.FormatTemperature(CurrentResult.Temp2);
+            lblTemperature3.Text = Peldetix.DataAdapter.Format.FormatWR.FormatTemperature(CurrentResult.Temp3);
             #endregion
 
             #region W1
@@ -504,8 +503,8 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
 
             // In Interval mode the button starts or stops the timer and is usable only while not
             // measuring. In other modes it stores manually and needs a running measurement.
-            if (this.CurrentMeasurement.Mode ==
-         (int)DataAdapter.DataAdapter.WRMode.Interval)
+            if (WRModeCode.ToMode(this.CurrentMeasurement.Mode) ==
+         DataAdapter.DataAdapter.WRMode.Interval)
                 btnStore.Enabled = !_Measuring;
             else
                 btnStore.Enabled = _Measuring;
@@ -517,8 +516,8 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
             this.lblDemagStep.Text = this.CurrentResultDemag.State.ToString();
             //Buttons
 
-            if (CurrentMeasurement.Mode ==
-     (int)Peldetix.DataAdapter.DataAdapter.WRMode.Interval)
+            if (WRModeCode.ToMode(CurrentMeasurement.Mode) ==
+     Peldetix.DataAdapter.DataAdapter.WRMode.Interval)
             {
                 // _ModeIntervalTimer 0 means the interval run has not begun. It is set to 1 on the
                 // first tick so it reads as started before a full second has elapsed. After that
@@ -645,11 +644,11 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
         {
             if (Symbol == TempCorrSymbol.Symbol.ActiveValueCorr)
             {
-                return Format.FormatResult(Current, RTC, Range);
+                return Peldetix.DataAdapter.Format.FormatWR.FormatWR50.FormatResult(Current, RTC, Range);
             }
             else
             {
-                return Format.FormatResult(Current, RPre, Range);
+                return Peldetix.DataAdapter.Format.FormatWR.FormatWR50.FormatResult(Current, RPre, Range);
             }
         }
 
@@ -775,8 +774,8 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
                 this.SetMode(DataAdapter.DataAdapter.WRMode.Multi);
                 this.SetQuality(AutoStopAct, AutoStopRel, this.AutoStopTime);
                 _StoreCounter = 0;
-                if (CurrentMeasurement.Mode ==
-         (int)Peldetix.DataAdapter.DataAdapter.WRMode.Interval)
+                if (WRModeCode.ToMode(CurrentMeasurement.Mode) ==
+         Peldetix.DataAdapter.DataAdapter.WRMode.Interval)
                 {
                     _ModeIntervalTimerActivated = true;
                 }
@@ -827,14 +826,14 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
                         break;
                 }
 
-                TrafoProfilStructure.WRResultsRow wr = this.Transformer.AddResultWR(this.CurrentMeasurement, tap,
-                     0, Caption.Terminal, Temp1, Temp2, Temp3, 0, R, Current, CurrentRangeDevice);
+                TrafoProfilStructure.WRResultsRow wr = this.Transformer.AddResultWR(this.CurrentMeasurement, _measurementStart, tap,
+                     "0", Caption.Terminal, Temp1, Temp2, Temp3, 0, 0, R, string.Empty, R, Current, CurrentRangeDevice, string.Empty);
 
                 // Date is the shared run start, and TimeRel is whole seconds since then, so rows
                 // of one run share a Date.
                 TimeSpan ts = DateTime.Now - _measurementStart;
                 wr.Date = _measurementStart;
-                wr.TimeRel = Convert.ToInt32(ts.TotalSeconds);
+                wr.TimeRel = Convert.ToInt32(ts.TotalSeconds).ToString();
                 wr.TempExt = TempExt;
             }
         }
@@ -842,7 +841,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
         {
             base.SelectMeasurement();
             this.EnableMeasure(true, this.Connected);
-            this.SelectMode((DataAdapter.DataAdapter.WRMode)this.CurrentMeasurement.Mode);
+            this.SelectMode(WRModeCode.ToMode(this.CurrentMeasurement.Mode));
         }
         protected override void btnStart_Click(object sender, EventArgs e)
         {

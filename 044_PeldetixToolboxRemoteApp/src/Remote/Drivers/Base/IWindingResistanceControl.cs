@@ -1985,7 +1985,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
 
             // A new header starts in Single mode with the quality assistant on, matching what
             // SelectMode enforces for Single.
-            Measurement.Mode = Convert.ToInt16(Peldetix.DataAdapter.DataAdapter.WRMode.Single);
+            Measurement.Mode = WRModeCode.ToCode(Peldetix.DataAdapter.DataAdapter.WRMode.Single);
             Measurement.AutoStopAct = true;
 
             return Measurement;
@@ -1996,10 +1996,10 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
             // A new header is created only when the selected mode differs from the stored one;
             // otherwise measuring continues into the current header. SelectMeasurement then
             // rebinds all controls to the new header.
-            if (ApplicationMode != (Peldetix.DataAdapter.DataAdapter.WRMode)CurrentMeasurement.Mode)
+            if (ApplicationMode != WRModeCode.ToMode(CurrentMeasurement.Mode))
             {
                 Peldetix.DataAdapter.TrafoProfilStructure.WRHeaderRow NewMeasurement = Transformer.AddMeasurementWR(CurrentMeasurement.TrafoCheckRow, string.Empty);
-                NewMeasurement.Mode = Convert.ToInt16(ApplicationMode);
+                NewMeasurement.Mode = WRModeCode.ToCode(ApplicationMode);
                 SelectMeasurement(NewMeasurement, Transformer);
             }
         }
@@ -2012,7 +2012,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
             Peldetix.DataAdapter.TrafoProfilStructure.ProfilesRow Profil = CurrentMeasurement.TrafoCheckRow.ProfilesRow;
             Base.IWindingResistanceReport Report = new IWindingResistanceReport(Transformer);
 
-            Toolbox.RemoteApp.Library.Config cfg = Toolbox.RemoteApp.Library.Config.getInstance();
+            Toolbox.RemoteApp.Remote.Config cfg = Toolbox.RemoteApp.Remote.Config.getInstance();
             if (cfg.UseStandardReportWindingRes == false)
             {
                 // The custom layout is loaded before the data source and parameters are set, so
@@ -2066,7 +2066,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
 
             // Runs after the bindings so its checkbox changes land on the controls bound to this
             // header. It needs CurrentMeasurement and Transformer set above.
-            SelectMode((Peldetix.DataAdapter.DataAdapter.WRMode)CurrentMeasurement.Mode);
+            SelectMode(WRModeCode.ToMode(CurrentMeasurement.Mode));
 
             // Fills the winding lists and tap changers and binds the grid last, once header and
             // transformer are in place.
@@ -2183,7 +2183,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
             // the header differ, and NewMeasurement() then starts a new header.
             if (Transformer.GetResultsWR(CurrentMeasurement).Length == 0)
             {
-                CurrentMeasurement.Mode = Convert.ToInt16(ApplicationMode);
+                CurrentMeasurement.Mode = WRModeCode.ToCode(ApplicationMode);
             }
 
             if (Mode == Peldetix.DataAdapter.DataAdapter.WRMode.Interval)
@@ -2236,14 +2236,14 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
             else if (e.Column == colDate)
             {
                 // Bei Messung mit Werte-Protokoll soll auch im Datum die Rel.Zeit erscheinen
-                if (WrResult.WRHeaderRow.Mode == 1)
+                if (WRModeCode.ToMode(WrResult.WRHeaderRow.Mode) == Peldetix.DataAdapter.DataAdapter.WRMode.Single)
                 {
                     e.Value = WrResult.Date.ToLongTimeString();
                 }
             }
             else if (e.Column == colRCalc)
             {
-                e.Value = Peldetix.DataAdapter.Format.FormatResult(WrResult.I, fRCalc, WrResult.IRange);
+                e.Value = Peldetix.DataAdapter.Format.FormatWR.FormatWR50.FormatResult(WrResult.I, fRCalc, WrResult.IRange);
             }
             else if (e.Column == colRDev)
             {

@@ -32,7 +32,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.New
             this.txtFirstTap = new DevExpress.XtraEditors.TextEdit();
             this.txtLastTap = new DevExpress.XtraEditors.TextEdit();
             this.labelControl2 = new DevExpress.XtraEditors.LabelControl();
-            this.sBWinding = new Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.SpecialButton();
+            this.sBWinding = new Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.New.SpecialButton();
             this.chkUse = new DevExpress.XtraEditors.CheckEdit();
             ((System.ComponentModel.ISupportInitialize)(this.txtFirstTap.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.txtLastTap.Properties)).BeginInit();

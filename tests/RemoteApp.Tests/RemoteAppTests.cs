@@ -1,0 +1,342 @@
+using System;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using Peldetix.DataAdapter;
+using Peldetix.Toolbox.RemoteApp;
+using Peldetix.Toolbox.RemoteApp.Remote;
+using Peldetix.Toolbox.RemoteApp.Remote.DataAdapters;
+using Peldetix.Toolbox.RemoteApp.Remote.Drivers;
+using Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base;
+using Xunit;
+
+/// <summary>
+/// The RemoteApp (044) with a TR Mark II on its port: the main window connects the device it was
+/// started with and keeps transformer profiles, checks and measurements in its archive folder.
+/// </summary>
+public sealed class RemoteAppTests : IDisposable
+{
+    readonly TRMark2Remote instrument = new TRMark2Remote();
+    readonly string dataDir = Path.Combine(Path.GetTempPath(), "remoteapp-" + Guid.NewGuid().ToString("N"));
+    readonly PtyPort port;
+    Main main;
+
+    public RemoteAppTests()
+    {
+        Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+        Config.getInstance().DataBaseFolder = dataDir;
+        port = new PtyPort(p => instrument.Run(p));
+        main = Open();
+    }
+
+    Main Open()
+    {
+        NetDCU driver = new NetDCU { PortName = port.PortName };
+        Main m = new Main(driver, new TRSpyMark2());
+        m.Show();
+        Ui.Pump();
+        return m;
+    }
+
+    public void Dispose()
+    {
+        using (new ModalWindows(DialogResult.No))
+            main.Close();
+        main.Dispose();
+        port.Dispose();
+        if (Directory.Exists(dataDir))
+            Directory.Delete(dataDir, true);
+    }
+
+    T Field<T>(string name)
+    {
+        return Ui.Field<T>(main, name);
+    }
+
+    Transformer CurrentTransformer
+    {
+        get { return (Transformer)main.GetType().GetProperty("CurrentTransformer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(main); }
+    }
+
+    /// <summary>Adds a profile through "New" (quick setup) and returns its transformer.</summary>
+    Transformer NewProfile(string name, string type = "Dyn5")
+    {
+        using (new ModalWindows(f =>
+        {
+            LibMain.ProfilIdentificationExt id = Ui.Field<LibMain.ProfilIdentificationExt>(f, "profilIdentification");
+            id.TrafoType = type;
+            Ui.Field<TextEdit>(id, "txtName").Text = name;
+            Ui.Field<TextEdit>(f, "txtLastTap").Text = "5";
+            Ui.Field<SimpleButton>(f, "btnFinish").PerformClick();
+        }))
+        {
+            Field<SimpleButton>("btnNewProfil").PerformClick();
+        }
+        return CurrentTransformer;
+    }
+
+    [Fact]
+    public void StartConnectsTheTRMarkIIOnTheGivenPort()
+    {
+        Assert.False(Field<BarButtonItem>("btnConnect").Enabled);
+        Assert.True(Field<BarButtonItem>("btnDisconnect").Enabled);
+        Assert.True(Field<BarButtonItem>("mnuDeviceSync").Enabled);
+        Assert.Contains("GS", instrument.Commands);
+
+        Field<BarButtonItem>("btnDisconnect").PerformClick();
+        Assert.True(Field<BarButtonItem>("btnConnect").Enabled);
+        Assert.False(Field<BarButtonItem>("mnuDeviceSetTime").Enabled);
+    }
+
+    [Fact]
+    public void NewProfileAddsTheTransformerWithACheckAndAMeasurement()
+    {
+        Transformer t = NewProfile("T1");
+
+        Assert.Equal("T1", t.Profil.Name);
+        Assert.Equal(t.Profil.Guid, Field<LookUpEdit>("cBProfileChooser").EditValue);
+        Assert.Single(t.TrafoChecks);
+        Assert.Single(t.GetMeasurementsTR(t.TrafoChecks[0]));
+        Assert.NotNull(Field<ImageComboBoxEdit>("cBMeasurements").EditValue);
+        Assert.True(Field<Control>("trafoEditor").Enabled);
+    }
+
+    [Fact]
+    public void QuickSetupRejectsATypeWithoutVectorGroupAndAddsNothing()
+    {
+        int before = Archiv.getInstance().Transformers.Length;
+        using (ModalWindows windows = new ModalWindows(f =>
+        {
+            if (f is Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.New.NewProfilQuick)
+            {
+                Ui.Field<LibMain.ProfilIdentificationExt>(f, "profilIdentification").TrafoType = "Dyn";
+                Ui.Field<SimpleButton>(f, "btnFinish").PerformClick();
+                f.DialogResult = DialogResult.Cancel;
+            }
+            else
+                f.DialogResult = DialogResult.OK;
+        }))
+        {
+            Field<SimpleButton>("btnNewProfil").PerformClick();
+            Assert.StartsWith("Warning:", windows.Texts[1]);
+        }
+        Assert.Equal(before, Archiv.getInstance().Transformers.Length);
+    }
+
+    [Fact]
+    public void ChecksAndMeasurementsAreAddedAndDeleted()
+    {
+        Transformer t = NewProfile("T2");
+
+        Field<SimpleButton>("btnNewMeasurement").PerformClick();
+        Assert.Equal(2, t.GetMeasurementsTR(t.TrafoChecks[0]).Length);
+        Field<SimpleButton>("btnDeleteMeasurement").PerformClick();
+        Assert.Single(t.GetMeasurementsTR(t.TrafoChecks[0]));
+
+        Field<SimpleButton>("btnNewTrafoCheck").PerformClick();
+        Assert.Equal(2, t.TrafoChecks.Length);
+        Field<SimpleButton>("btnDeleteTrafoCheck").PerformClick();
+        Assert.Single(t.TrafoChecks);
+    }
+
+    [Fact]
+    public void SaveWritesTheArchiveThatTheNextStartLoads()
+    {
+        NewProfile("T3");
+
+        Field<BarButtonItem>("mnuDataSave").PerformClick();
+
+        Archiv reloaded = new Archiv(dataDir, dataDir);
+        Transformer t = reloaded.Transformers.Single();
+        Assert.Equal("T3", t.Profil.Name);
+        Assert.Single(t.TrafoChecks);
+    }
+
+    [Fact]
+    public void ReportShowsTheSelectedMeasurement()
+    {
+        Transformer t = NewProfile("T4");
+        TrafoProfilStructure.TRHeaderRow measurement = (TrafoProfilStructure.TRHeaderRow)Field<ImageComboBoxEdit>("cBMeasurements").EditValue;
+
+        using (ModalWindows windows = new ModalWindows(DialogResult.OK))
+        {
+            Field<SimpleButton>("btnCreateReport").PerformClick();
+
+            Assert.StartsWith("Print Preview:", windows.Texts.Single());
+            Assert.Contains("Turn Ratio Report", windows.Texts[0]);
+            Assert.Contains("T4", windows.Texts[0]);
+            Assert.Contains("HeaderId = " + measurement.HeaderId, windows.Texts[0]);
+        }
+    }
+
+    [Fact]
+    public void SetTimeSendsTheClockToTheDevice()
+    {
+        Field<BarButtonItem>("mnuDeviceSetTime").PerformClick();
+
+        Assert.Contains(instrument.Commands, c => c.StartsWith("xt "));
+    }
+
+    [Fact]
+    public void SetTemplateWritesTheTransformerToTheDeviceAndStoresIt()
+    {
+        Transformer t = NewProfile("T5");
+        t.Profil.AddInfoTrafoSN = "SN-5";
+
+        Field<BarButtonItem>("mnuDeviceSetTemplate").PerformClick();
+
+        string[] commands = instrument.Commands;
+        int stt = Array.FindIndex(commands, c => c.StartsWith("STT D:yn-5,"));
+        Assert.True(stt >= 0, string.Join(" | ", commands));
+        Assert.Contains("SA1 \"SN-5\"", commands.Skip(stt));
+        Assert.Equal("sm -1", commands.Last());
+    }
+
+    [Fact]
+    public void SynchronizeListsTheRecordsStoredInTheDevice()
+    {
+        using (ModalWindows windows = new ModalWindows(DialogResult.Cancel))
+        {
+            Field<BarButtonItem>("mnuDeviceSync").PerformClick();
+
+            Importer importer = Assert.IsType<Importer>(windows.Seen.Single());
+            DataGridView rows = Ui.Field<DevExpress.XtraTreeList.TreeList>(importer, "dGOverview").Controls.OfType<DataGridView>().Single();
+            string[] serials = rows.Rows.Cast<DataGridViewRow>().SelectMany(r => r.Cells.Cast<DataGridViewCell>()).Select(c => Convert.ToString(c.Value)).ToArray();
+            Assert.Contains("TR-4711-1", serials);
+            Assert.Contains("TR-4711-2", serials);
+        }
+    }
+
+    [Fact]
+    public void TransformerExportToAKeyCanBeImportedBack()
+    {
+        Transformer t = NewProfile("T6");
+        string key = Path.Combine(dataDir, "key");
+        Directory.CreateDirectory(key);
+        BarButtonItem item = new BarButtonItem { Name = key, Caption = key };
+
+        Ui.Call(main, "TransformerExportKey_ItemClick", null, new ItemClickEventArgs(item, null));
+        Assert.NotEmpty(Directory.GetDirectories(Path.Combine(key, "PELDETIX", "DATA")));
+
+        Ui.Call(main, "DeletCurrentProfil");
+        Assert.Empty(Archiv.getInstance().Transformers);
+        using (new ModalWindows(f =>
+        {
+            CheckedListBox list = Ui.Field<CheckedListBox>(f, "lBTransformers");
+            Assert.Single(list.Items);
+            list.SetItemChecked(0, true);
+            Ui.Field<SimpleButton>(f, "btnImport").PerformClick();
+        }))
+        {
+            Ui.Call(main, "DataImportKey_ItemClick", null, new ItemClickEventArgs(item, null));
+        }
+        Assert.Equal("T6", Archiv.getInstance().Transformers.Single().Profil.Name);
+    }
+
+    [Fact]
+    public void ExcelExportWritesTheProfileAndOneSheetPerCheck()
+    {
+        Transformer t = NewProfile("T7");
+        string file = Path.Combine(dataDir, "t7.xls");
+
+        // The Excel stand-in's objects are no COM objects: the exporter reports each of the three
+        // releases it tries.
+        using (ModalWindows windows = new ModalWindows(DialogResult.OK))
+        {
+            new Exporter().Export(t, file);
+            Ui.Pump(500);
+        }
+
+        System.Xml.Linq.XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
+        var sheets = System.Xml.Linq.XDocument.Load(file).Root.Elements(ss + "Worksheet").ToArray();
+        Assert.Equal(new[] { "Profil", "Check " + t.TrafoChecks[0].Date.ToString("MMddyy") }, sheets.Select(w => (string)w.Attribute(ss + "Name")));
+        Assert.Contains(sheets[0].Descendants(ss + "Data"), d => d.Value == "T7");
+    }
+
+    [Fact]
+    public void SettingsOkStoresTheValues()
+    {
+        using (new ModalWindows(f =>
+        {
+            Ui.Field<TextEdit>(f, "txtMaxRatioDev").Text = "1,5";
+            Ui.Field<SimpleButton>(f, "btnOK").PerformClick();
+        }))
+        {
+            Field<BarButtonItem>("mnuExtrasSettings").PerformClick();
+        }
+
+        Assert.Equal(1.5f, Config.getInstance().MaxRatioDev);
+        Assert.Equal(1.5f, Peldetix.Toolbox.Library.Config.GetInstance().GetValueAsFloat("RemoteApp", "MAXRATIODEV", 0f));
+    }
+
+    [Fact]
+    public void SettingsRefuseALicenceThatIsNotValidForTheDevice()
+    {
+        using (ModalWindows windows = new ModalWindows(f =>
+        {
+            if (f is Settings)
+            {
+                // A button on a hidden tab page does not click: the licence page is opened first.
+                Ui.Field<DevExpress.XtraTab.XtraTabControl>(f, "xtraTabControl1").SelectedTabPage = Ui.Field<DevExpress.XtraTab.XtraTabPage>(f, "tpgLicenses");
+                Ui.Field<TextEdit>(f, "txtAddLicense1").Text = "123";
+                Ui.Field<TextEdit>(f, "txtAddLicense2").Text = "456";
+                Ui.Field<TextEdit>(f, "txtAddLicense3").Text = "7890";
+                Ui.Field<SimpleButton>(f, "btnAddLicense").PerformClick();
+                Ui.Field<SimpleButton>(f, "btnCancel").PerformClick();
+            }
+            else
+                f.DialogResult = DialogResult.OK;
+        }))
+        {
+            Field<BarButtonItem>("mnuExtrasSettings").PerformClick();
+            Assert.True(windows.Texts.Count == 2, string.Join(" || ", windows.Texts));
+            Assert.StartsWith("Rent time licence:", windows.Texts[1]);
+        }
+        Assert.Empty(Config.getInstance().Licenses);
+    }
+
+    [Fact]
+    public void MeasuringIsRefusedWithoutALicenceForTheDevice()
+    {
+        NewProfile("T8");
+        ITurnRatioControl control = (ITurnRatioControl)Field<SplitContainer>("sCMeasurement").Panel2.Controls[0];
+        int before = instrument.Commands.Length;
+
+        using (ModalWindows windows = new ModalWindows(DialogResult.OK))
+        {
+            Ui.Call(control, "btnGoABC_Click", null, EventArgs.Empty);
+            Assert.StartsWith("Licence:", windows.Texts.Single());
+        }
+        Assert.DoesNotContain(instrument.Commands.Skip(before), c => c.StartsWith("STT ") || c.StartsWith("m"));
+    }
+
+    [Fact]
+    public void TrafoEditorTapWizardSetsTheNominalVoltageOfEachTap()
+    {
+        Transformer t = NewProfile("T9");
+        Control editor = Field<Control>("trafoEditor");
+        var windings = editor.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).SelectMany(c => c.Controls.Cast<Control>())
+            .OfType<Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.Modify.WindingEditor>().ToArray();
+        Assert.Equal(2, windings.Length);
+
+        using (new ModalWindows(f =>
+        {
+            // Reference tap "+2" (the one below the middle) at 110 kV, 1 kV per tap upwards.
+            Ui.Field<TextEdit>(f, "txtRefValue").Text = "110000";
+            Ui.Field<TextEdit>(f, "txtRefStep").Text = "1000";
+            Ui.Field<ImageComboBoxEdit>(f, "cBStepDir").SelectedIndex = 0;
+            Ui.Field<SimpleButton>(f, "btnOK").PerformClick();
+        }))
+        {
+            Ui.Call(windings[0], "btnWizard_Click", null, EventArgs.Empty);
+        }
+
+        TrafoProfilStructure.SetupTapsRow[] taps = t.GetTaps(t.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.Primary));
+        Assert.Equal(new[] { 109000f, 110000f, 111000f, 112000f, 113000f }, taps.Select(r => r.Unom));
+    }
+}
