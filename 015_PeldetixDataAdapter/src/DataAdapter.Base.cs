@@ -160,7 +160,10 @@ namespace Peldetix.DataAdapter
         {
             IEC,
             ANSI,
-			Australian
+			Australian,
+            // TR-Firmware (026): IEC 60044-1 ist die IEC-Norm, IniFile die Norm aus der Ini-Datei
+            IEC60044_1 = IEC,
+            IniFile
         }
         #endregion
 

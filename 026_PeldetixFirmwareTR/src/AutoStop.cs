@@ -1,8 +1,6 @@
 using System;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CE.Controls;
-using Peldetix.Library.TR.Drivers;
-using Peldetix.Library.CE.Devices;
 using Peldetix.Library.CE.Mathematics;
 
 namespace Peldetix.Firmware.TR

@@ -21,10 +21,9 @@ using Peldetix.Firmware.TR.Res;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.BaseBoards;
 using Peldetix.Library.CE.DeviceManage;
-using Peldetix.Library.CE.Grid;
 using Peldetix.Library.CE.Settings;
 
-using Peldetix.Library.TR.TRTypes;
+using static Peldetix.Library.TR.TRTypes;
 using Peldetix.Library.TR;
 
 namespace Peldetix.Firmware.TR
@@ -46,7 +45,23 @@ namespace Peldetix.Firmware.TR
         public CfgBool Option250V;
         private CfgInt32 _SimulationDevice;
         public CfgFloat Rwirecomp_mohm;
+        public CfgBool AutoPrintResults;
+        public CfgBool CursorVisible;
+        public CfgBool RotateDisplay;
+        public CfgInt32 TapChangerWaitTime;
+        public CfgString CSVSep;
+        private CfgInt32 _Standard;
         #endregion 
+
+        /// <summary>
+        /// Werte von SnapScreen: 0 aus, 1 Bildschirmfoto als Datei auf den USB-Stick, 2 zusätzlich drucken.
+        /// </summary>
+        public enum eSnapShot
+        {
+            None = 0,
+            File = 1,
+            Printer = 2
+        }
 
         /// <summary>
         /// Single shared instance, created in GetInstance under Mutex.
@@ -72,6 +87,12 @@ namespace Peldetix.Firmware.TR
             // read as that enum value.
             _SimulationDevice = new CfgInt32("SimulationDevice", 2);
             Rwirecomp_mohm = new Peldetix.Library.CE.Settings.CfgFloat("Rwire_mOhm", 70f);
+            AutoPrintResults = new CfgBool("AutoPrintResults", false);
+            CursorVisible = new CfgBool("CursorVisible", false);
+            RotateDisplay = new CfgBool("RotateDisplay", false);
+            TapChangerWaitTime = new CfgInt32("TapChangerWaitTime", 10);
+            CSVSep = new CfgString("CSVSep", ";");
+            _Standard = new CfgInt32("Standard", (int)Peldetix.DataAdapter.DataAdapter.Standards.IEC);
             _DevNot = CEDeviceNotificator.GetInstance();
             
             //
@@ -93,7 +114,13 @@ namespace Peldetix.Firmware.TR
             Cfg[] arrCfgWithoutDefaultSave = new Cfg[]
             {
                 Option250V,
-                Rwirecomp_mohm
+                Rwirecomp_mohm,
+                AutoPrintResults,
+                CursorVisible,
+                RotateDisplay,
+                TapChangerWaitTime,
+                CSVSep,
+                _Standard
             };
             
             // Both groups are loaded and saved. Only the first group below has its defaults
@@ -323,6 +350,56 @@ namespace Peldetix.Firmware.TR
         {
             get;
             set;
+        }
+
+        /// <summary>
+        /// Host-Befehle mitschreiben (DebugMonitor); gilt bis zum Neustart.
+        /// </summary>
+        public bool DebugHostTrace
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Temperaturmessung des Baseboards (ADS1240) beim Start; Main schaltet sie aus.
+        /// </summary>
+        public bool StartBBTemp
+        {
+            get;
+            set;
+        }
+
+        public Peldetix.DataAdapter.DataAdapter.Standards Standard
+        {
+            get { return (Peldetix.DataAdapter.DataAdapter.Standards)_Standard.Value; }
+            set { _Standard.Value = (int)value; }
+        }
+
+        /// <summary>
+        /// Baudrate der PC-Schnittstelle (Host); die USB-Schnittstelle hat feste 38400.
+        /// </summary>
+        public int ComPortPCBaudrate
+        {
+            get { return 38400; }
+        }
+
+        /// <summary>
+        /// Alle Einträge (ohne Farben) als "Schlüssel=Wert"-Zeilen, z. B. für den Fehlerbericht.
+        /// </summary>
+        public void ListParameter(System.Text.StringBuilder sb)
+        {
+            foreach (Cfg[] group in ArrConfig)
+                CfgColor.ListParameter(group, sb);
+        }
+
+        /// <summary>
+        /// Alle Einträge auf ihre Standardwerte, dann die Werte der Anwendung.
+        /// </summary>
+        public void ResetValues()
+        {
+            SetDefaults();
+            ResetValuesApp();
         }
 
         public bool SimpleMode

@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using System.Reflection;
 using WinCE = Peldetix.Library.CE.WinCE;
 
-using Peldetix.Library.CE.Comm;
-using Peldetix.Library.CE.DatabaseAdapter.TRType;
 
 using Peldetix.Library.TR;
 using Peldetix.Library.CE;
@@ -15,18 +13,12 @@ using Peldetix.Library.CE;
 using Peldetix.Library.CE.Settings;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CE.BaseBoards;
-using Peldetix.Library.TR.TRTypes;
+using static Peldetix.Library.TR.TRTypes;
 
 
 using Peldetix.Firmware.TR.Res;
-using Peldetix.Firmware.Settings;
 using Peldetix.Firmware.BaseBoards;
 
-using Peldetix.Library.CE.Serialization;
-using SD = Peldetix.Library.CE.Serialization.DataContainer;
-using FT = Peldetix.Library.CE.WinCE.FileTime;
-using Peldetix.Library.CE.ServiceError;
-using Peldetix.Firmware.Settings.SelfTest;
 namespace Peldetix.Firmware.TR
 {
     internal class DebugMonitor : ExtendedForm
@@ -173,7 +165,7 @@ namespace Peldetix.Firmware.TR
         {
             // Prints the text currently in the box, which may be the system info, the log or the
             // help text, depending on what was shown last.
-            Drivers.Prt.UniversalPrinter prt = Drivers.Prt.UniversalPrinter.GetInstance;
+            Peldetix.Firmware.Drivers.Prt.UniversalPrinter prt = Peldetix.Firmware.Drivers.Prt.UniversalPrinter.GetInstance;
             prt.PrintDiagnostics ( txtInfo.Text );
         }
 
@@ -366,7 +358,7 @@ namespace Peldetix.Firmware.TR
 
                     // CodeBase is the path of the running assembly. Its directory is where the
                     // program files and the Database folder are looked up.
-                    string strExePath = Path.GetDirectoryName ( System.Reflection.Assembly.GetExecutingAssembly ( ).GetName ( ).CodeBase );
+                    string strExePath = Path.GetDirectoryName ( new Uri ( System.Reflection.Assembly.GetExecutingAssembly ( ).GetName ( ).CodeBase ).LocalPath );
                     strInfo.AppendFormat ( "Application Path:\r\n" + @"{0}" + "\r\n\r\n" , strExePath );
 
                     IBoard board = ActualBoard.GetBoard;
@@ -525,7 +517,7 @@ namespace Peldetix.Firmware.TR
         public static void GetAllFileInfo ( StringBuilder strInfo )
         {
             strInfo.AppendLine ( "Files:" );
-            string strExePath = Path.GetDirectoryName ( System.Reflection.Assembly.GetExecutingAssembly ( ).GetName ( ).CodeBase );
+            string strExePath = Path.GetDirectoryName ( new Uri ( System.Reflection.Assembly.GetExecutingAssembly ( ).GetName ( ).CodeBase ).LocalPath );
             string[ ] strFiles;
             strFiles = Directory.GetFiles ( strExePath , "*.exe" );
             AddFileInfo ( strInfo , strFiles );

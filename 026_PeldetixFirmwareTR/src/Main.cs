@@ -21,7 +21,7 @@ using Peldetix.Library.CE.Misc;
 using Peldetix.Library.CE.DeviceManage;
 using Peldetix.DataAdapter;
 using static Peldetix.DataAdapter.TrafoProfilStructure;
-using Peldetix.DataAdapter.DataAdapter;
+using static Peldetix.DataAdapter.DataAdapter;
 using static Peldetix.DataAdapter.ProfilTypes;
 using Peldetix.Firmware.BaseBoards;
 using Peldetix.Firmware.TR.TapChanger;
@@ -93,7 +93,7 @@ namespace Peldetix.Firmware.TR
 		private Resco.Controls.SmartGrid.Style sDev;
 		private Resco.Controls.SmartGrid.Style sPass;
 		private System.Windows.Forms.Label lblTrafoName;
-		private TimeClock clkTime;
+		private Peldetix.Controls.TimeClock clkTime;
 
 		private DataAdapterMeasurement AdapterMeasurement;
 		private static Main _main;
@@ -171,7 +171,7 @@ namespace Peldetix.Firmware.TR
 			btnNew = new System.Windows.Forms.Button();
 			pnlCmdBtn2 = new System.Windows.Forms.Panel();
 			lblTrafoName = new System.Windows.Forms.Label();
-			clkTime = new TimeClock();
+			clkTime = new Peldetix.Controls.TimeClock();
 			btnVectorX = new SelectVector();
 			voltageChanger = new Peldetix.Firmware.TR.Measurement.VoltageChanger();
 			tapChanger = new ucTapChanger();
@@ -709,7 +709,7 @@ namespace Peldetix.Firmware.TR
 			//
 			timer.Capture();
 			// The port name is built from the configured number. For example, 3 gives "COM3".
-			DeviceControl.DeviceControl_Dev_Init Init = new DeviceControl.DeviceControl_Dev_Init("COM" + _config.ComPortDevice);
+			Peldetix.Library.TR.DeviceControl.DeviceControl_Dev_Init Init = new Peldetix.Library.TR.DeviceControl.DeviceControl_Dev_Init("COM" + _config.ComPortDevice);
 			//
 			timer.Capture();
 			// The simulator is used only when no device answers and simulation is enabled in the
@@ -1206,7 +1206,7 @@ namespace Peldetix.Firmware.TR
 			_config.CurrentMeasurement.DeviceSerial = _config.SerialNumber;
 			// The test voltage is recorded only once per measurement. It is the row's voltage when
 			// there is a single vector group, and "Auto" otherwise.
-			if (string.IsNullOrEmpty(_config.CurrentMeasurement.Testvoltage))
+			if (_config.CurrentMeasurement.IsTestvoltageNull() || string.IsNullOrEmpty(_config.CurrentMeasurement.Testvoltage))
 			{
 				if (AdapterMeasurement.VectorGroups.Length == 1)
 					_config.CurrentMeasurement.Testvoltage = CurrentResult.Voltage.ToString();
@@ -1363,7 +1363,7 @@ namespace Peldetix.Firmware.TR
 				Peldetix.Library.CE.SnapScreen ss = new Peldetix.Library.CE.SnapScreen();
 				ss.SnapScreenFile(filename, System.Drawing.Imaging.ImageFormat.Png);
 				// When printing is requested, the screenshot saved to the USB key is printed.
-				if (Print) Drivers.Prt.Printer.GetInstance.PrintLogo(filename);
+				if (Print) Drivers.Prt.Printer.GetInstance.WriteBitmap(new System.Drawing.Bitmap(filename));
 			}
 			catch { }
 

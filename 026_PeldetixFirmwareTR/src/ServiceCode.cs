@@ -11,24 +11,21 @@ using Peldetix.Firmware.BaseBoards;
 using Peldetix.Firmware.TR.DataAdapters;
 using Peldetix.Firmware.TR.Drivers.DrvHost;
 using Peldetix.Firmware.TR.Drivers.DrvHost.CMD;
-using Peldetix.Firmware.TR.IfShowMeasurement;
 using Microsoft.Win32;
 using System.Diagnostics;
-using Peldetix.Firmware.Hardware;
 using Peldetix.Firmware.TR.RelaisSetter;
 using Peldetix.Firmware.TR.Res;
 using Peldetix.Firmware.Drivers.Prt;
-using Peldetix.DataAdapter.ProfilTypes;
+using static Peldetix.DataAdapter.ProfilTypes;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Settings;
-using Peldetix.Library.CE.Config;
 using Peldetix.Library.CE.Controls;
 using Peldetix.Library.CE.Controls.SIPTR;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CE.Misc;
 using Peldetix.Library.TR;
-using Peldetix.Library.TR.DrvRelaisSetter;
-using Peldetix.Library.TR.DrvRelaisSetter.CMD;
+using Log = Peldetix.Library.CE.Log;
+using Registry = Microsoft.Win32.Registry;
 
 namespace Peldetix.Firmware.TR
 {
@@ -593,7 +590,7 @@ dr.ShowDialog();
       string Mode = AnalogImport ? "Import" : "Export";
       // The RIN entered becomes the file name, e.g. RIN 123456 gives CfgMk3_123456.cfg on the USB
       // key.
-      string rin = SIP.InputNumeric(Mode+": Enter RIN", "xxxxxx");
+      string rin = NumericInput.Input(Mode+": Enter RIN", "xxxxxx");
       string file = Path.Combine(ActualBoard.GetBoard.PathUSBKey, string.Format("CfgMk3_{0}.cfg", rin));
       Peldetix.Firmware.TR.Drivers.DrvHost.CMD.HostCMD_NonVolParameter.Xfer t = new  Peldetix.Firmware.TR.Drivers.DrvHost.CMD.HostCMD_NonVolParameter.Xfer(Main.GetInstance().DC.Device);
       try
@@ -745,7 +742,7 @@ dr.ShowDialog();
       // An empty code re-opens the debug monitor without a code, but only after a successful
       // "131199" login earlier in this process run; the flag is static, so it outlives this
       // instance and stays set until restart.
-      string s = NumericKeyboard.GetCode(MainRes.Setup_ServiceModeLoginTitle);
+      string s = NumericKeyboard7.GetCode(MainRes.Setup_ServiceModeLoginTitle);
       if (s.Length == 0 && _sServiceModeUnlocked)
         return Ex_DebugLogin();
       // Returns No when the code matches no entry, so the caller can tell a wrong code from a

@@ -13,6 +13,8 @@ using Peldetix.Library.CE.Settings;
 using Peldetix.Library.TR;
 
 namespace Peldetix.Firmware.TR;
+// 017 bringt den Namensraum Peldetix.Control; hier ist System.Windows.Forms.Control gemeint
+using Control = System.Windows.Forms.Control;
 
 internal class Setup : ExtendedForm
 {
@@ -129,7 +131,7 @@ internal class Setup : ExtendedForm
 
 	private Button btnOK;
 
-	private Controls.ArrowCombo cBStandard;
+	private Peldetix.Controls.ArrowCombo cBStandard;
 
 	private Label lblStandard;
 
@@ -171,7 +173,7 @@ internal class Setup : ExtendedForm
 	/// Recursively makes every ImageButton on the form visible, including those nested in tab pages
 	/// and panels, because the designer creates them hidden.
 	/// </summary>
-	private void ShowIB(Control.ControlCollection cc)
+	private void ShowIB(System.Windows.Forms.Control.ControlCollection cc)
 	{
 		foreach (Control item in cc)
 		{
@@ -956,7 +958,7 @@ internal class Setup : ExtendedForm
 		txtMaxRatioDev = new Peldetix.Library.CE.Controls.TextBox2();
 		lblPercent = new System.Windows.Forms.Label();
 		lblStandard = new System.Windows.Forms.Label();
-		cBStandard = new Peldetix.Firmware.TR.Controls.ArrowCombo();
+		cBStandard = new Peldetix.Controls.ArrowCombo();
 		lblMaxRationDev = new System.Windows.Forms.Label();
 		tpgPrinter = new Resco.Controls.CommonControls.TabPage();
 		panel1 = new System.Windows.Forms.Panel();

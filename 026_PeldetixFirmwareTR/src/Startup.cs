@@ -150,7 +150,7 @@ namespace Peldetix.Firmware.TR
                 try
                 {
 
-                    string thispath = Assembly.GetExecutingAssembly().GetName().CodeBase;
+                    string thispath = new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath;
                     // The path is put in quotes so a CodeBase with spaces stays one argument; the
                     // Update shortcut adds /fu to start in firmware-update mode.
                     SHCreateShortcut(@"\Windows\Desktop\Firmware.lnk", string.Format(@"""{0}"" ", thispath));
@@ -184,7 +184,7 @@ namespace Peldetix.Firmware.TR
                     catch
                     { //ansonsten einfach Serial 0
                     }
-                    string appPath = thisExe.GetName().CodeBase;
+                    string appPath = new Uri(thisExe.GetName().CodeBase).LocalPath;
                     string sFileName = string.Format(StringSaver.FileNameExcept, iSerial.ToString("D6"), DateTime.Now);
 
                     StringBuilder sb = new StringBuilder();

@@ -1,5 +1,4 @@
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.Entities;
 using System.Windows.Forms;
 
 namespace Peldetix.Firmware.TR.Controls {

@@ -7,7 +7,7 @@ namespace Peldetix.Firmware.TR.DataAdapters
     /// Device-side result store rooted at the board's archive paths; it is not the master store and
     /// identifies itself by the device serial number.
     /// </summary>
-    public class DataAdapterDevice : DataAdapter
+    public class DataAdapterDevice : Peldetix.DataAdapter.DataAdapter
     {
         private static DataAdapterDevice _this;
         private static object mutex = new object();

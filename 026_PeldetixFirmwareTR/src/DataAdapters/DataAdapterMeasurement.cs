@@ -5,7 +5,7 @@ using Peldetix.Library.CE;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CE.Misc;
 using Peldetix.Library.TR;
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using Peldetix.DataAdapter;
 using Peldetix.Firmware;
 
@@ -115,7 +115,7 @@ namespace Peldetix.Firmware.TR.DataAdapters
                     // profile is reset to defaults. With no winding systems nothing is checked.
                     foreach (WindingSystemRow Row in WindingSystems)
                     {
-                        string Schaltgruppe = ProfilTypes.GetWinding(WindingSystems[0].Schaltgruppe);
+                        ProfilTypes.strWinding Schaltgruppe = ProfilTypes.GetWinding(WindingSystems[0].Schaltgruppe);
                     }
                 }
                 catch

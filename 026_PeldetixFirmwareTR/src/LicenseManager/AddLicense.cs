@@ -1,5 +1,4 @@
 using Peldetix.Library.CE.Settings;
-using Peldetix.Library.TR.LicenseManager;
 
 namespace Peldetix.Firmware.TR.LicenseManager
 {

@@ -20,6 +20,8 @@ using WS = Peldetix.DataAdapter.DataAdapter.WS;
 
 namespace Peldetix.Firmware.TR.MeasurementData
 {
+    // 017 bringt den Namensraum Peldetix.Control; hier ist System.Windows.Forms.Control gemeint
+    using Control = System.Windows.Forms.Control;
     public partial class AddTransformer : Peldetix.Library.CE.Forms.ExtendedForm
     {
         #region DialogResult
@@ -229,7 +231,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
         {
             InitializeComponent();
             this._config = Config.GetInstance;
-            pnlCmdButtons.SetCmdButtons(new Button[] { btnCancel, btnLoad, btnSaveTemplate, btnInfo, btnFinish },
+            CmdButton.SetCmdButtons(pnlCmdButtons, new Button[] { btnCancel, btnLoad, btnSaveTemplate, btnInfo, btnFinish },
                                        new String[] { MainRes.MB_btnCancel, MainRes.MB_btnLoad, MainRes.MB_btnSaveTemp, MainRes.MB_btnInfoGo, MainRes.MB_btnOK });
 
             btnSaveTemplate.Visible = true;
@@ -241,7 +243,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
 
             // Starts in show-only mode until EnableControls decides otherwise.
             ShowOnly = true;
-            btnCancel.SetFont5();
+            CmdButton.SetFont5(btnCancel);
 
             _Dev = Config.GetInstance.TRDevice;
 
@@ -967,7 +969,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
             if (Result == DialogResult.Cancel) { return; }
             Archive.LoadTransformer(Trafo);
             // A read-only selection is cloned so the stored transformer itself is not edited.
-            if (Result == SelectTrafo.DialogResult.YesReadOnly)
+            if (Result == SelectTrafo.DialogResultClone)
             {
                 Archive.CloneActualTransformer();
             }

@@ -17,7 +17,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
         /// The setters run before m_Init is cleared, so RefreshControls returns early until
         /// construction finishes and only the final call updates the label.
         /// </summary>
-        public AddTransformerTaps(int FirstTap, int LastTap, Peldetix.Firmware.TR.Controls.CheckBox2 ckb)
+        public AddTransformerTaps(int FirstTap, int LastTap, Peldetix.Controls.CheckBox2 ckb)
         {
             this.InitializeComponent();
             this.CenterForm();
@@ -163,7 +163,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
             }
         }
 
-        public Peldetix.Firmware.TR.Controls.CheckBox2 Ctr;
+        public Peldetix.Controls.CheckBox2 Ctr;
         private int _FirstTap;
         private int _LastTap;
         /// <summary>
@@ -298,10 +298,10 @@ namespace Peldetix.Firmware.TR.MeasurementData
             Resco.Controls.OutlookControls.GradientColor gradientColor7 = new Resco.Controls.OutlookControls.GradientColor();
             Resco.Controls.OutlookControls.GradientColor gradientColor8 = new Resco.Controls.OutlookControls.GradientColor();
             this.btnOK = new System.Windows.Forms.Button();
-            this.btnLastTapPrev = new Peldetix.Firmware.TR.Controls.ArrowButton();
-            this.btnLastTapNext = new Peldetix.Firmware.TR.Controls.ArrowButton();
-            this.btnFirstTapPrev = new Peldetix.Firmware.TR.Controls.ArrowButton();
-            this.btnFirstTapNext = new Peldetix.Firmware.TR.Controls.ArrowButton();
+            this.btnLastTapPrev = new Peldetix.Controls.ArrowButton();
+            this.btnLastTapNext = new Peldetix.Controls.ArrowButton();
+            this.btnFirstTapPrev = new Peldetix.Controls.ArrowButton();
+            this.btnFirstTapNext = new Peldetix.Controls.ArrowButton();
             this.lblLastTap = new System.Windows.Forms.Label();
             this.lblFirstTap = new System.Windows.Forms.Label();
             this.txtFirstTap = new Peldetix.Library.CE.Controls.TextBox2();
@@ -326,7 +326,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
             // 
             // btnLastTapPrev
             // 
-            this.btnLastTapPrev.ArrowDirection = Peldetix.Firmware.TR.Controls.ArrowButton.Directions.Left;
+            this.btnLastTapPrev.ArrowDirection = Peldetix.Controls.ArrowButton.Directions.Left;
             this.btnLastTapPrev.AutoTransparent = false;
             this.btnLastTapPrev.ButtonStyle = Resco.Controls.OutlookControls.ImageButton.ButtonType.Vista;
             this.btnLastTapPrev.Enabled = true;
@@ -345,7 +345,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
             // 
             // btnLastTapNext
             // 
-            this.btnLastTapNext.ArrowDirection = Peldetix.Firmware.TR.Controls.ArrowButton.Directions.Right;
+            this.btnLastTapNext.ArrowDirection = Peldetix.Controls.ArrowButton.Directions.Right;
             this.btnLastTapNext.AutoTransparent = false;
             this.btnLastTapNext.ButtonStyle = Resco.Controls.OutlookControls.ImageButton.ButtonType.Vista;
             this.btnLastTapNext.Enabled = true;
@@ -364,7 +364,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
             // 
             // btnFirstTapPrev
             // 
-            this.btnFirstTapPrev.ArrowDirection = Peldetix.Firmware.TR.Controls.ArrowButton.Directions.Left;
+            this.btnFirstTapPrev.ArrowDirection = Peldetix.Controls.ArrowButton.Directions.Left;
             this.btnFirstTapPrev.AutoTransparent = false;
             this.btnFirstTapPrev.ButtonStyle = Resco.Controls.OutlookControls.ImageButton.ButtonType.Vista;
             this.btnFirstTapPrev.Enabled = true;
@@ -383,7 +383,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
             // 
             // btnFirstTapNext
             // 
-            this.btnFirstTapNext.ArrowDirection = Peldetix.Firmware.TR.Controls.ArrowButton.Directions.Right;
+            this.btnFirstTapNext.ArrowDirection = Peldetix.Controls.ArrowButton.Directions.Right;
             this.btnFirstTapNext.AutoTransparent = false;
             this.btnFirstTapNext.ButtonStyle = Resco.Controls.OutlookControls.ImageButton.ButtonType.Vista;
             this.btnFirstTapNext.Enabled = true;
@@ -465,10 +465,10 @@ namespace Peldetix.Firmware.TR.MeasurementData
         }
 
         private System.Windows.Forms.Button btnOK;
-        private Peldetix.Firmware.TR.Controls.ArrowButton btnLastTapPrev;
-        private Peldetix.Firmware.TR.Controls.ArrowButton btnLastTapNext;
-        private Peldetix.Firmware.TR.Controls.ArrowButton btnFirstTapPrev;
-        private Peldetix.Firmware.TR.Controls.ArrowButton btnFirstTapNext;
+        private Peldetix.Controls.ArrowButton btnLastTapPrev;
+        private Peldetix.Controls.ArrowButton btnLastTapNext;
+        private Peldetix.Controls.ArrowButton btnFirstTapPrev;
+        private Peldetix.Controls.ArrowButton btnFirstTapNext;
         private System.Windows.Forms.Label lblLastTap;
         private System.Windows.Forms.Label lblFirstTap;
         private Peldetix.Library.CE.Controls.TextBox2 txtFirstTap;

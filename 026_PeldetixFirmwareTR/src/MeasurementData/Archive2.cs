@@ -1,11 +1,8 @@
 using System;
 using Peldetix.Library.CE;
-using Peldetix.Library.CE.Dialogs;
 using Peldetix.Library.CE.Misc;
-using Peldetix.Library.CE.Controls.MultiLanguage;
 using Peldetix.DataAdapter;
 using ce = Peldetix.Firmware.TR;
-using Peldetix.Library.ExtensionMethods;
 using Res = Peldetix.Firmware.TR.Res;
 using slib = System.String;
 

@@ -11,13 +11,14 @@ using Peldetix.Firmware.TR.MeasurementData.Chart;
 using Resco.Controls.OutlookControls;
 
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.TrafoProfilStructure;
-using Peldetix.DataAdapter.TrafoProfil;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using Peldetix.Firmware.TR.DataAdapters;
 using Peldetix.Firmware.TR.Res;
 
 namespace Peldetix.Firmware.TR.MeasurementData
 {
+    // 017 bringt den Namensraum Peldetix.Control; hier ist System.Windows.Forms.Control gemeint
+    using Control = System.Windows.Forms.Control;
     /// <summary>
     /// Form that shows one transformer's profile in four panels (rated voltage, nameplate, general,
     /// results), chosen from the shortcut bar on the left. Derived editors override the virtual
@@ -32,7 +33,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
         protected TransformerViewSetup    _cSetup    = new TransformerViewSetup();
         protected TransformerViewResults  _cResults  = new TransformerViewResults();
 
-        Control[] AllPanels = null;
+        System.Windows.Forms.Control[] AllPanels = null;
 
         public Transformer CurrentTransformer = null;
         protected Config _config;
@@ -79,11 +80,11 @@ namespace Peldetix.Firmware.TR.MeasurementData
                                                                btnDelete,
                                                                btnPrint,
                                                                btnOK },
-                                             MainRes.MB_btnResult,
+                                             new[] { MainRes.MB_btnResult,
                                              MainRes.MB_btnDiagram,
                                              MainRes.MB_btnDelete,
                                              MainRes.MB_btnPrint,
-                                             MainRes.MB_btnOK);
+                                             MainRes.MB_btnOK });
 
                 _config = Config.GetInstance;
 
@@ -268,7 +269,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
 
         #region Click angeln
 
-        public void RegisterControl(Control ctrl)
+        public void RegisterControl(System.Windows.Forms.Control ctrl)
         {
             foreach (Control c in ctrl.Controls)
             {

@@ -1,5 +1,4 @@
 using Peldetix.Firmware.TR.Controls;
-using Peldetix.Firmware.TR.Help;
 using Peldetix.Library.CE.Controls;
 using System;
 using System.Data;
@@ -19,7 +18,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Button btnCancel;
         private System.Windows.Forms.Button btnSelect;
-        private Peldetix.Firmware.TR.Controls.AdvSmartGrid sGMeasurements;
+        private Peldetix.Controls.AdvSmartGrid sGMeasurements;
         private Resco.Controls.SmartGrid.Column cDate;
         private Resco.Controls.SmartGrid.Column cDevName;
         private Resco.Controls.SmartGrid.Column cDevSer;
@@ -54,21 +53,21 @@ namespace Peldetix.Firmware.TR.MeasurementData
 
         #region Ctor
 
-        Peldetix.Firmware.TR.Controls.AdvSmartGrid.DataMemberColumn[] sGDataMembersSort; //Datamembers to be sorted dynamically
+        Peldetix.Controls.AdvSmartGrid.DataMemberColumn[] sGDataMembersSort; //Datamembers to be sorted dynamically
 
         public SelectMeasurement2(Peldetix.DataAdapter.Transformer Transformer, DataRow[] Headers)
         {
             InitializeComponent();
             this.CenterForm();
-            pnlCmdButtons.SetCmdButtons(new Button[] { btnCancel, null, btnDelete, btnSelect }, new string[] { Res.MainRes.MB_btnCancel, null, Res.MainRes.MB_btnDelete, Res.MainRes.MB_btnSelect });
+            CmdButton.SetCmdButtons(pnlCmdButtons, new Button[] { btnCancel, null, btnDelete, btnSelect }, new string[] { Res.MainRes.MB_btnCancel, null, Res.MainRes.MB_btnDelete, Res.MainRes.MB_btnSelect });
             this.CenterForm();
             CurrentTransformer = Transformer;
             _config = Config.GetInstance;
 
-            sGDataMembersSort = new Peldetix.Firmware.TR.Controls.AdvSmartGrid.DataMemberColumn[]{
-                new Peldetix.Firmware.TR.Controls.AdvSmartGrid.DataMemberColumn(cDate),
-                new Peldetix.Firmware.TR.Controls.AdvSmartGrid.DataMemberColumn(cDevName),
-                new Peldetix.Firmware.TR.Controls.AdvSmartGrid.DataMemberColumn(cDevSer)};
+            sGDataMembersSort = new Peldetix.Controls.AdvSmartGrid.DataMemberColumn[]{
+                new Peldetix.Controls.AdvSmartGrid.DataMemberColumn(cDate),
+                new Peldetix.Controls.AdvSmartGrid.DataMemberColumn(cDevName),
+                new Peldetix.Controls.AdvSmartGrid.DataMemberColumn(cDevSer)};
             cDate.HeaderText = Res.MainRes.ColTitle_Date;
             cDevName.HeaderText = Res.MainRes.ColTitle_DevName;
             cDevSer.HeaderText = Res.MainRes.ColTitle_DevSN;
@@ -103,7 +102,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
         {
             this.btnCancel = new System.Windows.Forms.Button();
             this.btnSelect = new System.Windows.Forms.Button();
-            this.sGMeasurements = new Peldetix.Firmware.TR.Controls.AdvSmartGrid();
+            this.sGMeasurements = new Peldetix.Controls.AdvSmartGrid();
             this.cDate = new Resco.Controls.SmartGrid.Column();
             this.cDevName = new Resco.Controls.SmartGrid.Column();
             this.cDevSer = new Resco.Controls.SmartGrid.Column();

@@ -4,7 +4,6 @@ using System.Threading;
 using Peldetix.Library.CE.Controls;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Firmware.TR.Res;
-using Common = Peldetix.Library.CE.Common;
 using Peldetix.DataAdapter;
 
 namespace Peldetix.Firmware.TR.MeasurementData {

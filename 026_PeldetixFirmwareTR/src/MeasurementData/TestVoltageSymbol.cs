@@ -1,4 +1,4 @@
-using Peldetix.DataAdapter.ProfilTypes;
+using static Peldetix.DataAdapter.ProfilTypes;
 namespace Peldetix.Firmware.TR.MeasurementData
 {
     /// <summary>

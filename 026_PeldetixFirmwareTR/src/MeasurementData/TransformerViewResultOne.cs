@@ -1,11 +1,13 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using Peldetix.DataAdapter;
 
 namespace Peldetix.Firmware.TR.MeasurementData
 {
+    // 017 bringt den Namensraum Peldetix.Control; hier ist System.Windows.Forms.Control gemeint
+    using Control = System.Windows.Forms.Control;
     public partial class TransformerViewResultOne : System.Windows.Forms.UserControl
     {
         public Transformer Transformer;

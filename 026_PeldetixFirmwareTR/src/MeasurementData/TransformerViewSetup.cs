@@ -8,6 +8,8 @@ using Peldetix.DataAdapter;
 
 namespace Peldetix.Firmware.TR.MeasurementData
 {
+    // 017 bringt den Namensraum Peldetix.Control; hier ist System.Windows.Forms.Control gemeint
+    using Control = System.Windows.Forms.Control;
     public partial class TransformerViewSetup : UserControl
     {
         Transformer Transformer;

@@ -10,6 +10,8 @@ using Peldetix.Firmware.TR.Res;
 
 namespace Peldetix.Firmware.TR.MeasurementData
 {
+    // 017 bringt den Namensraum Peldetix.Control; hier ist System.Windows.Forms.Control gemeint
+    using Control = System.Windows.Forms.Control;
     /// <summary>
     /// Shows one winding's rated voltage or current. A single-tap winding gets an inline editor; a
     /// winding with several taps gets a button that opens the tap viewer.

@@ -1,5 +1,4 @@
 using Peldetix.Firmware.TR.Controls;
-using Peldetix.Library.CE.Language;
 using System.Windows.Forms;
 using System.ComponentModel;
 

@@ -28,7 +28,7 @@ namespace Peldetix.Firmware.TR.RelaisSetter
         public cRelaisSetter(DataAdapter.Standards std)
         {
             this.InitializeComponent();
-            CmdButton.SetCmdButtons(this.pnlCmdButtons, null, null);
+            CmdButton.SetCmdButtons(this.pnlCmdButtons, (Button[])null, null);
             this.btnCancel.Text = MainRes.MB_btnCancel;
             this.btnSet.Text = MainRes.MB_btnOK;
             this.CenterForm();

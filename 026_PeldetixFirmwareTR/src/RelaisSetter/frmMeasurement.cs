@@ -2,17 +2,14 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.ProfilTypes;
-using Peldetix.DataAdapter.XmlProfilLib;
+using static Peldetix.DataAdapter.ProfilTypes;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Controls;
-using Peldetix.Library.CE.Devices;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.TR;
 using Peldetix.Library.TR.Devices;
-using Peldetix.Library.TR.Status;
-using Peldetix.Library.TR.TRMessage;
-using Peldetix.Firmware.TR.Language;
+using static Peldetix.Library.TR.Status;
+using static Peldetix.Library.TR.TRMessage;
 using Peldetix.Firmware.TR.Res;
 using Peldetix.Firmware.TR.Measurement;
 using System.IO;
@@ -396,8 +393,8 @@ namespace Peldetix.Firmware.TR.RelaisSetter
         {
             switch (d.Kat)
             {
-                case eMessageCat.Msg_UserRequest:
-                case eMessageCat.Msg_Info:
+                case eMessageCat.Warning:
+                case eMessageCat.Info:
                     BeginInvoke(new delTRMessage(UpdateTRMessage), new Object[] { d });
                     break;
             }
@@ -1164,6 +1161,7 @@ namespace Peldetix.Firmware.TR.RelaisSetter
         private System.Windows.Forms.TabPage tpgInfo;
         private System.Windows.Forms.ListBox listBox3;
     }
+#if NOMRATIO_OLD // ältere Kopie; gebaut wird RelaisSetter/NomRatio.cs
     /// <summary>
     /// A nominal ratio and phase angle that measured results are compared against when correcting
     /// gain.
@@ -1181,5 +1179,6 @@ namespace Peldetix.Firmware.TR.RelaisSetter
             return Ratio.ToString();
         }
     }
+#endif
 
 }

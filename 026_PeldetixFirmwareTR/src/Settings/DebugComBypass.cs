@@ -36,7 +36,7 @@ namespace Peldetix.Firmware.TR.Settings
         /// Static because the forwarding threads run static methods; only one bypass can run at a
         /// time.
         /// </summary>
-        static SerialPort PortHost;
+        static System.IO.Ports.SerialPort PortHost;
         static ISerialPort2 PortDev;
 
         /// <summary>

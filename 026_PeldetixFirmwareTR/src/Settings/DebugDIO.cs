@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using Peldetix.Firmware.BaseBoards;
 using Peldetix.Library.CE.Forms;
-using Peldetix.Library.CE.Media;
 
 namespace Peldetix.Firmware.TR.Settings
 {

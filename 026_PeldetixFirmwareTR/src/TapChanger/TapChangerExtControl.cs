@@ -12,7 +12,6 @@ using Peldetix.Library.TR;
 using Peldetix.Firmware.TR.DataAdapters;
 
 using Peldetix.Firmware.TR.Controls;
-using Peldetix.Library.CE.Script;
 
 namespace Peldetix.Firmware.TR.TapChanger
 {

@@ -1,7 +1,6 @@
 namespace Peldetix.Firmware.TR.TapChanger
 {
     using Peldetix.DataAdapter;
-    using Peldetix.Firmware.TR.Properties;
     using Peldetix.Firmware.TR.Res;
     using Peldetix.Library.CE.Forms;
     using System;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Forms;
 
-using mat = Peldetix.Firmware.TR.MAT;
 using resc = Peldetix.Firmware.TR.Res.MainRes;
 using Peldetix.DataAdapter;
 

@@ -5,8 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.TrafoProfilStructureTableAdapters;
-using Peldetix.Library.Form;
 using Peldetix.Firmware;
 using Peldetix.Library.TR.Devices;
 using Peldetix.Library.CE.Controls;
@@ -370,7 +368,7 @@ namespace Peldetix.Firmware.TR.TapChanger
 
        if (e.Cell.Column == this.cBez)
        {
-         txtEditor.Text = Peldetix.Library.CE.Controls.SIP.InputText(
+         txtEditor.Text = Peldetix.Library.CE.Controls.SIPTR.TextInput.Input(
            string.Format(MainRes.TapsView_TapDescription, e.Cell.Data),
            e.Cell.Data.ToString(),
            Peldetix.Library.CE.Controls.SipEnums.eLayout.AlphaNumeric);
@@ -389,7 +387,7 @@ namespace Peldetix.Firmware.TR.TapChanger
              Desc = string.Format("{0} {1} {2} {3} [{4}]", MainRes.TapsView_Taps, tapRow.Bezeichnung, this.Winding.WindingSystem, this.UnitLong, this.UnitShort);
              // Stored values are 1000 times the shown value, so 110000 appears as 110 and input is
              // limited to 0 to 10000 in shown units.
-             txtEditor.Text = Peldetix.Library.CE.Controls.SIP.InputNumeric(Desc,
+             txtEditor.Text = Peldetix.Library.CE.Controls.SIPTR.NumericInput.Input(Desc,
              ((float)e.Cell.Data / 1000).ToString(), 0, 10000);
              BeginInvoke(new delEndEdit(EndEdit));
              return;
@@ -417,7 +415,7 @@ namespace Peldetix.Firmware.TR.TapChanger
              
              }
 
-             txtEditor.Text = Peldetix.Library.CE.Controls.SIP.InputNumeric(Desc,
+             txtEditor.Text = Peldetix.Library.CE.Controls.SIPTR.NumericInput.Input(Desc,
              (ratio / this.FakVRTR).ToString(), 0, 100000);
              BeginInvoke(new delEndEdit(EndEdit));
              return;

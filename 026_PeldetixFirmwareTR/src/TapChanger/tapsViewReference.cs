@@ -5,7 +5,7 @@ using System.Drawing;
 
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Forms;
-using Peldetix.Library.CE.Controls.SipEnums;
+using static Peldetix.Library.CE.Controls.SipEnums;
 using Peldetix.DataAdapter;
 
 namespace Peldetix.Firmware.TR.TapChanger

@@ -6,7 +6,6 @@ using Peldetix.DataAdapter;
 using System.Drawing;
 
 using Peldetix.Firmware.TR.DataAdapters;
-using Peldetix.Library.CE.SmartDevice.UI;
 using Peldetix.Firmware.TR.Controls;
 
 namespace Peldetix.Firmware.TR.TapChanger
@@ -20,8 +19,8 @@ namespace Peldetix.Firmware.TR.TapChanger
     {
 
         private System.ComponentModel.IContainer components;
-        private ArrowButton btnPrev;
-        private ArrowButton btnNext;
+        private Peldetix.Controls.ArrowButton btnPrev;
+        private Peldetix.Controls.ArrowButton btnNext;
         private Label lblPrim;
         private Label lblCenter;
         private Label lblSec;
@@ -563,8 +562,8 @@ namespace Peldetix.Firmware.TR.TapChanger
             this.lblPrim = new System.Windows.Forms.Label();
             this.lblCenter = new System.Windows.Forms.Label();
             this.lblSec = new System.Windows.Forms.Label();
-            this.btnNext = new Peldetix.Firmware.TR.Controls.ArrowButton();
-            this.btnPrev = new Peldetix.Firmware.TR.Controls.ArrowButton();
+            this.btnNext = new Peldetix.Controls.ArrowButton();
+            this.btnPrev = new Peldetix.Controls.ArrowButton();
             ((System.ComponentModel.ISupportInitialize)(this.btnNext)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.btnPrev)).BeginInit();
             this.SuspendLayout();
@@ -598,7 +597,7 @@ namespace Peldetix.Firmware.TR.TapChanger
             // btnNext
             // 
             this.btnNext.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnNext.ArrowDirection = Peldetix.Firmware.TR.Controls.ArrowButton.Directions.Right;
+            this.btnNext.ArrowDirection = Peldetix.Controls.ArrowButton.Directions.Right;
             this.btnNext.AutoTransparent = false;
             this.btnNext.BackColor = System.Drawing.Color.Yellow;
             this.btnNext.BorderColor = System.Drawing.Color.FromArgb(211, 105, 211);
@@ -618,7 +617,7 @@ namespace Peldetix.Firmware.TR.TapChanger
             // 
             // btnPrev
             // 
-            this.btnPrev.ArrowDirection = Peldetix.Firmware.TR.Controls.ArrowButton.Directions.Left;
+            this.btnPrev.ArrowDirection = Peldetix.Controls.ArrowButton.Directions.Left;
             this.btnPrev.AutoTransparent = false;
             this.btnPrev.BackColor = System.Drawing.Color.Yellow;
             this.btnPrev.BorderColor = System.Drawing.Color.FromArgb(211, 105, 211);

@@ -27,6 +27,9 @@ namespace Peldetix.Library.TR
             Mk3 = TRMk3,
             Mk3Rack = TRMk3Rack,
             Rack = TR3Rack,
+            // Board antwortet auf ?vt ohne bekannten Typ (ältere Mark II/III-Boards oder ein
+            // Board nach abgebrochenem Update); H8Updater setzt dann das angefangene Update fort
+            TRMk23 = unkn,
         }
 
         public eTypes Code;

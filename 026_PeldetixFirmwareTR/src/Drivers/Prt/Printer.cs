@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using Peldetix.Library.CE.Drivers;
-using Peldetix.Library.CE.Helpers;
 using Peldetix.Library.CE.Settings;
 using Config = Peldetix.Firmware.TR.Config;
 using Peldetix.DataAdapter;
@@ -246,8 +245,8 @@ namespace Peldetix.Firmware.TR.Drivers.Prt
                     Write("\u001BP1");
                     WriteLine("Diagram Configuration");
                     Write("\u001BP4");
-                    WriteLine("Setup:     ", Vector.CaptionLong);
-                    WriteLine("Tapchanger:", TCSide.ToString());
+                    WriteLine("Setup:     " + Vector.CaptionLong);
+                    WriteLine("Tapchanger:" + TCSide.ToString());
                     WriteLine();
                 }
 

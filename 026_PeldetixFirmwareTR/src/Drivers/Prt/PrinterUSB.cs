@@ -246,7 +246,7 @@ namespace Peldetix.Firmware.TR.Drivers.Prt
         {
             Print_x(0, a);
             Print_x(4, b);
-            LineFeed();
+            LineFeed(1);
 
         }
         private void PrintMeasurementHeader(DataAdapter.TrafoProfilStructure.TRHeaderRow Header)
@@ -268,7 +268,7 @@ namespace Peldetix.Firmware.TR.Drivers.Prt
             VD_Origin_X = 10;
             VD_Origin_Y = (float)PosY + VD_Sz + 0.3f;
             VD_Origin_dX = 2;
-            LineFeed();
+            LineFeed(1);
 
 
 
@@ -283,7 +283,7 @@ namespace Peldetix.Firmware.TR.Drivers.Prt
             PrintLineTab(Res.MainRes.PrtRep_NpStandard, _p.Standard.ToString());
 
 
-            LineFeed();
+            LineFeed(1);
 
             PrintLine(12, true, Res.MainRes.PrtRep_TitMeasurement);
             SetFont(9, false);

@@ -15,9 +15,7 @@ using Peldetix.Firmware.TR.Res;
 using Peldetix.Firmware.TR.Controls;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CE.Controls.ChartControl;
-using Peldetix.Library.CE.Controls.EditControl;
 using Peldetix.Library.CE.Mathematics;
-using Peldetix.Library.CE.Extensions.DataAdapter;
 using Peldetix.Firmware.Drivers.Prt;
 using Peldetix.DataAdapter;
 using DataAdapterKey = Peldetix.Firmware.TR.DataAdapters.DataAdapterKey;
@@ -294,7 +292,7 @@ namespace Peldetix.Firmware.TR.MeasurementData.Chart
 
 				this.InitializeComponent();
 
-				pnlCmdButtons.SetCmdButtons(new Button [] { btnPrint, btnSave, null, null, btnClose }, new string[] { MainRes.MB_btnPrint, MainRes.MB_btnSave, null, null, MainRes.MB_btnCancel });
+				CmdButton.SetCmdButtons(pnlCmdButtons, new Button [] { btnPrint, btnSave, null, null, btnClose }, new string[] { MainRes.MB_btnPrint, MainRes.MB_btnSave, null, null, MainRes.MB_btnCancel });
 
 				tpgDev.Text = MainRes.Printing_ChartTitleDeviation;
 				tpgRatio.Text = MainRes.Printing_ChartTitleRatio;

@@ -2,6 +2,7 @@ using System;
 using Peldetix.Firmware.TR;
 using Peldetix.Firmware.BaseBoards.TR;
 using Peldetix.DataAdapter;
+using static Peldetix.DataAdapter.ProfilTypes;
 using Peldetix.Library.TR;
 using System.Collections;
 
@@ -40,7 +41,7 @@ namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
         {
         }
 
-        protected HostCMD(string Command, string Descprion, Boolean SetRemote, HOption[] Options)
+        protected HostCMD(string Command, string Descprion, Boolean SetRemote, params HOption[] Options)
             : this(new SubCommand(Command, Descprion, Options), SetRemote)
         {
         }
@@ -190,7 +191,7 @@ namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
             public SubCommand(String Command, String Description, HOption Option)
                 : this(Command, Description, new HOption[] { Option }, null) { }
             
-            public SubCommand(String Command, String Description, HOption[] Options)
+            public SubCommand(String Command, String Description, params HOption[] Options)
                 : this(Command, Description, Options, null) { }
 
             public SubCommand(String Command, String Description, HOption[] Options, System.Windows.Forms.Form InvokeForm)

@@ -1,14 +1,13 @@
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using Peldetix.DataAdapter;
 using System.Windows.Forms;
 using Peldetix.Firmware.BaseBoards;
 using Peldetix.Firmware.TR.DataAdapters;
-using Peldetix.Firmware.TR.Options;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.TR;
 using Peldetix.Library.TR.Devices;
-using Peldetix.Library.TR.TRTypes;
+using static Peldetix.Library.TR.TRTypes;
 
 namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
 {

@@ -1,12 +1,11 @@
 using System.Windows.Forms;
 using Peldetix.Device.Driver.Flash;
 using Peldetix.Firmware.BaseBoards;
-using Peldetix.Firmware.TR.Forms.Archive;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.TR;
 using Peldetix.Library.TR.Devices;
-using Peldetix.Library.TR.TRTypes;
+using static Peldetix.Library.TR.TRTypes;
 
 namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
 {

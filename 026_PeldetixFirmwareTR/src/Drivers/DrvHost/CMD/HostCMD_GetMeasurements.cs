@@ -1,11 +1,8 @@
 using System;
 using System.Text;
 using System.Globalization;
-using Peldetix.Firmware.TR.DataAccessLayer;
-using Peldetix.Firmware.TR.TransformerOptic;
-using Peldetix.Firmware.TR.LogicalUnits;
 using Peldetix.Firmware.TR.Drivers.DrvHost.CMD;
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 
 namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
 {

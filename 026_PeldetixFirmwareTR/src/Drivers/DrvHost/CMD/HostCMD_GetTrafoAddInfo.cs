@@ -1,4 +1,4 @@
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using System.Windows.Forms;
 using Peldetix.Firmware.BaseBoards;
 using Peldetix.Library.CE;

@@ -1,4 +1,4 @@
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using Peldetix.DataAdapter;
 using System.Windows.Forms;
 using Peldetix.Device.Driver.Flash;
@@ -8,7 +8,7 @@ using Peldetix.Library.CE;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.TR;
 using Peldetix.Library.TR.Devices;
-using Peldetix.Library.TR.TRTypes;
+using static Peldetix.Library.TR.TRTypes;
 
 namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
 {

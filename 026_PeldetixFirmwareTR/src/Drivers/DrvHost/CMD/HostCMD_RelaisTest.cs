@@ -8,8 +8,8 @@ namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
     {
         internal HostCMD_RelaisTest()
             : base("XRT", "Relais Test", false, 
-                   HOption.Option_Empty_NoParams,
-                   new HOption("N",true)
+                   new HOption[] { HOption.Option_Empty_NoParams,
+                   new HOption("N",true) }
                     , Main.GetInstance())
         {
         }

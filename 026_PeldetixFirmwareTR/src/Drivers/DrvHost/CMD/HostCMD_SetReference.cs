@@ -1,5 +1,5 @@
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using System.Windows.Forms;
 using Peldetix.Device.Driver.Flash;
 using Peldetix.Firmware.BaseBoards;
@@ -9,7 +9,7 @@ using Peldetix.Library.CE;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.TR;
 using Peldetix.Library.TR.Devices;
-using Peldetix.Library.TR.TRTypes;
+using static Peldetix.Library.TR.TRTypes;
 
 namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
 {

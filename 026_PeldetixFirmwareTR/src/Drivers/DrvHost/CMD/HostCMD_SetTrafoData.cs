@@ -1,24 +1,18 @@
 using System;
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using System.Windows.Forms;
 using Peldetix.Device.Driver.Flash;
 using Peldetix.Firmware.BaseBoards;
 using Peldetix.Firmware.TR.DataAdapters;
 using Peldetix.Firmware.TR.FirmwareUpdate;
-using Peldetix.Firmware.TR.Forms;
 using Peldetix.Firmware.TR.LicenseManager;
-using Peldetix.Firmware.TR.Reports;
 using Peldetix.Firmware.TR.Res;
-using Peldetix.Firmware.TR.Sync;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.TR;
 using Peldetix.Library.TR.Devices;
-using Peldetix.Library.TR.Import;
-using Peldetix.Library.TR.LicenseManager;
-using Peldetix.Library.TR.Settings;
-using Peldetix.Library.TR.TRTypes;
+using static Peldetix.Library.TR.TRTypes;
 
 namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
 {

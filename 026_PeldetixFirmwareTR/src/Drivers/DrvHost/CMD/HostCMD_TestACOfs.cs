@@ -1,7 +1,7 @@
 namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
 {
     using System;
-    using Peldetix.DataAdapter.ProfilTypes;
+    using static Peldetix.DataAdapter.ProfilTypes;
 
     internal class HostCMD_TestACOfs : HostCMD
     {

@@ -1,18 +1,16 @@
 using Peldetix.DataAdapter;
-using Peldetix.DataAdapter.TrafoProfilStructure;
+using static Peldetix.DataAdapter.TrafoProfilStructure;
 using System.Windows.Forms;
 using Peldetix.Device.Driver.Flash;
 using Peldetix.Firmware.TR.DataAdapters;
-using Peldetix.Firmware.TR.Drivers.Export;
 using Peldetix.Firmware.TR.Measurement;
-using Peldetix.Firmware.TR.Reports;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Library.CE.Settings;
 using Peldetix.Library.TR;
 using Peldetix.Library.TR.Devices;
-using Peldetix.Library.TR.Printer;
-using Peldetix.Library.TR.TRTypes;
+using static Peldetix.Library.TR.TRTypes;
+using Peldetix.Firmware.TR.Drivers.Export;
 
 namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
 {

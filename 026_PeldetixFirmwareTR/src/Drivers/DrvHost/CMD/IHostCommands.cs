@@ -291,7 +291,7 @@ namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
                 {
                     case "":
                     case "CLR":
-                        int id = m.FlagNewData.TrafoCheckId;
+                        DateTime id = m.FlagNewData.TrafoCheckId;
                         resp = string.Format("{0},{1},{2},{3}",
                             SubCommand.Command,
                             m.FlagNewData.NewData ? 1 : 0,

@@ -16,5 +16,10 @@ namespace Peldetix.Firmware.BaseBoards
         }
         void LoadSIPS();
         void ShutDown();
+        string PathLoader { get; }
+        string PathConfig { get; }
+        string PathMeasurement { get; }
+        string PathArchiveRoot { get; }
+        string PathArchive { get; }
     }
 }

@@ -7,7 +7,6 @@ using Peldetix.Library.CE.Controls.SIPTR;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.BaseBoards;
 
-using Peldetix.Library.CE.Controls.SIP_V100;
 
 
 namespace Peldetix.Firmware.BaseBoards.TR

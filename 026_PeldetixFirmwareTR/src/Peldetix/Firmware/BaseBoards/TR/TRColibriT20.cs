@@ -5,9 +5,8 @@ using System.IO;
 using Peldetix.Firmware.TR.LicenseManager;
 using Peldetix.Library.CE.Controls.SIPTR;
 using System.Windows.Forms;
-using Peldetix.Firmware.TR.LicenseManager.WindowsForms;
-using Peldetix.Firmware.Mark2;
 using Microsoft.Win32;
+using Registry = Microsoft.Win32.Registry;
 
 namespace Peldetix.Firmware.BaseBoards.TR
 {

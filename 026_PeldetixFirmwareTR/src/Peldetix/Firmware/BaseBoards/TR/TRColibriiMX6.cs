@@ -3,12 +3,8 @@ using System.Windows.Forms;
 
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Controls.SIPTR;
-using Peldetix.Library.CE.Enums;
 using Peldetix.Library.CE.Misc;
-using Peldetix.Library.CE.Serial;
-using Peldetix.Library.CE.Exceptions;
 using Peldetix.Library.CE.BaseBoards;
-using Peldetix.Library.CE.Graphics.FormImages;
 using Resco.Controls.SmartGrid;
 using ce = Peldetix.Firmware.TR;
 

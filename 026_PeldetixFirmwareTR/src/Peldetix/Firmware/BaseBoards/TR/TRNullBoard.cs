@@ -3,7 +3,6 @@ using Peldetix.Library.CE;
 using Peldetix.Library.CE.BaseBoards;
 using System.IO;
 using System.Windows.Forms;
-using Peldetix.Firmware.Mark2;
 
 namespace Peldetix.Firmware.BaseBoards.TR
 {

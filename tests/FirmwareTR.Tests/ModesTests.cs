@@ -1,0 +1,170 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ICSharpCode.SharpZipLib.Zip;
+using Peldetix.Firmware.TR;
+using Peldetix.Firmware.TR.FirmwareUpdate;
+using Peldetix.Library.TR;
+using Peldetix.Library.TR.Devices;
+using Xunit;
+
+namespace FirmwareTR.Tests
+{
+    /// <summary>Setup with its service codes, the board firmware check and the firmware update mode (/FU).</summary>
+    public class ModesTests
+    {
+        /// <summary>
+        /// Runs a on the UI thread; meanwhile answer gets each open modal dialog (a timer, as a user would tap).
+        /// Clicks that open further dialogs are posted (BeginInvoke), so the timer goes on answering.
+        /// </summary>
+        static void WithDialogs(Action a, Action<Form> answer)
+        {
+            App.Ui(() =>
+            {
+                Timer t = new Timer { Interval = 300 };
+                t.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                        if (f.Visible && f.Modal) answer(f);
+                };
+                t.Start();
+                try { a(); }
+                finally { t.Stop(); t.Dispose(); }
+            });
+        }
+
+        static void Post(Form f, string handler)
+        {
+            f.BeginInvoke((Action)(() => App.Call(f, handler, f, EventArgs.Empty)));
+        }
+
+        /// <summary>
+        /// Setup (Main.btnSetup): a changed setting is kept with OK and saved to Firmware.cfg; the service mode
+        /// button takes a code on the keypad, service code 2012 sets the CSV separator, an unknown code does nothing.
+        /// </summary>
+        [Fact]
+        public void Setup_SavesSettings_AndServiceCodeSetsCsvSeparator()
+        {
+            Main m = App.Main;
+            Config cfg = Config.GetInstance;
+            bool autoPrint = cfg.AutoPrintResults.Value;
+            string sep = cfg.CSVSep.Value;
+            int step = 0;
+            try
+            {
+                WithDialogs(() => App.Call(m, "btnSetup_Click", m, EventArgs.Empty), f =>
+                {
+                    if (f is Setup && step == 0)
+                    {
+                        step = 1;
+                        ((CheckBox)App.Field(f, "chkAutoPrintResults")).Checked = !autoPrint;
+                        Post(f, "btnServiceMode_Click");
+                    }
+                    else if (f is Peldetix.Library.CE.NumericKeyboard7 && step == 1)
+                    {
+                        step = 2;
+                        f.BeginInvoke((Action)(() =>
+                        {
+                            foreach (string k in new[] { "2", "0", "1", "2", "#" })
+                                f.Controls.OfType<Button>().First(b => b.Text == k).PerformClick();
+                        }));
+                    }
+                    else if (f.GetType().Name == "MessageBoxForm" && step == 2)
+                    {
+                        step = 3;
+                        // the message box keeps its own result: tap its OK button
+                        f.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                    }
+                    else if (f is Setup && step == 3)
+                    {
+                        step = 4;
+                        Post(f, "btnOK_Click");
+                    }
+                });
+                Assert.Equal(4, step);
+                Assert.Equal("\t", cfg.CSVSep.Value);
+                Assert.Equal(!autoPrint, cfg.AutoPrintResults.Value);
+                string saved = File.ReadAllText(Path.Combine(App.SDCard, "Config", "Firmware.cfg"));
+                Assert.Contains("AutoPrintResults=" + !autoPrint, saved, StringComparison.OrdinalIgnoreCase);
+
+                // a code no entry has
+                step = 0;
+                DialogResult r = DialogResult.None;
+                WithDialogs(() => r = new ServiceCode().ShowDialog(), f =>
+                {
+                    if (f is Peldetix.Library.CE.NumericKeyboard7 && step++ == 0)
+                        f.BeginInvoke((Action)(() =>
+                        {
+                            foreach (string k in new[] { "5", "5", "5", "#" })
+                                f.Controls.OfType<Button>().First(b => b.Text == k).PerformClick();
+                        }));
+                });
+                Assert.Equal(DialogResult.No, r);
+            }
+            finally
+            {
+                App.Ui(() => { cfg.CSVSep.Value = sep; cfg.AutoPrintResults.Value = autoPrint; cfg.Save(); });
+            }
+        }
+
+        /// <summary>
+        /// The measuring-board check at start (H8Updater): the newest update file that differs from the board's
+        /// version is picked, the one equal to it is removed; with only the board's own version nothing is flashed.
+        /// </summary>
+        [Fact]
+        public void H8Updater_PicksNewerBoardFirmware_SkipsTheRunningOne()
+        {
+            App.Main.ToString();
+            string dir = Path.Combine(App.SDCard, "UPDATE");
+            Directory.CreateDirectory(dir);
+            foreach (string f in Directory.GetFiles(dir, "*.a20*")) File.Delete(f);
+            string same = Path.Combine(dir, "80045-1.00.a20"), newer = Path.Combine(dir, "80045-1.20.a20");
+            File.WriteAllText(same, "S0");
+            File.WriteAllText(newer, "S0");
+
+            string picked = new H8Updater("COM99", new TRMark3()).GetNewestA20(1.00f);
+            Assert.EndsWith("80045-1.20.a20", picked);
+            Assert.False(File.Exists(same));
+
+            // the board runs 1.20 already: the file goes, no loader is started (no port opened)
+            H8Updater.Update("COM99", new TRMark3(), TRTypes.eTypes.TRMk3, 1.20f);
+            Assert.Empty(Directory.GetFiles(dir, "*.a20*"));
+        }
+
+        /// <summary>
+        /// Command line "/fu": the update zip on the USB key is offered, and the chosen one is unpacked into the
+        /// update folder for the loader.
+        /// </summary>
+        [Fact]
+        public void CommandLineFU_UnpacksTheUpdateFromTheUsbKey()
+        {
+            App.Main.ToString();
+            string zip = Path.Combine(App.UsbKey, "Peldetix.Firmware.TR.Update.4.0.0.0.zip");
+            using (ZipOutputStream z = new ZipOutputStream(File.Create(zip)))
+            {
+                z.PutNextEntry(new ZipEntry("Peldetix.Firmware.TR.exe"));
+                byte[] b = System.Text.Encoding.ASCII.GetBytes("new firmware");
+                z.Write(b, 0, b.Length);
+            }
+            MethodInfo entry = typeof(Main).Assembly.GetType("Peldetix.Firmware.TR.Startup").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic);
+            try
+            {
+                WithDialogs(() => entry.Invoke(null, new object[] { new[] { "/fu" } }), f =>
+                {
+                    if (f is Peldetix.Library.CE.FirmwareUpdate.FirmwareUpdateSelector)
+                    {
+                        ((ListBox)App.Field(f, "lstVersion")).SelectedIndex = 0;
+                        f.DialogResult = DialogResult.OK;
+                    }
+                });
+                Assert.Equal("new firmware", File.ReadAllText(Path.Combine(App.SDCard, "UPDATE", "Peldetix.Firmware.TR.exe")));
+            }
+            finally
+            {
+                File.Delete(zip);
+            }
+        }
+    }
+}
