@@ -11,6 +11,7 @@ using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
+using Peldetix.Stubs.FlashBoardDevice;
 
 namespace Peldetix.Stubs.BootLoaderDevice
 {

@@ -593,6 +593,8 @@ namespace Resco.Controls.SmartGrid
             {
                 if (row != null && col != null && string.IsNullOrEmpty(col.DataMember) && row.Data is IList)
                     cell.Data = row[colIndex];
+                else if (col != null && string.IsNullOrEmpty(col.DataMember))
+                    cell.Data = null; // unbound column: text and image come from CustomizeCell
                 else
                     cell.Data = row == null || col == null ? null : GetValue(row.Data, col.DataMember);
                 Style st = col == null ? null : Styles[col.Style];

@@ -6,7 +6,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Text;
-using Peldetix.Stubs.BootLoaderDevice;
+using Peldetix.Stubs.FlashBoardDevice;
 
 namespace Peldetix.Stubs.TR1Device
 {

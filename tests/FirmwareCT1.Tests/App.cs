@@ -6,6 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Peldetix.Firmware;
 using Peldetix.Firmware.CT1;
+using Peldetix.Stubs.FlashBoardDevice;
 using Xunit;
 
 // The firmware keeps one main form, one config and one device control per process: the tests run one after another.
@@ -69,6 +70,8 @@ namespace FirmwareCT1.Tests
             Board = new BoardLine("COM2");
             HostLine = new Pty("COM1");
             PrinterLine = new Pty("COM3");
+            HostLine.Listen();
+            PrinterLine.Listen();
 
             ManualResetEvent loaded = new ManualResetEvent(false);
             Thread ui = new Thread(() =>

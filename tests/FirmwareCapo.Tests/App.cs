@@ -5,6 +5,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Peldetix.Firmware;
 using Peldetix.Firmware.Capo;
+using Peldetix.Stubs.FlashBoardDevice;
 using Xunit;
 
 // The firmware keeps one main form, one config and one device control per process: the tests run one after another.
@@ -70,10 +71,10 @@ namespace FirmwareCapo.Tests
             // The board (CTDNullBoard) has no ports; the host link and the printer get theirs from the config,
             // as Config.OnLoad hands them on from the board.
             Config cfg = Config.GetInstance;
-            HostLine = new Pty();
-            PrinterLine = new Pty();
-            Pty.Link("COM" + HostCom, HostLine.SlavePath);
-            Pty.Link("COM" + PrinterCom, PrinterLine.SlavePath);
+            HostLine = new Pty("COM" + HostCom);
+            PrinterLine = new Pty("COM" + PrinterCom);
+            HostLine.Listen();
+            PrinterLine.Listen();
             cfg.ComPortPC = HostCom;
             cfg.ComPortPrinter = PrinterCom;
 

@@ -20,9 +20,12 @@ namespace FirmwareCapo.Tests
         /// <summary>Start as the operator presses it, then waits for the end of the measurement.</summary>
         internal static void Measure(Main m)
         {
+            int stored = DataAdapterMeasurement.GetInstance.GetCAPOResults().Length;
             App.Ui(() => App.Call(m, "btnStart_Click", m, EventArgs.Empty));
             Assert.True(App.WaitFor(() => m.DC.ActState.isWorking(), 5000), "did not start");
             Assert.True(App.WaitFor(() => !m.DC.ActState.isWorking(), 60000), "did not end");
+            // das Ergebnis wird nach dem Ende der Messung gespeichert
+            Assert.True(App.WaitFor(() => DataAdapterMeasurement.GetInstance.GetCAPOResults().Length > stored, 10000), "not stored");
             App.Ui(() => 0);
         }
 

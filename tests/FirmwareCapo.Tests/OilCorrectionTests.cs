@@ -30,8 +30,9 @@ namespace FirmwareCapo.Tests
             uctlSetupOilCorrTap page = App.Ui(() => new uctlSetupOilCorrTap());
             try
             {
-                // as the operator's tap does (a tap changes CheckState)
-                App.Ui(() => { ((CheckBox)App.Field(page, "ckbOilCOn")).CheckState = CheckState.Checked; results.ActTemp = 25f; });
+                // as the operator's tap does (a tap changes CheckState); der Sekundentakt des Temperaturfühlers
+                // (ohne Fühler hier) darf die eingegebene Temperatur nicht überschreiben
+                App.Ui(() => { ((CheckBox)App.Field(page, "ckbOilCOn")).CheckState = CheckState.Checked; ((Timer)App.Field(results, "Tmr1s")).Enabled = false; results.ActTemp = 25f; });
                 Assert.Equal("Mineral", m.DC.OilCorrTab.Caption);
                 Assert.True(cfg.OilCorrectionActive.Value);
                 Assert.Equal("Mineral", cfg.OilCorrectionTableName.Value);
@@ -44,7 +45,7 @@ namespace FirmwareCapo.Tests
             }
             finally
             {
-                App.Ui(() => { ((CheckBox)App.Field(page, "ckbOilCOn")).CheckState = CheckState.Unchecked; results.ActTemp = float.NaN; page.Dispose(); });
+                App.Ui(() => { ((CheckBox)App.Field(page, "ckbOilCOn")).CheckState = CheckState.Unchecked; results.ActTemp = float.NaN; ((Timer)App.Field(results, "Tmr1s")).Enabled = true; page.Dispose(); });
             }
             Assert.Null(m.DC.OilCorrTab);
             Assert.False(cfg.OilCorrectionActive.Value);

@@ -146,5 +146,41 @@ namespace FirmwareTR.Tests
             Assert.NotNull(names);
             Assert.Contains("ListTrafo", names);
         }
+
+        /// <summary>
+        /// The transformer button (Main.btnTransformer -> TransformerView): a nameplate value typed on the keyboard
+        /// is kept with OK in the profile and in its file.
+        /// </summary>
+        [Fact]
+        public void TransformerView_EditedNameplateIsKeptInTheProfile()
+        {
+            Main m = App.Main;
+            NewYnd(m, "EditTrafo", 1);
+            int step = 0;
+            ModesTests.WithDialogs(() => App.Call(m, "btnTransformer_Click", m, EventArgs.Empty), f =>
+            {
+                if (f is Peldetix.Firmware.TR.Measurement.TransformerView && step == 0)
+                {
+                    step = 1;
+                    object sn = App.Field(App.Field(f, "_cAddInfo"), "txtSN");
+                    f.BeginInvoke((Action)(() => App.Call(sn, "OnClick", EventArgs.Empty)));
+                }
+                else if (f is Peldetix.Library.CE.Controls.SIPTR.TextInput && step == 1)
+                {
+                    step = 2;
+                    ((System.Windows.Forms.TextBox)App.Field(f, "textBox1")).Text = "SN-4711";
+                    f.DialogResult = System.Windows.Forms.DialogResult.OK;
+                }
+                else if (f is Peldetix.Firmware.TR.Measurement.TransformerView && step == 2)
+                {
+                    step = 3;
+                    ModesTests.Post(f, "btnOK_Click");
+                }
+            });
+            Assert.Equal(3, step);
+            Assert.Equal("SN-4711", DataAdapterMeasurement.GetInstance.Profil.AddInfoTrafoSN);
+            Assert.False(DataAdapterMeasurement.GetInstance.ChangedProfil());
+            Assert.Contains("SN-4711", File.ReadAllText(Path.Combine(App.SDCard, "MEASUREMENT", "Profil.xml")));
+        }
     }
 }

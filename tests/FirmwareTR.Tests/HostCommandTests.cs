@@ -3,6 +3,7 @@ using System.Linq;
 using Peldetix.DataAdapter;
 using Peldetix.Firmware.TR;
 using Peldetix.Firmware.TR.Drivers.DrvHost;
+using Peldetix.Stubs.FlashBoardDevice;
 using Xunit;
 
 namespace FirmwareTR.Tests
@@ -89,6 +90,7 @@ namespace FirmwareTR.Tests
         public void SerialHostLink_MeasuresAndReportsResults()
         {
             Main m = App.Main;
+            ArchiveTests.NewYnd(m, "HostTrafo", 1);
             Pty pc = App.HostLine;
             pc.Clear();
             pc.WriteLine("GS");

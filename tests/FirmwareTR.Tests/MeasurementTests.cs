@@ -82,6 +82,7 @@ namespace FirmwareTR.Tests
         public void GoABC_MeasuresAllPhases()
         {
             Main m = App.Main;
+            ArchiveTests.NewYnd(m, "GoTrafo", 1);
             App.Ui(() => { App.Call(m, "SelectMeasurement"); m.Start(Main.eStart.GoABC, 'A'); });
             WaitReady(m);
             TrafoProfilStructure.TRResultsRow[] res = App.Ui(() => m.CurrentResults);

@@ -8,6 +8,7 @@ using Peldetix.Firmware.TR;
 using Peldetix.Firmware.TR.FirmwareUpdate;
 using Peldetix.Library.TR;
 using Peldetix.Library.TR.Devices;
+using Peldetix.Library.TR.DeviceControl;
 using Xunit;
 
 namespace FirmwareTR.Tests
@@ -19,7 +20,7 @@ namespace FirmwareTR.Tests
         /// Runs a on the UI thread; meanwhile answer gets each open modal dialog (a timer, as a user would tap).
         /// Clicks that open further dialogs are posted (BeginInvoke), so the timer goes on answering.
         /// </summary>
-        static void WithDialogs(Action a, Action<Form> answer)
+        internal static void WithDialogs(Action a, Action<Form> answer)
         {
             App.Ui(() =>
             {
@@ -35,7 +36,7 @@ namespace FirmwareTR.Tests
             });
         }
 
-        static void Post(Form f, string handler)
+        internal static void Post(Form f, string handler)
         {
             f.BeginInvoke((Action)(() => App.Call(f, handler, f, EventArgs.Empty)));
         }
@@ -164,6 +165,130 @@ namespace FirmwareTR.Tests
             finally
             {
                 File.Delete(zip);
+            }
+        }
+
+        static void Keys(Form f, string code)
+        {
+            f.BeginInvoke((Action)(() =>
+            {
+                foreach (char k in code)
+                    f.Controls.OfType<Button>().First(b => b.Text == k.ToString()).PerformClick();
+            }));
+        }
+
+        /// <summary>
+        /// Service login 131199 opens the DebugMonitor: it shows the system info (program path, files with their
+        /// versions); the simulated device chosen in its Config menu is saved to Firmware.cfg when it closes.
+        /// </summary>
+        [Fact]
+        public void ServiceLogin_DebugMonitorShowsSystemInfo_AndSavesTheSimulatedDevice()
+        {
+            Main m = App.Main;
+            Config cfg = Config.GetInstance;
+            TRTypes.eTypes before = cfg.SimulationDevice;
+            string info = null;
+            int step = 0;
+            try
+            {
+                WithDialogs(() => new ServiceCode().ShowDialog(), f =>
+                {
+                    if (f is Peldetix.Library.CE.NumericKeyboard7 && step == 0)
+                    {
+                        step = 1;
+                        Keys(f, "131199#");
+                    }
+                    else if (f is DebugMonitor && step == 1)
+                    {
+                        step = 2;
+                        info = ((TextBox)App.Field(f, "txtInfo")).Text;
+                        f.BeginInvoke((Action)(() =>
+                        {
+                            App.Call(f, "mnuConfigSimDevTR3_Click", f, EventArgs.Empty);
+                            f.Close();
+                        }));
+                    }
+                });
+                Assert.Equal(2, step);
+                Assert.Contains("Application Path:", info);
+                Assert.Contains("Peldetix.Firmware.TR.exe (", info);
+                // the first start's simulated device is a TR Mark III rack: the rack mark stays with the TR3
+                Assert.Equal(TRTypes.eTypes.TR3Rack, cfg.SimulationDevice);
+                Assert.True(cfg.Simulation.Value);
+                string saved = File.ReadAllText(Path.Combine(App.SDCard, "Config", "Firmware.cfg"));
+                Assert.Contains("SimulationDevice=" + (int)TRTypes.eTypes.TR3Rack, saved);
+            }
+            finally
+            {
+                App.Ui(() => { cfg.SimulationDevice = before; cfg.Save(); });
+            }
+        }
+
+        /// <summary>
+        /// The relay tester (F-mode, RelaisSetter) on a TR board: the relay combination chosen in the relay setter
+        /// is set on the board (XS with the H and X relay codes) when Go measures, and the ratio is shown.
+        /// </summary>
+        [Fact]
+        public void RelaisSetter_SetsTheChosenRelaysOnTheBoard_AndShowsTheRatio()
+        {
+            Main m = App.Main;
+            TRBoardStandIn board = new TRBoardStandIn { Ratio = 12.5f };
+            DeviceControl_Dev_Init init = new DeviceControl_Dev_Init("TRBOARD_STANDIN");
+            init.Drv.SerPort = board;
+            DeviceControlDev dc = DeviceControlDev.GetInstance();
+            dc.Initialize(init);
+            dc.Initialize2();
+            try
+            {
+                Assert.True(App.WaitFor(() => dc.cActState.Minor == Status.eMinorState.Ready && dc.boolReadSysInfo == ExecState.Finished_Ok, 20000), "board ready");
+                int step = 0;
+                string ratio = null, relais = null;
+                bool goEnabled = false;
+                WithDialogs(() => new Peldetix.Firmware.TR.RelaisSetter.Measure(false, dc).ShowDialog(), f =>
+                {
+                    if (f is Peldetix.Firmware.TR.RelaisSetter.cRelaisSetter && step == 0)
+                    {
+                        step = 1;
+                        // H1 stays '1', H2 from '-' to '1', H0 stays '0'
+                        Control panelH = (Control)App.Field(f, "relaisPanelH");
+                        ((Button[])App.Field(panelH, "btnH"))[1].PerformClick();
+                        ((Button)App.Field(f, "btnSet")).PerformClick();
+                    }
+                    else if (f is Peldetix.Firmware.TR.RelaisSetter.Measure && step == 1)
+                    {
+                        step = 2;
+                        relais = ((Label)App.Field(f, "lblMeasurement")).Text;
+                        goEnabled = ((Button)App.Field(f, "btnStart")).Enabled;
+                        Post(f, "btnStart_Click");
+                    }
+                    else if (f is Peldetix.Library.CE.Forms.MessageBox2 && step < 3)
+                    {
+                        // a board message shown by the main form (the stand-in's calibration warning): OK
+                        f.DialogResult = DialogResult.OK;
+                    }
+                    else if (f is Peldetix.Firmware.TR.RelaisSetter.Measure && step == 2 && board.Commands.Contains("XO1"))
+                    {
+                        string t = ((Label)App.Field(f, "lblTurnRatioVal")).Text;
+                        if (t == "-") return;
+                        step = 3;
+                        ratio = t;
+                        Post(f, "btnClose_Click");
+                    }
+                    else if (f.GetType().Name == "MessageBoxForm" && step == 3)
+                    {
+                        step = 4;
+                        f.Controls.OfType<Button>().First(b => b.Text == "Yes").PerformClick();
+                    }
+                });
+                Assert.Equal(4, step);
+                Assert.True(goEnabled);
+                Assert.StartsWith("Relais:", relais);
+                Assert.Contains("XS11-0100", board.Commands);
+                Assert.Contains("12.5", ratio);
+            }
+            finally
+            {
+                DeviceControlDev.ClearInstance();
             }
         }
     }

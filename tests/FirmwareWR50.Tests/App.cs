@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Peldetix.Firmware.WR50;
 using Peldetix.Firmware.WR50.DevControl;
+using Peldetix.Stubs.FlashBoardDevice;
 using Xunit;
 
 // The firmware keeps one main form, one config and one device control per process: the tests run one after another.
@@ -101,10 +102,10 @@ namespace FirmwareWR50.Tests
             // The board (WRNullBoard) has no ports; the PC link and the printer get theirs in the config, where
             // Config.OnLoad puts the board's.
             Config cfg = Config.GetInstance;
-            HostLine = new Pty();
-            PrinterLine = new Pty();
-            Pty.Link("COM" + HostCom, HostLine.SlavePath);
-            Pty.Link("COM" + PrinterCom, PrinterLine.SlavePath);
+            HostLine = new Pty("COM" + HostCom);
+            PrinterLine = new Pty("COM" + PrinterCom);
+            HostLine.Listen();
+            PrinterLine.Listen();
             Chain = new WrMuxChainStandIn(PrinterLine);
             cfg.ComPortPC = HostCom;
             cfg.ComPortPrinter = PrinterCom;

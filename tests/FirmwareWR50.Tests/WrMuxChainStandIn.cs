@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using Peldetix.Stubs.FlashBoardDevice;
 
 namespace FirmwareWR50.Tests
 {

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Peldetix.FlashLoader;
 using Peldetix.FlashLoader.My;
 using Peldetix.Stubs.BootLoaderDevice;
+using Peldetix.Stubs.FlashBoardDevice;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]

@@ -1,7 +1,6 @@
 using System;
-using System.Runtime.InteropServices;
 using System.Threading;
-using Peldetix.Stubs.BootLoaderDevice;
+using Peldetix.Stubs.FlashBoardDevice;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -12,18 +11,14 @@ using Xunit;
 /// </summary>
 sealed class PtyPort : IDisposable
 {
-    [DllImport("libc", SetLastError = true)] static extern int symlink(string target, string link);
-    [DllImport("libc", SetLastError = true)] static extern int unlink(string path);
-
     static int counter;
-    readonly Pty pty = new Pty();
+    readonly Pty pty;
     readonly Thread loop;
 
     public PtyPort(Action<Pty> run)
     {
         PortName = "com" + Environment.TickCount % 10000 + Interlocked.Increment(ref counter);
-        unlink(PortName);
-        symlink(pty.SlavePath, PortName);
+        pty = new Pty(PortName);
         loop = new Thread(() => run(pty)) { IsBackground = true };
         loop.Start();
     }
@@ -34,6 +29,5 @@ sealed class PtyPort : IDisposable
     {
         pty.Dispose();
         loop.Join(2000);
-        unlink(PortName);
     }
 }

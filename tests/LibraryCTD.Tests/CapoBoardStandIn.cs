@@ -280,7 +280,7 @@ public class CapoBoardStandIn
         [System.Runtime.InteropServices.DllImport("libc")] static extern int tcgetattr(int fd, byte[] termios);
         [System.Runtime.InteropServices.DllImport("libc")] static extern int tcsetattr(int fd, int action, byte[] termios);
 
-        readonly Peldetix.Stubs.BootLoaderDevice.Pty pty = new Peldetix.Stubs.BootLoaderDevice.Pty();
+        readonly Peldetix.Stubs.FlashBoardDevice.Pty pty = new Peldetix.Stubs.FlashBoardDevice.Pty();
         readonly Thread thread;
         volatile bool run = true;
         public string PortName { get { return pty.SlavePath; } }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Peldetix.Stubs.BootLoaderDevice;
+using Peldetix.Stubs.FlashBoardDevice;
 using TRMark2Device = Peldetix.Stubs.TRMark2Device;
 
 /// <summary>

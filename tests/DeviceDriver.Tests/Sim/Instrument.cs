@@ -5,6 +5,7 @@ using System.Text;
 using System.Threading;
 using LibUsbDotNet.LibUsb;
 using LibUsbDotNet;
+using Peldetix.Stubs.FlashBoardDevice;
 
 namespace DeviceDriver.Tests.Sim
 {
@@ -49,7 +50,7 @@ namespace DeviceDriver.Tests.Sim
         {
             pty = new Pty();
             Start(pty);
-            return pty.SlaveName;
+            return pty.SlavePath;
         }
 
         /// <summary>
