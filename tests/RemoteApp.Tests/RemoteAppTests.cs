@@ -94,6 +94,25 @@ public sealed class RemoteAppTests : IDisposable
     }
 
     [Fact]
+    public void ConnectRefusesAFirmwareBelowTheRequiredVersion()
+    {
+        Field<BarButtonItem>("btnDisconnect").PerformClick();
+        instrument.Device.Firmware = "2.41";
+
+        // Mono's message box draws its text: it is read from the box's own field.
+        string message = null;
+        using (ModalWindows windows = new ModalWindows(f => { message = Ui.Field<string>(f, "msgbox_text"); return DialogResult.OK; }))
+        {
+            Field<BarButtonItem>("btnConnect").PerformClick();
+            Assert.StartsWith("Firmware version:", windows.Texts.Single());
+        }
+        Assert.Equal("Firmware version 2.41 is not supported; at least version 2.42 is needed.", message);
+        Assert.True(Field<BarButtonItem>("btnConnect").Enabled);
+        Assert.False(Field<BarButtonItem>("btnDisconnect").Enabled);
+        Assert.False(Field<BarButtonItem>("mnuDeviceSync").Enabled);
+    }
+
+    [Fact]
     public void NewProfileAddsTheTransformerWithACheckAndAMeasurement()
     {
         Transformer t = NewProfile("T1");
