@@ -1,81 +1,14 @@
 using System;
 using System.IO;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using CE_Serial_Interface;
+using Peldetix.Stubs.FlashBoardDevice;
 using Xunit;
 
 namespace CESerialInterface.Tests
 {
-    /// <summary>Pseudo-Terminal: Master beim Test, Slave als "COMn" in CE_DEVDIR.</summary>
-    internal sealed class Pty : IDisposable
-    {
-        [DllImport("libc", SetLastError = true)] static extern int posix_openpt(int flags);
-        [DllImport("libc", SetLastError = true)] static extern int grantpt(int fd);
-        [DllImport("libc", SetLastError = true)] static extern int unlockpt(int fd);
-        [DllImport("libc", SetLastError = true)] static extern IntPtr ptsname(int fd);
-        [DllImport("libc", SetLastError = true)] static extern int open(string path, int flags);
-        [DllImport("libc", SetLastError = true)] static extern int close(int fd);
-        [DllImport("libc", SetLastError = true)] static extern IntPtr read(int fd, byte[] buf, IntPtr count);
-        [DllImport("libc", SetLastError = true)] static extern IntPtr write(int fd, byte[] buf, IntPtr count);
-        [DllImport("libc", SetLastError = true)] static extern int poll(byte[] fds, uint nfds, int timeout);
-        [DllImport("libc", SetLastError = true)] static extern int tcgetattr(int fd, byte[] termios);
-        [DllImport("libc", SetLastError = true)] static extern int tcsetattr(int fd, int act, byte[] termios);
-        [DllImport("libc")] static extern void cfmakeraw(byte[] termios);
-        [DllImport("libc", SetLastError = true)] static extern int symlink(string target, string link);
-
-        private readonly int _master, _keep;
-
-        public Pty(string dir, string name)
-        {
-            _master = posix_openpt(2 | 0x100);
-            grantpt(_master);
-            unlockpt(_master);
-            string slave = Marshal.PtrToStringAnsi(ptsname(_master));
-            _keep = open(slave, 2 | 0x100);
-            byte[] t = new byte[128];
-            tcgetattr(_keep, t);
-            cfmakeraw(t);
-            tcsetattr(_keep, 0, t);
-            symlink(slave, Path.Combine(dir, name));
-        }
-
-        public void Write(string s)
-        {
-            byte[] b = new byte[s.Length];
-            for (int i = 0; i < s.Length; i++) b[i] = (byte)s[i];
-            write(_master, b, (IntPtr)b.Length);
-        }
-
-        public string Read(int timeoutMs, string until)
-        {
-            var sb = new System.Text.StringBuilder();
-            int end = Environment.TickCount + timeoutMs;
-            byte[] buf = new byte[256];
-            while (Environment.TickCount - end < 0 && !sb.ToString().EndsWith(until))
-            {
-                byte[] pfd = new byte[8];
-                BitConverter.GetBytes(_master).CopyTo(pfd, 0);
-                BitConverter.GetBytes((short)1).CopyTo(pfd, 4);
-                Application.DoEvents();
-                if (poll(pfd, 1, 20) > 0)
-                {
-                    int n = (int)read(_master, buf, (IntPtr)buf.Length);
-                    for (int i = 0; i < n; i++) sb.Append((char)buf[i]);
-                }
-            }
-            return sb.ToString();
-        }
-
-        public void Dispose()
-        {
-            close(_keep);
-            close(_master);
-        }
-    }
-
     public class BridgeTests
     {
         private static object Field(object o, string name)
@@ -102,9 +35,11 @@ namespace CESerialInterface.Tests
             Directory.CreateDirectory(dir);
             Environment.SetEnvironmentVariable("CE_DEVDIR", dir);
             File.WriteAllBytes(Path.Combine(dir, "DIO1"), new byte[3]);
-            using (var wr50 = new Pty(dir, "COM1"))
-            using (var host = new Pty(dir, "COM3"))
+            using (var wr50 = new Pty(Path.Combine(dir, "COM1")))
+            using (var host = new Pty(Path.Combine(dir, "COM3")))
             {
+                wr50.Listen();
+                host.Listen();
                 var form = new Form1();
                 try
                 {
@@ -114,10 +49,10 @@ namespace CESerialInterface.Tests
                     Assert.True(((MenuItem)Field(form, "menuV1_HW")).Checked);
                     Click(form, "menuItem8_Click", "menuItem8");   // Debug > Log
 
-                    host.Write("HELLO WR50\r");
-                    Assert.Equal("HELLO WR50\r", wr50.Read(3000, "\r"));
-                    wr50.Write("ANSWER 42\r");
-                    Assert.Equal("ANSWER 42\r", host.Read(3000, "\r"));
+                    host.WriteLine("HELLO WR50");
+                    Assert.True(SpinWait.SpinUntil(() => wr50.Received == "HELLO WR50\r", 3000), wr50.Received);
+                    wr50.WriteLine("ANSWER 42");
+                    Assert.True(SpinWait.SpinUntil(() => host.Received == "ANSWER 42\r", 3000), host.Received);
 
                     var list = (ListBox)Field(form, "listBox1");
                     bool logged = false;

@@ -3,6 +3,7 @@ using System.IO;
 using System.Threading;
 using Peldetix.Library.CE.SerialPort;
 using Peldetix.Library.CE.SerialPort.WR;
+using Peldetix.Stubs.FlashBoardDevice;
 using Xunit;
 using CESerialPort = Peldetix.Library.CE.SerialPort.SerialPort;
 using WRSerialPort = Peldetix.Library.CE.SerialPort.WR.SerialPort;
@@ -39,30 +40,29 @@ namespace LibraryCE.Tests
         [Fact]
         public void Providers_ExchangeLines()
         {
-            using (var pty = new Pty())
+            using (var pty = new Pty("COM7"))
             {
-                pty.Link(_dir.Path, "COM7");
+                pty.Listen();
                 var port = new CESerialPort(new SerialPortNativeProvider());
                 Assert.True(port.Open(7, 19200));
                 port.Write("?V\r");
-                Assert.Equal("?V\r", pty.Read(2000, "\r"));
-                pty.Write("WR50 V3.1\r");
+                Assert.True(SpinWait.SpinUntil(() => pty.Received == "?V\r", 2000), pty.Received);
+                pty.WriteLine("WR50 V3.1");
                 Assert.Equal("WR50 V3.1\r", port.ReadLineCR(2000));
-                pty.Write("\u00e9\u00ff\r");
+                pty.Write(new byte[] { 0xE9, 0xFF, 0x0D });
                 Assert.Equal("\u00e9\u00ff\r", port.ReadLineCR(2000));
                 Assert.Equal(string.Empty, port.ReadLineCR(100));
                 port.Close();
             }
 
-            using (var pty = new Pty())
+            using (var pty = new Pty("COM5"))
             {
-                pty.Link(_dir.Path, "COM5");
                 var prov = new SerialPortMessageProvider();
                 int messages = 0;
                 prov.NewData += delegate { Interlocked.Increment(ref messages); };
                 var port = new CESerialPort(prov);
                 Assert.True(port.Open(5));
-                pty.Write("M1\rM2\r");
+                pty.WriteLine("M1\rM2");
                 Assert.Equal("M1\r", port.ReadLineCR(2000));
                 Assert.Equal("M2\r", port.ReadLineCR(2000));
                 // NewData folgt der Nachricht in der Warteschlange nach
@@ -71,14 +71,14 @@ namespace LibraryCE.Tests
                 port.Close();
             }
 
-            using (var pty = new Pty())
+            using (var pty = new Pty("COM8"))
             {
-                pty.Link(_dir.Path, "COM8");
+                pty.Listen();
                 var port = new WRSerialPort(new SerialPortOptimizedProvider());
                 Assert.True(port.Open(8, 9600));
                 port.Write("PING\r");
-                Assert.Equal("PING\r", pty.Read(2000, "\r"));
-                pty.Write("PONG\r");
+                Assert.True(SpinWait.SpinUntil(() => pty.Received == "PING\r", 2000), pty.Received);
+                pty.WriteLine("PONG");
                 Assert.Equal("PONG\r", port.ReadLineCR(2000));
                 port.Close();
             }
@@ -96,29 +96,23 @@ namespace LibraryCE.Tests
         [Fact]
         public void WrMux_FindsTheChain()
         {
-            using (var pty = new Pty())
+            using (var pty = new Pty("COM9"))
             {
-                var p = new System.IO.Ports.SerialPort(pty.Link(_dir.Path, "COM9"));
+                var p = new System.IO.Ports.SerialPort(_dir["COM9"]);
                 SerialPortWRMUXProvider.eWRMUXMode mode = SerialPortWRMUXProvider.eWRMUXMode.none;
                 string chain = null;
                 var found = new ManualResetEvent(false);
-                var stop = false;
                 var mux = new SerialPortWRMUXProvider(p);
                 mux.OnWrMuxChainChangeEvent += (m, c) => { mode = m; chain = c; if (c == "A") found.Set(); };
                 string seen = "";
-                var device = new Thread(() =>
+                pty.BytesReceived += d =>
                 {
-                    while (!stop)
-                    {
-                        string rx = pty.Read(100);
-                        if (rx.Length == 0) continue;
-                        seen += rx;
-                        if (rx.Contains("\u001bV\u00fa"))
-                            pty.Write(new byte[] { 0xF0 });
-                    }
-                });
-                device.IsBackground = true;
-                device.Start();
+                    string rx = new string(Array.ConvertAll(d, c => (char)c));
+                    seen += rx;
+                    if (rx.Contains("\u001bV\u00fa"))
+                        pty.Write(new byte[] { 0xF0 });
+                };
+                pty.Listen();
                 try
                 {
                     // Der Spooler wartet 12 s, bevor er den Port anfasst.
@@ -131,10 +125,8 @@ namespace LibraryCE.Tests
                 }
                 finally
                 {
-                    stop = true;
                     mux.HoldSpoolerThread();
                     p.Close();
-                    device.Join(2000);
                 }
             }
         }

@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Peldetix.Library.CE.BaseBoards;
@@ -13,103 +11,6 @@ using Peldetix.Library.CE.Settings;
 
 namespace LibraryCE.Tests
 {
-    /// <summary>
-    /// Ein Pseudo-Terminal: Master bleibt beim Test (das Gegenstück, z. B. ein Gerät), der Slave
-    /// (/dev/pts/N) wird von der geprüften Klasse geöffnet, meist über einen Link "COMn" im
-    /// Arbeitsordner bzw. in CE_DEVDIR. Der Slave ist roh geschaltet (kein Echo, keine Zeilen).
-    /// </summary>
-    public sealed class Pty : IDisposable
-    {
-        [DllImport("libc", SetLastError = true)] static extern int posix_openpt(int flags);
-        [DllImport("libc", SetLastError = true)] static extern int grantpt(int fd);
-        [DllImport("libc", SetLastError = true)] static extern int unlockpt(int fd);
-        [DllImport("libc", SetLastError = true)] static extern IntPtr ptsname(int fd);
-        [DllImport("libc", SetLastError = true)] static extern int open(string path, int flags);
-        [DllImport("libc", SetLastError = true)] static extern int close(int fd);
-        [DllImport("libc", SetLastError = true)] static extern IntPtr read(int fd, byte[] buf, IntPtr count);
-        [DllImport("libc", SetLastError = true)] static extern IntPtr write(int fd, byte[] buf, IntPtr count);
-        [DllImport("libc", SetLastError = true)] static extern int poll(byte[] fds, uint nfds, int timeout);
-        [DllImport("libc", SetLastError = true)] static extern int tcgetattr(int fd, byte[] termios);
-        [DllImport("libc", SetLastError = true)] static extern int tcsetattr(int fd, int act, byte[] termios);
-        [DllImport("libc")] static extern void cfmakeraw(byte[] termios);
-        [DllImport("libc", SetLastError = true)] static extern int symlink(string target, string link);
-
-        private const int O_RDWR = 2, O_NOCTTY = 0x100;
-        private readonly int _master;
-        private readonly int _slaveKeep;
-        private readonly List<string> _links = new List<string>();
-
-        public string SlavePath { get; private set; }
-
-        public Pty()
-        {
-            _master = posix_openpt(O_RDWR | O_NOCTTY);
-            if (_master < 0 || grantpt(_master) != 0 || unlockpt(_master) != 0)
-                throw new IOException("no pty");
-            SlavePath = Marshal.PtrToStringAnsi(ptsname(_master));
-            // Ein offener Slave hält die Einstellungen und verhindert EIO am Master, solange die
-            // geprüfte Klasse den Port noch nicht geöffnet hat.
-            _slaveKeep = open(SlavePath, O_RDWR | O_NOCTTY);
-            byte[] t = new byte[128];
-            tcgetattr(_slaveKeep, t);
-            cfmakeraw(t);
-            tcsetattr(_slaveKeep, 0, t);
-        }
-
-        /// <summary>Legt den Link dir/name auf den Slave an (z. B. "COM7").</summary>
-        public string Link(string dir, string name)
-        {
-            string link = Path.Combine(dir, name);
-            if (File.Exists(link)) File.Delete(link);
-            if (symlink(SlavePath, link) != 0)
-                throw new IOException("symlink " + link);
-            _links.Add(link);
-            return link;
-        }
-
-        public void Write(string s)
-        {
-            byte[] b = new byte[s.Length];
-            for (int i = 0; i < s.Length; i++) b[i] = (byte)s[i];
-            Write(b);
-        }
-
-        public void Write(byte[] b)
-        {
-            write(_master, b, (IntPtr)b.Length);
-        }
-
-        /// <summary>Liest, was innerhalb timeoutMs ankommt, bis das Ende until erreicht ist.</summary>
-        public string Read(int timeoutMs, string until = null)
-        {
-            var sb = new System.Text.StringBuilder();
-            int deadline = Environment.TickCount + timeoutMs;
-            byte[] buf = new byte[256];
-            while (Environment.TickCount - deadline < 0)
-            {
-                byte[] pfd = new byte[8];
-                BitConverter.GetBytes(_master).CopyTo(pfd, 0);
-                BitConverter.GetBytes((short)1).CopyTo(pfd, 4); // POLLIN
-                int left = deadline - Environment.TickCount;
-                if (poll(pfd, 1, Math.Max(0, Math.Min(left, 50))) > 0)
-                {
-                    int n = (int)read(_master, buf, (IntPtr)buf.Length);
-                    for (int i = 0; i < n; i++) sb.Append((char)buf[i]);
-                    if (until != null && sb.ToString().EndsWith(until)) break;
-                }
-            }
-            return sb.ToString();
-        }
-
-        public void Dispose()
-        {
-            foreach (string l in _links)
-                try { File.Delete(l); } catch { }
-            close(_slaveKeep);
-            close(_master);
-        }
-    }
-
     /// <summary>
     /// Schliesst ein modales Fenster, sobald es offen ist: ein WinForms-Timer (läuft in der
     /// Nachrichtenschleife von ShowDialog) sucht das erste offene Formular, das match erfüllt, und
