@@ -37,8 +37,10 @@ namespace FirmwareCapo.Tests
                 Assert.True(cfg.OilCorrectionActive.Value);
                 Assert.Equal("Mineral", cfg.OilCorrectionTableName.Value);
 
+                var before = DataAdapterMeasurement.GetInstance.GetCAPOResults();
                 MeasurementTests.Measure(m);
-                var r = DataAdapterMeasurement.GetInstance.GetCAPOResults().Last();
+                // das neu gespeicherte Ergebnis (die Zeilen stehen nach ihrem Schlüssel, nicht nach der Zeit)
+                var r = DataAdapterMeasurement.GetInstance.GetCAPOResults().Except(before).Single();
                 Assert.True(r.bOilTempCorr);
                 Assert.Equal(25f, r.Temp);
                 Assert.Equal(1.1f, r.fOilCorrFactor, 3);

@@ -142,6 +142,31 @@ namespace FirmwareTR.Tests
 
         #endregion
 
+        #region CHECKSYSTEM
+
+        /// <summary>
+        /// CHECKSYSTEM &lt;ticks&gt;: the system check removes the WaitSD.crd marker of the loader folder, then sets the
+        /// clock, suspends and reboots (the device's part: nothing here) and the process ends.
+        /// </summary>
+        [Fact]
+        public void CheckSystem_RemovesTheWaitMarker_AndEnds()
+        {
+            string marker = Path.Combine(dir, "FlashDisk", "LOADER", "WaitSD.crd");
+            Directory.CreateDirectory(Path.GetDirectoryName(marker));
+            File.WriteAllText(marker, "");
+            using (Process p = Run("CHECKSYSTEM", new DateTime(2026, 12, 13, 12, 0, 0).Ticks.ToString()))
+            {
+                try
+                {
+                    Assert.True(p.WaitForExit(60000), "CHECKSYSTEM ends");
+                }
+                finally { Kill(p); }
+            }
+            Assert.False(File.Exists(marker));
+        }
+
+        #endregion
+
         #region TESTBOARD
 
         /// <summary>
