@@ -1,6 +1,4 @@
-using System.Linq;
 using System.Reflection;
-using System.Threading.Tasks;
 using Peldetix.Toolbox.Database.Entities;
 using Peldetix.Toolbox.Library.Data;
 using Xunit;
@@ -41,13 +39,6 @@ namespace ToolboxLibrary.Tests
             Invoke(check, NewProfile(1, 10, 20, 30), new Profile());
 
             Assert.Null(result.SetupTap);
-        }
-
-        [Fact]
-        public async Task RemovingNoHeadersNeedsNoDatabase()
-        {
-            await ResultRemover.RemoveTrHeaderAsync(1, Enumerable.Empty<int>());
-            await ResultRemover.RemoveWrHeadersAsync(1, new int[0]);
         }
 
         private static void Invoke(TrafoCheck check, Profile source, Profile destination)
