@@ -611,7 +611,7 @@ namespace Peldetix.Toolbox
                         case CommunicationTypes.SERIAL:
                             // Only ports present on this machine are listed; the result may be
                             // empty.
-                            string[] ports = GetSerialPortNames();
+                            string[] ports = Peldetix.Toolbox.RemoteApp.Remote.Main.GetSerialPortNames();
                             foreach (string port in ports)
                             {
                                 bitmConnection.Strings.Add(port);
@@ -657,31 +657,6 @@ namespace Peldetix.Toolbox
         }
 
         //################################################################
-
-        //################################################################
-        /// <summary>
-        /// The serial ports of this machine. Mono on Linux lists tty device paths there, which the
-        /// drivers cannot open (they take COMn and open it as a file in the current folder); on Linux
-        /// the COMn entries of the current folder (links to ttys) are listed instead.
-        /// </summary>
-        private static string[] GetSerialPortNames()
-        {
-            if (Environment.OSVersion.Platform != PlatformID.Unix)
-            {
-                return System.IO.Ports.SerialPort.GetPortNames();
-            }
-            List<string> ports = new List<string>();
-            foreach (string file in System.IO.Directory.GetFileSystemEntries(Environment.CurrentDirectory))
-            {
-                string name = System.IO.Path.GetFileName(file);
-                if (System.Text.RegularExpressions.Regex.IsMatch(name, "^com[0-9]+$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
-                {
-                    ports.Add(name.ToUpperInvariant());
-                }
-            }
-            ports.Sort(StringComparer.Ordinal);
-            return ports.ToArray();
-        }
 
         //################################################################
         private void SetWaitCursor()

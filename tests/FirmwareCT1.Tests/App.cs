@@ -136,14 +136,6 @@ namespace FirmwareCT1.Tests
             return f;
         }
 
-        /// <summary>The open form of type T if one shows up within ms, else null.</summary>
-        public static T TryDialog<T>(int ms) where T : Form
-        {
-            T f = null;
-            WaitFor(() => (f = Ui(() => Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible))) != null, ms);
-            return f;
-        }
-
         /// <summary>Waits for an open dialog whose text or controls contain the given text.</summary>
         public static Form DialogWith(string text, int ms = 20000)
         {

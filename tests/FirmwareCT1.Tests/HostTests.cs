@@ -5,7 +5,6 @@ using Peldetix.Firmware;
 using Peldetix.Firmware.CT1;
 using Peldetix.Firmware.CT1.Drivers.DrvHost;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace FirmwareCT1.Tests
 {
@@ -15,9 +14,6 @@ namespace FirmwareCT1.Tests
     /// </summary>
     public class HostTests
     {
-        readonly ITestOutputHelper log;
-        public HostTests(ITestOutputHelper log) { this.log = log; }
-
         /// <summary>Sends one line and returns what the firmware answered (up to the line end).</summary>
         static string Ask(string line, int ms = 5000)
         {

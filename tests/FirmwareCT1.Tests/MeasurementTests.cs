@@ -5,16 +5,12 @@ using Peldetix.DataAdapter;
 using Peldetix.Firmware;
 using Peldetix.Firmware.CT1;
 using Xunit;
-using Xunit.Abstractions;
 using Peldetix.Library.CT1.MeasurementData;
 
 namespace FirmwareCT1.Tests
 {
     public class MeasurementTests
     {
-        readonly ITestOutputHelper log;
-        public MeasurementTests(ITestOutputHelper log) { this.log = log; }
-
         /// <summary>
         /// Start (auto, excitation and ratio) on the selected winding: the live view runs the board's excitation ramp,
         /// finds the knee points and stores them with the current measurement.

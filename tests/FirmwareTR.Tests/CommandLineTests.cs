@@ -18,8 +18,17 @@ namespace FirmwareTR.Tests
     {
         readonly string dir = Path.Combine(Path.GetTempPath(), "trcmd_" + Guid.NewGuid().ToString("N"));
 
+        // eigener Xvfb-Bildschirm: die Fenster der anderen Testprojekte (gleichzeitig unter demselben xvfb-run) stören xdotool nicht
+        static string display;
+        Process xvfb;
+
         public CommandLineTests()
         {
+            int n = 200 + new Random().Next(500);
+            while (File.Exists("/tmp/.X11-unix/X" + n)) n++;
+            display = ":" + n;
+            xvfb = Process.Start(new ProcessStartInfo("Xvfb", display + " -nolisten tcp") { UseShellExecute = false });
+            App.WaitFor(() => File.Exists("/tmp/.X11-unix/X" + n), 10000);
             Directory.CreateDirectory(dir);
             foreach (string f in Directory.GetFiles(App.Root))
                 File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
@@ -31,6 +40,7 @@ namespace FirmwareTR.Tests
 
         public void Dispose()
         {
+            Kill(xvfb);
             try { Directory.Delete(dir, true); } catch (IOException) { }
         }
 
@@ -43,6 +53,7 @@ namespace FirmwareTR.Tests
             si.RedirectStandardOutput = true;
             si.RedirectStandardError = true;
             si.EnvironmentVariables["MONO_IOMAP"] = "all";
+            si.EnvironmentVariables["DISPLAY"] = display;
             Process p = Process.Start(si);
             p.BeginOutputReadLine();
             p.BeginErrorReadLine();
@@ -52,6 +63,7 @@ namespace FirmwareTR.Tests
         static string XDoTool(string args)
         {
             ProcessStartInfo si = new ProcessStartInfo("xdotool", args);
+            si.EnvironmentVariables["DISPLAY"] = display;
             si.UseShellExecute = false;
             si.RedirectStandardOutput = true;
             using (Process p = Process.Start(si))

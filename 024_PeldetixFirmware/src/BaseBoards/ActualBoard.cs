@@ -15,10 +15,6 @@ namespace Peldetix.Firmware.BaseBoards
         {
             get { return _GetBoard(); }
         }
-        public static ColibriFamily Family
-        {
-            get { return Peldetix.Library.CE.BaseBoards.Colibri.GetKernelInfo.Family; }
-        }
         private static IBoard _GetBoard()
         {
             if (_baseBoard == null)

@@ -13,11 +13,6 @@ namespace Peldetix.Firmware.CT1
     /// </summary>
     public static class SystemCheck
     {
-        public static IBoard Check()
-        {
-            return Check(false);
-        }
-
         /// <summary>
         /// Mit autoInstall (Modus CHECKSYSTEM) darf die Board-Prüfung selbst installieren;
         /// ohne gültiges Board null.

@@ -12,7 +12,6 @@ namespace Peldetix.Toolbox.RemoteApp.Library
         private readonly RadioButton rbStandard = new RadioButton { Text = "Standard report", AutoSize = true, Left = 3, Top = 3 };
         private readonly RadioButton rbOwn = new RadioButton { Text = "Own report", AutoSize = true, Left = 3, Top = 27 };
         private readonly ComboBox cbReports = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Left = 100, Top = 25, Width = 200 };
-        private Type _reportType;
 
         public ReportChooser()
         {
@@ -30,7 +29,6 @@ namespace Peldetix.Toolbox.RemoteApp.Library
         /// </summary>
         public void SetSettings(bool UseStandard, string ReportDir, string AddReport, Type ReportType)
         {
-            _reportType = ReportType;
             cbReports.Items.Clear();
             if (!string.IsNullOrEmpty(ReportDir) && Directory.Exists(ReportDir))
             {

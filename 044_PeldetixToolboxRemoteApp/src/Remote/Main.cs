@@ -477,7 +477,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote {
         /// drivers cannot open (they take COMn and open it as a file in the current folder); on Linux
         /// the COMn entries of the current folder (links to ttys) are listed instead.
         /// </summary>
-        private static String[] GetSerialPortNames() {
+        public static String[] GetSerialPortNames() {
             if ( Environment.OSVersion.Platform != PlatformID.Unix ) {
                 return SerialPort.GetPortNames();
             }

@@ -37,10 +37,6 @@ namespace Peldetix.Firmware.TR.Drivers.Export
                 this.EmptyParameter = EmptyParameter;
         }
 
-        public ExportCSVTR(string sep) : this(sep, null, '"')
-        {
-        }
-
         /// <summary>
         /// Eine Messung (TRHeader) des Transformators; ein Fehler beendet den Export, das bis
         /// dahin Geschriebene wird zurückgegeben.

@@ -271,13 +271,5 @@ namespace Peldetix.Firmware.WR.Profil.DataAdapters
             r.WRHeaderFile = GetMeasurementFileSRC(_Header);
             return r;
         }
-
-        /// <summary>
-        /// speichert das Profil
-        /// </summary>
-        public new void SaveProfil()
-        {
-            base.SaveProfil();
-        }
     }
 }
