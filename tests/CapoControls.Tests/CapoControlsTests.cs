@@ -13,8 +13,6 @@ using Peldetix.Library.CTD.DeviceControl;
 using Peldetix.Library.CTD.Devices;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 /// <summary>
 /// The Capo controls (009) on a form under Xvfb, joined to the firmware's own simulated device
 /// control (DeviceControl_Sim) where they need one.

@@ -8,8 +8,6 @@ using Peldetix.Device.Driver;
 using Peldetix.Device.Driver.Common;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace DeviceDriver.Tests
 {
     /// <summary>

@@ -9,9 +9,6 @@ using Peldetix.Firmware.CT1;
 using Peldetix.Stubs.FlashBoardDevice;
 using Xunit;
 
-// The firmware keeps one main form, one config and one device control per process: the tests run one after another.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace FirmwareCT1.Tests
 {
     /// <summary>

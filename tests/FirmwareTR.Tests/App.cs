@@ -7,9 +7,6 @@ using Peldetix.Firmware.TR;
 using Peldetix.Stubs.FlashBoardDevice;
 using Xunit;
 
-// The firmware keeps one main form, one config and one device control per process: the tests run one after another.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace FirmwareTR.Tests
 {
     /// <summary>

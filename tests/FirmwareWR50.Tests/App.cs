@@ -10,9 +10,6 @@ using Peldetix.Firmware.WR50.DevControl;
 using Peldetix.Stubs.FlashBoardDevice;
 using Xunit;
 
-// The firmware keeps one main form, one config and one device control per process: the tests run one after another.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace FirmwareWR50.Tests
 {
     /// <summary>

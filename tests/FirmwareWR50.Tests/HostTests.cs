@@ -23,7 +23,8 @@ namespace FirmwareWR50.Tests
             List<string> lines = new List<string>();
             App.WaitFor(() =>
             {
-                lines = App.HostLine.Received.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+                // "*10 Msg,..." lines come unasked (demag steps, messages): they answer no command
+                lines = App.HostLine.Received.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Where(l => !l.StartsWith("*10 Msg,")).ToList();
                 return lines.Any(l => l == "*eof*" || System.Text.RegularExpressions.Regex.IsMatch(l, @"^\*\d+ ") || l.StartsWith("*R0,"));
             }, timeoutMs);
             return lines;

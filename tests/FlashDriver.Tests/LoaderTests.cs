@@ -5,8 +5,6 @@ using Peldetix.Device.Driver.Flash;
 using Peldetix.Stubs.FlashBoardDevice;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace FlashDriver.Tests
 {
     /// <summary>The loader against the board stand-in on a pseudo-terminal.</summary>

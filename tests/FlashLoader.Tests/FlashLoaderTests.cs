@@ -12,8 +12,6 @@ using Peldetix.Stubs.BootLoaderDevice;
 using Peldetix.Stubs.FlashBoardDevice;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 /// <summary>
 /// FlashLoader's form with its serial port on a pty, and the boot loader stand-in on the other end.
 /// </summary>

@@ -3,8 +3,6 @@ using System.Threading;
 using Peldetix.Stubs.FlashBoardDevice;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 /// <summary>
 /// An instrument stand-in on a pseudo-terminal, reachable under a port name the drivers accept
 /// ("com..." in the current folder, lower case as DriverBase keeps it).

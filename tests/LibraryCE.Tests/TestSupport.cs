@@ -6,9 +6,6 @@ using System.Windows.Forms;
 using Peldetix.Library.CE.BaseBoards;
 using Peldetix.Library.CE.Settings;
 
-// Formulare, Registry, Arbeitsordner und die statischen Instanzen der Bibliothek werden geteilt.
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
-
 namespace LibraryCE.Tests
 {
     /// <summary>

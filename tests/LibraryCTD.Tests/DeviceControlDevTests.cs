@@ -8,8 +8,6 @@ using Peldetix.Library.CTD.DeviceControl;
 using Peldetix.Library.CTD.Devices;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 /// <summary>
 /// The jobs of DeviceControlDev against the board stand-in: joined as the firmware does it
 /// (DeviceControl_Dev_Init on the serial line, Initialize, Initialize2); after the identification

@@ -13,8 +13,6 @@ using Peldetix.Toolbox.Library.USB;
 using Peldetix.Toolbox.Lite.Device;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace ToolboxLite.Tests
 {
     /// <summary>

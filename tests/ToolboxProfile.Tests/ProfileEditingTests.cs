@@ -8,8 +8,6 @@ using Peldetix.Toolbox.Module.Profile.Validation;
 using Peldetix.Toolbox.Module.Profile.ViewModel;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace ToolboxProfile.Tests
 {
     /// <summary>

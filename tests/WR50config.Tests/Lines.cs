@@ -9,9 +9,6 @@ using Peldetix.Stubs.WR50ModuleBus;
 using Peldetix.Stubs.FlashBoardDevice;
 using Xunit;
 
-// WR50 keeps its port in a static field: the tests run one after another.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace WR50config.Tests
 {
     /// <summary>
