@@ -9,17 +9,26 @@
  * only when one of those fails with ENOTTY or EINVAL it keeps the line bits per file descriptor
  * itself (a pty has no baud rate to set) and reports success.
  *
+ * Mono opens the port non-blocking, polls it and then reads; when two threads read the same port,
+ * one of them can find the bytes gone and Mono throws "Resource temporarily unavailable". A Windows
+ * port waits for the next bytes instead, up to the read timeout: on a port that Mono opened (one
+ * that got the modem ioctls) read() does so here, for up to 1000 ms (SerialPort2's ReadTimeout).
+ *
  * Use: LD_PRELOAD=/path/to/libptyshim.so mono Program.exe   (port name = the pty path)
  */
 #define _GNU_SOURCE
 #include <dlfcn.h>
 #include <errno.h>
+#include <poll.h>
 #include <stdarg.h>
 #include <sys/ioctl.h>
+#include <time.h>
+#include <unistd.h>
 
 #define MAX_FD 1024
 
 static int lines[MAX_FD];
+static char serial[MAX_FD];
 
 static int modem_request(unsigned long request)
 {
@@ -43,6 +52,8 @@ int ioctl(int fd, unsigned long request, ...)
 		real_ioctl = (int (*)(int, unsigned long, ...))dlsym(RTLD_NEXT, "ioctl");
 
 	r = real_ioctl(fd, request, arg);
+	if (modem_request(request) && fd >= 0 && fd < MAX_FD)
+		serial[fd] = 1;
 	if (r != -1 || !modem_request(request) || fd < 0 || fd >= MAX_FD || arg == 0)
 		return r;
 	saved = errno;
@@ -65,4 +76,34 @@ int ioctl(int fd, unsigned long request, ...)
 	}
 	errno = 0;
 	return 0;
+}
+
+ssize_t read(int fd, void *buf, size_t count)
+{
+	static ssize_t (*real_read)(int, void *, size_t);
+	struct pollfd p;
+	struct timespec now, end;
+	long ms;
+	ssize_t r;
+
+	if (!real_read)
+		real_read = (ssize_t (*)(int, void *, size_t))dlsym(RTLD_NEXT, "read");
+
+	r = real_read(fd, buf, count);
+	if (r != -1 || errno != EAGAIN || fd < 0 || fd >= MAX_FD || !serial[fd])
+		return r;
+	p.fd = fd;
+	p.events = POLLIN;
+	clock_gettime(CLOCK_MONOTONIC, &end);
+	end.tv_sec += 1;
+	while (r == -1 && errno == EAGAIN) {
+		clock_gettime(CLOCK_MONOTONIC, &now);
+		ms = (end.tv_sec - now.tv_sec) * 1000 + (end.tv_nsec - now.tv_nsec) / 1000000;
+		if (ms <= 0 || poll(&p, 1, ms) != 1) {
+			errno = EAGAIN;
+			return -1;
+		}
+		r = real_read(fd, buf, count);
+	}
+	return r;
 }
