@@ -16,6 +16,7 @@ namespace Peldetix.Firmware.CT1.Drivers.DrvHost
     using Library.CE;
     using Library.CE.Drivers;
     using Library.CE.SerialPort;
+    using Library.CE.Misc;
     using static Settings.ConfigHelper;
 
 

@@ -10,6 +10,7 @@ using Peldetix.Library.CTD;
 using Peldetix.Library.CE.SerialPort;
 using Peldetix.Library.CE.Drivers;
 using Peldetix.Library.CE;
+using Peldetix.Library.CE.Misc;
 using Peldetix.Device.Driver.CAPO.Format;
 using Peldetix.Firmware.Capo.Drivers.DrvHost.CMD;
 using Microsoft.WindowsCE.Forms;

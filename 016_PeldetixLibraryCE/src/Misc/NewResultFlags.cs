@@ -1,10 +1,10 @@
 using System;
 
-namespace Peldetix.Firmware.Capo.Drivers.DrvHost
+namespace Peldetix.Library.CE.Misc
 {
     /// <summary>
     /// Merkt sich das zuletzt gespeicherte Ergebnis (Profil-Guid und TrafoCheckId), bis der PC
-    /// es mit "??NEWDATA CLR" abholt.
+    /// es mit "??NEWDATA CLR" abholt (Host-Treiber der Firmware-Programme).
     /// </summary>
     public class NewResultFlags
     {
