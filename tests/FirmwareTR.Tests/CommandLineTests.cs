@@ -40,6 +40,9 @@ namespace FirmwareTR.Tests
 
         public void Dispose()
         {
+            // SIGTERM: Xvfb räumt seine Sperrdatei und seinen Socket in /tmp selbst weg (Process.Kill ist SIGKILL)
+            Process.Start("kill", xvfb.Id.ToString()).WaitForExit();
+            xvfb.WaitForExit(5000);
             Kill(xvfb);
             try { Directory.Delete(dir, true); } catch (IOException) { }
         }
