@@ -2215,7 +2215,7 @@ namespace Peldetix.FlashLoader
 			LoadFileNames();
 			Application.DoEvents();
 			Misc.ClearFlashData();
-			Misc.LoadFlashData(ref FileLoadedName);
+			FileLoaded &= Misc.LoadFlashData(ref FileLoadedName);
 			lblApplication.Text = Misc.LoadAppNameFromSRec();
 			fileName = "Load: " + lblFileNam.Text + "," + lblApplication.Text + "," + lblFileDate.Text;
 			Misc.LogText(ref fileName);

@@ -63,9 +63,10 @@ namespace Peldetix.FlashLoader
 		//==========  Load S-Record file (.a20) into FlashData =========================
 		/// <summary>
 		/// Reads S1, S2 and S3 records into FlashData at their addresses; other records (S0, S8,
-		/// S9) only pass the check. Reading stops at the first record that fails Check_SREC_CRC.
+		/// S9) only pass the check. A record that fails Check_SREC_CRC stops reading: it goes to
+		/// the log and the result is false, as for a file that cannot be read.
 		/// </summary>
-		public static void LoadFlashData(ref string FileName)
+		public static bool LoadFlashData(ref string FileName)
 		{
 			string line;
 			int Adr;
@@ -76,7 +77,9 @@ namespace Peldetix.FlashLoader
 					while (!sr.EndOfStream) {
 						line = sr.ReadLine().Trim();
 						if (Check_SREC_CRC(ref line)) {
-							break;
+							string s = "SREC CRC Error: " + line;
+							LogText(ref s);
+							return false;
 						}
 						// Address width follows the record type: S1 4, S2 6, S3 8 hex digits;
 						// the data starts right after the address.
@@ -99,9 +102,11 @@ namespace Peldetix.FlashLoader
 						}
 					}
 				}
+				return true;
 			} catch (Exception exc) {
 				Microsoft.VisualBasic.CompilerServices.ProjectData.SetProjectError(exc);
 				Microsoft.VisualBasic.CompilerServices.ProjectData.ClearProjectError();
+				return false;
 			}
 		}
 		/// <summary>

@@ -159,6 +159,30 @@ public class FlashLoaderTests
     }
 
     [Fact]
+    public void ProgRefusesAFileWithABadRecord()
+    {
+        var file = MakeA20("NewApp");
+        var lines = File.ReadAllLines(file);
+        int bad = Array.FindIndex(lines, l => l.StartsWith("S214004200", StringComparison.Ordinal));
+        lines[bad] = lines[bad].Substring(0, lines[bad].Length - 2) + "00";
+        File.WriteAllLines(file, lines);
+
+        using (var rig = new Rig(205, MakeA20("OldApp", 3)))
+        using (var boxes = new ModalWindows(DialogResult.OK))
+        {
+            // The file picked in the list of recent files.
+            rig.Form.cmbFileList.SelectedIndex = rig.Form.cmbFileList.Items.Add(file);
+            rig.Form.btnProg.PerformClick();
+
+            var log = rig.Form.List1.Items.Cast<string>().ToList();
+            Assert.Contains("SREC CRC Error: " + lines[bad], log);
+            Assert.Equal("No File loaded", log.Last());
+            Assert.Single(boxes.Seen);
+            Assert.Equal(unchecked((byte)(0x4200 * 3)), rig.Dev.Flash[0x4200]);
+        }
+    }
+
+    [Fact]
     public void CheckSrecCrcIsTrueForABadRecord()
     {
         string good = "S214004000404142434445464748494A4B4C4D4E4F33";
