@@ -4397,6 +4397,7 @@ namespace Peldetix.DataAdapter {
                                 this.columnHeaderId}, true));
                 this.columnHeaderId.AllowDBNull = false;
                 this.columnHeaderId.Unique = true;
+                this.columnDeviceName.DefaultValue = "";
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]

@@ -169,11 +169,15 @@ public sealed class RemoteAppTests : IDisposable
         NewProfile("T3");
 
         Field<BarButtonItem>("mnuDataSave").PerformClick();
+        using (new ModalWindows(DialogResult.No))
+            main.Close();
+        main.Dispose();
 
-        Archiv reloaded = new Archiv(dataDir, dataDir);
-        Transformer t = reloaded.Transformers.Single();
+        main = Open();
+        Transformer t = CurrentTransformer;
         Assert.Equal("T3", t.Profil.Name);
         Assert.Single(t.TrafoChecks);
+        Assert.NotNull(Field<ImageComboBoxEdit>("cBMeasurements").EditValue);
     }
 
     [Fact]
