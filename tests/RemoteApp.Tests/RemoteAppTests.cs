@@ -185,6 +185,12 @@ public sealed class RemoteAppTests : IDisposable
     {
         Transformer t = NewProfile("T4");
         TrafoProfilStructure.TRHeaderRow measurement = (TrafoProfilStructure.TRHeaderRow)Field<ImageComboBoxEdit>("cBMeasurements").EditValue;
+        // A result as a measurement stores it.
+        TrafoProfilStructure.TRResultsRow result = t.GetResultsTR(measurement)[1];
+        t.UpdateResultTurnRatio(result, 0.1f, 5f, 1.25f);
+        result.RatioMeas = "1.2500";
+        result.Current = "5.00 mA";
+        result.Angle = "0.10";
 
         using (ModalWindows windows = new ModalWindows(DialogResult.OK))
         {
@@ -194,6 +200,9 @@ public sealed class RemoteAppTests : IDisposable
             Assert.Contains("Turn Ratio Report", windows.Texts[0]);
             Assert.Contains("T4", windows.Texts[0]);
             Assert.Contains("HeaderId = " + measurement.HeaderId, windows.Texts[0]);
+            string line = string.Join(" | ", result.VectorGroupsRow.Caption, result.SetupTapPrim.Bezeichnung, result.SetupTapsRowBySetupTaps_TRResults2.Bezeichnung, result.Phase, "1.2500");
+            Assert.Contains(line, windows.Texts[0]);
+            Assert.Contains("5.00 mA | 0.10", windows.Texts[0]);
         }
     }
 

@@ -94,7 +94,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
         public void ShowReport(DataRow Measurement, Transformer Transformer)
         {
             CurrentMeasurement = (TrafoProfilStructure.TRHeaderRow)Measurement;
-            ITurnRatioReport rep = new ITurnRatioReport(Transformer);
+            ITurnRatioReport rep = new ITurnRatioReport(Transformer, CurrentMeasurement);
             // When the standard report is turned off, a layout file is loaded over the default
             // report.
             if (!Config.getInstance().UseStandardReportTurnRatio)
