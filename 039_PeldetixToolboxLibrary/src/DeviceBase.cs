@@ -101,9 +101,17 @@ namespace Peldetix.Toolbox.Library
                 driver.PortName = interFace;
             }
 
-            if (!driver.Connect())
+            try
             {
-                Console.WriteLine(driver.LastException != null ? driver.LastException.Message : "Connection failed.");
+                if (!driver.Connect())
+                {
+                    Console.WriteLine(driver.LastException != null ? driver.LastException.Message : "Connection failed.");
+                    return 1;
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
                 return 1;
             }
 

@@ -38,6 +38,16 @@ public class CommandLineTests
     }
 
     [Fact]
+    public void MC2ProgramWithoutPortReportsTheFailedConnect()
+    {
+        int exitCode;
+        string output = Run("Peldetix.Toolbox.Device.MC2.exe", "/ex:export", out exitCode);
+
+        Assert.Contains("Interface(/p:):" + Environment.NewLine + "Input string was not in a correct format.", output);
+        Assert.Equal(1, exitCode);
+    }
+
+    [Fact]
     public void ReportProgramPrintsDeviceGroupAndInterface()
     {
         int exitCode;
