@@ -735,14 +735,12 @@ namespace Peldetix.Toolbox
         private void Connect()
         {
             SetWaitCursor();
-            // The driver type is created from the same assembly file as the selected add-in.
-            Assembly ad = Assembly.LoadFile(SelectedAddIn.AssemblyFileName);
             try
             {
-                // Assembly.CreateInstance returns null when the type name is not found; that case
-                // leads to the driver-instance error below.
+                // The driver type may lie in another assembly than the add-in (044's TR Mark II
+                // add-in drives 035's driver), so it is created from the type itself.
                 _driver =
-                    (IDriver)ad.CreateInstance(AddIn.DriverType.ToString());
+                    (IDriver)Activator.CreateInstance(AddIn.DriverType);
             }
             catch (Exception ex)
             {

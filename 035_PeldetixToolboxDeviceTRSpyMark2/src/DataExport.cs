@@ -559,8 +559,9 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2
         /// </summary>
         public CommunicationTypes[] ComTypes
         {
-            // A new array on every read, with USB as the only type offered.
-            get { return new CommunicationTypes[] { CommunicationTypes.USB }; }
+            // A new array on every read, with the serial line as the only type offered: the driver
+            // has no USB link (ConfigureUsbPort throws).
+            get { return new CommunicationTypes[] { CommunicationTypes.Serial }; }
         }
 
         /// <summary>

@@ -158,7 +158,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers
 
         public Type DriverType
         {
-            get { return null; }
+            get { return typeof(Peldetix.Toolbox.Device.TRSpyMark2.Driver.TRSpyMark2); }
         }
 
         public virtual string GroupName
