@@ -23,6 +23,22 @@ namespace ToolboxLite.Tests
         private static readonly Type ReportWindowModel = Type.GetType("Peldetix.Toolbox.Lite.Edit.ReportWindowModel, profedit", true);
 
         [Fact]
+        public void The_start_page_of_App_xaml_is_built_at_the_application_root()
+        {
+            // App.xaml's StartupUri "MainWindow.xaml" is resolved against the application root.
+            Assembly profedit = ReportWindowModel.Assembly;
+            var names = new List<string>();
+            using (var reader = new System.Resources.ResourceReader(profedit.GetManifestResourceStream("profedit.g.resources")))
+            {
+                foreach (System.Collections.DictionaryEntry entry in reader)
+                    names.Add((string)entry.Key);
+            }
+
+            Assert.Contains("mainwindow.baml", names);
+            Assert.Contains("testpasseditor.baml", names);
+        }
+
+        [Fact]
         public void Editing_in_the_grid_changes_the_profile_and_the_report_settings()
         {
             var container = new ReportParameterContainer
