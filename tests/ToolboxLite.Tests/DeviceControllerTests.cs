@@ -53,6 +53,18 @@ namespace ToolboxLite.Tests
         }
 
         [Fact]
+        public void The_connect_button_shows_the_connected_status()
+        {
+            sim.Plug();
+            controller = new DeviceController(Lite.UsbDevice(TrMark3LiteInstrument.PRODUCT));
+
+            Lite.InProgramContext(() => controller.ChangeConnectionStatusCommand.Execute(null));
+
+            Assert.True(Wait.Until(() => !controller.IsBusy && controller.IsConnected), controller.Status);
+            Assert.Equal("Connected", controller.Status);
+        }
+
+        [Fact]
         public void Close_disconnects_the_device()
         {
             Connect();

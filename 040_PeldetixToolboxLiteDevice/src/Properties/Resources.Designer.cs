@@ -63,7 +63,7 @@ namespace Peldetix.Toolbox.Lite.Device.Properties {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to .
+        ///   Looks up a localized string similar to Connected.
         /// </summary>
         internal static string STATUS_CONNECTED {
             get {
