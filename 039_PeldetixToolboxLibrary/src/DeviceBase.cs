@@ -9,8 +9,8 @@ namespace Peldetix.Toolbox.Library
 {
     /// <summary>
     /// Base of the device programs. Started alone, a device program runs one of its add-ins:
-    /// /ex:export (data export), /ex:firmware (firmware update) or /ex:remote, on the interface given
-    /// by /p: (e.g. /p:COM3 or /p:usb); without /p: the driver runs in simulation.
+    /// /ex:export (data export) or /ex:firmware (firmware update), on the interface given by /p:
+    /// (e.g. /p:COM3 or /p:usb); without /p: the driver runs in simulation.
     /// </summary>
     public class DeviceBase
     {
