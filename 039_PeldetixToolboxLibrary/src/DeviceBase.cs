@@ -9,8 +9,8 @@ namespace Peldetix.Toolbox.Library
 {
     /// <summary>
     /// Base of the device programs. Started alone, a device program runs one of its add-ins:
-    /// /ex:export (data export), /ex:firmware (firmware update) or /ex:remote, on the interface given
-    /// by /p: (e.g. /p:COM3 or /p:usb); without /p: the driver runs in simulation.
+    /// /ex:export (data export) or /ex:firmware (firmware update), on the interface given by /p:
+    /// (e.g. /p:COM3 or /p:usb); without /p: the driver runs in simulation.
     /// </summary>
     public class DeviceBase
     {
@@ -101,9 +101,17 @@ namespace Peldetix.Toolbox.Library
                 driver.PortName = interFace;
             }
 
-            if (!driver.Connect())
+            try
             {
-                Console.WriteLine(driver.LastException != null ? driver.LastException.Message : "Connection failed.");
+                if (!driver.Connect())
+                {
+                    Console.WriteLine(driver.LastException != null ? driver.LastException.Message : "Connection failed.");
+                    return 1;
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
                 return 1;
             }
 
