@@ -3,10 +3,11 @@
 // port name the firmware opens (COM2 in the current folder: Mono opens "COM2" as a file path).
 // Runs until it is ended (kill).
 //
-//   mono CT1BoardDevice.exe [link] [--version 3.54] [--ratio 25.714] [--sn 342099] [--error UhLim]
+//   mono CT1BoardDevice.exe [link] [--version 3.54] [--turns 0,20,50,80,120] [--sn 342099] [--error UhLim]
 //
 // link defaults to COM2; --version is the main board firmware it reports (the CT1 firmware asks
-// for at least 3.54). Every command the firmware sends is printed.
+// for at least 3.54); --turns are the secondary's turns from X1 to the taps X1..X5 (one-turn
+// primary), so the ratio of X1-X3 is 50. Every command the firmware sends is printed.
 using System;
 using System.Globalization;
 using System.Runtime.InteropServices;
@@ -30,7 +31,7 @@ namespace Peldetix.Stubs.CT1BoardDevice
                 switch (args[i])
                 {
                     case "--version": board.FirmwareVersion = args[++i]; break;
-                    case "--ratio": board.Ratio = double.Parse(args[++i], CultureInfo.InvariantCulture); break;
+                    case "--turns": board.TapTurns = Array.ConvertAll(args[++i].Split(','), t => double.Parse(t, CultureInfo.InvariantCulture)); break;
                     case "--sn": board.SerialNumber = int.Parse(args[++i]); break;
                     case "--error": board.ErrorAfterRamp = args[++i]; break;
                     default: link = args[i]; break;

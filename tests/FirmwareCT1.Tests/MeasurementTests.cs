@@ -41,6 +41,37 @@ namespace FirmwareCT1.Tests
         }
     
         /// <summary>
+        /// "TR" chosen on the main screen and Start held: the board measures the ratio of X1-X2 (20 turns on the
+        /// one-turn primary) at the volts the firmware works out from its 1 V probe; the run ends by itself and the
+        /// ratio is stored.
+        /// </summary>
+        [Fact]
+        public void TurnsRatioMeasurementStoresTheRatio()
+        {
+            Main m = App.Main;
+            var trafo = Config.GetInstance.CurrentTransformer;
+            var starter = (uctrMeasurementStarter)App.Field(m, "uctrMeasurementStarter1");
+            var modes = (ComboBox)App.Field(starter, "cbxExTr");
+            App.Ui(() => modes.SelectedIndex = 2);
+            try
+            {
+                Assert.Equal("TR", App.Ui(() => modes.Text));
+                App.Ui(() => ((Peldetix.Controls.VistaButton)App.Field(starter, "btnGo")).OnMouseDown());
+                frmMeasurementLive live = App.Dialog<frmMeasurementLive>();
+                Assert.True(App.WaitFor(() => App.Ui(() => trafo.GetCTResults().Any(x => x.ResultType == "ResultTR")), 60000), "no ratio stored");
+                App.Click(live, Peldetix.Firmware.CT1.Res.MainResCT.MB_btnBack);
+                Assert.True(App.WaitFor(() => !App.Ui(() => live.Visible), 10000));
+            }
+            finally
+            {
+                App.Ui(() => modes.SelectedIndex = 0);
+            }
+            var tr = App.Ui(() => trafo.GetCTResults().Single(x => x.ResultType == "ResultTR"));
+            Assert.Equal("X1-X2", tr.SetupTapsRow.Bezeichnung);
+            Assert.Equal(20, tr.Value1 / tr.Value2, 2);
+        }
+
+        /// <summary>
         /// The board stops the ramp with a limit error (Uh limit): the error is shown to the user and the run ends.
         /// </summary>
         [Fact]

@@ -3,9 +3,12 @@
 // prefix code 0, so no prefix byte is sent); a reply is text ended by CR (13) or a status byte
 // (1 = ok, 3 = range). Identity: Ggid/ggid -> "gid,CTT1,RAN,Vx.y,SN,type,conv", ggv/ggvb/ggvr/ggve/
 // ggvef, NV parameters (Gnv*, gcala, gcux, gcix); status poll gif -> "gif,flags,temp,encoder".
-// Measurements: gADeEx/gADeExTr send an excitation ramp (MDG then MEX packets from the highest
-// voltage down, then MF_), gFTr sends MTR packets until gMSTP; each packet goes out after the
-// gACK of the one before. gCC answers the connection check.
+// Measurements: gADeEx sends an excitation ramp (MDG then MEX packets from the highest voltage
+// down, then MF_); gADeExTr sends the ramp with the next-step flag on its last MEX packet and,
+// on gNXTR,<volts>, MTR packets at those volts, then MF_; gATr sends MTR packets, then MF_;
+// gFTr sends MTR packets until gMSTP (or gATr). Each packet goes out after the gACK of the one
+// before. The ratio is that of the taps asked for: TapTurns are the secondary's turns from X1
+// to each tap X1..X5 on a one-turn primary. gCC answers the connection check.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -22,6 +25,7 @@ public class CT1BoardStandIn : ISerialPort2
     private readonly List<string> _log = new List<string>();
     private readonly Queue<string> _packets = new Queue<string>();
     private string _tap = "12";
+    private double _ratio;
     private bool _running;
     private double _trUx;
     private int _trCount;
@@ -31,7 +35,7 @@ public class CT1BoardStandIn : ISerialPort2
     // what the board reports (set by the test)
     public int SerialNumber = 342099;
     public string FirmwareVersion = "1.05";
-    public double Ratio = 25.714;
+    public double[] TapTurns = { 0, 20, 50, 80, 120 };
     public string ErrorAfterRamp;        // e.g. "UhLim": ERR packet in place of MF_
     public bool Silent;                  // no reply at all (lost communication)
 
@@ -125,7 +129,17 @@ public class CT1BoardStandIn : ISerialPort2
     // flag characters: bit 6 marks each byte; MeasureRunning is group 1, bit 2
     private string Flags { get { return _running ? "@D@@" : "@@@@"; } }
 
-    private string Header(string type) { return string.Format("{0}_{1}_{2}_25", type, _tap, Flags); }
+    private string Header(string type, string flags = null) { return string.Format("{0}_{1}_{2}_25", type, _tap, flags ?? Flags); }
+
+    /// <summary>Taps of a start command (gFTr,high,low,...): header name and the ratio of that winding.</summary>
+    private void Taps(string[] p)
+    {
+        _tap = p[1] + p[2];
+        _ratio = Math.Abs(TapTurns[int.Parse(p[1]) - 1] - TapTurns[int.Parse(p[2]) - 1]);
+    }
+
+    /// <summary>Volts of a start command; the firmware may send them with the unit ("100.00V").</summary>
+    private static double Volts(string v) { return double.Parse(v.TrimEnd('V'), CultureInfo.InvariantCulture); }
 
     private void Answer(string cmd)
     {
@@ -158,17 +172,31 @@ public class CT1BoardStandIn : ISerialPort2
                 return;
             case "gADeEx":
             case "gADeExTr":
-                _tap = p[1] + p[2];
+                Taps(p);
                 _running = true;
-                Ramp();
+                _trUx = 0;
+                Ramp(p[0] == "gADeExTr");
                 Status(1);
                 SendNext();
                 return;
             case "gFTr":
-                _tap = p[1] + p[2];
+                Taps(p);
                 _running = true;
-                _trUx = double.Parse(p[3], CultureInfo.InvariantCulture);
+                _trUx = Volts(p[3]);
                 _trCount = 0;
+                Status(1);
+                SendNext();
+                return;
+            case "gATr":
+                Taps(p);
+                _running = true;
+                _trUx = 0;
+                RatioRun(Volts(p[3]));
+                Status(1);
+                SendNext();
+                return;
+            case "gNXTR":
+                RatioRun(Volts(p[1]));
                 Status(1);
                 SendNext();
                 return;
@@ -187,9 +215,10 @@ public class CT1BoardStandIn : ISerialPort2
 
     /// <summary>
     /// Degauss (two MDG packets), then the excitation points from 200 V down to 20 V, then MF_
-    /// (or the ERR packet set by the test).
+    /// (or the ERR packet set by the test). With the ratio step, the last MEX packet carries the
+    /// next-step flag and the board waits for gNXTR.
     /// </summary>
-    private void Ramp()
+    private void Ramp(bool withRatio)
     {
         _packets.Clear();
         double t = 0;
@@ -198,16 +227,35 @@ public class CT1BoardStandIn : ISerialPort2
         for (int n = 0; n < 25; n++)
         {
             double u = 200.0 * Math.Pow(0.1, n / 24.0);
-            _packets.Enqueue(Exci("MEX", t += 0.5, u));
+            _packets.Enqueue(Exci("MEX", t += 0.5, u, withRatio && n == 24));
         }
-        _packets.Enqueue(ErrorAfterRamp != null ? "ERR," + ErrorAfterRamp : Header("MF"));
+        if (!withRatio || ErrorAfterRamp != null)
+            _packets.Enqueue(ErrorAfterRamp != null ? "ERR," + ErrorAfterRamp : Header("MF"));
     }
 
-    private string Exci(string type, double t, double u)
+    /// <summary>Five ratio packets at the given volts, then MF_.</summary>
+    private void RatioRun(double ux)
+    {
+        _packets.Clear();
+        for (int k = 1; k <= 5; k++)
+            _packets.Enqueue(Mtr(ux, k * 0.2));
+        _packets.Enqueue(Header("MF"));
+    }
+
+    private string Mtr(double ux, double t)
+    {
+        // hdr, t, Uh, Ux, UxSet, TR, UhDC, IxInt, Uearth, UhInt, angle
+        return string.Join(",", Header("MTR"), F(t), F(ux / _ratio, "0.000000"), F(ux, "0.000"),
+            F(ux, "0.00"), F(_ratio, "0.0000"), "0", "0.001", "0", "0.05", "0.12");
+    }
+
+    private string Exci(string type, double t, double u, bool nextStep = false)
     {
         double i = Current(u);
+        // the next-step flag (group 1, bit 4) asks the firmware for the ratio step's volts
+        string hdr = Header(type, nextStep ? "@T@@" : null);
         // hdr, t, Ix, Ux, UxSet, slope, range, UhInt, IxInt, Uearth, KP45, <45, <30, <11, phase, angle
-        return string.Join(",", Header(type), F(t), F(i, "0.000000"), F(u, "0.0000"), F(u, "0.00"), "0.5", "1",
+        return string.Join(",", hdr, F(t), F(i, "0.000000"), F(u, "0.0000"), F(u, "0.00"), "0.5", "1",
             "0.1", F(i, "0.000000"), "0", "100", "", "", "", "45", "80.5");
     }
 
@@ -218,16 +266,13 @@ public class CT1BoardStandIn : ISerialPort2
         {
             string pk = _packets.Dequeue();
             if (pk.StartsWith("MF") || pk.StartsWith("ERR")) _running = false;
-            Later(pk, 20);
+            Later(pk, pk.StartsWith("MTR") ? 100 : 20);
             return;
         }
         if (_trUx > 0)
         {
-            // hdr, t, Uh, Ux, UxSet, TR, UhDC, IxInt, Uearth, UhInt, angle
-            double ux = _trUx;
             _trCount++;
-            Later(string.Join(",", Header("MTR"), F(_trCount * 0.2), F(ux / Ratio, "0.000000"), F(ux, "0.000"),
-                F(_trUx, "0.00"), F(Ratio, "0.0000"), "0", "0.001", "0", "0.05", "0.12"), 100);
+            Later(Mtr(_trUx, _trCount * 0.2), 100);
         }
     }
 }

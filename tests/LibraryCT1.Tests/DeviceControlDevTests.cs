@@ -156,7 +156,7 @@ public class DeviceControlDevTests : IClassFixture<DeviceFixture>
         Assert.Equal("gMSTP", f.Board.Commands.Last(c => c != "gif" && c != "gACK"));
         GotResultEventArgs r = f.Got.First();
         Assert.Equal(MeasurementState.Turnsratio, r.MeasureState);
-        Assert.Equal(25.714, r.TR, 4);
+        Assert.Equal(50, r.TR, 4);          // X1-X3: 50 turns on the one-turn primary
         // host line: type, setup, temperature, time, Ux, NaN, Uh, TR, angle
         string[] host = r.HostMsg.Split(',');
         Assert.Equal(new[] { "TR", "X1-X3", "25" }, host.Take(3));
