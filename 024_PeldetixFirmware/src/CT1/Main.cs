@@ -796,19 +796,19 @@ namespace Peldetix.Firmware.CT1 {
 					Library.CT1.Controller.SerialParserMeasurementMessageClassification c = (Library.CT1.Controller.SerialParserMeasurementMessageClassification)((object[])d.Obj)[0];
 					String ErrString = "";
 					switch (c) {
-					case Library.CT1.Controller.SerialParserMeasurementMessageClassification.ERR_EMER:
+					case Library.CT1.Controller.SerialParserMeasurementMessageClassification.Err_Emerg:
 						ErrString = Res.MainResCT.ErrorEmer;
 						break;
-					case Library.CT1.Controller.SerialParserMeasurementMessageClassification.ERR_ILIM:
+					case Library.CT1.Controller.SerialParserMeasurementMessageClassification.Err_IxLimit:
 						ErrString = Res.MainResCT.Msg_Error_IxLim;
 						break;
-					case Library.CT1.Controller.SerialParserMeasurementMessageClassification.ERR_PTOT:
+					case Library.CT1.Controller.SerialParserMeasurementMessageClassification.Err_TrOvTemp:
 						ErrString = Res.MainResCT.Msg_Error_PTOT;
 						break;
-					case Library.CT1.Controller.SerialParserMeasurementMessageClassification.ERR_ULIM:
+					case Library.CT1.Controller.SerialParserMeasurementMessageClassification.Err_UhLimit:
 						ErrString = Res.MainResCT.Msg_Error_UhLim;
 						break;
-					case Library.CT1.Controller.SerialParserMeasurementMessageClassification.ERR_UEarth:
+					case Library.CT1.Controller.SerialParserMeasurementMessageClassification.Err_Uearth:
 						ErrString = Res.MainResCT.Msg_Error_Uearth;
 						break;
 					}

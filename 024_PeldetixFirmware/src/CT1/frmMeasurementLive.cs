@@ -146,7 +146,7 @@ namespace Peldetix.Firmware.CT1
 
         #region Local Vars
         string[] LstTR = new string[] {
-                MeasurementState.TR.ToString(),
+                MeasurementState.Turnsratio.ToString(),
                 MeasurementState.TRU0.ToString(),
                 MeasurementState.TRI0.ToString()
             };
@@ -155,14 +155,14 @@ namespace Peldetix.Firmware.CT1
                 MeasurementState.Excitation.ToString(),
                 MeasurementState.KP.ToString(),
                 MeasurementState.UkneeII.ToString(),
-                MeasurementState.UkneeIII.ToString(),
-                MeasurementState.UkneeIV.ToString(),
-                MeasurementState.UkneeV.ToString(),
+                MeasurementState.ResultASA1050.ToString(),
+                MeasurementState.ResultIEEE30.ToString(),
+                MeasurementState.ResultIEEE45.ToString(),
                 MeasurementState.TRI0.ToString(),
                 MeasurementState.UkneeRecalc.ToString()
                 };
         string[] LstImp = new string[] {
-                MeasurementState.Imp.ToString()
+                MeasurementState.Impedance.ToString()
             };
 
         List<object> RemovedExci = new List<object>();
@@ -624,7 +624,7 @@ namespace Peldetix.Firmware.CT1
 
                         // During degauss the device may deliver impedance-type samples. Those are
                         // shown as impedance, not as degauss points.
-                        if (data.MeasurementResultMode == MeasurementState.Imp)
+                        if (data.MeasurementResultMode == MeasurementState.Impedance)
                         {
 
                             MeasurementResultValuesAsImpedance dimp = (data as MeasurementResultValuesAsImpedance);
@@ -667,7 +667,7 @@ namespace Peldetix.Firmware.CT1
                         break;
                     #endregion
                     #region TR
-                    case MeasurementState.TR:
+                    case MeasurementState.Turnsratio:
                         MeasurementResultValuesAsTurnsratio dtr = data as MeasurementResultValuesAsTurnsratio;
                         // The nominal ratio and secondary current come from GetTRNom for the
                         // current winding, so the live ratio error can be computed.
@@ -699,7 +699,7 @@ namespace Peldetix.Firmware.CT1
                         break;
                     #endregion
                     #region MeasurementState.Finish
-                    case MeasurementState.Finish:
+                    case MeasurementState.Ok:
                         // The finished winding leaves the queue. With windings still remaining,
                         // the next one starts without a connection check, because
                         // StartMeasurement(false) passes a null list.
@@ -718,9 +718,9 @@ namespace Peldetix.Firmware.CT1
                             };
                             // cResMode returns null when no knee point of that kind exists. The
                             // null is passed to addValue as is.
-                            _ExcGraph.addValue(cResMode(MeasurementState.UkneeV));
-                            _ExcGraph.addValue(cResMode(MeasurementState.UkneeIV));
-                            _ExcGraph.addValue(cResMode(MeasurementState.UkneeIII));
+                            _ExcGraph.addValue(cResMode(MeasurementState.ResultIEEE45));
+                            _ExcGraph.addValue(cResMode(MeasurementState.ResultIEEE30));
+                            _ExcGraph.addValue(cResMode(MeasurementState.ResultASA1050));
 
                         }
 
@@ -761,7 +761,7 @@ namespace Peldetix.Firmware.CT1
                         break;
                     #endregion
                     #region Calib
-                    case MeasurementState.Calib:
+                    case MeasurementState.Calibration:
                         // Calibration state 99 closes the wait dialog started by PerformCalib.
                         if (e.CalibState == 99) { statWaitTrigger.Hide(); };
                         break;
@@ -782,7 +782,7 @@ namespace Peldetix.Firmware.CT1
                         break;
                     #endregion
                     #region Idle
-                    case MeasurementState.Idle:
+                    case MeasurementState.Standby:
                         break;
                     #endregion
                     #region Default
@@ -1005,7 +1005,7 @@ namespace Peldetix.Firmware.CT1
 
 
             uCRes4.Visible = true;
-            data.MeasurementResultMode = MeasurementState.Imp;
+            data.MeasurementResultMode = MeasurementState.Impedance;
             bool isEquilibrium = results.EqualTestVoltage;
             MeasurementState mstate = data.MeasurementResultMode;
             _ExcGraph.addValue(data, true, true);
@@ -1076,7 +1076,7 @@ namespace Peldetix.Firmware.CT1
                 { uCRes4.BackColor = Color.Orange; }
                 uCRes2.Visible = uCRes3.Visible = uCRes4.Visible = true;
 
-                if ((MeasurementState)data.MeasurementResultMode == MeasurementState.TR)
+                if ((MeasurementState)data.MeasurementResultMode == MeasurementState.Turnsratio)
                 {
                     bool isEquilibrium = results.EqualTestVoltage;
                     _ExcGraph.addValue(data, isEquilibrium);
@@ -1133,7 +1133,7 @@ namespace Peldetix.Firmware.CT1
                 // In ExciTR mode, if every TR point is still SkipStore, the last TR point is
                 // forced to be stored, so the ratio result is not lost. This must run before
                 // StoreResult below.
-                MeasurementResultValuesSerie series = _ExcGraph.ActiveSerie.GetValuesAll(MeasurementState.TR);
+                MeasurementResultValuesSerie series = _ExcGraph.ActiveSerie.GetValuesAll(MeasurementState.Turnsratio);
                 int counterrorenous = 0;
                 if (series.Count > 0)
                 {
@@ -1259,9 +1259,9 @@ namespace Peldetix.Firmware.CT1
                 MeasurementResultValues res = null;
                 switch (idx)
                 {
-                    case 1: res = row.GetKneepoint(MeasurementState.UkneeIII, MeasurementResultValuesSerie.eGetKneePoint.Nearest); break;
-                    case 2: res = row.GetKneepoint(MeasurementState.UkneeIV, MeasurementResultValuesSerie.eGetKneePoint.Nearest); break;
-                    case 3: res = row.GetKneepoint(MeasurementState.UkneeV, MeasurementResultValuesSerie.eGetKneePoint.Nearest); break;
+                    case 1: res = row.GetKneepoint(MeasurementState.ResultASA1050, MeasurementResultValuesSerie.eGetKneePoint.Nearest); break;
+                    case 2: res = row.GetKneepoint(MeasurementState.ResultIEEE30, MeasurementResultValuesSerie.eGetKneePoint.Nearest); break;
+                    case 3: res = row.GetKneepoint(MeasurementState.ResultIEEE45, MeasurementResultValuesSerie.eGetKneePoint.Nearest); break;
                     case 4: res = row.GetTurnsratioOptimal(false); break;
                 }
                 string title = _config.GetMeasurementTypeString(_config.GetMeasurementType(i));
@@ -1373,7 +1373,7 @@ namespace Peldetix.Firmware.CT1
 
             if (_ExcGraph.ActiveSerie.ValuesAvailable(MeasurementState.Excitation))
             {
-                if (_ExcGraph.ActiveSerie.ValuesAvailable(MeasurementState.TR))
+                if (_ExcGraph.ActiveSerie.ValuesAvailable(MeasurementState.Turnsratio))
                 {
                     switchGraphRaw(ShowType.DataTR);
                 }
@@ -1395,8 +1395,8 @@ namespace Peldetix.Firmware.CT1
                 uCRawDataExci.SetData(rows, MeasurementState.UkneeRecalc);
             }
             else { uCRawDataExci.SetData(rows, MeasurementState.Excitation); }
-            uCRawDataTR.SetData(rows, MeasurementState.TR);
-            uCRawDataImp.SetData(rows, MeasurementState.Imp);
+            uCRawDataTR.SetData(rows, MeasurementState.Turnsratio);
+            uCRawDataImp.SetData(rows, MeasurementState.Impedance);
         }
 
         public enum ShowType { Graph, DataExci, DataTR, DataImp }
@@ -1444,11 +1444,11 @@ namespace Peldetix.Firmware.CT1
                             MeasurementResultValues mrv = new MeasurementResultValues(ctres.Value1, ctres.Value2, 0, rt, wndng);
                             switch (rt)
                             {
-                                case MeasurementState.TR:
+                                case MeasurementState.Turnsratio:
                                     MeasurementResultValuesAsTurnsratio mrr = new MeasurementResultValuesAsTurnsratio(mrv);
                                     mrr.TRnom = TREst;
                                     mrr.Isec = Ist;
-                                    mrr.MeasurementResultMode = MeasurementState.TR;
+                                    mrr.MeasurementResultMode = MeasurementState.Turnsratio;
                                     mrr.AngleValue = ctres.Value4;
                                     _ExcGraph.addValue(mrr, false); break;
                                 case MeasurementState.TRU0:
@@ -1461,7 +1461,7 @@ namespace Peldetix.Firmware.CT1
                                 case MeasurementState.Excitation:
                                     MeasurementResultValuesAsExcitation ex = new MeasurementResultValuesAsExcitation(mrv);
                                     _ExcGraph.addValue(ex, true, false); break;
-                                case MeasurementState.Imp:
+                                case MeasurementState.Impedance:
                                     MeasurementResultValuesAsImpedance impr = new MeasurementResultValuesAsImpedance(mrv);
                                     impr.AngleValue = ctres.Value4;
                                     _ExcGraph.addValue(impr, true, false); break;
@@ -1469,15 +1469,15 @@ namespace Peldetix.Firmware.CT1
                                     MeasurementResultValuesAsExcitation uke = new MeasurementResultValuesAsExcitation(mrv);
                                     uke.MeasurementResultMode = MeasurementState.UkneeRecalc;
                                     _ExcGraph.addValue(uke, true, false); break;
-                                case MeasurementState.UkneeIII:
-                                case MeasurementState.UkneeIV:
-                                case MeasurementState.UkneeV:
+                                case MeasurementState.ResultASA1050:
+                                case MeasurementState.ResultIEEE30:
+                                case MeasurementState.ResultIEEE45:
                                     MeasurementResultValuesAsExcitation ukne = new MeasurementResultValuesAsExcitation(mrv);
                                     ukne.MeasurementResultMode = rt;
                                     _ExcGraph.addValue(ukne, true, false); break;
-                                case MeasurementState.Idle:
-                                case MeasurementState.Finish:
-                                case MeasurementState.Calib:
+                                case MeasurementState.Standby:
+                                case MeasurementState.Ok:
+                                case MeasurementState.Calibration:
                                 case MeasurementState.KP:
                                 case MeasurementState.UkneeII:
                                 case MeasurementState.Error: break;
@@ -1541,7 +1541,7 @@ namespace Peldetix.Firmware.CT1
                     {
                         switch (_config.MeasureMode.Value)
                         {
-                            // In TR and Imp modes, knee-point rows (UkneeIII/IV/V) carried over
+                            // In TR and Imp modes, knee-point rows (ASA 10/50, IEEE 30/45) carried over
                             // from an earlier excitation run are removed, so they are not written
                             // again. Control then falls through to the common store path.
                             case Config.eMeasureMode.TR:
@@ -1549,11 +1549,11 @@ namespace Peldetix.Firmware.CT1
                                 List<MeasurementResultValues> imps = new List<MeasurementResultValues>();
                                 foreach (MeasurementResultValues r in curvalues)
                                 {
-                                    if (r.MeasurementResultMode == MeasurementState.UkneeIII)
+                                    if (r.MeasurementResultMode == MeasurementState.ResultASA1050)
                                     { imps.Add(r); }
-                                    if (r.MeasurementResultMode == MeasurementState.UkneeIV)
+                                    if (r.MeasurementResultMode == MeasurementState.ResultIEEE30)
                                     { imps.Add(r); }
-                                    if (r.MeasurementResultMode == MeasurementState.UkneeV)
+                                    if (r.MeasurementResultMode == MeasurementState.ResultIEEE45)
                                     { imps.Add(r); }
                                 }
                                 // Removal happens after the enumeration finishes, because removing
@@ -1858,7 +1858,7 @@ namespace Peldetix.Firmware.CT1
 
             double sum = 0;
             int Anz = 0;
-            String TRState = MeasurementState.TR.ToString();
+            String TRState = MeasurementState.Turnsratio.ToString();
             foreach (CTResultsRow Res in _config.CurrentMeasurement.GetCTResultsRows())
             { if (Res.ResultType == TRState) { uhs.Add(Res.Value2); sum = sum + Res.Value2; Anz += 1; } }
             if (Anz > 0)
@@ -1866,13 +1866,13 @@ namespace Peldetix.Firmware.CT1
             return 0;
         }
         /// <summary>
-        /// Returns Value1 of the first stored UkneeV result for the active winding, or 0 if none is
+        /// Returns Value1 of the first stored ResultIEEE45 result for the active winding, or 0 if none is
         /// stored.
         /// </summary>
         double FindKP()
         {
             MeasurementWinding.Winding curwinding = _ExcGraph.ActiveSerie._Winding;
-            String KP = MeasurementState.UkneeV.ToString();
+            String KP = MeasurementState.ResultIEEE45.ToString();
             foreach (CTResultsRow Res in _config.CurrentMeasurement.GetCTResultsRows())
             {
                 if (Res.ResultType == KP)

@@ -367,7 +367,7 @@ namespace Peldetix.Controls.CT1
 
             // Segments join only excitation-curve points. After an impedance or other entry, the
             // new point starts without a line.
-            if (prev != null && prev.MeasurementResultMode == MeasurementState.ExcitationCurve && ActiveSerie.Count > 0)
+            if (prev != null && prev.MeasurementResultMode == MeasurementState.Excitation && ActiveSerie.Count > 0)
             {
                 valPrev = (MeasurementResultValuesAsExcitation)ActiveSerie.ElementAtOrDefault(ActiveSerie.Count - 1);
             }
@@ -744,7 +744,7 @@ namespace Peldetix.Controls.CT1
                     MeasurementResultValuesAsExcitation valCur;
                     // Only excitation-curve entries form the line, in their stored order. Other
                     // modes in the same row are handled separately below.
-                    List<MeasurementResultValues> vals = row.FindAll(delegate(MeasurementResultValues x) { return x.MeasurementResultMode == MeasurementState.ExcitationCurve; });
+                    List<MeasurementResultValues> vals = row.FindAll(delegate(MeasurementResultValues x) { return x.MeasurementResultMode == MeasurementState.Excitation; });
                     Pen penSer = GetSeriesPen(!bForPrinter, row);
                     foreach (MeasurementResultValues val in vals)
                     {
@@ -754,7 +754,7 @@ namespace Peldetix.Controls.CT1
                     }
                     if (bShowImp)
                     {
-                        vals = row.FindAll(delegate(MeasurementResultValues x) { return x.MeasurementResultMode == MeasurementState.OverallImpedance; }); //list all MeasureResultValues for winding
+                        vals = row.FindAll(delegate(MeasurementResultValues x) { return x.MeasurementResultMode == MeasurementState.Impedance; }); //list all MeasureResultValues for winding
                         foreach (MeasurementResultValues val in vals)
                         {
                             //Skipped in remote Dev
@@ -1038,19 +1038,19 @@ namespace Peldetix.Controls.CT1
             Point pt;
             if (bShowKP45)
             {
-                pt = Val2Coord(ser.GetKneepoint(MeasurementState.ExcitationCurveU45));
+                pt = Val2Coord(ser.GetKneepoint(MeasurementState.ResultIEEE45));
                 gra.DrawLine(pen, pt.X + 3 * b, pt.Y + 3 * b, pt.X - 3 * b, pt.Y - 3 * b);
             }
 
             if (bShowKP30)
             {
-                pt = Val2Coord(ser.GetKneepoint(MeasurementState.ExcitationCurveU30));
+                pt = Val2Coord(ser.GetKneepoint(MeasurementState.ResultIEEE30));
                 gra.DrawLine(pen, pt.X + 2 * b, pt.Y + 4 * b, pt.X - 2 * b, pt.Y - 3 * b);
             }
 
             if (bShowKP11)
             {
-                pt = Val2Coord(ser.GetKneepoint(MeasurementState.ExcitationCurveU11));
+                pt = Val2Coord(ser.GetKneepoint(MeasurementState.ResultASA1050));
                 gra.DrawLine(pen, pt.X + 1 * b, pt.Y + 4 * b, pt.X - 1 * b, pt.Y - 4 * b);
             }
 

@@ -169,13 +169,13 @@ namespace Peldetix.Firmware.Drivers.Prt
                 if (this.Abort)
                     return;
 
-                if (_config.PrintACT.Value && serie.ValuesAvailable(Library.CT1.MeasurementData.MeasurementState.ActualRawImpedance))
+                if (_config.PrintACT.Value && serie.ValuesAvailable(Library.CT1.MeasurementData.MeasurementState.ACT))
                     PrintACTVals(serie);
 
                 if (this.Abort)
                     return;
 
-                if (_config.PrintTR.Value && serie.ValuesAvailable(Library.CT1.MeasurementData.MeasurementState.TurnsRatio))
+                if (_config.PrintTR.Value && serie.ValuesAvailable(Library.CT1.MeasurementData.MeasurementState.Turnsratio))
                     PrintTRVals(serie);
 
                 if (this.Abort)
@@ -201,15 +201,15 @@ namespace Peldetix.Firmware.Drivers.Prt
                 _prt.WriteHorizontalLine();
                 _prt.WriteTitle(serie._Winding.ToString());
 
-                if (serie.GetKneepoint(MeasurementState.CalcType_ASA1050) != null && _config.isMeasurementTypeSelected(Config.eMeasurementType.ASA1050))
+                if (serie.GetKneepoint(MeasurementState.ResultASA1050) != null && _config.isMeasurementTypeSelected(Config.eMeasurementType.ASA1050))
                     PrintMeasurementTableLine(lengthDesc, Res.MainResCT.Res_KP_ASA1050,
-                    CreateKneepointString(serie, MeasurementState.CalcType_ASA1050));
-                if (serie.GetKneepoint(MeasurementState.CalcType_IEEE30) != null && _config.isMeasurementTypeSelected(Config.eMeasurementType.IEEE30))
+                    CreateKneepointString(serie, MeasurementState.ResultASA1050));
+                if (serie.GetKneepoint(MeasurementState.ResultIEEE30) != null && _config.isMeasurementTypeSelected(Config.eMeasurementType.IEEE30))
                     PrintMeasurementTableLine(lengthDesc, Res.MainResCT.Res_KP_IEEE30,
-                    CreateKneepointString(serie, MeasurementState.CalcType_IEEE30));
-                if (serie.GetKneepoint(MeasurementState.CalcType_IEEE45) != null && _config.isMeasurementTypeSelected(Config.eMeasurementType.IEEE45))
+                    CreateKneepointString(serie, MeasurementState.ResultIEEE30));
+                if (serie.GetKneepoint(MeasurementState.ResultIEEE45) != null && _config.isMeasurementTypeSelected(Config.eMeasurementType.IEEE45))
                     PrintMeasurementTableLine(lengthDesc, Res.MainResCT.Res_KP_IEEE45,
-                    CreateKneepointString(serie, MeasurementState.CalcType_IEEE45));
+                    CreateKneepointString(serie, MeasurementState.ResultIEEE45));
 
                 MeasurementResultValuesAsTurnsratio optimal;
                 optimal = serie.GetTurnsratioOptimal(false);
@@ -276,7 +276,7 @@ namespace Peldetix.Firmware.Drivers.Prt
 
         public void PrintACTVals(MeasurementResultValuesSerie measurementrow)
         {
-            List<MeasurementResultValues> PrintVals = measurementrow.FindAll(x => x.MeasurementResultMode.Equals(MeasurementState.ActualRawImpedance));
+            List<MeasurementResultValues> PrintVals = measurementrow.FindAll(x => x.MeasurementResultMode.Equals(MeasurementState.ACT));
             if (PrintVals == null || PrintVals.Count == 0) return;
 
 
@@ -361,7 +361,7 @@ namespace Peldetix.Firmware.Drivers.Prt
         public void PrintTRVals(MeasurementResultValuesSerie measurementrow)
         {
 
-            List<MeasurementResultValues> PrintVals = measurementrow.FindAll(x => x.MeasurementResultMode.Equals(MeasurementState.TurnsRatio));
+            List<MeasurementResultValues> PrintVals = measurementrow.FindAll(x => x.MeasurementResultMode.Equals(MeasurementState.Turnsratio));
 
             if (PrintVals == null || PrintVals.Count <= 1) return;
 

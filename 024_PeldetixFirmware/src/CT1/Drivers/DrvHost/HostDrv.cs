@@ -403,7 +403,7 @@ namespace Peldetix.Firmware.CT1.Drivers.DrvHost
                     sb.Append("NaN");
                     break;
 
-                case MeasurementState.ACTest:
+                case MeasurementState.ACT:
                     sb.Append(res.MeasurementResultUx.ValueMeasurement.ToString("F3"));
                     sb.Append(",");
                     sb.Append("NaN");

@@ -110,12 +110,12 @@ namespace Peldetix.Firmware.CT1.Drivers.Export
 						ExportKP("ASA1050", resTapReqIdx, MeasurementState.ResultASA1050, Config.eMeasurementType.ASA1050);
 						// The argument order here is swapped against the parameter names: the
 						// parameter inomsec receives Inomprim and inomprim receives Inomsec.
-						ExportTR1(resTapReqIdx, MeasurementState.ResultTurnsRatioAsTRError, Inomprim, Inomsec);
+						ExportTR1(resTapReqIdx, MeasurementState.ResultTR, Inomprim, Inomsec);
 
-						ExportExc(MainResCT.ACTValues, "ACT", MeasurementState.ResultExciAndCompMetering, resTapReqIdx);
-						ExportExc(MainResCT.RawValues, "Exci", MeasurementState.ResultInitialExcitation, resTapReqIdx);
-						ExportTR(resTapReqIdx, MeasurementState.Results1ToXScan, Inomprim, Inomsec);
-						ExportImp("Impedance", "Imp", MeasurementState.ResultImipedanceMetering, resTapReqIdx);
+						ExportExc(MainResCT.ACTValues, "ACT", MeasurementState.ACT, resTapReqIdx);
+						ExportExc(MainResCT.RawValues, "Exci", MeasurementState.Excitation, resTapReqIdx);
+						ExportTR(resTapReqIdx, MeasurementState.Turnsratio, Inomprim, Inomsec);
+						ExportImp("Impedance", "Imp", MeasurementState.Impedance, resTapReqIdx);
 
 						// A null or empty filename leaves out the PNG images, since their names
 						// are derived from it.
@@ -200,7 +200,7 @@ namespace Peldetix.Firmware.CT1.Drivers.Export
             foreach (CTResultsRow elem in list) 
             {
 				CTResultsRow r = elem;
-				MeasurementResultValuesAsTurnsratio mrv = new MeasurementResultValuesAsTurnsratio(r.Value1, r.Value2, 0d, MeasurementState.Results1ToXScan, null);
+				MeasurementResultValuesAsTurnsratio mrv = new MeasurementResultValuesAsTurnsratio(r.Value1, r.Value2, 0d, MeasurementState.Turnsratio, null);
 				mrv.AngleValue = r.Value4;
 				mrv.TRnom = inomsec / inomprim;
 				mrv.Isec = inomprim;
@@ -307,7 +307,7 @@ namespace Peldetix.Firmware.CT1.Drivers.Export
 				myGraphCtrl.bShowKP30 = _cfg.isMeasurementTypeSelected(Config.eMeasurementType.IEEE30);
 				myGraphCtrl.bShowKP11 = _cfg.isMeasurementTypeSelected(Config.eMeasurementType.ASA1050);
 
-				MeasurementState state = MeasurementState.ResultInitialExcitation;
+				MeasurementState state = MeasurementState.Excitation;
 				IEnumerable<CTResultsRow> list = res.ToList<CTResultsRow>().Where(r => r.ResultType == state.ToString());
 
 				myGraphCtrl.newRow(wndng);

@@ -36,11 +36,11 @@ namespace Peldetix.Firmware.CT1.Drivers.Export
                 ExportKP("IEEE45", res, MeasurementState.ResultIEEE45, Config.eMeasurementType.IEEE45);
                 ExportKP("IEEE30", res, MeasurementState.ResultIEEE30, Config.eMeasurementType.IEEE30);
                 ExportKP("ASA1050", res, MeasurementState.ResultASA1050, Config.eMeasurementType.ASA1050);
-                ExportTR1(res, MeasurementState.ResultTurnsRatioAsTRError, Inomprim, Inomsec);
-                ExportExc(Res.MainResCT.ACTValues, "ACT", MeasurementState.ResultExciAndCompMetering, res);
-                ExportExc(Res.MainResCT.RawValues, "Exci", MeasurementState.ResultInitialExcitation, res);
-                ExportTR(res, MeasurementState.Results1ToXScan, Inomprim, Inomsec);
-                ExportImp("Impedance", "Imp", MeasurementState.ResultImipedanceMetering, res);
+                ExportTR1(res, MeasurementState.ResultTR, Inomprim, Inomsec);
+                ExportExc(Res.MainResCT.ACTValues, "ACT", MeasurementState.ACT, res);
+                ExportExc(Res.MainResCT.RawValues, "Exci", MeasurementState.Excitation, res);
+                ExportTR(res, MeasurementState.Turnsratio, Inomprim, Inomsec);
+                ExportImp("Impedance", "Imp", MeasurementState.Impedance, res);
             }
             sb.Flush();
         }

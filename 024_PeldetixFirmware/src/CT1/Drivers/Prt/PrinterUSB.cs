@@ -343,7 +343,7 @@ namespace Peldetix.Firmware.CT1.Drivers.Prt
 
                     if(_cfg.PrintGraph.Value)
                     {
-                        if (measurementrow.ValuesAvailable(MeasurementState.DINGRAPH_REQU_DONE) || measurementrow.ValuesAvailable(MeasurementState.CURRCOMP_MEASU_DONE))
+                        if (measurementrow.ValuesAvailable(MeasurementState.Excitation) || measurementrow.ValuesAvailable(MeasurementState.Impedance))
                         {
                             // The graph is placed to the right of the text at x=9.5, just below
                             // the current line, with a width of 8.
@@ -391,8 +391,8 @@ namespace Peldetix.Firmware.CT1.Drivers.Prt
 
                 if (_cfg.PrintGraph.Value)
                 {
-                    if (series.ValuesAvailable(MeasurementState.DINGRAPH_REQU_DONE) || 
-                        series.ValuesAvailable(MeasurementState.CURRCOMP_MEASU_DONE))
+                    if (series.ValuesAvailable(MeasurementState.Excitation) || 
+                        series.ValuesAvailable(MeasurementState.Impedance))
                     {
                         PrintGraph(series, 9.5  /*x*/, PosY + 1  /*y*/, 8  /*width*/);
                     }
@@ -468,7 +468,7 @@ namespace Peldetix.Firmware.CT1.Drivers.Prt
 
             if (_cfg.PrintTR.Value)
             {
-                if (measurementrow.ValuesAvailable(MeasurementState.TRMEAS_DONE))
+                if (measurementrow.ValuesAvailable(MeasurementState.Turnsratio))
                 {
                     LineFeed();
                     PrintLine(12    /*fontsize*/,    true    /*bold*/,
@@ -481,7 +481,7 @@ namespace Peldetix.Firmware.CT1.Drivers.Prt
 
             if (_cfg.PrintImp.Value)
             {
-                if (measurementrow.ValuesAvailable(MeasurementState.CURRCOMP_MEASU_DONE))
+                if (measurementrow.ValuesAvailable(MeasurementState.Impedance))
                 {
                     LineFeed();
                     PrintLine(12    /*fontsize*/,    true    /*bold*/,
@@ -499,25 +499,25 @@ namespace Peldetix.Firmware.CT1.Drivers.Prt
 
             // A knee point is printed only if it was computed and its measurement type is selected
             // in the config.
-            if (measurementrow.GetKneepoint(MeasurementState.ASA1050CFCKP_REQU_DONE) != null)
+            if (measurementrow.GetKneepoint(MeasurementState.ResultASA1050) != null)
             {
                 if (_cfg.isMeasurementTypeSelected(Config.eMeasurementType.ASA1050))
                     PrintLineTab(Res.MainResCT.Res_KP_ASA1050,
-                        measurementrow.GetKneepoint(MeasurementState.ASA1050CFCKP_REQU_DONE).ToString("{0}/{1}", "{0} {1}", 7));
+                        measurementrow.GetKneepoint(MeasurementState.ResultASA1050).ToString("{0}/{1}", "{0} {1}", 7));
             }
 
-            if (measurementrow.GetKneepoint(MeasurementState.IEEECFCKP30_REQU_DONE) != null)
+            if (measurementrow.GetKneepoint(MeasurementState.ResultIEEE30) != null)
             {
                 if (_cfg.isMeasurementTypeSelected(Config.eMeasurementType.IEEE30))
                     PrintLineTab(Res.MainResCT.Res_KP_IEEE30,
-                        measurementrow.GetKneepoint(MeasurementState.IEEECFCKP30_REQU_DONE).ToString("{0}/{1}", "{0} {1}", 7));
+                        measurementrow.GetKneepoint(MeasurementState.ResultIEEE30).ToString("{0}/{1}", "{0} {1}", 7));
             }
 
-            if (measurementrow.GetKneepoint(MeasurementState.IEEECFCKP45_REQU_DONE) != null)
+            if (measurementrow.GetKneepoint(MeasurementState.ResultIEEE45) != null)
             {
                 if (_cfg.isMeasurementTypeSelected(Config.eMeasurementType.IEEE45))
                     PrintLineTab(Res.MainResCT.Res_KP_IEEE45,
-                    measurementrow.GetKneepoint(MeasurementState.IEEECFCKP45_REQU_DONE).ToString("{0}/{1}", "{0} {1}", 7));
+                    measurementrow.GetKneepoint(MeasurementState.ResultIEEE45).ToString("{0}/{1}", "{0} {1}", 7));
             }
 
             MeasurementResultValuesAsTurnsratio mrv = measurementrow.GetTurnsratioOptimal(false);
@@ -601,7 +601,7 @@ namespace Peldetix.Firmware.CT1.Drivers.Prt
             if (omicronRows == null || omicronRows.Count == 0)
             {
                 UPexcitationvalueCT1 = false;
-                omicronRows = measurementrow.FindAll(x => x.MeasurementResultMode.Equals(MeasurementState.DINGRAPH_REQU_DONE));
+                omicronRows = measurementrow.FindAll(x => x.MeasurementResultMode.Equals(MeasurementState.Excitation));
             }
 
             // Sort uses the rows' own ordering, which is defined outside this method.
@@ -633,7 +633,7 @@ namespace Peldetix.Firmware.CT1.Drivers.Prt
         /// <param name="measurementrow">The measurement result from manual measurement.</param>
         public void PrintTRVals(MeasurementResultValuesSerie measurementrow)
         {
-            var mag = measurementrow.FindAll(x => x.MeasurementResultMode.Equals(MeasurementState.TRMEAS_DONE));
+            var mag = measurementrow.FindAll(x => x.MeasurementResultMode.Equals(MeasurementState.Turnsratio));
             if (mag == null || mag.Count == 0)
             {
                 return;
@@ -663,7 +663,7 @@ namespace Peldetix.Firmware.CT1.Drivers.Prt
         /// <param name="measurementrow">The measurement result from manual measurement.</param>
         public void PrintImpedanceVals(MeasurementResultValuesSerie measurementrow)
         {
-            var mag = measurementrow.FindAll(x => x.MeasurementResultMode.Equals(MeasurementState.CURRCOMP_MEASU_DONE));
+            var mag = measurementrow.FindAll(x => x.MeasurementResultMode.Equals(MeasurementState.Impedance));
             if (mag == null || mag.Count == 0)
             {
                 return;

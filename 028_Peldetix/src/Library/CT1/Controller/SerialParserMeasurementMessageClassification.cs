@@ -23,13 +23,6 @@ namespace Peldetix.Library.CT1.Controller
         Err_IxLimit = 14,
         Err_Emerg = 15,
         Err_TrOvTemp = 16,
-        Err_Uearth = 17,
-
-        // Namen der Firmware für dieselben Fehlermeldungen
-        ERR_ULIM = Err_UhLimit,
-        ERR_ILIM = Err_IxLimit,
-        ERR_EMER = Err_Emerg,
-        ERR_PTOT = Err_TrOvTemp,
-        ERR_UEarth = Err_Uearth
+        Err_Uearth = 17
     }
 }

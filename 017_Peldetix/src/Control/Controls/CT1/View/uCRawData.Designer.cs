@@ -174,7 +174,7 @@ namespace Peldetix.Control.Controls.CT1.View
 
             switch (state)
             {
-                case Peldetix.Library.CT1.MeasurementData.MeasurementState.TurnsRatio:
+                case Peldetix.Library.CT1.MeasurementData.MeasurementState.Turnsratio:
                     
                     foreach (Peldetix.Library.CT1.MeasurementData.MeasurementResultValues item in values)
                     {
@@ -203,7 +203,7 @@ namespace Peldetix.Control.Controls.CT1.View
                     grid.DataSource = ds.dtIxUx.Select("", "Ix ASC"); 
                     break;
 
-                case Peldetix.Library.CT1.MeasurementData.MeasurementState.VoltageHighresistanceOhm:
+                case Peldetix.Library.CT1.MeasurementData.MeasurementState.UkneeRecalc:
                     
                     foreach (Peldetix.Library.CT1.MeasurementData.MeasurementResultValues val in values)
                     {
@@ -215,7 +215,7 @@ namespace Peldetix.Control.Controls.CT1.View
                     grid.DataSource = ds.dtIxUx.Select("", "Ix ASC"); 
                     break;
 
-                case Peldetix.Library.CT1.MeasurementData.MeasurementState.VoltageImpedanceZ:
+                case Peldetix.Library.CT1.MeasurementData.MeasurementState.Impedance:
                     foreach (Peldetix.Library.CT1.MeasurementData.MeasurementResultValues item in values)
                     {
                         Peldetix.Library.CT1.MeasurementData.MeasurementResultValuesAsImpedance val = item as Peldetix.Library.CT1.MeasurementData.MeasurementResultValuesAsImpedance;
