@@ -68,9 +68,9 @@ namespace Peldetix.Firmware.CT1
                     sMsg = sMsg.Replace(NLSubstitude, Environment.NewLine);
 
                     WinCE.SetTaskBarVisibility(false);
-                    // The file name from args[1] is placed under the USB drive root, the same
-                    // folder that is offered as the save location.
-                    StringViewer Msg = new StringViewer("Exception", sMsg, Path.Combine(@"\USB HD", args[1]), "", @"\USB HD");
+                    // The file name from args[1] is placed under the board's USB key path, the
+                    // same folder that is offered as the save location.
+                    StringViewer Msg = new StringViewer("Exception", sMsg, Path.Combine(ActualBoard.GetBoard.PathUSBKey, args[1]), "", ActualBoard.GetBoard.PathUSBKey);
                     Application.Run(Msg);
                     WinCE.SetTaskBarVisibility(true);
                     WinCE.ExitApplication();
