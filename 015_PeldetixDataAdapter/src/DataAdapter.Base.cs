@@ -90,23 +90,7 @@ namespace Peldetix.DataAdapter
             }
         }
 
-        // Die Geräteprogramme nennen dieselben Wicklungssysteme auch WS1.., First.., HV/LV, H/X, High/Low, PRI/SEC, PS/SS.
-        // Reihenfolge nicht ändern: ToString() sucht binär in den nach Wert geordneten Namen; an der getroffenen
-        // Stelle steht jeweils der Hauptname, so bleiben Titel und Ausdrucke bei "Primary", "Secondary" ...
-        public enum WS
-        {
-            No = 0,
-            WS1 = Primary, First = Primary, HV = Primary, HiVoltage = Primary, H = Primary, High = Primary, PRI = Primary, Primary = 1, PS = Primary, _1ST = Primary,
-            WS2 = Secondary, Second = Secondary, LV = Secondary, LowVoltage = Secondary, X = Secondary, Low = Secondary, SEC = Secondary, Secondary = 2, SS = Secondary,
-            WS3 = Tertiary, Third = Tertiary, Tertiary = 3,
-            Fourth = Quaternary, Quaternary = 4,
-            Quinary = 5, Fifth = Quinary,
-            Senary = 6, Sixth = Senary,
-            Septenary = 7, Seventh = Septenary,
-            Eighth = Octonary, Octonary = 8,
-            Ninth = Nonary, Nonary = 9,
-            Denary = 10, Tenth = Denary
-        };
+        public enum WS { No, Primary, Secondary, Tertiary, Quaternary, Quinary, Senary, Septenary, Octonary, Nonary, Denary };
 
 		public static string GetWSShortName(WS ws)
 		{
@@ -160,10 +144,7 @@ namespace Peldetix.DataAdapter
         {
             IEC,
             ANSI,
-			Australian,
-            // TR-Firmware (026): IEC 60044-1 ist die IEC-Norm, IniFile die Norm aus der Ini-Datei
-            IEC60044_1 = IEC,
-            IniFile
+			Australian
         }
         #endregion
 

@@ -45,7 +45,7 @@ namespace Peldetix.Device.TR_Mark2
             // answer from the device passes through both handlers.
             StartMeasurementSensor();
             StartMessageSensor();
-            ExportType = Driver.Common.DriverExportType.RawData;
+            ExportType = Driver.Common.DriverExportType.TRMarkII;
         }
 
         public bool GetTap()

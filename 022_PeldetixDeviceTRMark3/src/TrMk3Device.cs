@@ -50,7 +50,7 @@ namespace Peldetix.Device.TRMark3
             StartMeasurementSensor();
             StartMessageSensor();
 
-            ExportType = DriverExportType.XMLStandard;
+            ExportType = DriverExportType.Standard;
             firmwareUpdateLock = new object();
         }
 

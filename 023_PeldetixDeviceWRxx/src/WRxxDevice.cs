@@ -97,7 +97,7 @@ namespace Peldetix.Device.WRxx
             // again would raise every event twice.
             StartMeasurementSensor();
             StartMessageSensor();
-            ExportType = DriverExportType.Binary;
+            ExportType = DriverExportType.Standard;
 
             firmwareUpdateLock = new object();
         }
@@ -1218,15 +1218,15 @@ namespace Peldetix.Device.WRxx
             ExecutionData ede = ExecutionData.Empty;
             switch (currentMeasurementMode)
             {
-                case WRxxMeasurementMode.RunAutomatic:
+                case WRxxMeasurementMode.NoLocalResultSave:
                     ede = SendAndReceive("CSTARTNOS");
                     break;
 
-                case WRxxMeasurementMode.RequestedCommand:
+                case WRxxMeasurementMode.SendResult:
                     ede = SendAndReceive("CSTARTRES");
                     break;
 
-                case WRxxMeasurementMode.SteadyOperation:
+                case WRxxMeasurementMode.NoResult:
                     ede = SendAndReceive("CSTART");
                     break;
             }
@@ -1368,15 +1368,15 @@ namespace Peldetix.Device.WRxx
             }
             else if (deviceName.ToUpperInvariant().Contains("WR50-1"))
             {
-                DeviceType = WRDeviceType.Wr50one;
+                DeviceType = WRDeviceType.WR50_12;
             }
             else if (deviceName.ToUpperInvariant().Contains("WR50-2"))
             {
-                DeviceType = WRDeviceType.Wr50two;
+                DeviceType = WRDeviceType.WR50_2;
             }
             else
             {
-                DeviceType = WRDeviceType.UNKNOWN;
+                DeviceType = WRDeviceType.WRunknown;
             }
 
             FireDiagnosticMessage($"Set device type: {DeviceType}");
@@ -1512,14 +1512,14 @@ namespace Peldetix.Device.WRxx
                     DefaultRangeIndexSelection = 5;
                     break;
 
-                case WRDeviceType.Wr50one:
+                case WRDeviceType.WR50_12:
                     MinimumRangeValue = .025f;
                     MaximumRangeValue = 50f;
                     DefaultRangeValues = new float[] { 0.025f, 0.1f, 0.5f, 1f, 2f, 5f, 10f, 20f, 30f, 40f, 50f };
                     DefaultRangeIndexSelection = 5;
                     break;
 
-                case WRDeviceType.Wr50two:
+                case WRDeviceType.WR50_2:
                     MinimumRangeValue = 0.01f;
                     MaximumRangeValue = 50f;
                     DefaultRangeValues = new float[] { 0.01f, 1f, 2f, 5f, 10f, 15f, 25f, 30f, 35f, 40f, 50f };

@@ -615,9 +615,9 @@ internal class Setup : ExtendedForm
 		// The flag is raised before the controls are filled from config, so change handlers can
 		// tell setup apart from user input.
 		_Initialize = true;
-		cBStandard.Items.Add(Peldetix.DataAdapter.DataAdapter.Standards.IEC60044_1);
+		cBStandard.Items.Add(Peldetix.DataAdapter.DataAdapter.Standards.IEC);
 		cBStandard.Items.Add(Peldetix.DataAdapter.DataAdapter.Standards.ANSI);
-		cBStandard.Items.Add(Peldetix.DataAdapter.DataAdapter.Standards.IniFile);
+		cBStandard.Items.Add(Peldetix.DataAdapter.DataAdapter.Standards.Australian);
 		RefreshControls();
 		RefreshPanelColors();
 		txtMaxRatioDev.Validation = Peldetix.Library.CE.Controls.SipEnums.eValidation.Float;

@@ -39,7 +39,7 @@ namespace DataAdapter.Tests
             // Titel, Ausdrucke und GetWSLongName zeigen ToString(); die zweiten Namen dürfen ihn nicht ersetzen
             Assert.Equal("No Primary Secondary Tertiary Quaternary Quinary Senary Septenary Octonary Nonary Denary",
                 string.Join(" ", Enumerable.Range(0, 11).Select(i => ((DA.WS)i).ToString())));
-            Assert.Equal("Qui", DA.GetWSShortName(DA.WS.Fifth));
+            Assert.Equal("Qui", DA.GetWSShortName(DA.WS.Quinary));
             Assert.Equal("Voltage Current", ProfilTypes.eUnit.tr + " " + ProfilTypes.eUnit.A);
             Assert.Equal("Continuous TurnRatio", DA.WRMode.Multi + " " + DA.DeviceType.SpyMark2);
             Assert.Equal("AllResult HeaderOnly", Transformer.eLoadTrafoChecks.Full + " " + Transformer.eLoadTrafoChecks.Load_Results_single);

@@ -67,6 +67,38 @@ namespace DeviceDriver.Tests
             }
         }
 
+        /// <summary>
+        /// The Toolbox logs every driver diagnostic (AppController: DriverBase.DiagnosticMessage); the
+        /// start line names mode and display as the first commit's enums do.
+        /// </summary>
+        [Fact]
+        public void The_start_is_logged_with_the_first_commits_names()
+        {
+            var log = new ConcurrentQueue<string>();
+            EventHandler<DiagnosticEventArgs> logger = (s, e) => log.Enqueue(e.Message);
+            using (var sim = new TrMark3Instrument())
+            {
+                sim.PlugUsb(5840, 1447, PRODUCT, "4711");
+                var driver = (ITRAdapter)Modules.UsbDriver(PRODUCT);
+                driver.Connect();
+                var over = new BlockingCollection<EventArgs>();
+                driver.OnMeasurementOver += (s, e) => over.Add(e);
+                DriverBase.DiagnosticMessage += logger;
+                try
+                {
+                    driver.StartMeasure(TRMeasurementMode.SinglePhaseAll, IntermediateResultDisplay.Show);
+                    Wait.For(over, e => true);
+                }
+                finally
+                {
+                    DriverBase.DiagnosticMessage -= logger;
+                }
+
+                Assert.Contains("Starting measurement, mode SinglePhaseAll, show intermediate results: Show", log);
+                driver.Disconnect();
+            }
+        }
+
         [Fact]
         public void An_unreadable_250V_option_reply_fails_the_connect()
         {

@@ -53,7 +53,7 @@ namespace DeviceDriver.Tests
                 var over = new BlockingCollection<EventArgs>();
                 driver.OnSendResult += (s, e) => results.Add(e);
                 driver.OnMeasurementOver += (s, e) => over.Add(e);
-                driver.StartMeasure(WRxxMeasurementMode.RequestedCommand, IntermediateResultDisplay.Show);
+                driver.StartMeasure(WRxxMeasurementMode.SendResult, IntermediateResultDisplay.Show);
                 Wait.For(over, e => true);
                 Assert.Equal("CSTARTRES", sim.Commands.Last());
                 var measurement = (WRxxMeasurement)Wait.For(results, r => ((WRxxMeasurement)r.Result).Status == WRxxMeasurementStatus.Measuring).Result;
@@ -71,6 +71,51 @@ namespace DeviceDriver.Tests
                 driver.Disconnect();
                 Assert.Equal("SETLOCAL 0", sim.Commands.Last());
             }
+        }
+
+        /// <summary>
+        /// What the Toolbox log writes for a WR: the driver's diagnostics (device type, start) and the
+        /// configuration the profile module logs (WrAtosControlBase.ConfigurationsAreEqual) name the
+        /// values as the first commit's enums do.
+        /// </summary>
+        [Fact]
+        public void The_log_names_type_configuration_and_start_as_the_first_commit()
+        {
+            var log = new ConcurrentQueue<string>();
+            EventHandler<DiagnosticEventArgs> logger = (s, e) => log.Enqueue(e.Message);
+            DriverBase.DiagnosticMessage += logger;
+            try
+            {
+                using (var sim = new WrInstrument { Name = "WR20" })
+                {
+                    IWRxxAdapter driver = Connect(sim);
+                    var config = new WRxxConfiguration();
+                    config.SetCurrentRange(5);
+                    config.SetTemperatureCorrection(WRxxMaterial.Cu, null, 75, true, false, false, null);
+                    config.SetMeasurementMode('S');
+                    config.SetAutoStop(WRxxAutoStopTime.t_5s, WRxxAutoStopR.Percent_0_20, WRxxQualityAssistantMode.OFF);
+                    config.SetLenghtCorrection(true, WRxxLenghtCorrectionUnit.Ohm_1m, 10);
+                    driver.SetConfiguration(config);
+                    string text = driver.GetConfiguration<WRxxConfiguration>().ToString();
+                    Assert.Contains("Auto stop time: t_5s", text);
+                    Assert.Contains("Auto stop R: Percent_0_20", text);
+                    Assert.Contains("Quality assistent mode: OFF", text);
+                    Assert.Contains("Lenght correction: Ohm_1m", text);
+
+                    var over = new BlockingCollection<EventArgs>();
+                    driver.OnMeasurementOver += (s, e) => over.Add(e);
+                    driver.StartMeasure(WRxxMeasurementMode.SendResult, IntermediateResultDisplay.Show);
+                    Wait.For(over, e => true);
+                    driver.Disconnect();
+                }
+            }
+            finally
+            {
+                DriverBase.DiagnosticMessage -= logger;
+            }
+
+            Assert.Contains("Set device type: WRunknown", log);
+            Assert.Contains("Starting measurement, mode SendResult, show intermediate results: Show", log);
         }
 
         [Fact]
@@ -151,7 +196,7 @@ namespace DeviceDriver.Tests
             {
                 IWRxxAdapter driver = Connect(sim);
 
-                var locked = Assert.Throws<DeviceLockedException>(() => driver.StartMeasure(WRxxMeasurementMode.SteadyOperation, IntermediateResultDisplay.Show));
+                var locked = Assert.Throws<DeviceLockedException>(() => driver.StartMeasure(WRxxMeasurementMode.NoResult, IntermediateResultDisplay.Show));
                 Assert.Equal("WR locked by WR2", locked.Message);
 
                 var demag = Assert.Throws<ExecutionException>(() => driver.Demag(5f));

@@ -71,5 +71,21 @@ namespace LibraryCE.Tests
             Assert.Throws<System.NotImplementedException>(() => main.NewState(measuring));
             Assert.Equal(new[] { "->Off", "Off>On", "enter On" }, log);
         }
+
+        /// <summary>
+        /// Die Meldungsliste der Firmware (DebugMessages2) schreibt jede Meldung mit dem Namen ihrer
+        /// Kategorie (DCMessage.ToCatName): Error, Warning, Info, keine weiteren Namen der Firmwares.
+        /// </summary>
+        [Fact]
+        public void Messages_AreListedWithTheirCategoryNames()
+        {
+            var msg = new DCMessage();
+            var lines = new List<string>();
+            msg.MessageHandler += d => lines.Add(d.ToString());
+            msg.SendMessage(DCMessage.ErrRange, DCMessage.eMessageCat.Error, null, 5);
+            msg.SendMessage(DCMessage.Warning, DCMessage.eMessageCat.Warning, null, "Hot");
+            msg.SendMessage(DCMessage.InfoCalibData, DCMessage.eMessageCat.Info, null);
+            Assert.Equal(new[] { "Error|Range|Range,5", "Warning||Hot", "Info|Calibration data|Calibration data" }, lines);
+        }
     }
 }

@@ -147,7 +147,7 @@ namespace Peldetix.Toolbox.Component.Dialog
         private bool CheckDeviceProfile(IEnumerable<XElement> deviceCollection, string guid, Profile profile)
         {
             bool res = true;
-            bool isMultiport = driver.ExportType == DriverExportType.Multiport;
+            bool isMultiport = driver.ExportType == DriverExportType.TRMarkII;
             XElement deviceData = null;
             if ( isMultiport )
                 deviceData = deviceCollection.FirstOrDefault(p => p.Element("GuidProfile").Value == guid);

@@ -23,8 +23,7 @@ namespace Peldetix.Library.CE.DeviceControl
 
         /// <summary>
         /// Kategorien in hierarchischer Ordnung: ein ReportLevel lässt alle Kategorien bis
-        /// einschliesslich seines Wertes durch. Die weiteren Namen sind die Namen, unter denen die
-        /// Firmwares dieselben Kategorien abfragen.
+        /// einschliesslich seines Wertes durch.
         /// </summary>
         public enum eMessageCat : int
         {
@@ -44,27 +43,6 @@ namespace Peldetix.Library.CE.DeviceControl
             Debug = 6,
             /// <summary>Höchster Wert; als ReportLevel lässt er alles durch.</summary>
             All = 7,
-
-            // Namen der Firmwares für dieselben Kategorien
-            DataTransfer = Data,
-            StateChange = Data,
-            Result = Data,
-            Exceptions = Exception,
-            Failure = Exception,
-            Errors = Error,
-            CapoErr = Error,
-            TrERR_RY = Error,
-            Warn = Warning,
-            Warnings = Warning,
-            TrCMD_TRFO = Warning,
-            Statemachine = Status,
-            TrRDY_ParamWarn = Status,
-            Msg = Info,
-            Messages = Info,
-            Inform = Info,
-            InfoRx = Info,
-            TrSENS_RXRY = Info,
-            DCLib = Debug,
         }
 
         /// <summary>
@@ -144,7 +122,7 @@ namespace Peldetix.Library.CE.DeviceControl
         /// <summary>
         /// Vom Gerät gemeldeter Fehler; die Firmware zeigt ihn mit den Warnungen an.
         /// </summary>
-        public static readonly ErrorCode ExcError = new ErrorCode(108, eMessageCat.Warn, "Error");
+        public static readonly ErrorCode ExcError = new ErrorCode(108, eMessageCat.Warning, "Error");
 
         // Daten
         public static readonly ErrorCode DataMissingConnection = new ErrorCode(1002, eMessageCat.Data, "Missing Connection");

@@ -99,7 +99,7 @@ namespace Peldetix.Device.Driver.Atos
             Action<IWRxxAdapter> start = adapter =>
             {
                 SendMessage(string.Format(CultureInfo.InvariantCulture, "Start {0} ({1})", adapter.DeviceName, adapter.DeviceSerial));
-                adapter.StartMeasure(WRxxMeasurementMode.Measurement, display);
+                adapter.StartMeasure(WRxxMeasurementMode.SendResult, display);
             };
 
             if (parallel)

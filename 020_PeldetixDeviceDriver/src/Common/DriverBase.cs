@@ -59,9 +59,7 @@ namespace Peldetix.Device.Driver.Common
     public enum IntermediateResultDisplay
     {
         Show,
-        Hide,
-
-        Instantaneous = Show,
+        Hide
     }
 
     /// <summary>

@@ -52,14 +52,6 @@ namespace Peldetix.Device.Driver.Common
         /// Export type for TRMarkII devices.
         /// </summary>
         TRMarkII,
-
-        /// <summary>
-        /// Names used by the device modules and the Toolbox for the same two layouts.
-        /// </summary>
-        XMLStandard = Standard,
-        Binary = Standard,
-        RawData = TRMarkII,
-        Multiport = TRMarkII,
     }
 
     /// <summary>

@@ -28,15 +28,6 @@ namespace Peldetix.Device.Driver.TR
         ContinuousPhaseC,
         All,
         ContinuousAll,
-
-        // Names the profile module (041) uses.
-        MeasureA = SinglePhaseA,
-        MeasureB = SinglePhaseB,
-        MeasureC = SinglePhaseC,
-        MeasureABC = SinglePhaseAll,
-        MeasureAContinuous = ContinuousPhaseA,
-        MeasureBContinuous = ContinuousPhaseB,
-        MeasureCContinuous = ContinuousPhaseC,
     }
 
     /// <summary>

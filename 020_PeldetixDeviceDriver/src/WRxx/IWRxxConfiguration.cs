@@ -79,11 +79,6 @@ namespace Peldetix.Device.Driver.WRxx
         WR50_2,
         WRunknown = 4,
 
-        // Names the device module uses (device name WR50-1, WR50-2, anything else).
-        Wr50one = WR50_12,
-        Wr50two = WR50_2,
-        UNKNOWN = WRunknown,
-
         // Types the Toolbox profile module asks for; the device module never reports them.
         A5W = 5,
         WR215 = 6,
@@ -99,12 +94,6 @@ namespace Peldetix.Device.Driver.WRxx
         Percent_0_10,
         Percent_0_05,
         Percent_0_02,
-
-        // Names the profile module (041) uses.
-        Q0Diff = Percent_0_20,
-        Q1Diff = Percent_0_10,
-        Q2Diff = Percent_0_05,
-        Q3Diff = Percent_0_02,
     }
 
     /// <summary>
@@ -117,13 +106,6 @@ namespace Peldetix.Device.Driver.WRxx
         t_15s,
         t_30s,
         t_60s,
-
-        // Names the profile module (041) uses.
-        Time5 = t_5s,
-        Time10 = t_10s,
-        Time15 = t_15s,
-        Time30 = t_30s,
-        Time60 = t_60s,
     }
 
     /// <summary>

@@ -59,34 +59,21 @@ namespace Peldetix.Device.Driver.WRxx
         Al = 1,
         No = 2,
         User = 3,
-        None = 4,
-
-        // Name the profile module (041) uses: no correction on the device (the module corrects).
-        Both = None
+        None = 4
     }
 
     public enum WRxxMeasurementMode : int
     {
         NoLocalResultSave = 0,
         SendResult = 1,
-        NoResult = 2,
-
-        // Names the device module and the Toolbox use: CSTARTNOS, CSTARTRES, CSTART.
-        RunAutomatic = NoLocalResultSave,
-        RequestedCommand = SendResult,
-        Measurement = SendResult,
-        SteadyOperation = NoResult,
+        NoResult = 2
     }
 
 
     public enum WRxxQualityAssistantMode : int
     {
         ON = 1,
-        OFF = 0,
-
-        // Names the profile module (041) uses.
-        Enable = ON,
-        Disable = OFF
+        OFF = 0
     }
 
 
@@ -98,15 +85,7 @@ namespace Peldetix.Device.Driver.WRxx
         Ohm_1km = 3,
         Ohm_1ft = 4,
         Ohm_100ft = 5,
-        Ohm_1kft = 6,
-
-        // Names the profile module (041) uses.
-        OhmPerMeter = Ohm_1m,
-        OhmPerHundredMeter = Ohm_100m,
-        OhmPerKilometer = Ohm_1km,
-        OhmPerFoot = Ohm_1ft,
-        OhmPerHundredFoot = Ohm_100ft,
-        OhmPerKiloFoot = Ohm_1kft
+        Ohm_1kft = 6
     }
 
 
@@ -175,11 +154,7 @@ namespace Peldetix.Device.Driver.WRxx
         Relay10, 
         Relay11,
         Relay12, 
-        Relay13,
-
-        // Names the profile module (041) uses.
-        RelayPerNutrer = Relay12,
-        RealyCrossTab = Relay13
+        Relay13
     }
 
     #endregion

@@ -751,19 +751,19 @@ namespace Peldetix.Firmware.CT1 {
 			}
 			_Queue.Enqueue(d);
 			switch (d.Kat) {
-			case Library.CE.DeviceControl.DCMessage.eMessageCat.TrRDY_ParamWarn:
-			case Library.CE.DeviceControl.DCMessage.eMessageCat.TrCMD_TRFO:
+			case Library.CE.DeviceControl.DCMessage.eMessageCat.Status:
+			case Library.CE.DeviceControl.DCMessage.eMessageCat.Warning:
 				// Message boxes are shown on the form's thread through BeginInvoke, so the message
 				// source is not blocked.
 				this.BeginInvoke(new delTRMessage(UpdateCTMessage), d);
 				break;
-			case Library.CE.DeviceControl.DCMessage.eMessageCat.TrSENS_RXRY:
+			case Library.CE.DeviceControl.DCMessage.eMessageCat.Info:
 				BeginInvoke(new delTRMessage(UpdateCTMessage), d);
 				break;
 			}
-			if (d.Kat == Library.CE.DeviceControl.DCMessage.eMessageCat.TrERR_RY) {
+			if (d.Kat == Library.CE.DeviceControl.DCMessage.eMessageCat.Error) {
 				// nichts
-			} else if (d.Kat == Library.CE.DeviceControl.DCMessage.eMessageCat.InfoRx) {
+			} else if (d.Kat == Library.CE.DeviceControl.DCMessage.eMessageCat.Info) {
 				// A key-on info while the device is not working queues the "O2Rdy" command.
 				if (d.ErrorCode == Library.CE.DeviceControl.DCMessage.DataKeyOn) {
 					if (DC.ActState.isWorking() == false) {
@@ -775,7 +775,7 @@ namespace Peldetix.Firmware.CT1 {
 		private delegate void delTRMessage(Library.CE.DeviceControl.DCMessage.Data d);
 		private void UpdateCTMessage(Library.CE.DeviceControl.DCMessage.Data d) {
 			switch (d.Kat) {
-			case Library.CE.DeviceControl.DCMessage.eMessageCat.TrCMD_TRFO:
+			case Library.CE.DeviceControl.DCMessage.eMessageCat.Warning:
 				if (d.ErrorCode == CT1Message.ExcElvarOverTemp) {
 					String ErrString = Res.MainResCT.ErrorTemp;
 					String body = Res.MainResCT.Status_Error;
@@ -820,8 +820,8 @@ namespace Peldetix.Firmware.CT1 {
 				String tt2 = Res.MainResCT.Status_Error;
 				MessageBox2.Show(tt2, d.Message, MessageBoxButtons.OK);
 				break;
-			case Library.CE.DeviceControl.DCMessage.eMessageCat.TrSENS_RXRY:
-			case Library.CE.DeviceControl.DCMessage.eMessageCat.TrRDY_ParamWarn:
+			case Library.CE.DeviceControl.DCMessage.eMessageCat.Info:
+			case Library.CE.DeviceControl.DCMessage.eMessageCat.Status:
 				break;
 			}
 		}

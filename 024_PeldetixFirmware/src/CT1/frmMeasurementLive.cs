@@ -1186,8 +1186,8 @@ namespace Peldetix.Firmware.CT1
             try
             {
 
-                WindingSystemRow wsHS = _transformerDA.GetWindingSystem(DataAdapter.DataAdapter.WS.HV);
-                WindingSystemRow wsLS = _transformerDA.GetWindingSystem(DataAdapter.DataAdapter.WS.LV);
+                WindingSystemRow wsHS = _transformerDA.GetWindingSystem(DataAdapter.DataAdapter.WS.Primary);
+                WindingSystemRow wsLS = _transformerDA.GetWindingSystem(DataAdapter.DataAdapter.WS.Secondary);
 
                 SetupTapsRow rHS;
                 rHS = _transformerDA.GetTaps(wsHS).ToList<SetupTapsRow>().Where(r => r.Bezeichnung == "H1-H2").FirstOrDefault();
@@ -1404,11 +1404,11 @@ namespace Peldetix.Firmware.CT1
         void ReadResults(Transformer trafo)
         {
             // Regelwindung
-            WindingSystemRow wsRw = trafo.GetWindingSystem(DataAdapter.DataAdapter.WS.LV);
+            WindingSystemRow wsRw = trafo.GetWindingSystem(DataAdapter.DataAdapter.WS.Secondary);
             SetupTapsRow[] taps = trafo.GetTaps(wsRw);
 
             // HS
-            WindingSystemRow wsHS = trafo.GetWindingSystem(DataAdapter.DataAdapter.WS.HV);
+            WindingSystemRow wsHS = trafo.GetWindingSystem(DataAdapter.DataAdapter.WS.Primary);
             SetupTapsRow rHS = trafo.GetTaps(wsHS).ToList<SetupTapsRow>().Where(r => r.Bezeichnung == "H1-H2").FirstOrDefault();
             double Ist = double.NaN;
             if (rHS != null) { Ist = rHS.Inom; }
@@ -1508,7 +1508,7 @@ namespace Peldetix.Firmware.CT1
             measResult.MeasMode = "Auto";
             _config.CurrentMeasurement.MeasureDate = DateTime.Now;
             MeasurementData.Archive.UpdateOperators();
-            // Taps are taken from WindingSystems[1], not looked up by WS.LV as in ReadResults.
+            // Taps are taken from WindingSystems[1], not looked up by WS.Secondary as in ReadResults.
             // Windings without a matching tap name are skipped and not stored.
             SetupTapsRow[] taps = trafo.GetTaps(trafo.WindingSystems[1]);
             SetupTapsRow t;

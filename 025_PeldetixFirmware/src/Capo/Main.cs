@@ -691,8 +691,8 @@ namespace Peldetix.Firmware.Capo
 			}
 			switch (d.Kat)
 			{
-				case DCMessage.eMessageCat.Exceptions:
-				case DCMessage.eMessageCat.Errors:
+				case DCMessage.eMessageCat.Exception:
+				case DCMessage.eMessageCat.Error:
 					// Meldungen zeigt der Fenster-Thread; der Absender wartet nicht
 					if (!UserLockOut.isActive)
 						this.BeginInvoke(new Action<DCMessage.Data>(ShowDeviceMessage), d);

@@ -257,7 +257,7 @@ namespace Peldetix.Firmware.Settings
 		{
 			this.BeginInvoke(new Action(delegate
 			{
-				if (message.Kat == DCMessage.eMessageCat.Inform)
+				if (message.Kat == DCMessage.eMessageCat.Info)
 				{
 					lMessages.Items.Add(message.Message);
 					lMessages.SelectedIndex = lMessages.Items.Count -1;

@@ -313,7 +313,7 @@ namespace Peldetix.Firmware.Settings
             if (!Started) return;
             this.BeginInvoke(new Action(() =>
             {
-                if (message.Kat == DCMessage.eMessageCat.CapoErr)
+                if (message.Kat == DCMessage.eMessageCat.Error)
                 {
                     lMessages.Items.Add(message.Message);
                     lMessages.SelectedIndex = lMessages.Items.Count - 1;

@@ -333,7 +333,7 @@ namespace Peldetix.Firmware.Settings
                     DeviceControl.GotResultEventArgsOOC args = ((object[])message.Obj)[0] as DeviceControl.GotResultEventArgsOOC;
                     TempIntern = args.TempIntOOC;
                 }
-                if (message.Kat == DCMessage.eMessageCat.Statemachine)      // Stateaccess
+                if (message.Kat == DCMessage.eMessageCat.Status)      // Stateaccess
                 {
                     lMessages.Items.Add(message.Message);
                     lMessages.SelectedIndex = lMessages.Items.Count - 1;
@@ -341,7 +341,7 @@ namespace Peldetix.Firmware.Settings
                     if (Host != null)
                         Host.Invoke(message.Message);
                 }
-                if (message.Kat == DCMessage.eMessageCat.Result)        // Result
+                if (message.Kat == DCMessage.eMessageCat.Data)        // Result
                 {
                     // Only the Add depends on the result check. The selection and host echo run
                     // for every Result message.

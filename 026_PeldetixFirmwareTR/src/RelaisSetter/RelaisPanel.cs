@@ -18,7 +18,7 @@ namespace Peldetix.Firmware.TR.RelaisSetter
     {
         private static readonly char[] HStates = new char[] { '1', '0', '-' };
 
-        private DataAdapter.DataAdapter.WS _WindingSystem = DataAdapter.DataAdapter.WS.H;
+        private DataAdapter.DataAdapter.WS _WindingSystem = DataAdapter.DataAdapter.WS.Primary;
         private bool _Error;
         private bool _NoTest;
 
@@ -41,7 +41,7 @@ namespace Peldetix.Firmware.TR.RelaisSetter
         }
 
         /// <summary>
-        /// Seite: WS.H (Oberspannung, 4 Klemmen) oder WS.X (Unterspannung).
+        /// Seite: WS.Primary (Oberspannung, 4 Klemmen) oder WS.Secondary (Unterspannung).
         /// </summary>
         public DataAdapter.DataAdapter.WS WindingSystem
         {
@@ -56,7 +56,7 @@ namespace Peldetix.Firmware.TR.RelaisSetter
 
         private bool IsH
         {
-            get { return _WindingSystem != DataAdapter.DataAdapter.WS.X; }
+            get { return _WindingSystem != DataAdapter.DataAdapter.WS.Secondary; }
         }
 
         /// <summary>

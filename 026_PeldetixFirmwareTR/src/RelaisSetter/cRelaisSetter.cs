@@ -34,9 +34,9 @@ namespace Peldetix.Firmware.TR.RelaisSetter
             this.CenterForm();
             this.Std = std;
             this._config = Config.GetInstance;
-            this.relaisPanelH.WindingSystem = DataAdapter.WS.H;
+            this.relaisPanelH.WindingSystem = DataAdapter.WS.Primary;
             this.relaisPanelH.ErrorChanged += new EventHandler(this.relaisPanel_ErrorChanged);
-            this.relaisPanelX.WindingSystem = DataAdapter.WS.X;
+            this.relaisPanelX.WindingSystem = DataAdapter.WS.Secondary;
             this.relaisPanelX.ErrorChanged += new EventHandler(this.relaisPanel_ErrorChanged);
             this.BackColor = this._config.ColorBackground.Value;
             this.relaisPanelH.BackColor = this._config.ColorBackground.Value;

@@ -78,7 +78,7 @@ namespace Peldetix.Firmware.TR.TapChanger
         /// <summary>
         /// Second tapchanger can be on several Winding-Systems, this is the Name of it.
         /// </summary>
-        Peldetix.DataAdapter.DataAdapter.WS WindingSystemSec = Peldetix.DataAdapter.DataAdapter.WS.Second;
+        Peldetix.DataAdapter.DataAdapter.WS WindingSystemSec = Peldetix.DataAdapter.DataAdapter.WS.Secondary;
 
         /// <summary>
         /// The caller reads TapChangerSide and each control's CurrentTap after an OK result.

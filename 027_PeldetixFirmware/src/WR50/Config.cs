@@ -892,9 +892,9 @@ namespace Peldetix.Firmware.WR50
             {
                 switch (ws)
                 {
-                    case DataAdapter.DataAdapter.WS.WS1:
-                    case DataAdapter.DataAdapter.WS.WS2:
-                    case DataAdapter.DataAdapter.WS.WS3:
+                    case DataAdapter.DataAdapter.WS.Primary:
+                    case DataAdapter.DataAdapter.WS.Secondary:
+                    case DataAdapter.DataAdapter.WS.Tertiary:
                         // WS1..WS3 map to label sets 0..2. Any other channel, or a terminal
                         // outside the label array, falls back to the terminal number as text.
                         return WRMuxLabels[(int)ws - 1].Value[Terminal];

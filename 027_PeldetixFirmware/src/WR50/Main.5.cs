@@ -755,7 +755,7 @@ namespace Peldetix.Firmware.WR50
       // still-invalid chain only updates the shown text and opens no second box.
       if (FlagShowedMessage)
       {
-        if (WRMuxChainMode != SerialPortWRMUXProvider.eWRMUXMode.Invalid)
+        if (WRMuxChainMode != SerialPortWRMUXProvider.eWRMUXMode.WrongAdresses)
         {
           // real message only if the invalid persists
           OpenNETCF.Win32.Core.SendKeyboardKey(27);
@@ -767,7 +767,7 @@ namespace Peldetix.Firmware.WR50
         }
       }
 
-      if (stbPanelMux != null && WRMuxChainMode == SerialPortWRMUXProvider.eWRMUXMode.Invalid && _ShowStatusMsgBox)
+      if (stbPanelMux != null && WRMuxChainMode == SerialPortWRMUXProvider.eWRMUXMode.WrongAdresses && _ShowStatusMsgBox)
       {
         // The flag is set only while the modal box is open, so re-entrant chain events see it.
         FlagShowedMessage = true;

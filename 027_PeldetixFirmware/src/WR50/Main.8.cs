@@ -159,9 +159,9 @@ namespace Peldetix.Firmware.WR50
             else
             {
                 Transformer tr = DataAdapterProfileLess.GetInstance;
-                ctrTapSelect1.AssignTapChanger(tr, DataAdapter.DataAdapter.WS.WS1);
-                ctrTapSelect2.AssignTapChanger(tr, DataAdapter.DataAdapter.WS.WS1);
-                ctrTapSelect3.AssignTapChanger(tr, DataAdapter.DataAdapter.WS.WS1);
+                ctrTapSelect1.AssignTapChanger(tr, DataAdapter.DataAdapter.WS.Primary);
+                ctrTapSelect2.AssignTapChanger(tr, DataAdapter.DataAdapter.WS.Primary);
+                ctrTapSelect3.AssignTapChanger(tr, DataAdapter.DataAdapter.WS.Primary);
             }
         }
 

@@ -165,7 +165,7 @@ namespace Peldetix.Firmware.WR50
 
             // This is called with None to set the mux presets once at start. Because of the
             // isInitialized check it returns early here.
-            MuxProv_OnWrMuxChainChangeEvent(SerialPortWRMUXProvider.eWRMUXMode.None, null);
+            MuxProv_OnWrMuxChainChangeEvent(SerialPortWRMUXProvider.eWRMUXMode.none, null);
 
             this.ctrChSetAll.WSChanged += new EventHandler(ctrChSetAll_WSChanged);
             this.ctrChSetAll.CaptionChanged += new Measurement.CtrChSetAll.delCaptionChanged(ctrChSetAll_CaptionChanged);
@@ -1445,7 +1445,7 @@ namespace Peldetix.Firmware.WR50
             // The mux setup is shown when the config string holds a mux or the chain is not
             // manual. It is enabled when the config string holds a mux or a chain exists.
             btnSetupMux.Visible = this._cfg.isMuxinConfigString || mpc.WRMuxChainMode != SerialPortWRMUXProvider.eWRMUXMode.Manual;
-            btnSetupMux.Enabled = this._cfg.isMuxinConfigString || mpc.WRMuxChainMode != SerialPortWRMUXProvider.eWRMUXMode.None;
+            btnSetupMux.Enabled = this._cfg.isMuxinConfigString || mpc.WRMuxChainMode != SerialPortWRMUXProvider.eWRMUXMode.none;
 
 			ctrChSetAll.Enabled = isSafeWR && isSafeAtos;
             this.ctrChSetAll.WRMuxPreset = mpc.WRMuxChainMode == SerialPortWRMUXProvider.eWRMUXMode.Internal3;

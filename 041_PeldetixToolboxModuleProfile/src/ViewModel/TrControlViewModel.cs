@@ -872,10 +872,10 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                 ResetResultPanels();
                 await Task.Run(() =>
                 {
-                    driver.StartMeasure<TRMeasurementMode>(TRMeasurementMode.MeasureABC);
+                    driver.StartMeasure<TRMeasurementMode>(TRMeasurementMode.SinglePhaseAll);
                 });
 
-                lastTrMeasurementMode = TRMeasurementMode.MeasureABC;
+                lastTrMeasurementMode = TRMeasurementMode.SinglePhaseAll;
             });
 
         }
@@ -890,19 +890,19 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                 {
                     await Task.Run(() =>
                     {
-                        driver.StartMeasure<TRMeasurementMode>(TRMeasurementMode.MeasureAContinuous);
+                        driver.StartMeasure<TRMeasurementMode>(TRMeasurementMode.ContinuousPhaseA);
                     });
 
-                    lastTrMeasurementMode = TRMeasurementMode.MeasureAContinuous;
+                    lastTrMeasurementMode = TRMeasurementMode.ContinuousPhaseA;
                 }
                 else
                 {
                     await Task.Run(() =>
                     {
-                        driver.StartMeasure<TRMeasurementMode>(TRMeasurementMode.MeasureA);
+                        driver.StartMeasure<TRMeasurementMode>(TRMeasurementMode.SinglePhaseA);
                     });
 
-                    lastTrMeasurementMode = TRMeasurementMode.MeasureA;
+                    lastTrMeasurementMode = TRMeasurementMode.SinglePhaseA;
                 }
             });
         }
@@ -917,17 +917,17 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                 {
                     await Task.Run(() =>
                     {
-                        driver.StartMeasure<TRMeasurementMode>(TRMeasurementMode.MeasureBContinuous);
+                        driver.StartMeasure<TRMeasurementMode>(TRMeasurementMode.ContinuousPhaseB);
                     });
 
-                    lastTrMeasurementMode = TRMeasurementMode.MeasureBContinuous;
+                    lastTrMeasurementMode = TRMeasurementMode.ContinuousPhaseB;
                 }
                 else
                 {
                     // Unlike the other modes, this start runs synchronously on the caller's
                     // thread.
-                    driver.StartMeasure<TRMeasurementMode>(TRMeasurementMode.MeasureB);
-                    lastTrMeasurementMode = TRMeasurementMode.MeasureB;
+                    driver.StartMeasure<TRMeasurementMode>(TRMeasurementMode.SinglePhaseB);
+                    lastTrMeasurementMode = TRMeasurementMode.SinglePhaseB;
                 }
             });
         }
@@ -942,19 +942,19 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                 {
                     await Task.Run(() =>
                     {
-                        driver.StartMeasure<TRMeasurementMode>(TRMeasurementMode.MeasureCContinuous);
+                        driver.StartMeasure<TRMeasurementMode>(TRMeasurementMode.ContinuousPhaseC);
                     });
 
-                    lastTrMeasurementMode = TRMeasurementMode.MeasureCContinuous;
+                    lastTrMeasurementMode = TRMeasurementMode.ContinuousPhaseC;
                 }
                 else
                 {
                     await Task.Run(() =>
                     {
-                        driver.StartMeasure<TRMeasurementMode>(TRMeasurementMode.MeasureC);
+                        driver.StartMeasure<TRMeasurementMode>(TRMeasurementMode.SinglePhaseC);
                     });
 
-                    lastTrMeasurementMode = TRMeasurementMode.MeasureC;
+                    lastTrMeasurementMode = TRMeasurementMode.SinglePhaseC;
                 }
             });
         }
@@ -1538,19 +1538,19 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                 // saves A, B and C one after another.
                 switch (lastTrMeasurementMode)
                 {
-                    case TRMeasurementMode.MeasureA:
-                    case TRMeasurementMode.MeasureAContinuous:
+                    case TRMeasurementMode.SinglePhaseA:
+                    case TRMeasurementMode.ContinuousPhaseA:
                         await HandleResultPhaseAAsync();
                         break;
-                    case TRMeasurementMode.MeasureB:
-                    case TRMeasurementMode.MeasureBContinuous:
+                    case TRMeasurementMode.SinglePhaseB:
+                    case TRMeasurementMode.ContinuousPhaseB:
                         await HandleResultPhaseBAsync();
                         break;
-                    case TRMeasurementMode.MeasureC:
-                    case TRMeasurementMode.MeasureCContinuous:
+                    case TRMeasurementMode.SinglePhaseC:
+                    case TRMeasurementMode.ContinuousPhaseC:
                         await HandleResultPhaseCAsync();
                         break;
-                    case TRMeasurementMode.MeasureABC:
+                    case TRMeasurementMode.SinglePhaseAll:
                         await HandleResultPhaseAAsync();
                         await HandleResultPhaseBAsync();
                         await HandleResultPhaseCAsync();

@@ -856,7 +856,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                     // thread. The channel setup must finish before StartMeasure.
                     SetAllChannelStatusAsync().Wait();
                     MessengerInstance.Send(new ConsoleMessage(MessageCollection.MeasurementStart));
-                    driver.StartMeasure<WRxxMeasurementMode>(WRxxMeasurementMode.Measurement, IntermediateResultDisplay.Instantaneous);
+                    driver.StartMeasure<WRxxMeasurementMode>(WRxxMeasurementMode.SendResult, IntermediateResultDisplay.Show);
                 });
                 SetCommandsExecutionState();
                 MessengerInstance.Send(new WrEnabledSelectionMessage(false));

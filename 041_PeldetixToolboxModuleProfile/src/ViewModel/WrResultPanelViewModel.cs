@@ -1309,7 +1309,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 						SendSettingRelayPopupAndConsoleMessage(message, currentItem.Value);
 						await Task.Run(() =>
 						{
-							driver.SetRelay(MuxInfoObject, WRxxMuxRelays.RelayPerNutrer, settings.TapSwitchRelayTime);
+							driver.SetRelay(MuxInfoObject, WRxxMuxRelays.Relay12, settings.TapSwitchRelayTime);
 						});
 					}
 					else
@@ -1321,7 +1321,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 						SendSettingRelayPopupAndConsoleMessage(message, currentItem.Value);
 						await Task.Run(() =>
 						{
-							driver.SetRelay(MuxInfoObject, WRxxMuxRelays.RealyCrossTab, settings.TapSwitchRelayTime);
+							driver.SetRelay(MuxInfoObject, WRxxMuxRelays.Relay13, settings.TapSwitchRelayTime);
 						});
 					}
 

@@ -17,6 +17,8 @@ namespace DeviceDriver.Tests.Sim
 
         public bool AnswerDemag { get; set; } = true;
 
+        public string Name { get; set; } = "WR100";
+
         public string Version { get; set; } = "3.2.0.1";
 
         /// <summary>
@@ -36,7 +38,7 @@ namespace DeviceDriver.Tests.Sim
             string cmd = c.ToUpperInvariant();
             if (cmd == "?SIVER")
             {
-                Reply($"WR100,{Version},12233", OK);
+                Reply($"{Name},{Version},12233", OK);
             }
             else if (cmd == "?CHANNELS")
             {

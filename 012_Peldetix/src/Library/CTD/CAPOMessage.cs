@@ -31,16 +31,16 @@ namespace Peldetix.Library.CTD
 
   public static readonly ErrorCode InfoTestWorking = new ErrorCode(eMessageCat.Info, "Test started");
 
-  public static readonly ErrorCode LogResultMessage = new ErrorCode(eMessageCat.DataTransfer, "LogResultMsg");
-  public static readonly ErrorCode LogResultMessageNew = new ErrorCode(eMessageCat.DataTransfer, "LogResultMsgNew");
-  public static readonly ErrorCode LogResultMessageLast = new ErrorCode(eMessageCat.DataTransfer, "LogResultMsgLast");
+  public static readonly ErrorCode LogResultMessage = new ErrorCode(eMessageCat.Data, "LogResultMsg");
+  public static readonly ErrorCode LogResultMessageNew = new ErrorCode(eMessageCat.Data, "LogResultMsgNew");
+  public static readonly ErrorCode LogResultMessageLast = new ErrorCode(eMessageCat.Data, "LogResultMsgLast");
 
-  public static readonly ErrorCode DataCalib = new ErrorCode(eMessageCat.DataTransfer, "Calib data");
-  public static readonly ErrorCode DataHVGndOpen = new ErrorCode(eMessageCat.DataTransfer, "HV Gnd");
+  public static readonly ErrorCode DataCalib = new ErrorCode(eMessageCat.Data, "Calib data");
+  public static readonly ErrorCode DataHVGndOpen = new ErrorCode(eMessageCat.Data, "HV Gnd");
 
   public static readonly ErrorCode InfoCalibEnd = new ErrorCode(eMessageCat.Info,"Calibration end");
   public static readonly ErrorCode ErrMainNotCalibrated = new ErrorCode(eMessageCat.Error, "Main not calibrated");
-  public static readonly ErrorCode InfoMainCalibrated = new ErrorCode(eMessageCat.DataTransfer, "Main calibrated");
+  public static readonly ErrorCode InfoMainCalibrated = new ErrorCode(eMessageCat.Data, "Main calibrated");
 
   public static readonly ErrorCode NoCommMain = new ErrorCode(eMessageCat.Error, "Main:Com lost");
   public static readonly ErrorCode NoCommOOC = new ErrorCode(eMessageCat.Error, "OOC:Com lost");
@@ -48,15 +48,15 @@ namespace Peldetix.Library.CTD
   /// <summary>
   /// Receivers expect Obj to be an object[] whose first item is the OOC result arguments.
   /// </summary>
-  public static readonly ErrorCode DataOOCResults = new ErrorCode(1011, eMessageCat.DataTransfer, "OOC Results");
+  public static readonly ErrorCode DataOOCResults = new ErrorCode(1011, eMessageCat.Data, "OOC Results");
 
   /// <summary>
   /// "{0}" is a format placeholder filled in by the sender.
   /// </summary>
-  public static readonly ErrorCode DataRelais = new ErrorCode(1001, eMessageCat.DataTransfer, "Relais,{0}");
-  public static readonly ErrorCode NewSettingsAllowed = new ErrorCode(eMessageCat.DataTransfer, "Measuring");
+  public static readonly ErrorCode DataRelais = new ErrorCode(1001, eMessageCat.Data, "Relais,{0}");
+  public static readonly ErrorCode NewSettingsAllowed = new ErrorCode(eMessageCat.Data, "Measuring");
 
-  public static readonly ErrorCode SendHeaderInfo = new ErrorCode(1007, eMessageCat.DataTransfer, "MH");
+  public static readonly ErrorCode SendHeaderInfo = new ErrorCode(1007, eMessageCat.Data, "MH");
 
   public static readonly ErrorCode HVOn = new ErrorCode(eMessageCat.Info, "HV On");
   /// <summary>

@@ -885,8 +885,7 @@ namespace Peldetix.Library.CE.SerialPort.WR
         }
 
         /// <summary>
-        /// Art der gefundenen Mux-Kette (ScanWRMux). None und Invalid sind die Namen der
-        /// WR50-Firmware für none und WrongAdresses. Manual, Internal3, P_CHAIN und Q_CHAIN sind
+        /// Art der gefundenen Mux-Kette (ScanWRMux). Manual, Internal3, P_CHAIN und Q_CHAIN sind
         /// Betriebsarten anderer Mux-Hardware, die die Firmware abfragt; dieser Provider meldet sie
         /// nie (er erkennt nur Gebe und die WRMUX-Kette).
         /// </summary>
@@ -900,9 +899,6 @@ namespace Peldetix.Library.CE.SerialPort.WR
             Internal3 = 5,
             P_CHAIN = 6,
             Q_CHAIN = 7,
-
-            None = none,
-            Invalid = WrongAdresses
         }
     }
 }

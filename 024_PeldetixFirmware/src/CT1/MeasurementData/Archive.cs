@@ -326,8 +326,8 @@ namespace Peldetix.Firmware.CT1.MeasurementData
                     TrafoProfilStructure.WindingSystemRow WSSec = null;
 
                     LF.UpdateShow(Res.MainRes.AddTransformer_State_CreateWinding);
-                    WSPrim = _adapterMeasurement.AddWindingSystem(Combi1.WindingCombi.TypPrim.PrimId, Peldetix.DataAdapter.DataAdapter.WS.WS1, 0, 0);
-                    WSSec = _adapterMeasurement.AddWindingSystem(Combi1.WindingCombi.TypSec.SecId, Peldetix.DataAdapter.DataAdapter.WS.WS2, 1, 10);
+                    WSPrim = _adapterMeasurement.AddWindingSystem(Combi1.WindingCombi.TypPrim.PrimId, Peldetix.DataAdapter.DataAdapter.WS.Primary, 0, 0);
+                    WSSec = _adapterMeasurement.AddWindingSystem(Combi1.WindingCombi.TypSec.SecId, Peldetix.DataAdapter.DataAdapter.WS.Secondary, 1, 10);
                     TrafoProfilStructure.SetupTapsRow[] TAPSprim = _adapterMeasurement.GetTaps(WSPrim);
                     TrafoProfilStructure.SetupTapsRow[] TAPSsek = _adapterMeasurement.GetTaps(WSSec);
 

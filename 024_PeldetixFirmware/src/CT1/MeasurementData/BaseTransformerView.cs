@@ -190,13 +190,13 @@ namespace Peldetix.Firmware.CT1.MeasurementData
             // This call is made for its side effect, which fills the winding systems. The HV
             // winding system is fetched again on the next line, so this line must stay ahead of
             // it.
-            CurrentTransformer.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.HV);//fill the self made member alLWS
+            CurrentTransformer.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.Primary);//fill the self made member alLWS
 
             // The result is null when no HV tap is named "H1-H2". Every later use of hv1Row checks
             // for null first.
-            SetupTapsRow hv1Row = CurrentTransformer.GetTaps(CurrentTransformer.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.HV)).ToList().Where(r => r.Bezeichnung == "H1-H2").FirstOrDefault();
+            SetupTapsRow hv1Row = CurrentTransformer.GetTaps(CurrentTransformer.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.Primary)).ToList().Where(r => r.Bezeichnung == "H1-H2").FirstOrDefault();
 
-            WindingSystemRow wsRow = CurrentTransformer.GetWindingSystem (Peldetix.DataAdapter.DataAdapter.WS.LV);
+            WindingSystemRow wsRow = CurrentTransformer.GetWindingSystem (Peldetix.DataAdapter.DataAdapter.WS.Secondary);
             foreach (SetupTapsRow str in CurrentTransformer.GetTaps(wsRow).ToList() )
             {
                 double inom = str.Inom;

@@ -153,7 +153,7 @@ namespace Peldetix.Firmware.TR.Settings
                 }
             }
             // With ShowAll set, raw library messages are also logged and forwarded to the host.
-            if (ShowAll && message.Kat == DCMessage.eMessageCat.DCLib)
+            if (ShowAll && message.Kat == DCMessage.eMessageCat.Debug)
             {
                 Log(message.Message);
                 if (Host != null)

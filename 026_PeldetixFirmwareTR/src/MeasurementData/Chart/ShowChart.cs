@@ -252,7 +252,7 @@ namespace Peldetix.Firmware.TR.MeasurementData.Chart
 			get
 			{
 				DataAdapter.DataAdapter.WS side = TapChangerWS.WindingSystem;
-				return side == DataAdapter.DataAdapter.WS.PRI ? DataAdapter.DataAdapter.WS.PRI : DataAdapter.DataAdapter.WS.SEC;
+				return side == DataAdapter.DataAdapter.WS.Primary ? DataAdapter.DataAdapter.WS.Primary : DataAdapter.DataAdapter.WS.Secondary;
 			}
 		}
 		private SetupTapsRow[] Taps { get { return Transformer.GetTaps(TapChangerWS); } }
@@ -755,7 +755,7 @@ namespace Peldetix.Firmware.TR.MeasurementData.Chart
 			this.TCRefChanger.ShowDialog();
 			// The dialog result is not checked. The charts are redrawn with the changer's current
 			// values even after a cancel.
-			SetTCRef(this.TCRefChanger.TC == DataAdapter.DataAdapter.WS.PRI ? Vector.WSPrimary : Vector.WSSecondary, this.TCRefChanger.RefTap);
+			SetTCRef(this.TCRefChanger.TC == DataAdapter.DataAdapter.WS.Primary ? Vector.WSPrimary : Vector.WSSecondary, this.TCRefChanger.RefTap);
 		}
 
 		private void btnClose_Click(object sender, EventArgs e)

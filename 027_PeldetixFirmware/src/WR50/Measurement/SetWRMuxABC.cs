@@ -708,7 +708,7 @@ namespace Peldetix.Firmware.WR50.Measurement
                         lblState.Text = "No Mux connected";
                         lblState.ForeColor = Color.Black;
                         break;
-                    case SerialPortWRMUXProvider.eWRMUXMode.Invalid:
+                    case SerialPortWRMUXProvider.eWRMUXMode.WrongAdresses:
                         lblState.ForeColor = Color.Red;
                         lblState.Text = string.Format("Wrong Mux Configuration {0}", Prov.WRMuxChain);
                         break;

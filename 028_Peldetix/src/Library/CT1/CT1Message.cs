@@ -22,8 +22,8 @@ namespace Peldetix.Library.CT1
         public static readonly ErrorCode ErrTrafoOverTemp     = new ErrorCode(eMessageCat.Error, "Trafo Overtemp");
 
         //*******************Exciter Errors**************************
-        public static readonly ErrorCode ExcUearth           = new ErrorCode(eMessageCat.Warn, "Uearth too high");
-        public static readonly ErrorCode ExcElvarOverTemp    = new ErrorCode(eMessageCat.Warn, "Elvar Overtemp");
+        public static readonly ErrorCode ExcUearth           = new ErrorCode(eMessageCat.Warning, "Uearth too high");
+        public static readonly ErrorCode ExcElvarOverTemp    = new ErrorCode(eMessageCat.Warning, "Elvar Overtemp");
         /// <summary>
         /// These use the Status category, unlike the Warn entries above.
         /// </summary>

@@ -17,12 +17,12 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel.Extended
         {
             // Insertion order defines the index used by SelectedIndex, so index 0 is Ω/m.
             RCorrectedToSelectionSource = new Dictionary<WRxxLenghtCorrectionUnit, string>();
-            RCorrectedToSelectionSource.Add(WRxxLenghtCorrectionUnit.OhmPerMeter, "Ω/m");
-            RCorrectedToSelectionSource.Add(WRxxLenghtCorrectionUnit.OhmPerHundredMeter, "Ω/100m");
-            RCorrectedToSelectionSource.Add(WRxxLenghtCorrectionUnit.OhmPerKilometer, "Ω/km");
-            RCorrectedToSelectionSource.Add(WRxxLenghtCorrectionUnit.OhmPerFoot, "Ω/ft");
-            RCorrectedToSelectionSource.Add(WRxxLenghtCorrectionUnit.OhmPerHundredFoot, "Ω/100ft");
-            RCorrectedToSelectionSource.Add(WRxxLenghtCorrectionUnit.OhmPerKiloFoot, "Ω/kft");
+            RCorrectedToSelectionSource.Add(WRxxLenghtCorrectionUnit.Ohm_1m, "Ω/m");
+            RCorrectedToSelectionSource.Add(WRxxLenghtCorrectionUnit.Ohm_100m, "Ω/100m");
+            RCorrectedToSelectionSource.Add(WRxxLenghtCorrectionUnit.Ohm_1km, "Ω/km");
+            RCorrectedToSelectionSource.Add(WRxxLenghtCorrectionUnit.Ohm_1ft, "Ω/ft");
+            RCorrectedToSelectionSource.Add(WRxxLenghtCorrectionUnit.Ohm_100ft, "Ω/100ft");
+            RCorrectedToSelectionSource.Add(WRxxLenghtCorrectionUnit.Ohm_1kft, "Ω/kft");
             // Prepare view
             SelectedIndex = 0;
         }

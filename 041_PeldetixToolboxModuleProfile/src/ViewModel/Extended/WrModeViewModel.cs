@@ -97,18 +97,18 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel.Extended
         private void FillSelectionSources()
         {
             var o = new List<SerializableKeyValuePair<WRxxAutoStopR, string>>();
-            o.Add(new SerializableKeyValuePair<WRxxAutoStopR, string>(WRxxAutoStopR.Q3Diff, "0.02 %"));
-            o.Add(new SerializableKeyValuePair<WRxxAutoStopR, string>(WRxxAutoStopR.Q2Diff, "0.05 %"));
-            o.Add(new SerializableKeyValuePair<WRxxAutoStopR, string>(WRxxAutoStopR.Q1Diff, "0.10 %"));
-            o.Add(new SerializableKeyValuePair<WRxxAutoStopR, string>(WRxxAutoStopR.Q0Diff, "0.20 %"));
+            o.Add(new SerializableKeyValuePair<WRxxAutoStopR, string>(WRxxAutoStopR.Percent_0_02, "0.02 %"));
+            o.Add(new SerializableKeyValuePair<WRxxAutoStopR, string>(WRxxAutoStopR.Percent_0_05, "0.05 %"));
+            o.Add(new SerializableKeyValuePair<WRxxAutoStopR, string>(WRxxAutoStopR.Percent_0_10, "0.10 %"));
+            o.Add(new SerializableKeyValuePair<WRxxAutoStopR, string>(WRxxAutoStopR.Percent_0_20, "0.20 %"));
             StopConditionProcSource = o;
 
             var t = new List<SerializableKeyValuePair<WRxxAutoStopTime, string>>();
-            t.Add(new SerializableKeyValuePair<WRxxAutoStopTime, string>(WRxxAutoStopTime.Time5, "5 s"));
-            t.Add(new SerializableKeyValuePair<WRxxAutoStopTime, string>(WRxxAutoStopTime.Time10, "10 s"));
-            t.Add(new SerializableKeyValuePair<WRxxAutoStopTime, string>(WRxxAutoStopTime.Time15, "15 s"));
-            t.Add(new SerializableKeyValuePair<WRxxAutoStopTime, string>(WRxxAutoStopTime.Time30, "30 s"));
-            t.Add(new SerializableKeyValuePair<WRxxAutoStopTime, string>(WRxxAutoStopTime.Time60, "60 s"));
+            t.Add(new SerializableKeyValuePair<WRxxAutoStopTime, string>(WRxxAutoStopTime.t_5s, "5 s"));
+            t.Add(new SerializableKeyValuePair<WRxxAutoStopTime, string>(WRxxAutoStopTime.t_10s, "10 s"));
+            t.Add(new SerializableKeyValuePair<WRxxAutoStopTime, string>(WRxxAutoStopTime.t_15s, "15 s"));
+            t.Add(new SerializableKeyValuePair<WRxxAutoStopTime, string>(WRxxAutoStopTime.t_30s, "30 s"));
+            t.Add(new SerializableKeyValuePair<WRxxAutoStopTime, string>(WRxxAutoStopTime.t_60s, "60 s"));
             
             StopConditionTimeSource = t;
 
@@ -418,7 +418,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel.Extended
             
             // Interval count and time are written for every mode, not only for interval mode.
             configuration.SetIntervalCountAndTime(IntervalCountValue, (int)IntervalTimeSelection.Key);
-            var qualityAssistantMode = IsQualityAssistantEnabled ? WRxxQualityAssistantMode.Enable : WRxxQualityAssistantMode.Disable;
+            var qualityAssistantMode = IsQualityAssistantEnabled ? WRxxQualityAssistantMode.ON : WRxxQualityAssistantMode.OFF;
             configuration.SetAutoStop(StopConditionTimeSelection.Key, StopConditionProcSelection.Key, qualityAssistantMode);
         }
     }

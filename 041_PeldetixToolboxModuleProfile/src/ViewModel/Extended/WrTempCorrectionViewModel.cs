@@ -376,7 +376,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel.Extended
         public static void WriteConfigurationValues(ref WRxxConfiguration configuration)
         {
             // Applies one fixed correction set whatever the user flags are.
-            configuration.SetTemperatureCorrection(WRxxMaterial.Both, null, 0f, false, false, false, null);
+            configuration.SetTemperatureCorrection(WRxxMaterial.None, null, 0f, false, false, false, null);
         }
 
         /// <summary>

@@ -70,10 +70,10 @@ namespace Peldetix.Firmware.CT1.Drivers.Export
 			try {
 				CSVExportMeasurementHeader(Header);
 
-				WindingSystemRow wsLV = Transformer.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.LowVoltage);  //LV Wicklung
+				WindingSystemRow wsLV = Transformer.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.Secondary);  //LV Wicklung
                 SetupTapsRow[] taps = Transformer.GetTaps(wsLV);
 
-                WindingSystemRow wsHV = Transformer.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.HiVoltage);  //HV Wicklung
+                WindingSystemRow wsHV = Transformer.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.Primary);  //HV Wicklung
                 // The secondary rated current comes from the HV tap named "H1-H2"; without it
                 // Inomsec stays NaN and the rating text is left out.
                 SetupTapsRow ratedCurrTap = Transformer.GetTaps(wsHV).ToList().Where(r => r.Bezeichnung == "H1-H2").FirstOrDefault();//RatedCurrent

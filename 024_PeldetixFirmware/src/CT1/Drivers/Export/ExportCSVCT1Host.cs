@@ -27,7 +27,7 @@ namespace Peldetix.Firmware.CT1.Drivers.Export
                 double Inomprim = res[0].SetupTapsRow.Inom;
                 double Inomsec = Double.NaN;
                 Transformer trafo = _cfg.CurrentTransformer;
-                SetupTapsRow ratedCurrTap = trafo.GetTaps(trafo.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.HiVoltage)).ToList().Where(r => r.Bezeichnung == "H1-H2").FirstOrDefault();
+                SetupTapsRow ratedCurrTap = trafo.GetTaps(trafo.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.Primary)).ToList().Where(r => r.Bezeichnung == "H1-H2").FirstOrDefault();
                 if (ratedCurrTap != null)
                     Inomsec = ratedCurrTap.Inom;
 

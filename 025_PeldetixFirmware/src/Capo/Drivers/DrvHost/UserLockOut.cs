@@ -72,12 +72,12 @@ namespace Peldetix.Firmware.Capo.Drivers.DrvHost
         {
             switch (message.Kat)
             {
-                case DCMessage.eMessageCat.Warnings:
+                case DCMessage.eMessageCat.Warning:
                     {
                         HostDrv.LastCmdHost.WriteLine("@*12 Wrn,," + message.Message);
                         break;
                     }
-                case DCMessage.eMessageCat.Errors:
+                case DCMessage.eMessageCat.Error:
                     {
                         // Errors and exceptions set CMDStartOKSent before the message is reported
                         // to the host.
@@ -85,7 +85,7 @@ namespace Peldetix.Firmware.Capo.Drivers.DrvHost
                         HostDrv.LastCmdHost.WriteLine("@*11 Err,," + message.Message);
                         break;
                     }
-                case DCMessage.eMessageCat.Exceptions:
+                case DCMessage.eMessageCat.Exception:
                     {
                         if (message.ErrorCode == DCMessage.ExcEmergencyPressed)
                         {
@@ -99,7 +99,7 @@ namespace Peldetix.Firmware.Capo.Drivers.DrvHost
                         }
                         break;
                     }
-                case DCMessage.eMessageCat.Messages:
+                case DCMessage.eMessageCat.Info:
                     {
                         if (message.ErrorCode == DCMessage.DataSafetySwitchPressed)
                             HostDrv.LastCmdHost.WriteLine("@*30 Safety," + ((object[])message.Obj)[1].ToString());

@@ -42,9 +42,9 @@ namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
             // Reply gives the short vector group caption, then the relay setup for phases A, B and
             // C on the high winding.
             resp = string.Format("{0},{1},{2},{3},{4}", SubCommand.Command, vectorGrp.CaptionShortAlone,
-                standard.GetRelaisConf(relConfVec, 'A', DataAdapter.DataAdapter.WS.High),
-                standard.GetRelaisConf(relConfVec, 'B', DataAdapter.DataAdapter.WS.High),
-                standard.GetRelaisConf(relConfVec, 'C', DataAdapter.DataAdapter.WS.High));
+                standard.GetRelaisConf(relConfVec, 'A', DataAdapter.DataAdapter.WS.Primary),
+                standard.GetRelaisConf(relConfVec, 'B', DataAdapter.DataAdapter.WS.Primary),
+                standard.GetRelaisConf(relConfVec, 'C', DataAdapter.DataAdapter.WS.Primary));
         }
 
     }

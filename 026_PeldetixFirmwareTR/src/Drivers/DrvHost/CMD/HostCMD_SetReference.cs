@@ -29,7 +29,7 @@ namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
         internal override void Execute(SubCommand SubCommand, HOption Option, string[] prms, string prm, ref string resp)
         {
             DataAdapterMeasurement trafoProfil = _config.CurrentTransformer;
-            WindingSystemRow wiSysLow = trafoProfil.GetWindingSystem(DataAdapter.DataAdapter.WS.Low);
+            WindingSystemRow wiSysLow = trafoProfil.GetWindingSystem(DataAdapter.DataAdapter.WS.Secondary);
             switch (prms[0])
             {
                 // Mode 0 clears the nominal voltage of every tap in every winding system.

@@ -1967,9 +1967,9 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
 
             long lId = CurrentMeasurement.TrafoCheckRow.ProfilesRow.ProfilId;
 
-            tapChangerPrim.SetTaps(Transformer, Transformer.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.WS1));
-            tapChangerSec.SetTaps(Transformer, Transformer.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.WS2));
-            tapChangerTer.SetTaps(Transformer, Transformer.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.WS3));
+            tapChangerPrim.SetTaps(Transformer, Transformer.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.Primary));
+            tapChangerSec.SetTaps(Transformer, Transformer.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.Secondary));
+            tapChangerTer.SetTaps(Transformer, Transformer.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.Tertiary));
 
             dGMeasurement.DataSource = Transformer._structure.WRResults;
             // The filter is set on the table's DefaultView, which the grid binds through, so only

@@ -54,19 +54,19 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.New
             {
                 ProfilIdentification = new ProfilIdentificationExt();
                 WindingPrimary = new WindingEditor();
-                WindingPrimary.WindingSystemSec = DataAdapter.DataAdapter.WS.First;
+                WindingPrimary.WindingSystemSec = DataAdapter.DataAdapter.WS.Primary;
             }
         }
         StepControl _StepControls = new StepControl(true);
-        private VectorEditor[] Vectors = { new VectorEditor(DataAdapter.DataAdapter.WS.Second),
-                                             new VectorEditor(DataAdapter.DataAdapter.WS.Third), 
-                                             new VectorEditor(DataAdapter.DataAdapter.WS.Fourth),
-                                             new VectorEditor(DataAdapter.DataAdapter.WS.Fifth),
-                                             new VectorEditor(DataAdapter.DataAdapter.WS.Sixth),
-                                             new VectorEditor(DataAdapter.DataAdapter.WS.Seventh),
-                                             new VectorEditor(DataAdapter.DataAdapter.WS.Eighth),
-                                             new VectorEditor(DataAdapter.DataAdapter.WS.Ninth),
-                                             new VectorEditor(DataAdapter.DataAdapter.WS.Tenth)};
+        private VectorEditor[] Vectors = { new VectorEditor(DataAdapter.DataAdapter.WS.Secondary),
+                                             new VectorEditor(DataAdapter.DataAdapter.WS.Tertiary), 
+                                             new VectorEditor(DataAdapter.DataAdapter.WS.Quaternary),
+                                             new VectorEditor(DataAdapter.DataAdapter.WS.Quinary),
+                                             new VectorEditor(DataAdapter.DataAdapter.WS.Senary),
+                                             new VectorEditor(DataAdapter.DataAdapter.WS.Septenary),
+                                             new VectorEditor(DataAdapter.DataAdapter.WS.Octonary),
+                                             new VectorEditor(DataAdapter.DataAdapter.WS.Nonary),
+                                             new VectorEditor(DataAdapter.DataAdapter.WS.Denary)};
         public NewProfil(Archiv Adapter)
         {
             InitializeComponent();
@@ -85,7 +85,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.New
             {
                 // Vectors[CurrentStep - 1] is the editor after the one on the current page, so the
                 // flag is the same for every item except Tenth.
-                item.SetVector(_StepControls.WindingPrimary.CurrentID, item.WindingSystemSec == DataAdapter.DataAdapter.WS.Tenth || !Vectors[CurrentStep - 1].Use);
+                item.SetVector(_StepControls.WindingPrimary.CurrentID, item.WindingSystemSec == DataAdapter.DataAdapter.WS.Denary || !Vectors[CurrentStep - 1].Use);
             }
         }
         private void CenterControl(Control ctrl)
@@ -113,7 +113,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.New
                         }
                         _StepControls.ProfilIdentification.TrafoType = nTrafoType;
                     }
-                    btnNext.Text = DataAdapter.DataAdapter.WS.First.ToString();
+                    btnNext.Text = DataAdapter.DataAdapter.WS.Primary.ToString();
                     btnNext.Visible = true;
                     break;
                 case 1:
@@ -133,7 +133,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.New
                                 ValidateWindingSystem(lSchaltgruppe[0]);
                                 _StepControls.WindingPrimary.Schaltgruppe = ((ProfilTypes.strWinding)lSchaltgruppe[0]).PrimId;
                                 int i = 1, v = 0;
-                                DataAdapter.DataAdapter.WS WS = DataAdapter.DataAdapter.WS.Second;
+                                DataAdapter.DataAdapter.WS WS = DataAdapter.DataAdapter.WS.Secondary;
                                 while (i < lSchaltgruppe.Count)
                                 {
                                     ValidateWindingSystem(lSchaltgruppe[i]);
@@ -161,7 +161,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.New
                         }
                     }
                     btnBack.Text = "ID";
-                    btnNext.Text = DataAdapter.DataAdapter.WS.Second.ToString();
+                    btnNext.Text = DataAdapter.DataAdapter.WS.Secondary.ToString();
                     btnNext.Visible = true;
                     break;
                 default:
@@ -170,13 +170,13 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.New
                     // The || stops Tenth from reading Vectors[9], which does not exist. Other
                     // windings may change Use only while the next one is unused, so used windings
                     // stay contiguous from Second.
-                    ctrl.AllowChangeUse = ctrl.Winding == DataAdapter.DataAdapter.WS.Tenth || !Vectors[Step - 1].Use;
+                    ctrl.AllowChangeUse = ctrl.Winding == DataAdapter.DataAdapter.WS.Denary || !Vectors[Step - 1].Use;
                     btnBack.Text = ((DataAdapter.DataAdapter.WS)(ctrl.Winding - 1)).ToString();
                     btnNext.Text = ((DataAdapter.DataAdapter.WS)(ctrl.Winding + 1)).ToString();
                     // Next stays hidden on an unused winding, so a later winding is reached only
                     // through used ones. For Tenth it is always hidden, so the text set above is
                     // never shown.
-                    btnNext.Visible = ctrl.Winding != DataAdapter.DataAdapter.WS.Tenth && ctrl.Use;
+                    btnNext.Visible = ctrl.Winding != DataAdapter.DataAdapter.WS.Denary && ctrl.Use;
                     break;
             }
             // Step is a ref to _CurrentStep, so CurrentStep already reads the new step here.
@@ -216,7 +216,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.New
         private void Editor_VectorChanged(object sender, EventArgs e)
         {
             VectorEditor ctrl = (VectorEditor)sender;
-            btnNext.Visible = ctrl.Winding != DataAdapter.DataAdapter.WS.Tenth && ctrl.Use;
+            btnNext.Visible = ctrl.Winding != DataAdapter.DataAdapter.WS.Denary && ctrl.Use;
         }
         private void btnCancel_Click(object sender, EventArgs e)
         {
@@ -236,7 +236,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.New
             Profil.AddInfoTrafoSN = Id.SN;
             Profil.AddInfoTrafoType = Id.Type;
 
-            TrafoProfilStructure.WindingSystemRow prim = CurrentTransformer.AddWindingSystem(_StepControls.WindingPrimary.Schaltgruppe, DataAdapter.DataAdapter.WS.First, _StepControls.WindingPrimary.FirstTap, _StepControls.WindingPrimary.LastTap);
+            TrafoProfilStructure.WindingSystemRow prim = CurrentTransformer.AddWindingSystem(_StepControls.WindingPrimary.Schaltgruppe, DataAdapter.DataAdapter.WS.Primary, _StepControls.WindingPrimary.FirstTap, _StepControls.WindingPrimary.LastTap);
 
             foreach (VectorEditor item in Vectors)
             {

@@ -22,7 +22,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.New
             // A PS winding can never be switched off by the user. The handler is called directly
             // so the enabled state of the other controls and WindingChanged follow even when
             // Checked itself does not change.
-            set { chkUse.Enabled = value && WindingSystem != DataAdapter.DataAdapter.WS.PS; chkUse_CheckedChanged(this, null); }
+            set { chkUse.Enabled = value && WindingSystem != DataAdapter.DataAdapter.WS.Primary; chkUse_CheckedChanged(this, null); }
         }
         public string CurrentID
         {
@@ -33,7 +33,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.New
             get { return WindingSystem; }
             // Only PS and SS windings start checked. Setting Checked raises CheckedChanged only
             // when the value actually changes.
-            set { WindingSystem = value; chkUse.Text = string.Format("Use {0} WS", value.ToString()); chkUse.Checked = value == DataAdapter.DataAdapter.WS.PS || value == DataAdapter.DataAdapter.WS.SS; chkUse.Enabled = value != DataAdapter.DataAdapter.WS.PS; }
+            set { WindingSystem = value; chkUse.Text = string.Format("Use {0} WS", value.ToString()); chkUse.Checked = value == DataAdapter.DataAdapter.WS.Primary || value == DataAdapter.DataAdapter.WS.Secondary; chkUse.Enabled = value != DataAdapter.DataAdapter.WS.Primary; }
         }
         public bool Use
         {
