@@ -22,7 +22,7 @@ namespace FirmwareCT1.Tests
             var trafo = Config.GetInstance.CurrentTransformer;
             IAsyncResult r = App.Begin(() => App.Call(m, "uctrMeasurementStarter1_ActionGo", null, EventArgs.Empty));
             frmMeasurementLive live = App.Dialog<frmMeasurementLive>();
-            Assert.True(App.WaitFor(() => App.Ui(() => trafo.GetCTResults().Length) > 0, 60000), "no results stored");
+            Assert.True(App.WaitFor(() => App.Ui(() => trafo.GetCTResults().Any(x => x.ResultType == MeasurementState.ResultIEEE45.ToString())), 60000), "no results stored");
             App.Click(live, Peldetix.Firmware.CT1.Res.MainResCT.MB_btnBack);
             App.End(r);
 
