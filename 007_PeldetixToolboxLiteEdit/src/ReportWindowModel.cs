@@ -530,25 +530,25 @@ namespace Peldetix.Toolbox.Lite.Edit
             // create editor model
             switch (param.Type)
             {
-                case NavigationTarget.Tr:
+                case NavigationTarget.TurnRatio:
                     PropertyModel = new TrPropertyGridModel();
                     if (applyStandardTitle)
                         param.ReportTitle = Settings.Default.TrReportTitel;
                     break;
 
-                case NavigationTarget.Wr:
+                case NavigationTarget.WindingResistance:
                     PropertyModel = new WrPropertyGridModel();
                     if (applyStandardTitle)
                         param.ReportTitle = Settings.Default.WrReportTitel;
                     break;
 
-                case NavigationTarget.Ct:
+                case NavigationTarget.CT:
                     PropertyModel = new CtPropertyGridModel();
                     if (applyStandardTitle)
                         param.ReportTitle = Settings.Default.CtReportTitel;
                     break;
 
-                case NavigationTarget.Capo:
+                case NavigationTarget.CAPO:
                     PropertyModel = new CAPOPropertyGridModel();
                     if (applyStandardTitle)
                         param.ReportTitle = Settings.Default.CapoReportTitel;
@@ -651,20 +651,20 @@ namespace Peldetix.Toolbox.Lite.Edit
             if (filename.StartsWith(TR, StringComparison.OrdinalIgnoreCase))
             {
                 await GetTrViewTypeSelectionSourceAsync(param.TrafoCheckObject.Id);
-                param.Type = NavigationTarget.Tr;
+                param.Type = NavigationTarget.TurnRatio;
             }
             else if (filename.StartsWith(WR, StringComparison.OrdinalIgnoreCase))
             {
                 await GetWrViewTypeSelectionSourceAsync(param.TrafoCheckObject.Id);
-                param.Type = NavigationTarget.Wr;
+                param.Type = NavigationTarget.WindingResistance;
             }
             else if (filename.StartsWith(CT, StringComparison.OrdinalIgnoreCase))
             {
-                param.Type = NavigationTarget.Ct;
+                param.Type = NavigationTarget.CT;
             }
             else if (filename.StartsWith(CAPO, StringComparison.OrdinalIgnoreCase))
             {
-                param.Type = NavigationTarget.Capo;
+                param.Type = NavigationTarget.CAPO;
             }
 
             log.Info($"Set report type to: {param.Type}");

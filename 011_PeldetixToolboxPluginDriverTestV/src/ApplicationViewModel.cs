@@ -268,8 +268,8 @@ namespace Peldetix.Toolbox.Plugin.DriverTest.ViewModels
 
         private bool GetCommandCanExecuteIfConnected()
         {
-            // Configuration and help are enabled only while the status is ConnectionOk.
-            return this.connectionStatus == DeviceConnectionStatus.ConnectionOk;
+            // Configuration and help are enabled only while the status is Connected.
+            return this.connectionStatus == DeviceConnectionStatus.Connected;
         }
 
         private async void GetHelpCommandExecuted()
@@ -358,7 +358,7 @@ namespace Peldetix.Toolbox.Plugin.DriverTest.ViewModels
                 async message =>
                 {
                     // A repeated type and status is ignored only while the driver reports a live
-                    // serial or USB link. So a repeated ConnectionOk after the link dropped
+                    // serial or USB link. So a repeated Connected after the link dropped
                     // reconnects, and a repeated CloseConnection while nothing is connected still
                     // runs Disconnect.
                     if (this.connectionStatus == message.Content.Value)
@@ -375,13 +375,13 @@ namespace Peldetix.Toolbox.Plugin.DriverTest.ViewModels
                     this.connectionType = message.Content.Key;
                     this.connectionStatus = message.Content.Value;
 
-                    if (this.connectionStatus == DeviceConnectionStatus.ConnectionOk)
+                    if (this.connectionStatus == DeviceConnectionStatus.Connected)
                     {
                         await this.Connect();
 
                         // USB details are read only after a USB connect attempt. If that attempt
                         // failed, the text becomes "USB Device not connected".
-                        if (this.connectionType == ConnectionType.UsbType)
+                        if (this.connectionType == ConnectionType.USB)
                         {
                             this.GetWinUsbDriverInfo();
                         }
@@ -679,7 +679,7 @@ namespace Peldetix.Toolbox.Plugin.DriverTest.ViewModels
             {
                 this.WriteToConsole("Connecting...");
 
-                if (this.connectionType == ConnectionType.SerialType)
+                if (this.connectionType == ConnectionType.Serial)
                 {
                     this.driver.SetSerialCommunicationMode();
                     await Task.Run(() => this.driver.Connect());
@@ -688,7 +688,7 @@ namespace Peldetix.Toolbox.Plugin.DriverTest.ViewModels
                         this.WriteToConsole("Status: Serial Connection OK");
                     }
                 }
-                else if (this.connectionType == ConnectionType.UsbType)
+                else if (this.connectionType == ConnectionType.USB)
                 {
                     this.driver.SetUsbCommunicationMode();
 

@@ -33,7 +33,7 @@ namespace Peldetix.Toolbox.Plugin.DriverTest.ViewModels
         private Lazy<IDriver, IDriverMetadata> selectedDriver;
         private string selectedPort;
         private string selectedUsbDevice;
-        private ConnectionType connectionType = ConnectionType.SerialType;
+        private ConnectionType connectionType = ConnectionType.Serial;
         private string firmwareFile;
 
         public DriverSelectionViewModel()
@@ -44,7 +44,7 @@ namespace Peldetix.Toolbox.Plugin.DriverTest.ViewModels
             this.PortNames = new ObservableCollection<string>();
             this.UsbDevices = new ObservableCollection<string>();
             this.RefreshCommand = new RelayCommand(this.Refresh);
-            this.ConnectCommand = new RelayCommand(() => this.SendConnection(DeviceConnectionStatus.ConnectionOk), () => this.selectedDriver != null);
+            this.ConnectCommand = new RelayCommand(() => this.SendConnection(DeviceConnectionStatus.Connected), () => this.selectedDriver != null);
             this.DisconnectCommand = new RelayCommand(() => this.SendConnection(DeviceConnectionStatus.CloseConnection), () => this.selectedDriver != null);
             this.FirmwareUpdateCommand = new RelayCommand(this.SendFirmwareUpdate, () => this.selectedDriver != null && !string.IsNullOrEmpty(this.firmwareFile));
             this.CloseCommand = new RelayCommand(this.Close);
@@ -57,7 +57,7 @@ namespace Peldetix.Toolbox.Plugin.DriverTest.ViewModels
 
         public ObservableCollection<string> UsbDevices { get; }
 
-        public IEnumerable<ConnectionType> ConnectionTypes => new[] { ConnectionType.SerialType, ConnectionType.UsbType };
+        public IEnumerable<ConnectionType> ConnectionTypes => new[] { ConnectionType.Serial, ConnectionType.USB };
 
         public RelayCommand RefreshCommand { get; }
 

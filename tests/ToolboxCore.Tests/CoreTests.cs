@@ -138,6 +138,16 @@ namespace ToolboxCore.Tests
             Directory.Delete(dir, true);
         }
 
+        [Fact]
+        public void DriverTestPluginOffersTheConnectionTypesUnderTheFirstCommitNames()
+        {
+            // The plug-in's (011) ribbon combo box lists DriverSelectionViewModel.ConnectionTypes
+            // and shows each item's name.
+            var model = Activator.CreateInstance(Type.GetType("Peldetix.Toolbox.Plugin.DriverTest.ViewModels.DriverSelectionViewModel, Peldetix.Toolbox.Plugin.DriverTestV", true), true);
+            var items = (System.Collections.IEnumerable)model.GetType().GetProperty("ConnectionTypes").GetValue(model);
+            Assert.Equal(new[] { "Serial", "USB" }, items.Cast<object>().Select(t => t.ToString()));
+        }
+
         private static string GetConnectionString(DatabaseSettingsViewModel model)
         {
             return (string)typeof(DatabaseSettingsViewModel).GetMethod("GetConnectionString", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(model, null);

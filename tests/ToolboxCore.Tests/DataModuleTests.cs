@@ -48,9 +48,9 @@ namespace ToolboxCore.Tests
             controller.OpenProfileCommand.Execute(null);
 
             // The host (048 RibbonViewModel) opens the profile editor on these names.
-            Assert.Equal(NavigationTarget.ACTIVE_MODULE, sent[0].Type);
-            Assert.Equal(NavigationAction.PROFILE_CREATE, sent[0].Action);
-            Assert.Equal(NavigationAction.PROFILE_OPEN, sent[1].Action);
+            Assert.Equal(NavigationTarget.Profile, sent[0].Type);
+            Assert.Equal(NavigationAction.New, sent[0].Action);
+            Assert.Equal(NavigationAction.Open, sent[1].Action);
             Assert.Equal(7, sent[1].MasterProfile.Id);
         }
 

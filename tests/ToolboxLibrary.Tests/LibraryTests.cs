@@ -233,10 +233,10 @@ namespace ToolboxLibrary.Tests
             var closed = new List<string>();
             var profile = new Profile { Name = "T1" };
 
-            // the host (048) matches ACTIVE_MODULE/PROFILE_OPEN and MODULE_CLOSE
+            // the host (048) matches Profile/Open and MODULE_CLOSE
             messenger.Register<NavigationMessage>(this, m =>
             {
-                if (m.Type == NavigationTarget.ACTIVE_MODULE && m.Action == NavigationAction.PROFILE_OPEN)
+                if (m.Type == NavigationTarget.Profile && m.Action == NavigationAction.Open)
                 {
                     ExtendedDispatcher.CheckBeginInvokeOnUI(() => opened.Add(m.MasterProfile));
                 }

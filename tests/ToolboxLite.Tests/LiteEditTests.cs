@@ -79,7 +79,7 @@ namespace ToolboxLite.Tests
                 {
                     ReportTitle = "Ratio test",
                     Pass = "pass",
-                    Type = NavigationTarget.Tr,
+                    Type = NavigationTarget.TurnRatio,
                     GraphViewType = "Tap Prim",
                     ShowTurnRatioAngleGraph = true,
                     ProfileObject = new Profile { Name = "saved" }
@@ -88,6 +88,7 @@ namespace ToolboxLite.Tests
                 ReportWindowModel.GetField("param", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(model, saved);
 
                 Call(model, "WriteReportConfigFile", tmp.Path);
+                Assert.Contains("<Type>TurnRatio</Type>", File.ReadAllText(Path.Combine(tmp.Path, "report.config")));
                 var config = (ReportParameterContainer)Call(null, "DeserializeArchiveConfig", tmp.Path);
                 var profile = new Profile { Name = "opened" };
                 var current = new ReportParameterContainer { ProfileObject = profile };

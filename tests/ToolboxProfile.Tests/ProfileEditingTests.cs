@@ -1,5 +1,8 @@
 using System.Linq;
 using GalaSoft.MvvmLight.Messaging;
+using log4net;
+using log4net.Appender;
+using log4net.Repository.Hierarchy;
 using Peldetix.DataAdapter;
 using Peldetix.Toolbox.Database.Entities;
 using Peldetix.Toolbox.Library.MVVM.CommonMessages;
@@ -146,6 +149,26 @@ namespace ToolboxProfile.Tests
             controller.ModuleClosing += (s, e) => closing = true;
             controller.SetModuleIsClosing(true);
             Assert.True(closing && controller.IsClosing);
+        }
+
+        [Fact]
+        public void The_log_names_the_mode_a_profile_is_opened_in_as_the_first_commit_does()
+        {
+            var logger = (Logger)LogManager.GetLogger(typeof(ModuleController)).Logger;
+            var appender = new MemoryAppender();
+            logger.Repository.Configured = true;
+            logger.AddAppender(appender);
+            try
+            {
+                // as the profile module opens a profile the host sends with Open
+                Helper.Initialize();
+                Helper.CreateControllerInstance(new Profile { Name = "T1" }, "log", NavigationAction.Open);
+                Assert.Contains("Module controller created, id log, profile T1, mode Open", appender.GetEvents().Select(e => e.RenderedMessage));
+            }
+            finally
+            {
+                logger.RemoveAppender(appender);
+            }
         }
 
         [Fact]

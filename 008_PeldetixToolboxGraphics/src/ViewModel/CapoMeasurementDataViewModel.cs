@@ -648,7 +648,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
         {
             // Add, edit or copy of a master profile leaves this view unchanged.
             if (pMessage.Type == NavigationTarget.MasterProfile &&
-                (pMessage.Action == NavigationAction.AddNew ||
+                (pMessage.Action == NavigationAction.New ||
                  pMessage.Action == NavigationAction.Edit ||
                  pMessage.Action == NavigationAction.Copy))
             {
@@ -676,7 +676,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                     }
                 case NavigationTarget.Result:
                     {
-                        if (pMessage.Action == NavigationAction.SelectionChanged)
+                        if (pMessage.Action == NavigationAction.Select)
                         {
 
 

@@ -728,7 +728,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
 
             switch (m.Type)
             {
-                case NavigationTarget.HeatRun:
+                case NavigationTarget.HeatRunTest:
 
                     parentProfile = m.MasterProfile;
                     // SelectionObject must be a TrafoCheck for this target, or the cast throws.
@@ -737,7 +737,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                     break;
 
                 case NavigationTarget.DataEntry:
-                    if (m.Action == NavigationAction.SelectionChanged)
+                    if (m.Action == NavigationAction.Select)
                     {
                         var selectionTrafo = (TrafoCheck)m.SelectionObject;
                         // The check is switched only when one is already loaded and the Id

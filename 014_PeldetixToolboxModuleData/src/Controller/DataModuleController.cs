@@ -638,7 +638,7 @@ namespace Peldetix.Toolbox.Module.Data.Common
         private void NewProfileCommandExecuted()
         {
             // Create carries no profile. The receiver is expected to build a new one.
-            var msg = new NavigationMessage(this, null, null, NavigationTarget.Profile, NavigationAction.Create);
+            var msg = new NavigationMessage(this, null, null, NavigationTarget.Profile, NavigationAction.New);
             Messenger.Default.Send(msg);
         }
 
@@ -656,10 +656,10 @@ namespace Peldetix.Toolbox.Module.Data.Common
                     // Profile list changed, so all currently displayed things must be invalidated!
                     switch (m.Action)
                     {
-                        case NavigationAction.Create:
+                        case NavigationAction.New:
                             break;
 
-                        case NavigationAction.Delete:
+                        case NavigationAction.Remove:
                         case NavigationAction.Update:
                             // For Delete and Update, MasterProfile must not be null. Clearing the
                             // selection through the setter raises CurrentProfileChanged.

@@ -37,9 +37,9 @@ namespace Peldetix.Toolbox.Module.Data.View
 
         /// <summary>
         /// Hands a selection in the tree on to the panels, each under the navigation target it
-        /// loads on: the header line (the *History targets), the description (TEST_* with
-        /// UPDATE_EDITOR_VIEW) and then the measurement data of the selected kind (turn ratio on
-        /// TapChanger, winding resistance on HeatRun, CT on TrafoChecks, CAPO on Test; each data
+        /// loads on: the header line (the *History targets), the description (the measurement
+        /// kind with Update) and then the measurement data of the selected kind (turn ratio on
+        /// TapChanger, winding resistance on HeatRunTest, CT on TrafoChecks, CAPO on Test; each data
         /// view clears itself on any other target, so the data message is sent last).
         /// </summary>
         private void OnTreeNavigationMessage(NavigationMessage m)
@@ -59,25 +59,25 @@ namespace Peldetix.Toolbox.Module.Data.View
                     case SelectionType.TRCheck:
                         measurementTabs.SelectedItem = trTab;
                         Send(m, NavigationTarget.WRHistory, NavigationAction.Open);
-                        Send(m, NavigationTarget.TEST_TR, NavigationAction.UPDATE_EDITOR_VIEW);
+                        Send(m, NavigationTarget.TurnRatio, NavigationAction.Update);
                         Send(m, NavigationTarget.TapChanger, NavigationAction.NavigatedTo);
                         break;
                     case SelectionType.WRCheck:
                         measurementTabs.SelectedItem = wrTab;
                         Send(m, NavigationTarget.CTHistory, NavigationAction.Open);
-                        Send(m, NavigationTarget.TEST_WR, NavigationAction.UPDATE_EDITOR_VIEW);
-                        Send(m, NavigationTarget.HeatRun, NavigationAction.NavigatedTo);
+                        Send(m, NavigationTarget.WindingResistance, NavigationAction.Update);
+                        Send(m, NavigationTarget.HeatRunTest, NavigationAction.NavigatedTo);
                         break;
                     case SelectionType.CTCheck:
                         measurementTabs.SelectedItem = ctTab;
                         Send(m, NavigationTarget.ActiveCurrentHistory, NavigationAction.Open);
-                        Send(m, NavigationTarget.TEST_CT, NavigationAction.UPDATE_EDITOR_VIEW);
+                        Send(m, NavigationTarget.CT, NavigationAction.Update);
                         Send(m, NavigationTarget.TrafoChecks, NavigationAction.NavigatedTo);
                         break;
                     case SelectionType.CAPOCheck:
                         measurementTabs.SelectedItem = capoTab;
                         Send(m, NavigationTarget.ChopHistory, NavigationAction.Open);
-                        Send(m, NavigationTarget.TEST_CAPO, NavigationAction.UPDATE_EDITOR_VIEW);
+                        Send(m, NavigationTarget.CAPO, NavigationAction.Update);
                         Send(m, NavigationTarget.Test, NavigationAction.NavigatedTo);
                         break;
                 }

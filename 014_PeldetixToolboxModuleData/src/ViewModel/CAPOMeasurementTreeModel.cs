@@ -22,7 +22,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
                 Controller.CurrentTrafoCheck = trafoCheck;
                 Controller.CurrentSelectionType = Common.SelectionType.CAPOCheck;
 
-                Messenger.Default.Send(new NavigationMessage(this, p, trafoCheck, Library.Helpers.NavigationTarget.Capo, NavigationAction.NavigatedTo));
+                Messenger.Default.Send(new NavigationMessage(this, p, trafoCheck, Library.Helpers.NavigationTarget.CAPO, NavigationAction.NavigatedTo));
             }
         }
     }

@@ -22,7 +22,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
                 Controller.CurrentTrafoCheck = trafoCheck;
                 Controller.CurrentSelectionType = Common.SelectionType.CTCheck;
 
-                Messenger.Default.Send(new NavigationMessage(this, p, trafoCheck, Library.Helpers.NavigationTarget.Ct, NavigationAction.NavigatedTo));
+                Messenger.Default.Send(new NavigationMessage(this, p, trafoCheck, Library.Helpers.NavigationTarget.CT, NavigationAction.NavigatedTo));
             }
         }
     }

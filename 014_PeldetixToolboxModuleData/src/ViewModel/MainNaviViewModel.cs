@@ -199,7 +199,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
                                 ExtendedDispatcher.CheckBeginInvokeOnUI(() => this.RemoveObject(m.MasterProfile));
                                 break;
                             }
-                        case NavigationAction.MasterProfileCreated:
+                        case NavigationAction.Created:
                             {
                                 ExtendedDispatcher.CheckBeginInvokeOnUI(() => this.CheckAndImportProfile(m.MasterProfile));
                                 break;

@@ -107,7 +107,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
             this.CaptionExpression = new ObservableCollection<KeyValuePair<int, string>>();
             this.SetSaveDescriptionCommandCanExecute(false);
 
-            this.Mode = NavigationTarget.NONE;
+            this.Mode = NavigationTarget.None;
 
             this.SaveDescriptionCommand = new RelayCommand(
                 new Action(this.OnSaveDescriptionExecutedAsync),
@@ -382,7 +382,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
 
                 this.MeasurementHeader = string.Empty;
 
-                this.Mode = NavigationTarget.NONE;
+                this.Mode = NavigationTarget.None;
             });
         }
 
@@ -635,7 +635,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
 
         private void OnNavigationMessageReceived(NavigationMessage m)
         {
-            if (m.Type == NavigationTarget.TEST_TRAFOCHECK)
+            if (m.Type == NavigationTarget.TrafoCheck)
             {
                 // These trafo-check actions are ignored before Mode is assigned, so they never
                 // change Mode.
@@ -652,14 +652,14 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
             switch (m.Type)
             {
                 case NavigationTarget.TEST_VG:
-                case NavigationTarget.TEST_TR:
-                case NavigationTarget.TEST_WR:
-                case NavigationTarget.TEST_CAPO:
-                case NavigationTarget.TEST_CT:
+                case NavigationTarget.TurnRatio:
+                case NavigationTarget.WindingResistance:
+                case NavigationTarget.CAPO:
+                case NavigationTarget.CT:
                     {
                         switch (m.Action)
                         {
-                            case NavigationAction.UPDATE_EDITOR_VIEW:
+                            case NavigationAction.Update:
                                 {
 
                                     this.IsEnabled = true;
@@ -668,7 +668,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
                                     break;
                                 }
                             case NavigationAction.REMOVE_EDITOR_VIEW:
-                            case NavigationAction.CLOSE_EDITOR_VIEW:
+                            case NavigationAction.Close:
                                 {
 
                                     // Only the check currently shown is cleaned up; closing
@@ -684,9 +684,9 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
 
                         break;
                     }
-                case NavigationTarget.TEST_TRAFOCHECK:
+                case NavigationTarget.TrafoCheck:
                     {
-                        if (m.Action == NavigationAction.UPDATE_EDITOR_VIEW)
+                        if (m.Action == NavigationAction.Update)
                         {
                             // Disabling also collapses the view through IsEnabled.
                             this.IsEnabled = false;
@@ -846,22 +846,22 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
             {
                 switch (this.Mode)
                 {
-                    case NavigationTarget.TEST_TR:
+                    case NavigationTarget.TurnRatio:
                         {
                             this.header = context.TRHeaders.FirstOrDefault(trh => trh.TrafoCheckId == this.TrafoCheckObj.Id);
                             break;
                         }
-                    case NavigationTarget.TEST_WR:
+                    case NavigationTarget.WindingResistance:
                         {
                             this.header = context.WRHeaders.FirstOrDefault(wrh => wrh.TrafoCheckId == this.TrafoCheckObj.Id);
                             break;
                         }
-                    case NavigationTarget.TEST_CAPO:
+                    case NavigationTarget.CAPO:
                         {
                             this.header = context.CAPOHeaders.FirstOrDefault(ch => ch.TrafoCheckId == this.TrafoCheckObj.Id);
                             break;
                         }
-                    case NavigationTarget.TEST_CT:
+                    case NavigationTarget.CT:
                         {
                             this.header = context.CTHeaders.FirstOrDefault(ct => ct.TrafoCheckId == this.TrafoCheckObj.Id);
                             break;

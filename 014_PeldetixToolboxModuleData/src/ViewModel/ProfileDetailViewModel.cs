@@ -234,8 +234,8 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
                 switch (m.Action)
                 {
                     // Reset the profile if the displayed one has been closed or deleted.
-                    case NavigationAction.Closed:
-                    case NavigationAction.Deleted:
+                    case NavigationAction.Close:
+                    case NavigationAction.Removed:
                         // Only the profile currently shown is cleared, matched by Id. A Closed or
                         // Deleted message must carry a MasterProfile whenever a profile is
                         // displayed.

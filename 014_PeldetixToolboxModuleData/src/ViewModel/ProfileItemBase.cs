@@ -192,7 +192,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
                 case NavigationAction.Unlocked:
                     Locked = false;
                     break;
-                case NavigationAction.Deleted:
+                case NavigationAction.Removed:
                     // After deletion, this item stops receiving every message type.
                     MessengerInstance.Unregister(this);
                     break;

@@ -55,7 +55,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
 
             switch (m.Action)
             {
-                case NavigationAction.Deleted:
+                case NavigationAction.Removed:
                 case NavigationAction.Modified:
                     if (IsExpanded)
                     {

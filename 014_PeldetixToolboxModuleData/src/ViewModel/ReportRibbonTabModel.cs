@@ -643,7 +643,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
         /// </summary>
         private void HandleCapoSourceArgs(IReportParameterContainer container)
         {
-            container.Type = NavigationTarget.Capo;
+            container.Type = NavigationTarget.CAPO;
 
             container.IncludeCapoTandFreqGraph = this.IncludeCapoTandFreqGraph;
             container.IncludeCapoCxFreqGraph = this.IncludeCapoCxFreqGraph;

@@ -148,7 +148,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
                     case NavigationAction.Import:
                         CheckAndImportTemplate(message.MasterProfile);
                         break;
-                    case NavigationAction.Delete:
+                    case NavigationAction.Remove:
                         RemoveObject(message.MasterProfile);
                         break;
                 }

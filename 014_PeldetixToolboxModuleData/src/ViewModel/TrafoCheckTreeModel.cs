@@ -129,7 +129,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
                             }
                             break;
                         }
-                    case NavigationTarget.Tr:
+                    case NavigationTarget.TurnRatio:
                         {
                             switch (m.Action)
                             {
@@ -144,7 +144,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
                             }
                             break;
                         }
-                    case NavigationTarget.Wr:
+                    case NavigationTarget.WindingResistance:
                         {
                             switch (m.Action)
                             {
@@ -156,7 +156,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
                             }
                             break;
                         }
-                    case NavigationTarget.Ct:
+                    case NavigationTarget.CT:
                         {
                             switch (m.Action)
                             {
@@ -168,7 +168,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
                             }
                             break;
                         }
-                    case NavigationTarget.Capo:
+                    case NavigationTarget.CAPO:
                         {
                             switch (m.Action)
                             {

@@ -62,7 +62,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
 
                     break;
 
-                case NavigationAction.Updated:
+                case NavigationAction.Update:
                     if (currentProfile?.Id == m.MasterProfile.Id)
                     {
                         await GetValuesAsync(m.MasterProfile.Id);

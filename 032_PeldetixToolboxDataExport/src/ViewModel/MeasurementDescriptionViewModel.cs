@@ -102,7 +102,7 @@ namespace Peldetix.Toolbox.DataExport.ViewModel
             
             // Stays -1 for the construction test types, which read no header data here.
             var measurementId = -1;
-            if (this.measurementType == NavigationTarget.Transformerratio)
+            if (this.measurementType == NavigationTarget.TurnRatio)
             {
                 // First() throws if the check has no TR header; when there are several, the first
                 // one returned is used.
@@ -206,7 +206,7 @@ namespace Peldetix.Toolbox.DataExport.ViewModel
             // Any other type leaves headers null.
             switch (this.measurementType)
             {
-                case NavigationTarget.Transformerratio:
+                case NavigationTarget.TurnRatio:
                     headers =
                         this.context.TRHeaders.Where(th => th.TrafoCheckId == this.trafoCheck.Id);
                     break;
@@ -216,12 +216,12 @@ namespace Peldetix.Toolbox.DataExport.ViewModel
                         this.context.WRHeaders.Where(wh => wh.TrafoCheckId == this.trafoCheck.Id);
                     break;
 
-                case NavigationTarget.ConstructionTest:
+                case NavigationTarget.CT:
                     headers =
                         this.context.CTHeaders.Where(wh => wh.TrafoCheckId == this.trafoCheck.Id);
                     break;
 
-                case NavigationTarget.ConstructionTestSingle:
+                case NavigationTarget.CAPO:
                     headers =
                         this.context.CAPOHeaders.Where(wh => wh.TrafoCheckId == this.trafoCheck.Id);
                     break;

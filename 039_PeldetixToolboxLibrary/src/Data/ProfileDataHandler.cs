@@ -118,7 +118,7 @@ namespace Peldetix.Toolbox.Library.Data
 
         /// <summary>
         /// Deletes the profile with everything that belongs to it and tells the modules
-        /// (NavigationTarget.Profile, NavigationAction.Delete).
+        /// (NavigationTarget.Profile, NavigationAction.Remove).
         /// </summary>
         public static async Task DeleteProfileAsync(Profile profile)
         {
@@ -135,7 +135,7 @@ namespace Peldetix.Toolbox.Library.Data
                 await LongTimeoutSaver.SaveAsync(context);
             }
 
-            Messenger.Default.Send(new NavigationMessage(profile, null, NavigationTarget.Profile, NavigationAction.Delete));
+            Messenger.Default.Send(new NavigationMessage(profile, null, NavigationTarget.Profile, NavigationAction.Remove));
         }
 
         #endregion

@@ -132,7 +132,7 @@ namespace Peldetix.Toolbox.Module.Profile.Common
           // navigation.
           await context.Entry(profile).ReloadAsync();
 
-          Messenger.Default.Send(new NavigationMessage(profile, null, NavigationTarget.Profiles, NavigationAction.Selected));
+          Messenger.Default.Send(new NavigationMessage(profile, null, NavigationTarget.Profiles, NavigationAction.Select));
         }
       }
       catch (System.Data.Entity.Validation.DbEntityValidationException e)

@@ -464,7 +464,7 @@ namespace Peldetix.Toolbox.Module.Profile.Common
                                 ModuleControllerInstance.ModuleMessenger.Send(msg);
                                 ControllerMessenger.Send(msg);
 
-                                Messenger.Default.Send(new NavigationMessage(this, ModuleControllerInstance.CurrentProfile, null, NavigationTarget.Profile, NavigationAction.UpdateInstance));
+                                Messenger.Default.Send(new NavigationMessage(this, ModuleControllerInstance.CurrentProfile, null, NavigationTarget.Profile, NavigationAction.Update));
                             });
 
                             return true;
@@ -986,7 +986,7 @@ namespace Peldetix.Toolbox.Module.Profile.Common
                 await LongTimeoutSaver.SaveAsync(context);
                 context.Entry(tc).Reload();
 
-                Messenger.Default.Send(new NavigationMessage(profile, tc, NavigationTarget.ToolboxModule, NavigationAction.OpenInstance));
+                Messenger.Default.Send(new NavigationMessage(profile, tc, NavigationTarget.Profile, NavigationAction.Open));
             }
 
             SetCurrentTrafoCheck(tc);

@@ -831,7 +831,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
         case DeviceConnectionStatus.Connected:
           await ConnectAsync();
           break;
-        case DeviceConnectionStatus.NotConnected:
+        case DeviceConnectionStatus.Disconnected:
           // Disconnect takes a lock and talks to the device, so it runs off the UI thread.
           await Task.Run(() => Disconnect());
           break;

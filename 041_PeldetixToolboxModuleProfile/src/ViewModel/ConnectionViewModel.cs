@@ -292,7 +292,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                         IsDriverSelectionEnabled = true;
                     }
 
-                    if (connectionType == ConnectionType.Usb && connectionStatus == DeviceConnectionStatus.Connected)
+                    if (connectionType == ConnectionType.USB && connectionStatus == DeviceConnectionStatus.Connected)
                     {
                         SendSelectedUsbDevice();
                     }
@@ -593,7 +593,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                         break;
 
                     case CommunicationTypes.Usb:
-                        connectionType = ConnectionType.Usb;
+                        connectionType = ConnectionType.USB;
                         break;
                 }
 
@@ -792,7 +792,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
             // Only the exact string "USB" selects USB; any other value, including "usb", falls to
             // Serial. The items are the member names USB and Serial (ToString of an aliased value
             // gives any of its names), so the USB item matches this literal.
-            connectionType = connectionTypeSelection == "USB" ? ConnectionType.Usb : ConnectionType.Serial;
+            connectionType = connectionTypeSelection == "USB" ? ConnectionType.USB : ConnectionType.Serial;
         }
 
         private void SetIsConnectionEnabled()
@@ -824,7 +824,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                 // driver selection.
                 ConnectedUsbDevices.Clear();
             }
-            else if (connectionType == ConnectionType.Usb)
+            else if (connectionType == ConnectionType.USB)
             {
                 IsPortSelectionVisible = Visibility.Collapsed;
                 IsUsbSelectionVisible = Visibility.Visible;

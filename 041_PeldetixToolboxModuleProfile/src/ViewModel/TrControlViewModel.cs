@@ -478,7 +478,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 
                 switch (connectionType)
                 {
-                    case ConnectionType.Usb:
+                    case ConnectionType.USB:
 
                         if (!driver.IsUsbConnected)
                         {
@@ -1347,11 +1347,11 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 
             switch (connectionStatus)
             {
-                case DeviceConnectionStatus.Connect:
+                case DeviceConnectionStatus.Connected:
                     await ConnectAsync();
                     UpdateTrafoCheckInfosAsync();
                     break;
-                case DeviceConnectionStatus.Disconnect:
+                case DeviceConnectionStatus.Disconnected:
                     await Task.Run(() => Disconnect());
                     break;
             }

@@ -517,7 +517,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 
         private async Task GetDescriptionAsync()
         {
-            if (controller.Mode == Peldetix.Toolbox.Library.MVVM.CommonMessages.NavigationAction.Delete)
+            if (controller.Mode == Peldetix.Toolbox.Library.MVVM.CommonMessages.NavigationAction.Remove)
             {
                 return;
             }
@@ -568,7 +568,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 
         private async Task InitializeFieldsAsync()
         {
-            if (controller.Mode == Peldetix.Toolbox.Library.MVVM.CommonMessages.NavigationAction.Delete)
+            if (controller.Mode == Peldetix.Toolbox.Library.MVVM.CommonMessages.NavigationAction.Remove)
             {
                 return;
             }

@@ -629,7 +629,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                     currentProfile,
                     currentTrafoCheck,
                     NavigationTarget.MeasurementData,
-                    NavigationAction.RefreshCurrentView));
+                    NavigationAction.REFRESH_EDITOR_VIEW));
             }
         }
 

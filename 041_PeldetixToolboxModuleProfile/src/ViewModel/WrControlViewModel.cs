@@ -125,7 +125,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                 controller.IsConnected = true;
                 switch (connectionType)
                 {
-                    case ConnectionType.Usb:
+                    case ConnectionType.USB:
                         if (!driver.IsUsbConnected)
                         {
                             driver.SetUsbCommunicationMode();
@@ -424,10 +424,10 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
             connectionStatus = message.Content.Value;
             switch (connectionStatus)
             {
-                case DeviceConnectionStatus.Connecting:
+                case DeviceConnectionStatus.Connected:
                     await ConnectAsync();
                 break;
-                case DeviceConnectionStatus.Disconnecting:
+                case DeviceConnectionStatus.Disconnected:
                 await Task.Run(Disconnect);
                 break;
             }

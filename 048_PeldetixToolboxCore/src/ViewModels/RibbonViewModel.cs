@@ -222,18 +222,18 @@ namespace Peldetix.Toolbox.Core.ViewModels
         #region [Handle Messages]
         private async void HandleMessageActionAsync(NavigationMessage message)
         {
-            if (message.Type == NavigationTarget.ACTIVE_MODULE)
+            if (message.Type == NavigationTarget.Profile)
             {
                 switch (message.Action)
                 {
-                    case NavigationAction.PROFILE_OPEN:
+                    case NavigationAction.Open:
                         this.HandleOpenProfile(message, message.MasterProfile);
                         break;
-                    case NavigationAction.PROFILE_CREATE:
+                    case NavigationAction.New:
                         this.HandleOpenProfile(message, new Peldetix.Toolbox.Database.Entities.Profile());
                         break;
                     // When no profile rows remain, the view is told to reset.
-                    case NavigationAction.NAME_BLANK:
+                    case NavigationAction.Remove:
                         using (var context = new ToolboxDatabaseEntities())
                         {
                             // The context is disposed when the block ends, after the count has
@@ -363,13 +363,13 @@ namespace Peldetix.Toolbox.Core.ViewModels
         }
         private void OnNavigationMessage(NavigationMessage message)
         {
-            if (message.Type == NavigationTarget.ACTIVE_MODULE)
+            if (message.Type == NavigationTarget.Profile)
             {
                 switch (message.Action)
                 {
-                    case NavigationAction.PROFILE_OPEN:
-                    case NavigationAction.PROFILE_CREATE:
-                    case NavigationAction.PROFILE_DELETE:
+                    case NavigationAction.Open:
+                    case NavigationAction.New:
+                    case NavigationAction.Remove:
                         this.HandleMessageActionAsync(message);
                         break;
                     default:

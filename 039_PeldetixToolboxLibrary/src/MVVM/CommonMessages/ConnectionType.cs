@@ -1,16 +1,13 @@
 namespace Peldetix.Toolbox.Library.MVVM.CommonMessages
 {
     /// <summary>
-    /// Interface of a device connection; Usb/UsbType and SerialType are names of USB and Serial.
+    /// How a device is attached; None when not connected.
     /// </summary>
     public enum ConnectionType
     {
         None,
         USB,
-        Usb = USB,
-        UsbType = USB,
-        Serial,
-        SerialType = Serial
+        Serial
     }
  
 }

@@ -1,45 +1,27 @@
 namespace Peldetix.Toolbox.Library.MVVM.CommonMessages
 {
     /// <summary>
-    /// What a NavigationMessage asks for or reports. The parts spell several actions differently;
-    /// every other spelling of an action is a name of the same value, so a message sent under one
-    /// name reaches a handler that matches another.
+    /// What a NavigationMessage asks for or reports. The names are written to the log, so each
+    /// value has one name.
     /// </summary>
     public enum NavigationAction
     {
         None,
         Import,
         Remove,
-        Delete = Remove,
-        PROFILE_DELETE = Remove,
-        NAME_BLANK = Remove,
         Removed,
-        Deleted = Removed,
         New,
-        Create = New,
-        PROFILE_CREATE = New,
-        AddNew = New,
         Select,
-        Selected = Select,
-        SelectionChanged = Select,
         Open,
-        PROFILE_OPEN = Open,
-        OpenInstance = Open,
         Edit,
         Update,
-        UpdateInstance = Update,
-        Updated = Update,
-        UPDATE_EDITOR_VIEW = Update,
         Lock,
         Unlock,
         Close,
-        Closed = Close,
-        CLOSE_EDITOR_VIEW = Close,
         Closing,
         Copy,
         CreateNewFile,
         Created,
-        MasterProfileCreated = Created,
         Loaded,
         MasterProfileChanged,
         Modified,
@@ -60,7 +42,6 @@ namespace Peldetix.Toolbox.Library.MVVM.CommonMessages
         ProfileReset,
         ProfileSelection,
         REFRESH_EDITOR_VIEW,
-        RefreshCurrentView = REFRESH_EDITOR_VIEW,
         REMOVE_EDITOR_VIEW,
         START_BUSY_MODE,
         STOP_BUSY_MODE,
