@@ -1,7 +1,9 @@
 // Stand-in for Resco.Controls.CommonControls (Resco MobileForms Toolkit: tab control for the .NET
 // Compact Framework). Written from the calls in the CE firmware: TabControl holds its TabPages,
 // shows the selected page below a row of tab buttons, selects a page on a click and raises
-// SelectedIndexChanged; TabsPanel is a plain panel.
+// SelectedIndexChanged; TabsPanel is a plain panel. TabPage.Visible says whether the page has its
+// tab (the firmware hides the USB key's tab while no key is attached and reads it back); which
+// page is shown is the TabControl's choice, kept apart from it.
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -30,12 +32,27 @@ namespace Resco.Controls.CommonControls
 
     public class TabPage : Panel
     {
+        private bool _visible = true;
+
         public TabPage()
         {
             TabItem = new TabItem();
         }
 
         public TabItem TabItem { get; private set; }
+
+        /// <summary>The page has its tab in the row (false: no tab, never shown).</summary>
+        public new bool Visible
+        {
+            get { return _visible; }
+            set
+            {
+                _visible = value;
+                TabControl owner = Parent as TabControl;
+                if (owner != null)
+                    owner.ShowSelected();
+            }
+        }
     }
 
     public class TabsPanel : Panel
@@ -128,13 +145,13 @@ namespace Resco.Controls.CommonControls
             ShowSelected();
         }
 
-        private void ShowSelected()
+        internal void ShowSelected()
         {
             for (int i = 0; i < TabPages.Count; i++)
             {
                 TabPage p = TabPages[i];
                 p.SetBounds(0, ToolbarSize.Height, Width, Math.Max(Height - ToolbarSize.Height, 0));
-                p.Visible = i == _selectedIndex;
+                ((Control)p).Visible = i == _selectedIndex && p.Visible;
             }
             Invalidate();
         }
@@ -145,11 +162,20 @@ namespace Resco.Controls.CommonControls
             ShowSelected();
         }
 
+        /// <summary>Place of page i's tab among the tabs of the pages that have one (empty: no tab).</summary>
         private Rectangle TabBounds(int i)
         {
-            int n = Math.Max(TabPages.Count, 1);
+            int n = 0, pos = 0;
+            for (int j = 0; j < TabPages.Count; j++)
+            {
+                if (!TabPages[j].Visible) continue;
+                if (j < i) pos++;
+                n++;
+            }
+            if (!TabPages[i].Visible)
+                return Rectangle.Empty;
             int w = Math.Max(Width / n, 1);
-            return new Rectangle(i * w, 0, w, ToolbarSize.Height);
+            return new Rectangle(pos * w, 0, w, ToolbarSize.Height);
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
@@ -171,6 +197,7 @@ namespace Resco.Controls.CommonControls
             for (int i = 0; i < TabPages.Count; i++)
             {
                 Rectangle r = TabBounds(i);
+                if (r.IsEmpty) continue;
                 TabItem item = TabPages[i].TabItem;
                 e.Graphics.FillRectangle(i == _selectedIndex ? SystemBrushes.ControlLightLight : SystemBrushes.Control, r);
                 Image img = i == _selectedIndex && item.ImagePressed != null ? item.ImagePressed : item.ImageDefault;

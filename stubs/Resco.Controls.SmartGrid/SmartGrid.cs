@@ -520,17 +520,23 @@ namespace Resco.Controls.SmartGrid
             Invalidate();
         }
 
-        /// <summary>Value of a bound member of an item (DataRow, DataRowView or object).</summary>
+        /// <summary>
+        /// Value of a bound member of an item (DataRow, DataRowView or object): a column of the row's
+        /// table, else a property or field of the item (a typed row's property such as WRResultsRow.Rpre).
+        /// A row taken out of its table (removed or deleted while the grid still holds it) has no value.
+        /// </summary>
         internal static object GetValue(object item, string member)
         {
             if (item == null || string.IsNullOrEmpty(member))
                 return item;
             DataRowView drv = item as DataRowView;
-            if (drv != null)
-                return drv.Row.Table.Columns.Contains(member) ? drv[member] : null;
-            DataRow dr = item as DataRow;
-            if (dr != null)
-                return dr.Table.Columns.Contains(member) ? dr[member] : null;
+            DataRow dr = drv != null ? drv.Row : item as DataRow;
+            if (dr != null && !dr.HasVersion(DataRowVersion.Default))
+                return null;
+            if (drv != null && drv.Row.Table.Columns.Contains(member))
+                return drv[member];
+            if (dr != null && dr.Table.Columns.Contains(member))
+                return dr[member];
             PropertyInfo p = item.GetType().GetProperty(member);
             if (p != null)
                 return p.GetValue(item, null);

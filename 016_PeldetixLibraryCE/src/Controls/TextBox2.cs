@@ -314,6 +314,16 @@ namespace Peldetix.Library.CE.Controls
                 case SipEnums.eValidation.NumericInt:
                     Text = NumericInput.Input(sTitle, Text, true, PosNeg);
                     break;
+                case SipEnums.eValidation.NumericUnit:
+                    // Zahl mit Einheit (z. B. "12.5 m") auf der Tastatur mit den Einheiten-Tasten.
+                    using (Peldetix.Library.CE.SIP.WR.SIPNumericUnits sip = new Peldetix.Library.CE.SIP.WR.SIPNumericUnits())
+                    {
+                        sip.Title = sTitle;
+                        sip.Text = Text;
+                        if (sip.ShowDialog() == DialogResult.OK)
+                            Text = sip.Text;
+                    }
+                    break;
                 case SipEnums.eValidation.Text:
                     Text = TextInput.Input(sTitle, Text);
                     break;

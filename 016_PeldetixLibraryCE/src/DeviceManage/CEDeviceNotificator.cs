@@ -258,6 +258,22 @@ namespace Peldetix.Library.CE.DeviceManage
             // DisableNotifications checks this flag, so a call made before the thread sets it
             // returns without stopping anything.
             ceNotThreadRunning = true;
+            // Mit fAll meldet CE zuerst die Geräte, die schon stecken. Hinter dem Desktop-Board
+            // (NullBoard) steht kein CE: seine Laufwerksordner "SD Card" und "USB HD" gelten,
+            // wenn es sie gibt, als gesteckt und werden hier so gemeldet.
+            Peldetix.Library.CE.BaseBoards.NullBoard desktop = Peldetix.Library.CE.BaseBoards.ActualBaseBoard.ActBaseBoard as Peldetix.Library.CE.BaseBoards.NullBoard;
+            if (desktop != null && System.IO.Directory.Exists(desktop.PathSDCard))
+            {
+                FlagSDCardAvaiable = true;
+                if (bw != null)
+                    bw(true);
+            }
+            if (desktop != null && System.IO.Directory.Exists(desktop.PathUSBKey))
+            {
+                FlagKeyAvaiable = true;
+                if (bu != null)
+                    bu(true);
+            }
             while (!abortCeNotThread)
             {
                 // The 1 second timeout bounds how long the thread takes to notice

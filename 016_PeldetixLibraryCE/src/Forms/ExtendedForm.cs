@@ -115,12 +115,13 @@ namespace Peldetix.Library.CE.Forms
         }
 
         /// <summary>
-        /// Passt die Client-Fläche an das Control an: gleicher Abstand rechts und unten wie links
-        /// und oben.
+        /// Vergrössert die Client-Fläche, bis das Control mit gleichem Abstand rechts und unten wie
+        /// links und oben hineinpasst; die entworfene Grösse und die Controls daneben (z. B. die
+        /// Befehlsleiste unter dem Tab-Control) bleiben.
         /// </summary>
         public void WrapControl(Control control)
         {
-            ClientSize = new Size(control.Right + control.Left, control.Bottom + control.Top);
+            ClientSize = new Size(Math.Max(ClientSize.Width, control.Right + control.Left), Math.Max(ClientSize.Height, control.Bottom + control.Top));
         }
 
         /// <summary>

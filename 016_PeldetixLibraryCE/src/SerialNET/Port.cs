@@ -200,11 +200,13 @@ namespace SerialNET
         /// <exception cref="Exception"></exception>
         protected virtual void Dispose(bool disposing)
         {
-            // Closing the port stops the read and write threads. The dispatch thread, which
-            // outlives port sessions, is then woken so it can exit.
+            // Closing an open port stops the read and write threads (a port never opened has
+            // nothing to close). The dispatch thread, which outlives port sessions, is then woken
+            // so it can exit.
             if (!m_disposed)                        // Dispose only once
             {
-                Enabled = false;                    // Close port
+                if (Enabled)
+                    Enabled = false;                // Close port
                 
                 m_stop_dispatch = true;             // Stop dispatch thread
                 m_dispatch_ev.Set();                // Wake-up dispatch thread

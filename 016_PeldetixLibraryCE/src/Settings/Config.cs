@@ -203,14 +203,15 @@ namespace Peldetix.Library.CE.Settings
         }
 
         /// <summary>
-        /// Seriennummer mit Bindestrich nach den ersten drei Ziffern, z. B. "100123" -> "100-123".
+        /// Seriennummer mit Bindestrich nach den ersten drei Ziffern, z. B. "100123" -> "100-123";
+        /// eine Seriennummer, die ihn schon hat ("342-099"), bleibt wie sie ist.
         /// </summary>
         public string SerialNumberDash
         {
             get
             {
                 string sn = SerialNumber ?? string.Empty;
-                return sn.Length > 3 ? sn.Substring(0, 3) + "-" + sn.Substring(3) : sn;
+                return sn.Length > 3 && sn.IndexOf('-') < 0 ? sn.Substring(0, 3) + "-" + sn.Substring(3) : sn;
             }
         }
         #endregion

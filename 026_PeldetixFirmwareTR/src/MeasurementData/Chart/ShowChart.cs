@@ -795,11 +795,14 @@ namespace Peldetix.Firmware.TR.MeasurementData.Chart
 				dlg.UpdateShow(MainRes.ShowChart_SaveChart_State_Ratio);
 				dlg.Show();
 				// The charts are saved as currently drawn, so the files match the on-screen vector
-				// and reference tap.
-				this.ChartRatio.GetBitmap().Save(filenameRatio, ImageFormat.Png);
+				// and reference tap. They are written through a file stream, which opens the device
+				// path as the directory above was made.
+				using (FileStream fs = File.Create(filenameRatio))
+					this.ChartRatio.GetBitmap().Save(fs, ImageFormat.Png);
 				dlg.UpdateShow(MainRes.ShowChart_SaveChart_State_Deviation);
 				dlg.Show();
-				this.ChartDeviation.GetBitmap().Save(filenameDev, ImageFormat.Png);
+				using (FileStream fs = File.Create(filenameDev))
+					this.ChartDeviation.GetBitmap().Save(fs, ImageFormat.Png);
 				dlg.Hide();
 
 				MessageBox2.Show(MainRes.Status_OK, String.Format(MainRes.ShowChart_SuccessSave, neworder), MessageBoxButtons.OK);
