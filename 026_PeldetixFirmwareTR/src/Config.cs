@@ -472,7 +472,7 @@ namespace Peldetix.Firmware.TR
                     // fails.
                     if(!CheckCultureAvailable("Turkish", "en-bz", 10249, languages)) CheckCultureAvailable("Turkish", "tr", 10249, languages);
                     CheckCultureAvailable("Polski", "pl", 1045, languages);
-                    Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("\\SOFTWARE\\Microsoft\\FontLink\\SystemLink");
+                    Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\FontLink\\SystemLink");
                     // Chinese is offered only when the system font link for Arial includes simsun.
                     if (rk != null && ((String)rk.GetValue("Arial")).Contains("simsun") )
                     {

@@ -12,13 +12,14 @@ namespace FirmwareTR.Tests
     /// <summary>
     /// The TR firmware as the program starts it on a desktop: the board folders ("SD Card", "FlashDisk", "USB HD")
     /// beside the libraries, Firmware.cfg with Simulation=True (no measuring board here, so the firmware takes its own
-    /// DeviceControl_Sim), and the main form running on its own UI thread. The PC host link (COM7) and the thermal
-    /// printer (COM8) are pseudo-terminals linked into the current folder before the form starts.
+    /// DeviceControl_Sim), and the main form running on its own UI thread. The PC host link and the thermal printer
+    /// are pseudo-terminals linked into the current folder as the ports of the board (COM1, COM3, as the README
+    /// links them) before the form starts.
     /// </summary>
     static class App
     {
-        public const int HostCom = 7;
-        public const int PrinterCom = 8;
+        public const int HostCom = 1;
+        public const int PrinterCom = 3;
 
         static Main main;
         static Exception startError;
@@ -67,15 +68,11 @@ namespace FirmwareTR.Tests
             Directory.CreateDirectory(UsbKey);
             File.WriteAllText(Path.Combine(SDCard, @"Config/Firmware.cfg"), "[WR50]\r\nSimulation=True\r\n");
 
-            // The board (TRNullBoard) has no ports; the host link and the printer get theirs from the config,
-            // as Config.OnLoad hands them on from the board.
-            Config cfg = Config.GetInstance;
+            // The host link and the printer open the ports Config.OnLoad takes from the board (TRNullBoard).
             HostLine = new Pty("COM" + HostCom);
             PrinterLine = new Pty("COM" + PrinterCom);
             HostLine.Listen();
             PrinterLine.Listen();
-            cfg.ComPortPC = HostCom;
-            cfg.ComPortPrinter = PrinterCom;
 
             // An exception in a UI event (paint, timer, invoked call) would end Application.Run on Mono and dispose
             // the main form; it is kept here and reported with the next test instead.

@@ -47,11 +47,11 @@ namespace FirmwareTR.Tests
             try { Directory.Delete(dir, true); } catch (IOException) { }
         }
 
-        /// <summary>Starts the exe of the temp folder; the current folder stays the test's, where the COMn links lie.</summary>
+        /// <summary>Starts the exe of the temp folder, which is also its current folder (its own COMn links, none of App's).</summary>
         Process Run(params string[] args)
         {
             ProcessStartInfo si = new ProcessStartInfo("mono", "\"" + Path.Combine(dir, "Peldetix.Firmware.TR.exe") + "\" " + string.Join(" ", args));
-            si.WorkingDirectory = Environment.CurrentDirectory;
+            si.WorkingDirectory = dir;
             si.UseShellExecute = false;
             si.RedirectStandardOutput = true;
             si.RedirectStandardError = true;
@@ -185,9 +185,8 @@ namespace FirmwareTR.Tests
         #region TESTBOARD
 
         /// <summary>
-        /// TESTBOARD with the printer port (the board's ComPortPrinter, COM-1 on the desktop board, which has no
-        /// ports) on a line that echoes: the result file holds the board line and the failed DIO test (the desktop
-        /// board has no DIO), no printer failure.
+        /// TESTBOARD with the printer port (the board's ComPortPrinter, COM3) on a line that echoes: the result file
+        /// holds the board line and the failed DIO test (the desktop board has no DIO), no printer failure.
         /// </summary>
         [Fact]
         public void TestBoard_PrinterEchoes_NoPrinterFailure()
@@ -213,7 +212,7 @@ namespace FirmwareTR.Tests
             // an old result is removed first
             File.WriteAllText(result, "old\r\n");
             int com = new Peldetix.Firmware.BaseBoards.TR.TRNullBoard().ComPortPrinter;
-            using (Pty printer = new Pty("COM" + com))
+            using (Pty printer = new Pty(Path.Combine(dir, "COM" + com)))
             {
                 if (echo)
                     printer.BytesReceived += b => printer.Write(b);

@@ -10,7 +10,7 @@ namespace FirmwareTR.Tests
 {
     /// <summary>
     /// The PC's commands as the host link hands them to HostDrv.Execute (one line, reply text), and once over the
-    /// serial host link (COM7, a pseudo-terminal).
+    /// serial host link (COM1, a pseudo-terminal).
     /// </summary>
     public class HostCommandTests
     {

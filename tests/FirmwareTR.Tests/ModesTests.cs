@@ -111,6 +111,66 @@ namespace FirmwareTR.Tests
         }
 
         /// <summary>
+        /// Setup > Language (Main's Setup button, then the Language button): the language list opens, the language
+        /// chosen with OK is stored in Firmware.cfg; the question to restart now is answered No.
+        /// </summary>
+        [Fact]
+        public void Setup_Language_ChoiceIsStored()
+        {
+            Main m = App.Main;
+            Config cfg = Config.GetInstance;
+            string lang = cfg.Language;
+            int step = 0, t0 = Environment.TickCount;
+            Exception error = null;
+            // local mode (host tests leave it remote, where the restart question goes to the PC and counts as Yes)
+            Assert.Equal("*0 ok", Peldetix.Firmware.TR.Drivers.DrvHost.HostDrv.CreateInstance().Execute("SL"));
+            try
+            {
+                WithDialogs(() => ((Button)App.Field(m, "btnSetup")).PerformClick(), f =>
+                {
+                    if (f is Setup && step == 0)
+                    {
+                        step = 1;
+                        Control b = (Control)App.Field(f, "btnLanguage");
+                        f.BeginInvoke((Action)(() =>
+                        {
+                            try { App.Call(b, "OnClick", EventArgs.Empty); }
+                            catch (TargetInvocationException e) { error = e.InnerException; }
+                        }));
+                    }
+                    else if (f is Setup && step < 3 && Environment.TickCount - t0 > 20000)
+                        f.Close();      // no language list or no question came
+                    else if (f is Peldetix.Library.CE.Settings.LanguageSetup && step == 1)
+                    {
+                        step = 2;
+                        ListBox list = (ListBox)App.Field(f, "lstLanguage");
+                        list.SelectedIndex = list.Items.IndexOf("Deutsch");
+                        f.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                    }
+                    else if (f.GetType().Name == "MessageBoxForm" && step == 2)
+                    {
+                        step = 3;
+                        f.Controls.OfType<Button>().First(b => b.Text == "No").PerformClick();
+                    }
+                    else if (f is Setup && step == 3)
+                    {
+                        step = 4;
+                        Button ok = (Button)App.Field(f, "btnOK");
+                        f.BeginInvoke((Action)(() => ok.PerformClick()));
+                    }
+                });
+                Assert.Null(error);
+                Assert.Equal(4, step);
+                Assert.Equal("de", cfg.Language);
+                Assert.Contains("Language=de", File.ReadAllText(Path.Combine(App.SDCard, "Config", "Firmware.cfg")));
+            }
+            finally
+            {
+                App.Ui(() => { cfg.Language = lang; cfg.Save(); });
+            }
+        }
+
+        /// <summary>
         /// The measuring-board check at start (H8Updater): the newest update file that differs from the board's
         /// version is picked, the one equal to it is removed; with only the board's own version nothing is flashed.
         /// </summary>

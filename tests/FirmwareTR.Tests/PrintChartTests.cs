@@ -23,7 +23,7 @@ namespace FirmwareTR.Tests
         }
 
         /// <summary>
-        /// Print (no USB printer attached): the results go to the serial thermal printer (COM8) with the report
+        /// Print (no USB printer attached): the results go to the serial thermal printer (COM3) with the report
         /// head (transformer, measurement) and one line per phase.
         /// </summary>
         [Fact]

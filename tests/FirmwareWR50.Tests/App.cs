@@ -16,13 +16,13 @@ namespace FirmwareWR50.Tests
     /// The WR50 firmware as the program starts it on a desktop: the board folders ("FlashDisk", "SD Card", "USB HD",
     /// "Config") beside the libraries (WRNullBoard), Config/WR50.cfg with Simulation=True and WrType=2 (what service
     /// code 3050 stores: no measuring board answers here, so DeviceControl runs its own simulation of a WR50-12), and
-    /// the main form on its own UI thread. The PC link (COM7) and the serial printer (COM9) are pseudo-terminals
-    /// linked into the current folder before the form starts.
+    /// the main form on its own UI thread. The PC link and the printer/mux line are pseudo-terminals linked into the
+    /// current folder as the ports of the board (COM1, COM3, as the README links them) before the form starts.
     /// </summary>
     static class App
     {
-        public const int HostCom = 7;
-        public const int PrinterCom = 9;
+        public const int HostCom = 1;
+        public const int PrinterCom = 3;
 
         static Main main;
         static Exception startError;
@@ -96,16 +96,12 @@ namespace FirmwareWR50.Tests
         {
             PrepareFolders();
 
-            // The board (WRNullBoard) has no ports; the PC link and the printer get theirs in the config, where
-            // Config.OnLoad puts the board's.
-            Config cfg = Config.GetInstance;
+            // The PC link and the printer open the ports Config.OnLoad takes from the board (WRNullBoard).
             HostLine = new Pty("COM" + HostCom);
             PrinterLine = new Pty("COM" + PrinterCom);
             HostLine.Listen();
             PrinterLine.Listen();
             Chain = new WrMuxChainStandIn(PrinterLine);
-            cfg.ComPortPC = HostCom;
-            cfg.ComPortPrinter = PrinterCom;
 
             ManualResetEvent loaded = new ManualResetEvent(false);
             Thread ui = new Thread(() =>

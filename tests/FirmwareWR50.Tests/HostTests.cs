@@ -11,7 +11,7 @@ namespace FirmwareWR50.Tests
 {
     /// <summary>
     /// The PC link as the PC side (023 Peldetix.Device.WRxx over 020's DriverBase) uses it: a command line ended by
-    /// CR on the host port (COM7, a pty), the answer lines back, ended by a status line "*n text" or "*eof*".
+    /// CR on the host port (COM1, a pty), the answer lines back, ended by a status line "*n text" or "*eof*".
     /// </summary>
     static class Pc
     {

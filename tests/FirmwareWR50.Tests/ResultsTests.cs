@@ -12,7 +12,7 @@ namespace FirmwareWR50.Tests
 {
     /// <summary>
     /// Stored results (Show results: ResultOpenDetails3 for the measurement without profile): the runs of today's
-    /// test object, their values, printing on the serial printer (a pty on COM9 stands for it), deleting, the heat-run analysis.
+    /// test object, their values, printing on the serial printer (a pty on COM3 stands for it), deleting, the heat-run analysis.
     /// </summary>
     public class ResultsTests
     {

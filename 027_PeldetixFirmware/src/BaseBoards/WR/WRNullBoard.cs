@@ -124,6 +124,11 @@ namespace Peldetix.Firmware.BaseBoards.WR
 			return false;
 		}
 
+		// The ports of the T20 board (WRColibriT20): PC COM1, printer and WR-Mux COM3, USB serial COM4.
+		public override int ComPortPC { get { return 1; } }
+		public override int ComPortPrinter { get { return 3; } }
+		public override int ComPortUSBSerial { get { return 4; } }
+
 		public void LoadSIPS()
 		{
 		}

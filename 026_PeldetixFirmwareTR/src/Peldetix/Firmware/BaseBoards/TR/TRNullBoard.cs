@@ -52,6 +52,13 @@ namespace Peldetix.Firmware.BaseBoards.TR
 
         public override bool TestPorts() { return false; }
 
+        #region Ports
+        // The ports of the T20 board (TRColibriT20): PC COM1, printer COM3, USB serial COM4.
+        public override int ComPortPC { get { return 1; } }
+        public override int ComPortPrinter { get { return 3; } }
+        public override int ComPortUSBSerial { get { return 4; } }
+        #endregion
+
         #region SIPS
         public void LoadSIPS() { }
         #endregion SIPS
