@@ -173,6 +173,38 @@ public class CapoControlsTests
         }
     }
 
+    /// <summary>
+    /// A tap on the temperature value opens the keypad; the typed temperature is the one the results take
+    /// (the oil/temperature correction, the stored result).
+    /// </summary>
+    [Fact]
+    public void MainResults_TapOnTemperatureOpensTheKeypadAndTakesTheTypedValue()
+    {
+        var sim = DeviceControl_Sim.GetInstance();
+        sim.SetDevice(CAPOTypes.eTypes.CAPO25);
+        using (var form = new Form { ClientSize = new Size(320, 240) })
+        using (var answer = new Timer { Interval = 100 })
+        {
+            var res = new ucMainResults();
+            form.Controls.Add(res);
+            form.Show();
+            res.Init(sim);
+            Pump();
+            // the operator types 25 on the keypad and confirms it
+            answer.Tick += (s, e) =>
+            {
+                var keypad = Application.OpenForms.OfType<Peldetix.Library.CE.Controls.SIPTR.NumericInput>().FirstOrDefault(f => f.Visible);
+                if (keypad == null) return;
+                answer.Stop();
+                Find<TextBox>(keypad, "textBox1").Text = "25";
+                keypad.DialogResult = DialogResult.OK;
+            };
+            answer.Start();
+            Click(Find<Label>(res, "LR5Value"));
+            Assert.Equal(25f, res.ActTemp);
+        }
+    }
+
     class Factor2 : IOilCorrectionTable
     {
         public string Filename { get { return ""; } }

@@ -1,10 +1,13 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Peldetix.Firmware;
 using Peldetix.Firmware.Capo;
+using Peldetix.Firmware.Capo.DataAdapters;
+using Peldetix.Firmware.Capo.MeasurementData;
 using Peldetix.Stubs.FlashBoardDevice;
 using Xunit;
 
@@ -13,13 +16,14 @@ namespace FirmwareCapo.Tests
     /// <summary>
     /// The Capo firmware as the program starts it on a desktop: the board folders ("FlashDisk", "SD Card", "USB HD")
     /// beside the libraries (CTDNullBoard), capo.cfg with Simulation=True (no measuring board answers, so the firmware
-    /// takes its own DeviceControl_Sim), and the main form running on its own UI thread. The PC host link (COM7) and
-    /// the thermal printer (COM8) are pseudo-terminals linked into the current folder before the form loads.
+    /// takes its own DeviceControl_Sim), and the main form running on its own UI thread. The PC host link and the
+    /// thermal printer are pseudo-terminals linked as the board's COMn (COM1, COM3) into the current folder, where
+    /// the firmware's serial ports (System.IO.Ports under Mono) open them, before the form loads.
     /// </summary>
     static class App
     {
-        public const int HostCom = 7;
-        public const int PrinterCom = 8;
+        public const int HostCom = 1;
+        public const int PrinterCom = 3;
 
         static Main main;
         static Exception startError;
@@ -65,15 +69,10 @@ namespace FirmwareCapo.Tests
             Directory.CreateDirectory(UsbKey);
             File.WriteAllText(Path.Combine(FlashDisk, @"Config/capo.cfg"), "[CAPO]\r\nSimulation=True\r\n");
 
-            // The board (CTDNullBoard) has no ports; the host link and the printer get theirs from the config,
-            // as Config.OnLoad hands them on from the board.
-            Config cfg = Config.GetInstance;
             HostLine = new Pty("COM" + HostCom);
             PrinterLine = new Pty("COM" + PrinterCom);
             HostLine.Listen();
             PrinterLine.Listen();
-            cfg.ComPortPC = HostCom;
-            cfg.ComPortPrinter = PrinterCom;
 
             ManualResetEvent loaded = new ManualResetEvent(false);
             Thread ui = new Thread(() =>
@@ -114,6 +113,62 @@ namespace FirmwareCapo.Tests
         public static void Ui(Action a)
         {
             main.Invoke(a);
+        }
+
+        /// <summary>
+        /// A new current test object with its measurement and nothing unsaved, as New -> New Transformer makes it
+        /// (so a test that stores to the archive does not meet a test object another test has archived).
+        /// </summary>
+        public static void NewTestObject()
+        {
+            Ui(() =>
+            {
+                DataAdapterMeasurement da = DataAdapterMeasurement.GetInstance;
+                Archive.CreateDefaultTransformer();
+                Archive.AddMeasurement(da);
+                da.CheckInProfil();
+                da.DataSavedInArchive();
+            });
+        }
+
+        /// <summary>Starts a (modal) step on the UI thread without waiting for it.</summary>
+        public static IAsyncResult Begin(Action a)
+        {
+            return main.BeginInvoke(a);
+        }
+
+        public static void End(IAsyncResult r, int ms = 30000)
+        {
+            Assert.True(r.AsyncWaitHandle.WaitOne(ms), "UI step did not finish; open: " + OpenForms());
+            main.EndInvoke(r);
+        }
+
+        /// <summary>Waits for a shown form of type T (a dialog the step has opened) and returns it.</summary>
+        public static T Dialog<T>(int ms = 20000) where T : Form
+        {
+            T f = null;
+            Assert.True(WaitFor(() => (f = Ui(() => Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible))) != null, ms),
+                "no " + typeof(T).Name + " shown; open: " + OpenForms());
+            return f;
+        }
+
+        public static string OpenForms()
+        {
+            return Ui(() => string.Join(" | ", Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.GetType().Name + " '" + f.Text + "'")));
+        }
+
+        /// <summary>Clicks the control as a tap does: PerformClick of a button, else the control's OnClick.</summary>
+        public static void Click(Control c)
+        {
+            Button b = c as Button;
+            if (b != null) b.PerformClick();
+            else typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>The control named name below root.</summary>
+        public static Control Find(Control root, string name)
+        {
+            return root.Controls.Find(name, true).First();
         }
 
         public static object Field(object o, string name)

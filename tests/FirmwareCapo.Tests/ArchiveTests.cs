@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Peldetix.DataAdapter;
 using Peldetix.Firmware;
 using Peldetix.Firmware.Capo;
@@ -8,6 +10,9 @@ using Peldetix.Firmware.Capo.DataAdapters;
 using Peldetix.Firmware.Capo.MeasurementData;
 using Peldetix.Firmware.DataAdapters;
 using Peldetix.Firmware.Drivers.Prt;
+using Peldetix.Firmware.ArchiveManager;
+using Peldetix.Library.CE.Forms;
+using Resco.Controls.SmartGrid;
 using Xunit;
 
 namespace FirmwareCapo.Tests
@@ -29,6 +34,7 @@ namespace FirmwareCapo.Tests
         public void SaveToDeviceArchive_AndLoadBack()
         {
             Main m = App.Main;
+            App.NewTestObject();
             HaveResult(m);
             DataAdapterMeasurement da = DataAdapterMeasurement.GetInstance;
             int guid = App.Ui(() =>
@@ -54,11 +60,57 @@ namespace FirmwareCapo.Tests
             Assert.Empty(da.GetCAPOResults());
         }
 
+        /// <summary>A tap at x, y of the control (the grid and the tab bar act on the release).</summary>
+        static void Tap(Control c, int x, int y)
+        {
+            typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+        }
+
+        /// <summary>
+        /// New -> Load from Archive: the archive list opens; a tap on the device tab and on an archived test object,
+        /// then Load, make it the current test object again.
+        /// </summary>
+        [Fact]
+        public void New_LoadFromArchive_TakesTheTappedTestObject()
+        {
+            Main m = App.Main;
+            App.NewTestObject();
+            HaveResult(m);
+            DataAdapterMeasurement da = DataAdapterMeasurement.GetInstance;
+            int guid = App.Ui(() =>
+            {
+                da.Profil.Name = "Archived 1";
+                Archive.SaveCurrentTransformer();
+                return da.Profil.Guid;
+            });
+            App.NewTestObject();
+
+            IAsyncResult r = App.Begin(() => App.Click(App.Find(m, "btnNew")));
+            PopUpButtons pop = App.Dialog<PopUpButtons>();
+            App.Ui(() => App.Click(pop.Controls.OfType<Button>().First(b => b.Text == Peldetix.Firmware.Res.MainRes.MainNew_LoadFromArchive)));
+            SelectTrafoBase sel = App.Dialog<SelectTrafoBase>();
+            App.Ui(() =>
+            {
+                // the device tab (with a USB key the list opens on the key's tab), then the row
+                Tap(App.Find(sel, "tpcTrafos"), 10, 10);
+                SmartGrid grid = (SmartGrid)App.Find(sel, "sgInternTrafos");
+                int row = Enumerable.Range(0, grid.Rows.Count).First(i => ((TrafoProfilStructure.ProfilesRow)grid.Rows[i].Data).Guid == guid);
+                grid.TopmostRowIndex = row;
+                Tap(grid, 5, grid.ColumnHeaderHeight + grid.RowHeight / 2);
+                App.Click(App.Find(sel, "btnSelLoad"));
+            });
+            App.End(r);
+            Assert.Equal(guid, da.Profil.Guid);
+            Assert.Equal("Archived 1", da.Profil.Name);
+        }
+
         /// <summary>Export copies the archived test object onto the USB key (PELDETIX\DATA) and lists it there.</summary>
         [Fact]
         public void ExportToUsbKey()
         {
             Main m = App.Main;
+            App.NewTestObject();
             HaveResult(m);
             DataAdapterMeasurement da = DataAdapterMeasurement.GetInstance;
             using (Redirect r = new Redirect())
@@ -103,7 +155,7 @@ namespace FirmwareCapo.Tests
                 Assert.Contains((1e12 * res.fCx).ToString("F2"), csv);
         }
 
-        /// <summary>Print (no USB printer): the measurement goes to the serial thermal printer (COM8).</summary>
+        /// <summary>Print (no USB printer): the measurement goes to the serial thermal printer (COM3).</summary>
         [Fact]
         public void PrintToSerialThermalPrinter()
         {

@@ -13,7 +13,7 @@ namespace FirmwareCapo.Tests
 {
     /// <summary>
     /// The PC's commands (018/020 Capo module) as the host link hands them to HostDrv.Execute (one line, reply text),
-    /// and over the serial host link (COM7, a pseudo-terminal) where replies and results go to the PC's line.
+    /// and over the serial host link (COM1, a pseudo-terminal) where replies and results go to the PC's line.
     /// </summary>
     public class HostCommandTests
     {

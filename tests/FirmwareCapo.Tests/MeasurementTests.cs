@@ -9,6 +9,8 @@ using Peldetix.Firmware.Capo.DataAdapters;
 using Peldetix.Firmware.Capo.Drivers.DrvHost;
 using Peldetix.Firmware.Capo.MeasurementData.Chart;
 using Peldetix.Firmware.Capo.Measurement;
+using Peldetix.Firmware.Capo.MeasurementData;
+using Peldetix.Firmware.DataAdapters;
 using Peldetix.Library.CTD;
 using Peldetix.Library.CTD.Devices;
 using Xunit;
@@ -21,7 +23,7 @@ namespace FirmwareCapo.Tests
         internal static void Measure(Main m)
         {
             int stored = DataAdapterMeasurement.GetInstance.GetCAPOResults().Length;
-            App.Ui(() => App.Call(m, "btnStart_Click", m, EventArgs.Empty));
+            App.Ui(() => App.Click((System.Windows.Forms.Control)App.Field(m, "btnStart")));
             Assert.True(App.WaitFor(() => m.DC.ActState.isWorking(), 5000), "did not start");
             Assert.True(App.WaitFor(() => !m.DC.ActState.isWorking(), 60000), "did not end");
             // das Ergebnis wird nach dem Ende der Messung gespeichert
@@ -32,26 +34,26 @@ namespace FirmwareCapo.Tests
         /// <summary>
         /// Start (voltage, frequency and test mode of the choosers): the single measurement of the simulation (1 nF
         /// class object, about 211 pF) shows on the main screen and is stored as a Capo result of the current
-        /// measurement, in Measurement.xml, and flagged for the PC (??NEWDATA).
+        /// measurement, in its file in the measurement folder, and flagged for the PC (??NEWDATA).
         /// </summary>
         [Fact]
         public void Start_SingleMeasurement_ShownStoredAndFlagged()
         {
             Main m = App.Main;
             DataAdapterMeasurement da = DataAdapterMeasurement.GetInstance;
-            int before = da.GetCAPOResults().Length;
+            var before = da.GetCAPOResults();
             HostDrv.NewResults.ClrData();
 
             Measure(m);
 
-            TrafoProfilStructure.CAPOResultRow r = da.GetCAPOResults().Last();
-            Assert.Equal(before + 1, da.GetCAPOResults().Length);
+            // das neu gespeicherte Ergebnis (die Zeilen stehen nach ihrem Schlüssel, nicht nach der Zeit)
+            TrafoProfilStructure.CAPOResultRow r = da.GetCAPOResults().Except(before).Single();
             Assert.InRange(r.fCx, 210e-12, 213e-12);
             Assert.Equal(2000f, r.Utest);
             Assert.Equal(50.0, r.Freq, 3);
             Assert.Equal("UST A  ", r.Config);
             Assert.Equal(CapoSweepMode.eCapoSweepMode.single, CapoSweepMode.Parse(r.CAPOHeaderRow.Mode));
-            Assert.Contains(r.Cx, File.ReadAllText(Path.Combine(App.FlashDisk, @"MEASUREMENT/Measurement.xml")));
+            Assert.Contains(r.Cx, File.ReadAllText(da.GetMeasurementFileSRC(r.CAPOHeaderRow)));
             var results = (Peldetix.Controls.CAPO.Main.ucMainResults)App.Field(m, "ucMainResults1");
             Assert.InRange(App.Ui(() => results.LastResult.Cxp), 210e-12f, 213e-12f);
             Assert.True(HostDrv.NewResults.NewData);
@@ -94,6 +96,73 @@ namespace FirmwareCapo.Tests
                 }
             });
             Assert.Equal(2, points);
+        }
+
+        /// <summary>
+        /// Every measurement of the check stays in the stored files: after a single measurement and a frequency
+        /// sweep, the files the next start reads (measurement folder) and the archive copy (Save) hold all results
+        /// of the check.
+        /// </summary>
+        [Fact]
+        public void SingleAndSweep_AllResultsKeptInStoredFilesAndArchive()
+        {
+            Main m = App.Main;
+            DataAdapterMeasurement da = DataAdapterMeasurement.GetInstance;
+            FreqChanger freq = (FreqChanger)App.Field(m, "chgFreq");
+            CapoFrequency old = App.Ui(() => freq.ActualValue);
+            App.NewTestObject();
+            Measure(m);
+            try
+            {
+                App.Ui(() => { freq.ActualValue = new CapoFrequency(new float[] { 45f, 65f }); });
+                Measure(m);
+            }
+            finally
+            {
+                App.Ui(() => { freq.ActualValue = old; });
+            }
+            TrafoProfilStructure.TrafoCheckRow tc = Config.GetInstance.CurrentTrafoCheck;
+            int results = tc.GetCAPOHeaderRows().Sum(h => h.GetCAPOResultRows().Length);
+
+            // read as the next start reads the measurement folder
+            var next = (DataAdapterMeasurement)Activator.CreateInstance(typeof(DataAdapterMeasurement),
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, new object[] { true }, null);
+            Assert.Equal(results, next.GetCAPOResults().Length);
+
+            App.Ui(() => { da.Profil.Name = "Sweep 1"; Archive.SaveCurrentTransformer(); });
+            Transformer archived = DataAdapterDeviceFast.GetInstance.GetTransformer(da.Profil.Guid).LoadTransformer(false);
+            archived.LoadTrafoChecks(true);
+            // the files keep the check's time to the second
+            Assert.Equal(results, archived.GetCAPOResults().Count(r => r.CAPOHeaderRow.TrafoCheckId.ToString("s") == tc.TrafoCheckId.ToString("s")));
+        }
+
+        /// <summary>
+        /// A sweep chosen with the frequency chooser (Sweep tab, Select) is stored in capo.cfg, so the next start
+        /// measures the sweep again.
+        /// </summary>
+        [Fact]
+        public void FrequencySweepChosen_IsStoredForTheNextStart()
+        {
+            Main m = App.Main;
+            FreqChanger freq = (FreqChanger)App.Field(m, "chgFreq");
+            CapoFrequency old = App.Ui(() => freq.ActualValue);
+            try
+            {
+                IAsyncResult r = App.Begin(() => App.Click(freq));
+                FreqChangerForm f = App.Dialog<FreqChangerForm>();
+                App.Ui(() =>
+                {
+                    ((System.Windows.Forms.TabControl)App.Field(f, "tabControl1")).SelectedTab = (System.Windows.Forms.TabPage)App.Field(f, "tpgSweep");
+                    App.Click(App.Find((System.Windows.Forms.Control)App.Field(f, "FreqSweep"), "btnOk"));
+                });
+                App.End(r);
+                Assert.Contains("ActualTestFreqSweep=11000;17000;27000;41000;51000;61000;97000;155000;249000;400000",
+                    File.ReadAllText(Path.Combine(App.FlashDisk, "Config/capo.cfg")));
+            }
+            finally
+            {
+                App.Ui(() => { freq.ActualValue = old; });
+            }
         }
     }
 }

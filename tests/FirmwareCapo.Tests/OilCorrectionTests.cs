@@ -14,8 +14,8 @@ namespace FirmwareCapo.Tests
     {
         /// <summary>
         /// Oil temperature correction: a table (*.oct in the config folder) switched on in Setup becomes the device
-        /// control's table and is kept in the config; a measurement at 25 °C is stored with the table's factor
-        /// (interpolated between 20 °C and 30 °C).
+        /// control's table and is kept in the config; a measurement at 25 °C, typed on the keypad a tap on the
+        /// temperature opens, is stored with the table's factor (interpolated between 20 °C and 30 °C).
         /// </summary>
         [Fact]
         public void TableSwitchedOnInSetup_CorrectsStoredResults()
@@ -30,9 +30,13 @@ namespace FirmwareCapo.Tests
             uctlSetupOilCorrTap page = App.Ui(() => new uctlSetupOilCorrTap());
             try
             {
-                // as the operator's tap does (a tap changes CheckState); der Sekundentakt des Temperaturfühlers
-                // (ohne Fühler hier) darf die eingegebene Temperatur nicht überschreiben
-                App.Ui(() => { ((CheckBox)App.Field(page, "ckbOilCOn")).CheckState = CheckState.Checked; ((Timer)App.Field(results, "Tmr1s")).Enabled = false; results.ActTemp = 25f; });
+                // as the operator's tap does (a tap changes CheckState)
+                App.Ui(() => { ((CheckBox)App.Field(page, "ckbOilCOn")).CheckState = CheckState.Checked; });
+                // the oil temperature typed on the keypad that a tap on the temperature opens
+                IAsyncResult k = App.Begin(() => App.Click(App.Find(results, "LR5Value")));
+                var keypad = App.Dialog<Peldetix.Library.CE.Controls.SIPTR.NumericInput>();
+                App.Ui(() => { ((TextBox)App.Find(keypad, "textBox1")).Text = "25"; keypad.DialogResult = DialogResult.OK; });
+                App.End(k);
                 Assert.Equal("Mineral", m.DC.OilCorrTab.Caption);
                 Assert.True(cfg.OilCorrectionActive.Value);
                 Assert.Equal("Mineral", cfg.OilCorrectionTableName.Value);
@@ -47,7 +51,7 @@ namespace FirmwareCapo.Tests
             }
             finally
             {
-                App.Ui(() => { ((CheckBox)App.Field(page, "ckbOilCOn")).CheckState = CheckState.Unchecked; results.ActTemp = float.NaN; ((Timer)App.Field(results, "Tmr1s")).Enabled = true; page.Dispose(); });
+                App.Ui(() => { ((CheckBox)App.Field(page, "ckbOilCOn")).CheckState = CheckState.Unchecked; results.ActTemp = float.NaN; page.Dispose(); });
             }
             Assert.Null(m.DC.OilCorrTab);
             Assert.False(cfg.OilCorrectionActive.Value);

@@ -23,14 +23,15 @@ namespace FirmwareCapo.Tests
         {
             Main m = App.Main;
             Config cfg = Config.GetInstance;
+            IAsyncResult r = App.Begin(() => App.Click(App.Find(m, "btnSetup")));
+            Setup s = App.Dialog<Setup>();
             App.Ui(() =>
             {
-                using (uctlSetupCapoOptions page = new uctlSetupCapoOptions())
-                    ((ComboBox)App.Field(page, "cbxDisFactor")).SelectedIndex = 1;
-                Setup s = (Setup)typeof(Setup).GetMethod("GetInstance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, null);
-                ((CheckBox)App.Field(s, "ckbOperatorQueryPowerOn")).Checked = true;
-                App.Call(s, "btnOK_Click", null, EventArgs.Empty);
+                ((ComboBox)App.Find(s, "cbxDisFactor")).SelectedIndex = 1;
+                ((CheckBox)App.Find(s, "ckbOperatorQueryPowerOn")).Checked = true;
+                App.Click(App.Find(s, "btnOK"));
             });
+            App.End(r);
             try
             {
                 Assert.True(cfg.bShow_PF);

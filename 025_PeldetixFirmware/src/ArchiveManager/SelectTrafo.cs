@@ -54,8 +54,12 @@ namespace Peldetix.Firmware.ArchiveManager
       if (SelectTrafo._this == null)
         return;
       // BeginInvoke moves the notification to the dialog's UI thread, as the USB event may come
-      // from another thread.
-      SelectTrafo._this.BeginInvoke((Delegate) new SelectTrafo.DiskAttachedInvoker(SelectTrafo._this.USBKeyAttached), (object) Attached);
+      // from another thread. Desktop WinForms drops the window of a closed modal dialog (CE keeps
+      // it); without a window the dialog is not on screen and takes the notification directly.
+      if (!((Control) SelectTrafo._this).IsHandleCreated)
+        SelectTrafo._this.USBKeyAttached(Attached);
+      else
+        SelectTrafo._this.BeginInvoke((Delegate) new SelectTrafo.DiskAttachedInvoker(SelectTrafo._this.USBKeyAttached), (object) Attached);
     }
 
     public static void DeviceArchivChanged()

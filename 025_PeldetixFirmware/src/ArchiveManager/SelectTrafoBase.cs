@@ -593,7 +593,7 @@ namespace Peldetix.Firmware.ArchiveManager
 		{
 			if (SelectedTransformer != null)
 			{
-				DialogResult = SelectTrafoBase.DialogResultClone;
+				CloseWith(SelectTrafoBase.DialogResultClone);
                 TrafoChecksHandler(null);
 			}
 		}
@@ -602,7 +602,7 @@ namespace Peldetix.Firmware.ArchiveManager
 		{
 			if (SelectedTransformer != null)
 			{
-				DialogResult = SelectTrafoBase.DialogResultLoad;
+				CloseWith(SelectTrafoBase.DialogResultLoad);
                 TrafoChecksHandler(null);
             }
 		}
@@ -707,7 +707,21 @@ namespace Peldetix.Firmware.ArchiveManager
 
 			UpdateDataSource(false);
 			MarkActiveRow();
-			return base.ShowDialog();
+			_resultExt = DialogResult.None;
+			DialogResult ret = base.ShowDialog();
+			return (ret == DialogResult.OK && _resultExt != DialogResult.None) ? _resultExt : ret;
+		}
+
+		/// <summary>
+		/// Load and Clone lie outside the DialogResult values, which desktop WinForms refuses in
+		/// Form.DialogResult (InvalidEnumArgumentException). The form closes with OK and ShowDialog
+		/// returns the kept choice, as SelectTrafo.GetTransformer expects it.
+		/// </summary>
+		private DialogResult _resultExt = DialogResult.None;
+		private void CloseWith(DialogResult result)
+		{
+			_resultExt = result;
+			DialogResult = DialogResult.OK;
 		}
 		#endregion
 		#region Dispose

@@ -453,7 +453,7 @@ namespace Peldetix.Firmware.Capo
 				CapoTestVoltageBase v = o as CapoTestVoltageBase;
 				if (v == null) return;
 				_config.ActualTestVolt.Value = v.Utest_V.ToString();
-				_config.ActualTestVoltSweep.Value = v.isSweep ? v.SweepValues : new int[0];
+				_config.ActualTestVoltSweep.SetArray(v.isSweep ? v.SweepValues : new int[0]);
 				_config.Save();
 			};
 
@@ -471,7 +471,7 @@ namespace Peldetix.Firmware.Capo
 				CapoFrequency f = o as CapoFrequency;
 				if (f == null) return;
 				_config.ActualTestFreq.Value = f.Caption;
-				_config.ActualTestFreqSweep.Value = f.isSweep ? f.SweepValues : new int[0];
+				_config.ActualTestFreqSweep.SetArray(f.isSweep ? f.SweepValues : new int[0]);
 				_config.Save();
 			};
 

@@ -261,6 +261,9 @@ namespace Peldetix.Controls.CAPO.Main
 			pB10k.Click += (s, e) => pnlNormal_MouseDown(pB10k, new MouseEventArgs(MouseButtons.Left, 1, pB10k.Location.X, pB10k.Location.Y, 0));
 			pbIr10k.Click += (s, e) => pnlNormal_MouseDown(pbIr10k, new MouseEventArgs(MouseButtons.Left, 1, pbIr10k.Location.X, pbIr10k.Location.Y, 0));
 			pbIx10k.Click += (s, e) => pnlNormal_MouseDown(pbIx10k, new MouseEventArgs(MouseButtons.Left, 1, pbIx10k.Location.X, pbIx10k.Location.Y, 0));
+			// The temperature labels take the tap on the desktop as well; it lies inside recTemp.
+			LR5.Click += (s, e) => pnlNormal_MouseDown(LR5, new MouseEventArgs(MouseButtons.Left, 1, LR5.Location.X, LR5.Location.Y, 0));
+			LR5Value.Click += (s, e) => pnlNormal_MouseDown(LR5Value, new MouseEventArgs(MouseButtons.Left, 1, LR5Value.Location.X, LR5Value.Location.Y, 0));
 
 			// The initial mode setters run before LastResult exists, and ClearResults then calls
 			// UpdateResults only when DC is set; before Init only the placeholder texts are

@@ -38,14 +38,25 @@ namespace Peldetix.Firmware.BaseBoards.CTD
 
         public override void DoAppSysCheck(ref bool bMissingConfig)
         {
-            // Only the update folder is checked and created here; the other folders below are not
-            // created by this check.
+            // The update and log folders are checked and created here; the other folders below are
+            // not created by this check. The log folder (LOG on the T20 board) takes the name of the
+            // firmware log's path (Config.GetLogFileName "log\CAPO.log"), as the desktop's file
+            // system tells the case of names apart.
             FileSystem.CheckAndCreateTransformerFolder(this.PathUpdate);
+            FileSystem.CheckAndCreateTransformerFolder(Path.Combine(this.PathDisk, "log"));
         }
 
         public override void CheckBoardVersion()
         {
         }
+
+        #region Ports
+        // The PC host, printer and USB serial links as on the T20 board (CTDColibriT20: PC COM1,
+        // printer COM3, USB COM4); the measuring board port stays -1, as no board is behind it.
+        public override int ComPortPC { get { return 1; } }
+        public override int ComPortPrinter { get { return 3; } }
+        public override int ComPortUSBSerial { get { return 4; } }
+        #endregion
 
         public string PathUpdate
         {

@@ -9,9 +9,10 @@ using Peldetix.DataAdapter;
 namespace Peldetix.Firmware.Capo.DataAdapters
 {
     /// <summary>
-    /// Der aktuelle Prüfling (Profil, Prüfung und Capo-Messung) im Messordner des Boards:
-    /// Profil.xml, TrafoCheck.xml und Measurement.xml. Beim Speichern wird die alte Datei
-    /// zuerst nach .tmp verschoben; ein .tmp beim Laden heißt, das Speichern wurde unterbrochen.
+    /// Der aktuelle Prüfling (Profil, Prüfung und Capo-Messungen) im Messordner des Boards:
+    /// Profil.xml, TrafoCheck.xml und je Messung (CAPO-Kopf) eine Datei, benannt wie im Archiv.
+    /// Beim Speichern wird die alte Profil- bzw. Prüfungsdatei zuerst nach .tmp verschoben; ein .tmp
+    /// beim Laden heißt, das Speichern wurde unterbrochen.
     /// </summary>
     public class DataAdapterMeasurement : Transformer
     {
@@ -35,8 +36,6 @@ namespace Peldetix.Firmware.Capo.DataAdapters
         private string ProfilFilePathTMP { get { return ProfilFilePath + ".tmp"; } }
         private string TrafoCheckFilePath { get { return Path.Combine(Directory, "TrafoCheck.xml"); } }
         private string TrafoCheckFilePathTMP { get { return TrafoCheckFilePath + ".tmp"; } }
-        private string MeasurementFilePath { get { return Path.Combine(Directory, "Measurement.xml"); } }
-        private string MeasurementFilePathTMP { get { return MeasurementFilePath + ".tmp"; } }
 
         public bool DataSavedExtern = false;
         public bool DataSavedIntern = false;
@@ -73,8 +72,8 @@ namespace Peldetix.Firmware.Capo.DataAdapters
                 LoadProfil();
                 MoveBackup(TrafoCheckFilePathTMP, TrafoCheckFilePath);
                 LoadTrafoCheck(TrafoCheckFilePath);
-                MoveBackup(MeasurementFilePathTMP, MeasurementFilePath);
-                LoadMeasurement(MeasurementFilePath);
+                foreach (TrafoCheckRow tc in TrafoChecks)
+                    LoadMeasurements(tc);
                 _structure.AcceptChanges();
                 DataSavedExtern = DataSavedIntern = true;
                 UnsafedMeasurement = UnsafedProfile = false;
@@ -120,11 +119,6 @@ namespace Peldetix.Firmware.Capo.DataAdapters
         {
             return TrafoCheckFilePath;
         }
-        public override string GetMeasurementFileSRC(DataRow MeasurementHeader)
-        {
-            return MeasurementFilePath;
-        }
-
         public override string TransformerFolder
         {
             get
@@ -200,11 +194,9 @@ namespace Peldetix.Firmware.Capo.DataAdapters
             if (!ChangedMeasurements())
                 return;
             UnsafedMeasurement = true;
-            MoveBackup(MeasurementFilePath, MeasurementFilePathTMP);
             MoveBackup(TrafoCheckFilePath, TrafoCheckFilePathTMP);
             // Nur die erste Prüfung wird geschrieben
             SaveTrafoCheck(TrafoChecks[0], true);
-            FileSystem.FileDelete(MeasurementFilePathTMP);
             FileSystem.FileDelete(TrafoCheckFilePathTMP);
             CheckInMeasurements();
             DataNotSavedInArchive();

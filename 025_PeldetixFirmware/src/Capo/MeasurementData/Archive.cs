@@ -242,11 +242,10 @@ namespace Peldetix.Firmware.Capo.MeasurementData
                 }
 
 
-                // Only the current measurement series file is copied; other series of the same
-                // check are not touched.
-                DestFile = Path.Combine(DirName, Transformer.GetMeasurementFileName(_config.CurrentTrafoCheck.TrafoCheckId, _config.CurrentMeasurement.CAPOHeaderId));
-                //nur die aktuelle Messreihe speichern
-                FileSystem.CopyFileIfNewer(_adapterMeasurement.GetMeasurementFileSRC(_config.CurrentMeasurement), DestFile);
+                // Every measurement series file of the current check is copied (one file per
+                // CAPO header, under the same name as in the archive).
+                foreach (CAPOHeaderRow h in _adapterMeasurement.GetCAPOHeaders(_config.CurrentTrafoCheck))
+                    FileSystem.CopyFileIfNewer(_adapterMeasurement.GetMeasurementFileSRC(h), Path.Combine(DirName, Transformer.GetMeasurementFileName(_config.CurrentTrafoCheck.TrafoCheckId, h.CAPOHeaderId)));
                 
                 // Reloads the stored transformer and its checks after the copies, before the data
                 // is flagged as saved.

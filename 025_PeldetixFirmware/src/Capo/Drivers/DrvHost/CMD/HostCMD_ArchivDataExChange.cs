@@ -222,7 +222,7 @@ namespace Peldetix.Firmware.Capo.Drivers.DrvHost.CMD
                             {
                                 if (Archiv == eArchiv.Actual)
                                 {
-                                    files[0] = TRAFO.GetMeasurementFileSRC(null);
+                                    files = TRAFO.GetMeasurementFiles(TRAFO.TrafoChecks[0]);
                                 }
                                 else
                                 {
