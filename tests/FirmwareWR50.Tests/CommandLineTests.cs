@@ -40,8 +40,8 @@ namespace FirmwareWR50.Tests
             Directory.CreateDirectory(App.FlashDisk);
             string result = Path.Combine(App.FlashDisk, "InstallTest.Result.txt");
             File.Delete(result);
-            // (ends through WinCE.ExitApplication; the exit code is 016's: its SerialNET port throws when finalized)
-            RunToEnd("testboard");
+            // ends through WinCE.ExitApplication with its own exit code; the never opened SerialNET port is not closed when finalized
+            Assert.Equal(0, RunToEnd("testboard"));
             string[] lines = File.ReadAllLines(result);
             Assert.StartsWith("Test Board", lines[0]);
             // no printer answers on COM3 here (and the SerialNET port licence refuses every port)

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
 using Peldetix.DataAdapter;
 using Peldetix.Firmware.WR50;
@@ -12,7 +10,7 @@ using Xunit;
 
 namespace FirmwareWR50.Tests
 {
-    /// <summary>Jobs on the firmware's screens as the user taps them: the stored results' details, the units keypad, the board test.</summary>
+    /// <summary>Jobs on the firmware's screens as the user taps them: the stored results' details, the units keypad.</summary>
     public class UserPathTests
     {
         /// <summary>
@@ -133,29 +131,6 @@ namespace FirmwareWR50.Tests
                 cfg.TempCorrEnabled.Value = corr;
                 cfg.TempShowTempEnabled.Value = show;
             }
-        }
-
-        /// <summary>testboard writes its result file and ends with its own exit code (0), the printer port's licence refusal notwithstanding.</summary>
-        [Fact]
-        public void TestBoard_EndsWithExitCodeZero()
-        {
-            Directory.CreateDirectory(App.FlashDisk);
-            ProcessStartInfo si = new ProcessStartInfo("mono", "Peldetix.Firmware.WR50.exe testboard");
-            si.WorkingDirectory = App.Root;
-            si.UseShellExecute = false;
-            si.RedirectStandardError = true;
-            si.EnvironmentVariables["MONO_IOMAP"] = "all";
-            si.EnvironmentVariables.Remove("LD_PRELOAD");
-            StringBuilder err = new StringBuilder();
-            using (Process p = Process.Start(si))
-            {
-                p.ErrorDataReceived += (s, e) => { lock (err) err.AppendLine(e.Data); };
-                p.BeginErrorReadLine();
-                if (!p.WaitForExit(60000)) { p.Kill(); throw new TimeoutException("testboard"); }
-                p.WaitForExit();
-                Assert.True(p.ExitCode == 0, "exit code " + p.ExitCode + ": " + err);
-            }
-            Assert.True(File.Exists(Path.Combine(App.FlashDisk, "InstallTest.Result.txt")));
         }
     }
 }
