@@ -366,11 +366,14 @@ namespace Peldetix.Toolbox.Module.Sequence.Common
                     message.To.Add(new MailAddress(viewModel.ToEmail));
                     if (!string.IsNullOrEmpty(viewModel.CcEmailList))
                     {
-                        // Entries are trimmed. A trailing or doubled ';' yields an empty entry,
-                        // which MailAddressCollection.Add rejects with an ArgumentException.
+                        // Entries are trimmed. Empty entries, such as those from a trailing or
+                        // doubled ';', are skipped.
                         foreach (var email in viewModel.CcEmailList.Split(';'))
                         {
-                            message.CC.Add(email.Trim());
+                            if (!string.IsNullOrWhiteSpace(email))
+                            {
+                                message.CC.Add(email.Trim());
+                            }
                         }
                     }
 
