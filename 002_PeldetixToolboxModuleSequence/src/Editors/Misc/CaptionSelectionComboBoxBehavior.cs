@@ -83,6 +83,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Editors.Misc
         protected override void OnDetaching()
         {
             base.OnDetaching();
+            profileController.ModuleMessenger.Unregister(this);
             root.Changed -= root_Changed;
         }
 
@@ -123,6 +124,9 @@ namespace Peldetix.Toolbox.Module.Sequence.Editors.Misc
                 }
                 return;
             }
+
+            if (string.IsNullOrWhiteSpace(wsconf))
+                return;
 
             // The winding system number is the first non-blank character of the channel setting.
             // For example, " 3xyz" gives 3. A non-digit there throws a FormatException.
