@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using Peldetix.Toolbox.Module.Profile.View;
 
 namespace Peldetix.Toolbox.Module.Sequence.Editors.Misc
@@ -99,9 +100,24 @@ namespace Peldetix.Toolbox.Module.Sequence.Editors.Misc
         private static Border ExtractMuxPopup()
         {
             // A whole WrResultPanelView is built only to hand out its mux settings border. That
-            // border still has the view as its logical parent.
+            // border is taken out of the view before it is returned.
             var dialogCtrl = new WrResultPanelView();
-            return dialogCtrl.muxSettingsContent;
+            var border = dialogCtrl.muxSettingsContent;
+            DetachFromParent(border);
+            return border;
+        }
+
+        private static void DetachFromParent(FrameworkElement element)
+        {
+            var parent = element.Parent;
+            if (parent is Panel)
+                ((Panel)parent).Children.Remove(element);
+            else if (parent is Decorator)
+                ((Decorator)parent).Child = null;
+            else if (parent is ContentControl)
+                ((ContentControl)parent).Content = null;
+            else if (parent is Popup)
+                ((Popup)parent).Child = null;
         }
 
         #region TabControl - ImpedanceView
@@ -124,7 +140,9 @@ namespace Peldetix.Toolbox.Module.Sequence.Editors.Misc
                 // Control need a grid element as first control element.
                 // To have a look on the complete structure open the source file.
                 // "complete control" is surrounded by "Border" element.
-                return grid.Children[0] as TabControl;
+                var tabControl = grid.Children[0] as TabControl;
+                grid.Children.RemoveAt(0);
+                return tabControl;
             }
         }
 
@@ -137,7 +155,10 @@ namespace Peldetix.Toolbox.Module.Sequence.Editors.Misc
         {
             // The casts assume each tab holds a TabItem whose Content is a FrameworkElement. An
             // index outside 0 to 2 throws.
-            return (FrameworkElement)((TabItem)WrControlTabControlElement.Items[tabIndex]).Content;
+            var tabItem = (TabItem)WrControlTabControlElement.Items[tabIndex];
+            var content = (FrameworkElement)tabItem.Content;
+            tabItem.Content = null;
+            return content;
         }
         #endregion
 
