@@ -65,8 +65,11 @@ namespace Peldetix.Toolbox.Module.Sequence.Editors.Misc
 
         void parentStackPanel_Loaded(object sender, RoutedEventArgs e)
         {
-            Initalize(parentStackPanel);
             parentStackPanel.Loaded -= parentStackPanel_Loaded;
+            if (!Initalize(parentStackPanel))
+            {
+                parentStackPanel.LayoutUpdated += parentStackPanel_LayoutUpdated;
+            }
         }
 
         void parentStackPanel_LayoutUpdated(object sender, System.EventArgs e)
@@ -94,16 +97,17 @@ namespace Peldetix.Toolbox.Module.Sequence.Editors.Misc
         {
             FindCaptionSelectionBox();
 
-            if (dataService.RootActivity.WindingSystemChannelA != "OFF")
+            // A channel letter already listed is not added again when root Changed reloads.
+            if (dataService.RootActivity.WindingSystemChannelA != "OFF" && !AssociatedObject.Items.Contains("A"))
                 AssociatedObject.Items.Add("A");
 
-            if (dataService.RootActivity.WindingSystemChannelB != "OFF")
+            if (dataService.RootActivity.WindingSystemChannelB != "OFF" && !AssociatedObject.Items.Contains("B"))
                 AssociatedObject.Items.Add("B");
 
-            if (dataService.RootActivity.WindingSystemChannelC != "OFF")
+            if (dataService.RootActivity.WindingSystemChannelC != "OFF" && !AssociatedObject.Items.Contains("C"))
                 AssociatedObject.Items.Add("C");
 
-            if (dataService.RootActivity.WindingSystemChannelD != "OFF")
+            if (dataService.RootActivity.WindingSystemChannelD != "OFF" && !AssociatedObject.Items.Contains("D"))
                 AssociatedObject.Items.Add("D");
 
             // With no current text, the first enabled channel is preselected. If every channel is
