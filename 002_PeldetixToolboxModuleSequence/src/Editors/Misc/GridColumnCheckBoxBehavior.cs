@@ -37,6 +37,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Editors.Misc
 
             SetIsChecked();
 
+            AssociatedObject.Checked -= AssociatedObject_Checked;
             AssociatedObject.Checked += AssociatedObject_Checked;
             AssociatedObject.Unchecked += AssociatedObject_Unchecked;
 
@@ -81,7 +82,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Editors.Misc
         void SetIsChecked()
         {
             // Detaching Checked keeps the IsChecked assignment below from re-entering SetValues
-            // and overwriting every row. Only SetValues re-attaches it.
+            // and overwriting every row. It is re-attached once the assignment is done.
             AssociatedObject.Checked -= AssociatedObject_Checked;
 
             var checkBoxes = dataSource.Rows
@@ -90,6 +91,8 @@ namespace Peldetix.Toolbox.Module.Sequence.Editors.Misc
                 .ToList();
 
             AssociatedObject.IsChecked = checkBoxes.Any(b => b);
+
+            AssociatedObject.Checked += AssociatedObject_Checked;
         }
 
         private void SetValues(bool value)
