@@ -69,7 +69,10 @@ namespace Peldetix.Toolbox.Module.Sequence.Editors.Misc
 
         void parentStackPanel_Loaded(object sender, RoutedEventArgs e)
         {
-            Initalize(parentStackPanel);
+            if(!Initalize(parentStackPanel))
+            {
+                parentStackPanel.LayoutUpdated += parentStackPanel_LayoutUpdated;
+            }
             parentStackPanel.Loaded -= parentStackPanel_Loaded;
         }
 
@@ -105,24 +108,23 @@ namespace Peldetix.Toolbox.Module.Sequence.Editors.Misc
         {
             FindCaptionSelectionBox();
 
-            // Items are added without clearing first, so each root Changed event appends channel
-            // letters again.
-            if(dataService.RootActivity.WindingSystemChannelA != "OFF")
+            // Items are added without clearing first; a channel letter already listed is not added again.
+            if(dataService.RootActivity.WindingSystemChannelA != "OFF" && !AssociatedObject.Items.Contains("A"))
             {
                 AssociatedObject.Items.Add("A");
             }
 
-            if(dataService.RootActivity.WindingSystemChannelB != "OFF")
+            if(dataService.RootActivity.WindingSystemChannelB != "OFF" && !AssociatedObject.Items.Contains("B"))
             {
                 AssociatedObject.Items.Add("B");
             }
 
-            if(dataService.RootActivity.WindingSystemChannelC != "OFF")
+            if(dataService.RootActivity.WindingSystemChannelC != "OFF" && !AssociatedObject.Items.Contains("C"))
             {
                 AssociatedObject.Items.Add("C");
             }
 
-            if(dataService.RootActivity.WindingSystemChannelD != "OFF")
+            if(dataService.RootActivity.WindingSystemChannelD != "OFF" && !AssociatedObject.Items.Contains("D"))
             {
                 AssociatedObject.Items.Add("D");
             }
@@ -196,11 +198,10 @@ namespace Peldetix.Toolbox.Module.Sequence.Editors.Misc
                         windingSystem = dataService.RootActivity.WindingSystemChannelD;
                         break;
                     default:
-                        break;
+                        return;
                 }
 
-                // A letter other than A to D leaves windingSystem empty, which reaches the parse
-                // below and fails on the [0] index.
+                // A letter other than A to D returns above, so windingSystem is never empty here.
                 if(windingSystem == "OFF")
                 {
                     tapSelectionComboBox.Items.Clear();
