@@ -29,7 +29,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
         {
             // Each property setter overwrites this placeholder, so it only stands until the
             // designer assigns one of the three values.
-            innerDelay = new System.Activities.Statements.Delay { Duration = TimeSpan.MinValue };
+            innerDelay = new System.Activities.Statements.Delay { Duration = TimeSpan.Zero };
         }
 
         [Category("Delay parameter")]
