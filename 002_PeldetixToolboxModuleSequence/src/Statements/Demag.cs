@@ -328,6 +328,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
             var record = new CustomTrackingRecord("Demag", System.Diagnostics.TraceLevel.Info);
             string stringValue = string.Format(CultureInfo.InvariantCulture, "Channel: {0}; Caption: {1}; I: {2}; Error: {3}", Channel, Caption, IValue, Error);
             record.Data.Add("Demag execution: ", stringValue);
+            context.Track(record);
         }
 
         #region Selections
