@@ -239,28 +239,27 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
         }
        
         /// <summary>
-        /// Up to 100 attempts 10 ms apart. Each failed attempt reports its error again, and each
-        /// attempt may itself wait up to 10 s in CheckModeAndState.
+        /// Waits up to 100 times 10 ms for an active tap change to end, then checks once, so a
+        /// failure is reported once; the check may itself wait up to 10 s in CheckModeAndState.
         /// </summary>
         private bool CheckAndWaitCanExecute(IWrResultPanelViewModel model, IWorkflowDataService dataService)
         {
             for (int i =0; i < 100; i ++)
             {
-                var result = CheckCanExecute(model, dataService);
-                if (result)
+                if (model == null || model.TapChangerCollectionView.CurrentItem == null || !model.IsTapchangeActive)
                 {
-                    return true;
+                    break;
                 }
 
                 Thread.Sleep(10);
             }
 
-            return false;
+            return CheckCanExecute(model, dataService);
         }
 
 
         /// <summary>
-        /// Waits up to 40 s for any property change seen while IsTapchangeActive is false. A
+        /// Waits up to 40 s for IsTapchangeActive to become true and then false again. A
         /// timeout is reported through the handler, not thrown.
         /// </summary>
         private void SetAutomaticTapChanger(IWrResultPanelViewModel model, IWorkflowDataService dataService)
@@ -270,6 +269,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
                 try
                 {
                     var vm = (GalaSoft.MvvmLight.ViewModelBase)model;
+                    var started = false;
                     PropertyChangedEventHandler handler = (s, e) =>
                     {
                         // The handler may still be invoked while the event is being disposed, so
@@ -279,7 +279,11 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
                             return;
                         }
 
-                        if (!model.IsTapchangeActive)
+                        if (model.IsTapchangeActive)
+                        {
+                            started = true;
+                        }
+                        else if (started)
                         {
                             autoreset.Set();
                         }
@@ -287,6 +291,10 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
                     try
                     {
                         vm.PropertyChanged += handler;
+                        if (model.IsTapchangeActive)
+                        {
+                            started = true;
+                        }
                         if (!autoreset.WaitOne(TimeSpan.FromSeconds(40)))
                         {
                             StatementErrorHandler.Handle("Tap changer activity timeout. Failed to set tap position.", Error, this, dataService);
