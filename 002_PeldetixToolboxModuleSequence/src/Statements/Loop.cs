@@ -15,10 +15,9 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
     public sealed class Loop : NativeActivity, ICustomTracking
     {
         /// <summary>
-        /// Kept on the activity object rather than in workflow variables, so it is not reset
-        /// between runs of the same instance.
+        /// Per-instance run index, held in the workflow instance and reset at each execution.
         /// </summary>
-        private int executionIndex;
+        private readonly Variable<int> executionIndexVariable = new Variable<int>();
 
         public Loop()
         {
@@ -47,7 +46,8 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
         protected override void Execute(NativeActivityContext context)
         {
             Track(context, "Loop, count: ", this.Count);
-            Track(context, "Loop step index: ", this.executionIndex);
+            this.executionIndexVariable.Set(context, 0);
+            Track(context, "Loop step index: ", this.executionIndexVariable.Get(context));
 
             if (this.Body != null)
             {
@@ -60,6 +60,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
         protected override void CacheMetadata(NativeActivityMetadata metadata)
         {
             base.CacheMetadata(metadata);
+            metadata.AddImplementationVariable(this.executionIndexVariable);
             // Count must lie in 1..1000; for example 0 or 1001 fails validation before the
             // workflow can start.
             if (this.Count < 1 || this.Count > 1000)
@@ -77,14 +78,16 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
         {
             // Pre-increment counts the run that just finished. With Count 3 the body runs at
             // indexes 0, 1, 2 and ExecutionCount ends at 3.
-            if (++this.executionIndex < this.Count)
+            int index = this.executionIndexVariable.Get(context) + 1;
+            this.executionIndexVariable.Set(context, index);
+            if (index < this.Count)
             {
-                Track(context, "Loop, executing step: ", this.executionIndex);
+                Track(context, "Loop, executing step: ", index);
                 context.ScheduleActivity(this.Body, this.CompletitionCallback);
             }
             else
             {
-                ExecutionCount.Set(context, executionIndex);
+                ExecutionCount.Set(context, index);
             }
         }
 
