@@ -134,14 +134,14 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
 
                 var vectorModel = atos.TurnRatioSlave.VectorModel;
                 // Whitespace is stripped from the WS value before it is matched as a prefix of the
-                // caption values. Single throws if more than one caption starts with it, so the
-                // prefix must identify exactly one entry.
+                // caption values. When several captions start with it, the shortest one is taken.
                 var vector = RemoveWhiteSpaces(Vector);
                 if (vectorModel.CaptionExpression.Values.Any(v => v.StartsWith(vector)))
                 {
                     ExtendedDispatcher.RunAsync(() =>
                        vectorModel.VectorGroupSelection = vectorModel.CaptionExpression
-                           .Single(k => k.Value.StartsWith(vector))).Wait();
+                           .OrderBy(k => k.Value.Length)
+                           .First(k => k.Value.StartsWith(vector))).Wait();
 
                 }
                 else
@@ -246,8 +246,8 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
 
         /// <summary>
         /// Runs the start or stop command on the dispatcher, then blocks until the controller
-        /// reports it is neither measuring nor unsafe. If that state never occurs after the
-        /// command, the wait never returns. Nothing runs when cancellation was already requested.
+        /// reports it is neither measuring nor unsafe, or until cancellation is requested.
+        /// Nothing runs when cancellation was already requested.
         /// </summary>
         private void ExecuteStartStopAction(IAtosControlViewModel atos, Action action, IWorkflowDataService dataService)
         {
@@ -280,7 +280,15 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
                     {
                         ExtendedDispatcher.RunAsync(action).Wait();
 
-                        autoreset.WaitOne();
+                        // Cancellation is polled, so a stop request ends the wait even when no
+                        // state change event comes.
+                        while (!autoreset.WaitOne(100))
+                        {
+                            if (dataService.IsCancelationRequested)
+                            {
+                                break;
+                            }
+                        }
                     }
                 }
                 catch (Exception e)
