@@ -243,6 +243,10 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
                             try
                             {
                                 wrContextBase.PropertyChanged += handler;
+                                if (!model.IsTapchangeActive)
+                                {
+                                    autoreset.Set();
+                                }
                                 if (!dataService.IsCancelationRequested)
                                 {
                                     // Moves to an end position can pass several taps, so they wait
