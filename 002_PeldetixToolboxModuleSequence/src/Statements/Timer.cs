@@ -82,10 +82,19 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
                 Thread.Sleep(dataService.PostDelayDuration);
             }, state);
 
-            // Exceptions thrown inside the task are not handled here; the callback receives the
-            // task as it is.
+            // Exceptions thrown inside the task go to the handler with the configured Error action
+            // before the callback receives the task.
             task.ContinueWith(t =>
             {
+                if (t.Exception != null)
+                {
+                    t.Exception.Handle(ex =>
+                    {
+                        StatementErrorHandler.Handle(ex, Error, this, dataService);
+                        return true;
+                    });
+                }
+
                 callback?.Invoke(t);
             });
 
