@@ -411,6 +411,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
                                 break;
                             }
 
+                            System.Windows.Threading.Dispatcher.CurrentDispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() => { }));
                             Thread.Sleep(1);
                         }
                         break;
