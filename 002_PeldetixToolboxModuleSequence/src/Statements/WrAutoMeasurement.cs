@@ -334,6 +334,10 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
                 // digit is read.
                 int wsid = int.Parse(WsSelection.Trim()[0].ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
                 var ws = db.WindingSystems.Include(x => x.SetupTaps).Where(w => w.ProfileId == TempProfileId).FirstOrDefault(w => w.WS == wsid);
+                if (ws == null)
+                {
+                    return;
+                }
 
                 GetColumnes(ws);
 
@@ -367,9 +371,12 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
         private void Data_ColumnChanged(object sender, DataColumnChangeEventArgs e)
         {
             SetParameter(e);
-            // Re-running CacheMetadata with the metadata stored during the last pass rebuilds Body
-            // from the edited matrix.
-            CacheMetadata(metadata);
+            // Body is rebuilt from the edited matrix with the settings captured during the last
+            // metadata pass.
+            if (root != null)
+            {
+                Body = MeasurementStrategyBuilder.BuildMeasurementSequence(this, root, MeasurementStrategy, Data, WsSelection);
+            }
         }
 
         private void SetParameter(DataColumnChangeEventArgs e)
