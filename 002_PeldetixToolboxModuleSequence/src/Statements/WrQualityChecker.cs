@@ -94,6 +94,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
                         if (sw.Elapsed > timeout)
                         {
                             StatementErrorHandler.Handle("Quality Checker timeout.", Error, this, dataservice);
+                            break;
                         }
                     }
                 }
