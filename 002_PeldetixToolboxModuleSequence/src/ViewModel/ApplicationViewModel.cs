@@ -282,9 +282,10 @@ namespace Peldetix.Toolbox.Module.Sequence.ViewModel
                         switch (r)
                         {
                             case MessageBoxResult.Yes:
-                                // Saving can itself be cancelled in the file dialog; proceed stays
-                                // true in that case.
+                                // Saving can itself be cancelled in the file dialog; proceed is
+                                // false in that case.
                                 SaveCommand.Execute(null);
+                                proceed = !hasChanges;
                                 break;
 
                             case MessageBoxResult.Cancel:
@@ -534,27 +535,34 @@ namespace Peldetix.Toolbox.Module.Sequence.ViewModel
         }
 
         /// <summary>
-        /// Called from the workflow runtime thread; command state is refreshed through the UI
-        /// dispatcher at the end.
+        /// Invoked on the UI dispatcher from the workflow runtime thread; command state is
+        /// refreshed through the UI dispatcher at the end.
         /// </summary>
         private async void OnWorkflowAppCompletedActionAsync(WorkflowApplicationCompletedEventArgs e)
         {
-            RemoveFinallAdornment(currentWorkflowFile);
-            // The temporary copy saved for this run is deleted once it finishes, whatever the
-            // completion state.
-            File.Delete(currentWorkflowFile);
+            try
+            {
+                RemoveFinallAdornment(currentWorkflowFile);
+                // The temporary copy saved for this run is deleted once it finishes, whatever the
+                // completion state.
+                File.Delete(currentWorkflowFile);
 
-            SetTrackingText(string.Format(CultureInfo.InvariantCulture, "Sequence terminated [{0}]", e.CompletionState));
+                SetTrackingText(string.Format(CultureInfo.InvariantCulture, "Sequence terminated [{0}]", e.CompletionState));
 
-            if (e.TerminationException != null)
-                SetTrackingText(string.Format(CultureInfo.InvariantCulture, "Termination exception: [{0}]", e.TerminationException.Message));
+                if (e.TerminationException != null)
+                    SetTrackingText(string.Format(CultureInfo.InvariantCulture, "Termination exception: [{0}]", e.TerminationException.Message));
 
-            Running = false;
-            timer.Stop();
-            logBuilder.Clear();
-            TimerText = StaticUi.OFF;
+                Running = false;
+                timer.Stop();
+                logBuilder.Clear();
+                TimerText = StaticUi.OFF;
 
-            await SequenceHelper.SendEndNotificationAsync(TimerText, TrackingText);
+                await SequenceHelper.SendEndNotificationAsync(TimerText, TrackingText);
+            }
+            catch (Exception ex)
+            {
+                SetTrackingText(ex.Message);
+            }
 
             ExtendedDispatcher.CheckBeginInvokeOnUI(SetCommandState);
         }
@@ -735,7 +743,7 @@ namespace Peldetix.Toolbox.Module.Sequence.ViewModel
         {
             workflowStartTime = DateTime.Now;
             timer.Start();
-            workflowApp.Completed = e => OnWorkflowAppCompletedActionAsync(e);
+            workflowApp.Completed = e => ExtendedDispatcher.CheckBeginInvokeOnUI(() => OnWorkflowAppCompletedActionAsync(e));
             workflowApp.BeginRun(null, null);
         }
 
