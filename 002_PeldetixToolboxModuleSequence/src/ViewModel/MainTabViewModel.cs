@@ -23,11 +23,13 @@ namespace Peldetix.Toolbox.Module.Sequence.ViewModel
         public MainTabViewModel(string id)
         {
             this.id = id;
+            InitializeCommands();
         }
 
         public MainTabViewModel(string id, IMessenger messenger) : base(messenger)
         {
             this.id = id;
+            InitializeCommands();
         }
 
         #endregion [ .Ctor ]
