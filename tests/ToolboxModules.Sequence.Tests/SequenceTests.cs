@@ -80,6 +80,34 @@ namespace ToolboxModules.Sequence.Tests
         }
 
         [Fact]
+        public void NotificationSettings_ValidatingAField_RefreshesSave()
+        {
+            // The dialog's bindings validate a field through the indexer; the Save button must be
+            // told each time, whether the field turns invalid or valid again.
+            var model = new NotificationSettingsViewModel
+            {
+                FromName = "Test bench",
+                FromEmail = "bench@localhost",
+                ToEmail = "operator@example.org",
+                SmtpServer = "127.0.0.1",
+                Port = 25
+            };
+            var raised = 0;
+            model.SaveCommand.CanExecuteChanged += (s, e) => raised++;
+
+            Assert.NotNull(model["FromEmail"]);
+            Assert.False(model.SaveCommand.CanExecute(null));
+            Assert.Equal(1, raised);
+
+            model.FromEmail = "bench@example.org";
+            Assert.Null(model["FromEmail"]);
+            Assert.True(model.SaveCommand.CanExecute(null));
+            Assert.Equal(2, raised);
+
+            model.Cleanup();
+        }
+
+        [Fact]
         public void OnError_ChoiceText_MapsToTheAction()
         {
             // The statements' "On error" property is edited as text and stored as ActionOnError.

@@ -331,6 +331,7 @@ namespace Peldetix.Toolbox.Module.Sequence.ViewModel
                 RaisePropertyChanged(() => Error);
 
                 SendTestEmailCommand.RaiseCanExecuteChanged();
+                SaveCommand.RaiseCanExecuteChanged();
 
                 return result;
             }
