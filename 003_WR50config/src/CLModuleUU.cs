@@ -275,6 +275,7 @@ public class ClModuleUU : ClModule
                 case TRYI_Responds_Codes.DataReady:
                     // Received 'c' char -> OK
                     bDataReady = true;
+                    LastCorrectRespond = Environment.TickCount;
                     break;
                 case TRYI_Responds_Codes.NoCommunication:
                     // wrong Port-Config -> No OK
