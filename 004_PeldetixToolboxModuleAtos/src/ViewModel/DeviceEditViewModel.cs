@@ -432,6 +432,10 @@ namespace Peldetix.Toolbox.Module.Atos.ViewModel
             {
                 Messenger.Default.Send<ErrorDialogMessage>(new ErrorDialogMessage(Helpers.GetValidationErrorMessage(exception), null));
             }
+            catch (Exception exception)
+            {
+                Messenger.Default.Send<ErrorDialogMessage>(new ErrorDialogMessage(exception.Message, null));
+            }
             finally
             {
                 IsBusy = false;
