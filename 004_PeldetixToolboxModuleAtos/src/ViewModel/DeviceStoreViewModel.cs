@@ -69,7 +69,7 @@ namespace Peldetix.Toolbox.Module.Atos.ViewModel
             AddDeviceCommand = new RelayCommand(AddDeviceCommandExecuted);
 
             // Load saved device collection.
-            GetDevicesAsync().Wait();
+            LoadDeviceCollection(context.DeviceSet.ToList());
         }
         #endregion
 
