@@ -28,6 +28,7 @@ namespace Peldetix.Toolbox.Module.Atos.ViewModel
         /// </summary>
         AtosDevice currentSelection;
         int? lastAtosDeviceSelectionId;
+        int detailLoadVersion;
         #endregion
 
         #region Constructors
@@ -147,6 +148,7 @@ namespace Peldetix.Toolbox.Module.Atos.ViewModel
         private async void UpdateAtosDetailViewAsync()
         {
             // Cleared first so a null selection leaves the detail list empty.
+            var version = ++detailLoadVersion;
             AtosDetailCollection.Clear();
 
             if (DeviceSelection != null)
@@ -155,13 +157,15 @@ namespace Peldetix.Toolbox.Module.Atos.ViewModel
                 {
                     var dbDevice = await context.AtosDeviceSet.FindAsync(DeviceSelection.Id);
 
-                    if (dbDevice != null)
+                    if (dbDevice != null && version == detailLoadVersion)
                     {
                         // Members whose device reference is null produce no tuple and are left
                         // out.
                         foreach (var m in dbDevice.AtosMember)
                         {
                             var tuple = await GetTupleAsync(m);
+                            if (version != detailLoadVersion)
+                                return;
                             if (tuple != null)
                                 AtosDetailCollection.Add(tuple);
                         }
