@@ -62,10 +62,11 @@ namespace Peldetix.Toolbox.Module.Atos.ViewModel
             SetSortings();
             this.GetItemsForCurrentAtosConfiguration = getItemsForEditFunc;
             InitCommands();
-            // Blocks until the groups are loaded, so the view model is complete when the
-            // constructor returns. Moving to the first group here raises CurrentChanged, which
-            // loads that group's members.
-            this.LoadAtosDevicesAsync().Wait();
+            // The groups are loaded synchronously, so the view model is complete when the
+            // constructor returns (SetSelection needs them) and no awaited continuation waits for
+            // the UI thread. Moving to the first group here raises CurrentChanged, which loads
+            // that group's members.
+            this.LoadAtosDevices();
         }
 
         #endregion Constructor
@@ -513,7 +514,7 @@ namespace Peldetix.Toolbox.Module.Atos.ViewModel
             RenameCommand = new RelayCommand(RenameCommandExecuted);
         }
 
-        private async Task LoadAtosDevicesAsync()
+        private void LoadAtosDevices()
         {
             isInit = true;
 
@@ -529,12 +530,12 @@ namespace Peldetix.Toolbox.Module.Atos.ViewModel
 
                 // Members, temp-sensor configs, channel configs and IO configs are loaded together
                 // with the groups, so later access to them does not query the database again.
-                var y = await context.AtosDeviceSet
+                var y = context.AtosDeviceSet
                     .Include(x => x.AtosMember.Select(d => d.AtosDevice))
                     .Include(x => x.AtosMember.Select(d => d.TempSensorConfig))
                     .Include(x => x.AtosChannelConfig)
                     .Include(x => x.AtosIOConfig)
-                    .ToListAsync();
+                    .ToList();
 
                 y.ForEach(i => AtosDevices.Add(i));
 
