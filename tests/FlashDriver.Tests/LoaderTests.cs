@@ -82,6 +82,20 @@ namespace FlashDriver.Tests
         }
 
         [Fact]
+        public void Programm_ReturnsFalseForAnImageOfAnUnknownCpu()
+        {
+            // Neither the board nor the part number names a CPU, so no loader is made.
+            string file = SRec.Write(dir, "12345-1.00.mot", SRec.RxImage(0xFFF80000, new byte[] { 1 }, "Capo", 12345, 100));
+            using (Board board = new Board(Cpu.RX660))
+            {
+                Loader loader = new Loader(board.PortName, new TargetController(TargetController.eTargetBoard.CapoSL), file);
+
+                Assert.False(loader.Programm());
+                Assert.Equal(0, board.PagesWritten);
+            }
+        }
+
+        [Fact]
         public void VersionQueries_ReadTheRunningFirmware()
         {
             using (Board board = new Board(Cpu.H8_3687) { H8Version = "2.08" })

@@ -179,9 +179,10 @@ namespace Peldetix.Device.Driver.Flash
             }
             finally
             {
-                // The board is always powered and reset out of the bootloader, even after a
-                // failure, before the port is closed.
-                RunProgramm();
+                // When a loader exists, the board is powered and reset out of the bootloader, even
+                // after a failure, before the port is closed.
+                if (Ldr_Fl != null)
+                    RunProgramm();
                 CloseSerialPort();
             }
         }
