@@ -210,7 +210,7 @@ namespace Peldetix.Device.Driver.Flash
                     }
                 }
             }
-            return true;
+            return LocalState == FLState.FL_write;
         }
 
         public bool WriteDataBuffer()
@@ -341,9 +341,11 @@ namespace Peldetix.Device.Driver.Flash
                             }
                         }
                         GetStatusMain();
+                        return;
                     }
                 }
             }
+            throw new Exception("Erase Error");
         }
         private Boolean SendEraseCmd(Byte block)
         {
@@ -467,7 +469,8 @@ namespace Peldetix.Device.Driver.Flash
         {
           OpenCom();
           OnEventProgress(0);
-          WriteDataBuffer();
+          if (!WriteDataBuffer())
+              throw new Exception("Write Error");
           OnEventProgress(-1);
         }
     }
