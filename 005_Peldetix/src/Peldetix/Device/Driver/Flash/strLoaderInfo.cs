@@ -22,9 +22,9 @@ namespace Peldetix.Device.Driver.Flash
         {
             get
             {
-                // new Version("") throws ArgumentException, so reading Vers on a default struct
-                // throws instead of returning an empty version.
-                if (_Vers == null) _Vers = new System.Version("");
+                // A default struct has a null _Vers, so reading Vers on it
+                // returns an empty version (0.0).
+                if (_Vers == null) _Vers = new System.Version();
                 return _Vers;
             }
             set
