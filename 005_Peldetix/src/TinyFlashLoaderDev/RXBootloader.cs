@@ -129,7 +129,7 @@ namespace TinyFlashLoaderDev
             // Busy-waits until the tick mark set by StartBootLoader has passed, so the bit-rate
             // match starts about 220 ms after the start command; if that method never ran, the
             // mark is zero and the loop ends at once.
-            do { } while (RxStartedTicks > Environment.TickCount);
+            do { } while (RxStartedTicks != 0 && RxStartedTicks - Environment.TickCount > 0);
 
             /* Bit Rate Adjustment Operation */
             //1) Serial initialization
@@ -203,16 +203,21 @@ namespace TinyFlashLoaderDev
             // The order below is required by the boot protocol: device, clock mode, bit rate, then
             // the switch to the program/erase state, before any data is written.
             char[] devCode = supportetDevInq() ;
-            deviceSel(devCode);
+            if (!deviceSel(devCode))
+                throw new Exception("Err 4 Device selection failed");
             byte clkMode = clkModeInq();
-            clkModeSel_cmd( clkMode );
+            if (!clkModeSel_cmd( clkMode ))
+                throw new Exception("Err 5 Clock mode selection failed");
 
             // The same hard-coded rates are used whatever the inquiries return; FastTransfer goes
             // false after the bit-rate match fails, so later runs use 19200.
+            bool rateOk;
             if (FastTransfer)
-                newBitRateSel(H8Board.SP_Transfer.Baudrate);
+                rateOk = newBitRateSel(H8Board.SP_Transfer.Baudrate);
             else
-                newBitRateSel(19200);
+                rateOk = newBitRateSel(19200);
+            if (!rateOk)
+                throw new Exception("Err 6 New bit rate not confirmed");
 
             progErasureStateTransition_Cmd();
             bootProgStatusInq();
@@ -838,11 +843,13 @@ namespace TinyFlashLoaderDev
                     {
                         byte errornr = (byte)ser.ReadByte();
                         string str = ack.ToString() +"|"+errornr.ToString()+" faild to complete erasure due to error";
+                        throw new Exception(str);
                     }
                     break;
                 case 0x80:
                     ack = (byte)ser.ReadByte();
                     String s = String.Format("Invalid Command {0:X02}", ack);
+                    throw new Exception(s);
                     break;
                 case 0x16:
                     break;
@@ -852,6 +859,7 @@ namespace TinyFlashLoaderDev
                     {
                         string tmp = convertAsciiTextToHex(ack.ToString());
                         string str = String.Format("Program/Erasure State Transition faild: 0x{0:X02}", ack);
+                        throw new Exception(str);
                     }
                     break;
 
@@ -1090,7 +1098,11 @@ namespace TinyFlashLoaderDev
             {
                 str = "Command error while programming: 0x" + isCmdError(answer);
             }
+            else
+                answerOk = true;
             ser.ReadExisting();
+            if (!answerOk)
+                throw new Exception("Programming failed at 0x" + DecToHex((int)startadr) + ": " + str);
 
 
 
