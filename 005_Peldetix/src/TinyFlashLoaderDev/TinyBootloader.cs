@@ -230,10 +230,10 @@ namespace TinyFlashLoaderDev
                     pb.Value = adr;
             }
 
-            // After the loop adr equals upper, so this compares the echo with Arr[1904], which is
-            // beyond the bytes actually sent.
+            // After the loop adr equals upper, so this compares the echo with Arr[1903], which is
+            // the last byte actually sent.
             rec0 = (ser.ReadByte());
-            if ((int)rec0 != (int)data.Arr[adr])
+            if ((int)rec0 != (int)data.Arr[adr - 1])
                 throw new System.Exception("Err 8 Echoback Prog");
 
             rec0 = (ser.ReadByte());
