@@ -237,7 +237,7 @@ public MotHex data { get; set; }
                 }
             }
 
-            // If write mode could not be entered, no blocks are sent and true is still returned.
+            // If write mode could not be entered, no blocks are sent and false is returned.
             if (this.LocalState == FLState.FL_write)
             {
                 for (int i = 0; i < NumOfBlocks; i++)
@@ -259,7 +259,7 @@ public MotHex data { get; set; }
                     }
                 }
             }
-            return true;
+            return this.LocalState == FLState.FL_write;
         }
 
 
@@ -413,9 +413,11 @@ public MotHex data { get; set; }
                         // The status query brings the loader back to main state and updates
                         // LocalState.
                         this.GetStatusMain();
+                        return;
                     }
                 }
             }
+            throw new System.Exception("Erase Error");
         }
   
 
@@ -557,7 +559,8 @@ public MotHex data { get; set; }
             if (pb != null)
                 pb.Visible = true;
 
-            this.WriteDataBuffer();
+            if (!this.WriteDataBuffer())
+                throw new System.Exception("Write Error");
 
             if (pb != null)
                 pb.Visible = false;
