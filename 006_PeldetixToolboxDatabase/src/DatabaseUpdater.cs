@@ -83,7 +83,7 @@ namespace Peldetix.Toolbox.Database
         /// </summary>
         public DatabaseUpdater(string connectionString)
         {
-            log.Info("Initialized database updater with connection string: " + connectionString);
+            log.Info("Initialized database updater.");
 
             this.connectionString = connectionString;
             this.toolboxDataDirectory = (string)AppDomain.CurrentDomain.GetData("DataDirectory");
@@ -123,7 +123,7 @@ namespace Peldetix.Toolbox.Database
                     .OrderBy(n => SqlFileOrder(n.Name)).ToArray();
 
                 log.InfoFormat("Searching for update files, found {0}", files.Length);
-                log.InfoFormat("Connection string: {0}", this.connectionString);
+                log.Info("Connection opened for update.");
 
                 foreach (var file in files)
                 {
@@ -163,6 +163,7 @@ namespace Peldetix.Toolbox.Database
                                 // then rises, so the script is not run again.
                                 command.CommandText =
                                         INSERT_COMMAND_TEXT;
+                                command.Transaction = trn;
                                 command.Parameters.Clear();
                                 command.Parameters.Add(new SqlCeParameter("@dbversion", sqlVer));
                                 command.Parameters.Add(new SqlCeParameter("@installdate", DateTime.Now));
@@ -171,13 +172,15 @@ namespace Peldetix.Toolbox.Database
                                 var result = command.ExecuteNonQuery();
 
                                 log.Info($"Command executed OK, affected rows: {result}");
+                                trn.Commit();
                             }
                             catch (Exception e)
                             {
-                                // After a failure the loop goes on to the next file, and later
-                                // scripts can still run.
+                                // After a failure the update stops and the error goes to the
+                                // caller, so later scripts do not run.
                                 log.FatalFormat("Database update failed, message: " + e.Message + Environment.NewLine + "Rolling back transaction...", e);
                                 trn.Rollback();
+                                throw;
                             }
                         }
                     }
