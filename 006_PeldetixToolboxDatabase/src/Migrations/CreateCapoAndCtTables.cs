@@ -139,6 +139,9 @@ namespace Peldetix.Toolbox.Database.Migrations
 		
 		public override void Down()
 		{
+			DropForeignKey("dbo.AtosChannelConfigset", "AtosDeviceId", "dbo.AtosDeviceSet");
+			DropForeignKey("dbo.AtosMemberSet", "AtosDeviceId", "dbo.AtosDeviceSet");
+			DropForeignKey("dbo.AtosIOConfigSet", "AtosDeviceId", "dbo.AtosDeviceSet");
 			DropForeignKey("dbo.TempSensorConfigSet", "DeviceId", "dbo.DeviceSet");
 			DropForeignKey("dbo.TempSensorConfigSet", "AtosMemberId", "dbo.AtosMemberSet");
 			DropForeignKey("dbo.CTHeaders", "TrafoCheckId", "dbo.TrafoChecks");
