@@ -24,7 +24,8 @@ namespace Peldetix.Toolbox.Database.Queries
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Usage", "CA2200:RethrowToPreserveStackDetails")]
         public static int Save(Func<int> saveAction)
         {
-            // After 200 lock timeouts the loop ends and 0 is returned without an exception.
+            // After 200 lock timeouts the loop ends and the last lock timeout is wrapped and thrown.
+            UpdateException lastLockException = null;
             int exceptionCount = 0;
             bool invokeSaveAction = true;
             int saveResult = 0;
@@ -46,6 +47,7 @@ namespace Peldetix.Toolbox.Database.Queries
                     // and rethrown.
                     if ((ex.InnerException) is SqlCeLockTimeoutException)
                     {
+                        lastLockException = ex;
                         exceptionCount++;
                         invokeSaveAction = true;
                     }
@@ -55,6 +57,11 @@ namespace Peldetix.Toolbox.Database.Queries
                     }
                 }
             } while (invokeSaveAction && (exceptionCount < MAX_SAVE_INVOKE_COUNT));
+
+            if (invokeSaveAction)
+            {
+                throw new Exception(lastLockException.Message, lastLockException);
+            }
 
             return saveResult;
         }
