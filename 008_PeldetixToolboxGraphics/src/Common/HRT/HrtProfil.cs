@@ -38,7 +38,7 @@ public class HrtProfil {
       _lm.curve.Para[0] = _lm.curve.y_n[0] * 0.2;
       _lm.curve.Para[1] = -0.01;
       _lm.curve.Para[2] = _lm.curve.y_n[0] * 0.9;
-      _lm.curve.m_dat   = _Data.fR.Length;
+      _lm.curve.m_dat   = _lm.curve.y_n.Length;
       _lm.curve.n_par   = _lm.curve.Ordnung;
       _lm.lm_minimize_der();
     }
