@@ -68,13 +68,19 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
         }
 
 		/// <summary>
-		/// This constructor leaves the axis selections at their defaults and does not load the
-		/// given results.
+		/// This constructor selects the first entry of each axis list and loads the given
+		/// results.
 		/// </summary>
 		public CapoGraphViewModelBase(List<CAPOResult> capoResults)
             : base(true, true, null)
         {
-
+			this.mSelectedXAxis = XAxisSeries[0];
+			this.mSelectedYAxisLeft = YAxisLeftSeries[0];
+			this.mSelectedYAxisRight = YAxisRightSeries[0];
+			if (capoResults != null)
+				this.SetResults(capoResults);
+			else
+				this.Load();
 		}
 
         public CapoGraphViewModelBase(IMessenger messengerInstance) 
