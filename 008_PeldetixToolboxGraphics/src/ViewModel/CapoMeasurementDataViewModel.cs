@@ -157,7 +157,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                     var res = context.CAPOResults.Single(r => r.Id == result.Key.Id);
                     context.CAPOResults.Remove(res);
                 }
-                context.SaveChangesAsync();
+                context.SaveChanges();
             }
         }
 
@@ -174,7 +174,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                     var head = context.CAPOHeaders.Single(h => h.Id == header.Key.Id);
                     context.CAPOHeaders.Remove(head);
                 }
-                context.SaveChangesAsync();
+                context.SaveChanges();
             }
         }
 
@@ -365,6 +365,9 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
         private async Task FillFilterSources()
         {
             ConfigFilter = 0;
+            TerminalFilter = 0;
+            int configIndex = 0;
+            int terminalIndex = 0;
             List<string> configs = new List<string>();
             configs.Add("All");
             List<string> terminals = new List<string>();
@@ -387,10 +390,9 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                                 configs.Add(result.Config);
                                 if (mConfigFilterKeyword != null && result.Config.Equals(mConfigFilterKeyword))
                                 {
-                                    // The new configs list is assigned only at the end of this
-                                    // method, so IndexOf searches the previous combo list. A
-                                    // missing entry gives -1, which the setter maps to 0 ("All").
-                                    ConfigFilter = mConfigFilterComboSource.IndexOf(result.Config);
+                                    // The index in the new list is applied after the lists are
+                                    // assigned at the end of this method.
+                                    configIndex = configs.IndexOf(result.Config);
                                 }
                             }
                         }
@@ -402,7 +404,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                                 terminals.Add(result.Terminals);
                                 if (mTerminalFilterKeyword != null && result.Terminals.Equals(mTerminalFilterKeyword))
                                 {
-                                    TerminalFilter = mTerminalFilterComboSource.IndexOf(result.Terminals);
+                                    terminalIndex = terminals.IndexOf(result.Terminals);
                                 }
                             }
                         }
@@ -412,6 +414,8 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
             // Assigned last so the bound combo boxes receive complete lists in one step.
             ConfigFilterComboSource = configs;
             TerminalFilterComboSource = terminals;
+            ConfigFilter = configIndex;
+            TerminalFilter = terminalIndex;
         }
 
         private void FilterResults()
@@ -488,6 +492,8 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                 // Requires exactly one selected inductive row, otherwise the field is null.
                 // SetValues copies the edited scalar values onto the tracked entity, and
                 // SaveChanges writes them synchronously.
+                if (mSelectedMeasurementInd == null)
+                    return;
                 var result = context.CAPOResults.Single(r => r.Id == mSelectedMeasurementInd.Id);
                 context.Entry(result).CurrentValues.SetValues(mSelectedMeasurementInd);
                 context.SaveChanges();
@@ -498,6 +504,8 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
             using (ToolboxDatabaseEntities context = new ToolboxDatabaseEntities())
             {
                 // Same as the inductive edit, for the single selected capacitive row.
+                if (mSelectedMeasurementCap == null)
+                    return;
                 var result = context.CAPOResults.Single(r => r.Id == mSelectedMeasurementCap.Id);
                 context.Entry(result).CurrentValues.SetValues(mSelectedMeasurementCap);
                 context.SaveChanges();
@@ -763,7 +771,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
             // Does nothing until both a profile and a check are known.
             if (mMasterProfile == null || mTrafoCheck == null)
                 return;
-            MessengerInstance.Send(new NotificationMessage<IEnumerable<CAPOResult>>(null, "{887E059E-2070-4936-8E1B-8526CB8899D8}"));
+            MessengerInstance.Send(new NotificationMessage<IReadOnlyCollection<CAPOResult>>(null, "{887E059E-2070-4936-8E1B-8526CB8899D8}"));
 
             lock (lHeaderSyncRoot)
             {
