@@ -35,6 +35,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
         private Profile masterProfile;
 
         private ObservableCollection<Object> results;
+        private Int32 resultsRequest;
         private TrafoCheck trafoCheck;
         #endregion
 
@@ -78,6 +79,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
             // Cleared first so results from the previous header never stay visible; with no
             // current header the list stays empty.
             results.Clear();
+            Int32 request = ++resultsRequest;
 
             if (HeaderCollectionView.CurrentItem != null)
             {
@@ -88,6 +90,8 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                     // Include brings in the tap's winding system, so the grouping by tap
                     // description below works on loaded data.
                     List<CTResult> currentHeader = await context.CTResults.Where(x => x.CTHeaderId == headerId).Include(x => x.SetupTap.WindingSystem.VectorGroups_1).ToListAsync();
+                    if (request != resultsRequest)
+                        return;
                     // The summary always comes first, followed by one entry per distinct tap
                     // description.
                     results.Add(new CtSummaryViewModel(currentHeader));
