@@ -334,9 +334,9 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
 
                 // Taps without a vector group fall back to kPrimary = 1.
                 float kPrimary = kPrimaryPerTapId.ContainsKey(ctr.SetupTap.Id) ? kPrimaryPerTapId[ctr.SetupTapId] : 1.0f;
-                // While Caption3 is null, this condition is false, so no tap text is ever appended
-                // from that starting state.
-                if (!Caption3?.Contains(ctr.SetupTap.Description) == true)
+                // While Caption3 is null, this condition is true, so the first tap text starts the
+                // list.
+                if (Caption3?.Contains(ctr.SetupTap.Description) != true)
                 {
                     string afw = $"{ctr.SetupTap.Inom}:{kPrimary}";
                     Caption3 += ctr.SetupTap.Description + " " + afw.PadLeft(5);
@@ -359,7 +359,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                     // A MaxRatioDev of zero or less turns the pass check off, and Passed stays
                     // unset. MaxRatioDev is in percent, so the deviation is multiplied by 100
                     // before comparing.
-                    if (profile.MaxRatioDev > 0)
+                    if (profile.MaxRatioDev > 0 && ctr.SetupTap.Inom != null)
                     {
                         calculated.Passed = (Math.Abs(ratioDeviation * 100) < profile.MaxRatioDev) ? "Yes" : "No";
                     }
@@ -380,7 +380,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                         float kSec = (float)ctr.SetupTap.Inom / kPrimary;
                         ratioDeviation = (ctr.Value1 / ctr.Value2) / kSec - 1;
                     }
-                    if (profile.MaxRatioDev > 0)
+                    if (profile.MaxRatioDev > 0 && ctr.SetupTap.Inom != null)
                     {
                         calculated.Passed = (Math.Abs(ratioDeviation * 100) < profile.MaxRatioDev) ? "Yes" : "No";
                     }
