@@ -9,6 +9,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
     using System.Globalization;
     using System.Linq;
     using System.Text;
+    using System.Threading;
     using System.Threading.Tasks;
     using System.Windows.Data;
     using System.Windows.Threading;
@@ -55,6 +56,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
         private float tkMaterial;
         private string error;
         private bool summaryEnabled;
+        private readonly SemaphoreSlim saveLock = new SemaphoreSlim(1, 1);
 
         public HeatRunTestViewModel(IMessenger messenger) : base(WindigResistanceGraphType.HeatRunTest, messenger)
         {
@@ -914,75 +916,83 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                 return;
             }
 
-            using (var context = new ToolboxDatabaseEntities())
+            await saveLock.WaitAsync();
+            try
             {
-                // An existing row is re-read in this context before editing. When none exists, a
-                // new row is created and kept in dbHrtSettings, and later calls find it in the
-                // database.
-                int headerId = results[0].Key.Result.WRHeaderId;
-                await GetDbSettingsEntityAsync(context, headerId);
-
-                if (dbHrtSettings == null)
+                using (var context = new ToolboxDatabaseEntities())
                 {
-                    dbHrtSettings = new HRTSettings
+                    // An existing row is re-read in this context before editing. When none exists, a
+                    // new row is created and kept in dbHrtSettings, and later calls find it in the
+                    // database.
+                    int headerId = results[0].Key.Result.WRHeaderId;
+                    await GetDbSettingsEntityAsync(context, headerId);
+
+                    if (dbHrtSettings == null)
                     {
-                        WRHeaderId = headerId
-                    };
-                    context.HRTSettingsSet.Add(dbHrtSettings);
-                }
+                        dbHrtSettings = new HRTSettings
+                        {
+                            WRHeaderId = headerId
+                        };
+                        context.HRTSettingsSet.Add(dbHrtSettings);
+                    }
 
-                if (dbHrtSettings.Type != WsFilterComboSource[WsFilterSelectIndex])
-                {
-                    dbHrtSettings.Type = WsFilterComboSource[WsFilterSelectIndex];
-                }
+                    if (dbHrtSettings.Type != WsFilterComboSource[WsFilterSelectIndex])
+                    {
+                        dbHrtSettings.Type = WsFilterComboSource[WsFilterSelectIndex];
+                    }
 
-                var selectionFromView = (string) CaptionView.CurrentItem;
-                if (dbHrtSettings.Caption != selectionFromView)
-                {
-                    dbHrtSettings.Caption = selectionFromView;
-                }
+                    var selectionFromView = (string) CaptionView.CurrentItem;
+                    if (dbHrtSettings.Caption != selectionFromView)
+                    {
+                        dbHrtSettings.Caption = selectionFromView;
+                    }
 
-                if (dbHrtSettings.HRT != HRT)
-                {
-                    dbHrtSettings.HRT = HRT;
-                }
+                    if (dbHrtSettings.HRT != HRT)
+                    {
+                        dbHrtSettings.HRT = HRT;
+                    }
 
-                if (dbHrtSettings.HRTType != HrtSelectionSource[HrtTypeSelection])
-                {
-                    dbHrtSettings.HRTType = HrtSelectionSource[HrtTypeSelection];
-                }
+                    if (dbHrtSettings.HRTType != HrtSelectionSource[HrtTypeSelection])
+                    {
+                        dbHrtSettings.HRTType = HrtSelectionSource[HrtTypeSelection];
+                    }
 
-                if (dbHrtSettings.Temp != TempEnabled)
-                {
-                    dbHrtSettings.Temp = TempEnabled;
-                }
+                    if (dbHrtSettings.Temp != TempEnabled)
+                    {
+                        dbHrtSettings.Temp = TempEnabled;
+                    }
 
-                if (dbHrtSettings.Summary != SummaryEnabled)
-                {
-                    dbHrtSettings.Summary = SummaryEnabled;
-                }
+                    if (dbHrtSettings.Summary != SummaryEnabled)
+                    {
+                        dbHrtSettings.Summary = SummaryEnabled;
+                    }
 
-                if (Math.Abs(dbHrtSettings.TempValue - TempValue) > float.Epsilon)
-                {
-                    dbHrtSettings.TempValue = TempValue;
-                }
+                    if (Math.Abs(dbHrtSettings.TempValue - TempValue) > float.Epsilon)
+                    {
+                        dbHrtSettings.TempValue = TempValue;
+                    }
 
-                if (Math.Abs(dbHrtSettings.Rnom - Rnom) > float.Epsilon)
-                {
-                    dbHrtSettings.Rnom = Rnom;
-                }
+                    if (Math.Abs(dbHrtSettings.Rnom - Rnom) > float.Epsilon)
+                    {
+                        dbHrtSettings.Rnom = Rnom;
+                    }
 
-                if (Math.Abs(dbHrtSettings.FromTimeSelection - leftAnnotation.X) > float.Epsilon)
-                {
-                    dbHrtSettings.FromTimeSelection = leftAnnotation.X;
-                }
+                    if (Math.Abs(dbHrtSettings.FromTimeSelection - leftAnnotation.X) > float.Epsilon)
+                    {
+                        dbHrtSettings.FromTimeSelection = leftAnnotation.X;
+                    }
                 
-                if (Math.Abs(dbHrtSettings.ToTimeSelection - rightAnnotation.X) > float.Epsilon)
-                {
-                    dbHrtSettings.ToTimeSelection = rightAnnotation.X;
-                }
+                    if (Math.Abs(dbHrtSettings.ToTimeSelection - rightAnnotation.X) > float.Epsilon)
+                    {
+                        dbHrtSettings.ToTimeSelection = rightAnnotation.X;
+                    }
 
-                await context.SaveChangesAsync();
+                    await context.SaveChangesAsync();
+                }
+            }
+            finally
+            {
+                saveLock.Release();
             }
         }
 
@@ -1051,8 +1061,8 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
             var caption = (string) CaptionView.CurrentItem;
 
             dbHrtSettings = await context.HRTSettingsSet.Where(s => s.WRHeaderId == headerId)
-                .Where(s => s.Type.Equals(type, StringComparison.Ordinal))
-                .Where(s => s.Caption.Equals(caption, StringComparison.Ordinal))
+                .Where(s => s.Type == type)
+                .Where(s => s.Caption == caption)
                 .SingleOrDefaultAsync();
         }
     }
