@@ -187,7 +187,13 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
 
             if (HeaderCollectionView.CurrentItem != null)
             {
-                IEnumerable<TrResultCalculated> calculated = await TrResultCalculated.GetCalculatedResultAsync((TRHeader)HeaderCollectionView.CurrentItem);
+                TRHeader selectedHeader = (TRHeader)HeaderCollectionView.CurrentItem;
+                IEnumerable<TrResultCalculated> calculated = await TrResultCalculated.GetCalculatedResultAsync(selectedHeader);
+                if ((HeaderCollectionView.CurrentItem as TRHeader)?.Id != selectedHeader.Id)
+                {
+                    return;
+                }
+
                 trResultCollection = calculated;
                 // Consumers receive the results ordered by TRResultId, whatever order the
                 // calculation returned.
@@ -256,18 +262,18 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
         private async Task InitializeResultLoadAsync(KeyValuePair<TrafoCheck, int> args)
         {
             // The default messenger always starts from an empty list. Other instances keep their
-            // list, and the count check below then skips the reload.
-            if (MessengerInstance == Messenger.Default)
+            // list while it belongs to the same TrafoCheck, and the count check below then skips
+            // the reload.
+            if (MessengerInstance == Messenger.Default || headerCollection.Any(h => h.TrafoCheckId != args.Key.Id))
             {
                 headerCollection.Clear();
             }
 
-            IsWaitAnimationVisible = Visibility.Visible;
             trafoCheck = args.Key;
-            // The wait animation is hidden only inside this branch. If the list already holds
-            // headers, it stays visible.
+            // The wait animation is shown and hidden only inside this branch.
             if (headerCollection.Count < 1)
             {
+                IsWaitAnimationVisible = Visibility.Visible;
                 CheckProfileLockStatus();
                 try
                 {
@@ -446,8 +452,14 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                     skipResultLoad = true;
                     try
                     {
-                        // First throws if the header is no longer in the collection.
-                        int index = headerCollection.IndexOf(headerCollection.First(h => h.Id == header.Id));
+                        // The reload ends here if the header is no longer in the collection.
+                        TRHeader listedHeader = headerCollection.FirstOrDefault(h => h.Id == header.Id);
+                        if (listedHeader == null)
+                        {
+                            return;
+                        }
+
+                        int index = headerCollection.IndexOf(listedHeader);
                         // Read before the replace, because replacing the item changes the view's
                         // current item.
                         bool isCurrent = HeaderCollectionView.CurrentItem?.Equals(header) ?? false;
@@ -513,8 +525,8 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                 {
                     if (r == MessageBoxResult.Yes)
                     {
-                        // The header leaves the list before the database delete. If its row is
-                        // already gone, SingleAsync throws after the list has changed.
+                        // The header leaves the list before the database delete. A row already
+                        // gone is only logged; any other failure puts the header back in the list.
                         TRHeader header = (TRHeader)HeaderCollectionView.CurrentItem;
                         headerCollection.Remove(header);
                         if (headerCollection.Count > 0)
@@ -523,18 +535,36 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                         }
 
                         RemoveHeaderCommand.RaiseCanExecuteChanged();
-                        using (ToolboxDatabaseEntities context = new ToolboxDatabaseEntities())
+                        try
                         {
-                            TRHeader h = await context.TRHeaders.Include(x => x.TRResults)
-                                             .SingleAsync(t => t.Id == header.Id);
-                            int resultCount = h.TRResults.Count;
-                            // The results are removed together with their header in one save, so
-                            // no orphaned results remain.
-                            context.TRResults.RemoveRange(h.TRResults);
-                            context.TRHeaders.Remove(h);
-                            await LongTimeoutSaver.SaveAsync(context);
-                            log.Info(string.Format("TR measurement id: {0} removed. {1} results removed.", h.Id,
-                                resultCount));
+                            using (ToolboxDatabaseEntities context = new ToolboxDatabaseEntities())
+                            {
+                                TRHeader h = await context.TRHeaders.Include(x => x.TRResults)
+                                                 .SingleAsync(t => t.Id == header.Id);
+                                int resultCount = h.TRResults.Count;
+                                // The results are removed together with their header in one save, so
+                                // no orphaned results remain.
+                                context.TRResults.RemoveRange(h.TRResults);
+                                context.TRHeaders.Remove(h);
+                                await LongTimeoutSaver.SaveAsync(context);
+                                log.Info(string.Format("TR measurement id: {0} removed. {1} results removed.", h.Id,
+                                    resultCount));
+                            }
+                        }
+                        catch (InvalidOperationException ex)
+                        {
+                            // The row is already gone, so the header stays out of the list.
+                            log.Error(string.Format("TR measurement id: {0} not found.", header.Id), ex);
+                        }
+                        catch (Exception ex)
+                        {
+                            log.Error(string.Format("TR measurement id: {0} could not be removed.", header.Id), ex);
+                            lock (headerSyncRoot)
+                            {
+                                headerCollection.Add(header);
+                            }
+
+                            RemoveHeaderCommand.RaiseCanExecuteChanged();
                         }
                     }
                 },
