@@ -101,8 +101,9 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                 if (rtr != null)
                 {
                     var index = trResultCollection.IndexOf(rtr);
-                    // The replacement is not switched to the current view mode here.
+                    // The replacement is switched to the current view mode here.
                     trResultCollection[index] = m.Content;
+                    SetVoltageOrTurnRatioViewMode();
                 }
             }
         }
