@@ -794,6 +794,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                 {
                     filter.AddFilter(Tap2Filter);
                 }
+                ResultView.Filter = filter.Filter;
             }
         }
 
@@ -911,6 +912,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
 
         private void TrResultNotificationReceived(NotificationMessage<TrResultCalculated> m)
         {
+            bool replaced = false;
             lock (resultCollectionSyncRoot)
             {
                 TrResultCalculated modifiedResult = m.Content;
@@ -923,8 +925,12 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                     // The replacement keeps the result's position, so its x position and label
                     // order stay the same.
                     resultCollection[index] = modifiedResult;
-                    Load();
+                    replaced = true;
                 }
+            }
+            if (replaced)
+            {
+                Load();
             }
         }
     }
