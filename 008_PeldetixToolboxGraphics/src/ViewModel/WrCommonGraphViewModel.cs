@@ -448,9 +448,8 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                             break;
 
                         case WindigResistanceGraphType.Time:
-                            // The time graph is built from every result, not from ResultsFiltered.
-                            // Only the emptiness check above depends on the filter in this mode.
-                            ReadOnlyCollection<IdentDataSource<WrResultCalculated>> items = new ReadOnlyCollection<IdentDataSource<WrResultCalculated>>(results);
+                            // The time graph is built from ResultsFiltered, so the selected filters apply.
+                            ReadOnlyCollection<IdentDataSource<WrResultCalculated>> items = new ReadOnlyCollection<IdentDataSource<WrResultCalculated>>(ResultsFiltered.ToList());
                             GraphHelper.LoadTimeGraphData(wsSelection, GraphModel, items);
                             break;
                     }
