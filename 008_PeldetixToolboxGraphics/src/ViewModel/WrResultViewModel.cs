@@ -108,8 +108,8 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
             ResultsCollectionView = CollectionViewSource.GetDefaultView(results);
             ResultsCollectionView.CollectionChanged += ResultsCollectionViewCollectionChangedAsync;
             // Results are grouped by header number in load order, then by stored result Id. The
-            // Order*Column methods reorder the underlying collection, but these sort descriptions
-            // still apply on top of it.
+            // Order*Column methods clear these sort descriptions and reorder the underlying
+            // collection instead.
             ResultsCollectionView.SortDescriptions.Add(new SortDescription("Value.Key", ListSortDirection.Ascending));
             ResultsCollectionView.SortDescriptions.Add(new SortDescription("Key.Result.Id", ListSortDirection.Ascending));
             ResultsCollectionView.Filter = this.ShowResultPredicate;
@@ -405,6 +405,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                 var list = orderedCollection.ToList();
                 lock (resultsSyncRoot)
                 {
+                    ResultsCollectionView.SortDescriptions.Clear();
                     results.Clear();
                     list.ForEach(i =>
                     {
