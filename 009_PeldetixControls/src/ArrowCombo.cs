@@ -85,6 +85,7 @@ namespace Peldetix.Controls
             btnNext.ArrowDirection = ArrowButton.Directions.Right;
             btnPrev.ArrowDirection = ArrowButton.Directions.Left;
             Items = new ArrayList();
+            btnPrev.Enabled = false;
         }
 
         private void btnNext_Click(object sender, EventArgs e)
