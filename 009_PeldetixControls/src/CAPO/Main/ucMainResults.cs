@@ -708,7 +708,7 @@ namespace Peldetix.Controls.CAPO.Main
 			{
 				// In TEST mode the raw Ux is shown with two decimals and V, bypassing the device
 				// voltage formatter.
-				if (results.MeasParameter.TestSetup.Mode == MeasureSetup.TEST)
+				if (results.MeasParameter != null && results.MeasParameter.TestSetup.Mode == MeasureSetup.TEST)
 				{
 					LR1Value.Text = string.Format("{0:F2} V", results.Ux);
 				}
