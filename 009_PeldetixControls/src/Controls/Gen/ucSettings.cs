@@ -30,7 +30,7 @@ namespace Peldetix.Controls.Controls.Gen {
         public ucSettings() {
             InitializeComponent();
             // The array is rebuilt on every resize. A text box assigned later through Control or
-            // TextBox is therefore laid out, but it is not added to Controls.
+            // TextBox is therefore laid out as well.
             this.Resize += (s, e) => {
                 CtrlAutoSize.AutoSize(this,RelSizes ,
                     new Control[]{lblName, txbParameter ,lblEinheit } ) ;
@@ -76,7 +76,7 @@ namespace Peldetix.Controls.Controls.Gen {
             }
             set {
                 // Throws InvalidCastException unless value is a TextBox2.
-                this.txbParameter = (TextBox2)value;
+                this.TextBox = (TextBox2)value;
             }
         }
 
@@ -85,7 +85,9 @@ namespace Peldetix.Controls.Controls.Gen {
                 return txbParameter;
             }
             set {
+                this.Controls.Remove(txbParameter);
                 txbParameter = value;
+                this.Controls.Add(txbParameter);
             }
         }
 
