@@ -100,6 +100,12 @@ namespace Peldetix.Controls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                tmr.Enabled = false;
+                tmr.Tick -= new EventHandler(tmr_Tick);
+                tmr.Dispose();
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
