@@ -68,6 +68,10 @@ namespace Peldetix.Toolbox.Component.Behaviors
             "ObservableTabsCollection", typeof(ObservableCollection<TabItem>), typeof(AdditionalTabsBehavior),
             new PropertyMetadata(OnObservableTabsPropertyChanged));
 
+        private static readonly DependencyProperty ObservableTabsHandlerProperty = DependencyProperty.RegisterAttached(
+            "ObservableTabsHandler", typeof(System.Collections.Specialized.NotifyCollectionChangedEventHandler), typeof(AdditionalTabsBehavior),
+            new PropertyMetadata(null));
+
         public static ObservableCollection<TabItem> GetObservableTabsCollection(DependencyObject element)
         {
             if (element == null)
@@ -98,10 +102,11 @@ namespace Peldetix.Toolbox.Component.Behaviors
 
             // The current contents are copied once here. The handler below covers changes made
             // afterwards.
-            foreach (var tabItem in observableTabItems)
-            {
-                tabControl.Items.Add(tabItem);
-            }
+            if (observableTabItems != null)
+                foreach (var tabItem in observableTabItems)
+                {
+                    tabControl.Items.Add(tabItem);
+                }
 
             Action<object, System.Collections.Specialized.NotifyCollectionChangedEventArgs> handler =
                 (sender, p) =>
@@ -136,10 +141,19 @@ namespace Peldetix.Toolbox.Component.Behaviors
                 };
 
 
+            var oldTabItems = e.OldValue as ObservableCollection<TabItem>;
+            var oldHandler = tabControl.GetValue(ObservableTabsHandlerProperty) as System.Collections.Specialized.NotifyCollectionChangedEventHandler;
+            if (oldTabItems != null && oldHandler != null)
+                oldTabItems.CollectionChanged -= oldHandler;
+
             if (e.NewValue == null)
-                observableTabItems.CollectionChanged -= new System.Collections.Specialized.NotifyCollectionChangedEventHandler(handler);
+                tabControl.ClearValue(ObservableTabsHandlerProperty);
             else if (e.NewValue != null)
-                observableTabItems.CollectionChanged += new System.Collections.Specialized.NotifyCollectionChangedEventHandler(handler);
+            {
+                var newHandler = new System.Collections.Specialized.NotifyCollectionChangedEventHandler(handler);
+                tabControl.SetValue(ObservableTabsHandlerProperty, newHandler);
+                observableTabItems.CollectionChanged += newHandler;
+            }
         }
 
         // TabIndex cannot be changed during runtime. WPF Tabcontrol does not understand TabIndex explicitly
