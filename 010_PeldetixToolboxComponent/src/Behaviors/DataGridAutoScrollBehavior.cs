@@ -14,6 +14,8 @@ namespace Peldetix.Toolbox.Component.Behaviors
         [SuppressMessage("Microsoft.Naming", "CA1711:IdentifiersShouldNotHaveIncorrectSuffix"), /*Attached Property Definition*/]
         public static readonly DependencyProperty AutoScrollToEndProperty = DependencyProperty.RegisterAttached("AutoScrollToEnd", typeof(bool), typeof(DataGridAutoScrollBehavior), new PropertyMetadata(AutoScrollPropertyChanged));
 
+        private static readonly DependencyProperty AutoScrollHandlerProperty = DependencyProperty.RegisterAttached("AutoScrollHandler", typeof(NotifyCollectionChangedEventHandler), typeof(DataGridAutoScrollBehavior), new PropertyMetadata(null));
+
         /// <summary>
         /// Getter for auto scroll to end behaviour, 
         /// should never be used in xaml, because then AutoScrollProperty must be static.
@@ -79,9 +81,17 @@ namespace Peldetix.Toolbox.Component.Behaviors
                 };
 
             if (viewSource != null && b)
+            {
                 viewSource.CollectionChanged += handler;
+                d.SetValue(AutoScrollHandlerProperty, handler);
+            }
             else if (viewSource != null)
-                viewSource.CollectionChanged -= handler;
+            {
+                var stored = d.GetValue(AutoScrollHandlerProperty) as NotifyCollectionChangedEventHandler;
+                if (stored != null)
+                    viewSource.CollectionChanged -= stored;
+                d.ClearValue(AutoScrollHandlerProperty);
+            }
         }
     }
 }
