@@ -2,6 +2,7 @@ using System;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -19,6 +20,8 @@ namespace Peldetix.Toolbox.Component.Behaviors
                                                            typeof(bool),
                                                            typeof(SelectFirstFlashDriveBehavior),
                                                            new PropertyMetadata(AutoSelectFirstPropertyChanged));
+
+        private static readonly ConditionalWeakTable<DependencyObject, NotifyCollectionChangedEventHandler> AttachedHandlers = new ConditionalWeakTable<DependencyObject, NotifyCollectionChangedEventHandler>();
 
         public static bool GetSelectFirstIfOnly(DependencyObject d)
         {
@@ -61,11 +64,19 @@ namespace Peldetix.Toolbox.Component.Behaviors
 
             if (GetSelectFirstIfOnly(d))
             {
-                itemsSourceView.CollectionChanged += new NotifyCollectionChangedEventHandler(eventHandler);
+                NotifyCollectionChangedEventHandler handler = new NotifyCollectionChangedEventHandler(eventHandler);
+                AttachedHandlers.Remove(d);
+                AttachedHandlers.Add(d, handler);
+                itemsSourceView.CollectionChanged += handler;
             }
             else
             {
-                itemsSourceView.CollectionChanged -= new NotifyCollectionChangedEventHandler(eventHandler);
+                NotifyCollectionChangedEventHandler handler;
+                if (AttachedHandlers.TryGetValue(d, out handler))
+                {
+                    itemsSourceView.CollectionChanged -= handler;
+                    AttachedHandlers.Remove(d);
+                }
             }
         }
     }
