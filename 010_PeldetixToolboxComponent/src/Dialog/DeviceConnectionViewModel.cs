@@ -308,13 +308,15 @@ namespace Peldetix.Toolbox.Component.Dialog
             // This text is lower-cased and matched against "usb" and "serial". Any other entry
             // does nothing and only refreshes the status.
             var connnectionType = this.ConnectionType.ElementAt(ConnectionTypeSelection).ToLowerInvariant();
+            try
+            {
             switch(connnectionType)
             {
             #region case usb
 
             case "usb":
-                // A ToolboxException thrown here has no caller to catch it, because Connect is
-                // async void.
+                // A ToolboxException thrown here is caught below, because Connect is async void
+                // and has no caller to catch it.
                 await this.HandleUsbConnection();
                 break;
 
@@ -327,6 +329,11 @@ namespace Peldetix.Toolbox.Component.Dialog
                 break;
 
             #endregion
+            }
+            }
+            catch (ToolboxException e)
+            {
+                HandleDriverConnectionError(e);
             }
 
             // raise connection state changed event
@@ -510,7 +517,12 @@ namespace Peldetix.Toolbox.Component.Dialog
             this.driver = driverobj.Value.DeviceControlDriver;
             this.driver.SetSerialCommunicationMode();
 
-            // With no serial ports, PortSelection stays 0 and ElementAt throws.
+            // With no serial ports, PortSelection stays 0 and no port can be picked.
+            if (this.PortSelection < 0 || this.PortSelection >= this.Ports.Count())
+            {
+                throw new ToolboxException("Serial port could not be found");
+            }
+
             this.driver.SerialPortName = Ports.ElementAt(this.PortSelection);
 
             await this.ConnectDriver();
@@ -600,13 +612,13 @@ namespace Peldetix.Toolbox.Component.Dialog
             this.RaisePropertyChanged(() => this.UsbText);
 
             // When unlocking, the combo box is reselected to the free device whose product string
-            // matches. SingleOrDefault throws if two devices have the same product string.
+            // matches. The first device with that product string is taken.
             if(isEditable == false)
                 {
                 // look for a matching device
                 var currentDevice =
-                    this.usbDeviceHandler.FreeDeviceCollection.SingleOrDefault(
-                        d => d.Info.ProductString.Equals(this.UsbText, StringComparison.OrdinalIgnoreCase));
+                    this.usbDeviceHandler.FreeDeviceCollection.FirstOrDefault(
+                        d => string.Equals(d.Info.ProductString, this.UsbText, StringComparison.OrdinalIgnoreCase));
 
                 if(currentDevice != null)
                     {
