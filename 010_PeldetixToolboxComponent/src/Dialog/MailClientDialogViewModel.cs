@@ -4,6 +4,7 @@ using GalaSoft.MvvmLight.Messaging;
 using Peldetix.Toolbox.Component.Properties;
 using Peldetix.Toolbox.Library.Common;
 using Peldetix.Toolbox.Library.Helpers;
+using Peldetix.Toolbox.Library.MessageHandling;
 using Peldetix.Toolbox.Library.MVVM;
 using Peldetix.Toolbox.Library.MVVM.Extended;
 using CommonMessages = Peldetix.Toolbox.Library.MVVM.CommonMessages;
@@ -74,6 +75,7 @@ namespace Peldetix.Toolbox.Component.Dialog {
             // The id ties the start and stop progress messages together so the receiver stops the
             // right indicator.
             var id = Guid.NewGuid().ToString();
+            string sysInfoPath = null;
             try {
                 StatusProgressMessage progressMessage = new StatusProgressMessage(id) {
                     Action = CommonMessages.ShowProgressAction.Start, IsContinuos = true, Text = "Sending Mail..."
@@ -85,18 +87,24 @@ namespace Peldetix.Toolbox.Component.Dialog {
                 // Added only to the mail's own list, so it never shows in the dialog's
                 // Attachments.
                 var sysInfoFile = SystemInfo.CreateSystemInfoTextFile();
+                sysInfoPath = sysInfoFile.FullName;
                 mail.Attachments.Add(sysInfoFile.FullName);
 
                 await mail.SendToPeldetixAsync("<mail-password>");
-
-                // Failing to delete the temporary file is ignored; the mail has already been sent.
-                // If sending throws, the file is not deleted.
-                try {
-                    sysInfoFile.Delete();
-                }
-                catch(IOException) { }
+            }
+            catch(Exception ex) {
+                // The user is told that the mail was not sent.
+                MessageBoxFactory.ShowError(ex.Message);
             }
             finally {
+                // Failing to delete the temporary file is ignored.
+                // The file is deleted whether or not sending succeeds.
+                if(sysInfoPath != null) {
+                    try {
+                        File.Delete(sysInfoPath);
+                    }
+                    catch(IOException) { }
+                }
                 // Sent even if sending fails, so the progress indicator never stays running.
                 Messenger.Default.Send(new StatusProgressMessage(id) { Action = CommonMessages.ShowProgressAction.Stop });
             }
