@@ -873,6 +873,7 @@ namespace Peldetix.Toolbox.Component.Dialog
             }
 
             if (this.ProfileSelection != null &&
+                this.TrafoCheckSelection != null &&
                 this.TrafoCheckCollection.Count > 0)
             {
                 try
