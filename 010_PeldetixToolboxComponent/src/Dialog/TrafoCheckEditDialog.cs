@@ -119,11 +119,11 @@ namespace Peldetix.Toolbox.Component.Dialog
             Window.GetWindow(this).Close();
         }
 
-        public override void OnEscapeKeyDown()
+        public override async void OnEscapeKeyDown()
         {
-            // Escape blocks the UI thread until cancelling finishes and, unlike the Cancel button,
+            // Escape cancels the changes and, unlike the Cancel button,
             // does not close the window here.
-            CancelChangesAsync().Wait();
+            await CancelChangesAsync();
         }
     }
 }
