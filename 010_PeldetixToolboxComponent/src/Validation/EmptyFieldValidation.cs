@@ -53,10 +53,10 @@ namespace Peldetix.Toolbox.Component.Validation
             string fieldValue = (value ?? string.Empty).ToString();
 
             // A bound of -1 disables the minimum check, since no length is below it. An empty
-            // field is never rejected by the maximum, but with the default maximum of -1 any
-            // non-empty text fails, so a maximum must be set whenever text is allowed. For
+            // field is never rejected by the maximum, and a negative maximum such as the
+            // default of -1 disables the maximum check. For
             // example, with minimum 1 and maximum 5, "" and "abcdef" fail while "abc" passes.
-            if (fieldValue.Length < this.minimumLenght || (fieldValue.Length > 0 && fieldValue.Length > this.maximumLenght))
+            if (fieldValue.Length < this.minimumLenght || (fieldValue.Length > 0 && this.maximumLenght >= 0 && fieldValue.Length > this.maximumLenght))
             {
                 result = new ValidationResult(false, this.ErrorMessage);
             }
