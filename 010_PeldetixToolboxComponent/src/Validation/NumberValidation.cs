@@ -71,7 +71,7 @@ namespace Peldetix.Toolbox.Component.Validation
         {
             int count = 0;
 
-            while (Math.Round(value, count) != value)
+            while (count < 15 && Math.Round(value, count) != value)
             {
                 count++;
             }
