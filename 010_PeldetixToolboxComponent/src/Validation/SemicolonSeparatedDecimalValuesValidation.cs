@@ -21,9 +21,8 @@ namespace Peldetix.Toolbox.Component.Validation
         /// <returns>Called to perform the validation</returns>
         public override ValidationResult Validate(object value, CultureInfo cultureInfo)
         {
-            // Every failure returns this result, which has no message. The ErrorMessage set on
-            // this rule is never shown.
-            var result = new ValidationResult(false, null);
+            // Every failure returns this result, which carries the ErrorMessage set on this rule.
+            var result = new ValidationResult(false, ErrorMessage);
             var valuesString = (value ?? string.Empty).ToString();
 
             // Empty or blank input fails, and so does a leading or trailing ';'.
@@ -47,10 +46,9 @@ namespace Peldetix.Toolbox.Component.Validation
                 try
                 {
                     double dValue = 0d;
-                    // This parse uses the current culture, while NumberValidation parses with the
-                    // invariant culture. An entry must pass both, so in effect only invariant '.'
-                    // decimals without a sign pass.
-                    if (!double.TryParse(decimalValueString, out dValue))
+                    // This parse uses the invariant culture, as NumberValidation does. An entry
+                    // must pass both.
+                    if (!double.TryParse(decimalValueString, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out dValue))
                     {
                         return result;
                     }
