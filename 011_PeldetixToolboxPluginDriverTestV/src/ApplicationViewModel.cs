@@ -278,17 +278,24 @@ namespace Peldetix.Toolbox.Plugin.DriverTest.ViewModels
             sb.AppendLine("HELP:");
             // A null reply or null list leaves the console untouched, without even the "HELP:"
             // header.
-            var res = await Task.Run(() => { return this.driver.GetHelp()?.MultipleAnswerList; });
-            
-            if (res != null && res.Count > 0)
+            try
             {
-                foreach (var helpItem in res)
+                var res = await Task.Run(() => { return this.driver.GetHelp()?.MultipleAnswerList; });
+            
+                if (res != null && res.Count > 0)
                 {
-                    // Embedded CRLF pairs are removed so each item takes one line.
-                    sb.AppendLine("  " + helpItem.Replace("\r\n", string.Empty));
-                }
+                    foreach (var helpItem in res)
+                    {
+                        // Embedded CRLF pairs are removed so each item takes one line.
+                        sb.AppendLine("  " + helpItem.Replace("\r\n", string.Empty));
+                    }
 
-                this.WriteToConsole(sb.ToString());
+                    this.WriteToConsole(sb.ToString());
+                }
+            }
+            catch (Exception ex)
+            {
+                this.WriteToConsole(ex.Message);
             }
         }
 
@@ -349,7 +356,14 @@ namespace Peldetix.Toolbox.Plugin.DriverTest.ViewModels
                     // happens.
                     if (m.Content.Notification == "{450AB709-6111-429F-A586-1D9795E47CBA}")
                     {
-                        await Task.Run(() => this.driver?.StartFirmwareUpdate(m.Content.Content));
+                        try
+                        {
+                            await Task.Run(() => this.driver?.StartFirmwareUpdate(m.Content.Content));
+                        }
+                        catch (Exception ex)
+                        {
+                            this.WriteToConsole(ex.Message);
+                        }
                     }
                 });
 
@@ -374,6 +388,7 @@ namespace Peldetix.Toolbox.Plugin.DriverTest.ViewModels
 
                     this.connectionType = message.Content.Key;
                     this.connectionStatus = message.Content.Value;
+                    this.RaiseCommandCanExecuteEvents();
 
                     if (this.connectionStatus == DeviceConnectionStatus.Connected)
                     {
@@ -925,11 +940,12 @@ namespace Peldetix.Toolbox.Plugin.DriverTest.ViewModels
                                         if (value != null)
                                         {
                                             // Properties whose type name is exactly "String",
-                                            // "Float" or "Integer" are printed directly. Any other
+                                            // "Float", "Integer", "Int32" or "Single" are printed
+                                            // directly. Any other
                                             // non-null value is expanded one level into its own
                                             // public properties. Each value is followed by " | ",
                                             // giving for example "A | 3 | ".
-                                            if (pOne.PropertyType.Name == "String" || pOne.PropertyType.Name == "Float" || pOne.PropertyType.Name == "Integer")
+                                            if (pOne.PropertyType.Name == "String" || pOne.PropertyType.Name == "Float" || pOne.PropertyType.Name == "Integer" || pOne.PropertyType.Name == "Int32" || pOne.PropertyType.Name == "Single")
                                             {
                                                 stb.AppendFormat("{0} | ", value);
                                             }
