@@ -395,7 +395,7 @@ namespace Peldetix.Device.Driver.CAPO.Format
                 return base.Unit(value)+"@10k";
             }
         }
-        public class APwr_10k<T>:Pwr<T>
+        public class APwr_10k<T>:APwr<T>
         {
             public APwr_10k(delGetValue<T> getValue):base(getValue){}
             public override string Unit(double value)
