@@ -261,7 +261,7 @@ namespace Peldetix.Device.Driver.CAPO.Format {
                 return fmtinfo.Ovld;
             }
 
-            // Values below the minimum are formatted as the minimum, so zero never reaches
+            // Values below the minimum are formatted as the minimum; a zero result skips
             // AdjustNumber.
             float fVal = Math.Max(AbsVal, _ValMinFmt);
 
@@ -276,7 +276,7 @@ namespace Peldetix.Device.Driver.CAPO.Format {
             Prefixes.Prefix SI = fmtinfo.PrFix.FindPrefix(fVal);
             fVal = fVal / SI.Faktor;
 
-            sbyte Exp10 = AdjustNumber(ref fVal, fmtinfo.MinReso);
+            sbyte Exp10 = fVal > 0 ? AdjustNumber(ref fVal, fmtinfo.MinReso) : (sbyte)0;
 
             // Rescales the unclamped value by the same decade shift, so both carry the same
             // mantissa; with a clamped value the digits come from the original.
