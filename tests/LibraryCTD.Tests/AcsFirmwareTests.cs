@@ -87,4 +87,16 @@ public class AcsFirmwareTests : IDisposable
         Assert.Empty(board.AcsErased);
         Assert.Empty(board.AcsFlash);
     }
+
+    [Fact]
+    public void FirmwareUpdate_TakesAHexFileWithAStartAddressRecord()
+    {
+        // the entry point record (type 5) that linkers write before the end record
+        File.WriteAllText(file, Record(2, 0, 4, new byte[] { 0, 0 }) + Record(16, 0x1800, 0, Code)
+            + Record(4, 0, 5, new byte[] { 0x9D, 0x00, 0x10, 0x00 }) + Record(0, 0, 1, new byte[0]));
+        var log = Program();
+
+        Assert.DoesNotContain("Error:Hex File corrupt", log);
+        Assert.Equal(Code, board.AcsFlash[0xC00].Take(16));
+    }
 }

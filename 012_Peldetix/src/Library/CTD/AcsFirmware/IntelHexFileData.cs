@@ -146,6 +146,10 @@ namespace Peldetix.Library.CTD.AcsFirmware
                             case 1:
                                 v_EoF = 1;
                                 break;
+                            default:
+                                for (uint i = 0; i < bDatLen; i++)
+                                    Checksum = (byte)(Checksum + ReadByte(fs));
+                                break;
                         }
                         // The sum of all record bytes plus the checksum must be 0 mod 256.
                         Checksum = (byte)(Checksum + ReadByte(fs));
@@ -154,7 +158,10 @@ namespace Peldetix.Library.CTD.AcsFirmware
                         // Skips to the end of the line. After the EOF record it reads only one
                         // more byte.
                         do
-                            fs.Read(Buffer, 0, 1);
+                        {
+                            if (fs.Read(Buffer, 0, 1) != 1)
+                                break;
+                        }
                         while ((Buffer[0] != '\n') && (v_EoF == 0));
 
                         if (v_EoF == 1)
