@@ -66,6 +66,7 @@ public class ValuesAndFormatTests
         Near(TD / 2, GotResultEventArgs.Calc_Tandco(row));
         Near(GotResultEventArgs.Calc_S(row) * GotResultEventArgs.tan2sin(TD / 2), GotResultEventArgs.Calc_Pco(row));
         Near(1 / (C * 2 * Math.PI * F), GotResultEventArgs.Calc_Xx(row));
+        Near(TD / (2 * Math.PI * F * C * (1 + TD * TD)), GotResultEventArgs.Calc_Rxs(row));   // same as Rs above
         // no factor leaves tan d uncorrected
         Assert.Equal(TD, GotResultEventArgs.Calc_TandOilTempCorr(TD, double.NaN), 9);
         Assert.Equal(double.PositiveInfinity, GotResultEventArgs.Calc_S_at10k(0, 1));

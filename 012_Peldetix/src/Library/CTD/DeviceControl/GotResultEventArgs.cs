@@ -284,8 +284,8 @@ namespace Peldetix.Library.CTD.DeviceControl
 		}
 		public static double Calc_Rxs(CAPOResultRow row) 
 		{ 
-			// Divides by ftand too, so zero losses give infinite resistance.
-			return 1/(row.fCx * 2 * Math.PI * row.Freq * row.ftand); 
+			// Scales with ftand, so zero losses give zero resistance.
+			return row.ftand/(Calc_Cxs(row) * 2 * Math.PI * row.Freq); 
 		}
 
 		// tangens <--> sinus 
