@@ -253,4 +253,18 @@ public class ValuesAndFormatTests
         }
         finally { File.Delete(file); }
     }
+
+    [Fact]
+    public void CorrectionValues_KeepPointDecimalsUnderACommaCulture()
+    {
+        var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            float f = 0;
+            Assert.False(ParameterHandling.GetValue("1.5", ref f));   // board reply
+            Assert.Equal(1.5f, f);
+        }
+        finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+    }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Peldetix.Library.CTD.DeviceControl
 {
@@ -54,7 +55,7 @@ namespace Peldetix.Library.CTD.DeviceControl
                     val = float.NaN;
                 else
                 {
-                    double dval = Convert.ToDouble(parameter);
+                    double dval = Convert.ToDouble(parameter, CultureInfo.InvariantCulture);
                     val = (float)dval;
                 }
             }
@@ -76,7 +77,7 @@ namespace Peldetix.Library.CTD.DeviceControl
                 if (parameter.Contains("***") || parameter.Contains("---"))
                     val = double.NaN; 
                 else
-                    val = Convert.ToDouble(parameter);
+                    val = Convert.ToDouble(parameter, CultureInfo.InvariantCulture);
             }
             catch{val = 0.0; return true;}
             return false;
