@@ -184,7 +184,7 @@ namespace Peldetix.Library.CTD.DeviceControl
                             // record (type 01) has set done, this loop reads only one character.
                             do
                             {
-                                thefile.Read(tab, 0, 1);
+                                if (thefile.Read(tab, 0, 1) != 1) break;
                             }
                             while (tab[0] != '\n' && done == 0);
 
@@ -284,7 +284,7 @@ namespace Peldetix.Library.CTD.DeviceControl
 
                             do
                             {
-                                thefile.Read(tab, 0, 1);
+                                if (thefile.Read(tab, 0, 1) != 1) break;
                             }
                             while (tab[0] != '\n' && done == 0);
 
@@ -382,7 +382,7 @@ namespace Peldetix.Library.CTD.DeviceControl
 
                             do
                             {
-                                thefile.Read(tab, 0, 1);
+                                if (thefile.Read(tab, 0, 1) != 1) break;
                             }
                             while (tab[0] != '\n' && done == 0);
 
