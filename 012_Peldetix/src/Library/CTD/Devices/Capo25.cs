@@ -436,7 +436,7 @@ namespace Peldetix.Library.CTD.Devices
         // Maximal Ausgabespannung
         public float CAPO_Umax
         {
-            get { return 2500.0f; }
+            get { return CAPO_UMAX; }
         }
 
         /// <summary>
