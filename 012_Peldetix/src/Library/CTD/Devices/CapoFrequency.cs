@@ -245,7 +245,7 @@ namespace Peldetix.Library.CTD.Devices
 
 		public CapoFrequency SetValue(int Freq, eFreqDevType ftype)
 		{
-			return new CapoFrequency() { freq = freq, FType = ftype };
+			return new CapoFrequency() { freq = new CapoFrequencyB(Freq, freq.FreqDev_proz, freq.FreqType), FType = ftype };
 		}
 
 		/// <summary>
