@@ -23,6 +23,7 @@ namespace Peldetix.Library.CTD.Devices
             : this(Freq_mHz,0,eFreqType.Single)
         {
             Set(Caption);
+            _caption = Caption;
         }
 
         /// <summary>
@@ -99,7 +100,8 @@ namespace Peldetix.Library.CTD.Devices
             FreqLow_mHz = freq_low;
             FreqHigh_mHz = freq_high;
         }
-        public override string Caption { get { return String.Format("{0:F0} Hz", Freq_mHz * 0.001f); } }
+        private string _caption;
+        public override string Caption { get { return _caption ?? String.Format("{0:F0} Hz", Freq_mHz * 0.001f); } }
         private void set(int Freq_mHz) { this.Freq_mHz = Freq_mHz; }
         public override string Cmd
         {
