@@ -227,7 +227,7 @@ namespace Peldetix.Library.CTD.Devices
 			switch (Mode)
 			{
 			case eMeasMode.Intervall:
-				Set(string.Format("Interval({0}x{1:F1}s)", MeasTime_ms*0.001f));
+				Set(string.Format("Interval({0:F1}s)", MeasTime_ms*0.001f));
 				break;
 			case eMeasMode.Cont:
 				Set("Cont");
