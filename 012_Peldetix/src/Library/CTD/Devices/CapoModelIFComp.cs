@@ -70,11 +70,11 @@ namespace Peldetix.Library.CTD.Devices {
                       {1,0,0}});
                     }
                 case eFCompModel.S__fa________: {
-                        // This matrix is lower triangular with a diagonal of (f1 - 200, 1, 1), so
+                        // This matrix is lower triangular with a diagonal of (0.005 * (f1 - 200), 1, 1), so
                         // it is singular when f1 is 200.
                         return new Matrix3(new double[,] 
-                     {{f1 - 200,0,0},
-                      { f2 - 200,1,0},
+                     {{0.005f * (f1 - 200),0,0},
+                      { 0.005f * (f2 - 200),1,0},
                       {  0,0,1}});
                     }
                 default: throw new NotImplementedException();
