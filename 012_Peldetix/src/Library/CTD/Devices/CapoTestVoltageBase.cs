@@ -67,12 +67,12 @@ namespace Peldetix.Library.CTD.Devices
         /// </summary>
         static CapoTestVoltageBase()
         {
+            MaxCorrRatio = 15;
             CorrectLoadDropOut = 1.0f;
             HVCorr = 0.0f;
             //Soll Wert für Trafo Sättigung = insgesamt 12,5kV Trafo
             U_MAX = 12500;
             MaxVoltageIncrease = 500;
-            MaxCorrRatio = 15;
         }
 
         /// <summary>
@@ -295,7 +295,7 @@ namespace Peldetix.Library.CTD.Devices
             //Capo3.2 hat bei 24,4kHz 0,575 von 14kV.
             //Damit reduziert sich die Störfestigkeit vom Capo2.1
             //UR ist die Spannung am ELCB im 12kV Einsatzbereich
-            int Utest_Limit = 14000 - (freq.As_mHz() - 330000) * (2300) / 70000;
+            int Utest_Limit = (int)(14000 - (long)(freq.As_mHz() - 330000) * (2300) / 70000);
 
             if (Utest_V > Utest_Limit)
             {
