@@ -160,14 +160,14 @@ namespace Peldetix.Library.CTD
   DeviceControl.GotResultEventArgsOOC LastOOCData;
   DeviceControl.GotResultEventArgs LastMainData;
 
-  int nexttick;
+  int nexttick = Environment.TickCount;
   public void Check()
    {
    // Nothing is sent until the first OOC result has arrived.
    if (LastOOCData == null) return;
-   // TickCount wraps after about 24.9 days. The comparison then stays false until the counter
-   // passes nexttick again.
-   if (nexttick < Environment.TickCount)
+   // TickCount wraps after about 24.9 days. The difference is compared instead, so the wrap does
+   // not stall the check.
+   if (unchecked(Environment.TickCount - nexttick) >= 0)
     {
     nexttick = Environment.TickCount + 5000;
 
