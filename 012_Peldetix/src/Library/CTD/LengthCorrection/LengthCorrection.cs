@@ -17,7 +17,7 @@ namespace Peldetix.Library.CTD.LengthCorrection
             public readonly double Factor;
             public string Unit;
             public bool isActive{
-                get { return string.IsNullOrEmpty(Unit); }
+                get { return !string.IsNullOrEmpty(Unit); }
             }
             public LenCorrItem(string caption,string unit,eLenCorrTypes type, double Factor)
             {
