@@ -293,13 +293,16 @@ namespace Peldetix.Library.CTD {
 
             try {
                 foreach (var item in Directory.GetFiles(Dir, "*.oct")) {
+                    try {
                     using (TextReader reader = new StreamReader(item)) {
                         // The first line of each file is taken as remarks with the label markers
-                        // removed; an empty file makes rem null and the exception ends the whole
-                        // scan silently.
+                        // removed; an empty file makes rem null and that file alone is skipped
+                        // silently.
                         string rem = reader.ReadLine();
                         rem = rem.Replace("Name:", "").Replace("NAME:", "").Replace("Rem:", "").Replace("REM:", "").Replace("//", "");
                         this.Tables.Add(new OilCorrectionTable(item, Path.GetFileNameWithoutExtension(item)) { Remarks = rem });
+                    }
+                    } catch {
                     }
                 }
             } catch {
