@@ -264,6 +264,10 @@ public class ValuesAndFormatTests
             float f = 0;
             Assert.False(ParameterHandling.GetValue("1.5", ref f));   // board reply
             Assert.Equal(1.5f, f);
+            var eq = new sParameter.clEq("0.25", "2", "-1.5");
+            Assert.Equal("0.25,2,-1.5", eq.ToStringCmd());          // GCOIF command to the board
+            eq.SetValues("1.5,2.25,3");
+            Assert.Equal(new[] { 1.5f, 2.25f, 3f }, new[] { eq.a, eq.b, eq.c });
         }
         finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Peldetix.Library.CTD.DeviceControl;
 using static Peldetix.DataAdapter.ProfilTypes;
 using System.Collections.ObjectModel;
+using System.Globalization;
 
 namespace Peldetix.Library.CTD
 {
@@ -112,7 +113,7 @@ namespace Peldetix.Library.CTD
 
             public string ToStringCmd()
             {
-                return string.Format("{0},{1},{2}", a, b, c);
+                return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", a, b, c);
             }
 
             /// <summary>
@@ -124,17 +125,17 @@ namespace Peldetix.Library.CTD
             {
                 string[] tok = vals.Split(new char[] { ',' });
                 if (tok.Length >= 1)
-                    a = Convert.ToSingle(tok[0]);
+                    a = Convert.ToSingle(tok[0], CultureInfo.InvariantCulture);
                 else
                     a = 0;
 
                 if (tok.Length >= 2)
-                    b = Convert.ToSingle(tok[1]);
+                    b = Convert.ToSingle(tok[1], CultureInfo.InvariantCulture);
                 else
                     b = 0;
 
                 if (tok.Length >= 3)
-                    c = Convert.ToSingle(tok[2]);
+                    c = Convert.ToSingle(tok[2], CultureInfo.InvariantCulture);
                 else
                     c = 0;
 
