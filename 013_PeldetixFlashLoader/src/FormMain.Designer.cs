@@ -2127,7 +2127,7 @@ namespace Peldetix.FlashLoader
 			{
 				cbxCOMx.Text = sett.ComPort;
 			}
-			else
+			else if (cbxCOMx.Items.Count > 0)
 			{
 				cbxCOMx.SelectedIndex = 0;
 			}
