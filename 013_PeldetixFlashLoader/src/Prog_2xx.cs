@@ -168,7 +168,7 @@ namespace Peldetix.FlashLoader
 						// already moved past block 2.
 						if (i < 3) {
 							SAdr -= i * 16;
-							i = 1;
+							i = 0;
 						} else {
 							SAdr -= 32;
 							i -= 2;
