@@ -72,6 +72,18 @@ namespace ToolboxCore.Tests
         }
 
         [Fact]
+        public void TrafoCheckCommandsNeedASelectedTrafoCheck()
+        {
+            controller.CurrentProfile = new Profile { Id = 7 };
+            Assert.False(controller.MoveTrafoCheckCommand.CanExecute(null));
+            Assert.False(controller.DeleteTrafoCheckCommand.CanExecute(null));
+
+            controller.CurrentTrafoCheck = new TrafoCheck { Id = 3 };
+            Assert.True(controller.MoveTrafoCheckCommand.CanExecute(null));
+            Assert.True(controller.DeleteTrafoCheckCommand.CanExecute(null));
+        }
+
+        [Fact]
         public void ReportCommandsFollowTheSelectedMeasurement()
         {
             var report = new ReportRibbonTabModel();

@@ -153,7 +153,7 @@ namespace Peldetix.Toolbox.Module.Data.Common
                     this.currentProfileObject = value;
                     this.CurrentProfileChanged?.Invoke(this, EventArgs.Empty);
 
-                    // This re-queries only the delete and copy commands. The other commands are
+                    // This re-queries only the delete, move and copy commands. The other commands are
                     // re-queried by RefreshCommandStatus when a navigation message arrives.
                     SetCommandCanExecuteStatus();
                 }
@@ -191,7 +191,7 @@ namespace Peldetix.Toolbox.Module.Data.Common
                     this.currentTrafoCheckObject = value;
                     this.CurrentTrafoCheckChanged?.Invoke(this, EventArgs.Empty);
 
-                    // Commands that act on the trafo check are not among those refreshed here.
+                    // This also re-queries the commands that act on the trafo check.
                     SetCommandCanExecuteStatus();
                 }
             }
@@ -622,10 +622,10 @@ namespace Peldetix.Toolbox.Module.Data.Common
             DeleteProfileCommand = new RelayCommand(DeleteProfileCommandExecuted, CheckIsProfileFree);
             NewProfileCommand    = new RelayCommand(NewProfileCommandExecuted);
             OpenProfileCommand   = new RelayCommand(OpenProfileCommandExecuted, CheckIsProfileFree);
-            DeleteTrafoCheckCommand = new RelayCommand(DeleteTrafoCheckCommandExecuted, CheckIsProfileFree);
-            MoveTrafoCheckCommand = new RelayCommand(MoveTrafoCheckCommandExecuted, CheckIsProfileFree);
-            DeleteTrMeasurementCommand = new RelayCommand(DeleteTrMeasurementCommandExecuted, CheckIsProfileFree);
-            DeleteWrMeasurementCommand = new RelayCommand(DeleteWrMeasurementCommandExecuted, CheckIsProfileFree);
+            DeleteTrafoCheckCommand = new RelayCommand(DeleteTrafoCheckCommandExecuted, () => CurrentTrafoCheck != null && CheckIsProfileFree());
+            MoveTrafoCheckCommand = new RelayCommand(MoveTrafoCheckCommandExecuted, () => CurrentTrafoCheck != null && CheckIsProfileFree());
+            DeleteTrMeasurementCommand = new RelayCommand(DeleteTrMeasurementCommandExecuted, () => CurrentTrafoCheck != null && CheckIsProfileFree());
+            DeleteWrMeasurementCommand = new RelayCommand(DeleteWrMeasurementCommandExecuted, () => CurrentTrafoCheck != null && CheckIsProfileFree());
             // The bool overload of the can-execute method matches the generic command. The
             // parameterless overload serves the two extract commands.
             CopyProfileCommand            = new RelayCommand<bool>(CopyProfileCommandExecuted, CopyAndExctractJobCanExecute);
@@ -713,13 +713,17 @@ namespace Peldetix.Toolbox.Module.Data.Common
         }
 
         /// <summary>
-        /// This re-queries only the delete and copy commands. Keep it in step if other commands
+        /// This re-queries only the delete, move and copy commands. Keep it in step if other commands
         /// come to depend on the selection.
         /// </summary>
         private void SetCommandCanExecuteStatus()
         {
             DeleteProfileCommand.RaiseCanExecuteChanged();
             CopyProfileCommand.RaiseCanExecuteChanged();
+            DeleteTrafoCheckCommand.RaiseCanExecuteChanged();
+            MoveTrafoCheckCommand.RaiseCanExecuteChanged();
+            DeleteTrMeasurementCommand.RaiseCanExecuteChanged();
+            DeleteWrMeasurementCommand.RaiseCanExecuteChanged();
 
         }
 
