@@ -122,6 +122,19 @@ namespace ToolboxCore.Tests
         }
 
         [Fact]
+        public void RibbonFilterWithTheSecondColumnUnsetSendsOnlyTheFirst()
+        {
+            IRibbonFilterParameterContainer received = null;
+            Messenger.Default.Register<IRibbonFilterParameterContainer>(this, f => received = f);
+            var tab = new DataTabViewModel { IsDataFilterActivated = true };
+
+            tab.ProfileFilterFirstSelection = "System.Windows.Controls.ComboBoxItem: " + StaticUi.PROFILE_NAME;
+
+            Assert.Equal(StaticUi.PROFILE_NAME, received.FirstProfileColumn);
+            Assert.Null(received.SecondProfileColumne);
+        }
+
+        [Fact]
         public void ColumnFilterKeepsTemplatesUnlessExcluded()
         {
             var profiles = new[]

@@ -223,7 +223,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
 		}
 
 		/// <summary>
-		/// Both selections must be non-null and contain a colon, otherwise indexing [1] throws. The
+		/// An unset selection gives a null column; a set one must contain a colon, otherwise indexing [1] throws. The
 		/// column is the text after the first colon and before any second one, trimmed: "Col: Name"
 		/// gives "Name".
 		/// </summary>
@@ -231,8 +231,8 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
 		{
 			var retVal = new RibbonFilterParameterContainer();
 
-			retVal.FirstProfileColumn = ProfileFilterFirstSelection.Split(':')[1].Trim();
-			retVal.SecondProfileColumne = ProfileFilterSecondSelection.Split(':')[1].Trim();
+			retVal.FirstProfileColumn = ProfileFilterFirstSelection?.Split(':')[1].Trim();
+			retVal.SecondProfileColumne = ProfileFilterSecondSelection?.Split(':')[1].Trim();
 
 			retVal.FirstProfileColumnKeyword = FirstFilterKeyword;
 			retVal.SecondProfileColumntKeyword = SecondFilterKeyword;
