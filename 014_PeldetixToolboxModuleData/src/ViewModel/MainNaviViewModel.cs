@@ -34,6 +34,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
         private IRibbonFilterParameterContainer filterParams;
         private Boolean isBusy = false;
         private readonly Object syncRoot;
+        private Int32 loadVersion = 0;
 
         #endregion //Fields
 
@@ -228,6 +229,9 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
             if (IsInDesignModeStatic == false)
             {
                 this.IsBusy = true;
+                Int32 version;
+                lock (this.syncRoot)
+                    version = ++this.loadVersion;
 
                 try
                 {
@@ -244,11 +248,14 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
 
                         lock (this.syncRoot)
                         {
+                            if (version != this.loadVersion)
+                                return;
+
                             profiles.ForEach(p =>
                             {
                                 // The Guid check skips profiles already present, for example ones
                                 // imported by a message while this load was awaiting.
-                                if (this.Objects.OfType<IProfileViewModel>().Any(i => i.Master.Guid == p.Guid) == false)
+                                if (!IsTemplateOrGroupMember(p) && this.Objects.OfType<IProfileViewModel>().Any(i => i.Master.Guid == p.Guid) == false)
                                 {
                                     this.Objects.Insert(this.Objects.Count - 1, new ProfileViewModel(null, null, p));
                                 }
@@ -258,7 +265,8 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
                 }
                 finally
                 {
-                    this.IsBusy = false;
+                    if (version == this.loadVersion)
+                        this.IsBusy = false;
                 }
             }
         }
