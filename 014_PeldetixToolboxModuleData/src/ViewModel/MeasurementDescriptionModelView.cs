@@ -492,13 +492,18 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
 
         private void GetOrSetResultStatus(ToolboxDatabaseEntities context, TrafoCheck tc)
         {
-            // An empty stored result is written back as NONE and the flags are left unchanged. A
+            // An empty stored result is written back as NONE and only the None flag is set. A
             // stored value matching none of the four constants sets all flags false.
             if (string.IsNullOrEmpty(tc.Pass))
             {
                 tc.Pass = NONE;
 
                 context.SaveChanges();
+
+                this.Pass = false;
+                this.Fail = false;
+                this.Other = false;
+                this.None = true;
                 
                 return;
             }
