@@ -1035,7 +1035,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
                 // leave only the fixed entries in the list.
                 if (_result.Distinct().Count() > 2)
                 {
-                    for (int _index = 2; _index < _result.Distinct().Count(); _index++)
+                    for (int _index = 2; _index < _result.Distinct().Count() && _index < ReportRibbonTabModel.WS_SELECTION_SOURCE.Length; _index++)
                     {
                         // Winding names follow the count of distinct winding systems. Three distinct
                         // ids give index 2 only, which adds "Tertiary" after the fixed view types.
