@@ -132,6 +132,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
             TemplateViewSource = CollectionViewSource.GetDefaultView(source);
             // The view is bound before the query ends, so the list is announced once it is there.
             RaisePropertyChanged(nameof(TemplateViewSource));
+            OkCommand?.RaiseCanExecuteChanged();
         }
     }
 }
