@@ -47,7 +47,7 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
                 using (var context = new ToolboxDatabaseEntities())
                 {
                     // A single query returns four existence flags instead of loading the header
-                    // collections. Single throws if the test is no longer in the database.
+                    // collections. Nothing is loaded if the test is no longer in the database.
                     var queryResult = context.TrafoChecks.Where(tc => tc.Id == TrafoCheckObject.Id)
                         .Select(tc => new
                         {
@@ -55,7 +55,11 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
                             HasWr = tc.WRHeaders.Any(),
                             HasCt = tc.CTHeaders.Any(),
                             HasCapo = tc.CAPOHeaders.Any()
-                        }).Single();
+                        }).SingleOrDefault();
+                    if (queryResult == null)
+                    {
+                        return;
+                    }
                     // load corresponding (WR/TR/CAPO/CT) header
                     ExtendedDispatcher.CheckBeginInvokeOnUI(() =>
                     {
