@@ -30,6 +30,8 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
 
 		public ObservableCollection<VectorGroupSymbolView> Graphic { get; }
 
+		private int _loadVersion;
+
 		public override void Cleanup()
 		{
 			Graphic.Clear();
@@ -64,8 +66,13 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
 		/// </summary>
 		private async void InitializeGraphicsAsync(Profile profile)
 		{
+			var version = ++_loadVersion;
 			Graphic.Clear();
 			var graphics = await VectorDiagramsExtractor.GetIndividualDiagramObjects(profile);
+			if (version != _loadVersion)
+			{
+				return;
+			}
 
 			foreach (var item in graphics)
 			{
