@@ -28,7 +28,16 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
             Windings = new ObservableCollection<WindingItem>();
 
             Messenger.Default.Register<NavigationMessage>(this, NavigationMessageReceivedAsync);
-            Messenger.Default.Register<ResetViewMessage>(this, m => Windings.Clear());
+            Messenger.Default.Register<ResetViewMessage>(this, m =>
+            {
+                if (!m.IsReset)
+                {
+                    return;
+                }
+
+                currentProfile = null;
+                Windings.Clear();
+            });
         }
 
         public ObservableCollection<WindingItem> Windings { get; }
