@@ -136,7 +136,7 @@ namespace Peldetix.DataAdapter
 		{
 			foreach (ProfilTypes.TrafoCombinations tc in TrafoTable)
 			{
-				if (tc.WindingCombi.Equals(WSCombi))
+				if (tc.WindingCombi.Equals(WSCombi.WindingCombi))
 				{
 					return tc;
 				}
