@@ -180,6 +180,7 @@ namespace Peldetix.DataAdapter.Diagramm
         }
         public VectorDiagrams(ProfilTypes.strWinding Prim, ProfilTypes.strWinding Sec, ProfilTypes.strWinding Tert, int KzSec, int KzTert,DataAdapter.Standards Std)
         {
+            _AlignY = new float[3];
             VectorDiagramsConstructor(Prim, Sec, Tert, KzSec, KzTert, Std);
         }
 
