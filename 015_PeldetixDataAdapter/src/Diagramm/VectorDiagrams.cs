@@ -244,12 +244,13 @@ namespace Peldetix.DataAdapter.Diagramm
 			int KzSec = 0;
 			int KzTert = 0;
 			this._AlignY = new float[3];
-			// Any exception below is swallowed. The windings and clock numbers keep whatever was
-			// set before the failure, and the diagram is still built from them.
+			// Any exception below is swallowed. The diagram is then left empty, with no rows and
+			// no vertical offsets.
 			try
 			{
 				Prim = ProfilTypes.GetWinding(sPrim);
-				if (sSec != null)
+				// An empty secondary, like a null one, means a single winding system.
+				if (!string.IsNullOrEmpty(sSec))
 				{
 					Sec = ProfilTypes.GetWinding(sSec);
 				}
@@ -287,13 +288,16 @@ namespace Peldetix.DataAdapter.Diagramm
 				else
 				{
 					this._AlignY[2] = this.GetOffset(sTert, KzTert);
-					// _AlignY[2] is assigned before the tertiary string is parsed, so it stays set
-					// even when parsing fails.
+					// _AlignY[2] is assigned before the tertiary string is parsed.
 					Tert = ProfilTypes.GetWinding(sTert);
 				}
 			}
 			catch
 			{
+				this._AlignY = new float[3];
+				this.VDLabels = new VectorDiagrams.VGLabel[3][];
+				this.VDLines = new VectorDiagrams.Linie[3][];
+				return;
 			}
 			this.VectorDiagramsConstructor(Prim, Sec, Tert, KzSec, KzTert, Std);
 		}
