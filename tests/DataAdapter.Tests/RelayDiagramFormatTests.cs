@@ -53,5 +53,19 @@ namespace DataAdapter.Tests
             }
             finally { Thread.CurrentThread.CurrentCulture = old; }
         }
+
+        [Fact]
+        public void ValueWithPrefixIsReadWithADotInAnyCulture()
+        {
+            var old = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                // der Formatierer schreibt immer einen Punkt, auch auf einem deutschen Gerät
+                Assert.Equal(0.0005f, FormatWR.Parse_Prefix("0.5 mOhm"));
+                Assert.Equal(1500f, FormatWR.Parse_Prefix("1.5 kOhm"));
+            }
+            finally { Thread.CurrentThread.CurrentCulture = old; }
+        }
     }
 }

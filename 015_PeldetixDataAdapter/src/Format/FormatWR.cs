@@ -640,11 +640,12 @@ namespace Peldetix.DataAdapter.Format
         }
 
         /// <summary>
-        /// Current 1 only avoids the zero-current dashes. The range alone chooses the table.
+        /// The range (at least 1) stands in for the current, so it avoids the zero-current dashes and
+        /// never falls below 90% of the range: the range alone chooses the table.
         /// </summary>
         public string Format_Prefix(float d, float Range)
         {
-            return this.FormatResult(1f, d, Range, false).Trim();
+            return this.FormatResult(Math.Max(1f, Math.Abs(Range)), d, Range, false).Trim();
         }
         /// <summary>
         /// Only digits and dots belong to the number, so a leading sign stops the number at index
@@ -689,9 +690,9 @@ namespace Peldetix.DataAdapter.Format
             float result;
             try
             {
-                // Convert.ToSingle uses the current culture, so whether the dot is read as a
-                // decimal separator depends on that culture.
-                float number = System.Convert.ToSingle(text.Substring(0, i));
+                // Convert.ToSingle uses the invariant culture, so the dot is always read as the
+                // decimal separator.
+                float number = System.Convert.ToSingle(text.Substring(0, i), System.Globalization.CultureInfo.InvariantCulture);
                 number *= factor;
                 result = number;
             }
