@@ -24,7 +24,7 @@ namespace Peldetix.DataAdapter.Misc
         {
             long bytesRead = 0;
             int lineCnt = 0;
-            string[] Content = new string[FileSize / 1024 + 2 + 1];
+            string[] Content = new string[(FileSize + 1023) / 1024 + 2];
 
             Content[lineCnt++] = string.Format("XFR0 {0},{1}\r\n", FileNameSent, FileSize);
             
@@ -80,10 +80,6 @@ namespace Peldetix.DataAdapter.Misc
 
                 if (File.Exists( TmpXfer))
                     File.Delete(TmpXfer); 
-
-                
-                if (File.Exists(DestFileName))
-                    File.Delete(DestFileName);
 
                 sw = new StreamWriter(TmpXfer , false);
                 bw = new BinaryWriter(sw.BaseStream, System.Text.Encoding.Default);
