@@ -9,11 +9,16 @@ namespace Peldetix.DataAdapter.Misc
             return guid.HasValue ? ((guid.Value >= 1) || (guid.Value < 0)) : false;
         }
 
+        private static readonly Random random = new Random();
+
         public static int NewGuid()
         {
             // Always positive, from 0x10000000 to 0x7ffffffe. Values are not checked for
             // uniqueness.
-            return (new Random()).Next(0x10000000, 0x7fffffff);
+            lock (random)
+            {
+                return random.Next(0x10000000, 0x7fffffff);
+            }
         }
     }
 }
