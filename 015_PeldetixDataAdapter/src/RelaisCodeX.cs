@@ -62,7 +62,7 @@ namespace Peldetix.DataAdapter
 
 		// Notbehelf für ErkDy-g-Prot beim HS-Satz 0
 		public static RelaisCodeX X1_X0fix = new RelaisCodeX("100", "1-0", "X1_X0", true);
-		public static RelaisCodeX X0_X1fix = new RelaisCodeX("100", "1-0", "X1_X0", true);
+		public static RelaisCodeX X0_X1fix = new RelaisCodeX("010", "0-1", "X0_X1", true);
 
 		// Notbehelf für ErkDy bei ANSI Dy1 z/d und y/d
 		public static RelaisCodeX X1_X2_sm = new RelaisCodeX("122", "1-2", "X1_X2");
