@@ -27,10 +27,10 @@ namespace Peldetix.DataAdapter {
 				DataRow objRowY = (DataRow) oRowY;
 				
 
-				// Read even when Column exists, so both rows need a "Name" column; it remains the
-				// key when Column is neither a column nor a readable property.
-				object objDataX = objRowX["Name"];
-				object objDataY = objRowY["Name"];
+				// "Name" is read only when Column is neither a column nor a readable property,
+				// and is then the key.
+				object objDataX;
+				object objDataY;
 
 				// Only X's table is checked; Y must share its columns.
 				if (objRowX.Table.Columns.Contains(Column)) {
@@ -42,6 +42,9 @@ namespace Peldetix.DataAdapter {
 					if ( info != null && info.CanRead ) {
 						objDataX = info.GetValue(objRowX, null);
 						objDataY = info.GetValue(objRowY, null);
+					} else {
+						objDataX = objRowX["Name"];
+						objDataY = objRowY["Name"];
 					}
 				}
 
