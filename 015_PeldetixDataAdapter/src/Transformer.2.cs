@@ -138,13 +138,10 @@ namespace Peldetix.DataAdapter
             : this(DataBaseFolder, Processor, true)
         {
             // The chained constructor has already added a profile row, and Profil returns that
-            // first row. This second row therefore has no effect on the folder or on the vector
-            // group created below.
-            TrafoProfilStructure.ProfilesRow Profile = _structure.Profiles.NewProfilesRow();
-            _structure.Profiles.AddProfilesRow(Profile);
+            // first row. Name and standard are set on it before the vector group below is created.
+            TrafoProfilStructure.ProfilesRow Profile = Profil;
             Profile.Standard = Standard;
             Profile.Name = Name;
-            Profile.Guid = GuidHandler.NewGuid();
             Profile.Creator = Processor;
             Profile.Owner = Processor;
             AddVectorGroup(Schaltgruppe1, Schaltgruppe2, VectorGroup, "1", FirstTap, LastTap);
@@ -820,7 +817,7 @@ namespace Peldetix.DataAdapter
         }
         public void DeleteCTResults(TrafoProfilStructure.SetupTapsRow setuptap)
         {
-            foreach (TrafoProfilStructure.CTResultsRow h in _structure.CTResults.Rows)
+            foreach (TrafoProfilStructure.CTResultsRow h in _structure.CTResults.Select())
             {
                 if (h.SetupTapsRow == setuptap)
                     h.Delete();
@@ -1446,7 +1443,7 @@ namespace Peldetix.DataAdapter
                 }
                 foreach (string d in Directory.GetDirectories(path))
                 {
-                    if (!ClearDirectory(d))
+                    if (!ClearDirectory(d, false))
                         return false;
                     DirectoryInfo dInfo = new DirectoryInfo(d);
                     dInfo.Attributes = FileAttributes.Normal;
@@ -1570,11 +1567,15 @@ namespace Peldetix.DataAdapter
                             l2.Add(f2);
                         }
                     }
+                    else
+                    {
+                        l2.Add(f2);
+                    }
                     // Clearing after each file keeps Rows[0] pointing at the file just loaded.
                     dtcapo.Clear();
                 }
-                // From here on, only files that held a CAPO header remain. Stray files without one
-                // take no part in the header load or the creation of recovery sessions below.
+                // From here on, files that held a CAPO header carry their correct name. Stray files
+                // without one keep their name and still take part in the header load below.
                 allTrafosCheck = l2;
                 foreach (string f2 in allTrafosCheck)
                 {
