@@ -136,10 +136,9 @@ namespace Peldetix.DataAdapter
                        Standards Standard, String SN, String Location,
                        String Schaltgruppe1, String Schaltgruppe2,
                        ProfilTypes.VectorGroups VectorGroup, Int32 FirstTap, Int32 LastTap)
-      : this(DataBaseFolder, Processor, true)
+      : this(DataBaseFolder, Processor, false)
     {
-      TrafoProfilStructure.ProfilesRow Prof = _structure.Profiles.NewProfilesRow();
-      _structure.Profiles.AddProfilesRow(Prof);
+      TrafoProfilStructure.ProfilesRow Prof = Profil;
       Prof.Standard = Standard;
       Prof.Name = Name;
       Prof.Guid = Misc.GuidHandler.NewGuid();
@@ -147,8 +146,10 @@ namespace Peldetix.DataAdapter
       Prof.Owner = Processor;
       // The primary and secondary winding systems get the same tap range.
       AddVectorGroup(Schaltgruppe1, Schaltgruppe2, VectorGroup, "1", FirstTap, LastTap);
-      // The chained constructor has already created the folder, so the profile file can be written
-      // straight away.
+      // The folder is named and created once name and Guid are set, so the profile file can be
+      // written straight away.
+      TransformerFolderSET = Path.Combine(DataBaseFolder, GetTransformerDirectoryName(Prof));
+      CreateTransformerFolder();
       SaveProfil();
     }
 
@@ -284,7 +285,7 @@ namespace Peldetix.DataAdapter
           File.Delete(file);
         foreach (String dir in Directory.GetDirectories(path))
         {
-          if (!ClearDirectory(dir))
+          if (!ClearDirectory(dir, false))
             return false;
           DirectoryInfo d = new DirectoryInfo(dir);
           d.Attributes = FileAttributes.Normal;
@@ -503,7 +504,7 @@ namespace Peldetix.DataAdapter
       // The profile is written first, then each check header, with the measurements that hold at
       // least one result.
       SaveProfil();
-      foreach (TrafoProfilStructure.TrafoCheckRow tmp in _structure.TrafoCheck)
+      foreach (TrafoProfilStructure.TrafoCheckRow tmp in _structure.TrafoCheck.Select())
         SaveTrafoCheck(tmp, true);
     }
 
@@ -658,7 +659,7 @@ namespace Peldetix.DataAdapter
       Result.VectorGroupsRow = Vector;
       // A ratio of 0 marks the row as not measured. GetResultTRUNomVG and GetResultCalcTR both
       // treat 0 as "no result".
-      UpdateResultTurnRatio(Result, 0, 0, 0);
+      UpdateResultTurnRatio(Result, Angle, Current, RatioValue);
       _structure.TRResults.AddTRResultsRow(Result);
     }
 
@@ -798,7 +799,7 @@ namespace Peldetix.DataAdapter
     public TrafoProfilStructure.CAPOHeaderRow[] GetCAPOHeaders(TrafoProfilStructure.TrafoCheckRow TrafoCheck)
     {
       List<TrafoProfilStructure.CAPOHeaderRow> rows = new List<TrafoProfilStructure.CAPOHeaderRow>();
-      foreach (TrafoProfilStructure.CAPOHeaderRow row in _structure.CAPOHeader.Rows)
+      foreach (TrafoProfilStructure.CAPOHeaderRow row in _structure.CAPOHeader.Select())
         if (row.TrafoCheckId == TrafoCheck.TrafoCheckId)
           rows.Add(row);
       return rows.ToArray();
@@ -826,7 +827,7 @@ namespace Peldetix.DataAdapter
     public TrafoProfilStructure.CTHeaderRow[] GetCTHeaders(TrafoProfilStructure.TrafoCheckRow TrafoCheck)
     {
       List<TrafoProfilStructure.CTHeaderRow> rows = new List<TrafoProfilStructure.CTHeaderRow>();
-      foreach (TrafoProfilStructure.CTHeaderRow row in _structure.CTHeader.Rows)
+      foreach (TrafoProfilStructure.CTHeaderRow row in _structure.CTHeader.Select())
         if (row.TrafoCheckId == TrafoCheck.TrafoCheckId)
           rows.Add(row);
       return rows.ToArray();
@@ -848,7 +849,7 @@ namespace Peldetix.DataAdapter
 
     public void DeleteCTResults(TrafoProfilStructure.SetupTapsRow setuptap)
     {
-      foreach (TrafoProfilStructure.CTResultsRow row in _structure.CTResults.Rows)
+      foreach (TrafoProfilStructure.CTResultsRow row in _structure.CTResults.Select())
         if (row.SetupTapsRow == setuptap)
           row.Delete();
     }
@@ -859,7 +860,7 @@ namespace Peldetix.DataAdapter
     /// </summary>
     public void DeleteCTResults(TrafoProfilStructure.SetupTapsRow setuptap, ICollection<String> Entries)
     {
-      foreach (TrafoProfilStructure.CTResultsRow row in _structure.CTResults.Rows)
+      foreach (TrafoProfilStructure.CTResultsRow row in _structure.CTResults.Select())
       {
         if (row.SetupTapsRow == setuptap)
         {
@@ -877,7 +878,7 @@ namespace Peldetix.DataAdapter
     /// </summary>
     public void DeleteCTResultsExcept(TrafoProfilStructure.SetupTapsRow setuptap, ICollection<String> Entries)
     {
-      foreach (TrafoProfilStructure.CTResultsRow row in _structure.CTResults.Rows)
+      foreach (TrafoProfilStructure.CTResultsRow row in _structure.CTResults.Select())
       {
         if (row.SetupTapsRow == setuptap)
         {
