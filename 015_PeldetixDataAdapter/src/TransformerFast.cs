@@ -67,7 +67,7 @@ namespace Peldetix.DataAdapter
                         string s = xtr.ReadElementContentAsString();
                         ProfilRow[colNew] = s;
                         break;
-                    case "Bool":
+                    case "Boolean":
                         bool b = xtr.ReadElementContentAsBoolean();
                         ProfilRow[colNew] = b;
                         break;
@@ -107,6 +107,7 @@ namespace Peldetix.DataAdapter
 
                         bool endOfFile = false;
                         bool IsProfilesTable = false;
+                        bool skipRead = false;
 
                         // Reads only up to the end of the first Profiles element; the rest of the
                         // file is never parsed, which keeps listing quick.
@@ -114,7 +115,8 @@ namespace Peldetix.DataAdapter
                         {
                             try
                             {
-                                xtr.Read();
+                                if (!skipRead) xtr.Read();
+                                skipRead = false;
                                 NodeName = xtr.Name;
                                 if (xtr.NodeType == XmlNodeType.Element && NodeName == "Profiles")
                                 {
@@ -128,7 +130,9 @@ namespace Peldetix.DataAdapter
                                 }
                                 else if (xtr.NodeType == XmlNodeType.Element & IsProfilesTable)
                                 {
+                                    int line = xtr.LineNumber, pos = xtr.LinePosition;
                                     LoadValue(NodeName, xtr);
+                                    skipRead = xtr.LineNumber != line || xtr.LinePosition != pos;
                                     continue;
                                 }
 

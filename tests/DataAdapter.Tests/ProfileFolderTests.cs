@@ -64,5 +64,32 @@ namespace DataAdapter.Tests
                 Assert.Equal("T1", fast.GetProfiles().Single().Name);
             }
         }
+
+        [Fact]
+        public void TransformerCreatedWithItsVectorGroupIsSavedUnderItsNameAndListedFromACompactFile()
+        {
+            using (var tmp = new TempFolder())
+            {
+                var adapter = new TestAdapter(tmp.Path);
+                Transformer t = adapter.AddTransformer("T2", Peldetix.DataAdapter.DataAdapter.Standards.ANSI, "SN", "Ort",
+                    "D", "yn", ProfilTypes.VectorGroups.V5, -1, 1);
+                Assert.Equal(1, t._structure.Profiles.Count);
+                adapter.Save();
+
+                var profile = new TestAdapter(tmp.Path).GetProfiles().Single();
+                Assert.Equal("T2", profile.Name);
+                Assert.Equal(Peldetix.DataAdapter.DataAdapter.Standards.ANSI, profile.Standard);
+                Assert.Equal(t.Profil.Guid, profile.Guid);
+
+                // Profildatei ohne Leerraum zwischen den Elementen (z. B. von anderen Werkzeugen geschrieben)
+                string file = t.ProfileFilePath;
+                File.WriteAllText(file, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(file), @">\s+<", "><"));
+                var fast = new TestAdapterFast(tmp.Path).GetProfiles().Single();
+                Assert.Equal("T2", fast.Name);
+                Assert.Equal(t.Profil.Guid, fast.Guid);
+                Assert.Equal(t.Profil.Creator, fast.Creator);
+                Assert.Equal(Peldetix.DataAdapter.DataAdapter.Standards.ANSI, fast.Standard);
+            }
+        }
     }
 }
