@@ -86,6 +86,7 @@ namespace Peldetix.DataAdapter {
 			StreamWriter swOut = new StreamWriter(streamOut, Encoding.UTF8);
 			XmlTextWriter xtw = new	XmlTextWriter(swOut);
 			XMLAddDataRow(xtw, row, table);
+			xtw.Flush();
 		}
 
 		/// <summary>
