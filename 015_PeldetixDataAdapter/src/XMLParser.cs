@@ -60,7 +60,9 @@ namespace Peldetix.DataAdapter
 
         public static void XMLAddDataRowHeader(Stream streamOut, DataTable table)
         {
-            XMLAddDataRowHeader( new XmlTextWriter(new StreamWriter(streamOut, System.Text.Encoding.UTF8)), table);
+            XmlTextWriter xtw = new XmlTextWriter(new StreamWriter(streamOut, System.Text.Encoding.UTF8));
+            XMLAddDataRowHeader(xtw, table);
+            xtw.Flush();
         }
 
         /// <summary>
@@ -89,7 +91,9 @@ namespace Peldetix.DataAdapter
         
         public static void XMLAddDataRow(Stream streamOut, DataRow row, DataTable table)
         {
-            XMLAddDataRow(new XmlTextWriter(new StreamWriter(streamOut, System.Text.Encoding.UTF8)), row, table);
+            XmlTextWriter xtw = new XmlTextWriter(new StreamWriter(streamOut, System.Text.Encoding.UTF8));
+            XMLAddDataRow(xtw, row, table);
+            xtw.Flush();
             
         }
         
@@ -296,6 +300,7 @@ namespace Peldetix.DataAdapter
             }
             catch
             {
+                throw;
             }
             try
             {
@@ -494,12 +499,16 @@ namespace Peldetix.DataAdapter
                         {
                             if (ColHeader ==null) continue;
 
-                            string[] rows = xtr.ReadElementContentAsString().Split(new char[]{','});
+                            string[] fields = xtr.ReadElementContentAsString().Split(new char[]{','});
 
-                            // Fields are indexed by column ordinal in both the text and the value
-                            // array, which holds because the writer emits every column in ordinal
-                            // order. A shorter row throws, and it is not added.
-                            row = new object[Header.Length];
+                            // Fields are placed by header position into an array indexed by column
+                            // ordinal, shared with the value array. A shorter row throws, and it is not added.
+                            row = new object[RelStruct.Tables[tableName].Columns.Count];
+                            string[] rows = new string[row.Length];
+                            for (int i = 0; i < ColHeader.Length; i++)
+                            {
+                                if (ColHeader[i] != null) rows[ColHeader[i].Ordinal] = fields[i];
+                            }
 
                             foreach (DataColumn col in ColHeader)
                             {
@@ -536,9 +545,9 @@ namespace Peldetix.DataAdapter
 
                                     // Id dates of CTHeader, CAPOHeader and WRHeader become the
                                     // fallback for later empty dates.
-                                    if ( (tableName == "CTHeader" && Header[j] == "CTHeaderId") ||
-                                         (tableName == "CAPOHeader" && Header[j] == "CAPOHeaderId") ||
-                                         (tableName == "WRHeader" && Header[j] == "HeaderId") )
+                                    if ( (tableName == "CTHeader" && col.Caption == "CTHeaderId") ||
+                                         (tableName == "CAPOHeader" && col.Caption == "CAPOHeaderId") ||
+                                         (tableName == "WRHeader" && col.Caption == "HeaderId") )
                                          DefaultDateTime = dt;
                                 }
                                 else if (dataType.Name == "String")
