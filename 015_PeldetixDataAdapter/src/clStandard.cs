@@ -174,7 +174,7 @@ namespace Peldetix.DataAdapter
 		{
 			foreach (ProfilTypes.TrafoCombinations wtc in TrafoTable)
 			{
-				if (wtc.WindingCombi.Equals(WSCombi)) return wtc;
+				if (wtc.WindingCombi.Equals(WSCombi.WindingCombi)) return wtc;
 			}
 			throw new Exception("No Valid Transformer Combination found");
 		}
