@@ -126,6 +126,7 @@ namespace Peldetix.Library.CE.BaseBoards
             // quick calls can start two threads.
             if (false == ThreadRunning)
             {
+                ThreadStop = false;
                 _thread = new System.Threading.Thread(ADSMainThread);
                 _thread.Name = "ADSMainThread";
                 _thread.Priority = ThreadPriority.AboveNormal;
@@ -136,7 +137,7 @@ namespace Peldetix.Library.CE.BaseBoards
 
         public static bool StopADS1240()
         {
-            if (false == ThreadRunning) return false;
+            if (false == ThreadRunning && (_thread == null || false == _thread.IsAlive)) return false;
 
 		
             ThreadStop = true;
@@ -161,7 +162,7 @@ namespace Peldetix.Library.CE.BaseBoards
 
 		public static Version GetVersion()
 		{
-            if (spi.useTDXLib)
+            if ((spi ?? new ColibriSPI(ActualBaseBoard.ActBaseBoard.GetKernelInfo.Family)).useTDXLib)
                 return ColibriTdxLib.GetVersionTdxAllLibrary();
             else
                 return ColibriSPILib.GetVersion();
