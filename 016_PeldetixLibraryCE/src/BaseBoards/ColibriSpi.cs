@@ -203,10 +203,19 @@ namespace Peldetix.Library.CE.BaseBoards
 
                 try
                 {
+                    if (numberOfFrames > 16)
+                    {
+                        IntPtr grownTx = Marshal.AllocHGlobal((int)(numberOfFrames * 4));
+                        Marshal.FreeHGlobal(UnMng_TxBuffer);
+                        UnMng_TxBuffer = grownTx;
+                        IntPtr grownRx = Marshal.AllocHGlobal((int)(numberOfFrames * 4));
+                        Marshal.FreeHGlobal(UnMng_RxBuffer);
+                        UnMng_RxBuffer = grownRx;
+                    }
                     for (Int32 I = 0; I < numberOfFrames; I++)
                     {
-                        // Each frame takes four bytes in the 64-byte unmanaged buffer, so frame 3
-                        // goes at offset 12 and at most 16 frames fit.
+                        // Each frame takes four bytes in the unmanaged buffer, so frame 3
+                        // goes at offset 12; the 64-byte buffers hold 16 frames and are enlarged for more.
                         Marshal.WriteInt32(UnMng_TxBuffer, (I * 4), (Int32)txBuffer[I]);
                     }
 
