@@ -111,9 +111,9 @@ namespace Peldetix.Library.CE.BaseBoards
                 ki.Name = sysinfo.BoardName;
                 ki.Version = sysinfo.BspVers.ToString();
                 // Assumes BuildDate has at least 11 characters, with the date in the first 10.
-                // Shorter or empty text, as on a failed read, throws.
-                ki.Date = sysinfo.BuildDate.Substring(0, 10);
-                ki.Time = sysinfo.BuildDate.Substring(11);
+                // Shorter or empty text, as on a failed read, gives partial or empty fields.
+                ki.Date = sysinfo.BuildDate.Length >= 10 ? sysinfo.BuildDate.Substring(0, 10) : sysinfo.BuildDate;
+                ki.Time = sysinfo.BuildDate.Length >= 11 ? sysinfo.BuildDate.Substring(11) : String.Empty;
                 // For any other SoC, Freq, CPUName and Family keep their defaults.
                 TdxLib.Coproc.eSoc cpuSoc = TdxLib.Coproc.Cop_GetSoc();
                 switch (cpuSoc)
