@@ -549,9 +549,11 @@ namespace Peldetix.Library.CE.BaseBoards
         {
             int val = Disable ? 1 : 0;
 
-            // OpenSubKey returns null if the SIP key is missing, and the next line would then
-            // throw. The value is written only when it differs, to avoid needless registry writes.
+            // OpenSubKey returns null if the SIP key is missing, and then nothing is written.
+            // The value is written only when it differs, to avoid needless registry writes.
             RegistryKey rk = Registry.CurrentUser.OpenSubKey(@"ControlPanel\SIP", true);
+            if (rk == null)
+                return;
             int diss = (int)rk.GetValue("Disabled", 0);
 
             if (diss != val)
