@@ -397,9 +397,9 @@ namespace Peldetix.Library.CE.BaseBoards
             byte Value1 = ReadPort(Index);
             int Value2 = 0;
             if (Value)
-                Value2 = Value1 | (int)Port;
+                Value2 = Value1 | GetPortValue(Port);
             else
-                Value2 = Value1 & (0xFF ^ (int)Port);
+                Value2 = Value1 & (0xFF ^ GetPortValue(Port));
             WritePort(Index, (Byte)Value2);
         }
 
