@@ -290,6 +290,7 @@ namespace Peldetix.Library.CE.BaseBoards
 			{
 				case ColibriFamily.T20:
 					GPIONr = GPIO;
+					Level = StartLevel > 0 ? 1u : 0u;
 					IoDirection = iotype;
                     Info = info;
 					this.Name = Name;
