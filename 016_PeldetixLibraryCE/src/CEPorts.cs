@@ -63,8 +63,8 @@ namespace Peldetix.Library.CE
 		{
 
 			int hPort = -1;
-			// Opened for reading only.
-			hPort = CEAPI.CreateFile(PortName, CEAPI.GENERIC_READ, 0, 0, CEAPI.OPEN_EXISTING, 0, 0);
+			// Opened for reading and writing.
+			hPort = CEAPI.CreateFile(PortName, CEAPI.GENERIC_READ | CEAPI.GENERIC_WRITE, 0, 0, CEAPI.OPEN_EXISTING, 0, 0);
 
 			if (hPort == CEAPI.INVALID_HANDLE_VALUE)
 			{
