@@ -90,7 +90,10 @@ namespace Peldetix.Library.CE.Controls.ChartControl
                         popout = false;
                         break;
                     }
-                    i++;
+                    if (s.SeriesColor == Color.Empty)
+                    {
+                        i++;
+                    }
                 }
             }
             g.Dispose();
