@@ -361,7 +361,7 @@ namespace Peldetix.Library.CE.Controls
                 }
                 else
                 {
-                    DataSource[DataColumn] = Text;
+                    DataSource[DataColumn] = (((Validation == SipEnums.eValidation.NumericNom) || (Validation == SipEnums.eValidation.NumericNomVolt)) && (Text == "-")) ? "0" : Text;
                 }
             }
 
