@@ -87,5 +87,25 @@ namespace LibraryCE.Tests
             msg.SendMessage(DCMessage.InfoCalibData, DCMessage.eMessageCat.Info, null);
             Assert.Equal(new[] { "Error|Range|Range,5", "Warning||Hot", "Info|Calibration data|Calibration data" }, lines);
         }
+
+        /// <summary>
+        /// Die gleitenden Mittelwerte folgen den Messwerten auch mit eingeschaltetem Filter
+        /// (Vorgabe-Koeffizient 1); ein leerer Puffer gibt den Mittelwert 0.
+        /// </summary>
+        [Fact]
+        public void MovingAverages_FollowTheReadings()
+        {
+            var dbl = new DC_MovAvg_dbl(8);
+            Assert.Equal(0.0, dbl.Average());
+            dbl.FilterOn = true;
+            foreach (double v in new double[] { 10, 20, 30, 40 }) dbl.NewValue(v);
+            Assert.Equal(25.0, dbl.Average(), 9);
+
+            var flt = new DC_MovAvg_flt(8);
+            flt.AvgDataSize = 4;
+            flt.FilterOn = true;
+            foreach (float v in new float[] { 10, 20, 30, 40 }) flt.NewValue(v);
+            Assert.Equal(25f, flt.Average());
+        }
     }
 }

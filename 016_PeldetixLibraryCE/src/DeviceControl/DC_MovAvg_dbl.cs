@@ -62,7 +62,10 @@ namespace Peldetix.Library.CE.DeviceControl
                 // Seeds the filter with the first value, so the first smoothed output equals the
                 // raw reading.
                 if (Double.IsNaN(x_1)) x_1 = f;
-                f += (x_1 - f) * FilterKoeff;
+                // FilterKoeff weights the new reading: 1 (the default) passes the reading through,
+                // 0 always yields x_1, the previous output.
+                f = x_1 + (f - x_1) * FilterKoeff;
+                x_1 = f;
             }
 
             Data[Index] = f;
@@ -109,7 +112,7 @@ namespace Peldetix.Library.CE.DeviceControl
                     _sum_x = 0;
                     for (int i = AvgSize, ii = 1; ii <= i; ii++)
                     {
-                        double f = Data[(_index - ii) % Data.Length];                        
+                        double f = Data[(_index - ii + Data.Length) % Data.Length];                        
                         _sum_x += f;
                     }
                     bSumValid = true;
@@ -127,7 +130,7 @@ namespace Peldetix.Library.CE.DeviceControl
                     _sum_x2 = 0;
                     for (int i = AvgSize, ii = 1; ii <= i; ii++)
                     {
-                        double f = Data[(_index - ii) % Data.Length];
+                        double f = Data[(_index - ii + Data.Length) % Data.Length];
                         _sum_x2 += f * f;
                     }
                     bSum2Valid = true;
