@@ -67,10 +67,11 @@ namespace Peldetix.Library.CE.DeviceControl
             if (_FilterOn)
             {
                 if (float.IsNaN(x_1)) x_1 = f;
-                // FilterKoeff weights the seed: 0 passes the reading through, 1 (the default)
-                // always yields x_1. x_1 is never updated here, so the output is pulled toward the
-                // first reading, not the previous one.
-                f += (x_1 - f) * FilterKoeff;
+                // FilterKoeff weights the new reading: 1 (the default) passes the reading through,
+                // 0 always yields x_1. x_1 holds the previous output, so the output is pulled
+                // toward the previous value.
+                f = x_1 + (f - x_1) * FilterKoeff;
+                x_1 = f;
             }
 
             // Index wraps with modulo, so the oldest slot is overwritten once the buffer is full;
