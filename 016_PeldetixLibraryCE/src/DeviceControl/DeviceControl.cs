@@ -82,11 +82,11 @@ namespace Peldetix.Library.CE.DeviceControl
 		/// <returns></returns>
 		private static char FmtChar(uint x)
 		{
-			// With Bit7 only values below 0x10 get 0x80 added (0x05 becomes 0x85) and larger
+			// With Bit7 values below 0x80 get 0x80 added (0x05 becomes 0x85) and larger
 			// values pass unchanged; otherwise 0x40 is always added (0x05 becomes 0x45).
 			if (Bit7)
 			{
-				if (x < 0x10)
+				if (x < 0x80)
 				{
 					x |= 0x80;
 				}
