@@ -49,7 +49,7 @@ namespace Peldetix.Library.CE.DeviceControl
 			// sub-state.
 			while (this != s)
 			{
-				if (s.SubGrp == null) return false;
+				if ((s == null) || (s.SubGrp == null)) return false;
 				s = s.SubGrp.Actual;
 			}
 			return true;
