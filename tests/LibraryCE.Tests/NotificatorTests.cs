@@ -32,5 +32,27 @@ namespace LibraryCE.Tests
             n.Dispose();
             Assert.Same(CEDeviceNotificator.GetInstance(), CEDeviceNotificator.GetInstance());
         }
+
+        /// <summary>
+        /// Nach DisableNotifications startet EnableNotifications den Thread wieder, und er läuft
+        /// weiter.
+        /// </summary>
+        [Fact]
+        public void Notifications_StartAgain_AfterStop()
+        {
+            var n = new CEDeviceNotificator();
+            FieldInfo field = typeof(CEDeviceNotificator).GetField("threadNotification", BindingFlags.NonPublic | BindingFlags.Instance);
+            n.EnableNotifications();
+            Thread.Sleep(500);
+            n.DisableNotifications();
+            Assert.True(((Thread)field.GetValue(n)).Join(3000));
+            n.EnableNotifications();
+            var thread = (Thread)field.GetValue(n);
+            Thread.Sleep(500);
+            Assert.True(thread.IsAlive);
+            n.DisableNotifications();
+            Assert.True(thread.Join(3000));
+            n.Dispose();
+        }
     }
 }

@@ -211,6 +211,7 @@ namespace Peldetix.Library.CE.DeviceManage
                 // start ptraken thread
                 CeNotQueue = new Queue();
                 ceNotThreadAbort = new AutoResetEvent(false);
+                abortCeNotThread = false;
                 threadNotification = new Thread(new ThreadStart(DeviceNotifyThread));
                 threadNotification.Name = "DeviceNotifyThread";
                 threadNotification.Priority = ThreadPriority.BelowNormal;
@@ -316,7 +317,7 @@ namespace Peldetix.Library.CE.DeviceManage
 
                                     if (!string.IsNullOrEmpty(sDrvName))
                                     {
-                                        if (sDrvName.StartsWith(@"\Drivers\SDCARD\"))
+                                        if (sDrvName.TrimStart('\\').StartsWith(@"Drivers\SDCARD\"))
                                         {
                                             deviceType = DeviceType.StorageCard;
                                         }
