@@ -68,8 +68,8 @@ namespace Peldetix.Library.CE.DeviceManage
 		///<summary>Activates the Notifications</summary>
 		public void EnableNotifications()
 		{
-			// Calling this again while a thread is still running starts a second thread that
-			// reuses the same abort flag.
+			// Calling this again while a thread is still running starts a new thread; the older
+			// one ends after its current wait because it is no longer the current worker.
 			abortPowerThread = false;
 			powerThreadRunning = true;
 			thdUserActivitiy = new Thread(new ThreadStart(this.UserActivityThread));
@@ -85,7 +85,7 @@ namespace Peldetix.Library.CE.DeviceManage
 			Wait waitret;
 			int WAITTIME = 1000;
 
-			while (!abortPowerThread)
+			while (!abortPowerThread && thdUserActivitiy == Thread.CurrentThread)
 			{
 				// The one-second timeout is what lets the loop notice abortPowerThread within
 				// about a second after DisableNotifications, because the thread is never joined.
@@ -93,7 +93,7 @@ namespace Peldetix.Library.CE.DeviceManage
 
 				// A wait that ends after an abort request is dropped, so UserActionProc is never
 				// called once notifications are disabled.
-				if (abortPowerThread)
+				if (abortPowerThread || thdUserActivitiy != Thread.CurrentThread)
 				{
 					break;
 				}
