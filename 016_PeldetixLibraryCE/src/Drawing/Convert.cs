@@ -21,12 +21,22 @@ namespace Peldetix.Library.CE.Drawing
                 for (int y = 0; y < bmp.Height; y++)
                 {
                     Color pixel = bmp.GetPixel(x, y);
-                    if (checkBlack && ToBlack.Contains(pixel)) pixel = Color.Black;
-                    if (checkWhite && ToWhite.Contains(pixel)) pixel = Color.White;
+                    if (checkBlack && ContainsArgb(ToBlack, pixel)) pixel = Color.Black;
+                    if (checkWhite && ContainsArgb(ToWhite, pixel)) pixel = Color.White;
                     result.SetPixel(x, y, pixel);
                 }
             }
             return result;
+        }
+
+        private static bool ContainsArgb(List<Color> colors, Color pixel)
+        {
+            int argb = pixel.ToArgb();
+            foreach (Color c in colors)
+            {
+                if (c.ToArgb() == argb) return true;
+            }
+            return false;
         }
     }
 }
