@@ -730,7 +730,7 @@ namespace Peldetix.Library.CE.Drivers
 
 					// An empty first row prints only the header and ends the table without a rule
 					// line.
-					if (L.Length == 0)
+					if (l == 0 && L.Length == 0)
 					{
 						return;
 					}
