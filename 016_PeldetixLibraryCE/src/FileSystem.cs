@@ -85,12 +85,15 @@ namespace Peldetix.Library.CE
 		/// <returns>true if no success, false if success</returns>
 		public static bool FileDelete(string[] files)
 		{
-			// Only the result of the last file is kept, so an earlier failure is overwritten by a
-			// later success; an empty array returns false.
+			// Any failed file makes the result true, and a later success does not clear it; an
+			// empty array returns false.
 			bool ret = false;
 			foreach(string file in files)
 			{
-				ret = FileDelete(file);
+				if (FileDelete(file))
+				{
+					ret = true;
+				}
 			}
 			return ret;
 		}
@@ -333,14 +336,13 @@ namespace Peldetix.Library.CE
                 // creates problems in case no cef-file is transferred. Should be checked anyway inside the transformer source.
 				return true;
 			}
-			if (System.IO.File.Exists(tofile) == false)
-			{
-				// This first copy sits outside the try, so a failure here throws instead of
-				// returning true.
-				System.IO.File.Copy(fromfile, tofile);
-			}
 			try
 			{
+				if (System.IO.File.Exists(tofile) == false)
+				{
+					// This first copy sits inside the try, so a failure here returns true.
+					System.IO.File.Copy(fromfile, tofile);
+				}
 				DateTime dtFrom = new System.IO.FileInfo(fromfile).LastWriteTime;
 				DateTime dtTo = new System.IO.FileInfo(tofile).LastWriteTime;
 				// Only a strictly newer source overwrites; equal timestamps leave the destination
