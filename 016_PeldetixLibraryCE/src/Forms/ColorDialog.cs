@@ -90,14 +90,24 @@ namespace Peldetix.Library.CE.Forms
 			_IgnoreEvent = true;
 			// Clears _IgnoreEvent so the slider handlers do not write back into the text boxes and
 			// re-enter RefreshColor while the sliders are synced.
-			scrRed.Value = Convert.ToInt32(txtRed.Text);
-			scrGreen.Value = Convert.ToInt32(txtGreen.Text);
-			scrBlue.Value = Convert.ToInt32(txtBlue.Text);
+			scrRed.Value = ParseChannel(txtRed, scrRed);
+			scrGreen.Value = ParseChannel(txtGreen, scrGreen);
+			scrBlue.Value = ParseChannel(txtBlue, scrBlue);
 			_IgnoreEvent = false;
 			// The preview is rebuilt from the slider values, so _color always matches what the
 			// sliders show, e.g. 255, 0, 0 gives red.
 			pnlColor.BackColor = Color.FromArgb(scrRed.Value, scrGreen.Value, scrBlue.Value);
 			_color = pnlColor.BackColor;
+		}
+
+		private static int ParseChannel(TextBox txt, HScrollBar scr)
+		{
+			try
+			{
+				int v = Convert.ToInt32(txt.Text);
+				return (v < scr.Minimum || v > scr.Maximum) ? scr.Value : v;
+			}
+			catch { return scr.Value; }
 		}
 
 		private void btnOK_Click(object sender, EventArgs e)
