@@ -203,5 +203,25 @@ namespace LibraryCE.Tests
             Assert.True(changed);
             Assert.True(panel.Enabled);
         }
+
+        /// <summary>
+        /// Umgeleitet (Fernsteuerung) gibt MessageBox1 die Antwort des vorgewählten Knopfs, auch
+        /// bei Wiederholen/Abbrechen (FirmwareUpdate.Run ohne Stick) und Ja/Nein/Abbrechen.
+        /// </summary>
+        [Fact]
+        public void MessageBox1_Redirected_AnswersWithTheDefaultButton()
+        {
+            MessageBox1.delRedirectedMessage handler = (t, m) => { };
+            MessageBox1.RedirectMessage += handler;
+            try
+            {
+                Assert.Equal(DialogResult.Cancel, MessageBox1.Show("Connect the USB stick", "Update", MessageBoxButtons.RetryCancel, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button2));
+                Assert.Equal(DialogResult.No, MessageBox1.Show("Save?", "Archive", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2));
+            }
+            finally
+            {
+                MessageBox1.RedirectMessage -= handler;
+            }
+        }
     }
 }

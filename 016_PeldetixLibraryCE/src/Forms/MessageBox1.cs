@@ -86,6 +86,22 @@ namespace Peldetix.Library.CE.Forms
                     else if (defaultButton == MessageBoxDefaultButton.Button3)
                         return DialogResult.Ignore;
                 }
+                else if (buttons == System.Windows.Forms.MessageBoxButtons.YesNoCancel)
+                {
+                    if (defaultButton == MessageBoxDefaultButton.Button1)
+                        return DialogResult.Yes;
+                    else if (defaultButton == MessageBoxDefaultButton.Button2)
+                        return DialogResult.No;
+                    else if (defaultButton == MessageBoxDefaultButton.Button3)
+                        return DialogResult.Cancel;
+                }
+                else if (buttons == System.Windows.Forms.MessageBoxButtons.RetryCancel)
+                {
+                    if (defaultButton == MessageBoxDefaultButton.Button1)
+                        return DialogResult.Retry;
+                    else if (defaultButton == MessageBoxDefaultButton.Button2)
+                        return DialogResult.Cancel;
+                }
                 return System.Windows.Forms.DialogResult.OK;
             }
             else
