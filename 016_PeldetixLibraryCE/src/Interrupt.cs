@@ -35,7 +35,7 @@ namespace Peldetix.Library.CE
             {
                 // Acknowledges the interrupt once before waiting, so the first signal is not held
                 // back.
-                InterruptDone(ethSwitchEvent);
+                InterruptDone(new IntPtr(32));
                 while (true)
                 {
                     // Wakes every 6000 ms at the latest; a timeout just loops again without
@@ -45,7 +45,7 @@ namespace Peldetix.Library.CE
                     {
                         // Each signalled wait must be acknowledged, or no further signal arrives
                         // on the event.
-                        InterruptDone(ethSwitchEvent);
+                        InterruptDone(new IntPtr(32));
                     }
 
                 }
