@@ -32,7 +32,7 @@ namespace Peldetix.Library.CE.Mathematics
             if (X.Length == 0) return;
 
             if (X.Length == 1)
-            { a = X[0]; b = 0; return; }
+            { a = Y[0]; b = 0; return; }
 
             // Arrays of different length leave the fit at zero and N at 0.
             if (X.Length != Y.Length)
@@ -202,7 +202,7 @@ namespace Peldetix.Library.CE.Mathematics
             if (X.Length == 0) return;
 
             if (X.Length == 1)
-            { a = X[0]; b = 0; return; }
+            { a = Y[0]; b = 0; return; }
 
             if (X.Length != Y.Length)
                 return;
