@@ -47,5 +47,19 @@ namespace LibraryCE.Tests
             Assert.Equal(10, both.MaxVal);
             Assert.Equal(10f, Misc.RoundUp(7.2f, 5f));
         }
+
+        /// <summary>
+        /// RoundUp lässt ein volles Vielfaches stehen (Achsengrenzen der Diagramme); die Regression
+        /// über einen einzigen Punkt gibt dessen y-Wert.
+        /// </summary>
+        [Fact]
+        public void RoundUp_KeepsMultiples_AndOnePointFitsItsY()
+        {
+            Assert.Equal(10.0, Misc.RoundUp(10.0, 5.0), 9);
+            Assert.Equal(10f, Misc.RoundUp(10f, 5f));
+            Assert.Equal(1.1, Misc.RoundUp(1.05, 0.1), 9);
+            Assert.Equal(7.0, new LineareRegression(new double[] { 2 }, new double[] { 7 }).Fx(2), 9);
+            Assert.Equal(7f, new LineareRegression_flt(new float[] { 2 }, new float[] { 7 }).Fx(2));
+        }
     }
 }

@@ -44,13 +44,13 @@ namespace Peldetix.Library.CE.Mathematics
             if (rnd <= 0) return x;
             // Example: RoundUp(1.05, 0.1) gives 1.05 / 0.1 ≈ 10.5, ceiling 11, result 0.1 * 11 ≈
             // 1.1, including the usual binary rounding error.
-            return rnd * Math.Ceiling(x / rnd + 1e-9);
+            return rnd * Math.Ceiling(x / rnd - 1e-9);
         }
 
         public static float RoundUp(float x, float rnd)
         {
             if (rnd <= 0) return x;
-            return (float) (rnd * Math.Ceiling(x / rnd + 1e-9));
+            return (float) (rnd * Math.Ceiling(x / rnd - 1e-9));
         }
 
         /// <summary>
