@@ -170,6 +170,7 @@ namespace Peldetix.Library.CE.SIP
 		private KeyDefinition _CurrentKeyDef;
 		private bool _DeadKeyActive = false;
 		private bool _ShiftPressed = false;
+		private byte _DeadKeyCode = 0;
 		private bool _IgnoreNextMouseUp = false;
 		private MouseEventHandler _MouseDown;
 		private MouseEventHandler _MouseMove;
@@ -334,6 +335,7 @@ namespace Peldetix.Library.CE.SIP
 					if(_CurrentKeyDef.IsDeadKey && !_DeadKeyActive)
 					{
 						_ShiftPressed = (_CurrentKeyDef.KeyCode == (byte)System.Windows.Forms.Keys.ShiftKey);
+						_DeadKeyCode = _CurrentKeyDef.KeyCode;
 						_DeadKeyActive = true;
 						// We dont want to raise any other events.
 						_IgnoreNextMouseUp = true;
@@ -425,8 +427,8 @@ namespace Peldetix.Library.CE.SIP
 			}
 			else
 			{
-				// Releases the key, then any Shift held by a dead key. A non-Shift dead key only
-				// clears the flag here.
+				// Releases the key, then any Shift held by a dead key. A non-Shift dead key is
+				// released here as well.
 				RaiseKeyboardEvent(_CurrentKeyDef,false);
 				if(_DeadKeyActive)
 				{
@@ -434,6 +436,10 @@ namespace Peldetix.Library.CE.SIP
 					{
 						this.RaiseKeyboardEvent(Keys.ShiftKey,false);
 						_ShiftPressed = false;
+					}
+					else if(_DeadKeyCode != byte.MinValue)
+					{
+						this.RaiseKeyboardEvent(_DeadKeyCode,false);
 					}
 					_DeadKeyActive = false;
 				}
