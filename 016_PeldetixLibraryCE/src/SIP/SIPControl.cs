@@ -126,6 +126,7 @@ namespace Peldetix.Library.CE.SIP
 			if(!_SIPVisible)
 				return;
 			_SIP.Hide();
+			_SIP.Dispose();
 			_SIP = null;
 			// A fresh form is created on every ShowSIP.
 			_SIPVisible = false;
