@@ -332,7 +332,7 @@ namespace Peldetix.Library.CE.SIP.WR
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
 			this.Name = "SIPAlphanumeric";
-			this.Text = "Text Input";
+			base.Text = "Text Input";
 			this.ResumeLayout(false);
 
 		}
