@@ -210,6 +210,7 @@ namespace Peldetix.Library.CE.SIP.WR
 			{
 				// We're on the title bar
 				_CapturePoint = new Point( e.X, e.Y );
+				_CurrentKeyDef = new KeyDefinition();
 			}
 			else
 			{
