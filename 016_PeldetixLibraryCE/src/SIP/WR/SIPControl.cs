@@ -108,6 +108,7 @@ namespace Peldetix.Library.CE.SIP.WR
         {
             if (!_SIPVisible) return;
             _SIP.Hide();
+            _SIP.Dispose();
             // Forgets the form, so the next ShowSIP creates a new one.
             _SIP = null;
             _SIPVisible = false;
