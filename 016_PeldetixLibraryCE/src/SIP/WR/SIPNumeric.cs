@@ -166,7 +166,7 @@ namespace Peldetix.Library.CE.SIP.WR
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "SIPNumeric";
-            this.Text = "Titel";
+            base.Text = "Titel";
             
             this.ResumeLayout(false);
 		}
