@@ -87,6 +87,16 @@ namespace LibraryCE.Tests
             licensed.ComPort = 8;
             Assert.ThrowsAny<Exception>(() => licensed.Enabled = true);
             Assert.False(licensed.Enabled);
+
+            // Write auf den geschlossenen Port wirft und lässt die Sperre frei: ein Write aus
+            // einem anderen Thread wirft ebenfalls, statt ewig zu warten.
+            Assert.ThrowsAny<Exception>(() => licensed.Write("x"));
+            Exception other = null;
+            var writer = new Thread(() => { try { licensed.Write("y"); } catch (Exception x) { other = x; } });
+            writer.IsBackground = true;
+            writer.Start();
+            Assert.True(writer.Join(2000), "Write blocked");
+            Assert.NotNull(other);
         }
 
         /// <summary>

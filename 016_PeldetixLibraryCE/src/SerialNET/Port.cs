@@ -130,7 +130,7 @@ namespace SerialNET
             m_parent = null;                        // No parent control
 
             m_dtr = true;                           // Default DTR value
-            m_rts = false;                          // Default RTS value
+            m_rts = true;                           // Default RTS value (high, as DTR)
             m_old_cts = false;                      // Default CTS value
             m_old_dsr = false;                      // Default DSR value
             m_old_ri = false;                       // Default RI value
@@ -225,22 +225,22 @@ namespace SerialNET
             if (!m_stop_read)
             {
                 // Each wrapper has exactly one Do* flag set, so the if/else chain runs a single
-                // handler. The handler is not null-checked here; the producers queue a wrapper
-                // only when the handler was non-null.
+                // handler. The handler is read once and skipped if it was removed after the
+                // wrapper was queued.
                 if (callback.DoOnRead)
-                    OnRead(callback.StringData);
+                    { OnRead h = OnRead; if (h != null) h(callback.StringData); }
                 else if (callback.DoOnWritten)      // Order here is important!
-                    OnWritten(callback.IntData);
+                    { OnWritten h = OnWritten; if (h != null) h(callback.IntData); }
                 else if (callback.DoOnCTS)
-                    OnCTS(callback.BoolData);
+                    { OnCTS h = OnCTS; if (h != null) h(callback.BoolData); }
                 else if (callback.DoOnDCD)
-                    OnDCD(callback.BoolData);
+                    { OnDCD h = OnDCD; if (h != null) h(callback.BoolData); }
                 else if (callback.DoOnDSR)
-                    OnDSR(callback.BoolData);
+                    { OnDSR h = OnDSR; if (h != null) h(callback.BoolData); }
                 else if (callback.DoOnRI)
-                    OnRI(callback.BoolData);
+                    { OnRI h = OnRI; if (h != null) h(callback.BoolData); }
                 else if (callback.DoOnForceClose)
-                    OnForceClose(callback.IntData);
+                    { OnForceClose h = OnForceClose; if (h != null) h(callback.IntData); }
             }
         }
 
@@ -966,13 +966,13 @@ namespace SerialNET
             dcb.Parity = (byte)m_parity;
 
             // RTS handshake enables CTS output flow control (0x0004) and RTS_CONTROL_HANDSHAKE
-            // (0x2000). Otherwise RTS is held high (0x1000), but only when m_dtr is true.
+            // (0x2000). Otherwise RTS is held high (0x1000), but only when m_rts is true.
             if ((m_handshake & Handshake.RTS) == Handshake.RTS)
             {
                 f |= 0x0004;                        // fOutxCtsFlow
                 f |= 0x2000;                        // fRtsControl = RTS_CONTROL_HANDSHAKE
             }
-            else if(m_dtr)
+            else if(m_rts)
                 f |= 0x1000;                        // fRtsControl = RTS_CONTROL_ENABLE
 
 
@@ -1246,11 +1246,11 @@ namespace SerialNET
         {
             // m_write_lock serializes callers, so each synchronous Write() waits for the
             // completion of its own item.
+            m_check_port_enabled(true);
+
             Monitor.Enter(m_write_lock);
 
             int written = 0;
-
-            m_check_port_enabled(true);
 
             // Null or empty data returns 0 at once and never wakes the write thread.
             if ((Data != null) && (Data.Length > 0))
