@@ -17,8 +17,8 @@ namespace SerialNET
         const int KEY_ALL_ACCESS = 0xF003F;
         const int KEY_READ = 0x20019;
         /// <summary>
-        /// GetValue treats only this code from the size query as failure. Enumeration stops only on
-        /// ERROR_NO_MORE_ITEMS.
+        /// GetValue treats only this code from the size query as failure. Enumeration stops on
+        /// ERROR_NO_MORE_ITEMS or any other non-zero result.
         /// </summary>
         const int ERROR_INVALID_PARAMETER = 87;
         const int ERROR_NO_MORE_ITEMS = 259;
@@ -351,8 +351,8 @@ namespace SerialNET
 
 
         /// <summary>
-        /// Enumerates by increasing index until the native call reports no more items. Returns an
-        /// empty array when the key has no subkeys.
+        /// Enumerates by increasing index until the native call reports no more items or an error.
+        /// Returns an empty array when the key has no subkeys.
         /// </summary>
         public string[] GetSubKeyNames()
         {
@@ -364,7 +364,7 @@ namespace SerialNET
             char[] name = new char[256];
             int nameSize = name.Length;
             ret = RegKey.RegEnumKeyEx(m_hkey, counter, name, ref nameSize, 0, null, 0, 0);
-            while (ret != ERROR_NO_MORE_ITEMS)
+            while (ret == 0)
             {
                 arr.Add(new string(name, 0, nameSize));
                 counter++;
@@ -442,7 +442,7 @@ namespace SerialNET
             int nameSize = name.Length;
             // The data buffer is null and its length is zero, so only names are read here.
             ret = RegKey.RegEnumValue(m_hkey, counter, name, ref nameSize, 0, 0, null, 0);
-            while (ret != ERROR_NO_MORE_ITEMS)
+            while (ret == 0)
             {
                 arr.Add(new string(name, 0, nameSize));
                 counter++;
