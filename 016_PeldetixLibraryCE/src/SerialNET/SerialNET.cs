@@ -351,7 +351,7 @@ namespace SerialNET
                                   // The read thread is started only if handlers are attached
                                   // before Created is set. Handlers added later get no thread, yet
                                   // they still block DataFromPort and PortStatus.
-                                  if(value == true && m_events_used()) { m_read_thread = new Thread(m_read_func);
+                                  if(value == true && m_events_used() && (m_read_thread == null || !m_read_thread.IsAlive)) { m_read_thread = new Thread(m_read_func);
                                                                        m_read_thread.Name = "m_read_func()";
                                                                        m_read_thread.Priority = System.Threading.ThreadPriority.AboveNormal;
                                                                        m_read_thread.Start(); } } }
