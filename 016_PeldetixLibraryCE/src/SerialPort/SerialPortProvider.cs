@@ -21,7 +21,7 @@ namespace Peldetix.Library.CE.SerialPort
         private static System.TimeoutException ExcTimeOut = new System.TimeoutException();
         public enum eWRMUXMode { none, Gebe, WRMUX, WrongAdresses };
         public System.IO.Ports.SerialPort SerPort { get { return this._port; } }
-        private System.Collections.Queue _quSpoolerData = new System.Collections.Queue();
+        private System.Collections.Queue _quSpoolerData = System.Collections.Queue.Synchronized(new System.Collections.Queue());
         private int XoffTimeOut = 2000; //in ms
 
         public System.IO.Ports.SerialPort _port;
@@ -363,6 +363,11 @@ namespace Peldetix.Library.CE.SerialPort
 
 		private void InitDefaultValues()
 		{
+			if (_thdSpooler != null)
+			{
+				_thdSpooler.Abort();
+				_thdSpooler.Join();
+			}
 			if (_port.IsOpen)
 				_port.Close();
 			thisInstance.DataBits = 8;
@@ -378,8 +383,8 @@ namespace Peldetix.Library.CE.SerialPort
 			thisInstance.Handshake = SerialHandshake.XonXoff;
 			_port.Open();
 
-			// The spooler thread starts whenever the port is set up, so Init starts another thread
-			// on each call.
+			// The spooler thread starts whenever the port is set up; a running one is stopped
+			// first, so only one thread drives the port.
 			StartSpoolerThread();
 		}
 		#endregion
@@ -482,7 +487,11 @@ namespace Peldetix.Library.CE.SerialPort
             {
                 while (_quSpoolerData.Count>0)
                 {
-                    s = (string)_quSpoolerData.Dequeue();
+                    lock (_quSpoolerData.SyncRoot)
+                    {
+                        if (_quSpoolerData.Count == 0) break;
+                        s = (string)_quSpoolerData.Dequeue();
+                    }
                     for (int i = 0; i < s.Length; i++)
                     {
                         do
@@ -522,7 +531,7 @@ namespace Peldetix.Library.CE.SerialPort
                 System.Threading.Thread.Sleep(1);
                 _quSpoolerData.Clear();
                 _port.DiscardOutBuffer();
-                _ClrOutputBuffer = true;
+                _ClrOutputBuffer = false;
             }
             return false;
         }
