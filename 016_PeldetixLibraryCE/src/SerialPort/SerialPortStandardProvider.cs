@@ -36,7 +36,7 @@ namespace Peldetix.Library.CE.SerialPort
 
         ~SerialPortStandardProvider()
         {
-            _port.Dispose();
+            if (_port != null) _port.Dispose();
         }
 
         #endregion constructors
