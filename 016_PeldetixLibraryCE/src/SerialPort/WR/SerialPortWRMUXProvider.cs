@@ -22,7 +22,7 @@ namespace Peldetix.Library.CE.SerialPort.WR
             }
         }
 
-        Queue _quSpoolerData = new Queue();
+        Queue _quSpoolerData = Queue.Synchronized(new Queue());
 
         // XOFF/XON-Protocol on WR-Mux
         const int XON = 17;
@@ -503,9 +503,10 @@ namespace Peldetix.Library.CE.SerialPort.WR
         /// </summary>
         public void StartSpoolerThread()
         {
-            // Foreground thread at the highest priority. It runs until aborted, through
-            // HoldSpoolerThread or the finalizer.
+            // Background thread at the highest priority. It runs until aborted, through
+            // HoldSpoolerThread or the finalizer, or until the process exits.
             _thdSpooler = new System.Threading.Thread(new ThreadStart(PrinterSpooler));
+            _thdSpooler.IsBackground = true;
             _thdSpooler.Name = "PrinterSpooler()";
             _thdSpooler.Priority = System.Threading.ThreadPriority.Highest;
             _thdSpooler.Start();
@@ -591,7 +592,7 @@ namespace Peldetix.Library.CE.SerialPort.WR
             {
                 while (_quSpoolerData.Count > 0)
                 {
-                    sBuffer = (string)_quSpoolerData.Dequeue();
+                    lock (_quSpoolerData.SyncRoot) { if (_quSpoolerData.Count == 0) break; sBuffer = (string)_quSpoolerData.Dequeue(); }
                     for (int i = 0; i < sBuffer.Length; i++)
                     {
                         // With at most 8 bytes waiting in the 16-byte driver buffer, only those
