@@ -88,7 +88,7 @@ namespace Peldetix.Library.CE.SerialPort.WR
 
 					try
 					{
-						fVers = Convert.ToSingle(Vers);
+						fVers = Convert.ToSingle(Vers, System.Globalization.CultureInfo.InvariantCulture);
 					}
 					catch
 					{
