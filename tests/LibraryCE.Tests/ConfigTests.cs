@@ -61,5 +61,19 @@ namespace LibraryCE.Tests
                 Assert.Equal(3, again.Count.Value);
             }
         }
+
+        /// <summary>
+        /// Listen mit einem unlesbaren Feld: die Stelle bekommt ihren Standardwert, der Standard
+        /// selbst bleibt; Felder über die Standardlänge hinaus werden 0.
+        /// </summary>
+        [Fact]
+        public void CfgArrays_BadFieldsTakeTheDefault()
+        {
+            var floats = new CfgFloatDynArr("F", new[] { 1f, 2f });
+            floats.Parse("5;6;x");
+            Assert.Equal(new[] { 5f, 6f, 0f }, floats.Value);
+            floats.Value = new[] { 7f, float.NaN, float.NaN };
+            Assert.Equal(new[] { 7f, 2f, 0f }, floats.Value);
+        }
     }
 }

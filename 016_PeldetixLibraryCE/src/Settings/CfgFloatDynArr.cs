@@ -63,7 +63,7 @@ namespace Peldetix.Library.CE.Settings
                     Single temp = Convert.ToSingle(x[i]);
                     _value[i] = (temp < MinVal || temp > MaxVal) ? _Default[i] : temp;
                 }
-                catch { _value[i] = _Default[i]; }
+                catch { _value[i] = i < _Default.Length ? _Default[i] : default(Single); }
             }
         }
 
@@ -83,7 +83,7 @@ namespace Peldetix.Library.CE.Settings
                 }
                 else
                 {
-                    _value[i] = _Default[i];
+                    _value[i] = i < _Default.Length ? _Default[i] : default(Single);
                 }
             }
         }
