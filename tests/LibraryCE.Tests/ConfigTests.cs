@@ -69,6 +69,11 @@ namespace LibraryCE.Tests
         [Fact]
         public void CfgArrays_BadFieldsTakeTheDefault()
         {
+            var ints = new CfgInt32Arr("I", new[] { 1, 2, 3 });
+            ints.Parse("4;x;6");
+            Assert.Equal(new[] { 4, 2, 6 }, ints.Value);
+            Assert.Equal(new[] { 1, 2, 3 }, ints._Default);
+
             var floats = new CfgFloatDynArr("F", new[] { 1f, 2f });
             floats.Parse("5;6;x");
             Assert.Equal(new[] { 5f, 6f, 0f }, floats.Value);

@@ -130,7 +130,7 @@ namespace Peldetix.Library.CE.Settings
         {
             if (i < _Default.Length && i < _value.Length)
             {
-                _Default[i] = _value[i];
+                _value[i] = _Default[i];
             }
         }
 
