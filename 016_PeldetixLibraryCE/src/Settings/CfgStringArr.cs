@@ -74,7 +74,7 @@ namespace Peldetix.Library.CE.Settings
 
         public override void SetDefault()
         {
-            Copy(_Default);
+            Value = _Default;
         }
 
         public override String ToString()
