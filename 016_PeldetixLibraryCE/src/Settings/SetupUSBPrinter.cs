@@ -154,6 +154,9 @@ namespace Peldetix.Library.CE.Settings
                 case (int)Drivers.Emulation.BJ360:
                     item.Bez = "Canon BJ (360 dpi)";
                     break;
+                case (int)Drivers.Emulation.BJ600:
+                    item.Bez = "Canon BJ (600 dpi)";
+                    break;
                 case (int)Drivers.Emulation.Amtech:
                     item.Bez = "Amtech";
                     break;
@@ -192,6 +195,11 @@ namespace Peldetix.Library.CE.Settings
             this.cmbUSBPrinterCMDValue.Items.Add(getItem(Drivers.Emulation.BJ360));
             this.cmbUSBPrinterCMDValue.Items.Add(getItem(Drivers.Emulation.LX300));
             this.cmbUSBPrinterCMDValue.Items.Add(getItem(Drivers.Emulation.BJ600));
+            this.cmbUSBPrinterCMDValue.Items.Add(getItem(Drivers.Emulation.Amtech));
+            this.cmbUSBPrinterCMDValue.Items.Add(getItem(Drivers.Emulation.MtePrinter));
+            this.cmbUSBPrinterCMDValue.Items.Add(getItem(Drivers.Emulation.CanonIP90));
+            this.cmbUSBPrinterCMDValue.Items.Add(getItem(Drivers.Emulation.PDF));
+            this.cmbUSBPrinterCMDValue.Items.Add(getItem(Drivers.Emulation.Posprinter));
 
             // A new ListObj is assigned, so the selection works only if the combo box finds an
             // equal item. Struct equality compares Value and Bez, so both must match a listed
