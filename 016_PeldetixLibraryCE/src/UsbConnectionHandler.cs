@@ -175,6 +175,7 @@ namespace Peldetix.Library.CE
                     _host = _client.Client;
                     _receiveThread = new System.Threading.Thread(ReceiveThreadProc);
                     _receiveThread.Name = "ReceiveThreadProc()";
+                    _receiveThread.IsBackground = true;
                     _receiveThread.Start();
                 }
                 catch { }
