@@ -172,6 +172,8 @@ namespace Peldetix.Control.Controls.CT1.View
 
             Peldetix.Library.CT1.MeasurementData.MeasurementResultValuesSerie values = data.GetValuesAll(state);
 
+            grid.Columns.Clear();
+
             switch (state)
             {
                 case Peldetix.Library.CT1.MeasurementData.MeasurementState.Turnsratio:
