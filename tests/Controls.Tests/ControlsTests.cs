@@ -145,6 +145,25 @@ public class ControlsTests
     }
 
     [Fact]
+    public void AdvSmartGridSortsRowsWithoutAValueFirst()
+    {
+        var t = new DataTable();
+        t.Columns.Add("Name");
+        t.Columns.Add("Volt", typeof(double));
+        t.Rows.Add("b", 10.0);
+        t.Rows.Add("a", DBNull.Value);
+        t.Rows.Add("c", 5.0);
+        using (var grid = new AdvSmartGrid { Width = 200, Height = 120, ColumnHeaderHeight = 17, RowHeight = 17 })
+        {
+            var cVolt = new Column { Name = "Volt", DataMember = "Volt", HeaderText = "U", Width = 100 };
+            grid.Columns.Add(cVolt);
+            grid.SetDataMembers(new AdvSmartGrid.DataMemberColumn(cVolt));
+            grid.DataSource = t.Select();
+            Assert.Equal("acb", string.Concat(((DataRow[])grid.DataSource).Select(r => r["Name"])));
+        }
+    }
+
+    [Fact]
     public void TimeClockFollowsTheTimeFormat()
     {
         Peldetix.Library.CE.Settings.Config._config = null;

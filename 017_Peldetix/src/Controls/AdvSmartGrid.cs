@@ -84,8 +84,9 @@ namespace Peldetix.Controls
         // Returns null rather than an empty array when nothing is selected; the rows keep grid
         // order.
         if (this.NumOfSelected == 0) return null;
-        DataRow[] newDT = new DataRow[this.NumOfSelected];
         DataRow[] oldRows = (DataRow[])this.DataSource;
+        if (oldRows == null || oldRows.Length == 0) return null;
+        DataRow[] newDT = new DataRow[this.NumOfSelected];
         int nn = 0;
         for (int i = 0; i < bSelection.Length; i++)
         {
@@ -486,7 +487,7 @@ namespace Peldetix.Controls
         GetValue(ref eY, dry, Columns[i].Column);
 
         // Descending multiplies by -1: 3 against 5 gives -1 ascending and 1 descending.
-        result = (Comparer.Default.Compare(eX, eY)) * ((Columns[i].Ascending) ? 1 : -1);
+        result = (Comparer.Default.Compare((eX is DBNull) ? null : eX, (eY is DBNull) ? null : eY)) * ((Columns[i].Ascending) ? 1 : -1);
         if (result != 0)
         {
           return result;
