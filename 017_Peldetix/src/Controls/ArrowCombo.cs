@@ -281,13 +281,15 @@ namespace Peldetix.Controls
         #region Arrows Clicking
         private void btnNext_Click(object sender, EventArgs e)
         {
-            // This stays in range only because the next arrow is disabled at the last item.
-            CurrentItemIndex++;
+            // Stays in range even before the arrow states have been set by the index setter.
+            if (CurrentItemIndex < Items.Count - 1)
+                CurrentItemIndex++;
         }
 
         private void btnPrev_Click(object sender, EventArgs e)
         {
-            CurrentItemIndex--;
+            if (CurrentItemIndex > 0)
+                CurrentItemIndex--;
         }
 
         public override Color BackColor
