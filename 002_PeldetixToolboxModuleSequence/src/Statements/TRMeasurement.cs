@@ -345,7 +345,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
         { }
 
         /// <summary>
-        /// The tracking record is built but never handed to the context here, and args is not used.
+        /// args is not used.
         /// </summary>
         public void Track(NativeActivityContext context, params object[] args)
         {
@@ -355,6 +355,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
                 Phase, Voltage, Continious);
 
             bmp.Data.Add("TR measuremenent: ", data);
+            context.Track(bmp);
         }
 
         private static string RemoveWhiteSpaces(string arg)
