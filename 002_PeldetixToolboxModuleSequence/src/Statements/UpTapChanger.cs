@@ -70,6 +70,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
                 Channel);
 
             bmp.Data.Add("Go up tap changer: ", data);
+            context.Track(bmp);
         }
     }
 }
