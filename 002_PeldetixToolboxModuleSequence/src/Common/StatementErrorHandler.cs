@@ -194,7 +194,10 @@ namespace Peldetix.Toolbox.Module.Sequence.Common
                     {
                         foreach (var email in viewModel.CcEmailList.Split(';'))
                         {
-                            message.CC.Add(email.Trim());
+                            if (!string.IsNullOrWhiteSpace(email))
+                            {
+                                message.CC.Add(email.Trim());
+                            }
                         }
                     }
 
