@@ -623,10 +623,16 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
                                 if (!data.IsCancelationRequested)
                                 {
                                     atos.Base.StartCommand.Execute(null);
-                                    // Waits with no timeout. It returns only once a state event
-                                    // reports that the device is idle and safe, so a start that
-                                    // never finishes blocks this step.
-                                    autoreset.WaitOne();
+                                    // Waits with no timeout until a state event reports that the
+                                    // device is idle and safe. Cancellation is polled, so a stop
+                                    // request ends the wait even when no such event comes.
+                                    while (!autoreset.WaitOne(100))
+                                    {
+                                        if (data.IsCancelationRequested)
+                                        {
+                                            break;
+                                        }
+                                    }
                                 }
                             }
 
