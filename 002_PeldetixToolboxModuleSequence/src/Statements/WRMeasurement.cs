@@ -203,7 +203,21 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
                 Thread.Sleep(dataService.PostDelayDuration);
             }, state);
 
-            result.ContinueWith(task => callback?.Invoke(task));
+            result.ContinueWith(task =>
+            {
+                // Exceptions thrown inside the task go to the handler with the configured Error
+                // action before the callback receives the task.
+                if (task.Exception != null)
+                {
+                    task.Exception.Handle(ex =>
+                    {
+                        StatementErrorHandler.Handle(ex, this.Error, this, dataService);
+                        return true;
+                    });
+                }
+
+                callback?.Invoke(task);
+            });
 
             return result;
         }
