@@ -103,7 +103,21 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
             }, state);
             // The task carries the caller's state, so it can serve as the IAsyncResult that the
             // workflow runtime hands back to EndExecute.
-            task.ContinueWith(t => callback?.Invoke(t));
+            task.ContinueWith(t =>
+            {
+                // Exceptions thrown inside the task go to the handler with the configured Error
+                // action before the callback receives the task.
+                if (t.Exception != null)
+                {
+                    t.Exception.Handle(ex =>
+                    {
+                        StatementErrorHandler.Handle(ex, Error, this, dataservice);
+                        return true;
+                    });
+                }
+
+                callback?.Invoke(t);
+            });
             return task;
         }
 
