@@ -169,7 +169,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Editors.Misc
                     case 'D': wsconf = dataService.RootActivity.WindingSystemChannelD; break;
                 }
 
-                if (wsconf == "OFF")
+                if (wsconf == "OFF" || string.IsNullOrWhiteSpace(wsconf))
                 {
                     return;
                 }
