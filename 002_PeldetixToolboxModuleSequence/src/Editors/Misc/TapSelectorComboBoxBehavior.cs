@@ -201,8 +201,8 @@ namespace Peldetix.Toolbox.Module.Sequence.Editors.Misc
                         return;
                 }
 
-                // A letter other than A to D returns above, so windingSystem is never empty here.
-                if(windingSystem == "OFF")
+                // A letter other than A to D returns above; an empty setting is treated like OFF.
+                if(windingSystem == "OFF" || String.IsNullOrWhiteSpace(windingSystem))
                 {
                     tapSelectionComboBox.Items.Clear();
                 }
