@@ -29,9 +29,9 @@ namespace Peldetix.Toolbox.Component.Converter.CAPO
             try
             {
                 var unit = new FormatCapo.RelTime<double>(d => d);
-                // With no float branch, the value must arrive as a boxed double; a boxed float
-                // throws InvalidCastException, which the catch does not handle.
-                return $"{unit.Format((double) value)} {unit.Unit((double) value)}";
+                // A boxed float is widened to double; any other value must arrive as a boxed double.
+                var number = value is float f ? f : (double) value;
+                return $"{unit.Format(number)} {unit.Unit(number)}";
             }
             catch (FormatException)
             {
