@@ -478,6 +478,9 @@ namespace Peldetix.Toolbox.Module.Atos.Common
 
         public static readonly DependencyProperty ClearRowOnResetProperty =
             DependencyProperty.RegisterAttached("ClearRowOnReset", typeof(bool), typeof(WrChannelClearBehavior), new PropertyMetadata(ClearRowOnResetPropertyChanged));
+
+        private static readonly DependencyProperty ClearRowHandlerProperty =
+            DependencyProperty.RegisterAttached("ClearRowHandler", typeof(EventHandler), typeof(WrChannelClearBehavior), new PropertyMetadata(null));
         #endregion
         
         #region Methods
@@ -497,8 +500,8 @@ namespace Peldetix.Toolbox.Module.Atos.Common
 
         {
             var grid = d as DataGrid;
-            // A new delegate is created on every property change, so the -= below refers to a
-            // different instance than the one that was added.
+            // A new delegate is created on every property change, so the one that was added is
+            // kept on the grid for the -= below.
             HelperDelegate del = (sender, ev) => 
             {
                 foreach (var rowView in grid.GetDataGridRows())
@@ -518,11 +521,14 @@ namespace Peldetix.Toolbox.Module.Atos.Common
 
             if ((bool)e.NewValue)
             {
-                grid.Items.CurrentChanged += new EventHandler(del.Invoke);
+                var handler = new EventHandler(del.Invoke);
+                d.SetValue(ClearRowHandlerProperty, handler);
+                grid.Items.CurrentChanged += handler;
             }
             else
             {
-                grid.Items.CurrentChanged -= new EventHandler(del.Invoke);
+                grid.Items.CurrentChanged -= (EventHandler)d.GetValue(ClearRowHandlerProperty);
+                d.ClearValue(ClearRowHandlerProperty);
             }
         }
 
