@@ -795,6 +795,10 @@ namespace Peldetix.Toolbox.Module.Atos.ViewModel
                         {
                             HandleValidationException(ex);
                         }
+                        catch (Exception ex)
+                        {
+                            MessengerInstance.Send(new ErrorDialogMessage(ex.Message, null));
+                        }
                     }
                 }
             }
