@@ -61,7 +61,7 @@ namespace Peldetix.Device.Driver.Flash
             this.OpenCom();
 
             //-- wait until RX has started (we issda startupboot with modified timing of port-settings)
-            while (this.RxStartedTicks > Environment.TickCount)
+            while (this.RxStartedTicks != 0 && this.RxStartedTicks - Environment.TickCount > 0)
                 System.Threading.Thread.Sleep(1);
 
 
@@ -123,20 +123,25 @@ namespace Peldetix.Device.Driver.Flash
             byte[] devCodes = this.supportetDevInq();
 
             //device code selection
-            this.deviceSel(devCodes);
+            if (!this.deviceSel(devCodes))
+                throw new System.Exception("Err 4 Device selection failed");
 
             //-- Supported clock modes request 
             // Response may be between 8 and 40 MHz
             byte clkMode = this.clkModeInq();
 
             //-- clock mode selection 
-            this.clkModeSel_cmd(clkMode);
+            if (!this.clkModeSel_cmd(clkMode))
+                throw new System.Exception("Err 5 Clock mode selection failed");
 
             //-- new bitrate selection 
+            bool rateOk;
             if (FastTransfer)
-                newBitRateSel(H8Board.SP_Transfer.Baudrate);
+                rateOk = newBitRateSel(H8Board.SP_Transfer.Baudrate);
             else
-                newBitRateSel(19200);
+                rateOk = newBitRateSel(19200);
+            if (!rateOk)
+                throw new System.Exception("Err 6 New bit rate not confirmed");
 
 
             //-- Progr./Erasure State Transition command 
@@ -708,8 +713,8 @@ namespace Peldetix.Device.Driver.Flash
             // ms for a byte before reading.
             this.WaitSerial(1500);
             string strResponse;
-            // Both 0x26 and 0x16 are only logged. The caller carries on either way, and no result
-            // is returned.
+            // Both 0x26 and 0x16 are only logged and the caller carries on; any other reply
+            // throws. No result is returned.
             int response = (byte)this.ser.ReadByte();
             switch (response)
             {
@@ -722,14 +727,14 @@ namespace Peldetix.Device.Driver.Flash
                 case 0xc0:
                     byte count = (byte)this.ser.ReadByte();
                     strResponse = response + "|" + count + " faild to complete erasure due to error";
-                    break;
+                    throw new System.Exception(strResponse);
                 case 0x80:
                     response = (byte)this.ser.ReadByte();
                     strResponse = string.Format("Invalid Command {0:X02}", response);
-                    break;
+                    throw new System.Exception(strResponse);
                 default:
                     strResponse = string.Format("Program/Erasure State Transition failed: 0x{0:X02}", response);
-                    break;
+                    throw new System.Exception(strResponse);
             }
             this.ser.DiscardInBuffer();
             sd.Add(strResponse);
@@ -1121,7 +1126,7 @@ namespace Peldetix.Device.Driver.Flash
             }
             // The wait also runs when no start command was sent; in that case it ends at once, or
             // at whatever RxStartedTicks was set to earlier.
-            while (this.RxStartedTicks > Environment.TickCount)
+            while (this.RxStartedTicks != 0 && this.RxStartedTicks - Environment.TickCount > 0)
             {
                 System.Threading.Thread.Sleep(10);
             }
