@@ -104,14 +104,19 @@ namespace Peldetix.Device.Driver.Flash
             }
 
             //device code selection
-            this.deviceSel(this.supportetDevInq());
+            if (!this.deviceSel(this.supportetDevInq()))
+                throw new System.Exception("Err 4 Device selection failed");
             //-- clock mode selection
-            this.clkModeSel_cmd(this.clkModeInq());
+            if (!this.clkModeSel_cmd(this.clkModeInq()))
+                throw new System.Exception("Err 5 Clock mode selection failed");
             //-- new bitrate selection
+            bool rateOk;
             if (FastTransfer)
-                newBitRateSel(H8Board.SP_Transfer.Baudrate);
+                rateOk = newBitRateSel(H8Board.SP_Transfer.Baudrate);
             else
-                newBitRateSel(ConnectBaudrate);
+                rateOk = newBitRateSel(ConnectBaudrate);
+            if (!rateOk)
+                throw new System.Exception("Err 6 New bit rate not confirmed");
 
             //-- Progr./Erasure State Transition command
             this.progErasureStateTransition_Cmd();
