@@ -42,6 +42,12 @@ namespace Peldetix.Controls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                this.tmr.Enabled = false;
+                this.tmr.Tick -= new EventHandler(this.tmr_Tick);
+                this.tmr.Dispose();
+            }
             if (disposing && (this.components != null))
             {
                 this.components.Dispose();
