@@ -168,6 +168,11 @@ namespace Peldetix.Library.CTD.DeviceControl
                             {
                                 done = 1;
                             }
+                            else
+                            {
+                                for (i = 0; i < nb_of_bytes; i++)
+                                    sum = (byte)(sum + ReadByte(thefile));
+                            }
 
                             // The record checksum is the two's complement of all preceding record
                             // bytes, so adding it must bring the byte sum to zero. For example, 02
@@ -274,6 +279,11 @@ namespace Peldetix.Library.CTD.DeviceControl
                             {
                                 done = 1;
                             }
+                            else
+                            {
+                                for (i = 0; i < nb_of_bytes; i++)
+                                    sum = (byte)(sum + ReadByte(thefile));
+                            }
 
                             tmp = (byte)ReadByte(thefile);
                             sum = (byte)(sum + tmp);
@@ -371,6 +381,11 @@ namespace Peldetix.Library.CTD.DeviceControl
                             else if (type == 0x01)
                             {
                                 done = 1;
+                            }
+                            else
+                            {
+                                for (i = 0; i < nb_of_bytes; i++)
+                                    sum = (byte)(sum + ReadByte(thefile));
                             }
 
                             tmp = (byte)ReadByte(thefile);
