@@ -39,6 +39,20 @@ namespace DataAdapter.Tests
         }
 
         [Fact]
+        public void VectorDiagramOfASingleWindingAndFromWindingObjectsHasRowsAndOffsets()
+        {
+            // wie der Profil-Editor ohne Schaltgruppe: nur die erste Wicklung, leere Texte für die anderen
+            var single = new VectorDiagrams("D", "", "", 0, 0, DA.Standards.IEC);
+            Assert.Equal(3, single.VDLines[0].Length);
+            Assert.Null(single.VDLabels[1]);
+            Assert.Equal(new float[3], single.AlignY());
+
+            var vd = new VectorDiagrams(ProfilTypes.GetWinding("D"), ProfilTypes.GetWinding("yn"), null, 5, 0, DA.Standards.IEC);
+            Assert.Equal(3, vd.AlignY().Length);
+            Assert.NotNull(vd.VDLabels[1]);
+        }
+
+        [Fact]
         public void ResistanceAndRatioValuesAreFormattedWithPrefixAndDigits()
         {
             var old = Thread.CurrentThread.CurrentCulture;

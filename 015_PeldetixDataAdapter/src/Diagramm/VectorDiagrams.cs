@@ -211,6 +211,7 @@ namespace Peldetix.DataAdapter.Diagramm
 
 		public VectorDiagrams(ProfilTypes.strWinding Prim, ProfilTypes.strWinding Sec, ProfilTypes.strWinding Tert, int KzSec, int KzTert, DataAdapter.Standards Std)
 		{
+			this._AlignY = new float[3];
 			this.VectorDiagramsConstructor(Prim, Sec, Tert, KzSec, KzTert, Std);
 		}
 
