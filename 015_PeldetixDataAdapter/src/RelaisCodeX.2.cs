@@ -103,10 +103,7 @@ namespace Peldetix.DataAdapter
 
         //fixing...
         public static RelaisCodeX X1_X0fix = new RelaisCodeX("100", "1-0", "X1_X0", true);
-        /// <summary>
-        /// X0_X1fix has the same Code, Value and Bez as X1_X0fix.
-        /// </summary>
-        public static RelaisCodeX X0_X1fix = new RelaisCodeX("100", "1-0", "X1_X0", true);
+        public static RelaisCodeX X0_X1fix = new RelaisCodeX("010", "0-1", "X0_X1", true);
 
         public static RelaisCodeX X1_X2_sm = new RelaisCodeX("122", "1-2", "X1_X2");
         public static RelaisCodeX X2_X3_sm = new RelaisCodeX("234", "2-3", "X2_X3");
