@@ -350,7 +350,7 @@ namespace Peldetix.DataAdapter
             if (!Directory.Exists(TransformerFolder))
                 Directory.CreateDirectory(TransformerFolder);
             SaveProfil();
-            foreach (TrafoProfilStructure.TrafoCheckRow tc in _structure.TrafoCheck)
+            foreach (TrafoProfilStructure.TrafoCheckRow tc in _structure.TrafoCheck.Select())
             {
                 SaveTrafoCheck(tc, true);
             }
@@ -753,7 +753,7 @@ namespace Peldetix.DataAdapter
         public TrafoProfilStructure.CAPOHeaderRow[] GetCAPOHeaders(TrafoProfilStructure.TrafoCheckRow TrafoCheck)
         {
             List<TrafoProfilStructure.CAPOHeaderRow> Ret = new List<TrafoProfilStructure.CAPOHeaderRow>();
-            foreach (TrafoProfilStructure.CAPOHeaderRow h in _structure.CAPOHeader.Rows)
+            foreach (TrafoProfilStructure.CAPOHeaderRow h in _structure.CAPOHeader.Select())
             {
                 if (h.TrafoCheckId == TrafoCheck.TrafoCheckId)
                 {
@@ -788,7 +788,7 @@ namespace Peldetix.DataAdapter
         public TrafoProfilStructure.CTHeaderRow[] GetCTHeaders(TrafoProfilStructure.TrafoCheckRow TrafoCheck)
         {
             List<TrafoProfilStructure.CTHeaderRow> Ret = new List<TrafoProfilStructure.CTHeaderRow>();
-            foreach (TrafoProfilStructure.CTHeaderRow h in _structure.CTHeader.Rows)
+            foreach (TrafoProfilStructure.CTHeaderRow h in _structure.CTHeader.Select())
             {
                 if (h.TrafoCheckId == TrafoCheck.TrafoCheckId)
                 {
@@ -825,7 +825,7 @@ namespace Peldetix.DataAdapter
         }
         public void DeleteCTResults(TrafoProfilStructure.SetupTapsRow setuptap, ICollection<string> Entries)
         {
-            foreach (TrafoProfilStructure.CTResultsRow h in _structure.CTResults.Rows)
+            foreach (TrafoProfilStructure.CTResultsRow h in _structure.CTResults.Select())
             {
                 if (h.SetupTapsRow == setuptap)
                 {
@@ -838,7 +838,7 @@ namespace Peldetix.DataAdapter
         }
         public void DeleteCTResultsExcept(TrafoProfilStructure.SetupTapsRow setuptap, ICollection<string> Entries)
         {
-            foreach (TrafoProfilStructure.CTResultsRow h in _structure.CTResults.Rows)
+            foreach (TrafoProfilStructure.CTResultsRow h in _structure.CTResults.Select())
             {
                 if (h.SetupTapsRow == setuptap)
                 {

@@ -88,5 +88,49 @@ namespace DataAdapter.Tests
                 Assert.False(passed);
             }
         }
+
+        [Fact]
+        public void CtResultsOfThisSessionAreDeletedPerTap()
+        {
+            using (var tmp = new TempFolder())
+            {
+                TrafoProfilStructure.TrafoCheckRow tc;
+                var t = NewDyn5(tmp.Path, out tc);
+                var ct = t.AddCTHeader(tc, "1", "CT1", "Exci", "10", "1", false);
+                var tap = t.SetupTaps[0];
+                foreach (var type in new[] { "Exci", "TR", "Imp", "Exci" })
+                    t._structure.CTResults.AddCTResultsRow(ct, tap, type, 1, "V", 2, "A", 0, "", 0, "");
+
+                // wie die CT1-Nachmessung: nur die Ergebnisse der neuen Messart weg
+                t.DeleteCTResults(tap, new[] { "Exci" });
+                Assert.Equal(new[] { "TR", "Imp" }, t.GetCTResults(ct).Select(r => r.ResultType).ToArray());
+                t.DeleteCTResultsExcept(tap, new[] { "Imp" });
+                Assert.Equal("Imp", t.GetCTResults(ct).Single().ResultType);
+                t.DeleteCTResults(tap);
+                Assert.Empty(t.GetCTResults(ct));
+            }
+        }
+
+        [Fact]
+        public void SavingAfterDeletingASavedCheckWritesTheRest()
+        {
+            using (var tmp = new TempFolder())
+            {
+                TrafoProfilStructure.TrafoCheckRow tc;
+                var t = NewDyn5(tmp.Path, out tc);
+                var ct = t.AddCTHeader(tc, "1", "CT1", "Exci", "10", "1", false);
+                t._structure.CTResults.AddCTResultsRow(ct, t.SetupTaps[0], "Exci", 1, "V", 2, "A", 0, "", 0, "");
+                var tc2 = t.AddTrafoCheck("C", "D");
+                tc2.TrafoCheckId = tc2.Date = tc.TrafoCheckId.AddMinutes(1);
+                t.SaveAll();
+                t.CheckInMeasurements();
+
+                t.DeleteMeasurement(ct);
+                Assert.Empty(t.GetMeasurements(tc));
+                t.DeleteTrafoCheck(tc);
+                t.SaveAll();
+                Assert.True(File.Exists(t.GetTrafoCheckFileSRC(tc2)));
+            }
+        }
     }
 }
