@@ -56,13 +56,11 @@ namespace Peldetix.DataAdapter {
             return false;
         }
 
-		/// <summary>
-		/// The StreamWriter is never flushed here, so output may stay in its buffer.
-		/// </summary>
 		public static void XMLAddDataRowHeader(Stream streamOut, DataTable table) {
 			StreamWriter swOut = new StreamWriter(streamOut, Encoding.UTF8);
 			XmlTextWriter xtw = new	XmlTextWriter(swOut);
 			XMLAddDataRowHeader(xtw, table);
+			xtw.Flush();
 		}
 
 		/// <summary>
