@@ -226,8 +226,8 @@ namespace Peldetix.DataAdapter {
 		}
 
 		/// <summary>
-		/// Write errors are swallowed, so a partial file may remain. Afterwards the folder gets the
-		/// Archive flag unless it is a root.
+		/// Errors opening, flushing or closing the file reach the caller. Afterwards the folder gets
+		/// the Archive flag unless it is a root.
 		/// </summary>
 		public static void WriteXML(string FileName, string[] Tables, DataRow RelationRow) {
 			try {
@@ -240,6 +240,7 @@ namespace Peldetix.DataAdapter {
 					}
 				}
 			} catch {
+				throw;
 			}
 			try {
 				string dir = Path.GetDirectoryName(FileName);
