@@ -96,9 +96,9 @@ namespace Peldetix.Firmware.WR50.Drivers
 			Int32 Mask;
 			// Read-modify-write, so the other pins in the same port byte keep their current state.
 			if (Value)
-				Mask = Data | (Int32)Port;
+				Mask = Data | GetPortValue(Port);
 			else
-				Mask = Data & (255 ^ (Int32)Port);
+				Mask = Data & (255 ^ GetPortValue(Port));
 
 			// Daten zurückschreiben
 			_driver.WritePort(Index, (Byte)Mask);
