@@ -86,9 +86,9 @@ namespace SerialNET
         /// Events are raised only while the native port is created. Only one flag is honoured per
         /// wrapper, with Opened taking precedence.
         /// </summary>
-        internal void DoEvent(VCallbackWrapper callback) { if(VPort_GetCreated()) { if(callback.DoOnOpened)            OnOpened();
-                                                                                  else if(callback.DoOnClosed)          OnClosed();
-                                                                                  else if(callback.DoOnDataFromPort)    OnDataFromPort(callback.StringData); } }
+        internal void DoEvent(VCallbackWrapper callback) { if(VPort_GetCreated()) { if(callback.DoOnOpened)            { OnOpened h = OnOpened; if(h != null) h(); }
+                                                                                  else if(callback.DoOnClosed)          { OnClosed h = OnClosed; if(h != null) h(); }
+                                                                                  else if(callback.DoOnDataFromPort)    { OnDataFromPort h = OnDataFromPort; if(h != null) h(callback.StringData); } } }
         ~VPort() { Dispose(false); }
         private void m_check_disposed() { if(m_disposed) throw new ObjectDisposedException("VPort"); }
         /// <summary>
