@@ -57,7 +57,7 @@ namespace SerialNETT
             m_handshake =  Handshake.None;         
             m_handle = IntPtr.Zero;
             m_dtr = true;
-            m_rts = false;
+            m_rts = true;
             m_old_cts = false;
             m_old_dsr = false;
             m_old_ri = false;
@@ -192,7 +192,7 @@ namespace SerialNETT
                 par |= 0x00004u;    // Needed to enable output flow control
                 par |= 0x2000u; // Full RTS handshake
             }
-            else if (m_dtr)
+            else if (m_rts)
             {
                 // Set RTS high whenever it's not handshaking
                 par |= 0x1000u;
