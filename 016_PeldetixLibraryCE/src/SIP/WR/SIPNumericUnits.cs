@@ -65,7 +65,7 @@ namespace Peldetix.Library.CE.SIP.WR
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "SIPNumericUnits";
-            this.Text = "Title";
+            base.Text = "Title";
             
             this.ResumeLayout(false);
         }
