@@ -103,6 +103,7 @@ namespace Peldetix.Library.CE.SIP.WR
 		private Point _CapturePoint;
 		private KeyDefinition _CurrentKeyDef;
 		private bool _DeadKeyActive, _ShiftPressed, _IgnoreNextMouseUp;
+		private byte _DeadKeyCode;
 
 		private MouseEventHandler _MouseDown, _MouseMove, _MouseUp;
 
@@ -226,6 +227,7 @@ namespace Peldetix.Library.CE.SIP.WR
 					{
 						// For now, only shift as a dead key supported
 						_ShiftPressed = ( _CurrentKeyDef.KeyCode == (byte)Keys.ShiftKey );
+						_DeadKeyCode = _CurrentKeyDef.KeyCode;
 
 						// Start out dead
 						_DeadKeyActive = true;
@@ -348,11 +350,15 @@ namespace Peldetix.Library.CE.SIP.WR
 				// Do we need to finish off a dead key?
 				if( _DeadKeyActive )
 				{
-					// For now, only shift as a dead key supported
+					// Shift or any other dead key is released here
 					if( _ShiftPressed )
 					{
 						RaiseKeyboardEvent( Keys.ShiftKey, false );
 						_ShiftPressed = false;
+					}
+					else if( _DeadKeyCode != 0 )
+					{
+						RaiseKeyboardEvent( _DeadKeyCode, false );
 					}
 					_DeadKeyActive = false;
 				}
