@@ -80,6 +80,9 @@ namespace LibraryCE.Tests
                 Assert.True(SpinWait.SpinUntil(() => pty.Received == "PING\r", 2000), pty.Received);
                 pty.WriteLine("PONG");
                 Assert.Equal("PONG\r", port.ReadLineCR(2000));
+                // Read ohne Endezeichen liefert, was ankommt
+                pty.Write(new byte[] { (byte)'X' });
+                Assert.Equal("X", port.Read(2000));
                 port.Close();
             }
 

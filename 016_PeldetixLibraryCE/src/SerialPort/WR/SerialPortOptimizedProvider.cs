@@ -336,17 +336,17 @@ namespace Peldetix.Library.CE.SerialPort.WR
 
         string ISerialPortProvider.Read()
         {
-            return this.thisInstance.ReadLineTRLimited((char)1, (char)0, this.thisInstance.Timeout, 128);
+            return this.thisInstance.ReadLineTRLimited(char.MinValue, char.MaxValue, this.thisInstance.Timeout, 128);
         }
 
         string ISerialPortProvider.Read(int Timeout)
         {
-            return this.thisInstance.ReadLineTRLimited((char)1, (char)0, Timeout, 128);
+            return this.thisInstance.ReadLineTRLimited(char.MinValue, char.MaxValue, Timeout, 128);
         }
 
         string ISerialPortProvider.Read(int BufferSize, int Timeout)
         {
-            return this.thisInstance.ReadLineTRLimited((char)1, (char)0, Timeout, BufferSize);
+            return this.thisInstance.ReadLineTRLimited(char.MinValue, char.MaxValue, Timeout, BufferSize);
         }
 
         string ISerialPortProvider.ReadLineCR(int Timeout)
