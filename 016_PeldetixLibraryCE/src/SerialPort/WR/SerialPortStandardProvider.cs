@@ -41,7 +41,7 @@ namespace Peldetix.Library.CE.SerialPort.WR
     //
     ~SerialPortStandardProvider()
     {
-      _port.Dispose();
+      if (_port != null) _port.Dispose();
     }
 
     //
