@@ -476,6 +476,12 @@ namespace Peldetix.Library.CE.SerialPort.WR
 
         private void InitDefaultValues()
         {
+            // A running spooler is stopped first, so only one thread drives the port.
+            if (_thdSpooler != null)
+            {
+                _thdSpooler.Abort();
+                _thdSpooler.Join();
+            }
             // Settings are applied to a closed port, and the port is reopened afterwards.
             if (SerPort.IsOpen) SerPort.Close();
             ((ISerialPortProvider)this).DataBits = 8;
@@ -624,7 +630,7 @@ namespace Peldetix.Library.CE.SerialPort.WR
                         CpsCount++;
                     }
                 }
-                // The clear flag is reset only after the queue has been fully drained.
+                // The clear flag is reset after the queue has been fully drained.
                 _ClrOutputBuffer = false;
                 return true;
             }
