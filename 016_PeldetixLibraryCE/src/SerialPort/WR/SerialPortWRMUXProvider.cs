@@ -637,12 +637,11 @@ namespace Peldetix.Library.CE.SerialPort.WR
             catch (System.TimeoutException)
             {
                 // The rest of the current string, every queued string and the driver's unsent
-                // bytes are all dropped. The flag stays set, so a string queued before the next
-                // reconnect is dropped at its first byte.
+                // bytes are all dropped. The flag is reset, so a string queued afterwards is sent.
                 Thread.Sleep(1);
                 _quSpoolerData.Clear();
                 _port.DiscardOutBuffer();
-                _ClrOutputBuffer = true;
+                _ClrOutputBuffer = false;
             }
             return false;
         }
