@@ -774,7 +774,7 @@ namespace Peldetix.Library.CE.SerialPort
             /// Vers is mirrored into fVers; any text that does not convert gives 0, which makes
             /// QueryDin skip the unit.
             /// </summary>
-            public string Vers { get { return _Vers; } set { _Vers = value; try { fVers = Convert.ToSingle(Vers); } catch { fVers = 0; } } }
+            public string Vers { get { return _Vers; } set { _Vers = value; try { fVers = Convert.ToSingle(Vers, System.Globalization.CultureInfo.InvariantCulture); } catch { fVers = 0; } } }
             public float fVers { get { return _fVers; } set { _fVers = value; } }
 
             public RANVers()
