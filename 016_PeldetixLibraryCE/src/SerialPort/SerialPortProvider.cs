@@ -401,6 +401,7 @@ namespace Peldetix.Library.CE.SerialPort
 		public void StartSpoolerThread()
 		{
 			_thdSpooler = new Thread(PrinterSpooler);
+			_thdSpooler.IsBackground = true;
 			// Highest priority keeps the paced byte output of the spooler on time.
 			_thdSpooler.Name = "PrinterSpooler()"; 
 			_thdSpooler.Priority = ThreadPriority.Highest;
