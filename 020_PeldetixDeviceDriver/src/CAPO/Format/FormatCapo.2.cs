@@ -425,7 +425,7 @@ namespace Peldetix.Device.Driver.CAPO.Format
             }
         }
 
-        public class APwr_10k<T> : Pwr<T>
+        public class APwr_10k<T> : APwr<T>
         {
             public APwr_10k(delGetValue<T> getValue) : base(getValue) { }
 
