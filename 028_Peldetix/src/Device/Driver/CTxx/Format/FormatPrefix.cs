@@ -288,7 +288,7 @@ namespace Peldetix.Device.Driver.CTxx.Format
         s[i] = ' ';
       Prefixes.Prefix pr = fmtinfo.PrFix.FindPrefix(Prefixf);
       Prefixf /= pr.Faktor;
-      Exp10 = AdjustNumber(ref Prefixf, fmtinfo.MinReso);
+      Exp10 = Prefixf > 0 ? AdjustNumber(ref Prefixf, fmtinfo.MinReso) : (sbyte)0;
       // f is scaled to the same integer grid as Prefixf, so its integer part holds every displayed
       // digit.
       f = MultPow10(f, (sbyte)(Exp10 - pr.Exp10));
