@@ -266,6 +266,7 @@ public class ValuesAndFormatTests
             Assert.Equal(1.5f, f);
             var eq = new sParameter.clEq("0.25", "2", "-1.5");
             Assert.Equal("0.25,2,-1.5", eq.ToStringCmd());          // GCOIF command to the board
+            Assert.Equal("0.250,2.0,-1.5", eq.ToString());          // host file (CapoHostXfer export)
             eq.SetValues("1.5,2.25,3");
             Assert.Equal(new[] { 1.5f, 2.25f, 3f }, new[] { eq.a, eq.b, eq.c });
         }

@@ -108,7 +108,7 @@ namespace Peldetix.Library.CTD
             {
                 // Display form with rounded decimals; ToStringCmd keeps full precision for
                 // commands.
-                return string.Format("{0:F3},{1:F1},{2:F1}", a, b, c);
+                return string.Format(CultureInfo.InvariantCulture, "{0:F3},{1:F1},{2:F1}", a, b, c);
             }
 
             public string ToStringCmd()
