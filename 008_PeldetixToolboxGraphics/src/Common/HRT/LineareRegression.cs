@@ -27,11 +27,11 @@ namespace Peldetix.Toolbox.Graphics.Common.HRT
             // Empty input leaves a, b and N at zero, so Fx returns 0 and r and cov return 0.
             if (X.Length == 0)
                 return;
-            // A single point sets the intercept to that x value and slope 0; N stays 0, so r and
+            // A single point sets the intercept to that y value and slope 0; N stays 0, so r and
             // cov give 0.
             if (X.Length == 1)
             {
-                a = X[0];
+                a = Y[0];
                 b = 0;
                 return;
             }
@@ -216,7 +216,7 @@ namespace Peldetix.Toolbox.Graphics.Common.HRT
                 return;
             if (X.Length == 1)
             {
-                a = X[0];
+                a = Y[0];
                 b = 0;
                 return;
             }
