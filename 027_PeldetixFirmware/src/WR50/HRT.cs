@@ -672,8 +672,8 @@ namespace Peldetix.Firmware.WR50
 			    lm.curve.Para[1] = -0.01;
 			    lm.curve.Para[2] = lm.curve.y_n[0] * 0.9;
 
-			    // m_dat is the full sample count, including the zeros removed from t_n and y_n.
-			    lm.curve.m_dat = _Data.fR[ActCh].Length;
+			    // m_dat is the filtered sample count, the length of t_n and y_n.
+			    lm.curve.m_dat = lm.curve.y_n.Length;
 			    lm.curve.n_par = lm.curve.Ordnung;
 			    lm.lm_minimize_der();
 			}
