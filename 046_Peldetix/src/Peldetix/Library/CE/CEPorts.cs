@@ -18,8 +18,8 @@ namespace Peldetix.Library.CE
 		}
 
 		/// <summary>
-		/// Opens read-only with share mode 0, so another open of the same device can fail while
-		/// this handle is held. A failure throws with the last error code.
+		/// Opens for reading and writing with share mode 0, so another open of the same device can
+		/// fail while this handle is held. A failure throws with the last error code.
 		/// </summary>
 		public static Int32 OpenPort(string PortName)
 		{
@@ -27,7 +27,7 @@ namespace Peldetix.Library.CE
 			Int32 hPort = CEAPI.INVALID_HANDLE_VALUE;
 
 			// -- open the port
-			hPort = CEAPI.CreateFile(PortName, CEAPI.GENERIC_READ, 0, 0, CEAPI.OPEN_EXISTING, 0 , 0);
+			hPort = CEAPI.CreateFile(PortName, CEAPI.GENERIC_READ | CEAPI.GENERIC_WRITE, 0, 0, CEAPI.OPEN_EXISTING, 0 , 0);
 
 			// -- was an error encountered
 			if(hPort == CEAPI.INVALID_HANDLE_VALUE)
