@@ -170,9 +170,9 @@ namespace Peldetix.Firmware.WR50.Drivers
             byte P = _driver.ReadPort(i);
 
             if (Value)
-                V = (byte)(P | (byte)Port);
+                V = (byte)(P | GetPortValue(Port));
             else
-                V = (byte)(P & (0xFF ^ (byte)Port));
+                V = (byte)(P & (0xFF ^ GetPortValue(Port)));
 
             _driver.WritePort(i, V);
         }
