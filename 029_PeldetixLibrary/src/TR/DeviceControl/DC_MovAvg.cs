@@ -40,9 +40,9 @@ namespace Peldetix.Library.TR.DeviceControl
         }
 
         /// <summary>
-        /// With 1.0 the filtered value always equals the previous one, so the first sample is held;
-        /// smaller values weight new samples more, for example 0.25 gives 10 + (20 − 10)·0.25 =
-        /// 12.5... from x_1 = 20 and a new value of 10.
+        /// Weights the new sample: with 1.0 the filtered value equals the new one, with 0 the
+        /// previous one is held; for example 0.25 gives 20 + (10 − 20)·0.25 = 17.5 from x_1 = 20
+        /// and a new value of 10.
         /// </summary>
         public float FilterKoeff = 1.0F;    // change to 0.25 for different ratte 
         public float x_1 = float.NaN;
@@ -92,7 +92,8 @@ namespace Peldetix.Library.TR.DeviceControl
             {
                 if (float.IsNaN(x_1))
                     x_1 = f;
-                f = f + (x_1 - f) * FilterKoeff;
+                f = x_1 + (f - x_1) * FilterKoeff;
+                x_1 = f;
             }
 
             // Stores at the ring position and counts up without bound; the modulo in Index keeps
