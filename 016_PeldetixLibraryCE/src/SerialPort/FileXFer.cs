@@ -37,8 +37,6 @@ namespace Peldetix.Library.CE.SerialPort
                 // löschen falls vorhanden
                 if (File.Exists(TmpXfer))
                     File.Delete(TmpXfer);
-                if (File.Exists(DestFileName))
-                    File.Delete(DestFileName);
             }
             catch
             {
@@ -100,7 +98,7 @@ namespace Peldetix.Library.CE.SerialPort
 
             // string array
             int i = 0;
-            string[] datasent = new string[Size / 1024 + 3];
+            string[] datasent = new string[(Size + 1023) / 1024 + 2];
 
             datasent[i++] = String.Format("XFR0 {0},{1}\r\n", FileNameSent, Size);
 
