@@ -71,6 +71,13 @@ namespace DeviceDriver.Tests
             Assert.Equal("XFR9", commands[4]);
             byte[] sent = commands.Skip(1).Take(3).SelectMany(c => Convert.FromBase64String(c.Substring(5))).ToArray();
             Assert.Equal(content, sent);
+
+            // A size of whole 1024-byte blocks leaves no empty command after XFR9.
+            File.WriteAllBytes(file, new byte[2048]);
+            commands = FileXFer.ConvertFileToXFR(file, "fw.zip");
+            File.Delete(file);
+            Assert.Equal(4, commands.Length);
+            Assert.Equal("XFR9", commands[3]);
         }
 
         [Fact]

@@ -45,11 +45,10 @@ namespace Peldetix.Device.Driver.Helpers.Ext
             bool Terminate = false;
 
             //- pakecuju toto celu sekvenciu
-            string[] CmdList = new string[(FileSize / 1024) + 3];
+            string[] CmdList = new string[(FileSize + 1023) / 1024 + 2];
 
             // The array holds the header, one entry per full or partial 1024-byte chunk, and the
-            // trailer. For example 2500 bytes gives 2 + 3 = 5 used slots out of 5. When the size
-            // is an exact multiple of 1024 the last slot stays null.
+            // trailer. For example 2500 bytes gives 2 + 3 = 5 used slots out of 5.
             CmdList[Cnt++] = string.Format("XFR0 {0},{1}\r\n", FileNameSent, FileSize);
 
             // Disposing the BinaryReader also closes the StreamReader's underlying stream, so the
@@ -93,15 +92,12 @@ namespace Peldetix.Device.Driver.Helpers.Ext
 
                 DestFileName = destFileName;
 
-                // Writers left over from an unfinished transfer are closed before the files are
-                // deleted, so the temporary file is not locked.
+                // Writers left over from an unfinished transfer are closed before the temporary
+                // file is deleted, so it is not locked.
                 if (bw != null) bw.Close();
                 if (sw != null) sw.Close();
 
                 if (File.Exists(TmpXfer)) File.Delete(TmpXfer);
-                // The destination is deleted at start, so a failed transfer leaves no old copy of
-                // the file behind.
-                if (File.Exists(DestFileName)) File.Delete(DestFileName);
 
                 sw = new StreamWriter(TmpXfer, false);
                 bw = new BinaryWriter(sw.BaseStream, Encoding.Default);
