@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
 using Peldetix.Toolbox.Module.Profile.View;
 
 namespace Peldetix.Toolbox.Module.Sequence.Editors.Misc
@@ -100,24 +99,11 @@ namespace Peldetix.Toolbox.Module.Sequence.Editors.Misc
         private static Border ExtractMuxPopup()
         {
             // A whole WrResultPanelView is built only to hand out its mux settings border. That
-            // border is taken out of the view before it is returned.
+            // border is taken out of the view's panel before it is returned.
             var dialogCtrl = new WrResultPanelView();
             var border = dialogCtrl.muxSettingsContent;
-            DetachFromParent(border);
+            ((Panel)border.Parent).Children.Remove(border);
             return border;
-        }
-
-        private static void DetachFromParent(FrameworkElement element)
-        {
-            var parent = element.Parent;
-            if (parent is Panel)
-                ((Panel)parent).Children.Remove(element);
-            else if (parent is Decorator)
-                ((Decorator)parent).Child = null;
-            else if (parent is ContentControl)
-                ((ContentControl)parent).Content = null;
-            else if (parent is Popup)
-                ((Popup)parent).Child = null;
         }
 
         #region TabControl - ImpedanceView
