@@ -108,8 +108,12 @@ namespace Peldetix.Controls
 		{
 			set
 			{
-				// Values are dropped until a first paint has given rectBatInside a width.
-				if (rectBatInside.Width > 0)
+				// Until a first paint has given rectBatInside a width, values are stored as given.
+				if (rectBatInside.Width <= 0)
+				{
+					_CountCurrent = value;
+				}
+				else
 				{
 					// Only changes larger than one pixel's worth are stored. Width 50 gives 100/50
 					// = 2, so a change of 2 is dropped and 3 is taken. At widths above 100 the
@@ -261,12 +265,12 @@ namespace Peldetix.Controls
 						OwnColor = true;
 						break;
 					case eBatterySymbol.Battery:
-						// The control is shown and hidden on alternate ticks through blink.
+						// The battery is drawn and left out on alternate ticks through blink.
 						if (BlinkBattery)
 						{
 							DrawBattery = blink;
 							ChargeTicker.Enabled = true;
-							Visible = (blink);
+							Visible = true;
 						}
 						else
 						{
