@@ -382,6 +382,8 @@ namespace Peldetix.Controls.CT1
                     ActiveSerie.Add(val);
 
 
+                if (imgGraph == null)
+                    drawGraph();
                 using (Graphics gPaint = Graphics.FromImage(imgGraph))
                 {
                     drawLine(gPaint, valPrev, val, penData);
