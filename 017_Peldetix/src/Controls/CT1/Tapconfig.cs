@@ -22,6 +22,9 @@ namespace Peldetix.Controls.CT1
         // Alle TAP die zu der Steckerleiste gehören
         public static List<Tapconfig> AllTaps = new List<Tapconfig>();
 
+        // Zuletzt gesetzter Modus des TAP
+        private Mode currentMode = Mode.Title;
+
 
         /// <summary>
         /// Der aktuelle Status, in dem der TAP ist
@@ -137,6 +140,7 @@ namespace Peldetix.Controls.CT1
         {
             // Title shows only the button. Both control modes hide the button and show the
             // checkbox and the mark; an inactive checkbox stays visible but disabled.
+            currentMode = m;
             switch (m)
             {
                 case Mode.Title:
@@ -197,7 +201,7 @@ namespace Peldetix.Controls.CT1
             get
             {
                 // Returns empty in a control mode, even if a text was set earlier.
-                if (btnButton.Visible)
+                if (currentMode == Mode.Title)
                     return btnButton.Text;
                 else
                     return "";
@@ -214,6 +218,8 @@ namespace Peldetix.Controls.CT1
             {
                 components.Dispose();
             }
+            if (disposing)
+                AllTaps.Remove(this);
             base.Dispose(disposing);
         }
 
