@@ -263,10 +263,9 @@ namespace Peldetix.Device.CTxx
             ExecutionData answer = SendAndReceive(cmd, 5000, ReceiveMode.LoopSend);
             var sb = new StringBuilder();
 
-            // The null check applies only to answer, so a null MultipleAnswerList still throws
-            // here, unlike the ForEach calls elsewhere.
-            foreach (var r in answer?.MultipleAnswerList)
-                sb.Append(r);
+            // A missing answer or answer list yields an empty result, as with the ForEach calls
+            // elsewhere.
+            answer?.MultipleAnswerList?.ForEach(r => sb.Append(r));
 
             return sb.ToString();
         }
@@ -469,6 +468,8 @@ namespace Peldetix.Device.CTxx
             Match match = nameMatch.Match(receivedData.Answer, 0, DEVICE_NAME.Length);
 
             var data = receivedData.Answer.Split(',').ToList();
+            if (data.Count < 3)
+                return false;
             DeviceName = data[0] + " " + data[2];
             DeviceSerial = DriverHelper.GetValidSerialNumber(data[2]);
 
