@@ -101,10 +101,10 @@ namespace Peldetix.Device.Driver.CAPO
       string[] configs = arg.Split(',');
       foreach (var param in configs)
       {
-        // ConvertValue is applied to every item before the key check, so any item without a digit
-        // makes parsing throw.
-        ParseItem(ref utest_v, "U=", ConvertValue(param));
-        ParseItem(ref freq, "F=", ConvertValue(param));
+        // ConvertValue is applied only to an item whose key matches, and the key is kept in front
+        // of the converted value.
+        ParseItem(ref utest_v, "U=", param.StartsWith("U=") ? "U=" + ConvertValue(param) : param);
+        ParseItem(ref freq, "F=", param.StartsWith("F=") ? "F=" + ConvertValue(param) : param);
         ParseItem(ref testMode, "T=", param);
         ParseItem(ref measureMode, "M=", param);
         ParseItem(ref caption, "C=", param);
@@ -114,8 +114,8 @@ namespace Peldetix.Device.Driver.CAPO
     public string ToCmdString()
     {
       var sb = new StringBuilder();
-      Add(sb, "U={0},", ConvertValue(Utest_V));
-      Add(sb, "F={0},", ConvertValue(Freq));
+      Add(sb, "U={0},", string.IsNullOrEmpty(Utest_V) ? Utest_V : ConvertValue(Utest_V));
+      Add(sb, "F={0},", string.IsNullOrEmpty(Freq) ? Freq : ConvertValue(Freq));
       Add(sb, "T={0},", TestMode);
       Add(sb, "M={0},", measureMode);
       Add(sb, "C={0},", caption);
@@ -195,15 +195,17 @@ namespace Peldetix.Device.Driver.CAPO
 
     private string ConvertValue(string value)
     {
-      // Takes the first run of digits with an optional decimal separator of the current UI
-      // culture, e.g. "U=10.5kV" gives "10.5" when that separator is '.'.
-      value = Regex.Match(value, @"\d+\" + CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator + @"?\d*").Groups[0].Value;
+      // Takes the first run of digits with an optional '.' or decimal separator of the current UI
+      // culture, e.g. "U=10.5kV" gives "10.5".
+      string sep = CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator;
+      value = Regex.Match(value, @"\d+(?:\.|" + Regex.Escape(sep) + @")?\d*").Groups[0].Value;
+      value = value.Replace(sep, ".");
       NumberFormatInfo ni = new NumberFormatInfo();
       ni.NumberDecimalSeparator = ".";
       double temp;
-      // Parsed with the current culture but written back with '.' so the command text does not
+      // Parsed and written back with '.' so the command text does not
       // depend on locale.
-      if (!double.TryParse(value, out temp))
+      if (!double.TryParse(value, NumberStyles.AllowDecimalPoint, ni, out temp))
       {
         throw new ArgumentException($"ConvertValue {value}");
       }
