@@ -99,6 +99,10 @@ namespace Peldetix.Device.Driver.CAPO
       {
         Exception = e.Message;
       }
+      catch (IndexOutOfRangeException e)
+      {
+        Exception = e.Message;
+      }
     }
 
     private void Parse(int N, out double d)
