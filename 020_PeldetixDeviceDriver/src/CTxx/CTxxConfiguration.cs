@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Globalization;
 using Peldetix.Device.Driver.Common;
 
 namespace Peldetix.Device.Driver.CTxx
@@ -161,10 +162,10 @@ namespace Peldetix.Device.Driver.CTxx
                 {
                     if (first) first = false;
                     else sa.Append(";");
-                    // Values use the current culture's number format. ParseItem for arrays uses
-                    // float.Parse with the same culture, so the text only round-trips within that
+                    // Values use the invariant culture's number format. ParseItem for arrays uses
+                    // float.Parse with the same culture, so the text round-trips under any current
                     // culture.
-                    sa.Append(v.ToString());
+                    sa.Append(v.ToString(CultureInfo.InvariantCulture));
 
                 }
                 sb.AppendFormat(key, sa.ToString());
@@ -214,7 +215,7 @@ namespace Peldetix.Device.Driver.CTxx
                 var lf = new List<float>();
                 try
                 {
-                    foreach (var e in el) { lf.Add(float.Parse(e)); }
+                    foreach (var e in el) { lf.Add(float.Parse(e, CultureInfo.InvariantCulture)); }
                     fvals = lf.ToArray();
                 }
                 catch
