@@ -398,6 +398,13 @@ namespace Peldetix.Device.Driver.CTxx.Format
             
 
             // expo is cast to byte, so a negative expo wraps to a large count.
+            // Decimals beyond what the buffer can hold, next to '.', the integer digits and the sign,
+            // are dropped.
+            while (e1 + 2 + Math.Max(1, NumDigits(i) - e1) > i1)
+            {
+                e1--;
+                i = i / 10;
+            }
             for (int zi = e1; zi != 0; zi--)
             {
                 i1--;
