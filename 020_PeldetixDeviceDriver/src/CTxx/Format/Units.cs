@@ -45,7 +45,7 @@ namespace Peldetix.Device.Driver.CTxx.Format
         /// </summary>
         public string Format(T value, string FmtMask)
         {
-            return string.Format(FmtMask, this.Format(Value(value)), Unit(Value(value)));
+            return string.Format(FmtMask, this.Format(Value(value)), Unit(Value(value)), Prefix(Value(value)));
         }
     }
 }
