@@ -148,7 +148,7 @@ namespace Peldetix.Device.Driver.Helpers
 
         /// <summary>
         /// Has no null guard, so both arguments must be non-null IWRxxConfiguration instances.
-        /// QualityAssistentMode is not reported here, although the boolean check compares it.
+        /// QualityAssistentMode is reported here, as the boolean check compares it.
         /// </summary>
         private static string CheckWRConfigurationsReport(ConfigurationBase configA, ConfigurationBase configB)
         {
@@ -182,6 +182,10 @@ namespace Peldetix.Device.Driver.Helpers
             if (wrxx_A.IntervalTime != wrxx_B.IntervalTime)
             {
                 mismatchDetected.Append(GetFormattedLine("Interval time", wrxx_A.IntervalTime, wrxx_B.IntervalTime));
+            }
+            if (wrxx_A.QualityAssistentMode != wrxx_B.QualityAssistentMode)
+            {
+                mismatchDetected.Append(GetFormattedLine("Quality assistent mode", wrxx_A.QualityAssistentMode, wrxx_B.QualityAssistentMode));
             }
             // Uses configA's flag. If the flags differ, that difference is already reported above,
             // and the length fields are then listed only when configA has correction enabled.
