@@ -95,7 +95,13 @@ namespace Peldetix.Device.Driver.Helpers.Ext
                 // Writers left over from an unfinished transfer are closed before the temporary
                 // file is deleted, so it is not locked.
                 if (bw != null) bw.Close();
-                if (sw != null) sw.Close();
+                try
+                {
+                    if (sw != null) sw.Close();
+                }
+                catch (ObjectDisposedException)
+                {
+                }
 
                 if (File.Exists(TmpXfer)) File.Delete(TmpXfer);
 
