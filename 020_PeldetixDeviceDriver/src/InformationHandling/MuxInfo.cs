@@ -92,8 +92,7 @@ namespace Peldetix.Device.Driver.InformationHandling
         {
             var i = -1;
             // An unparsable field and a literal "-1" both give a null channel.
-            int.TryParse(arg, NumberStyles.Integer, CultureInfo.InvariantCulture, out i);
-            if (i!=-1)
+            if (int.TryParse(arg, NumberStyles.Integer, CultureInfo.InvariantCulture, out i) && i!=-1)
             {
                 return i;
             }
