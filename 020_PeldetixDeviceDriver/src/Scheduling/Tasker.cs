@@ -21,6 +21,8 @@ namespace Peldetix.Device.Driver.Scheduling
 
         private Timer timer;
 
+        private int startVersion;
+
         public Tasker(IDriverBase driver)
         {
             this.driver = driver;
@@ -86,6 +88,12 @@ namespace Peldetix.Device.Driver.Scheduling
         /// </summary>
         public async void Start()
         {
+            if (this.TriggerInterval <= 0)
+            {
+                return;
+            }
+
+            var version = Interlocked.Increment(ref this.startVersion);
             timer.Interval = this.TriggerInterval;
             // Detaching before attaching keeps repeated Start calls from adding the handler more
             // than once.
@@ -98,6 +106,11 @@ namespace Peldetix.Device.Driver.Scheduling
                                    {
                                        Thread.Sleep(this.StartDelay);
                                    });
+
+                if (version != Volatile.Read(ref this.startVersion))
+                {
+                    return;
+                }
             }
 
             try
@@ -114,6 +127,7 @@ namespace Peldetix.Device.Driver.Scheduling
 
         public void Stop()
         {
+            Interlocked.Increment(ref this.startVersion);
             timer.Stop();
             timer.Elapsed -= timer_Elapsed;
         }
