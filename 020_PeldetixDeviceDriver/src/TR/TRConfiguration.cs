@@ -63,12 +63,13 @@ namespace Peldetix.Device.Driver.TR
             cfg.FirstTapPrimary = array[6];
             cfg.SecondaryTapsCount = Convert.ToInt32(array[7]);
             cfg.FirstTapSecondary = array[8];
-            if (array.Length == 13)
+            if (array.Length == 14)
             {
                 cfg.WindingSystemTertiary = array[9];
                 cfg.VectorGroupTertiary = array[10];
                 cfg.TestVoltageTertiary = array[11];
-                cfg.FirstTapTertiary = array[12];
+                cfg.TertiaryTapsCount = Convert.ToInt32(array[12]);
+                cfg.FirstTapTertiary = array[13];
             }
             return cfg;
         }
