@@ -15,8 +15,8 @@ namespace Peldetix.Device.Driver.Usb
     public class UsbDeviceHandler : IUsbDeviceHandler
     {
         /// <summary>
-        /// Guarded by deviceSyncRoot only inside RefreshStatus; GetConnectedDevices hands out the
-        /// live list without the lock.
+        /// Guarded by deviceSyncRoot inside RefreshStatus; GetConnectedDevices hands out a
+        /// copy taken under the lock.
         /// </summary>
         private readonly List<IUsbDevice> devices;
         private readonly IDeviceNotifier deviceNotifier;
@@ -51,7 +51,10 @@ namespace Peldetix.Device.Driver.Usb
 
         public IList<IUsbDevice> GetConnectedDevices()
         {
-            return this.devices;
+            lock (deviceSyncRoot)
+            {
+                return new List<IUsbDevice>(this.devices);
+            }
         }
 
         public int GetPluggedDeviceCount()
