@@ -160,7 +160,7 @@ namespace Peldetix.Device.Driver.WRxx
             {
                 throw new ArgumentNullException(nameof(config.ReferenceTemperature), "Reference temperature");
             }
-            var refTemp = config.ReferenceTemperature.Value.ToString();
+            var refTemp = config.ReferenceTemperature.Value.ToString(CultureInfo.InvariantCulture);
             parameterList.Add(string.IsNullOrEmpty(refTemp) ? string.Empty : refTemp);
 
             // At least one source is required: a probe or an external temperature.
@@ -194,7 +194,7 @@ namespace Peldetix.Device.Driver.WRxx
             {
                 // The external temperature is always sent with two decimals, for example 21.5
                 // becomes "21.50".
-                parameterList.Add(config.TemperatureExternal.Value.ToString("F2"));
+                parameterList.Add(config.TemperatureExternal.Value.ToString("F2", CultureInfo.InvariantCulture));
             }
 
             var command = "SETTC ";
@@ -225,7 +225,7 @@ namespace Peldetix.Device.Driver.WRxx
             // to an integer.
             string writeLengthPulses = config.EnableLenghtCorrection ? "True" : "False";
             var input = ((int)config.LenghtCorrection.Value).ToString();
-            var lenInMeter = config.LenghtInMeter.ToString();
+            var lenInMeter = config.LenghtInMeter?.ToString(CultureInfo.InvariantCulture);
             return string.Format(
                 System.Globalization.CultureInfo.InvariantCulture,
                 "{0} {1},{2},{3}",
