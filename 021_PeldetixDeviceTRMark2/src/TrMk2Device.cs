@@ -458,10 +458,13 @@ namespace Peldetix.Device.TR_Mark2
             // One measurement is shared by all callbacks. Each callback runs as its own task, so
             // lines are not guaranteed to be processed in arrival order.
             TRMeasurement measurement = null;
+            object measurementLock = new object();
             OnSendExecutionData += (object sender, ExecutionDataEventArgs e) =>
             {
                 System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
+                    lock (measurementLock)
+                    {
 
                     // The first MA, MB or MC line only starts a measurement and is not added to
                     // it.
@@ -504,6 +507,7 @@ namespace Peldetix.Device.TR_Mark2
                         var argsSendResult = new Driver.Common.MeasurementResultArgs();
                         argsSendResult.Set<TRMeasurement>(measurement);
                         OnSendResult?.Invoke(this, (argsSendResult));
+                    }
                     }
                 });
             };
