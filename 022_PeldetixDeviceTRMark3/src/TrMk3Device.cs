@@ -474,11 +474,12 @@ namespace Peldetix.Device.TRMark3
                 throw new ArgumentException("Parameter mode is not TR MK III");
             }
 
-            // StopMeasure is only issued here; the start command below is still sent afterwards.
+            // With the emergency button pressed, StopMeasure is issued and no start command is sent.
             if (IsEmergencyPressed)
             {
                 FireDiagnosticMessage("Warning, emergency button pressed, measurement aborted.");
                 StopMeasure();
+                return;
             }
 
             SetRemote();
