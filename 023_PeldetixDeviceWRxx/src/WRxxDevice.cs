@@ -393,9 +393,9 @@ namespace Peldetix.Device.WRxx
             yield return sb.ToString();
 
             sb.Clear();
-            // The check id is appended directly after "TrafoCheck" with no comma, unlike the
+            // The check id is appended after "TrafoCheck" with a comma, like the
             // WRHeader request below.
-            string cmd = string.Format("DATAEXCHANGE GETXML,2,0,TrafoCheck{0}", checkId);
+            string cmd = string.Format("DATAEXCHANGE GETXML,2,0,TrafoCheck,{0}", checkId);
             answerDataList = this.SendAndReceive(cmd, TIMEOUT, ReceiveMode.MultipleAnswers).MultipleAnswerList;
             answerDataList?.ForEach(r => sb.Append(r));
             yield return sb.ToString();
@@ -1203,12 +1203,13 @@ namespace Peldetix.Device.WRxx
                 throw new ArgumentException("'mode' is not WRxxMeasurementMode", "mode");
             }
 
-            // StopMeasure is sent when emergency is pressed, but execution goes on and the start
-            // command is still sent.
+            // StopMeasure is sent when emergency is pressed, and no start command is sent
+            // afterwards.
             if (IsEmergencyPressed)
             {
                 FireDiagnosticMessage("Warning, emergency button pressed, measurement aborted.");
                 StopMeasure();
+                return;
             }
 
             // Parsing the string form back into the enum works only if T formats as the enum
@@ -1611,20 +1612,20 @@ namespace Peldetix.Device.WRxx
                     }
 
                     // Before the first result has been stored, the previous status counts as
-                    // Measuring, so the very first result can never raise OnMeasurementOver.
+                    // Off, so the very first result can never raise OnMeasurementOver.
                     if (LastMeasurementObject == null)
                     {
-                        lastStatus = WRxxMeasurementStatus.Measuring;
+                        lastStatus = WRxxMeasurementStatus.Off;
                     }
                     else
                     {
                         lastStatus = ((WRxxMeasurement)LastMeasurementObject).Status;
                     }
 
-                    // Measurement end is signalled on a transition into Measuring from another
+                    // Measurement end is signalled on a transition out of Measuring into another
                     // status while isMeasuring is set; isMeasuring is cleared right away, so
                     // OnMeasurementOver fires at most once per StartMeasure.
-                    if (isMeasuring && lastStatus != WRxxMeasurementStatus.Measuring && newMessObj.Status == WRxxMeasurementStatus.Measuring)
+                    if (isMeasuring && lastStatus == WRxxMeasurementStatus.Measuring && newMessObj.Status != WRxxMeasurementStatus.Measuring)
                     {
                         isMeasuring = false;
                         OnMeasurementOver?.Invoke(this, EventArgs.Empty);

@@ -61,7 +61,7 @@ namespace DeviceDriver.Tests.Sim
                 }
 
                 Reply(OK);
-                ReplyLater(30, Result(1), Result(2));
+                ReplyLater(30, Result(1), Result(2), Result(3));
             }
             else if (cmd.StartsWith("CDEMAG ", StringComparison.Ordinal))
             {
