@@ -80,6 +80,7 @@ namespace Peldetix.Firmware.ArchiveManager
 		    _instance.ButtonShowControl();
 
             _instance.UpdateLayout();
+            ShowWaitCursor.Hide();
 
             DialogResult drRes = DialogResult.Cancel;
             drRes = _instance.ShowDialog();
