@@ -170,6 +170,7 @@ namespace Peldetix.Firmware.CT1.Drivers.DrvHost.CMD
                     {
                         TRAFO.DeLoadTrafoChecks();
                     }
+                    return;
                 }
 
                 /// Parameter Guid, TableName
