@@ -61,8 +61,19 @@ namespace Peldetix.Firmware.CT1.Drivers.DrvHost.CMD
                     return;
                 }
 
-                var fi = xfr.CfgRW.GetType().GetField(Name);
-                resp = fi.GetValue(xfr.CfgRW).ToString();
+                object o = xfr.CfgRW;
+                var fi = o.GetType().GetField(Name);
+                if (fi == null)
+                {
+                    o = xfr.CfgR;
+                    fi = o.GetType().GetField(Name);
+                }
+                if (fi == null)
+                {
+                    resp = "*1 unkn";
+                    return;
+                }
+                resp = fi.GetValue(o).ToString();
             }
             else if (Option.strOption == "SAVE")
             {
