@@ -356,7 +356,7 @@ namespace Peldetix.Firmware.CT1.Drivers.DrvHost
         /// <param name="e"></param>
         public void SendResult(GotResultEventArgs e)
         {
-            LastCmdHost.WriteLine(SendResultString(e));
+            HostWriteLine(SendResultString(e));
         }
 
         void Ap( StringBuilder sb, string s )
