@@ -315,10 +315,9 @@ namespace Peldetix.Firmware.CT1.Drivers.Export
 					MeasurementResultValuesAsExcitation rvalRow = new MeasurementResultValuesAsExcitation(elem.Value1, elem.Value2, 0d, state, null);
 					myGraphCtrl.addValue(rvalRow);
 				}
-				// The image sits next to the CSV, e.g. "run.csv" becomes "run_<winding>.png"; if
-				// the name has no ".csv" the Replace changes nothing and the image overwrites that
-				// file.
-				filename = filename.Replace(".csv", "_" + wndng + ".png");
+				// The image sits next to the CSV, e.g. "run.csv" becomes "run_<winding>.png"; any
+				// extension of the export name is replaced.
+				filename = Path.ChangeExtension(filename, null) + "_" + wndng + ".png";
 				// über einen FileStream: Bitmap.Save(Pfad) umgeht unter Mono die Abbildung der Gerätepfade ("\")
 				using (FileStream fs = File.Create(filename))
 					myGraphCtrl.getGraph().Save(fs, System.Drawing.Imaging.ImageFormat.Png);
