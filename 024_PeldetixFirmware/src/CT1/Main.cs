@@ -942,8 +942,7 @@ namespace Peldetix.Firmware.CT1 {
 									  Res.MainRes.MainNew_NewMeasurement})) {
 			case 0:
 				Cursor.Current = Cursors.WaitCursor;
-				MeasurementData.Archive.AskUserSaveData(false);
-
+				if (MeasurementData.Archive.AskUserSaveData(false) != DialogResult.Cancel)
 				{
 					Cursor.Current = Cursors.WaitCursor;
 					MeasurementData.Archive.CreateDefaultTransformerCT1();
