@@ -40,14 +40,15 @@ namespace Peldetix.Firmware.CT1.Measurement
             var nameType = this.CurrentTransformer.Profil;
             // Captured before saving but not read afterwards.
             var bOnlyTemplate = this.CurrentTransformer.isTemplate();
-            // Any exception from saving is swallowed, so the dialog still closes with OK even when
-            // nothing was stored.
+            // If saving fails, the error is shown and the dialog stays open so the edits are kept.
             try
             {
                 ((DataAdapters.DataAdapterMeasurement)this.CurrentTransformer).SaveProfil();
             }
-            catch
+            catch (Exception ex)
             {
+                Peldetix.Library.CE.Forms.MessageBox2.Show(Res.MainRes.Status_Error, ex.Message, MessageBoxButtons.OK);
+                return;
             }
             this.DialogResult = DialogResult.OK;
             this.Close();
