@@ -537,6 +537,7 @@ namespace Peldetix.Firmware.CT1.MeasurementData
                 // Selects the entry before the deleted one. If the first entry was deleted, the
                 // index becomes -1, and ChangeTrafoCheck receives that value.
                 _cResults.ChangeTrafoCheck ( pos - 1);
+                btnDelete.Visible = btnDelete.Visible && _cResults.GetActualTrafoCheck != null;
 
 
             }
