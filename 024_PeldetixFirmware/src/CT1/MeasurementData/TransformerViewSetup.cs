@@ -312,8 +312,8 @@ namespace Peldetix.Firmware.CT1.MeasurementData
 		}
 		private double TB2Double(TextBox2 tb)
 		{
-			// Empty text, unparsable text and values below 0.1 all come back as NaN, meaning "not
-			// filled in".
+			// Empty text, unparsable text and values below the box's lower limit (0.1, the
+			// secondary 0.001) all come back as NaN, meaning "not filled in".
 			if (string.IsNullOrEmpty(tb.Text))
 			{
 				return double.NaN;
@@ -322,7 +322,7 @@ namespace Peldetix.Firmware.CT1.MeasurementData
 			try
 			{
 				result = double.Parse(tb.Text);
-				if (result < 0.1)
+				if ((float)result < tb.LowerLimit)
 				{
 					result = double.NaN;
 				}
@@ -355,14 +355,14 @@ namespace Peldetix.Firmware.CT1.MeasurementData
 		public void SetInom(Winding winding, double inom)
 		{
 			TextBox2[] allBoxes = AllBoxes;
-			// Matches every box, including tbSec through its "H1-H2" tag. NaN or values below 0.1
-			// clear the box; otherwise the value is rounded to four places, e.g. 2.345678 shows as
-			// 2.3457.
+			// Matches every box, including tbSec through its "H1-H2" tag. NaN or values below the
+			// box's lower limit clear the box; otherwise the value is rounded to four places, e.g.
+			// 2.345678 shows as 2.3457.
 			foreach (TextBox2 textBox in allBoxes)
 			{
 				if (textBox.Tag.ToString() == winding.ToString())
 				{
-					if (double.IsNaN(inom) || inom < 0.1)
+					if (double.IsNaN(inom) || (float)inom < textBox.LowerLimit)
 					{
 						textBox.Text = "";
 					}
