@@ -147,7 +147,7 @@ namespace Peldetix.Firmware.CT1.Settings
                 }
                 set
                 {
-                    if (Enum.IsDefined(typeof(Config.ePrintSelection), (int)Value))
+                    if (Enum.IsDefined(typeof(Config.ePrintType), (int)value))
                     {
                         base.Value = (int)value;
                     }
