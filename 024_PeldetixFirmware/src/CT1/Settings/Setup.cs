@@ -1364,8 +1364,8 @@ namespace Peldetix.Firmware.CT1.Settings
         }
 
         /// <summary>
-        /// Deleting with AcceptChanges removes the row at once, so the grid index can point past
-        /// the end; it is clamped below. The list never becomes empty: a blank row is added back
+        /// The delete is saved at once, which accepts it and removes the row, so the grid index can
+        /// point past the end; it is clamped below. The list never becomes empty: a blank row is added back
         /// when the last row goes.
         /// </summary>
         private void btnOpeatorDelete_Click(object sender, EventArgs e)
@@ -1375,7 +1375,7 @@ namespace Peldetix.Firmware.CT1.Settings
             try
             {
                 Operators.Operator.Rows[sel].Delete();
-                Operators.Operator.AcceptChanges();
+                SaveOperators();
             }
             catch (Exception) { };
 
