@@ -69,9 +69,9 @@ namespace Peldetix.Firmware.CT1
             lblTitle.Text = MainResCT.Calib_Menu_Title;
             btnOk.Text = MainResCT.MB_btnOK;
 
-            // Each dialog opens in the voltage view, whatever mode was active when it was last
+            // Each dialog opens in the requested view, whatever mode was active when it was last
             // closed.
-            setMode(Controller.CalibModes.Voltage);
+            setMode(m);
 
             return base.ShowDialog();
         }
