@@ -127,9 +127,9 @@ namespace Peldetix.Firmware.CT1
 
         void cbxExTr_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Fires only while a subscriber is attached; the event carries the mode of the current
-            // selection.
-            if (MeasureModeChanged != null) 
+            // Fires only while a subscriber is attached and an item is selected; the event carries
+            // the mode of the current selection.
+            if (MeasureModeChanged != null && this.cbxExTr.SelectedItem != null)
                 this.MeasureModeChanged(this, new EventArgsMeasureMode(((ItemMode)this.cbxExTr.SelectedItem).Mode));
         }
 
