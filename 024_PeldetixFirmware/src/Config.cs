@@ -156,10 +156,11 @@ namespace Peldetix.Firmware {
         /// </summary>
         public static Config GetInstance {
             get {
-                // Checked again only outside the lock, so two threads that both see null can each
-                // enter in turn and each build an instance.
+                // Checked again inside the lock, so only the first thread to enter builds an
+                // instance.
                 if(_this == null) {
                     lock(Mutex) {
+                        if (_this != null) return _this;
                         int i = 0;
                         while (!Directory.Exists(ActualBoard.GetBoard.PathConfig)) {
                             // Only on T20 CPUs is the folder created here; other boards just wait
@@ -207,10 +208,10 @@ namespace Peldetix.Firmware {
                 ValueSet = (s) => GetInstance.CurrentTransformerProfil.MaxRatioDev = s
             };
             // Only the fields listed here are loaded and saved by the base class; a new Cfg field
-            // must be added to this array to persist. The Ux_V_max and Ix_A_max wrappers are left
-            // out.
+            // must be added to this array to persist. The Ux_V_max, Ix_A_max and MaxRatioDev
+            // wrappers are left out.
             var arr = new Cfg[] {AskOperatorPowerOn, SnapScreen, Simulation, AdjOnly, _Ux_V_def, _Ix_A_def, MeasTimingStepSize, Ux_V_safety,
-                                 MeasResTypesDisp, ACTValues, AVTValues, MaxRatioDev,
+                                 MeasResTypesDisp, ACTValues, AVTValues, _MaxRatioDev_def,
                                  PrintGraph, PrintACT, SelectedWindings, NormalizeTo, MeasureMode,
                                  PrintImp, PrintTR, PrintSelection, PrintSummary, ExciGraphSize, 
                                  StartWithTR,
