@@ -45,15 +45,16 @@ namespace Peldetix.Firmware
             if (Cmd.UseParameter && Parameter.Length == 0)
                 return ExecutionCode.MissingParameter;
 
+            string strCommand = Cmd.Command;
             if (AdressOffset > 0)
-                Cmd.Command = ((char)(Cmd.Command[0] + AdressOffset)) + Cmd.Command.Substring(1);
+                strCommand = ((char)(strCommand[0] + AdressOffset)) + strCommand.Substring(1);
 
             // Send Codierung
             string strCmdSend;
-            if (Cmd.Command[0] >= 0xA0 && Cmd.Command[0] <= 0xFF) // Extended ASCII
-                strCmdSend = string.Format(Cmd.Command, Parameter);
+            if (strCommand[0] >= 0xA0 && strCommand[0] <= 0xFF) // Extended ASCII
+                strCmdSend = string.Format(strCommand, Parameter);
             else
-                strCmdSend = string.Format(Cmd.Command, Parameter) + CMD_SEND_TERMINATOR;
+                strCmdSend = string.Format(strCommand, Parameter) + CMD_SEND_TERMINATOR;
 
             _strLogSent = strCmdSend;
 
