@@ -194,6 +194,7 @@ namespace Peldetix.Firmware.Settings
                 {
                     _this = new DebugMessages2();
                 }
+                _this._Timer.Enabled = true;
                 return _this;
             }
         }
