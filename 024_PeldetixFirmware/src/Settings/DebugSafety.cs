@@ -113,7 +113,8 @@ namespace Peldetix.Firmware.Settings
 			{
 				// If the text doesn't convert, the stored value is left unchanged and the form
 				// still closes without a message.
-				_config.Ux_V_safety.Value=Convert.ToSingle(tbUsafety.Text);
+				if(tbUsafety.Text!=_config.Ux_V_safety.Value.ToString("F0"))
+					_config.Ux_V_safety.Value=Convert.ToSingle(tbUsafety.Text);
 			}
 			catch
 			{
