@@ -183,6 +183,8 @@ namespace Peldetix.Firmware.CTD.Settings
 
             // update ui
             ckbOilCOn.Checked = cfg.OilCorrectionActive.Value;
+            if (ckbOilCOn.Checked)
+                cfg.OilCorrection.ActualTable = cbxOilCList.SelectedItem as IOilCorrectionTable;
         }
 
         void ReloadTables()
