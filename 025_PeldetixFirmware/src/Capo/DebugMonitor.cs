@@ -618,8 +618,7 @@ namespace Peldetix.Firmware.Capo
 
         /// <summary>
         /// Lists the .exe and .dll files in the application folder, followed by the .exe files in
-        /// the sibling test folder. Directory.GetFiles throws if that folder is missing, which ends
-        /// the report through the handler in GetSysInfo.
+        /// the sibling test folder. The test folder is skipped when it is missing.
         /// </summary>
         public static void GetAllFileInfo(StringBuilder strInfo)
         {
@@ -633,8 +632,11 @@ namespace Peldetix.Firmware.Capo
             sfFiles = Directory.GetFiles(path, "*.dll");
             AddFileInfo(strInfo, sfFiles);
 
-            sfFiles = Directory.GetFiles(Path.Combine(path, @"..\test\"), "*.exe");
-            AddFileInfo(strInfo, sfFiles);
+            if (Directory.Exists(Path.Combine(path, @"..\test\")))
+            {
+                sfFiles = Directory.GetFiles(Path.Combine(path, @"..\test\"), "*.exe");
+                AddFileInfo(strInfo, sfFiles);
+            }
         }
 
         /// <summary>
