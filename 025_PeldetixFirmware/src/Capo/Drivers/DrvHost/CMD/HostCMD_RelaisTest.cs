@@ -239,7 +239,18 @@ namespace Peldetix.Firmware.Capo.Drivers.DrvHost.CMD
                     return;
                 }
                 System.Reflection.FieldInfo myFieldInfo = xfr.CfgRW.GetType().GetField(prmCapo);
-                resp = myFieldInfo.GetValue(xfr.CfgRW).ToString();
+                object cfgObj = xfr.CfgRW;
+                if (myFieldInfo == null)
+                {
+                    cfgObj = xfr.CfgR;
+                    myFieldInfo = xfr.CfgR.GetType().GetField(prmCapo);
+                }
+                if (myFieldInfo == null)
+                {
+                    resp = "*5 Unknown name";
+                    return;
+                }
+                resp = myFieldInfo.GetValue(cfgObj).ToString();
                 return;
             }
 
