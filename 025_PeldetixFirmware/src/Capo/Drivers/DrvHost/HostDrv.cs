@@ -240,7 +240,7 @@ namespace Peldetix.Firmware.Capo.Drivers.DrvHost
                     {
                         // G6 keeps six significant digits, for example 0.000123456789 becomes
                         // "0.000123457".
-                        Ap(sb, Fmt.Value(res).ToString("G6"));
+                        Ap(sb, Fmt.Value(res).ToString("G6", CultureInfo.InvariantCulture));
                     }
                     break;
                 case HostCMD.eResultType.FmtUnit:
@@ -268,7 +268,7 @@ namespace Peldetix.Firmware.Capo.Drivers.DrvHost
             {
                 if (HostCMD.CMDStartShowResults)
                 {
-                    LastCmdHost.WriteLine(SendResultString(e));
+                    HostWriteLine(SendResultString(e));
                 }
                 else
                 {
@@ -276,7 +276,7 @@ namespace Peldetix.Firmware.Capo.Drivers.DrvHost
                     // sent.
                     if (e.MeasFlgs.bLast)
                     {
-                        LastCmdHost.WriteLine(SendResultString(e));
+                        HostWriteLine(SendResultString(e));
                     }
                 }
             }
