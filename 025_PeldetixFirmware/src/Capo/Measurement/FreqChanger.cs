@@ -28,6 +28,11 @@ namespace Peldetix.Firmware.Capo.Measurement
         public void SetValues(CapoFrequency[] Frequencies, ICaption DefaultValue)
         {
             base.SetValues(Frequencies, DefaultValue);
+            if (frmFreqChanger != null)
+            {
+                frmFreqChanger.Dispose();
+                frmFreqChanger = null;
+            }
             // Colour follows the value, so it is refreshed whenever the value list or default
             // changes.
             UpdateColor();
@@ -67,8 +72,8 @@ namespace Peldetix.Firmware.Capo.Measurement
             {
                 freqSuppression = new CapoFrequency[] { Capo25.Freq_50Hzpm6p, Capo25.Freq_60Hzpm5p };
             }
-            // The dialog is built once with the value list known at that time; later SetValues
-            // calls do not reach an existing dialog.
+            // The dialog is built with the value list known at that time; a later SetValues
+            // call discards it so it is rebuilt with the new list.
             if (frmFreqChanger == null)
             {
                 frmFreqChanger = new FreqChangerForm(Values, freqSuppression);
