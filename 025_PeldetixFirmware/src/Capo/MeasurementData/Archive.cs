@@ -348,6 +348,8 @@ namespace Peldetix.Firmware.Capo.MeasurementData
 
                     case System.Windows.Forms.DialogResult.Yes:
                         SaveCurrentTransformer();
+                        if (String.IsNullOrEmpty(DA.Profil.Name))
+                            return System.Windows.Forms.DialogResult.Cancel;
                         
                         break;
 
@@ -560,6 +562,7 @@ namespace Peldetix.Firmware.Capo.MeasurementData
 
             int ProgressCount = TrafoList.Length;
             int ProgressVal = 0;
+            int ExportedCount = 0;
             Zeitmessung m = new Zeitmessung();
 
             if (Export)
@@ -579,7 +582,7 @@ namespace Peldetix.Firmware.Capo.MeasurementData
                         // "<key root>\Trafo_1".
                         string DestPath = DBTransformerExport.TransformerFolder2.Substring(DBTransformerExport.TransformerFolder2.LastIndexOf(Path.DirectorySeparatorChar));
                         DestPath = _adapterKey.DataBaseFolder.TrimEnd(Path.DirectorySeparatorChar) + DestPath;
-                        ImportExportTransformator(DBTransformerExport.TransformerFolder2, DestPath, String.Empty, ".xml");
+                        bool bCopied = ImportExportTransformator(DBTransformerExport.TransformerFolder2, DestPath, String.Empty, ".xml");
 
                         m.Capture();
                         // CSV files are copied flat into the one export folder, not into
@@ -589,7 +592,11 @@ namespace Peldetix.Firmware.Capo.MeasurementData
                         string sTransformerFilename = Path.Combine(DestPath, Path.GetFileName(DBTransformerExport._FileName));
                         // The copied profile is registered in the key database so it shows up
                         // without a rescan.
-                        _adapterKey.AddTransformer(sTransformerFilename);
+                        if (bCopied)
+                        {
+                            _adapterKey.AddTransformer(sTransformerFilename);
+                            ExportedCount++;
+                        }
 
                         // Lets the status form process the break button between transformers.
                         Application.DoEvents();
@@ -602,8 +609,8 @@ namespace Peldetix.Firmware.Capo.MeasurementData
                     sf.Hide();
                 }
 
-                // Reports how many transformers were processed before any break.
-                MessageBox2.Show(MainRes.Result_SuccessfullyExportedTitle, String.Format(MainRes.Result_SuccessfullyExported, ProgressVal), MessageBoxButtons.OK);
+                // Reports how many transformers were exported before any break.
+                MessageBox2.Show(MainRes.Result_SuccessfullyExportedTitle, String.Format(MainRes.Result_SuccessfullyExported, ExportedCount), MessageBoxButtons.OK);
             }
             else
             {
@@ -623,13 +630,14 @@ namespace Peldetix.Firmware.Capo.MeasurementData
                         TransformerFast DBTransformerImport = t;
                         string DestPath = DBTransformerImport.TransformerFolder2.Substring(DBTransformerImport.TransformerFolder2.LastIndexOf(Path.DirectorySeparatorChar));
                         DestPath = _adapterInternal.DataBaseFolder.TrimEnd(Path.DirectorySeparatorChar) + DestPath;
-                        ImportExportTransformator(DBTransformerImport.TransformerFolder2, DestPath, "Profil", ".xml");
+                        bool bImported = ImportExportTransformator(DBTransformerImport.TransformerFolder2, DestPath, "Profil", ".xml");
                         if (Imp == DialogResult.Yes)
                             ImportExportTransformator(DBTransformerImport.TransformerFolder2, DestPath, "TC_", ".xml");
 
                         m.Capture();
                         string sTransformerFilename = Path.Combine(DestPath, Path.GetFileName(DBTransformerImport._FileName));
-                        _adapterInternal.AddTransformer(sTransformerFilename);
+                        if (bImported)
+                            _adapterInternal.AddTransformer(sTransformerFilename);
 
                         Application.DoEvents();
                         ProgressVal++;
