@@ -429,11 +429,13 @@ namespace Peldetix.Firmware.Capo
         private DialogResult Ex_ComStatus()
         {
             string ShowD = string.Empty;
+            if (Drivers.DrvHost.HostDrv.Host1 != null)
             ShowD += String.Format("COM{0} {1}{2}",
                 Drivers.DrvHost.HostDrv.Host1.PortHost.ComPort,
                 (Drivers.DrvHost.HostDrv.Host1.IsPortOpen() ? "Open" : ""),
                 Environment.NewLine);
 
+            if (Drivers.DrvHost.HostDrv.Host2 != null)
             ShowD += String.Format("COM{0} {1}",
                 Drivers.DrvHost.HostDrv.Host2.PortHost.ComPort,
                 (Drivers.DrvHost.HostDrv.Host2.IsPortOpen() ? "Open" : ""));
@@ -872,7 +874,7 @@ namespace Peldetix.Firmware.Capo
             // always restarts from the root k.
             foreach (string cKey in cRoot.GetSubKeyNames())
             {
-                ScanRegistry(sw, k, SubKey + "\\" + cKey);
+                ScanRegistry(sw, k, (SubKey.Length == 0) ? cKey : SubKey + "\\" + cKey);
             }
         }
 
