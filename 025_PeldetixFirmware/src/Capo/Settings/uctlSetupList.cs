@@ -30,6 +30,10 @@ namespace Peldetix.Firmware.Capo.Settings
             {
                 this.components.Dispose();
             }
+            if (disposing && SweepSelect != null)
+            {
+                SweepSelect.OnChange -= new delOnChange(SweepSelect_OnChange);
+            }
             base.Dispose(disposing);
         }
 
@@ -195,7 +199,7 @@ namespace Peldetix.Firmware.Capo.Settings
         private void SweepSelect_OnChange(Peldetix.Library.CE.Settings.Cfg cfg)
         {
             // Any change coming from SweepSelect disables editing, but ReloadValues then
-            // re-enables all controls through ControlsRefresh.
+            // re-enables all controls through ControlsRefresh while a list is selected.
             bool enable = !(cfg == SweepSelect);
             btnAdd.Enabled = btnRemove.Enabled = lbxVals.Enabled = lblCapTable.Enabled = enable;
             ReloadValues();
@@ -224,7 +228,8 @@ namespace Peldetix.Firmware.Capo.Settings
             slValues.Clear();
             // The values are sorted and deduplicated first, because SortedList.Add throws on a
             // duplicate key.
-            CfgValues.Value.OrderBy(x => x).Distinct().ToList().ForEach(x =>
+            if (SweepSelect.Value >= 0)
+                CfgValues.Value.OrderBy(x => x).Distinct().ToList().ForEach(x =>
             {
                 slValues.Add(x, FormatValue(x));
             });
@@ -282,7 +287,7 @@ namespace Peldetix.Firmware.Capo.Settings
 
         private void ControlsRefresh()
         {
-            bool enable = true;
+            bool enable = SweepSelect.Value >= 0;
             btnAdd.Enabled = btnRemove.Enabled = lbxVals.Enabled = lblCapTable.Enabled = enable;
         }
 
