@@ -140,6 +140,7 @@ namespace Peldetix.Firmware.Capo.Settings
         {
             // A SelectedIndex of -1 with nothing selected would be stored as is.
             Config.GetInstance.InterferenceSuppresion.Value = cbxInterferenceSup.SelectedIndex;
+            Config.GetInstance.Save();
 
             DeviceControlDev dd = DeviceControlDev.GetInstance();
             // The filter is queued before the suppression level; both are derived from the value
