@@ -85,7 +85,7 @@ namespace Peldetix.Firmware
         public CfgFloat LineFreq;
 
         private CfgInt32 _SimulationDevice;
-        private static Config _this;
+        private static volatile Config _this;
         private CEDeviceNotificator _DevNot;
         public OilCorrection OilCorrection;
         private LanguageDefinition[] _languages;
@@ -256,15 +256,15 @@ namespace Peldetix.Firmware
                             // The instance is built and loaded before the file check below, so
                             // values loaded from the file are overwritten only when no config file
                             // exists.
-                            _this = new Config();
-                            _this.Load();
+                            Config config = new Config();
+                            config.Load();
 
                             // With no config file, every setting in ArrConfigWithDefault is reset
                             // to its default. A setting left out of that group keeps whatever Load
                             // produced.
-                            if (!File.Exists(_this.CONFIG_FILE))
+                            if (!File.Exists(config.CONFIG_FILE))
                             {
-                                foreach (Cfg[] group in _this.ArrConfigWithDefault)
+                                foreach (Cfg[] group in config.ArrConfigWithDefault)
                                 {
                                     foreach (Cfg item in group)
                                     {
@@ -275,23 +275,24 @@ namespace Peldetix.Firmware
 
                             // When oil correction is shown, FindTable gets the stored table name
                             // only while correction is active, and an empty name otherwise.
-                            if (_this.ShowOilCorrection.Value)
+                            if (config.ShowOilCorrection.Value)
                             {
-                                _this.OilCorrection.FindTable(_this.OilCorrectionActive.Value ? _this.OilCorrectionTableName.Value : "");
+                                config.OilCorrection.FindTable(config.OilCorrectionActive.Value ? config.OilCorrectionTableName.Value : "");
                             }
                             else
                             {
                                 // When oil correction is hidden, it is forced inactive and the
                                 // table cleared. FireOnChange tells listeners about the change.
-                                _this.OilCorrectionActive.Value = false;
-                                _this.OilCorrection.ActualTable = null;
-                                _this.OilCorrectionActive.FireOnChange();
+                                config.OilCorrectionActive.Value = false;
+                                config.OilCorrection.ActualTable = null;
+                                config.OilCorrectionActive.FireOnChange();
                             }
 
                             // The instance is published to the library base class last, after
                             // defaults and the oil correction state are settled, so code reaching
                             // it through the base sees the final values.
-                            Peldetix.Library.CE.Settings.Config._config = _this;
+                            Peldetix.Library.CE.Settings.Config._config = config;
+                            _this = config;
                         }
                     }
                 }
