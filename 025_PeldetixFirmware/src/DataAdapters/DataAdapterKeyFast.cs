@@ -44,7 +44,8 @@ namespace Peldetix.Firmware.DataAdapters
                 {
                     lock (mutex)
                     {
-                        _this = new DataAdapterKeyFast(Directory, false);
+                        if (_this == null)
+                            _this = new DataAdapterKeyFast(Directory, false);
                     }
                 }
                 return _this;
