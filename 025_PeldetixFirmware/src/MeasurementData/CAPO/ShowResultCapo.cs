@@ -1120,10 +1120,13 @@ namespace Peldetix.Firmware.MeasurementData.CAPO
 			// Both branches give the same array, so single and multiple selections are shown the
 			// same way.
 			this.smgDetails.DataSource =(smgHeader.NumOfSelected == 1) ? DisplayedItems.ToArray() : DisplayedItems.ToArray();
-			// Opening the detail view starts new change lists; edits queued before, but not yet
-			// saved, are no longer written back by SaveResults.
-			this.ModHeaders = new List<TP.CAPOHeaderRow>();
-			this.DelHeaders = new List<string>();
+			// Opening the detail view starts new change lists only when no edits are pending, so
+			// edits queued before, but not yet saved, are still written back by SaveResults.
+			if (!DataStatus.DataChanged)
+			{
+				this.ModHeaders = new List<TP.CAPOHeaderRow>();
+				this.DelHeaders = new List<string>();
+			}
 
 			w.Capture();
 
