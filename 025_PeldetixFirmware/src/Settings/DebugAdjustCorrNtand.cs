@@ -296,6 +296,7 @@ namespace Peldetix.Firmware.Settings
         }
         protected override void OnClosing(CancelEventArgs e)
         {
+            if (Run) _dc.StopMeasurement();
 
             // A fresh delegate still detaches the handler, because delegate equality compares
             // target and method.
