@@ -282,6 +282,9 @@ namespace Peldetix.Firmware.Settings
             if (item.Key.Contains("X")) cbxSel.Items.Add(item.Key);
             if (item.Key.Contains("S")) cbxSel.Items.Add(item.Key);
             break;
+          case eEditSelect.AdjustS:
+            if (item.Key.Contains("S")) cbxSel.Items.Add(item.Key);
+            break;
         }
         
         switch (EditSelect)
@@ -765,11 +768,18 @@ namespace Peldetix.Firmware.Settings
     private void btnCalc_Click(object sender, EventArgs e)
     {
       Vector3 vec = new Vector3();
-      vec[0] = Convert.ToSingle(txbIFR1.Text);
-      vec[1] = Convert.ToSingle(txbIFR2.Text);
+      try
+      {
+        vec[0] = Convert.ToSingle(txbIFR1.Text);
+        vec[1] = Convert.ToSingle(txbIFR2.Text);
 
-      if (GetActualModel.Order > 2)
-        vec[2] = Convert.ToSingle(txbIFR3.Text);
+        if (GetActualModel.Order > 2)
+          vec[2] = Convert.ToSingle(txbIFR3.Text);
+      }
+      catch (FormatException)
+      {
+        return;
+      }
 
       CapoModelIFComp mod = GetActualModel;
 
