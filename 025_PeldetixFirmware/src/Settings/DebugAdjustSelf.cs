@@ -60,7 +60,10 @@ namespace Peldetix.Firmware.Settings
         {
             if (message.ErrorCode == CAPOMessage.DataCalib || message.ErrorCode == CAPOMessage.InfoCalibEnd)
             {
-                Q.Enqueue(message);
+                lock (Q)
+                {
+                    Q.Enqueue(message);
+                }
             }
         }
 
@@ -80,9 +83,14 @@ namespace Peldetix.Firmware.Settings
 
         private void timer1_Tick(object sender, System.EventArgs e)
         {
-            while (Q.Count > 0)
+            while (true)
             {
-                var d = Q.Dequeue();
+                DCMessage.Data d;
+                lock (Q)
+                {
+                    if (Q.Count == 0) break;
+                    d = Q.Dequeue();
+                }
                 // When calibration ends, the adjustment data is read back before it is formatted,
                 // logged and listed.
                 if (d.ErrorCode == CAPOMessage.InfoCalibEnd) //Adjustment finish, so request
