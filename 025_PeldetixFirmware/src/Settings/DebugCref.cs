@@ -158,6 +158,8 @@ namespace Peldetix.Firmware.Settings
             catch
             {
                 fehler = true; // Fehler bey convert
+                MessageBox1.Show("Error writing EEPROM", "Error");
+                return;
             }
 
             // write Parameters
