@@ -253,8 +253,15 @@ namespace Peldetix.Firmware.Settings
                 bool op_ovp = (DC.Device.OptOVP != ckb_OVP.Checked);
                 bool op_icl = (DC.Device.OptICL != ckb_ICL.Checked);
                 bool op_batt = (DC.Device.OptBatt != ckb_Battery.Checked);
-                // Convert.ToInt32 throws if the S/N text is not an integer.
-                bool op_SN = (DC.Device.Equip.iSN != Convert.ToInt32(txbSN.Text));
+                // The S/N text must be an integer, otherwise the dialog stays open.
+                int newSN;
+                try { newSN = Convert.ToInt32(txbSN.Text); }
+                catch (Exception)
+                {
+                    Peldetix.Library.CE.Forms.MessageBox1.Show("Invalid S/N", "Error");
+                    return;
+                }
+                bool op_SN = (DC.Device.Equip.iSN != newSN);
                 bool op_500 = (DC.Device.Opt500V != ckb_500V.Checked);
 				bool op_250 = (DC.Device.Opt250V != ckb_250V.Checked);
                 // A 250V change also changes the 500V box, so only the 250V entry is logged.
@@ -284,7 +291,7 @@ namespace Peldetix.Firmware.Settings
                 {
                     // SN is cleared first, then rebuilt from the new iSN through strSN.
                     DC.Device.Equip.SN = "";
-                    DC.Device.Equip.iSN = Convert.ToInt32(txbSN.Text);
+                    DC.Device.Equip.iSN = newSN;
                     DC.Device.Equip.SN = DC.Device.Equip.strSN;
                 }
 
