@@ -87,7 +87,10 @@ namespace Peldetix.Firmware.Settings
     {
       if ((message.ErrorCode == CAPOMessage.DataCalib) || (message.ErrorCode == CAPOMessage.InfoCalibEnd) || (message.ErrorCode == CAPOMessage.LogResultMessage))
       {
-        Q.Enqueue(message);
+        lock (Q)
+        {
+          Q.Enqueue(message);
+        }
       }
     }
 
@@ -117,9 +120,14 @@ namespace Peldetix.Firmware.Settings
 
       // Drains everything queued since the last 250 ms tick, stripping the message-type prefixes
       // before logging.
-      while (Q.Count > 0)
+      while (true)
       {
-        DCMessage.Data d = Q.Dequeue();
+        DCMessage.Data d;
+        lock (Q)
+        {
+          if (Q.Count == 0) break;
+          d = Q.Dequeue();
+        }
         if (d.ErrorCode == CAPOMessage.DataCalib)
         {
           LogListBox(d.Message.Replace("Calib data,", ""));
