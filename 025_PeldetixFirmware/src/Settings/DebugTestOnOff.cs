@@ -306,6 +306,11 @@ namespace Peldetix.Firmware.Settings
             _dc.GotResult -= new EventHandler<DeviceControl.GotResultEventArgs>(_dc_GotResult);
             tmr.Tick -= new EventHandler(tmr_Tick);
             tmr.Enabled = false;
+            if (Run)
+            {
+                _dc.StopMeasurement();
+                _board.SetFlash(false);
+            }
             System.Threading.Thread.Sleep(100);
             base.OnClosing(e);
         }
