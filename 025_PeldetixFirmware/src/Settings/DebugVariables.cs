@@ -441,6 +441,7 @@ namespace Peldetix.Firmware.Settings
 			_this = null;
 			// Unhooks the result handler so a closed form stops receiving results.
 			_dc.GotResult -= _dc_GotResult;
+			((global::Peldetix.Library.CE.DeviceControl.DCMessage)_dc.MsgHandler).MessageHandler -= MsgHandler_MessageHandler;
 			
 			base.OnClosing(e);
 		}
