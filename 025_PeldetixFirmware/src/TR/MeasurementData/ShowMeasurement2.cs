@@ -222,20 +222,22 @@ namespace Peldetix.Firmware.TR.MeasurementData
 				}
 				else
 				{
-					// Throws if the transformer has no stored measurements, since index 0 does not
-					// exist.
-					cBMeasurements.SelectedIndex = 0;
+					// Nothing is selected if the transformer has no stored measurements.
+					if (cBMeasurements.Items.Count > 0)
+						cBMeasurements.SelectedIndex = 0;
 				}
 			}
 			else 
 			{
-				cBMeasurements.SelectedIndex = 0;
+				if (cBMeasurements.Items.Count > 0)
+					cBMeasurements.SelectedIndex = 0;
 			}
 
 			// The handler is attached only after the initial selection and then called once by
-			// hand, so the grid is filled exactly once at start-up.
+			// hand when an entry is selected, so the grid is filled at most once at start-up.
 			cBMeasurements.SelectedValueChanged += new System.EventHandler(cBMeasurements_SelectedValueChanged);
-			cBMeasurements_SelectedValueChanged(null, null);
+			if (CurrentMeasurement != null)
+				cBMeasurements_SelectedValueChanged(null, null);
 		}
 
 		private string FormatcBMeasurementItem(object o)
