@@ -68,8 +68,16 @@ namespace Peldetix.Firmware.TR.MeasurementData
 
             this.Transformer = Transformer;
             List<TrafoCheckRow> TrafoCheckList = new List<TrafoCheckRow>();
-            // Removes the old rows before new ones are added. The old rows are not disposed here.
+            // Removes the old rows before new ones are added, and disposes them.
+            TransformerViewResultOne[] OldResults = Results;
             this.Controls.Clear();
+            if (OldResults != null)
+            {
+                foreach (TransformerViewResultOne Old in OldResults)
+                {
+                    Old.Dispose();
+                }
+            }
             this.BackColor = Config.ColorBackground.Value;
             TrafoCheckList = Transformer.TrafoChecks.OrderByDescending(r => r.TrafoCheckId).ToList();
 
