@@ -474,7 +474,7 @@ namespace Peldetix.Firmware.TR
                     CheckCultureAvailable("Polski", "pl", 1045, languages);
                     Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\FontLink\\SystemLink");
                     // Chinese is offered only when the system font link for Arial includes simsun.
-                    if (rk != null && ((String)rk.GetValue("Arial")).Contains("simsun") )
+                    if (rk != null && rk.GetValue("Arial") != null && ((String)rk.GetValue("Arial")).Contains("simsun") )
                     {
                         // Same fallback pattern as Turkish: "en-tt" first, then "zh-chs".
                         if (!CheckCultureAvailable("Chinese", "en-tt", 11273, languages)) 
