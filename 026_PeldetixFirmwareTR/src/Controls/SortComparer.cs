@@ -30,6 +30,8 @@ public class SortComparer : IComparer
 			for (int i=0;i<Columns.Length;i++) {
 				GetValue (ref ox,rx,Columns[i].Column);
 				GetValue (ref oy,ry,Columns[i].Column);
+				if (ox is DBNull) ox = null;
+				if (oy is DBNull) oy = null;
 				result = System.Collections.Comparer.Default.Compare (ox,oy)*(Columns[i].Ascending ? 1 : -1);
 				if (result!=0) return result;
 			}
