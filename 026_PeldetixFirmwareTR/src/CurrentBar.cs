@@ -38,8 +38,7 @@ namespace Peldetix.Firmware.TR
         /// <summary>
         /// Worked example: height 110 and Marker 110 give M100=100 and M5=5, so the lines sit at
         /// y=15 (105 %), 10 (100 %) and 5 (95 %) from the top. Marker must be non-zero. Positions
-        /// are computed from the height at the time Marker is set, so a later resize does not move
-        /// them.
+        /// are recomputed from the height when Marker is set and when the control is resized.
         /// </summary>
         public int Marker
         {
@@ -57,6 +56,13 @@ namespace Peldetix.Firmware.TR
 
                 Refresh();
             }
+        }
+
+        protected override void OnResize(System.EventArgs e)
+        {
+            base.OnResize(e);
+            if (_Marker != 0)
+                Marker = _Marker;
         }
 
         protected override void OnPaint(PaintEventArgs e)
