@@ -123,6 +123,7 @@ namespace Peldetix.Firmware.TR.DataAdapters
                     InitializeAll();
                 }
                 zm.Capture(1);
+                MoveBackup(TrafoCheckFilePathTMP, TrafoCheckFilePath);
                 LoadTrafoCheck(TrafoCheckFilePath);
                 zm.Capture(2);
                 MoveBackup(MeasurementFilePathTMP, MeasurementFilePath);
@@ -264,7 +265,7 @@ namespace Peldetix.Firmware.TR.DataAdapters
             Zeitmessung zm = new Zeitmessung();
             
             // Both files are moved to .tmp before writing. On the next start, the load restores
-            // the measurement file from its .tmp.
+            // both files from their .tmp.
             MoveBackup(MeasurementFilePath, MeasurementFilePathTMP);
             MoveBackup(TrafoCheckFilePath, TrafoCheckFilePathTMP);
             zm.Capture(1);
