@@ -108,10 +108,10 @@ namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
 
 
         /// <summary>
-        /// Splits on space, comma, colon, semicolon and dash. Runs of trailing separators are
-        /// dropped, e.g. "10, 20" gives ["10","20"]. If nothing is found it returns the input
-        /// unchanged, so "" gives [""], never an empty array. Because '-' is a separator, it also
-        /// splits signed values.
+        /// Splits on space, comma, colon, semicolon and dash. Separators around a token are
+        /// dropped, e.g. "10, 20" gives ["10","20"]; a leading '-' stays, so "-1" keeps its sign.
+        /// If nothing is found it returns the input unchanged, so "" gives [""], never an empty
+        /// array. Because '-' is a separator, it also splits signed values.
         /// </summary>
         internal String[] SplitParams(String prm)
         {
@@ -127,7 +127,7 @@ namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
                 FoundSep = false;
                 isEnd = prm.Length == pos;
                 String temp = prm.Substring(prev, pos - prev);
-                temp = temp.TrimEnd(seps);
+                temp = temp.TrimStart(' ', ',', ':', ';').TrimEnd(seps);
                 if (!isEnd)
                     foreach (char c in seps)
                         if (c == prm[pos])
