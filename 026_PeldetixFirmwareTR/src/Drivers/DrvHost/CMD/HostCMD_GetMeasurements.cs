@@ -85,27 +85,27 @@ namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
             sb.Append(',');
             sb.Append(tap);
             sb.Append(',');
-            // Floats are appended with the current culture, so a comma decimal separator would
-            // clash with the field separators.
-            sb.Append(fRatioMeasA);
+            // Floats are appended with the invariant culture, so the decimal separator never
+            // clashes with the field separators.
+            sb.Append(fRatioMeasA.ToString(CultureInfo.InvariantCulture));
             sb.Append(',');
-            sb.Append(fTimeA);
+            sb.Append(fTimeA.ToString(CultureInfo.InvariantCulture));
             sb.Append(',');
-            sb.Append(fCurrentA);
-            sb.Append(',');
-
-            sb.Append(fRatioMeasB);
-            sb.Append(',');
-            sb.Append(fTimeB);
-            sb.Append(',');
-            sb.Append(fCurrentB);
+            sb.Append(fCurrentA.ToString(CultureInfo.InvariantCulture));
             sb.Append(',');
 
-            sb.Append(fRatioMeasC);
+            sb.Append(fRatioMeasB.ToString(CultureInfo.InvariantCulture));
             sb.Append(',');
-            sb.Append(fTimeC);
+            sb.Append(fTimeB.ToString(CultureInfo.InvariantCulture));
             sb.Append(',');
-            sb.Append(fCurrentC);
+            sb.Append(fCurrentB.ToString(CultureInfo.InvariantCulture));
+            sb.Append(',');
+
+            sb.Append(fRatioMeasC.ToString(CultureInfo.InvariantCulture));
+            sb.Append(',');
+            sb.Append(fTimeC.ToString(CultureInfo.InvariantCulture));
+            sb.Append(',');
+            sb.Append(fCurrentC.ToString(CultureInfo.InvariantCulture));
 
         }
 
@@ -257,7 +257,7 @@ namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
                         // phase A. The first matching row wins.
                         if (r.Phase.ToString().ToUpper() == Option.strOption.ToUpper(CultureInfo.InvariantCulture))
                         {
-                            resp = string.Format("M{0},{1},{2},{3}", Option.strOption, r.RatioMeasValue, r.AngleValue, r.CurrentValue);
+                            resp = string.Format(CultureInfo.InvariantCulture, "M{0},{1},{2},{3}", Option.strOption, r.RatioMeasValue, r.AngleValue, r.CurrentValue);
                             return;
                         }
                     }
