@@ -46,7 +46,7 @@ namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
                 // code, then tap count and first tap label for each winding.
                 resp = string.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8}", SubCommand.Command,
                     DataAdapter.ProfilTypes.GetWinding(config.CurrentTransformerWPrim.Schaltgruppe).PrimId,
-                    DataAdapter.ProfilTypes.GetWinding(config.CurrentTransformerWSec.Schaltgruppe).PrimId,
+                    DataAdapter.ProfilTypes.GetWinding(config.CurrentTransformerWSec.Schaltgruppe).SecId,
                     vec.VectorGroup,
                     DataAdapter.ProfilTypes.VoltageType.GetVoltageType(vec.TRUtest).TRMk2Code,
                     tapP.Length, tapP[0].Bezeichnung, tapS.Length, tapS[0].Bezeichnung
