@@ -41,8 +41,8 @@ namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
             if (archive != 0)
                 trafo.LoadTrafoChecks(true);
 
-            // The newest check by date wins; an empty check list leaves latest null and the next
-            // line throws.
+            // The newest check by date wins; an empty check list leaves latest null and yields an
+            // empty reply.
             TrafoCheckRow latest = null;
             foreach (TrafoCheckRow r in trafo.TrafoChecks)
             {
@@ -50,6 +50,14 @@ namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
                     latest = r;
                 else if (r.Date > latest.Date)
                     latest = r;
+            }
+
+            if (latest == null)
+            {
+                if (archive != 0)
+                    trafo.DeLoadTrafoChecks();
+                resp = "*eof*\r\n";
+                return;
             }
 
             var hdr = latest.GetTRHeaderRows()[0];
