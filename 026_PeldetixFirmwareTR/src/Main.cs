@@ -1113,8 +1113,7 @@ namespace Peldetix.Firmware.TR
 					if (LastTap == false)
 					{
 						// If the user confirms the tap change, the same tap run restarts on the
-						// new tap. If the user cancels, the method returns without clearing the
-						// flags below.
+						// new tap. If the user cancels, the run ends and the flags are cleared.
 						if (ShowTapChanger(true))
 						{
 							FlagGo = true;
@@ -1123,7 +1122,6 @@ namespace Peldetix.Firmware.TR
 							Start(eStart.GoTap, CurrentPhase);
 							return;
 						}
-						return;
 					}
 			_baseBoard.SetFlash(false);
 			FlagGo = false;
@@ -1959,6 +1957,7 @@ namespace Peldetix.Firmware.TR
 				// A two-limb transformer has no phase C entry, and its ABC entry reads "Go AB".
 				if (CurrentTrafoCombi.Limbs == 2)
 				{
+					PopupMenuList = (string[])PopupMenuList.Clone();
 					PopupMenuList[4] = string.Empty;
 					PopupMenuList[1] = "Go AB";
 				}
