@@ -69,13 +69,17 @@ namespace Peldetix.Firmware.TR.Measurement
                 Peldetix.Firmware.TR.MeasurementData.Archive.SaveCurrentProfil();
             }
 
-            // A failed save is ignored, and the form still closes with OK.
+            // A failed save is reported, and the form closes with Cancel.
             try
             {
                 ((DataAdapterMeasurement)CurrentTransformer).SaveProfil();
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox2.Show(MainRes.TransformerView_Edit_Title, ex.Message, MessageBoxButtons.OK);
+                DialogResult = DialogResult.Cancel;
+                Close();
+                return;
             }
 
             DialogResult = DialogResult.OK;
