@@ -90,7 +90,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
                                                     strWinding.Winding_Z_, strWinding.Winding_ZN, strWinding.Winding_S_, 
                                                     strWinding.Winding_C_,strWinding.Winding_3P,strWinding.Winding_T_};
         strWinding[] SecWindings = new strWinding[]{strWinding.Winding_D_, strWinding.Winding_Yn, strWinding.Winding_Y_,
-                                                   strWinding.Winding_Z_, strWinding.Winding_ZN, strWinding.Winding_Ya, null};
+                                                   strWinding.Winding_Z_, strWinding.Winding_ZN, strWinding.Winding_Ya, null, null};
         strWinding[] SecWindingsS = new strWinding[] { null, null, null, null, strWinding.Winding_S_, strWinding.Winding_Sa, strWinding.Winding_Sd, null };
         strWinding[] SecWindingsCP = new strWinding[] { null, null, null, null, null, strWinding.Winding_C_, strWinding.Winding_Cm, strWinding.Winding_3P };
 
@@ -538,7 +538,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
                         }
                     }
                 }
-                // Width is chosen from SecWindings.Length, which is 7 here, so secondary rows use
+                // Width is chosen from SecWindings.Length, which is 8 here, so secondary rows use
                 // the 38-pixel width.
                 width = Count > 6 ? SymbolButtonsWidth7 : SymbolButtonsWidth6;
                 int PosX = CalcPosX0(width, Count);
