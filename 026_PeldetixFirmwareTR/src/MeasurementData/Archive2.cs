@@ -40,6 +40,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
                 retval = 4;
             }
             //Taps
+            if (trafo.WindingSystems != null)
             foreach (TrafoProfilStructure.WindingSystemRow ws in trafo.WindingSystems)
             {
                 if (trafo.GetTaps(ws).Length == 0)
