@@ -247,6 +247,8 @@ namespace Peldetix.Firmware.TR.MeasurementData
                     Res = dialog.DialogResult;
                     return dialog.CurrentMeasurement;
                 }
+                Res = dialog.DialogResult;
+                return null;
             }
             else if (Headers.Length == 1)
             {
