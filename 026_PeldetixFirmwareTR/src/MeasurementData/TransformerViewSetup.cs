@@ -89,6 +89,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
                         tvso.BackColor = cfg.ColorBackground.Value;
                         base.Controls.Add(tvso);
                         arrVG.Add(tvso);
+                        tvso.Visible = false;
 
                         float unom = Transformer.GetTaps(Transformer.WindingSystems[0])[0].Unom;
                         // A first-tap nominal voltage above zero but below 0.01 switches straight
