@@ -82,9 +82,10 @@ namespace Peldetix.Firmware.TR.MeasurementData
             if (Taps.Length > 1)
             {
                 lblValues.Text = string.Format("Taps {0}...{1}", Taps[0].Bezeichnung, Taps[Taps.Length - 1].Bezeichnung);
-                // Unom is multiplied by 0.001 to match the kV shown in the title; for example, a
-                // Unom of 110000 displays as 110.00.
-                btnTaps.TextDefault = string.Format("{0:F2}..{1:F2}", Taps[0].Unom * 0.001f, Taps[Taps.Length - 1].Unom * 0.001f);
+                // For kV windings Unom is multiplied by 0.001 to match the kV shown in the title; for
+                // example, a Unom of 110000 displays as 110.00. Ampere windings show Unom as is.
+                float fScale = (ProfilTypes.GetWinding(Winding.Schaltgruppe).Unit == ProfilTypes.eUnit.Ampere) ? 1f : 0.001f;
+                btnTaps.TextDefault = string.Format("{0:F2}..{1:F2}", Taps[0].Unom * fScale, Taps[Taps.Length - 1].Unom * fScale);
             }
             else
             {
