@@ -142,15 +142,36 @@ namespace Peldetix.Firmware.TR.RelaisSetter
 
         private void btnOk_Click(object sender, EventArgs e)
         {
+            float[] ratios = new float[this.TBr.Length];
+            float[] angles = new float[this.TBa.Length];
+            try
+            {
+                for (int i = 0; i < this.TBr.Length; i++)
+                {
+                    // Convert.ToSingle throws on text that is not a number. Nothing is written
+                    // then, and the form stays open.
+                    ratios[i] = Convert.ToSingle(this.TBr[i].Text);
+                }
+                for (int j = 0; j < this.TBa.Length; j++)
+                {
+                    angles[j] = Convert.ToSingle(this.TBa[j].Text);
+                }
+            }
+            catch (FormatException)
+            {
+                return;
+            }
+            catch (OverflowException)
+            {
+                return;
+            }
             for (int i = 0; i < this.TBr.Length; i++)
             {
-                // Convert.ToSingle throws on text that is not a number. Rows already read stay
-                // written, and the form stays open.
-                this.NR[i].Ratio = Convert.ToSingle(this.TBr[i].Text);
+                this.NR[i].Ratio = ratios[i];
             }
             for (int j = 0; j < this.TBa.Length; j++)
             {
-                this.NR[j].Angle = Convert.ToSingle(this.TBa[j].Text);
+                this.NR[j].Angle = angles[j];
             }
             base.DialogResult = DialogResult.OK;
             base.Close();
