@@ -341,7 +341,7 @@ namespace Peldetix.Firmware.TR
       DialogResult dr = MessageBox1.Show("Change Sign of Angle",
                            "Trex Angle Sign ",
       MessageBoxButtons.YesNo, MessageBoxIcon.Question, 
-      c.TrexSignNeg.Value? MessageBoxDefaultButton.Button2: MessageBoxDefaultButton.Button1);
+      c.TrexSignNeg.Value? MessageBoxDefaultButton.Button1: MessageBoxDefaultButton.Button2);
       // Yes makes the angle sign negative, No positive. The default button follows the current
       // setting so that simply confirming keeps it unchanged.
       switch (dr)
