@@ -862,6 +862,8 @@ internal class Setup : ExtendedForm
 		try
 		{
 			Operators.Operator.Rows[row].Delete();
+			// Removes the deleted row from the table, so table indices keep matching grid indices.
+			Operators.Operator.AcceptChanges();
 			bOperatorChanged = true;
 		}
 		catch
