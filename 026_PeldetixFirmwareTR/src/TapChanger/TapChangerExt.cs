@@ -60,7 +60,7 @@ namespace Peldetix.Firmware.TR.TapChanger
             }
             // Keep the gap below the tap panels (where OK sits) while the form shrinks to fit the
             // visible panels, e.g. one hidden panel of 71 drops the height by 71.
-            int h = Bottom - pnlTaps.Bottom;
+            int h = Height - pnlTaps.Bottom;
             pnlTaps.Height = pnlTapsSec.Bottom;
             Height = pnlTaps.Bottom + h;
             Color c = Config.GetInstance.ColorPanel.Value;
