@@ -444,7 +444,10 @@ namespace Peldetix.Firmware.TR.TapChanger
         switch (ShowTRMode)
         {
           case eShowTR.None:
-            e.Cell.Data = Convert.ToSingle(txtEditor.Text) * 1000;
+            try {
+              e.Cell.Data = Convert.ToSingle(txtEditor.Text) * 1000;
+            }
+            catch { }
             break;
           default:
 
