@@ -206,9 +206,9 @@ namespace Peldetix.Firmware.TR.TapChanger
 				//Get step voltage
 				float step = 0; 
 				try { 
-					// The step is parsed invariantly but Unom uses the current culture; a parse
+					// The step is parsed with the current culture, like Unom; a parse
 					// failure leaves the value 0.
-					step = Convert.ToSingle(txtStep.Text, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+					step = Convert.ToSingle(txtStep.Text);
 				} catch (FormatException) {
 				} catch (OverflowException) {
 				}
@@ -261,7 +261,9 @@ namespace Peldetix.Firmware.TR.TapChanger
 		private float GetRefTapDev()
 		{
 			// Uses the next tap's difference, or the previous one when the reference is the last
-			// item; with a single tap the index lookup throws.
+			// item; with a single tap there is no difference and 0 is returned.
+			if (cbTaps.Items.Count < 2)
+				return 0;
 			if ((cbTaps.SelectedIndex + 1) == cbTaps.Items.Count)
 				return this.refTap.Unom - GetRefTapDev(-1).Unom;
 			else 
