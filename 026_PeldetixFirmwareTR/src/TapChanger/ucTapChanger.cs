@@ -280,7 +280,10 @@ namespace Peldetix.Firmware.TR.TapChanger
                     _Settings.CurrentTapSecondaryIndex = 0;                    
                 }
                 else
+                {
                     Settings = set;
+                    RefreshLabelSizes();
+                }
                 SetTaps();
                 Refresh();
             }
