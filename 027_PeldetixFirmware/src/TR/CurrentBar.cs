@@ -18,9 +18,16 @@ namespace Peldetix.Firmware.TR
 
 		public CurrentBar()
 		{
-			// Set in the constructor, so the marker lines are calculated from the client height
-			// the control has at that moment, not from a later size.
+			// Set in the constructor; the marker lines are recalculated whenever the control
+			// is resized.
 			Marker = 110;
+		}
+
+		protected override void OnResize(System.EventArgs e)
+		{
+			base.OnResize(e);
+			if (_Marker != 0)
+				Marker = _Marker;
 		}
 
 		public int Value
