@@ -896,7 +896,17 @@ namespace Peldetix.Firmware.WR50
 			switch (PopUpButtons.ShowForm(Config.GetInstance, ResWR.MainRes2.Status_PleaseSelect, new string[] { ResWR.MainRes2.MB_btnExportCSV, ResWR.MainRes2.MB_btnPrint, "Export PDF" }))
 			{
 				case 0:
-                    StringBuilder sb =  ResultProfil.ExportWRHeaders2csv(this.Trafo, GetSelWrHeader());
+                    StringBuilder sb;
+                    try
+                    {
+                        sb = ResultProfil.ExportWRHeaders2csv(this.Trafo, GetSelWrHeader());
+                    }
+                    catch (Exception ex)
+                    {
+                        // A cut-off export is not saved.
+                        MessageBox1.Show(ex.Message, MainRes2.Status_Error);
+                        break;
+                    }
                     string fileName = "";
                     // Tries suffixes 0 to 998 until a file name is free; if all are taken, the
                     // last name is used.

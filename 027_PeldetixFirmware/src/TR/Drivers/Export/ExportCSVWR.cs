@@ -62,8 +62,8 @@ namespace Peldetix.Firmware.TR.Drivers.Export
             // With no headers the profile block is skipped as well, and the result is empty.
             if (WRHeaders.Length > 0)
             {
-                // Any exception stops the export silently. Everything appended so far is still
-                // returned, so the output may be cut off mid-row.
+                // Any exception stops the export and is passed on to the caller, so a
+                // cut-off output is never returned as complete.
                 try
                 {
                     CSVExportProfil(Transformer.Profil);
@@ -84,7 +84,7 @@ namespace Peldetix.Firmware.TR.Drivers.Export
                         }
                     }
                 }
-                catch { };
+                catch { throw; };
             }
             return sb;
         }
