@@ -472,7 +472,12 @@ namespace Peldetix.Firmware.TR.Measurement
                     CurrentTransformer.DeleteTrafoCheck(tn.TCRow);
 
                     //Anzeige
-                    tn.Remove();
+                    TreeNode tnRun = tn;
+                    while (tnRun.Parent is TnTC)
+                    {
+                        tnRun = tnRun.Parent;
+                    }
+                    tnRun.Remove();
                 }
                 catch
                 {
