@@ -515,8 +515,8 @@ namespace Peldetix.Firmware.TR.MeasurementData
             // again after it closes.
             Ctr.DisableClick = true;
             // Snapshot taken before showing, so Cancel can restore it.
-            FirstTapOld = FirstTap;
-            LastTapOld = LastTap;
+            FirstTapOld = _FirstTap;
+            LastTapOld = _LastTap;
 
             DialogResult r = base.ShowDialog();
             if(r == DialogResult.Cancel)
