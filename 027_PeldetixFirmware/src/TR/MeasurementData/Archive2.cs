@@ -46,6 +46,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
             }
             // A winding system with no taps gets one added only when fix is set; the reported code
             // is -4 either way.
+            if (trafo.WindingSystems != null)
             foreach (TrafoProfilStructure.WindingSystemRow ws in trafo.WindingSystems)
             {
                 if (trafo.GetTaps(ws).Length == 0)
