@@ -265,6 +265,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
                     Res = Dlg.DialogResult;
                     return Dlg.CurrentMeasurement;
                 }
+                return null;
             }
             else if (Rs.Length == 1)
             {
