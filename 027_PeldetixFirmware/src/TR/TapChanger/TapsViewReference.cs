@@ -460,7 +460,7 @@ namespace Peldetix.Firmware.TR.TapChanger
 
 				// The magnitude is converted to the selected unit. For example, 1650 V at 110000 V
 				// becomes 1.5 for %/Step and 1.65 for kV/Step.
-				txtStep.Text = unit.StepToValue(refTap.Unom, dev).ToString();
+				txtStep.Text = unit.StepToValue(refTap.Unom, dev).ToString(System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 			}
 		}
 
