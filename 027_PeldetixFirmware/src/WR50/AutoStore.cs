@@ -114,11 +114,11 @@ namespace Peldetix.Firmware.WR50
                 lock (mutex)
                 {
                     msDetail.Position = 0;
-                    using (StreamReader sr = new StreamReader(msDetail))
-                    {
-                        fileStream.Write(sr.ReadToEnd());
-                        sr.Close();
-                    }
+                    // The reader is not disposed, so msDetail stays open and keeps its rows
+                    // if writing to the file fails.
+                    StreamReader sr = new StreamReader(msDetail);
+                    fileStream.Write(sr.ReadToEnd());
+                    fileStream.Flush();
                     // A fresh stream replaces the flushed one so rows are never written twice.
                     msDetail = new MemoryStream();
                 } // lock
