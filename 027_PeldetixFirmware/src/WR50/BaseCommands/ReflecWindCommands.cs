@@ -15,7 +15,7 @@ namespace Peldetix.Firmware.WR50.BaseCommands
         /// reply up to a terminator.
         /// </summary>
         public static BaseCommand GetStatus = new BaseCommand(
-            "LDU.GetStatus", "Ls", false, ResponseCode.Ok);
+            "LDU.GetStatus", "Ls", false, ResponseCode.Terminator, "0");
         /// <summary>
         /// Without hardware, the simulation response is returned instead, and it must keep the same
         /// comma-separated field count as a real reply.
