@@ -68,7 +68,11 @@ namespace Peldetix.Firmware.WR50
 			set
 			{
 				// Inner width is 0 until the first paint, so every value set before then is
-				// dropped.
+				// taken as is.
+				if(rectBatInside.Width<=0)
+				{
+					_CountCurrent=value;
+				}
 				if(rectBatInside.Width>0)
 				{
 					// The value is taken only when it moves by more than 100 / inner width counts,
