@@ -73,7 +73,7 @@ namespace Peldetix.Firmware.WR50.Commands
                 {
                     // A version that does not parse as a number leaves fltVersion 0 but still
                     // counts as valid.
-                    v.fltVersion = Convert.ToSingle(p[1]);
+                    v.fltVersion = Convert.ToSingle(p[1], System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch
                 {
