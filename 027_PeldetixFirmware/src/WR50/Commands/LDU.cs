@@ -1,6 +1,7 @@
 #region Using directives
 
 using System;
+using System.Globalization;
 
 using Peldetix.Firmware.WR50.BaseCommands;
 
@@ -67,7 +68,7 @@ namespace Peldetix.Firmware.WR50.Commands
                 // A version text that is not a number gives 0 instead of aborting the query.
                 try
                 {
-                    result.fltVersion = Convert.ToSingle(split[1]);
+                    result.fltVersion = Convert.ToSingle(split[1], CultureInfo.InvariantCulture);
                 }
                 catch 
                 {
