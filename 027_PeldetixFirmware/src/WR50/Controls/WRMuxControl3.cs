@@ -54,6 +54,7 @@ namespace Peldetix.Firmware.WR50.Controls
         private bool Multiselect;
         private bool SkipNextCheckChanged;
         private bool SkipNextClick;
+        private bool Restoring;
         private Font StdFontLbl = new Font("Tahoma", 13, FontStyle.Regular);
         private Font StdFontCtr = new Font("Tahoma", 13, FontStyle.Regular);
         private Label[] LabelPos = { new Label(), new Label(), new Label(), new Label() };
@@ -293,7 +294,7 @@ namespace Peldetix.Firmware.WR50.Controls
                 {
                     if (ActRadioButton_2 != null && radioButtonExt2 != ActRadioButton_2)
                         ActRadioButton_2.Checked = false;
-                    if (Multiselect && cbExpert.Enabled)
+                    if (Multiselect && (cbExpert.Enabled || Restoring))
                     {
                         if (ActRadioButton_1 != null)
                             if (ActRadioButton_1.X != radioButtonExt2.X && ActRadioButton_1.Y != radioButtonExt2.Y)
@@ -453,6 +454,7 @@ namespace Peldetix.Firmware.WR50.Controls
                     // Checked keep the first point.
                     bool IsMultiselect = p2.Length > 1 || p1.Length > 1;
                     SkipNextCheckChanged = IsMultiselect;
+                    Restoring = IsMultiselect;
                     for (int i = 0; i < p1.ToString().Length; i++)
                     {
                         char _x1 = p1.ToString()[i];
@@ -472,9 +474,11 @@ namespace Peldetix.Firmware.WR50.Controls
                     // single selection.
                     Multiselect = false;
                     SkipNextCheckChanged = false;
+                    Restoring = false;
                 }
                 catch
                 {
+                    Restoring = false;
                 }
             }
         }
