@@ -173,6 +173,7 @@ namespace Peldetix.Firmware.WR50
 
         private void Demag_Load(object sender, EventArgs e)
         {
+            int storedIndex = _cfg.DemagRangeIndex.Value;
             cbxIset.Items.Clear();
             switch (Config.GetInstance.Type)
             {
@@ -213,9 +214,9 @@ namespace Peldetix.Firmware.WR50
             // A stored range index overrides the per-model default only if it is a valid index for
             // this model's list. Out-of-range values, such as one saved on another model, are
             // ignored.
-            if ((_cfg.DemagRangeIndex.Value >= 0) && (_cfg.DemagRangeIndex.Value < cbxIset.Items.Count))
+            if ((storedIndex >= 0) && (storedIndex < cbxIset.Items.Count))
             {
-                cbxIset.SelectedIndex = _cfg.DemagRangeIndex.Value;
+                cbxIset.SelectedIndex = storedIndex;
             }
         }
 
