@@ -1051,6 +1051,7 @@ namespace Peldetix.Firmware.WR50
                             t = Environment.TickCount - dd.StartTicksSteps;
                             dd.EstTime_ms = t * 2;
                             dd.Step = eSteps.eStepPrepare1;
+                            dd.Itest_Messung1 = Math.Abs(dd.Ix);
                             dc._PCU.SetSupplyIset(dd.Itest_Vorgabe);
                             dd.eAutoStop = AutoStop.QualityType.None;
                             Timer.Begin(500);
@@ -1252,11 +1253,15 @@ namespace Peldetix.Firmware.WR50
                     if (dc.isSafe(DeviceControl.eWRSystem.WR))
                     {
                         InfoLine("End");
-                        // Reaching this state always reports success, even after an abort or
-                        // low-inductance end, because ResultMsg is overwritten here.
-                        dd.ResultMsg = eResult.eResultOk;
+                        // A run that reaches this state without an earlier result is reported as
+                        // successful.
+                        if (dd.ResultMsg == eResult.eResultNo)
+                            dd.ResultMsg = eResult.eResultOk;
                         SetRelais(eRelaisCmd.Normal);
-                        SetState(0, "Successful");
+                        if (dd.ResultMsg == eResult.eResultOk)
+                            SetState(0, "Successful");
+                        else
+                            SetState(0, dd.ResultMsg.ToString());
                         dc.Status = DeviceControl.eDeviceStatus.Off;
                         dc._LDU.BeeperEnable(true);
 
