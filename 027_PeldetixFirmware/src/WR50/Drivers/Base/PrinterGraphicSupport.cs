@@ -151,7 +151,7 @@ namespace Peldetix.Firmware.WR50.Drivers.Base {
                     }
                     // Mapped points past the bitmap edge stay white. Padding bits and the Rot_90
                     // and Rot_270 overshoot therefore print nothing.
-                    if ((p1.X <= _bmpSize.X) && (p1.Y <= _bmpSize.Y)) {
+                    if ((p1.X >= 0) && (p1.Y >= 0) && (p1.X <= _bmpSize.X) && (p1.Y <= _bmpSize.Y)) {
                         argb = bmpx.GetPixel(p1.X, p1.Y).ToArgb();
                         // Only these exact ARGB values print as black dots. Any other colour,
                         // anti-aliased shades included, prints as white.
