@@ -223,11 +223,12 @@ namespace Peldetix.Firmware.WR50.Drivers
             if (Result._dataSet.Tables["Header"].Rows.Count > 0)
             {
                 int i = 0;
+                StatusForm frmStatus = null;
 
                 try
                 {
                     int count = Result._dataSet.Tables["Header"].Rows.Count;
-                    StatusForm frmStatus = new StatusForm();
+                    frmStatus = new StatusForm();
                     frmStatus.Show(MainRes2.Results_Status_Printing_Title, "", true);
                     this.newPrint();
                     i++;
@@ -260,6 +261,8 @@ namespace Peldetix.Firmware.WR50.Drivers
                 catch
                 {
                 }
+                if (frmStatus != null)
+                    frmStatus.Close();
                 this.endPrint();
             }
             else
@@ -431,9 +434,9 @@ namespace Peldetix.Firmware.WR50.Drivers
             // points.
             while ((spareSize < 0.25))   // in cm
             {
-                // Both must be non-zero after the first pass; without this guard a first pass with
-                // no header overflow would shrink nothing and repeat forever.
-                if ((sizeVariance != 0) && (resize != 0))      // else endless loop
+                // Skipped on the first pass, when nothing has been measured yet; afterwards at
+                // least one of them is non-zero, so some font always shrinks.
+                if ((sizeVariance != 0) || (resize != 0))      // else endless loop
                 {
                     if (sizeVariance >= resize)
                         colHeadFont.FontSize = colHeadFont.FontSize - 0.5;
