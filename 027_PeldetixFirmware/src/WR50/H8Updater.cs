@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 using Peldetix.Library.CE;
 using Peldetix.Library.CE.Forms;
 using Peldetix.Device.Driver.Flash;
@@ -83,6 +84,8 @@ namespace Peldetix.Firmware.WR50
                         File.Delete(strA20File);
                     }
 
+                    form.Close();
+                    form.Dispose();
                     port.Open();
                     port.ClearBuffers();
                     // Gives the reopened port time to settle before the caller uses it.
@@ -140,9 +143,9 @@ namespace Peldetix.Firmware.WR50
         {
             try
             {
-                // The conversion follows the current culture, so a comma decimal separator would
-                // make "1.23" fail or parse differently.
-                return Convert.ToSingle(GetA20VersionShort(strA20));
+                // The conversion uses the invariant culture, so "1.23" parses the same under any
+                // device culture.
+                return Convert.ToSingle(GetA20VersionShort(strA20), CultureInfo.InvariantCulture);
             }
             catch
             {
