@@ -295,7 +295,7 @@ namespace Peldetix.Firmware.WR50
             try
             {
 
-                d = System.Convert.ToSingle(Text.Substring(0, i));
+                d = System.Convert.ToSingle(Text.Substring(0, i), System.Globalization.CultureInfo.InvariantCulture);
                 d = d * decademulti;
                 return d;
             }
@@ -436,7 +436,7 @@ namespace Peldetix.Firmware.WR50
             // 
             // btnOK
             // 
-            this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.btnOK.DialogResult = System.Windows.Forms.DialogResult.None;
             this.btnOK.Location = new System.Drawing.Point(195, 4);
             this.btnOK.Name = "btnOK";
             this.btnOK.Size = new System.Drawing.Size(62, 24);
