@@ -190,7 +190,7 @@ namespace Peldetix.Firmware.WR50
 			// 
 			// btnOK
 			// 
-			this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.btnOK.DialogResult = System.Windows.Forms.DialogResult.None;
 			this.btnOK.Location = new System.Drawing.Point(195, 4);
 			this.btnOK.Name = "btnOK";
 			this.btnOK.Size = new System.Drawing.Size(62, 24);
@@ -665,7 +665,7 @@ namespace Peldetix.Firmware.WR50
 			{
 				// With no leading digit, the substring is empty, the conversion throws and the
 				// result is 0.
-				float fValue = Convert.ToSingle(sNumber.Substring(0, iStop));
+				float fValue = Convert.ToSingle(sNumber.Substring(0, iStop), System.Globalization.CultureInfo.InvariantCulture);
 				fValue *= fUmrechnung;
 				return fValue;
 			}
