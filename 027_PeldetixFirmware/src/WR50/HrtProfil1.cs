@@ -304,7 +304,7 @@ namespace Peldetix.Firmware.WR50
             ShowSplashScreen(ResWR.MainRes.HRT_Printing);
             btnPrint.Enabled = false;
             Bitmap bmp = Chart.GetBitmap();
-            if (bmp != null)
+            if (bmp != null && ActDataRow != null)
             {
                 var printer = UniversalPrinter.GetInstance;
                 // Time charts print the header and the formula lines. Tap charts print neither.
@@ -853,6 +853,7 @@ namespace Peldetix.Firmware.WR50
 
         private void btnSaveUSB_Click(object sender, EventArgs e)
         {
+            if (ActDataRow == null) return;
             System.Text.StringBuilder sb1 = new System.Text.StringBuilder();
             foreach (HRTCalc.MeasurementData d in DataRows)
                  sb1.Append(d.Approx.strFormula);
