@@ -1020,7 +1020,7 @@ namespace Peldetix.Firmware.WR50
             btnPrint.Enabled = false;
             {
                 Bitmap Bmp = Chart.GetBitmap();
-                if (Bmp != null)
+                if (Bmp != null && ActDataRow != null)
                 {
                     UniversalPrinter Prt = UniversalPrinter.GetInstance;
 
