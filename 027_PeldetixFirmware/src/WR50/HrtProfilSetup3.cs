@@ -42,6 +42,8 @@ namespace Peldetix.Firmware.WR50
         private HRTCalc.MeasurementData _Data; 
         
         private HRTCalc.CurveOilGroup Curves;  
+        private HRTCalc.CurveType _OrigCurveType;
+        private HRTCalc.HRTMode _OrigShowMode;
         ControlGrp Grp_T0;
         ControlGrp Grp_Tend;
         ControlGrp Grp_Tamb;
@@ -347,6 +349,8 @@ namespace Peldetix.Firmware.WR50
             // out in the configured language.
             ResWR.MainRes.Culture = Config.GetInstance.Culture;
         	this._Data = Data;
+            _OrigCurveType = Data.Fit.curveType;
+            _OrigShowMode = Data.Fit.ShowMode;
 			//
 			// Required for Windows Form Designer support
 			//
@@ -454,6 +458,16 @@ namespace Peldetix.Firmware.WR50
             base.OnLoad(e);
             CenterForm();
 
+        }
+
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            base.OnClosing(e);
+            if (!e.Cancel && DialogResult != DialogResult.OK)
+            {
+                _Data.Fit.curveType = _OrigCurveType;
+                _Data.Fit.ShowMode = _OrigShowMode;
+            }
         }
 
         #region "Event handler"
