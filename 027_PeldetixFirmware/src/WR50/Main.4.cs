@@ -238,8 +238,8 @@ namespace Peldetix.Firmware.WR50
                     strResult = string.Format("{0}, {1:f7}, {2:f7}, {3:f7}, {4:0.00}, {5:0.00}, {6:0.00}",
                                                 GetStatusForHost()[0],
                                                 _Result.dStrom,
-                                                _Result.Ch[0].dWidKorrLCTC,
-                                                _Result.Ch[1].dWidKorrLCTC,
+                                                (_Result.Ch != null && _Result.Ch.Length >= 1) ? _Result.Ch[0].dWidKorrLCTC : 0.0f,
+                                                (_Result.Ch != null && _Result.Ch.Length >= 2) ? _Result.Ch[1].dWidKorrLCTC : 0.0f,
                                                 _Result.fTemp1, _Result.fTemp2, _Result.fTemp3);
                     return CommandReturn.Ok;
 
