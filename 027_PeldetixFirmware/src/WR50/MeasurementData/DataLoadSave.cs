@@ -162,12 +162,11 @@ namespace Peldetix.Firmware.WR50.MeasurementData {
             // follows the header exactly.
             string[] cols = ExtractColNames(sb);
 
-            sw.WriteLine(sb.ToString());
+            sw.WriteLine(UTFtoANSI(sb.sb).ToString());
             foreach (DataRow r in rows) {
                 sb.Clear();
                 WriteRow(sb, N, cols, r);
-                // Only data rows go through UTFtoANSI; the header line is written with its
-                // captions unchanged.
+                // Data rows go through UTFtoANSI as well, like the header line.
                 sw.WriteLine(UTFtoANSI(sb.sb).ToString());
             }
         }
@@ -180,8 +179,8 @@ namespace Peldetix.Firmware.WR50.MeasurementData {
             if (!Directory.Exists(ResultOld.DATABASE_FOLDER)) {
                 Directory.CreateDirectory(ResultOld.DATABASE_FOLDER);
             }
-            // Any existing file is removed before writing; write errors are then swallowed, so a
-            // failed save can leave no file at all.
+            // Any existing file is removed before writing; write errors are passed on to the
+            // caller.
             DeleteFile(strFileName);
 
             try {
@@ -189,7 +188,7 @@ namespace Peldetix.Firmware.WR50.MeasurementData {
                     WriteHeaderRow(sw, 0, Header);
                     WriteHeaderRow(sw, 1, details);
                 }
-            } catch { } 
+            } catch { throw; } 
         }
 
 
