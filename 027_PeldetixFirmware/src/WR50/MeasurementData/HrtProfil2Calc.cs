@@ -126,7 +126,7 @@ namespace Peldetix.Firmware.WR50.MeasurementData
            serieRmeas.ShowSeriesLine = false;
            serieRmeas.ShowXLabel = false;
 
-           d.Add("Rx", serieRmeas);
+           d.Add(Caption, serieRmeas);
            return serieRmeas;
 
        }
@@ -267,7 +267,7 @@ namespace Peldetix.Firmware.WR50.MeasurementData
        {
            // Captions that were never registered are ignored. The series takes the chart's current
            // XAxisMax.
-           if (d.SeriesDict.ContainsKey(Caption))
+           if (d.SeriesDict.ContainsKey(Caption) && d.SeriesDict[Caption] != null)
            {
                Series serie =d.SeriesDict[Caption];
                serie.XAxisMax = chart.XAxisMax;
