@@ -805,6 +805,9 @@ namespace Peldetix.Firmware.WR50
             foreach (DataRow row in rows)
                 row.Delete();
 
+            if (string.IsNullOrEmpty(DBF))
+                return true;
+
             int NumTries = 0;
             bool Done = false;
             do
@@ -1650,6 +1653,11 @@ namespace Peldetix.Firmware.WR50
 
             if (strValues.Length == 1)
             {
+                if (string.IsNullOrEmpty(_CurrentDBF) || _dataSet.Tables["Header"].Select("DBF = '" + _CurrentDBF + "'").Length == 0)
+                {
+                    executionCode = CommandReturn.Range;
+                    return string.Empty;
+                }
                 executionCode = CommandReturn.Ok;
                 return _CurrentDBF;
             }
