@@ -162,6 +162,7 @@ namespace Peldetix.Firmware.WR50
                 lvwResultGridDetail.Columns[4].Width = 0; //IMR
             
             // Hightlite and scroll to end of gridview and data rows array
+            this.RowContainer.CurrentRow = null;
             if (lvwResultGridDetail.Items.Count > 0)
             {
                 lvwResultGridDetail.Items[lvwResultGridDetail.Items.Count - 1].Selected = true;
@@ -303,7 +304,7 @@ namespace Peldetix.Firmware.WR50
         private void UpdateMenu()
         {
             // A row that is Deleted or Detached cannot be changed or deleted again.
-            this.mnuDataChange.Enabled = this.mnuDataDelete.Enabled = this.RowContainer.CurrentRow.RowState != DataRowState.Deleted && this.RowContainer.CurrentRow.RowState != DataRowState.Detached;
+            this.mnuDataChange.Enabled = this.mnuDataDelete.Enabled = this.RowContainer.CurrentRow != null && this.RowContainer.CurrentRow.RowState != DataRowState.Deleted && this.RowContainer.CurrentRow.RowState != DataRowState.Detached;
         }
         private void SaveResults()
         {
@@ -360,6 +361,7 @@ namespace Peldetix.Firmware.WR50
 
             // Enable extended edit menu entry
             this.MnuFakeResultsEnable();
+            this.UpdateMenu();
             
             // Default load handler
             base.OnLoad(e);
