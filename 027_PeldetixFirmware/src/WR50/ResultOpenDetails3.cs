@@ -864,9 +864,13 @@ namespace Peldetix.Firmware.WR50
 			}			
 			smgDetails.DataSource = DisplayedItems;
 			
-			// The change tracking lists start fresh each time the details are shown.
-			this.ModHeaders = new List<Peldetix.DataAdapter.TrafoProfilStructure.WRHeaderRow>();
-			this.DelHeaders = new List<string>();
+			// The change tracking lists start fresh each time the details are shown, unless
+			// changes are still pending.
+			if (!this.m_DataStatus.DataChanged)
+			{
+				this.ModHeaders = new List<Peldetix.DataAdapter.TrafoProfilStructure.WRHeaderRow>();
+				this.DelHeaders = new List<string>();
+			}
 			z.Capture();
 			this.ShowButtons(false);
 		}
@@ -1023,7 +1027,8 @@ namespace Peldetix.Firmware.WR50
 						if (null != wrHeaderRow)
 						{
 							this.Trafo.SaveMeasurement(wrHeaderRow);
-							if (0 < Trafo._structure.SetupTaps.GetChanges().Rows.Count)
+							DataTable tapChanges = Trafo._structure.SetupTaps.GetChanges();
+							if (null != tapChanges && 0 < tapChanges.Rows.Count)
 							{
 								Trafo.SaveProfil();
 							}
