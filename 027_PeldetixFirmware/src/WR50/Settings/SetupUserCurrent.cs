@@ -78,7 +78,7 @@ namespace Peldetix.Firmware.WR50.Settings
             // The stored value is in amperes, and the slider counts in 10 mA steps, so 1.5 A
             // becomes 150. The cast truncates toward zero. Minimum and Maximum are set first,
             // because a Value outside the range throws.
-            sb.Value = (int)(startVal * 100);
+            sb.Value = Math.Max(sb.Minimum, (int)(startVal * 100));
         }
 
         private void SetupUserCurrent_Load(object sender, EventArgs e)
@@ -283,7 +283,7 @@ namespace Peldetix.Firmware.WR50.Settings
             Lock = true;
             // RoundSpecial returns milliamps, and dividing by 10 converts back to slider units.
             // For example, on WR50_12 a raw 57 becomes 600 mA, and the slider is snapped to 60.
-            int i = RoundSpecial(sb.Value) / 10;
+            int i = Math.Max(sb.Minimum, RoundSpecial(sb.Value) / 10);
             if (i != sb.Value) sb.Value = i;
 
             // The label is rendered from the snapped milliamp value, so it always shows exactly
