@@ -1454,9 +1454,9 @@ namespace Peldetix.Firmware.WR50
                 cmb.btn.Enabled = isSafeWR;
 
             // When a change is not safe, the buttons are split at a cutoff of 0.205 A on WR14 and
-            // 1.05 A otherwise. A button is enabled only when it lies on the opposite side of the
-            // cutoff from the current range. For example, with 0.1 A set on WR14, only buttons of
-            // 0.205 A or more stay enabled. A range of zero or less skips the split, so all
+            // 1.05 A otherwise. A button is enabled only when it lies on the same side of the
+            // cutoff as the current range. For example, with 0.1 A set on WR14, only buttons
+            // below 0.205 A stay enabled. A range of zero or less skips the split, so all
             // buttons stay disabled.
             if (!isSafeWR)
             { // Error Range locking
@@ -1472,7 +1472,7 @@ namespace Peldetix.Firmware.WR50
                     Boolean bLow = cur < cutoff;
 
                     foreach (Combi cmb in this.CurrentButtons)
-                        cmb.btn.Enabled = (cmb.Value < cutoff) ^ bLow;
+                        cmb.btn.Enabled = (cmb.Value < cutoff) == bLow;
                 }
 
 
