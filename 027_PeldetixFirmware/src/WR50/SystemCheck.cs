@@ -266,7 +266,10 @@ namespace Peldetix.Firmware.WR50
                 {
                     System.Windows.Forms.MessageBox.Show(MainRes2.SystemCheck_USBPrnCreateError, MainRes2.Status_Error);
                 }
-                ConfigChanged = true;
+                else
+                {
+                    ConfigChanged = true;
+                }
             }
 
             // Rewrites all printer class settings whenever the Dll value differs, including when
