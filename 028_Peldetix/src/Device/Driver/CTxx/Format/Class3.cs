@@ -91,12 +91,12 @@ namespace Peldetix.Device.Driver.CTxx.Format
         }
 
         /// <summary>
-        /// Only {0} (the number) and {1} (the unit) are passed here. A mask that contains {2} makes
-        /// string.Format throw a FormatException.
+        /// {0} (the number), {1} (the unit) and {2} (the prefix) are passed here, as in the double
+        /// overload.
         /// </summary>
         public string Format(T value, string FmtMask)
         {
-            return string.Format(FmtMask, Format(Value(value)), Unit(Value(value)));
+            return string.Format(FmtMask, Format(Value(value)), Unit(Value(value)), Prefix(Value(value)));
         }
     }
 }
