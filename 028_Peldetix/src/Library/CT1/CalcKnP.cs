@@ -231,6 +231,12 @@ namespace Peldetix.Library.CT1
 					LM.lm_minimize_der ();
 
 					uk = FitCurve.CalcKP (FitCurve);
+					if (double.IsNaN (uk)) {
+						Sol = Solution.NoSolution;
+						R = "lin?";
+						MeasResAsExci = new MeasurementResultValuesAsExcitation (double.NaN, double.NaN, KP.MeasState);
+						break;
+					}
 					// The fitted curve gives rk relative to the peak. Multiplying by the peak rk
 					// turns it back into an absolute rk at the knee voltage.
 					FitCurve.RkSkale = FitCurve.Curve.Fx (uk) * dat[idxmax].rk;
@@ -283,29 +289,31 @@ namespace Peldetix.Library.CT1
 
 				IEnumerable<KPData> df;
 
-				CalcKnP c45 = curves.Where (c => c.KP == IEEE45).FirstOrDefault ();
+				CalcKnP c45 = curves.Where (c => c != null && c.KP == IEEE45).FirstOrDefault ();
 				double rk45 = 0;
 				if (c45 != null)
 					rk45 = 1 / c45.FitCurve.RkSkale;
 
-				CalcKnP c30 = curves.Where (c => c.KP == IEEE30).FirstOrDefault ();
+				CalcKnP c30 = curves.Where (c => c != null && c.KP == IEEE30).FirstOrDefault ();
 				double rk30 = 1e9;
 				if (c30 != null)
 					rk30 = 1 / c30.FitCurve.RkSkale;
 
-				CalcKnP c11 = curves.Where (c => c.KP == ASA1050).FirstOrDefault ();
+				CalcKnP c11 = curves.Where (c => c != null && c.KP == ASA1050).FirstOrDefault ();
 				double rk11 = 1e9;
 				if (c11 != null)
 					rk11 = 1 / c11.FitCurve.RkSkale;
 
-				// Rows follow the first curve's data. For each curve, a fitted value is printed
+				// Rows follow the first non-null curve's data. For each curve, a fitted value is printed
 				// only for points that curve actually used, matched by source reference.
-				foreach (var d in curves[0].dat) {
+				foreach (var d in curves.Where (c => c != null).Select (c => c.dat).FirstOrDefault () ?? new List<KPData> ()) {
 					// Daten werden immer mit IEEE 45° bewertet
 					sb.AppendFormat ("{0:F2},{1:F3},{2:F3},{3:F3},{4:F3}", d.uk, d.uk / d.ik, d.rkrel,
 						d.uk * Math.Pow (d.ik, -IEEE30.Exponent) * rk30, d.uk * Math.Pow (d.ik, -ASA1050.Exponent) * rk11);
 					foreach (var c in curves) {
 						sb.Append (",");
+						if (c == null)
+							continue;
 						var sd = c.SelData;
 						df = sd.Where (dx => dx.source == d.source);   
 						if (df != null && df.Count () > 0)
@@ -526,6 +534,7 @@ namespace Peldetix.Library.CT1
 							else
 								seldata.RemoveAt (0);
 						}
+						seldata.Sort ((x, y) => x.uk.CompareTo (y.uk));
 						int n1 = seldata.Count - 1;
 						if (seldata [n1 - 1].rkrel < seldata [n1].rkrel) {
 							if (listLeft.Count > 0)
