@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Peldetix.Library.SerialDriver;
 
 namespace Peldetix.Library.CT1.Controller
@@ -55,14 +56,14 @@ namespace Peldetix.Library.CT1.Controller
         {
             Settings.Ix_max = Ix_max;
             // Sent with two decimals, e.g. 1.5 goes out as "gSI,1.50"; the decimal separator
-            // follows the current culture.
-            SndMainCommand(String.Format("gSI,{0:F2}", Ix_max));
+            // is always a point.
+            SndMainCommand(String.Format(CultureInfo.InvariantCulture, "gSI,{0:F2}", Ix_max));
 
         }
         public void SetLimitVoltageMax(float Ux_max)
         {
             Settings.Ux_max = Ux_max;
-            SndMainCommand(String.Format("gSU,{0:F2}", Ux_max));
+            SndMainCommand(String.Format(CultureInfo.InvariantCulture, "gSU,{0:F2}", Ux_max));
             return;
         }
 
@@ -71,7 +72,7 @@ namespace Peldetix.Library.CT1.Controller
             Settings.QualFactor = QualFactor;
             // PeriodsCount is sent but not kept in Settings; QualFactor is sent with default
             // formatting, not a fixed number of decimals.
-            SndMainCommand(String.Format("gST,{0},{1}", PeriodsCount, QualFactor));
+            SndMainCommand(String.Format(CultureInfo.InvariantCulture, "gST,{0},{1}", PeriodsCount, QualFactor));
             return;
         }
 
@@ -94,7 +95,7 @@ namespace Peldetix.Library.CT1.Controller
             Settings.StartVoltage = StartVoltage;
             // Only one decimal is sent, e.g. 12.34 goes out as "gSS,12.3", while Settings keeps
             // 12.34.
-            SndMainCommand(String.Format("gSS,{0:F1}", StartVoltage));
+            SndMainCommand(String.Format(CultureInfo.InvariantCulture, "gSS,{0:F1}", StartVoltage));
             return;
         }
         /// <summary>
