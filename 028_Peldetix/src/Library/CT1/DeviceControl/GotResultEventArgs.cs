@@ -99,7 +99,7 @@ namespace Peldetix.Library.CT1.DeviceControl
         {
             if (!double.IsNaN(Ux_V) && !double.IsNaN(Ix_A))
             {
-                if (double.IsNaN(Rx))
+                if (double.IsNaN(Rx) || Rx == 0)
                 {
                     Rx = Ux_V / Ix_A;
                 }
@@ -107,7 +107,7 @@ namespace Peldetix.Library.CT1.DeviceControl
                 Rx_11 = Ux_V / Math.Pow(Ix_A, 0.2);
             }
             // TR needs a nonzero Uh and is kept if already set, e.g. Ux 100, Uh 1 gives TR 100.
-            if (!double.IsNaN(Ux_V) && !double.IsNaN(Uh_V) && Uh_V != 0 && double.IsNaN(TR))
+            if (!double.IsNaN(Ux_V) && !double.IsNaN(Uh_V) && Uh_V != 0 && (double.IsNaN(TR) || TR == 0))
             {
                 TR = Ux_V / Uh_V;
             }
