@@ -69,6 +69,8 @@ namespace Peldetix.Library.CT1 {
         private GotResultEventArgs LastResult;
         private int Calibtimer;
         public bool bLogSysInfo;
+        private delTransitions hInitEnter, hReadyEnter, hWorkEnter, hWorkLeave, hErrEnter;
+        private delAction hInitExec, hReadyExec, hWorkExec, hErrExec, hEmerExec, hEmerExec2, hNoComExec, hGenExec;
 
         public Status ActState { get; private set; }
         /// <summary>
@@ -137,7 +139,25 @@ namespace Peldetix.Library.CT1 {
                 GC.Collect();
                 _this._t = null;
             }
+            _this.UnhookStateActions();
             _this = null;
+        }
+
+        private void UnhookStateActions()
+        {
+            Status.Init.EnteringState -= hInitEnter;
+            Status.Init.ExecState -= hInitExec;
+            Status.Ready.EnteringState -= hReadyEnter;
+            Status.Ready.ExecState -= hReadyExec;
+            Status.Working.EnteringState -= hWorkEnter;
+            Status.Working.ExecState -= hWorkExec;
+            Status.Working.LeavingState -= hWorkLeave;
+            Status.Error.EnteringState -= hErrEnter;
+            Status.Error.ExecState -= hErrExec;
+            Status.ErrEmergency.ExecState -= hEmerExec;
+            Status.ErrEmergency.ExecState -= hEmerExec2;
+            Status.ErrNoCom.ExecState -= hNoComExec;
+            Status.ErrGen.ExecState -= hGenExec;
         }
 
 
@@ -432,7 +452,7 @@ namespace Peldetix.Library.CT1 {
         {
             ActState = new Status();
 
-            Status.Init.EnteringState += new delTransitions(
+            Status.Init.EnteringState += hInitEnter = new delTransitions(
                 (StateItem n, StateItem o) =>
                 {
                     // Each entry into Init requests a complete system-info read and invalidates
@@ -441,7 +461,7 @@ namespace Peldetix.Library.CT1 {
 
                     ActualParameter.Invalidate();//Invalid
                 });
-            Status.Init.ExecState += new delAction(() =>
+            Status.Init.ExecState += hInitExec = new delAction(() =>
             {
                 SysInfoRw();
                 StatusHandler(false, false, true);
@@ -460,12 +480,12 @@ namespace Peldetix.Library.CT1 {
                 }
             });
 
-            Status.Ready.EnteringState += new delTransitions((n, o) =>
+            Status.Ready.EnteringState += hReadyEnter = new delTransitions((n, o) =>
             {
                 MainErrCnt.ResetError();
             }
             );
-            Status.Ready.ExecState += new delAction(() =>
+            Status.Ready.ExecState += hReadyExec = new delAction(() =>
             {
                 // Only the head of the queue is looked at. Measurement commands are not removed
                 // here; the Working state consumes them.
@@ -501,11 +521,11 @@ namespace Peldetix.Library.CT1 {
 
             });
 
-            Status.Working.EnteringState += new delTransitions((a, b) =>
+            Status.Working.EnteringState += hWorkEnter = new delTransitions((a, b) =>
             {
                 Calibtimer = 0;
             });
-            Status.Working.ExecState += new delAction(() => {
+            Status.Working.ExecState += hWorkExec = new delAction(() => {
 
                 // While the device reports calibrating, only status is polled every 100 ms. After
                 // 50 polls (about 5 s plus poll time) "T#" is sent once; the counter keeps rising
@@ -561,18 +581,18 @@ namespace Peldetix.Library.CT1 {
                 }
 
             });
-            Status.Working.LeavingState += new delTransitions((a, b) =>
+            Status.Working.LeavingState += hWorkLeave = new delTransitions((a, b) =>
             {
                
             });
 
             // Entering Error stops any running loop and drops all queued commands.
-            Status.Error.EnteringState += new delTransitions((a, b) =>
+            Status.Error.EnteringState += hErrEnter = new delTransitions((a, b) =>
             {
                 Stop();
                 QueCmd.Clear();
             });
-            Status.Error.ExecState += new delAction(() =>
+            Status.Error.ExecState += hErrExec = new delAction(() =>
             {
                 StatusHandler(false, false, true);
                 ExecAsyncCommand();
@@ -582,17 +602,17 @@ namespace Peldetix.Library.CT1 {
 
             // Leave the emergency substate for the general one only once the emergency flag
             // clears.
-            Status.ErrEmergency.ExecState += new delAction(() =>
+            Status.ErrEmergency.ExecState += hEmerExec = new delAction(() =>
             {
                 if (CTT1_Flags.Emer.Value) return;
                 ActState.SetSubState(Status.ErrGen);
             });
-            Status.ErrEmergency.ExecState += new delAction(() =>
+            Status.ErrEmergency.ExecState += hEmerExec2 = new delAction(() =>
             {
             });
 
 
-            Status.ErrNoCom.ExecState += new delAction(() =>
+            Status.ErrNoCom.ExecState += hNoComExec = new delAction(() =>
             {
 
                 if (!MainErrCnt.Error)
@@ -602,7 +622,7 @@ namespace Peldetix.Library.CT1 {
 
             // General error substate: lost communication takes precedence over emergency. With
             // neither present, the device goes back to Ready.
-            Status.ErrGen.ExecState += new delAction(() =>
+            Status.ErrGen.ExecState += hGenExec = new delAction(() =>
             {
                 if (MainErrCnt.Error)
                 {
@@ -648,7 +668,8 @@ namespace Peldetix.Library.CT1 {
                 }
                 catch (System.Threading.ThreadAbortException aex)
                 {
-                    TaskAbort = true;
+                    _TaskAbort = true;
+                    if (_Drv.SerPort.IsOpen) _Drv.SerPort.Close();
                 }
                 catch (ExCept ex)
                 {
