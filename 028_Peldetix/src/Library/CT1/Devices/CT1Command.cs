@@ -89,11 +89,11 @@ namespace Peldetix.Library.CT1.Devices
 
         /// <summary>
         /// The hash follows Cmd while Equals is not overridden, and a command built with no
-        /// arguments has a null Cmd, so this throws.
+        /// arguments has a null Cmd, which hashes to 0.
         /// </summary>
         public override int GetHashCode()
         {
-            return this.Cmd.GetHashCode();
+            return this.Cmd == null ? 0 : this.Cmd.GetHashCode();
         }
         public override string ToString()
         {
