@@ -278,8 +278,8 @@ namespace Peldetix.Library.CT1.Devices
         /// <returns></returns>
         public bool isValid()
         {
-            // This check is narrower than Set, which accepts 1 to 5 for both taps.
-            return !(this.Low == this.High) && 2 <= this.Low && this.Low <= 5 && 1 <= this.High && this.High <= 4;
+            // This check matches Set, which accepts 1 to 5 for both taps.
+            return !(this.Low == this.High) && 1 <= this.Low && this.Low <= 5 && 1 <= this.High && this.High <= 5;
         }
 
         /// <summary>
