@@ -201,11 +201,11 @@ namespace Peldetix.Library.CT1.Devices
         }
 
         /// <summary>
-        /// The ratio goes through the same kV table as the nominal voltage, narrowed to float.
+        /// The ratio goes through the dedicated ratio table, narrowed to float.
         /// </summary>
         public string FormatRatio(double Ratio)
         {
-            return FmtUNom.Format((float)Ratio);
+            return FmtRatio.Format((float)Ratio);
         }
 
         /// <summary>
@@ -413,8 +413,7 @@ namespace Peldetix.Library.CT1.Devices
 
 
         /// <summary>
-        /// Used both by FormatNomVoltage and FormatRatio, and both append "kV" through the "{1}" in
-        /// the table masks.
+        /// Used by FormatNomVoltage, which appends "kV" through the "{1}" in the table masks.
         /// </summary>
         public static FormatUnit FmtUNom = new FormatUnit("VoltageNom", TabFmtUNom, "kV");
         #endregion
