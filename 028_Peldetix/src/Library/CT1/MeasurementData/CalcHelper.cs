@@ -37,10 +37,10 @@ namespace Peldetix.Library.CT1.MeasurementData
                 }
                 else
                 {
-                    // This writes into the stored measurement object itself, so the averaged
-                    // voltage persists in Data, and a third duplicate is averaged with the running
+                    // This replaces the list entry with a new object, so the stored measurement in
+                    // Data keeps its voltage, and a third duplicate is averaged with the running
                     // mean rather than weighted equally.
-                    temp[key].MeasurementResultUx.ValueMeasurement = 0.5 * (temp[key].MeasurementResultUx.ValueMeasurement + v1.MeasurementResultUx.ValueMeasurement);
+                    temp[key] = new MeasurementResultValuesAsExcitation(0.5 * (temp[key].MeasurementResultUx.ValueMeasurement + v1.MeasurementResultUx.ValueMeasurement), key, temp[key].Slope, MeasurementState.Excitation, temp[key]._Winding);
                 }
             }
             //calculate as required
@@ -119,7 +119,7 @@ namespace Peldetix.Library.CT1.MeasurementData
                     {
                         source = new MeasurementResultValues[] { measuredData.Values[0], measuredData.Values[1], measuredData.Values[2] };
                     }
-                    else if (IxACT > measuredData.Values[count1 - 2].MeasurementResultIx.ValueMeasurement)
+                    else if (IxACT >= measuredData.Values[count1 - 2].MeasurementResultIx.ValueMeasurement)
                     {
                         source = new MeasurementResultValues[] { measuredData.Values[count1 - 3], measuredData.Values[count1 - 2], measuredData.Values[count1 - 1] };
                     }
@@ -129,9 +129,8 @@ namespace Peldetix.Library.CT1.MeasurementData
                         //seems to be in a middle part, search for it and select 2 points on each side
                         source = null;
                         // The first point with Ix above IxACT has index at least 2 here, since
-                        // IxACT is not below Values[1], and at most count1-2 since IxACT is not
-                        // above Values[count1-2], so i1-2 and i1+1 stay in range. If IxACT equals
-                        // the top current exactly, no point is larger and source stays null.
+                        // IxACT is not below Values[1], and at most count1-2 since IxACT is
+                        // below Values[count1-2], so i1-2 and i1+1 stay in range.
                         foreach (MeasurementResultValuesAsExcitation p1 in measuredData.Values)
                         {
                             if (IxACT < p1.MeasurementResultIx.ValueMeasurement)
@@ -261,7 +260,7 @@ namespace Peldetix.Library.CT1.MeasurementData
                 else
                 {
 
-                    temp[key].MeasurementResultIx.ValueMeasurement = 0.5 * (temp[key].MeasurementResultIx.ValueMeasurement + v1.MeasurementResultIx.ValueMeasurement);
+                    temp[key] = new MeasurementResultValuesAsExcitation(key, 0.5 * (temp[key].MeasurementResultIx.ValueMeasurement + v1.MeasurementResultIx.ValueMeasurement), temp[key].Slope, MeasurementState.Excitation, temp[key]._Winding);
                 }
             }
             //calculate as required
@@ -334,7 +333,7 @@ namespace Peldetix.Library.CT1.MeasurementData
                     {
                         source = new MeasurementResultValues[] { measuredData.Values[0], measuredData.Values[1], measuredData.Values[2] };
                     }
-                    else if (UxACT > (double)measuredData.Values[count1 - 2].MeasurementResultUx.ValueMeasurement)
+                    else if (UxACT >= (double)measuredData.Values[count1 - 2].MeasurementResultUx.ValueMeasurement)
                     {
                         source = new MeasurementResultValues[] { measuredData.Values[count1 - 3], measuredData.Values[count1 - 2], measuredData.Values[count1 - 1] };
                     }
