@@ -37,7 +37,7 @@ namespace Peldetix.Library.CT1.MeasurementData
         {
             if (LastData != null && newData.MeasurementResultMode != LastData.MeasurementResultMode)
             {
-                data.Clear();
+                Clear();
             }
             data.Add(newData);
             Cnt++;
