@@ -70,7 +70,7 @@ namespace Peldetix.Library.CT1.MeasurementData
 		{
 			List<Winding> list = new List<Winding>();
 			foreach (var item in this) {
-				if (list.Find (x => x == item._Winding) != new Winding ()) {
+				if (!list.Contains (item._Winding)) {
 					list.Add (item._Winding);
 				}
 			}
@@ -175,7 +175,8 @@ namespace Peldetix.Library.CT1.MeasurementData
 				}
 				IList<MeasurementResultValuesAsExcitation> values = this.GetAllValuesExcitation ();
 				var calc = Calculate.CalculateHelper.CalcKP (Calculate.CalcKnP.KPData.ConvertData (values), _calcOption);
-				this.Add(calc.MeasResAsExci);
+				kneepoint = calc.MeasResAsExci;
+				this.Add(kneepoint);
 				}
 			else {
 				kneepoint = new MeasurementResultValuesAsExcitation(_resultvalue);
@@ -191,7 +192,7 @@ namespace Peldetix.Library.CT1.MeasurementData
 				MeasurementResultValuesRow _values = this.GetValuesAll (Peldetix.Library.CT1.MeasurementData.MeasurementState.Turnsratio);
 				if (_values.Count == 0)
 					return null;
-				var NominalTurnsRatio = ((MeasurementResultValuesAsTurnsratio)_values [0]).TRnom;
+				var NominalTurnsRatio = _values [0] is MeasurementResultValuesAsTurnsratio ? ((MeasurementResultValuesAsTurnsratio)_values [0]).TRnom : 0;
 				MeasurementResultValuesAsTurnsratio lowestTRerr = null;
 				MeasurementResultValuesAsTurnsratio TRerr;
 				foreach (var item in _values) {
