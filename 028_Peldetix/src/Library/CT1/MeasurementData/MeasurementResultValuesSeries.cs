@@ -130,7 +130,7 @@ namespace Peldetix.Library.CT1.MeasurementData
 
             foreach (MeasurementResultValuesSerie seriesRow in this)
             {
-                if (windingList.Find(x => x == seriesRow._Winding) != new Winding())
+                if (!windingList.Contains(seriesRow._Winding))
                 {
                     windingList.Add(seriesRow._Winding);
                 }
