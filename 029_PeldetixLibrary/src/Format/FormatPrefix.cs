@@ -310,10 +310,14 @@ namespace Peldetix.Library.Format
 				num8 = FormatPrefix.NumDigits(num7);
 				break;
 			}
-			// A negative exp turns into a large byte here.
-			byte b = (byte)exp;
+			// A negative exp gives no decimals; the powers of ten it removed are restored.
+			byte b = (byte)Math.Max((int)exp, 0);
+			for (int num11 = exp; num11 < 0; num11++)
+			{
+				num7 *= 10L;
+			}
 			// Rounding that adds a digit, e.g. 9999.6 to 10000, drops one decimal place.
-			if (num8 < FormatPrefix.NumDigits(num7))
+			if (num8 < FormatPrefix.NumDigits(num7) && b > 0)
 			{
 				b -= 1;
 				num7 /= 10L;
