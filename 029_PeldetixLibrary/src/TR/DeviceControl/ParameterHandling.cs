@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 
 namespace Peldetix.Library.TR.DeviceControl
 {
@@ -52,9 +53,8 @@ namespace Peldetix.Library.TR.DeviceControl
     {
       try
       {
-        // Conversion uses the current culture, so the decimal separator follows the machine
-        // setting.
-        val = Convert.ToSingle(parameter);
+        // The board's replies always use a decimal point, whatever the machine's culture.
+        val = Convert.ToSingle(parameter, CultureInfo.InvariantCulture);
       }
       catch
       {
@@ -71,7 +71,7 @@ namespace Peldetix.Library.TR.DeviceControl
       if( string.IsNullOrEmpty(parameter) ) return true;
       try
       {
-        val = Convert.ToSingle( parameter.Split(new char[1] {','})[n] );
+        val = Convert.ToSingle( parameter.Split(new char[1] {','})[n], CultureInfo.InvariantCulture );
       }
       catch
       {  
