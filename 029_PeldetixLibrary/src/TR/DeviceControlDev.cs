@@ -1086,7 +1086,10 @@ namespace Peldetix.Library.TR
 							// The third field of the status reply is read as a delay in
 							// milliseconds. The delay is capped at 200 ms, and a missing or
 							// unreadable field leaves it at 1 ms.
-							ParameterHandling.GetInt(data[2], ref dt);
+							if (data.Length > 2)
+							{
+								ParameterHandling.GetInt(data[2], ref dt);
+							}
 							dt = Math.Min(dt, 200);
 							Thread.Sleep(dt);
 						}
@@ -3680,13 +3683,13 @@ namespace Peldetix.Library.TR
 						}
 						catch (ExCept ex)
 						{
-							// Emergency and setup errors are passed on to abort the job. Any other
-							// parse error is only reported, and the sequence continues.
+							// Emergency, setup and device errors are passed on to abort the job. Any
+							// other parse error is only reported, and the sequence continues.
 							if (ex.Equals(ExCept.ExcEmergenyPressed))
 							{
 								throw ExCept.ExcEmergenyPressed;
 							}
-							if (ex.Equals(ExCept.ExcTestSetup))
+							if (ex.Equals(ExCept.ExcTestSetup) || ex.Equals(ExCept.ExcError) || ex.Equals(ExCept.ExcOvercurrent) || ex.Equals(ExCept.ExcCommLost) || ex.Equals(ExCept.ExcH8Reset))
 							{
 								throw ex;
 							}
