@@ -52,11 +52,11 @@ namespace Peldetix.Library.TR
         }
 
         /// <summary>
-        /// Only the Mark3 types are searched, so TR3, rack TR3 and simulation codes return unkn.
+        /// All listed types are searched; codes not listed return unkn.
         /// </summary>
         public static TRTypes FindType(int Cd)
         {
-            foreach (TRTypes x in AllTRMk3)
+            foreach (TRTypes x in AllTR)
                 if ((int)x.Code == Cd)
                     return x;
             return unkn;
