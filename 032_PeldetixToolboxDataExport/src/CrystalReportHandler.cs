@@ -479,11 +479,12 @@ namespace Peldetix.Toolbox.DataExport
             // Guid id lets receivers pair the hide with the earlier show.
             var progressMessage = NewStatusProgressMessage();
             Messenger.Default.Send(progressMessage);
+            ReportDocument doc = null;
 
             try
             {
-                var doc = await GetCrystalDocumentAsync(s);
-                if (doc == null)
+                doc = await GetCrystalDocumentAsync(s);
+                if (doc == null || !doc.IsLoaded)
                 {
                     return;
                 }
@@ -537,6 +538,12 @@ namespace Peldetix.Toolbox.DataExport
             }
             finally
             {
+                // The viewer window and the queued print job keep the document they were given.
+                if (doc != null && (!doc.IsLoaded || (option != OPTION_SHOW_VIEW && option != OPTION_PRINT)))
+                {
+                    doc.Close();
+                    doc.Dispose();
+                }
                 progressMessage.Action = ShowProgressAction.Hide;
                 Messenger.Default.Send(progressMessage);
             }
@@ -643,8 +650,16 @@ namespace Peldetix.Toolbox.DataExport
             // range 0 to 0 means all pages.
             ExtendedDispatcher.CheckBeginInvokeOnUI(() =>
             {
-                doc.Refresh();
-                doc.PrintToPrinter(1, true, 0, 0);
+                try
+                {
+                    doc.Refresh();
+                    doc.PrintToPrinter(1, true, 0, 0);
+                }
+                finally
+                {
+                    doc.Close();
+                    doc.Dispose();
+                }
             });
         }
 

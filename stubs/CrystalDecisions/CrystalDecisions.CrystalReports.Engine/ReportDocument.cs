@@ -1,7 +1,7 @@
 // Stand-in for CrystalDecisions.CrystalReports.Engine.ReportDocument (SAP Crystal Reports for
 // .NET). No report layout engine: Load remembers the template file, SetDataSource keeps the data,
 // ExportToDisk writes the data source (XML, or rows for the text formats; every layout format gets
-// the XML of the data), PrintToPrinter prints nothing.
+// the XML of the data), PrintToPrinter prints nothing, Close and Dispose unload the report.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -72,6 +72,11 @@ namespace CrystalDecisions.CrystalReports.Engine
                     data.WriteXml(fileName, XmlWriteMode.WriteSchema);
                     break;
             }
+        }
+
+        public void Close()
+        {
+            IsLoaded = false;
         }
 
         public void Dispose()
