@@ -76,8 +76,8 @@ namespace Peldetix.Toolbox.DataExport.ViewModel
                         return header.TRResults.FirstOrDefault();
                     });
 
-                    // When a header has no result, Vector keeps its stored value, and the relay
-                    // lookup further down dereferences result regardless.
+                    // When a header has no result, Vector keeps its stored value and no relay
+                    // configurations are listed.
                     if (result != null)
                     {
                         // set the vector group as a string; that we can see the vector in the report
@@ -122,10 +122,13 @@ namespace Peldetix.Toolbox.DataExport.ViewModel
                     // Each relay configuration is written as "[x]  " and the trailing spaces are
                     // trimmed, so two configurations a and b give "[a]  [b]".
                     var sb = new StringBuilder();
-                    var rc = MeasurementDescriptionViewModel.GetRelaisConfigurations(result.VectorGroup.Id);
-                    foreach (var relaisConfig in rc)
+                    if (result != null)
                     {
-                        sb.Append(string.Format(CultureInfo.InvariantCulture, "[{0}]  ", relaisConfig));
+                        var rc = MeasurementDescriptionViewModel.GetRelaisConfigurations(result.VectorGroup.Id);
+                        foreach (var relaisConfig in rc)
+                        {
+                            sb.Append(string.Format(CultureInfo.InvariantCulture, "[{0}]  ", relaisConfig));
+                        }
                     }
 
                     cModel.RelayConfigs = sb.ToString().TrimEnd();
