@@ -186,17 +186,17 @@ namespace Peldetix.Toolbox.DataExport.ViewModel
                 identDsList.Add(src);
             }
 
-            // The caption and tap flags are paired with the captions "Tap graph" and "Caption
-            // graph" in swapped order.
+            // The caption and tap flags are paired with the captions "Caption graph" and "Tap
+            // graph" respectively.
             if (ParameterContainerObject.ShowWindingResistanceCaptionGraph)
             {
                 // create the result graph
-                await AddGraphs(GraphFactory.GetWrCaptionView(identDsList), "Tap graph");
+                await AddGraphs(GraphFactory.GetWrCaptionView(identDsList), "Caption graph");
             }
             if (ParameterContainerObject.ShowWindingResistanceTapGraph)
             {
                 // create the result graph
-                await AddGraphs(GraphFactory.GetWrTapView(identDsList), "Caption graph");
+                await AddGraphs(GraphFactory.GetWrTapView(identDsList), "Tap graph");
             }
             if (ParameterContainerObject.ShowWindingResistanceTimeGraph)
             {
