@@ -202,8 +202,15 @@ namespace Peldetix.Toolbox.Device.TR1.AddIn
 			grpBox2.Enabled=false;
 			if (TR1.Connect()==true)
 			{
-				for (int i=1;i<=16;i++)
-					TR1.NamePlateClear(i.ToString());
+				try
+				{
+					for (int i=1;i<=16;i++)
+						TR1.NamePlateClear(i.ToString());
+				}
+				catch
+				{
+					MessageBox.Show("Could not Clear","Exception");
+				}
 			}
 			grpBox1.Enabled=true;
 			grpBox2.Enabled=true;
@@ -213,7 +220,14 @@ namespace Peldetix.Toolbox.Device.TR1.AddIn
 		{
 			grpBox1.Enabled=false;
 			grpBox2.Enabled=false;
-			TR1.NamePlateClear(cmbDataSet.Text);
+			try
+			{
+				TR1.NamePlateClear(cmbDataSet.Text);
+			}
+			catch
+			{
+				MessageBox.Show("Could not Clear","Exception");
+			}
 			grpBox1.Enabled=true;
 			grpBox2.Enabled=true;
 		}
