@@ -173,10 +173,11 @@ namespace Peldetix.Toolbox.Device.TR1
                     case DataExportTypes.CSV: strSeparator = ";"; LimitTextLeft = "\""; LimitTextRight = "\""; break;
                 }
 
+                StreamWriter writer = null;
                 try
                 {
                     // create file
-                    StreamWriter writer = OpenFile(strFileName);
+                    writer = OpenFile(strFileName);
                     // OpenFile returns null on any failure, including when an existing file cannot
                     // be deleted.
                     if (writer == null)
@@ -256,6 +257,10 @@ namespace Peldetix.Toolbox.Device.TR1
                 catch (Exception ex)
                 {
                     strErrorMessage = string.Format(ResDataExport.TextFileCreationError, ex.Message);
+                    if (writer != null)
+                    {
+                        try { writer.Close(); } catch { }
+                    }
                     return false;
                 }
             }
