@@ -404,7 +404,7 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2
                                 if (!string.IsNullOrEmpty(exHeader))
                                 {
                                     // Taken from the header table when the name maps to a header
-                                    // column, otherwise from row i of the results table.
+                                    // column, otherwise from the first result row of record i.
                                     date = traspyHeaderAdapter.dsReport.Tables["dTHeader"].Rows[i][exHeader].ToString();
                                 }
                                 else {
@@ -413,7 +413,10 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2
                                         .Where(d => d.DisplayName.Equals(nameAdapter.getDataAdapterColName(information)))
                                         .Select(d => d.ColumnName)
                                         .FirstOrDefault();
-                                    date = traspyHeaderAdapter.dsReport.Tables["dtResults"].Rows[i][deHeader].ToString();
+                                    var resultRow = traspyHeaderAdapter.dsReport.Tables["dtResults"].Rows
+                                        .Cast<DataRow>()
+                                        .FirstOrDefault(r => Convert.ToInt32(r["Header"]) == i);
+                                    date = resultRow != null ? resultRow[deHeader].ToString() : string.Empty;
                                 }
 
                                 // Every value goes through getExtensionForResult together with its
