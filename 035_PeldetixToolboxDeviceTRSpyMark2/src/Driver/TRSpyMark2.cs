@@ -164,6 +164,7 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
                 {
                     OnTraceSend(this, new TraceEventArgs(strData));
                 }
+                strData = string.Empty;
 
                 // Without a response check the send counts as successful once written, and no line
                 // is read. Callers that expect data then read it themselves with Receive or
@@ -485,9 +486,9 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
                                     mfPropInvalidFirmwareVersion = sngFirmwareVersion;
                                 }
 
-                                // Raised after every successful version read, not only for
-                                // rejected firmware, with the version that was read.
-                                if (OnInvalidFirmware != null)
+                                // Raised only for rejected firmware, with the version that was
+                                // read.
+                                if (enmOpenStatus == OPEN_STATUS.OPS_WRONG_FIRMWARE && OnInvalidFirmware != null)
                                 {
                                     OnInvalidFirmware(this, new InvalidFirmwareEventArgs<float>(sngFirmwareVersion));
                                 }
@@ -782,9 +783,9 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
                                     {
                                         valuesArray = response.Split(',');
                                         string phase = valuesArray[0].Substring(1, 1);
-                                        double ratio = Convert.ToDouble(valuesArray[1]);
-                                        double angle = Convert.ToDouble(valuesArray[2]);
-                                        double current = Convert.ToDouble(valuesArray[3]);
+                                        double ratio = Convert.ToDouble(valuesArray[1], CultureInfo.InvariantCulture);
+                                        double angle = Convert.ToDouble(valuesArray[2], CultureInfo.InvariantCulture);
+                                        double current = Convert.ToDouble(valuesArray[3], CultureInfo.InvariantCulture);
                                         phaselist.Add(phase);
                                         if (OnResultReceived != null)
                                         {
@@ -808,10 +809,11 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
                         }
 
                         // After an abort, RM is sent so the instrument leaves the running
-                        // measurement. Because mblnExecuting is still set at this point, SetRemote
-                        // raises OnBusy and sends nothing.
+                        // measurement. The execution flag is released first, so SetRemote can
+                        // send it.
                         if (AbortMeasure)
                         {
+                            mblnExecuting = false;
                             SetRemote();
                         }
                     }
@@ -850,8 +852,9 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
                     Send(strComm, true, true, false, true);
                     Receive(ref strData);
                     // The tap-change state is the single character at index 4 of the reply, where
-                    // "1" means set. A reply shorter than five characters throws.
-                    TapChange = strData.Substring(4, 1) == "1";
+                    // "1" means set. A reply shorter than five characters leaves TapChange as it was.
+                    if (strData.Length > 4)
+                        TapChange = strData.Substring(4, 1) == "1";
                 }
             }
             else if (OnBusy != null)
@@ -893,6 +896,11 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
                 {
                     strComm = "?re";
                     Execute(strComm, ref strResult);
+                    if (strResult == null)
+                    {
+                        mblnExecuting = false;
+                        return;
+                    }
                     // The first comma field is split on spaces. Field 1 holds
                     // "primary:secondary-vectorgroup", and fields 2 to 4 hold the relay
                     // configuration for phases A, B and C.
@@ -2380,8 +2388,8 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
                     mblnExecuting = true;
                     if (!mblnPropSimulation)
                     {
-                        // The voltages use the current culture's number format when concatenated.
-                        strComm = "sr 2," + Vh + "," + Vx;
+                        // The voltages use the invariant number format when concatenated.
+                        strComm = "sr 2," + Vh.ToString(CultureInfo.InvariantCulture) + "," + Vx.ToString(CultureInfo.InvariantCulture);
                         Send(strComm, true);
                     }
                     return;
