@@ -308,11 +308,9 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2
                     for (int i = 0; i < results.DatabaseTrafoData.RecordCount; i++)
                     {
                         DataRow row = dsReport.Tables["dtResults"].NewRow();
-                        // Convert.ToSingle throws on the DBNull that getArrayValue returns for an
-                        // index outside the array. That exception ends the whole load through the
-                        // catch below.
-                        float nomTurnRatio = Convert.ToSingle(getArrayValue(results.DatabaseTrafoNominalDataTapChanger.NomTurnRatio, i));
-                        float nomVoltRatio = Convert.ToSingle(getArrayValue(results.DatabaseTrafoNominalDataTapChanger.NomVoltRatio, i));
+                        // A nominal entry missing from a shorter array (DBNull) counts as 0.
+                        float nomTurnRatio = getArrayValue(results.DatabaseTrafoNominalDataTapChanger.NomTurnRatio, i) as float? ?? 0f;
+                        float nomVoltRatio = getArrayValue(results.DatabaseTrafoNominalDataTapChanger.NomVoltRatio, i) as float? ?? 0f;
                         float ratioA = Convert.ToSingle(getArrayValue(results.DatabaseTrafoData.RatioA, i));
                         float ratioB = Convert.ToSingle(getArrayValue(results.DatabaseTrafoData.RatioB, i));
                         float ratioC = Convert.ToSingle(getArrayValue(results.DatabaseTrafoData.RatioC, i));
@@ -343,8 +341,10 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2
             }
             catch (Exception)
             {
-                // The device or conversion error is replaced by a generic message, and
-                // Event_Loading(false) is skipped on this path.
+                // The device or conversion error is replaced by a generic message, after the
+                // port is closed and the loading state is reset.
+                disconnect();
+                Event_Loading(false);
                 throw new Exception("Failed to load details");
             }
 
