@@ -499,6 +499,7 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 								text = FileSystem.LineInput(num);
 								if (!this.CheckSRECCRC(text))
 								{
+									flag2 = false;
 									break;
 								}
 								flag3 = false;
