@@ -568,9 +568,13 @@ namespace Peldetix.Device.TRMark3
             Match match = nameRegex.Match(receivedData.Answer, 0, DEVICE_NAME.Length);
 
             // The identity answer is read as comma-separated fields: 0 is the name, 1 the firmware
-            // and 2 the serial. Fewer than three fields makes the indexing below throw before the
-            // name match is checked, and Connect turns that into a CommunicationException.
+            // and 2 the serial. An answer with fewer than three fields is rejected, so Connect
+            // tries again.
             var versionInfoElements = receivedData.Answer.Split(',').ToList();
+            if (versionInfoElements.Count < 3)
+            {
+                return false;
+            }
 
             // name
             DeviceName = versionInfoElements[0] + " " + versionInfoElements[2];
