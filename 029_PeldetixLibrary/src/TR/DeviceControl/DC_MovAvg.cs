@@ -116,7 +116,7 @@ namespace Peldetix.Library.TR.DeviceControl
             // Average window is the number of stored values, at least 1 and at most the configured
             // size; the setter keeps the size within 4 and the buffer length.
             get { return LimitNumber(NumOfValues, 1, _avgSize); }
-            set { _avgSize = LimitNumber(value, 4, Data.Length); ; }
+            set { _avgSize = LimitNumber(value, 4, Data.Length); bSumValid = false; bSum2Valid = false; }
         }
 
         public int NumOfValues
@@ -142,8 +142,8 @@ namespace Peldetix.Library.TR.DeviceControl
                 {
                     _sum_x = 0;
                     // Sums the last AvgSize values backwards from the newest; the index is
-                    // positive here because AvgSize never exceeds the count of stored values.
-                    for (int k = this.AvgSize, i = 1; i <= k; i++)
+                    // positive here because the count is capped at the number of stored values.
+                    for (int k = Math.Min(this.AvgSize, NumOfValues), i = 1; i <= k; i++)
                     {
                         double f = Data[(_index - i) % this.Data.Length];
                         _sum_x += f;
@@ -160,7 +160,7 @@ namespace Peldetix.Library.TR.DeviceControl
                 if (!bSum2Valid)
                 {
                     _sum_x2 = 0;
-                    for (int k = this.AvgSize, i = 1; i <= k; i++)
+                    for (int k = Math.Min(this.AvgSize, NumOfValues), i = 1; i <= k; i++)
                     {
                         double f = Data[(_index - i) % this.Data.Length];
                         _sum_x2 += f * f;
