@@ -55,6 +55,8 @@ namespace DeviceDriver.Tests
                 driver.OnMeasurementOver += (s, e) => over.Add(e);
                 driver.StartMeasure(WRxxMeasurementMode.SendResult, IntermediateResultDisplay.Show);
                 Wait.For(over, e => true);
+                // the measurement is over when the device leaves Measuring (here into Discharge)
+                Assert.Equal(WRxxMeasurementStatus.Discharge, ((WRxxMeasurement)results.Last().Result).Status);
                 Assert.Equal("CSTARTRES", sim.Commands.Last());
                 var measurement = (WRxxMeasurement)Wait.For(results, r => ((WRxxMeasurement)r.Result).Status == WRxxMeasurementStatus.Measuring).Result;
                 Assert.Equal(0.0012345f, measurement.R1_Unformatted);
@@ -68,6 +70,8 @@ namespace DeviceDriver.Tests
                 string profileId, checkId;
                 Assert.True(driver.CheckNewData(out profileId, out checkId));
                 Assert.Equal("42", checkId);
+                Assert.Equal(3, driver.ExportCurrentProfileData().Count());
+                Assert.Contains("DATAEXCHANGE GETXML,2,0,TrafoCheck,42", sim.Commands);
                 driver.Disconnect();
                 Assert.Equal("SETLOCAL 0", sim.Commands.Last());
             }
