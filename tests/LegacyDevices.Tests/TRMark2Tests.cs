@@ -146,3 +146,36 @@ public sealed class TRMark2Tests : IDisposable
         File.Delete(Path.GetDirectoryName(typeof(MeasurementOverviewConfig).Assembly.Location) + @"\" + group.Replace(" ", "_") + ".cfg");
     }
 }
+
+/// <summary>
+/// The TR Mark II firmware file check (035 FlashBootLoader) on S-record files (.a20).
+/// </summary>
+public sealed class TRMark2FirmwareFileTests
+{
+    static string Record(int address, byte[] data, bool goodChecksum)
+    {
+        var bytes = new[] { (byte)(data.Length + 3), (byte)(address >> 8), (byte)address }.Concat(data).ToArray();
+        int checksum = (0xFF - bytes.Sum(b => b)) & 0xFF;
+        return "S1" + string.Concat(bytes.Select(b => b.ToString("X2"))) + (goodChecksum ? checksum : checksum ^ 1).ToString("X2");
+    }
+
+    [Fact]
+    public void AHexFileIsValidOnlyWhenEveryRecordPassesItsChecksum()
+    {
+        var loader = Peldetix.Toolbox.Device.TRSpyMark2.Firmware.FlashBootLoader.GetInstance();
+        string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".a20");
+        byte[] name = System.Text.Encoding.ASCII.GetBytes("SPY 2.10\0");
+        try
+        {
+            File.WriteAllLines(file, new[] { Record(0x4100, name, true), Record(0x4200, new byte[] { 1, 2, 3 }, true) });
+            Assert.True(loader.GetFileInformation(file));
+
+            File.WriteAllLines(file, new[] { Record(0x4100, name, true), Record(0x4200, new byte[] { 1, 2, 3 }, false) });
+            Assert.False(loader.GetFileInformation(file));
+        }
+        finally
+        {
+            File.Delete(file);
+        }
+    }
+}
