@@ -78,6 +78,17 @@ public class TRMark3FormatTests
         Assert.Equal(" ++++  ", dev.FormatTurnRatio(20000f, ProfilTypes.VoltageType.Voltage_100V));
     }
 
+    /// <summary>
+    /// A value ten times the format's resolution or more (here without prefixes) keeps its
+    /// magnitude, rounded to the resolution's digits; a carry at the last digit adds one.
+    /// </summary>
+    [Fact]
+    public void LargeValuesWithoutPrefixAreRoundedToTheResolution()
+    {
+        Assert.Equal(" 123460.  ", Peldetix.Library.Format.FormatPrefix.FormatNumber(123456f, TRMark3.Format10000));
+        Assert.Equal(" 100000.  ", Peldetix.Library.Format.FormatPrefix.FormatNumber(99999.6f, TRMark3.Format10000));
+    }
+
     [Fact]
     public void CheckPhasesABC_NamesThePhasesOutsideTheLimit()
     {
