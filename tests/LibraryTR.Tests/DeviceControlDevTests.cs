@@ -257,6 +257,21 @@ public class DeviceControlDevTests : IDisposable
     }
 
     [Fact]
+    public void APolarityCheckTheBoardFailsAbortsTheJob()
+    {
+        board.PolarityResult = 0;
+        Connect();
+
+        dc.StartPh('A', ProfilTypes.VoltageType.Voltage_10V, ProfilTypes.strWinding.Winding_Y_, ProfilTypes.strWinding.Winding_Y_,
+            ProfilTypes.VectorGroups.Get(0), DataAdapter.Standards.IEC);
+        WaitForEnd();
+
+        Assert.NotEmpty(Texts(TRMessage.ErrCalib));
+        Assert.DoesNotContain("XP 3", board.Commands);
+        Assert.Empty(results);
+    }
+
+    [Fact]
     public void ABoardThatStopsAnsweringIsReportedAsNoCommunication()
     {
         Connect();

@@ -35,6 +35,7 @@ public class TRBoardStandIn : ISerialPort2
     public float VoltageFactor = 1f;              // measured voltage = nominal * factor
     public string CalibResult = "1";              // first field of the XK reply
     public float PolarityCurrent = 10f;           // MP: current of the polarity check
+    public int PolarityResult = 1;                // MP: result code of the polarity check (0: failed)
     public bool Silent;                           // no reply at all (lost communication)
     public bool EmergencyOnPowerOn;               // presses the emergency stop when XP comes
 
@@ -145,7 +146,7 @@ public class TRBoardStandIn : ISerialPort2
             Status(1);
             return;
         }
-        if (cmd == "MP") { Text($"1,{F(PolarityCurrent)},10,{F(Ratio)}"); return; }
+        if (cmd == "MP") { Text($"{PolarityResult},{F(PolarityCurrent)},10,{F(Ratio)}"); return; }
         if (cmd.StartsWith("XP "))
         {
             _voltCode = cmd.Substring(3);
