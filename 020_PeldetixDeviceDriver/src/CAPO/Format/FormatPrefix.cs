@@ -210,6 +210,10 @@ namespace Peldetix.Device.Driver.CAPO.Format
             str[ix] = PrNoDigits;
             if (SpacePrefix) str[ix -= 1] = ' ';
 
+            // Decimals beyond what the buffer can hold, next to '.', the integer digits and the sign,
+            // are dropped.
+            while (decDigits + 2 + Math.Max(1, NumDigits(l2) - decDigits) > ix) { decDigits--; l2 /= 10; }
+
             for (var i = decDigits; i > 0; i--)
             {
                 ix -= 1;
