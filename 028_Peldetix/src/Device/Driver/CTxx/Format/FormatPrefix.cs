@@ -342,6 +342,13 @@ namespace Peldetix.Device.Driver.CTxx.Format
       // This character is overwritten when Decimal is at least 1, and stays as a trailing zero
       // when there are no decimal places.
       s[--p] = '0';  
+      // Decimals beyond what the buffer can hold, next to '.', the integer digits and the sign,
+      // are dropped.
+      while (Decimal + 2 + Math.Max(1, NumDigits(v) - Decimal) > p)
+      {
+        Decimal--;
+        v /= 10;
+      }
       
       for(int i = Decimal;i>0;i--)  
       {
