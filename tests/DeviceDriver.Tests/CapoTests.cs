@@ -79,6 +79,17 @@ namespace DeviceDriver.Tests
         }
 
         [Fact]
+        public void A_configuration_reads_its_command_string_and_writes_it_back()
+        {
+            var config = CapoConfiguration.Create("U=10.5kV,F=50,T=CX,M=S");
+            Assert.Equal("10.5", config.Utest_V);
+            Assert.Equal("50", config.Freq);
+            Assert.Equal("CX", config.TestMode);
+            Assert.Equal("U=10.5,F=50,T=CX,M=S", config.ToCmdString());
+            Assert.Equal("T=CX", new CapoConfiguration { TestMode = "CX" }.ToCmdString());
+        }
+
+        [Fact]
         public void A_configured_measurement_reports_its_result()
         {
             using (var sim = new CapoInstrument())

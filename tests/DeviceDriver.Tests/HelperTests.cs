@@ -10,6 +10,7 @@ using Peldetix.Device.Driver.InformationHandling;
 using Peldetix.Device.Driver.TR;
 using Xunit;
 using Coll = System.Collections.ObjectModel.ReadOnlyCollection<string>;
+using FormatPrefix = Peldetix.Device.Driver.CTxx.Format.FormatPrefix;
 
 namespace DeviceDriver.Tests
 {
@@ -116,6 +117,14 @@ namespace DeviceDriver.Tests
             Assert.Contains("Vector group", report);
             Assert.DoesNotContain("Test voltage", report);
             Assert.False(ConfigurationChecker.Equals(set, null));
+        }
+
+        [Fact]
+        public void FormatNumber_drops_only_the_decimals_the_display_cannot_hold()
+        {
+            var fmt = FormatPrefix.FormatCmd.Format10000_S;
+            Assert.Equal(" 0.95000  ", FormatPrefix.FormatNumber(0.95f, fmt));
+            Assert.Equal(" 0.00000010000 n", FormatPrefix.FormatNumber(1e-16f, fmt));
         }
     }
 }
