@@ -71,4 +71,21 @@ public class KneePointTests
         var few = new MeasurementResultValuesSerie(w, serie.Take(2).ToList());
         Assert.Null(few.GetKneepoint(MeasurementState.ResultIEEE30, MeasurementResultValuesSerie.eGetKneePoint.CalcForced));
     }
+
+    [Fact]
+    public void ActVoltagesLeaveTheMeasuredPointsAsTheyWere()
+    {
+        var w = new Winding(1, 2);
+        var serie = new MeasurementResultValuesSerie(w);
+        foreach (var p in new[] { new[] { 10.0, 0.5 }, new[] { 20.0, 1 }, new[] { 40.0, 2 }, new[] { 60.0, 4 }, new[] { 80.0, 8 }, new[] { 90.0, 8 } })
+            serie.Add(new MeasurementResultValuesAsExcitation(p[0], p[1], MeasurementState.Excitation, w));
+
+        // recalculated as the live view does; the second set current equals the second-highest measured one
+        serie.GetACT(new[] { 1f }, 1);
+        MeasurementResultValuesAsExcitation[] act = serie.GetACT(new[] { 4f }, 1);
+
+        Assert.Equal(4, Assert.Single(act).MeasurementResultIx.ValueMeasurement);
+        Assert.Equal(new[] { 10.0, 20, 40, 60, 80, 90 },
+            serie.GetValuesAll(MeasurementState.Excitation).Select(v => v.MeasurementResultUx.ValueMeasurement));
+    }
 }
