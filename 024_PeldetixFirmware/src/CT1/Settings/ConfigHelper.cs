@@ -33,7 +33,7 @@ namespace Peldetix.Firmware.CT1.Settings
                 }
                 set
                 {
-                    if (Enum.IsDefined(typeof(Config.eNormalizeType), Value))
+                    if (Enum.IsDefined(typeof(Config.eNormalizeType), value))
                     {
                         base.Value = (int)value;
                     }
@@ -71,7 +71,7 @@ namespace Peldetix.Firmware.CT1.Settings
                 }
                 set
                 {
-                    if (Enum.IsDefined(typeof(Config.eMeasureMode), Value))
+                    if (Enum.IsDefined(typeof(Config.eMeasureMode), value))
                     {
                         base.Value = (int)value;
                     }
@@ -109,7 +109,7 @@ namespace Peldetix.Firmware.CT1.Settings
                 }
                 set
                 {
-                    if (Enum.IsDefined(typeof(Config.ePrintSelection), Value))
+                    if (Enum.IsDefined(typeof(Config.ePrintSelection), value))
                     {
                         base.Value = (int)value;
                     }
