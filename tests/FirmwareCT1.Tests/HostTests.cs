@@ -82,7 +82,7 @@ namespace FirmwareCT1.Tests
     
         /// <summary>
         /// The PC reads the device archive (DATAEXCHANGEGETTRAFOS 0, as 019 does): the saved transformer is listed
-        /// as an XML Profiles row with its name and guid.
+        /// as an XML Profiles row with its name and guid; its rows (DATAEXCHANGEGETDATA) end with "*eof*" too.
         /// </summary>
         [Fact]
         public void PcReadsDeviceArchive()
@@ -98,6 +98,10 @@ namespace FirmwareCT1.Tests
             Assert.Contains("<Profiles>", xml);
             Assert.Contains("<Guid>" + t.Guid + "</Guid>", xml);
             Assert.Contains("<Name>" + t.Name + "</Name>", xml);
+
+            App.HostLine.Clear();
+            App.HostLine.WriteLine("DATAEXCHANGEGETDATA 0," + t.Guid + ",Profiles,*");
+            Assert.True(App.WaitFor(() => App.HostLine.Received.Contains("*eof*"), 10000), App.HostLine.Received);
         }
     }
 }

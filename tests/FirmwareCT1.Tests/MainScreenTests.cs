@@ -18,7 +18,7 @@ namespace FirmwareCT1.Tests
     {
         /// <summary>
         /// New > New Transformer: asked to save the unsaved results (No), the current transformer becomes a fresh CT
-        /// profile (H1-H2 and the ten X taps) without results.
+        /// profile (H1-H2 and the ten X taps) without results. Cancel in that question keeps the transformer.
         /// </summary>
         [Fact]
         public void NewTransformerReplacesCurrentOne()
@@ -27,6 +27,13 @@ namespace FirmwareCT1.Tests
             Main m = App.Main;
             var da = Config.GetInstance.CurrentTransformer;
             int oldGuid = App.Ui(() => da.Profil.Guid);
+
+            IAsyncResult c = App.Begin(() => App.Call(m, "btnNew_Click", null, EventArgs.Empty));
+            App.Click(App.Dialog<PopUpButtons>(), MainRes.MainNew_NewTransformer);
+            App.Answer(App.Dialog<AddTransformerSave2>(), DialogResult.Cancel);
+            App.End(c);
+            Assert.Equal(oldGuid, App.Ui(() => da.Profil.Guid));
+            Assert.NotEmpty(App.Ui(() => da.GetCTResults()));
 
             IAsyncResult r = App.Begin(() => App.Call(m, "btnNew_Click", null, EventArgs.Empty));
             App.Click(App.Dialog<PopUpButtons>(), MainRes.MainNew_NewTransformer);

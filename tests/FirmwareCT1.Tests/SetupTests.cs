@@ -40,6 +40,31 @@ namespace FirmwareCT1.Tests
             cfg.SetMeasurementType(3, Config.eMeasurementType.TurnsRatio);
         }
 
+        /// <summary>
+        /// Options > operators: an operator deleted in the list is gone from Operators.xml when setup closes, so it
+        /// stays deleted after a restart.
+        /// </summary>
+        [Fact]
+        public void DeletedOperatorIsRemovedFromFile()
+        {
+            Main m = App.Main;
+            string file = Path.Combine(App.FlashDisk, "Config", "Operators.xml");
+            App.Ui(() => { Setup.Operators.Operator.AddOperatorRow("Olga", "Tester"); Setup.SaveOperators(); });
+            Assert.Contains("Tester", File.ReadAllText(file));
+
+            IAsyncResult r = App.Begin(() => App.Call(m, "btnSetup_Click", null, EventArgs.Empty));
+            Form setup = App.Dialog<Setup>();
+            App.Ui(() =>
+            {
+                var grid = (Resco.Controls.SmartGrid.SmartGrid)App.Field(setup, "sgOperators");
+                grid.ActiveRowIndex = Setup.Operators.Operator.Rows.Count - 1;
+                App.Call(setup, "btnOpeatorDelete_Click", null, EventArgs.Empty);
+                App.Call(setup, "btnOK_Click", null, EventArgs.Empty);
+            });
+            App.End(r);
+            Assert.DoesNotContain("Tester", File.ReadAllText(file));
+        }
+
         /// <summary>Service code 0101 ("TR as default") asks and makes the ratio test the first measurement.</summary>
         [Fact]
         public void ServiceCodeTrAsDefault()
