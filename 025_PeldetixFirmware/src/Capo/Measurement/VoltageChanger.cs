@@ -30,6 +30,11 @@ namespace Peldetix.Firmware.Capo.Measurement
         public void SetValues(CapoTestVoltageBase[] Voltages, CapoTestVoltageBase Default)
         {
             base.SetValues(Voltages, Default);
+            if (frmVoltageChanger != null)
+            {
+                frmVoltageChanger.Dispose();
+                frmVoltageChanger = null;
+            }
             UpdateColor();
         }
 
