@@ -239,6 +239,7 @@ namespace Peldetix.Firmware.Settings
 		/// <param name="e"></param>
 		protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
 		{
+			if (Run) _dc.StopMeasurement();
 			((DCMessage)_dc.MsgHandler).MessageHandler -= new DCMessage.delMessageHandler(MsgHandler_MessageDel);
 			_dc.GotResult		-= new EventHandler<DeviceControl.GotResultEventArgs>(_dc_GotResult);
 			// Gives BeginInvoke calls already queued by the device events a chance to run before
