@@ -690,6 +690,7 @@ namespace Peldetix.Firmware.Settings
 
     protected override void OnClosing(CancelEventArgs e)
     {
+      if (Run != eMeas.Meas_wait) _dc.StopMeasurement();
       _dc.MsgHandler.MessageHandler -= MsgHandler_MessageDel;
       _dc.GotResult -= _dc_GotResult;
       // The handlers are removed first; the short sleep gives callbacks already queued time to run
