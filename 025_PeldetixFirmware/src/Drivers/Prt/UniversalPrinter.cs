@@ -26,10 +26,6 @@ namespace Peldetix.Firmware.Drivers.Prt
         {
         }
 
-        /// <summary>
-        /// The null test runs outside the lock, so two threads arriving together can each create an
-        /// instance.
-        /// </summary>
         public static UniversalPrinter GetInstance
         {
             get
@@ -38,7 +34,8 @@ namespace Peldetix.Firmware.Drivers.Prt
                 {
                     lock (mutex)
                     {
-                        _this = new UniversalPrinter();
+                        if (_this == null)
+                            _this = new UniversalPrinter();
                     }
                 }
                 return _this;
