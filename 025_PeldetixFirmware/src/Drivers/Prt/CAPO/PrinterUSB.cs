@@ -57,13 +57,12 @@ namespace Peldetix.Firmware.Drivers.Prt.CAPO
         {
             get
             {
-                // The null test sits outside the lock and is not repeated inside it, so two first
-                // callers can each build an instance; the lock only serialises the construction.
                 if (_this == null)
                 {
                     lock (mutex)
                     {
-                        _this = new PrinterUSB();
+                        if (_this == null)
+                            _this = new PrinterUSB();
                     }
                 }
                 return _this;
