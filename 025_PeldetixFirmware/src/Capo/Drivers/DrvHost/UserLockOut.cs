@@ -51,11 +51,11 @@ namespace Peldetix.Firmware.Capo.Drivers.DrvHost
         static void dc_MeasureStarted(object sender, EventArgs e)
         {
             // Host messages are tagged "@*NN" codes; the host side depends on these exact strings.
-            HostDrv.LastCmdHost.WriteLine(string.Format("{0}", "@*20 Start"));
+            HostDrv.HostWriteLine(string.Format("{0}", "@*20 Start"));
         }
         static void dc_MeasureEnded(object sender, EventArgs e)
         {
-            HostDrv.LastCmdHost.WriteLine(string.Format("{0}", "@*21 End"));
+            HostDrv.HostWriteLine(string.Format("{0}", "@*21 End"));
         }
 
         static void dc_GotResult(object sender, DeviceControl.GotResultEventArgs e)
@@ -66,7 +66,7 @@ namespace Peldetix.Firmware.Capo.Drivers.DrvHost
             // Settings changes are forwarded only while SendNewSettingsEvents is set, even when
             // the lock-out is active.
             if (SendNewSettingsEvents)
-                HostDrv.LastCmdHost.WriteLine(string.Format("{0},{1}", "@*15 Settings,", e.parameter.ToString()));
+                HostDrv.HostWriteLine(string.Format("{0},{1}", "@*15 Settings,", e.parameter.ToString()));
         }
         static void MsgHandler_MessageDel(DCMessage.Data message)
         {
@@ -74,7 +74,7 @@ namespace Peldetix.Firmware.Capo.Drivers.DrvHost
             {
                 case DCMessage.eMessageCat.Warning:
                     {
-                        HostDrv.LastCmdHost.WriteLine("@*12 Wrn,," + message.Message);
+                        HostDrv.HostWriteLine("@*12 Wrn,," + message.Message);
                         break;
                     }
                 case DCMessage.eMessageCat.Error:
@@ -82,7 +82,7 @@ namespace Peldetix.Firmware.Capo.Drivers.DrvHost
                         // Errors and exceptions set CMDStartOKSent before the message is reported
                         // to the host.
                         HostCMD.CMDStartOKSent = true;
-                        HostDrv.LastCmdHost.WriteLine("@*11 Err,," + message.Message);
+                        HostDrv.HostWriteLine("@*11 Err,," + message.Message);
                         break;
                     }
                 case DCMessage.eMessageCat.Exception:
@@ -90,21 +90,21 @@ namespace Peldetix.Firmware.Capo.Drivers.DrvHost
                         if (message.ErrorCode == DCMessage.ExcEmergencyPressed)
                         {
                             HostCMD.CMDStartOKSent = true;
-                            HostDrv.LastCmdHost.WriteLine("@*10 Exc,," + message.Message);
+                            HostDrv.HostWriteLine("@*10 Exc,," + message.Message);
                         }
                         else
                         {
                             HostCMD.CMDStartOKSent = true;
-                            HostDrv.LastCmdHost.WriteLine("@*10 Exc,," + message.Message);
+                            HostDrv.HostWriteLine("@*10 Exc,," + message.Message);
                         }
                         break;
                     }
                 case DCMessage.eMessageCat.Info:
                     {
                         if (message.ErrorCode == DCMessage.DataSafetySwitchPressed)
-                            HostDrv.LastCmdHost.WriteLine("@*30 Safety," + ((object[])message.Obj)[1].ToString());
+                            HostDrv.HostWriteLine("@*30 Safety," + ((object[])message.Obj)[1].ToString());
                         else if (message.ErrorCode == CAPOMessage.DataHVGndOpen)
-                            HostDrv.LastCmdHost.WriteLine("@*31 HVGnd," + ((object[])message.Obj)[1].ToString());
+                            HostDrv.HostWriteLine("@*31 HVGnd," + ((object[])message.Obj)[1].ToString());
                         else if (message.ErrorCode == CAPOMessage.DataOOCResults)
                         {
                         }
