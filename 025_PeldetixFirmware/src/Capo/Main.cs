@@ -677,11 +677,14 @@ namespace Peldetix.Firmware.Capo
 
 		private void _dc_MessageDel(DCMessage.Data d)
 		{
-			if (_Queue.Count > 199)
+			lock (_Queue)
 			{
-				_Queue.Dequeue();
+				if (_Queue.Count > 199)
+				{
+					_Queue.Dequeue();
+				}
+				_Queue.Enqueue(d);
 			}
-			_Queue.Enqueue(d);
 			if (d.ErrorCode == CAPOMessage.DataOOCResults)
 			{
 				GotResultEventArgsOOC oo = ((object[])d.Obj)[0] as GotResultEventArgsOOC;

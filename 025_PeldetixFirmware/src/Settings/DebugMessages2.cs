@@ -161,9 +161,14 @@ namespace Peldetix.Firmware.Settings
         {
             try
             {
-                while (Q.Count > 0)
+                while (true)
                 {
-                    DCMessage.Data data = (DCMessage.Data)Q.Dequeue();
+                    DCMessage.Data data;
+                    lock (Q)
+                    {
+                        if (Q.Count == 0) break;
+                        data = (DCMessage.Data)Q.Dequeue();
+                    }
                     // The category is forced to exactly 5 characters so messages line up in the
                     // fixed-width font: "ERR" becomes "ERR  " and "WARNING" becomes "WARNI".
                     string str = DCMessage.ToCatName(data.Kat).PadRight(5).Substring(0, 5);
