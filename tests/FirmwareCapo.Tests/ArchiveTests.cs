@@ -60,6 +60,35 @@ namespace FirmwareCapo.Tests
             Assert.Empty(da.GetCAPOResults());
         }
 
+        /// <summary>
+        /// New -> New Transformer with an unsaved measurement: Yes (save) and then Cancel at the name prompt keeps the
+        /// test object and its data, as nothing was saved.
+        /// </summary>
+        [Fact]
+        public void New_SaveCancelledAtName_KeepsTheTestObject()
+        {
+            Main m = App.Main;
+            App.NewTestObject();
+            HaveResult(m);
+            DataAdapterMeasurement da = DataAdapterMeasurement.GetInstance;
+            int guid = da.Profil.Guid;
+            using (new Redirect())
+            {
+                IAsyncResult r = App.Begin(() => App.Click(App.Find(m, "btnNew")));
+                PopUpButtons pop = App.Dialog<PopUpButtons>();
+                App.Ui(() => App.Click(pop.Controls.OfType<Button>().First(b => b.Text == Peldetix.Firmware.Res.MainRes.MainNew_NewTransformer)));
+                var save = App.Dialog<Peldetix.Firmware.TR.MeasurementData.AddTransformerSave2>();
+                App.Ui(() => App.Click(App.Find(save, "btnYes")));
+                var name = App.Dialog<Peldetix.Library.CE.Controls.SIPTR.TextInput>();
+                App.Ui(() => { name.DialogResult = DialogResult.Cancel; });
+                App.End(r);
+            }
+            Assert.Equal(guid, da.Profil.Guid);
+            Assert.NotEmpty(da.GetCAPOResults());
+            Assert.True(Archive.isUnsafedData());
+            App.NewTestObject();
+        }
+
         /// <summary>A tap at x, y of the control (the grid and the tab bar act on the release).</summary>
         static void Tap(Control c, int x, int y)
         {

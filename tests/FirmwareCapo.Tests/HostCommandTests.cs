@@ -1,12 +1,17 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Peldetix.DataAdapter;
 using Peldetix.Firmware;
 using Peldetix.Firmware.Capo;
 using Peldetix.Firmware.Capo.DataAdapters;
 using Peldetix.Firmware.Capo.Drivers.DrvHost;
+using Peldetix.Firmware.Capo.Drivers.DrvHost.CMD;
+using Peldetix.Library.CE.Drivers;
 using Peldetix.Library.CTD;
+using Peldetix.Library.CTD.DeviceControl;
 using Xunit;
 
 namespace FirmwareCapo.Tests
@@ -75,6 +80,51 @@ namespace FirmwareCapo.Tests
             Assert.Equal("*0 ok", Exec("STOP"));
             Assert.True(App.WaitFor(() => !m.DC.ActState.isWorking(), 5000));
             Exec("SL");
+        }
+
+        /// <summary>
+        /// A result line for the PC (@*R0) keeps one field per value with '.' decimals under a comma culture, and with
+        /// no PC port in use (a command from the USB connection handler) the result is dropped, not thrown.
+        /// </summary>
+        [Fact]
+        public void ResultLine_CommaCultureAndNoPcPort()
+        {
+            Main m = App.Main;
+            WaitIdle(m);
+            GotResultEventArgs res = null;
+            EventHandler<GotResultEventArgs> take = (s, e) => { if (e.MeasFlgs.bLast) res = e; };
+            m.DC.GotResult += take;
+            try { MeasurementTests.Measure(m); }
+            finally { m.DC.GotResult -= take; }
+            HostDrv host = HostDrv.CreateInstance();
+            Host pc = HostDrv.LastCmdHost;
+            HostCMD.CMDResultType = HostCMD.eResultType.Values;
+            HostCMD.CMDStartShowResults = true;
+            HostCMD.CMDStart = true;
+            try
+            {
+                App.HostLine.Clear();
+                App.Ui(() =>
+                {
+                    CultureInfo c = Thread.CurrentThread.CurrentCulture;
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                    try { host.SendResult(res); }
+                    finally { Thread.CurrentThread.CurrentCulture = c; }
+                });
+                Assert.True(App.WaitFor(() => App.HostLine.Received.Contains("@*R0"), 5000), App.HostLine.Received);
+                string[] v = App.HostLine.Received.Split('\n').First(l => l.StartsWith("@*R0")).Split(',');
+                Assert.Equal(2000.0, double.Parse(v[4], CultureInfo.InvariantCulture));
+                Assert.Equal(50.0, double.Parse(v[5], CultureInfo.InvariantCulture), 2);
+
+                HostDrv.LastCmdHost = null;
+                App.Ui(() => host.SendResult(res));
+            }
+            finally
+            {
+                HostDrv.LastCmdHost = pc;
+                HostCMD.CMDStart = false;
+                HostCMD.CMDStartShowResults = false;
+            }
         }
 
         /// <summary>??NEWDATA tells the PC that a result was stored (flag, profile guid, trafo check); CLR clears it.</summary>

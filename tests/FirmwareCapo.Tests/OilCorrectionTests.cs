@@ -15,7 +15,8 @@ namespace FirmwareCapo.Tests
         /// <summary>
         /// Oil temperature correction: a table (*.oct in the config folder) switched on in Setup becomes the device
         /// control's table and is kept in the config; a measurement at 25 °C, typed on the keypad a tap on the
-        /// temperature opens, is stored with the table's factor (interpolated between 20 °C and 30 °C).
+        /// temperature opens, is stored with the table's factor (interpolated between 20 °C and 30 °C). Saved on with a
+        /// table name no table has any more, Setup shows the first table checked, and that table is in force.
         /// </summary>
         [Fact]
         public void TableSwitchedOnInSetup_CorrectsStoredResults()
@@ -55,6 +56,19 @@ namespace FirmwareCapo.Tests
             }
             Assert.Null(m.DC.OilCorrTab);
             Assert.False(cfg.OilCorrectionActive.Value);
+
+            cfg.OilCorrectionActive.Value = true;
+            cfg.OilCorrectionTableName.Value = "Renamed";
+            page = App.Ui(() => new uctlSetupOilCorrTap());
+            try
+            {
+                Assert.Equal("Mineral", App.Ui(() => ((ComboBox)App.Field(page, "cbxOilCList")).SelectedItem.ToString()));
+                Assert.Equal("Mineral", m.DC.OilCorrTab.Caption);
+            }
+            finally
+            {
+                App.Ui(() => { ((CheckBox)App.Field(page, "ckbOilCOn")).CheckState = CheckState.Unchecked; page.Dispose(); });
+            }
         }
     }
 }
