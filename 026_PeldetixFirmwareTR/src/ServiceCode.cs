@@ -767,7 +767,7 @@ dr.ShowDialog();
         RegistryKey reg = Registry.LocalMachine.OpenSubKey(@"\SOFTWARE\Microsoft\FontLink\SystemLink");
         // The font is treated as installed when the Arial font link already names simsun; then
         // nothing happens.
-        if (reg == null || !((string)reg.GetValue("Arial")).Contains("simsun"))
+        if (reg == null || reg.GetValue("Arial") == null || !((string)reg.GetValue("Arial")).Contains("simsun"))
           {
           string file = "SimplifiedChinese.CAB";
           string file2 = Path.Combine(ActualBoard.GetBoard.PathUSBKey, file);
