@@ -314,7 +314,7 @@ namespace Peldetix.Firmware.TR.Drivers.DrvHost
                 // Full form: M followed by 13 comma-separated fields, ending with the
                 // first/show/last flags. The short form has only phase, ratio, angle and test
                 // current.
-                return string.Format("M{0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10},{11},{12}"
+                return string.Format(CultureInfo.InvariantCulture, "M{0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10},{11},{12}"
                     , res.Phase
                     , res.TurnRatio
                     , res.Angle
@@ -333,7 +333,7 @@ namespace Peldetix.Firmware.TR.Drivers.DrvHost
             }
             else
             {
-                return string.Format("M{0},{1},{2},{3}"
+                return string.Format(CultureInfo.InvariantCulture, "M{0},{1},{2},{3}"
                    , res.Phase
                    , res.TurnRatio
                    , res.Angle
