@@ -57,7 +57,7 @@ namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
                     // rounded to two places by Scale(2).
                     float tr = DataAdapter.ProfilTypes.CalcTR(vecGrpSec.TrafoCombi, value1, value2, vecGrpSec.Kennzahl.i, 'A').Scale(2);
 
-                    resp = string.Format("{0},{1},{2},{3},{4}", SubCommand.Command, value1, value2, vr, tr);
+                    resp = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1},{2},{3},{4}", SubCommand.Command, value1, value2, vr, tr);
                 }
                 else
                 {
@@ -65,7 +65,7 @@ namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
                     // label; a bad index throws.
                     WindingSystemRow wiSys = trafo.GetWindingSystem(ws1);
                     DataAdapter.TrafoProfilStructure.SetupTapsRow tap = trafo.GetTaps(wiSys)[index1];
-                    resp = string.Format("{0},{1},{2}", SubCommand.Command, tap.Unom,  tap.Bezeichnung);
+                    resp = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1},{2}", SubCommand.Command, tap.Unom,  tap.Bezeichnung);
                 }
             }
             else if (SubCommand == subCmd_GetRefActOld)
