@@ -88,6 +88,24 @@ namespace FirmwareTR.Tests
             Assert.NotNull(Config.GetInstance.CurrentMeasurement);
         }
 
+        /// <summary>
+        /// A save that did not finish (power loss) leaves the trafo check file as .tmp; the next start moves it back and
+        /// loads the trafo check.
+        /// </summary>
+        [Fact]
+        public void Restart_AfterAnUnfinishedSave_RestoresTheTrafoCheck()
+        {
+            Main m = App.Main;
+            NewYnd(m, "TmpTrafo", 1);
+            string tc = Path.Combine(Peldetix.Firmware.BaseBoards.ActualBoard.GetBoard.PathMeasurement, "TrafoCheck.xml");
+            Assert.True(File.Exists(tc));
+            File.Move(tc, tc + ".tmp");
+            DataAdapterMeasurement back = (DataAdapterMeasurement)Activator.CreateInstance(typeof(DataAdapterMeasurement),
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, new object[] { true }, null);
+            Assert.True(File.Exists(tc));
+            Assert.NotEmpty(back.TrafoChecks);
+        }
+
         /// <summary>Export copies archived transformers with their measurements to the USB key (PELDETIX\DATA).</summary>
         [Fact]
         public void ExportToUsbKey()

@@ -3,6 +3,7 @@ using System.Linq;
 using Peldetix.DataAdapter;
 using Peldetix.Firmware.TR;
 using Peldetix.Firmware.TR.Drivers.DrvHost;
+using Peldetix.Firmware.TR.Drivers.DrvHost.CMD;
 using Peldetix.Stubs.FlashBoardDevice;
 using Xunit;
 
@@ -27,6 +28,19 @@ namespace FirmwareTR.Tests
             Assert.Equal("*0 ok", Exec("SL"));
             Assert.Equal("*1 unkn", Exec("NOSUCHCMD"));
             Assert.Equal(string.Empty, Exec("   "));
+        }
+
+        /// <summary>Parameters lose the separators around them ("10, 20"), but a value keeps its minus sign.</summary>
+        [Fact]
+        public void Parameters_SeparatorsDropped_SignKept()
+        {
+            App.Main.ToString();
+            HostCMD.SubCommand sc = null;
+            HostCMD.HOption opt = null;
+            string prm = null;
+            HostCMD cmd = HostDrv.FindCommand("EXPORTCSV", ref sc, ref opt, ref prm);
+            Assert.Equal(new[] { "10", "20" }, cmd.SplitParams("10, 20"));
+            Assert.Equal(new[] { "10", "-20" }, cmd.SplitParams("10, -20"));
         }
 
         [Fact]
@@ -105,6 +119,20 @@ namespace FirmwareTR.Tests
             Assert.Contains(results, l => l.StartsWith("MC,"));
             float ratio = float.Parse(results.Last(l => l.StartsWith("MA,")).Split(',')[1], System.Globalization.CultureInfo.InvariantCulture);
             Assert.InRange(ratio, 25f, 26f);
+
+            // on a device with a decimal comma the phase result keeps its four fields
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                string[] ga = Exec("GA").Split(',');
+                Assert.Equal(4, ga.Length);
+                Assert.InRange(float.Parse(ga[1], System.Globalization.CultureInfo.InvariantCulture), 25f, 26f);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }
