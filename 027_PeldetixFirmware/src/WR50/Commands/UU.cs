@@ -115,7 +115,7 @@ namespace Peldetix.Firmware.WR50.Commands
 				{
 					// A version that does not parse as a float leaves fltVersion at 0 but still
 					// marks the info as valid.
-					info.fltVersion = Convert.ToSingle(buf[1]);
+					info.fltVersion = Convert.ToSingle(buf[1], System.Globalization.CultureInfo.InvariantCulture);
 				}
 				catch
 				{
