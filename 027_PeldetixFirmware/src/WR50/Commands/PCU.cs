@@ -94,7 +94,7 @@ namespace Peldetix.Firmware.WR50.Commands
 				// callers can test for 0.
 				try
 				{
-					r.fltVersion = System.Convert.ToSingle(s[1]);
+					r.fltVersion = System.Convert.ToSingle(s[1], System.Globalization.CultureInfo.InvariantCulture);
 				}
 				catch
 				{
