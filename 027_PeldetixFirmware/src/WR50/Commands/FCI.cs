@@ -135,7 +135,7 @@ namespace Peldetix.Firmware.WR50.Commands
                     vi.VersionLong = Response;
                     // When the version field is not a number, fltVersion is 0, and that marks the
                     // info as invalid.
-                    try { vi.fltVersion = Convert.ToSingle(s[1]); }
+                    try { vi.fltVersion = Convert.ToSingle(s[1], System.Globalization.CultureInfo.InvariantCulture); }
                     catch { vi.fltVersion = 0f; }
                     // A version that parses to exactly 0 is also treated as invalid.
                     vi.Valid = (vi.fltVersion != 0f);
