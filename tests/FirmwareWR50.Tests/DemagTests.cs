@@ -9,20 +9,27 @@ namespace FirmwareWR50.Tests
     /// <summary>Demagnetisation (Demag button: DemagSh form; PC: CDEMAG current[,mode/r], ?DEMAG step,result).</summary>
     public class DemagTests
     {
-        /// <summary>On the simulated instrument the Demag form refuses Start (the code's own rule) and nothing runs.</summary>
+        /// <summary>
+        /// The Demag form opens on the current range chosen last time (DemagRangeIndex); on the simulated instrument
+        /// it refuses Start (the code's own rule) and nothing runs.
+        /// </summary>
         [Fact]
         public void DemagForm_StartRefusedInSimulation()
         {
             Main m = App.Main;
             Meas.WaitIdle();
+            int range = -1;
             var shown = App.Answering(() =>
             {
+                Config.GetInstance.DemagRangeIndex.Value = 5;
                 DemagSh dlg = DemagSh.GetInstance(m);
                 dlg.Show();
+                range = ((System.Windows.Forms.ComboBox)App.Field(dlg, "cbxIset")).SelectedIndex;
                 App.Call(dlg, "btnStart_Click", dlg, EventArgs.Empty);
                 dlg.Close();
                 DemagSh.CloseInstance();
             }, "OK");
+            Assert.Equal(5, range);
             Assert.Contains("[WR Simulator]", shown);
             Assert.Equal(DeviceControlDemag.eSteps.eStepIdle, DeviceControlDemag.GetInstance().dd.Step);
             Assert.Equal(DeviceControl.eDeviceStatus.Off, Meas.Status);
@@ -59,6 +66,18 @@ namespace FirmwareWR50.Tests
                                               && Meas.Status == DeviceControl.eDeviceStatus.Off, 90000), "demag did not end: " + Pc.Send("?DEMAG")[0]);
                 string[] r = Pc.Send("?DEMAG")[0].Split(',');
                 Assert.NotEqual(((int)DeviceControlDemag.eResult.eResultNo).ToString(), r[1]);
+
+                // The stepwise method (accuracy 1, "Coarse") waits in its first measuring step for Next; pressed there, it
+                // ends the same way and reports the test-setup result, not success.
+                App.Ui(() => { DemagSh.CloseInstance(); });
+                Assert.True(App.WaitFor(() => App.Ui(() => ((System.Windows.Forms.Button)App.Field(App.Main, "btnDemag")).Enabled), 10000));
+                Assert.Equal("*1 Ok", Pc.Send("CDEMAG 5,1r").Last());
+                DeviceControlDemag demag = DeviceControlDemag.GetInstance();
+                Assert.True(App.WaitFor(() => demag.dd.Status == 110 && demag.dd.StatusTicks > 4500, 20000), "no first step: " + demag.dd.Status);
+                App.Ui(() => App.Call(DemagSh.GetInstance(App.Main), "btnNext_Click", null, EventArgs.Empty));
+                Assert.True(App.WaitFor(() => demag.dd.Step == DeviceControlDemag.eSteps.eStepIdle
+                                              && Meas.Status == DeviceControl.eDeviceStatus.Off, 90000), "demag did not end: " + Pc.Send("?DEMAG")[0]);
+                Assert.Equal(((int)DeviceControlDemag.eResult.eResultTestSetupUUCh).ToString(), Pc.Send("?DEMAG")[0].Split(',')[1]);
             }
             finally
             {

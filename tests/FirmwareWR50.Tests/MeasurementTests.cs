@@ -27,6 +27,25 @@ namespace FirmwareWR50.Tests
         }
 
         /// <summary>
+        /// The modules' version replies ("IUx,1.07,09.07.05", dotted) read the same under a host culture with a decimal
+        /// comma; the device control tells the WR50-12/WR50-2/WR100 apart by these numbers.
+        /// </summary>
+        [Fact]
+        public void ModuleVersions_ReadWithDecimalCommaCulture()
+        {
+            CultureInfo old = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(1.07f, new Peldetix.Firmware.WR50.Commands.IU(null, true).GetVersionInfo().fltVersion);
+                Assert.Equal(1.07f, new Peldetix.Firmware.WR50.Commands.LDU(null, true).GetVersionInfo().fltVersion);
+                Assert.Equal(1.02f, new Peldetix.Firmware.WR50.Commands.PCU(null, true).GetVersionInfo().fltVersion);
+                Assert.Equal(1.03f, new Peldetix.Firmware.WR50.Commands.UU(null, Peldetix.Firmware.WR50.Commands.UU.Channel.A, true).GetVersionInfo().fltVersion);
+            }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = old; }
+        }
+
+        /// <summary>
         /// Start, Store, Stop on the main form with the simulated WR50-12 and three channels (UChannels=3): each
         /// channel's resistance shows, Store writes one row per channel into the measurement file of the
         /// measurement without profile, Stop switches the current off and closes the file.
