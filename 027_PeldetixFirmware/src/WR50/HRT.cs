@@ -94,9 +94,10 @@ namespace Peldetix.Firmware.WR50
 			}
 			catch
 			{
-				// Any failure while loading leaves _Data possibly half filled; the form stays
-				// open, and later handlers still read _Data.
+				// Any failure while loading leaves _Data possibly half filled, so the form is
+				// closed.
 				MessageBox1.Show("Error in HRT");
+				Close();
 			}
 		}
 
