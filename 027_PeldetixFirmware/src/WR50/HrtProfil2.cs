@@ -643,6 +643,7 @@ namespace Peldetix.Firmware.WR50
 
         private void btnSaveUSB_Click(object sender, EventArgs e)
         {
+            if (ActDataRow == null) return;
             StringBuilder sb = new StringBuilder();
             foreach (HRTCalc.MeasurementData d in DataRows)
             {
