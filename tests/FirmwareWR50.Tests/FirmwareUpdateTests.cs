@@ -78,6 +78,11 @@ namespace FirmwareWR50.Tests
             Assert.Equal("1.23", H8Updater.GetA20VersionShort(@"\x\80041-1.23.a20"));
             Assert.Equal(1.23f, H8Updater.GetA20Version("80041-1.23.a20"), 3);
             Assert.True(float.IsNaN(H8Updater.GetA20Version("80041-1.a")));
+            // the same under a device culture with a decimal comma
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try { Assert.Equal(1.23f, H8Updater.GetA20Version("80041-1.23.a20"), 3); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
         }
     }
 }

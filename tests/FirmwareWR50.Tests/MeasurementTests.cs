@@ -189,5 +189,37 @@ namespace FirmwareWR50.Tests
                 App.Ui(() => m.GetCkbRxVisible(2).Checked = true);
             }
         }
+
+        /// <summary>
+        /// Setup > user currents (SetupUserCurrent) on the WR50-12: the slider of U1 moved to its lowest position and
+        /// OK store 25 mA; the dialog opens again with that value at the same position.
+        /// </summary>
+        [Fact]
+        public void UserCurrent_LowestPosition_StoredAndOpensAgain()
+        {
+            App.Main.ToString();
+            Config cfg = Config.GetInstance;
+            float[] saved = (float[])cfg.UserCurrent.Value.Clone();
+            try
+            {
+                App.Ui(() =>
+                {
+                    using (var suc = new Peldetix.Firmware.WR50.Settings.SetupUserCurrent())
+                    {
+                        var sb = (System.Windows.Forms.HScrollBar)App.Field(suc, "hScrollBar1");
+                        sb.Value = sb.Minimum;
+                        App.Call(suc, "button1_Click", null, EventArgs.Empty);
+                    }
+                });
+                Assert.Equal(0.025f, cfg.UserCurrent.Value[0], 4);
+                int pos = App.Ui(() =>
+                {
+                    using (var suc = new Peldetix.Firmware.WR50.Settings.SetupUserCurrent())
+                        return ((System.Windows.Forms.HScrollBar)App.Field(suc, "hScrollBar1")).Value;
+                });
+                Assert.Equal(3, pos);
+            }
+            finally { cfg.UserCurrent.Value = saved; }
+        }
     }
 }
