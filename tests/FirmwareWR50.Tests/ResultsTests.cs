@@ -93,6 +93,16 @@ namespace FirmwareWR50.Tests
                 f.Show();                         // Load prepares the series (PrepareData)
                 title = ((System.Windows.Forms.Label)App.Field(f, "lblHrtTitle")).Text;
                 d = (Peldetix.Firmware.WR50.HRTCalc.MeasurementData)App.Field(f, "comboBox1").GetType().GetProperty("SelectedItem").GetValue(App.Field(f, "comboBox1"), null);
+                // HRT Setup left without OK after another model was picked: the model stays as it was
+                CurveType stored = d.Fit.curveType;
+                using (HrtProfilSetup3 setup = new HrtProfilSetup3(d))
+                {
+                    setup.Show();
+                    var model = (System.Windows.Forms.ComboBox)App.Field(setup, "ckbModel");
+                    model.SelectedIndex = (model.SelectedIndex + 1) % model.Items.Count;
+                    setup.Close();
+                }
+                Assert.Equal(stored, d.Fit.curveType);
                 // HRT Setup: cold resistance at the reference temperature, copper, oil temperature constant
                 d.Rcold.Rcold = d.RWindMeas.Min() * 0.8f;
                 d.Rcold.Tref = 25f;
