@@ -60,10 +60,12 @@ namespace Peldetix.Library.CE.Controls
             get { return _CountCurrent; }
             set
             {
-                // Until the first paint sets rectBatInside, Width is 0 and every assignment is
-                // ignored. After that, a change smaller than one pixel's worth is also dropped,
+                // Until the first paint sets rectBatInside, Width is 0 and the value is stored as
+                // given. After that, a change smaller than one pixel's worth is dropped,
                 // e.g. width 50 needs a difference above 100/50 = 2.
-                if (rectBatInside.Width > 0)
+                if (rectBatInside.Width <= 0)
+                    _CountCurrent = value;
+                else
                 {
                     if (Math.Abs(value - _CountCurrent) > (_CountMax / rectBatInside.Width))
                     {
