@@ -499,8 +499,8 @@ dr.ShowDialog();
 
     /// <summary>
     /// Writes one CSV line per value as root;subkey path;name;value;kind and then recurses into
-    /// every subkey. SubKey starts empty for the root, so child paths begin with a backslash, e.g.
-    /// "\Software\Foo".
+    /// every subkey. SubKey starts empty for the root, and child paths are relative to it, e.g.
+    /// "Software\Foo".
     /// </summary>
     private void ScanRegistry(StreamWriter sw, RegistryKey k, string SubKey)
       {
@@ -532,7 +532,7 @@ dr.ShowDialog();
         }
       foreach (string rkLoc2 in rkLoc.GetSubKeyNames())
         {
-        ScanRegistry(sw, k, SubKey+"\\"+rkLoc2);
+        ScanRegistry(sw, k, (SubKey.Length == 0) ? rkLoc2 : SubKey+"\\"+rkLoc2);
         }         
       }
     private DialogResult Ex_RegDump()

@@ -573,7 +573,7 @@ namespace Peldetix.Firmware.CT1
                     sw.WriteLine(String.Format(@"{0};{1};{2};{3};{4}", k.Name, SubKey, value, s, t.ToString()));
                 }
                 foreach (string key in rk.GetSubKeyNames())
-                    ScanRegistry(sw, k, SubKey + @"\" + key);
+                    ScanRegistry(sw, k, (SubKey.Length == 0) ? key : SubKey + @"\" + key);
             }
 
             private DialogResult Ex_RegDump()

@@ -492,7 +492,7 @@ namespace Peldetix.Firmware.WR50
                 // value text, kind.
                 sw.WriteLine(string.Format("{0};{1};{2};{3};{4}", k.Name, SubKey, s, displayValue, rvk.ToString()));
             }
-            foreach (string s in IK.GetSubKeyNames()) ScanRegistry(sw, k, SubKey + "\\" + s);
+            foreach (string s in IK.GetSubKeyNames()) ScanRegistry(sw, k, (SubKey.Length == 0) ? s : SubKey + "\\" + s);
         }
 
         /// <summary>
