@@ -134,7 +134,7 @@ namespace Peldetix.Firmware.Capo.Drivers.DrvHost.CMD
 			for (int pos = 0; pos <= prm.Length; pos++)
 			{
 				bool atEnd = pos == prm.Length;
-				string token = prm.Substring(start, pos - start).TrimEnd(separators);
+				string token = prm.Substring(start, pos - start).Trim(separators);
 				bool atSeparator = !atEnd && Array.IndexOf(separators, prm[pos]) >= 0;
 				if ((atSeparator || atEnd) && !string.IsNullOrEmpty(token))
 				{
