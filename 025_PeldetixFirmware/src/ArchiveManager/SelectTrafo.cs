@@ -86,6 +86,7 @@ namespace Peldetix.Firmware.ArchiveManager
         ((Control) statusForm).Hide();
       }
       // The status form is gone before the modal dialog opens, so it does not cover it.
+      ShowWaitCursor.Hide();
       return instance.ShowDialog();
     }
 
@@ -99,6 +100,7 @@ namespace Peldetix.Firmware.ArchiveManager
       instance.MultiSelect = false;
       instance.ButtonShowControl();
       instance.UpdateLayout();
+      ShowWaitCursor.Hide();
       DialogResult dialogResult = instance.ShowDialog();
       if (dialogResult == SelectTrafo.DialogResultLoad)
       {

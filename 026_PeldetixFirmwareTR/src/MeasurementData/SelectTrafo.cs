@@ -79,6 +79,7 @@ public class SelectTrafo {
 			// The status form is hidden and disposed before the dialog opens.
 			StatusFrm.Hide ();
 		}
+		ShowWaitCursor.Hide();
 		return form.ShowDialog ();
 	}
 
@@ -98,6 +99,7 @@ public class SelectTrafo {
         FormBase.MultiSelect = false;
         FormBase.ButtonShowControl();//Sonderbehandlung in SelectTrafo
         FormBase.UpdateLayout();
+        Library.CE.Controls.ShowWaitCursor.Hide();
 
         DialogResult enmDialog = FormBase.ShowDialog();
         if (enmDialog == DialogResultLoad) // Messung starten
