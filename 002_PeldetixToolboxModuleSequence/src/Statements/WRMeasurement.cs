@@ -425,7 +425,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
                                 break;
                             }
 
-                            System.Windows.Threading.Dispatcher.CurrentDispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() => { }));
+                            Library.Helpers.DispatcherUtil.DoEvents();
                             Thread.Sleep(1);
                         }
                         break;
