@@ -31,7 +31,6 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
         private string wsselection;
         private bool loadedFromXml;
         private GlobalSettings root;
-        private NativeActivityMetadata metadata;
         private bool isAsync;
         private bool isMaster;
 
@@ -212,7 +211,6 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
         protected override void CacheMetadata(NativeActivityMetadata metadata)
         {
             base.CacheMetadata(metadata);
-            this.metadata = metadata;
             // Body is cleared first so that a failed validation below leaves no body from an
             // earlier pass.
             Body = null;
@@ -316,7 +314,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
         private void FillMatrixDataTable()
         {
             // The handler is detached while the table is rebuilt. Otherwise every Clear and
-            // Rows.Add would run SetParameter and CacheMetadata on a half-built matrix.
+            // Rows.Add would run SetParameter and rebuild Body on a half-built matrix.
             Data.ColumnChanged -= Data_ColumnChanged;
 
             Data.Clear();
