@@ -81,6 +81,8 @@ namespace Peldetix.Toolbox.Module.Sequence.Statements
         [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
         protected override void Execute(NativeActivityContext context)
         {
+            Track(context);
+
             var atos = context.GetExtension<IAtosControlViewModel>();
             var dataService = context.GetExtension<IWorkflowDataService>();
             innerActivity.ExecutionAction = () =>
