@@ -266,9 +266,9 @@ namespace Peldetix.Toolbox.Module.Sequence.ViewModel
         #endregion [ Event handler ]
 
         /// <summary>
-        /// Returns false only when the user picks Cancel. The answer is taken from the callback, so
-        /// this relies on the dialog message being handled synchronously during Send; otherwise
-        /// proceed stays true.
+        /// Returns false when the user picks Cancel, or picks Yes and the save is cancelled. The
+        /// answer is taken from the callback, so this relies on the dialog message being handled
+        /// synchronously during Send; otherwise proceed stays true.
         /// </summary>
         private bool CheckForChangesAndAskWhatToDo()
         {
