@@ -211,12 +211,7 @@ namespace TinyFlashLoaderDev
 
             // The same hard-coded rates are used whatever the inquiries return; FastTransfer goes
             // false after the bit-rate match fails, so later runs use 19200.
-            bool rateOk;
-            if (FastTransfer)
-                rateOk = newBitRateSel(H8Board.SP_Transfer.Baudrate);
-            else
-                rateOk = newBitRateSel(19200);
-            if (!rateOk)
+            if (!newBitRateSel(FastTransfer ? H8Board.SP_Transfer.Baudrate : 19200))
                 throw new Exception("Err 6 New bit rate not confirmed");
 
             progErasureStateTransition_Cmd();
@@ -845,12 +840,10 @@ namespace TinyFlashLoaderDev
                         string str = ack.ToString() +"|"+errornr.ToString()+" faild to complete erasure due to error";
                         throw new Exception(str);
                     }
-                    break;
                 case 0x80:
                     ack = (byte)ser.ReadByte();
                     String s = String.Format("Invalid Command {0:X02}", ack);
                     throw new Exception(s);
-                    break;
                 case 0x16:
                     break;
                 case 0x26:
@@ -861,7 +854,6 @@ namespace TinyFlashLoaderDev
                         string str = String.Format("Program/Erasure State Transition faild: 0x{0:X02}", ack);
                         throw new Exception(str);
                     }
-                    break;
 
             }
 

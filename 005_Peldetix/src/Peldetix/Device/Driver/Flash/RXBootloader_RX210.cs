@@ -135,12 +135,7 @@ namespace Peldetix.Device.Driver.Flash
                 throw new System.Exception("Err 5 Clock mode selection failed");
 
             //-- new bitrate selection 
-            bool rateOk;
-            if (FastTransfer)
-                rateOk = newBitRateSel(H8Board.SP_Transfer.Baudrate);
-            else
-                rateOk = newBitRateSel(19200);
-            if (!rateOk)
+            if (!newBitRateSel(FastTransfer ? H8Board.SP_Transfer.Baudrate : 19200))
                 throw new System.Exception("Err 6 New bit rate not confirmed");
 
 

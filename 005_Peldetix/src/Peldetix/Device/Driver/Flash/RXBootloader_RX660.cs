@@ -110,12 +110,7 @@ namespace Peldetix.Device.Driver.Flash
             if (!this.clkModeSel_cmd(this.clkModeInq()))
                 throw new System.Exception("Err 5 Clock mode selection failed");
             //-- new bitrate selection
-            bool rateOk;
-            if (FastTransfer)
-                rateOk = newBitRateSel(H8Board.SP_Transfer.Baudrate);
-            else
-                rateOk = newBitRateSel(ConnectBaudrate);
-            if (!rateOk)
+            if (!newBitRateSel(FastTransfer ? H8Board.SP_Transfer.Baudrate : ConnectBaudrate))
                 throw new System.Exception("Err 6 New bit rate not confirmed");
 
             //-- Progr./Erasure State Transition command
