@@ -355,13 +355,13 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                         // Value2 of zero gives an infinite or NaN deviation. NaN then fails the <
                         // check and is reported as "No".
                         ratioDeviation = (ctr.Value1 / ctr.Value2) / kSec - 1;
-                    }
-                    // A MaxRatioDev of zero or less turns the pass check off, and Passed stays
-                    // unset. MaxRatioDev is in percent, so the deviation is multiplied by 100
-                    // before comparing.
-                    if (profile.MaxRatioDev > 0 && ctr.SetupTap.Inom != null)
-                    {
-                        calculated.Passed = (Math.Abs(ratioDeviation * 100) < profile.MaxRatioDev) ? "Yes" : "No";
+                        // A missing Inom or a MaxRatioDev of zero or less turns the pass check
+                        // off, and Passed stays unset. MaxRatioDev is in percent, so the deviation
+                        // is multiplied by 100 before comparing.
+                        if (profile.MaxRatioDev > 0)
+                        {
+                            calculated.Passed = (Math.Abs(ratioDeviation * 100) < profile.MaxRatioDev) ? "Yes" : "No";
+                        }
                     }
                     calculated.Value2 = FormatTR.Format(ctr.Value1 / ctr.Value2, "{0}:1");
                     calculated.Value3 = FormatUx.Format(ctr.Value1, "{0} {1}");
@@ -379,10 +379,10 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                     {
                         float kSec = (float)ctr.SetupTap.Inom / kPrimary;
                         ratioDeviation = (ctr.Value1 / ctr.Value2) / kSec - 1;
-                    }
-                    if (profile.MaxRatioDev > 0 && ctr.SetupTap.Inom != null)
-                    {
-                        calculated.Passed = (Math.Abs(ratioDeviation * 100) < profile.MaxRatioDev) ? "Yes" : "No";
+                        if (profile.MaxRatioDev > 0)
+                        {
+                            calculated.Passed = (Math.Abs(ratioDeviation * 100) < profile.MaxRatioDev) ? "Yes" : "No";
+                        }
                     }
                     calculated.Value1 = FormatTR.Format(ctr.Value1 / ctr.Value2, "{0}:1");
                     calculated.Value2 = FormatUx.Format(ctr.Value1, "{0} {1}");
