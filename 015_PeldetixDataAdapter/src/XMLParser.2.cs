@@ -230,17 +230,13 @@ namespace Peldetix.DataAdapter {
 		/// the Archive flag unless it is a root.
 		/// </summary>
 		public static void WriteXML(string FileName, string[] Tables, DataRow RelationRow) {
-			try {
-				using (StreamWriter sw = new StreamWriter(FileName, false, Encoding.UTF8)) {
-					XmlTextWriter xtw = new XmlTextWriter(sw);
-					WriteXML(xtw, Tables, RelationRow);
-					if (sw.BaseStream != null) {
-						sw.Flush();
-						sw.Close();
-					}
+			using (StreamWriter sw = new StreamWriter(FileName, false, Encoding.UTF8)) {
+				XmlTextWriter xtw = new XmlTextWriter(sw);
+				WriteXML(xtw, Tables, RelationRow);
+				if (sw.BaseStream != null) {
+					sw.Flush();
+					sw.Close();
 				}
-			} catch {
-				throw;
 			}
 			try {
 				string dir = Path.GetDirectoryName(FileName);

@@ -285,8 +285,6 @@ namespace Peldetix.DataAdapter
         /// </summary>
         public static void WriteXML(string FileName, string[] Tables, DataRow RelationRow)
         {
-            try
-            {
             using (StreamWriter StreamOut = new StreamWriter(FileName, false, System.Text.Encoding.UTF8))
             {
                     XmlTextWriter xtw = new XmlTextWriter(StreamOut);
@@ -296,11 +294,6 @@ namespace Peldetix.DataAdapter
                     StreamOut.Flush();
                     StreamOut.Close(); 
                 }
-            }
-            }
-            catch
-            {
-                throw;
             }
             try
             {
