@@ -492,20 +492,13 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
 
         private void GetOrSetResultStatus(ToolboxDatabaseEntities context, TrafoCheck tc)
         {
-            // An empty stored result is written back as NONE and only the None flag is set. A
-            // stored value matching none of the four constants sets all flags false.
+            // An empty stored result is written back as NONE and the flags are then read from it as
+            // usual. A stored value matching none of the four constants sets all flags false.
             if (string.IsNullOrEmpty(tc.Pass))
             {
                 tc.Pass = NONE;
 
                 context.SaveChanges();
-
-                this.Pass = false;
-                this.Fail = false;
-                this.Other = false;
-                this.None = true;
-                
-                return;
             }
 
             this.Pass = tc.Pass.Equals(PASS, StringComparison.OrdinalIgnoreCase);
