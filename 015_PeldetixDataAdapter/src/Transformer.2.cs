@@ -142,8 +142,6 @@ namespace Peldetix.DataAdapter
             TrafoProfilStructure.ProfilesRow Profile = Profil;
             Profile.Standard = Standard;
             Profile.Name = Name;
-            Profile.Creator = Processor;
-            Profile.Owner = Processor;
             AddVectorGroup(Schaltgruppe1, Schaltgruppe2, VectorGroup, "1", FirstTap, LastTap);
             SaveProfil();
         }
