@@ -210,8 +210,8 @@ namespace Peldetix.DataAdapter.Diagramm
 		}
 
 		public VectorDiagrams(ProfilTypes.strWinding Prim, ProfilTypes.strWinding Sec, ProfilTypes.strWinding Tert, int KzSec, int KzTert, DataAdapter.Standards Std)
+			: this()
 		{
-			this._AlignY = new float[3];
 			this.VectorDiagramsConstructor(Prim, Sec, Tert, KzSec, KzTert, Std);
 		}
 
@@ -238,13 +238,13 @@ namespace Peldetix.DataAdapter.Diagramm
 		}
 
 		public VectorDiagrams(string sPrim, string sSec, string sTert, int iKzSec, int iKzTert, DataAdapter.Standards Std)
+			: this()
 		{
 			ProfilTypes.strWinding Prim = null;
 			ProfilTypes.strWinding Sec = null;
 			ProfilTypes.strWinding Tert = null;
 			int KzSec = 0;
 			int KzTert = 0;
-			this._AlignY = new float[3];
 			// Any exception below is swallowed. The diagram is then left empty, with no rows and
 			// no vertical offsets.
 			try
@@ -296,8 +296,6 @@ namespace Peldetix.DataAdapter.Diagramm
 			catch
 			{
 				this._AlignY = new float[3];
-				this.VDLabels = new VectorDiagrams.VGLabel[3][];
-				this.VDLines = new VectorDiagrams.Linie[3][];
 				return;
 			}
 			this.VectorDiagramsConstructor(Prim, Sec, Tert, KzSec, KzTert, Std);
