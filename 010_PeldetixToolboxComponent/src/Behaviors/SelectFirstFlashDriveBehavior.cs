@@ -2,7 +2,6 @@ using System;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -21,7 +20,7 @@ namespace Peldetix.Toolbox.Component.Behaviors
                                                            typeof(SelectFirstFlashDriveBehavior),
                                                            new PropertyMetadata(AutoSelectFirstPropertyChanged));
 
-        private static readonly ConditionalWeakTable<DependencyObject, NotifyCollectionChangedEventHandler> AttachedHandlers = new ConditionalWeakTable<DependencyObject, NotifyCollectionChangedEventHandler>();
+        private static readonly DependencyProperty AttachedHandlerProperty = DependencyProperty.RegisterAttached("AttachedHandler", typeof(NotifyCollectionChangedEventHandler), typeof(SelectFirstFlashDriveBehavior), new PropertyMetadata(null));
 
         public static bool GetSelectFirstIfOnly(DependencyObject d)
         {
@@ -65,17 +64,16 @@ namespace Peldetix.Toolbox.Component.Behaviors
             if (GetSelectFirstIfOnly(d))
             {
                 NotifyCollectionChangedEventHandler handler = new NotifyCollectionChangedEventHandler(eventHandler);
-                AttachedHandlers.Remove(d);
-                AttachedHandlers.Add(d, handler);
+                d.SetValue(AttachedHandlerProperty, handler);
                 itemsSourceView.CollectionChanged += handler;
             }
             else
             {
-                NotifyCollectionChangedEventHandler handler;
-                if (AttachedHandlers.TryGetValue(d, out handler))
+                NotifyCollectionChangedEventHandler handler = (NotifyCollectionChangedEventHandler)d.GetValue(AttachedHandlerProperty);
+                if (handler != null)
                 {
                     itemsSourceView.CollectionChanged -= handler;
-                    AttachedHandlers.Remove(d);
+                    d.ClearValue(AttachedHandlerProperty);
                 }
             }
         }
