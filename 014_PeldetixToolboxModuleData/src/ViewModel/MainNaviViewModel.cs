@@ -224,8 +224,9 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
 
         private async void LoadDataAsync()
         {
-            // The finally block resets IsBusy even when the query throws. As an async void method,
-            // any exception is raised on the caller's synchronization context.
+            // The finally block resets IsBusy even when the query throws, if no newer load has
+            // started. As an async void method, any exception is raised on the caller's
+            // synchronization context.
             if (IsInDesignModeStatic == false)
             {
                 this.IsBusy = true;
