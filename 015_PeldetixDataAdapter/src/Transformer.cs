@@ -657,8 +657,8 @@ namespace Peldetix.DataAdapter
       Result.SetupTapId2 = Tap2;
       Result.Phase = Phase;
       Result.VectorGroupsRow = Vector;
-      // A ratio of 0 marks the row as not measured. GetResultTRUNomVG and GetResultCalcTR both
-      // treat 0 as "no result".
+      // A RatioValue of 0 (as the short overload passes) marks the row as not measured;
+      // GetResultTRUNomVG and GetResultCalcTR both treat 0 as "no result".
       UpdateResultTurnRatio(Result, Angle, Current, RatioValue);
       _structure.TRResults.AddTRResultsRow(Result);
     }
