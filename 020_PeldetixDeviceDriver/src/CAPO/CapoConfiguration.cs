@@ -101,10 +101,15 @@ namespace Peldetix.Device.Driver.CAPO
       string[] configs = arg.Split(',');
       foreach (var param in configs)
       {
-        // ConvertValue is applied only to an item whose key matches, and the key is kept in front
-        // of the converted value.
-        ParseItem(ref utest_v, "U=", param.StartsWith("U=") ? "U=" + ConvertValue(param) : param);
-        ParseItem(ref freq, "F=", param.StartsWith("F=") ? "F=" + ConvertValue(param) : param);
+        // ConvertValue is applied only to an item whose key matches.
+        if (param.StartsWith("U="))
+        {
+          utest_v = ConvertValue(param);
+        }
+        if (param.StartsWith("F="))
+        {
+          freq = ConvertValue(param);
+        }
         ParseItem(ref testMode, "T=", param);
         ParseItem(ref measureMode, "M=", param);
         ParseItem(ref caption, "C=", param);
