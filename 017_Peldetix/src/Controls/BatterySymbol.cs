@@ -270,7 +270,6 @@ namespace Peldetix.Controls
 						{
 							DrawBattery = blink;
 							ChargeTicker.Enabled = true;
-							Visible = true;
 						}
 						else
 						{

@@ -44,8 +44,6 @@ namespace Peldetix.Controls
         {
             if (disposing)
             {
-                this.tmr.Enabled = false;
-                this.tmr.Tick -= new EventHandler(this.tmr_Tick);
                 this.tmr.Dispose();
             }
             if (disposing && (this.components != null))
