@@ -69,11 +69,10 @@ namespace Peldetix.Firmware.TR.MeasurementData
             this.Transformer = Transformer;
             List<TrafoCheckRow> TrafoCheckList = new List<TrafoCheckRow>();
             // Removes the old rows before new ones are added, and disposes them.
-            TransformerViewResultOne[] OldResults = Results;
             this.Controls.Clear();
-            if (OldResults != null)
+            if (Results != null)
             {
-                foreach (TransformerViewResultOne Old in OldResults)
+                foreach (TransformerViewResultOne Old in Results)
                 {
                     Old.Dispose();
                 }
