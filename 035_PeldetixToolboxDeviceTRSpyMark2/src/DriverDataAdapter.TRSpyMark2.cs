@@ -308,9 +308,6 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2
                     for (int i = 0; i < results.DatabaseTrafoData.RecordCount; i++)
                     {
                         DataRow row = dsReport.Tables["dtResults"].NewRow();
-                        // A nominal entry missing from a shorter array (DBNull) counts as 0.
-                        float nomTurnRatio = getArrayValue(results.DatabaseTrafoNominalDataTapChanger.NomTurnRatio, i) as float? ?? 0f;
-                        float nomVoltRatio = getArrayValue(results.DatabaseTrafoNominalDataTapChanger.NomVoltRatio, i) as float? ?? 0f;
                         float ratioA = Convert.ToSingle(getArrayValue(results.DatabaseTrafoData.RatioA, i));
                         float ratioB = Convert.ToSingle(getArrayValue(results.DatabaseTrafoData.RatioB, i));
                         float ratioC = Convert.ToSingle(getArrayValue(results.DatabaseTrafoData.RatioC, i));
