@@ -96,7 +96,7 @@ namespace Peldetix.Device.Driver.CTxx.Format
         /// </summary>
         public string Format(T value, string FmtMask)
         {
-            return string.Format(FmtMask, Format(Value(value)), Unit(Value(value)), Prefix(Value(value)));
+            return Format(Value(value), FmtMask);
         }
     }
 }
