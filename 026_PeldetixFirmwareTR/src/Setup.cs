@@ -861,9 +861,8 @@ internal class Setup : ExtendedForm
 		int row = sgOperators.ActiveRowIndex;
 		try
 		{
-			Operators.Operator.Rows[row].Delete();
-			// Removes the deleted row from the table, so table indices keep matching grid indices.
-			Operators.Operator.AcceptChanges();
+			// Removes the row from the table, so table indices keep matching grid indices.
+			Operators.Operator.Rows.RemoveAt(row);
 			bOperatorChanged = true;
 		}
 		catch

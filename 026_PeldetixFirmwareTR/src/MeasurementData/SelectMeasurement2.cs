@@ -242,13 +242,8 @@ namespace Peldetix.Firmware.TR.MeasurementData
             if (Headers.Length > 1)
             {
                 SelectMeasurement2 dialog = new SelectMeasurement2(Transformer, Headers);
-                if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
-                {
-                    Res = dialog.DialogResult;
-                    return dialog.CurrentMeasurement;
-                }
-                Res = dialog.DialogResult;
-                return null;
+                Res = dialog.ShowDialog();
+                return Res == System.Windows.Forms.DialogResult.OK ? dialog.CurrentMeasurement : null;
             }
             else if (Headers.Length == 1)
             {

@@ -272,18 +272,15 @@ namespace Peldetix.Firmware.TR.TapChanger
                     
                     if ( TapsPrimary.Length < TapsSecondary.Length )
                         _Settings.TapChangerSide = Vector.WSSecondary.WindingSystem;
-                    // Runs before the indexes are reset, but RefreshLabelSizes only depends on the
-                    // tap counts and the active side, both of which are already set here.
-                    RefreshLabelSizes();
 
                     _Settings.CurrentTapPrimaryIndex = 0;
                     _Settings.CurrentTapSecondaryIndex = 0;                    
                 }
                 else
-                {
                     Settings = set;
-                    RefreshLabelSizes();
-                }
+                // RefreshLabelSizes only depends on the tap counts and the active side, which
+                // both branches have set by now.
+                RefreshLabelSizes();
                 SetTaps();
                 Refresh();
             }

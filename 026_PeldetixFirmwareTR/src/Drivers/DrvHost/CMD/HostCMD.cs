@@ -111,7 +111,7 @@ namespace Peldetix.Firmware.TR.Drivers.DrvHost.CMD
         /// Splits on space, comma, colon, semicolon and dash. Separators around a token are
         /// dropped, e.g. "10, 20" gives ["10","20"]; a leading '-' stays, so "-1" keeps its sign.
         /// If nothing is found it returns the input unchanged, so "" gives [""], never an empty
-        /// array. Because '-' is a separator, it also splits signed values.
+        /// array. A '-' right after a token still splits, e.g. "10-20" gives ["10","20"].
         /// </summary>
         internal String[] SplitParams(String prm)
         {
