@@ -141,9 +141,9 @@ namespace Peldetix.Library.TR.DeviceControl
                 if (!bSumValid)
                 {
                     _sum_x = 0;
-                    // Sums the last AvgSize values backwards from the newest; the index is
-                    // positive here because the count is capped at the number of stored values.
-                    for (int k = Math.Min(this.AvgSize, NumOfValues), i = 1; i <= k; i++)
+                    // Sums the last NumOfValues values backwards from the newest; the index is
+                    // positive here because NumOfValues never exceeds the count of stored values.
+                    for (int k = NumOfValues, i = 1; i <= k; i++)
                     {
                         double f = Data[(_index - i) % this.Data.Length];
                         _sum_x += f;
@@ -160,7 +160,7 @@ namespace Peldetix.Library.TR.DeviceControl
                 if (!bSum2Valid)
                 {
                     _sum_x2 = 0;
-                    for (int k = Math.Min(this.AvgSize, NumOfValues), i = 1; i <= k; i++)
+                    for (int k = NumOfValues, i = 1; i <= k; i++)
                     {
                         double f = Data[(_index - i) % this.Data.Length];
                         _sum_x2 += f * f;
