@@ -73,7 +73,7 @@ namespace Peldetix.Firmware.WR50
 				{
 					_CountCurrent=value;
 				}
-				if(rectBatInside.Width>0)
+				else
 				{
 					// The value is taken only when it moves by more than 100 / inner width counts,
 					// about one pixel of fill; with width 50 the step must exceed 2, so 40 to 42

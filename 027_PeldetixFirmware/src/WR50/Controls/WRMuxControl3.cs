@@ -474,9 +474,11 @@ namespace Peldetix.Firmware.WR50.Controls
                     // single selection.
                     Multiselect = false;
                     SkipNextCheckChanged = false;
-                    Restoring = false;
                 }
                 catch
+                {
+                }
+                finally
                 {
                     Restoring = false;
                 }
