@@ -5,6 +5,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Xml.Linq;
+using FlashDriver.Tests;
 using Peldetix.Toolbox.Device.TRSpyMark2;
 using Peldetix.Toolbox.Library.AddIn;
 using Peldetix.Toolbox.Library.Driver;
@@ -152,25 +153,20 @@ public sealed class TRMark2Tests : IDisposable
 /// </summary>
 public sealed class TRMark2FirmwareFileTests
 {
-    static string Record(int address, byte[] data, bool goodChecksum)
-    {
-        var bytes = new[] { (byte)(data.Length + 3), (byte)(address >> 8), (byte)address }.Concat(data).ToArray();
-        int checksum = (0xFF - bytes.Sum(b => b)) & 0xFF;
-        return "S1" + string.Concat(bytes.Select(b => b.ToString("X2"))) + (goodChecksum ? checksum : checksum ^ 1).ToString("X2");
-    }
-
     [Fact]
     public void AHexFileIsValidOnlyWhenEveryRecordPassesItsChecksum()
     {
         var loader = Peldetix.Toolbox.Device.TRSpyMark2.Firmware.FlashBootLoader.GetInstance();
         string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".a20");
-        byte[] name = System.Text.Encoding.ASCII.GetBytes("SPY 2.10\0");
+        string first = SRec.Rec(1, 0x4100, System.Text.Encoding.ASCII.GetBytes("SPY 2.10\0"));
+        string second = SRec.Rec(1, 0x4200, new byte[] { 1, 2, 3 });
         try
         {
-            File.WriteAllLines(file, new[] { Record(0x4100, name, true), Record(0x4200, new byte[] { 1, 2, 3 }, true) });
+            File.WriteAllLines(file, new[] { first, second });
             Assert.True(loader.GetFileInformation(file));
 
-            File.WriteAllLines(file, new[] { Record(0x4100, name, true), Record(0x4200, new byte[] { 1, 2, 3 }, false) });
+            // The second record's checksum is B1.
+            File.WriteAllLines(file, new[] { first, second.Substring(0, second.Length - 2) + "00" });
             Assert.False(loader.GetFileInformation(file));
         }
         finally
