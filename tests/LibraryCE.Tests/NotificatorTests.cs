@@ -10,7 +10,8 @@ namespace LibraryCE.Tests
         /// <summary>
         /// Die Geräte-Benachrichtigung legt Nachrichtenschlange und Anfrage an (Stand-in: beide
         /// gültig, nie signalisiert) und startet ihren Thread; ohne Geräte kommt kein Ereignis,
-        /// DisableNotifications beendet den Thread.
+        /// DisableNotifications beendet den Thread, und EnableNotifications startet ihn danach
+        /// wieder.
         /// </summary>
         [Fact]
         public void Notifications_StartAndStop_WithoutEvents()
@@ -29,30 +30,14 @@ namespace LibraryCE.Tests
             Assert.True(thread.Join(3000));
             Assert.Equal(0, events);
             Assert.False(n.FlagKeyAvaiable);
-            n.Dispose();
-            Assert.Same(CEDeviceNotificator.GetInstance(), CEDeviceNotificator.GetInstance());
-        }
-
-        /// <summary>
-        /// Nach DisableNotifications startet EnableNotifications den Thread wieder, und er läuft
-        /// weiter.
-        /// </summary>
-        [Fact]
-        public void Notifications_StartAgain_AfterStop()
-        {
-            var n = new CEDeviceNotificator();
-            FieldInfo field = typeof(CEDeviceNotificator).GetField("threadNotification", BindingFlags.NonPublic | BindingFlags.Instance);
             n.EnableNotifications();
-            Thread.Sleep(500);
-            n.DisableNotifications();
-            Assert.True(((Thread)field.GetValue(n)).Join(3000));
-            n.EnableNotifications();
-            var thread = (Thread)field.GetValue(n);
+            thread = (Thread)typeof(CEDeviceNotificator).GetField("threadNotification", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(n);
             Thread.Sleep(500);
             Assert.True(thread.IsAlive);
             n.DisableNotifications();
             Assert.True(thread.Join(3000));
             n.Dispose();
+            Assert.Same(CEDeviceNotificator.GetInstance(), CEDeviceNotificator.GetInstance());
         }
     }
 }
