@@ -109,8 +109,9 @@ namespace FirmwareWR50.Tests
                 d.Rcold.Tk = 234.5f;
                 d.Fit.curveType = CurveType.W_Exp__O_const;
                 d.Fit.Oil = new Peldetix.Firmware.WR50.MeasurementData.HrtModelOilTemp(25.0);
-                // Show θ before the analysis: the measured winding temperatures are drawn without a fitted curve
+                // Show θ before the analysis switches to the temperature view without throwing
                 App.Call(f, "btnShowT_Click", null, EventArgs.Empty);
+                Assert.Equal(HRTMode.Tx, d.Fit.ShowMode);
                 App.Call(f, "btnShowR_Click", null, EventArgs.Empty);
                 App.Call(typeof(HrtProfil2), "AnalyzeMeasurements", d, CurveType.W_Exp__O_const);
                 f.Close();
