@@ -301,7 +301,7 @@ namespace Peldetix.Toolbox.Device.WR50
             {
                 // The bool is written as "True" or "False". Example: (true, 30, 2) sends "SETMODE
                 // Q,True,30,2".
-                string cmd = String.Format("SETMODE Q,{0},{1},{2}", AutoStopEnable, AutoStopTime, AutoStopR);
+                string cmd = String.Format(System.Globalization.CultureInfo.InvariantCulture, "SETMODE Q,{0},{1},{2}", AutoStopEnable, AutoStopTime, AutoStopR);
                 Execute(cmd);
             }
         }
