@@ -154,8 +154,8 @@ namespace Peldetix.Toolbox.Extensibility
 				}
 
 				// Composed is raised on the UI thread, and IsComposed is set there too, so it
-				// stays false until the dispatcher runs the callback and never turns true if
-				// nothing is subscribed.
+				// stays false until the dispatcher runs the callback; with nothing subscribed
+				// it is set at once.
 				if (Composed is not null)
 				{
 					_ = ExtendedDispatcher.CheckBeginInvokeOnUI(() =>
@@ -163,6 +163,10 @@ namespace Peldetix.Toolbox.Extensibility
 						IsComposed = true;
 						this.Composed.Invoke(this, EventArgs.Empty);
 					});
+				}
+				else
+				{
+					IsComposed = true;
 				}
 			}
 		}
