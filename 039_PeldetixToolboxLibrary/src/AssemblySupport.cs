@@ -33,12 +33,21 @@ namespace Peldetix.Toolbox.Library
         {
             foreach (string s in GetAssemblyFileNames())
             {
-                Assembly a = Assembly.LoadFile(s);
-                // Only assemblies with an entry point, which in practice means executables, are
-                // searched, so a class inside a plain dll is never found.
-                if (a != null && a.EntryPoint != null)
+                Assembly a;
+                Type[] types;
+                try
                 {
-                    foreach (Type t in a.GetTypes())
+                    a = Assembly.LoadFile(s);
+                    types = a.GetTypes();
+                }
+                catch (Exception)
+                {
+                    continue;
+                }
+                // Executables and dlls alike are searched.
+                if (a != null)
+                {
+                    foreach (Type t in types)
                     {
                         // Type.ToString gives the full name, so namespace and case must match
                         // exactly, for example "Peldetix.Toolbox.Library.AssemblySupport".
@@ -50,8 +59,8 @@ namespace Peldetix.Toolbox.Library
                     }
                 }
             }
-            // Reached only when no file held the class; unlike the static search, a file that
-            // fails to load is not caught here.
+            // Reached only when no file held the class; files that fail to load or to list their
+            // types are skipped.
             throw new ArgumentException(AssemblySupport_Resources.ClassNotFoundMsg, strFullClassName);
         }
 
