@@ -251,6 +251,7 @@ namespace Peldetix.Toolbox.Library.Common
                 // properties are read.
                 var loadedProfile = await context.Profiles.Include(p => p.VectorGroups.Select(v => v.WindingSystem))
                     .Include(p => p.VectorGroups.Select(v => v.WindingSystem_1))
+                    .Include(p => p.WindingSystems)
                     .SingleAsync(p => p.Id == profile.Id);
 
                 return loadedProfile;
