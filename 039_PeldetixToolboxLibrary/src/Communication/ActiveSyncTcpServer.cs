@@ -98,7 +98,14 @@ namespace Peldetix.Toolbox.Library.Communication
 					_remoteClient.Receive(buffer);
 					nLength = BitConverter.ToInt32(buffer, 0);
 					buffer = new byte[nLength];
-					_remoteClient.Receive(buffer);
+					int nRead = 0;
+					while (nRead < nLength)
+					{
+						int nReceived = _remoteClient.Receive(buffer, nRead, nLength - nRead, SocketFlags.None);
+						if (nReceived == 0)
+							throw new Exception("Receive failed.");
+						nRead += nReceived;
+					}
 					answer = System.Text.Encoding.Default.GetString(buffer);
 					return true;
 				}
