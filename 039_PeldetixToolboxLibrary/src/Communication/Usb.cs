@@ -168,6 +168,7 @@ namespace Peldetix.Toolbox.Library.Communication
             {
                // Any reply other than exactly "Success" counts as a failed connection. This
                // includes the empty string that SendAndReceive returns when sending fails.
+               _tcpServer.Dispose();
                return UsbConnectStatus.ConnectFailed;
             }
          }
@@ -452,7 +453,7 @@ namespace Peldetix.Toolbox.Library.Communication
          foreach (Peldetix.Toolbox.Communication.FileInformation item in lst)
          {
             //if found a directory, recursively call with new directory
-            if (item.FileAttributes == (int)Peldetix.Toolbox.Communication.RAPI.RAPIFileAttributes.DIRECTORY)
+            if ((item.FileAttributes & (int)Peldetix.Toolbox.Communication.RAPI.RAPIFileAttributes.DIRECTORY) != 0)
             {
                // The subdirectory's contents are deleted before the directory itself, because a
                // directory must be empty before it can be removed.
