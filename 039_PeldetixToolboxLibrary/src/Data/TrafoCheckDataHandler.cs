@@ -267,12 +267,13 @@ namespace Peldetix.Toolbox.Library.Data
 
         /// <summary>
         /// Remaps every tap and vector group reference of the moved results from the source
-        /// profile's entities to the matching ones of the destination profile. When the record has
-        /// any CAPO header, nothing is remapped and the results keep their original references.
+        /// profile's entities to the matching ones of the destination profile. A record with CAPO
+        /// headers only has nothing to remap and is left as it is, so it fits any profile.
         /// </summary>
         private static void HandleNewAssociations(TrafoCheck trafoCheckToMove, Profile sourceProfile, Profile destinationProfile)
         {
-            if (trafoCheckToMove.CAPOHeaders.Count > 0)
+            if (trafoCheckToMove.CAPOHeaders.Count > 0 && trafoCheckToMove.TRHeaders.Count == 0
+                && trafoCheckToMove.WRHeaders.Count == 0 && trafoCheckToMove.CTHeaders.Count == 0)
             {
                 return;
             }
