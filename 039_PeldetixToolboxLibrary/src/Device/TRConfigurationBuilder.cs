@@ -42,7 +42,7 @@ namespace Peldetix.Toolbox.Library.Device
                             };
 
                 // Throws if no vector group or more than one vector group has this id.
-                var result = await query.SingleAsync();
+                var result = await query.SingleAsync().ConfigureAwait(false);
                 var testVoltage = GetVoltageString();
                 var standard = GetStandard(result.std);
                 // The standard may be null when Profile.Std is outside 0 to 2.
