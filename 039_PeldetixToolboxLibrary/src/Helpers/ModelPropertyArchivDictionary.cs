@@ -52,18 +52,21 @@ namespace Peldetix.Toolbox.Library.Helpers
         {
             try
             {
-                if (ContainsKey(key))
+                lock (mLock)
                 {
-                    var propertyStorage = this[key];
-                    var property = propertyStorage.First(t => t.Key == propertyName);
-                    propertyStorage.Remove(property.Key);
-                    propertyStorage.Add(property.Key, owner.GetType().GetProperty(propertyName).GetValue(owner, null));
-                    this[key] = propertyStorage;
-                    return true;
-                }
-                else
-                {
-                    return false;
+                    if (ContainsKey(key))
+                    {
+                        var propertyStorage = this[key];
+                        var property = propertyStorage.First(t => t.Key == propertyName);
+                        propertyStorage.Remove(property.Key);
+                        propertyStorage.Add(property.Key, owner.GetType().GetProperty(propertyName).GetValue(owner, null));
+                        this[key] = propertyStorage;
+                        return true;
+                    }
+                    else
+                    {
+                        return false;
+                    }
                 }
             }
             catch (Exception e)
@@ -75,7 +78,10 @@ namespace Peldetix.Toolbox.Library.Helpers
 
         public bool ContainstPropertyArchiv(object key)
         {
-            return ContainsKey(key);
+            lock (mLock)
+            {
+                return ContainsKey(key);
+            }
         }
 
         /// <summary>
@@ -85,7 +91,11 @@ namespace Peldetix.Toolbox.Library.Helpers
         /// <returns></returns>
         public IDictionary<string, object> GetPropertyArchiv(object key)
         {
-            TryGetValue(key, out Dictionary<string, object> value);
+            Dictionary<string, object> value;
+            lock (mLock)
+            {
+                TryGetValue(key, out value);
+            }
             return value;
         }
 
@@ -104,31 +114,34 @@ namespace Peldetix.Toolbox.Library.Helpers
         {
             try
             {
-                if (ContainsKey(key))
+                lock (mLock)
                 {
-                    var archivedValues = GetPropertyArchiv(key);
-
-                    foreach (var item in objectToReload.GetType().GetProperties())
+                    if (ContainsKey(key))
                     {
-                        if (item.GetSetMethod() != null && !excludeProperties.Contains(item.Name))
+                        var archivedValues = GetPropertyArchiv(key);
+
+                        foreach (var item in objectToReload.GetType().GetProperties())
                         {
-                            if (archivedValues.ContainsKey(item.Name))
+                            if (item.GetSetMethod() != null && !excludeProperties.Contains(item.Name))
                             {
-                                archivedValues.TryGetValue(item.Name, out object archivedValue);
-                                if (archivedValue != null)
+                                if (archivedValues.ContainsKey(item.Name))
                                 {
-                                    item.SetValue(objectToReload, archivedValue);
+                                    archivedValues.TryGetValue(item.Name, out object archivedValue);
+                                    if (archivedValue != null)
+                                    {
+                                        item.SetValue(objectToReload, archivedValue);
+                                    }
+                                }
+                                else
+                                {
+                                    return false;
                                 }
                             }
-                            else
-                            {
-                                return false;
-                            }
                         }
+                        return true;
                     }
-                    return true;
+                    return false;
                 }
-                return false;
             }
             catch (Exception e)
             {
@@ -157,16 +170,19 @@ namespace Peldetix.Toolbox.Library.Helpers
                     dictionary.Add(item.Name, property);
                 }
 
-                if (ContainsKey(key))
+                lock (mLock)
                 {
-                    foreach (var item in dictionary)
+                    if (ContainsKey(key))
                     {
-                        this[key][item.Key] = item.Value;
+                        foreach (var item in dictionary)
+                        {
+                            this[key][item.Key] = item.Value;
+                        }
                     }
-                }
-                else
-                {
-                    Add(key, dictionary);
+                    else
+                    {
+                        Add(key, dictionary);
+                    }
                 }
                 if (isAsync && PropertiesSaved != null)
                 {
@@ -190,9 +206,12 @@ namespace Peldetix.Toolbox.Library.Helpers
         public void RemovePropertyArchiv(object key)
         {
             CheckKey(key);
-            if (Keys.Contains(key))
+            lock (mLock)
             {
-                Remove(key);
+                if (Keys.Contains(key))
+                {
+                    Remove(key);
+                }
             }
         }
 
