@@ -46,6 +46,7 @@ namespace Peldetix.Toolbox.Module.Profile.Common
         private void Set(ConfigurationMode mode, CommunicationTypes comType, string id, IUsbDevice usbDeviceInstance, string comPortName, string atosName)
         {
             this.id = id;
+            ComPortName = comPortName;
             if (mode == ConfigurationMode.NoConnection)
             {
                 // In NoConnection mode this returns early, so Mode keeps its default value and
