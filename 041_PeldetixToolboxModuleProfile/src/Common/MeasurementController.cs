@@ -500,8 +500,7 @@ namespace Peldetix.Toolbox.Module.Profile.Common
                     // "a" and "A" refer to the same config.
                     var vgRelaisConfig = vectorGroup.VGRelaisConfigs.Where(rc => rc.Phase.Equals(valueArray[1], StringComparison.OrdinalIgnoreCase));
 
-                    // The new config is attached to the vector group through its navigation
-                    // property, so the save below inserts it without an explicit Add.
+                    // The new config is added to the context, so the save below inserts it.
                     if (!vgRelaisConfig.Any())
                     {
                         //relai was not set initially, create it
@@ -513,6 +512,7 @@ namespace Peldetix.Toolbox.Module.Profile.Common
                             LastChangeTime = DateTime.Now,
                             Guid = Guid.NewGuid()
                         };
+                        context.VGRelaisConfigs.Add(newRelaisConfig);
                     }
                     else
                     {
@@ -763,7 +763,7 @@ namespace Peldetix.Toolbox.Module.Profile.Common
 
         /// <summary>
         /// async void: exceptions from these steps are not observed by the caller. The profile
-        /// check result is not used to stop creation.
+        /// check result stops creation only in turn-ratio mode.
         /// </summary>
         public async void InitializeMeasurementAsync()
         {
@@ -772,7 +772,12 @@ namespace Peldetix.Toolbox.Module.Profile.Common
 
             MainMeasurementCreatingProcess = true;
 
-            await GetCheckCurrentProfileTaskAsync();
+            if (!await GetCheckCurrentProfileTaskAsync() && Configuration.Mode == ConfigurationMode.TurnRatio)
+            {
+                AvoidReactionOnVoltageChanges(false);
+                MainMeasurementCreatingProcess = false;
+                return;
+            }
             await CreateMesurementAsync();
         }
 
@@ -1166,9 +1171,9 @@ namespace Peldetix.Toolbox.Module.Profile.Common
 
             using (var context = new ToolboxDatabaseEntities())
             {
-                // Removes the first header found for the check; FirstAsync throws if the check has
-                // none.
-                var header = await context.TRHeaders.FirstAsync(h => h.TrafoCheckId == CurrentTrafoCheck.Id);
+                // Removes the most recently created header of the check; FirstAsync throws if the
+                // check has none.
+                var header = await context.TRHeaders.Where(h => h.TrafoCheckId == CurrentTrafoCheck.Id).OrderByDescending(h => h.Id).FirstAsync();
 
                 context.TRHeaders.Remove(header);
 
