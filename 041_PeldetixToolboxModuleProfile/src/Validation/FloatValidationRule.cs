@@ -55,11 +55,10 @@ namespace Peldetix.Toolbox.Module.Profile.Validation
 
             if (DecimalDigits != null)
             {
-                // The value passes when rounding to N and to N+1 digits gives the same result.
+                // The value passes when rounding it to N digits, taken back to float, gives the value itself.
                 // With N = 2, 1.25 passes, while 1.257 gives 1.26 against 1.257 and fails.
                 // Float-to-double widening can make some short decimals look longer than they are.
-                if (Math.Abs(Math.Round(enteredValue, DecimalDigits.Value) - Math.Round(enteredValue, DecimalDigits.Value + 1)) >
-                    float.Epsilon)
+                if ((float)Math.Round(enteredValue, DecimalDigits.Value) != enteredValue)
                 {
                     return notValidVoltage;
                 }
