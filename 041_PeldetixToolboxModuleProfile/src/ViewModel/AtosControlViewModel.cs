@@ -690,6 +690,9 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
         {
             log.Info("Driver measurement over event received.");
 
+            atosMeasurementHandler.PoolResult -= atosMeasurementHandler_PoolResult;
+            atosMeasurementHandler.OnMeasurementOver -= OnAtosMeasurementHandlerMeasurementOver;
+
             controller.IsMeasuring = false;
             controller.ResetStatusText();
 
@@ -1668,9 +1671,6 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 
                 bool startResult = await SetConfigurationAsync();
 
-                atosMeasurementHandler.OnMeasurementOver += OnAtosMeasurementHandlerMeasurementOver;
-                atosMeasurementHandler.PoolResult += atosMeasurementHandler_PoolResult;
-
                 controller.SetStatus(MessageCollection.Measuring);
 
                 controller.IsMeasuring = true;
@@ -1679,6 +1679,8 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                 // at once. That runs the normal stop path, which resets IsMeasuring.
                 if (startResult)
                 {
+                    atosMeasurementHandler.OnMeasurementOver += OnAtosMeasurementHandlerMeasurementOver;
+                    atosMeasurementHandler.PoolResult += atosMeasurementHandler_PoolResult;
                     await SetAllChannelStatusAsync();
                     SetHandlerDriverChannelConfiguration();
                     MessengerInstance.Send(new ConsoleMessage(MessageCollection.MeasurementStart));
@@ -1733,7 +1735,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                 controller.SetSecurityMode(true, driverCollection.Any(d => d.Driver.IsEmergencyPressed));
                 // While demagActiv is set, safe/unsafe results are ignored (see
                 // SafeUnsafeChecker_OnResultReceived) and starting a measurement is blocked.
-                // Nothing here clears the flag after an exception.
+                // HandleDemagException clears the flag after a communication or execution error.
                 demagActiv = true;
                 SetCommandsExecutionState();
 
@@ -1753,6 +1755,8 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
         {
             MessengerInstance.Send(new PopupMessage(MessageType.Warning, ex.Message));
             MessengerInstance.Send(new ConsoleMessage(ex.Message));
+            demagActiv = false;
+            SetCommandsExecutionState();
             controller.SetSecurityMode(false, driverCollection.Any(d => d.Driver.IsEmergencyPressed));
             log.Warn(ex.Message, ex);
         }
