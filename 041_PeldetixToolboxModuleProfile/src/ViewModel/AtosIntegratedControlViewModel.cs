@@ -99,7 +99,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
             }
 
             // After this, every forwarding property returns its null or false fallback.
-            // DriverControlUI and PopupMessageAction are the exceptions.
+            // PopupMessageAction is the exception.
             this.current = null;
             this.wrModel = null;
             this.trModel = null;
@@ -166,14 +166,13 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
         }
 
         /// <summary>
-        /// Unlike the other forwarders this has no null check, so it throws once current is
-        /// cleared.
+        /// Like the other forwarders this returns null once current is cleared.
         /// </summary>
         public FrameworkElement DriverControlUI
         {
             get
             {
-                return this.current.DriverControlUI;
+                return this.current?.DriverControlUI;
             }
         }
 
@@ -419,14 +418,27 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
         {
             if (param.Content.Mode == ConfigurationMode.TurnRatio)
             {
-                // The new controller takes its id from the current model's controller. This throws
-                // if current is null.
-                MeasurementController trController = new MeasurementController(this.current.Controller.ModuleControllerInstance.CurrentId, param.Content);
+                // The new controller takes its id from the module controller of this wrapper.
+                MeasurementController trController = new MeasurementController(this.controller.ModuleControllerInstance.CurrentId, param.Content);
                 this.controller.ModuleControllerInstance.RegisterMeasurementController(trController);
-                // Any earlier turn ratio model is replaced without cleanup. If the turn ratio
-                // model was current, current still points to the old one until the next switch
-                // notification.
+                // Any earlier turn ratio model is replaced and cleaned up. If the turn ratio
+                // model was current, the new one becomes current.
+                IControlTabItemViewModel oldTrModel = this.trModel;
                 this.trModel = new DeviceControlViewModel(trController);
+                if (this.current == oldTrModel)
+                {
+                    this.UpdateCurrent(this.trModel);
+                }
+
+                if (oldTrModel != null)
+                {
+                    oldTrModel.Disconnect();
+                    oldTrModel.SetControllerToClose();
+                    this.controller.ModuleControllerInstance.UnregisterMeasurementController(oldTrModel.Controller);
+                    ViewModelBase oldVm = (ViewModelBase)oldTrModel;
+                    oldVm.PropertyChanged -= AtosIntegratedControlViewModel_PropertyChanged;
+                    oldVm.Cleanup();
+                }
             }
         }
 
