@@ -393,7 +393,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
       {
         // Re-selecting the current sweep mode does nothing, so the edited list is not reset.
         // Switching modes loads that mode's saved list.
-        if (mMeasurementMode == CapoMeasurementMode.FrequencySweep)
+        if (!value || mMeasurementMode == CapoMeasurementMode.FrequencySweep)
           return;
         mMeasurementMode = CapoMeasurementMode.FrequencySweep;
         // Set the mode first: the SweepValues setter stores the text into the list of the current
@@ -412,7 +412,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
       }
       set
       {
-        if (mMeasurementMode == CapoMeasurementMode.VoltageSweep)
+        if (!value || mMeasurementMode == CapoMeasurementMode.VoltageSweep)
           return;
         mMeasurementMode = CapoMeasurementMode.VoltageSweep;
         SweepValues = mCurrentVoltageSweepValues;
@@ -429,7 +429,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
       }
       set
       {
-        if (mMeasurementMode == CapoMeasurementMode.ConfigSweep)
+        if (!value || mMeasurementMode == CapoMeasurementMode.ConfigSweep)
           return;
         mMeasurementMode = CapoMeasurementMode.ConfigSweep;
         SweepValues = mCurrentConfigSweepValues;
@@ -483,10 +483,9 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
     {
       get
       {
-        // The sweep button only shows Stop in FrequencySweep mode. During a voltage or config
-        // sweep it keeps showing "Start", and the enabled check also only allows Stop in
-        // FrequencySweep mode.
-        if (!mMeasurementController.IsMeasuring || MeasurementMode != CapoMeasurementMode.FrequencySweep)
+        // The sweep button shows Stop while any frequency, voltage or config sweep is running.
+        if (!mMeasurementController.IsMeasuring || (MeasurementMode != CapoMeasurementMode.FrequencySweep
+            && MeasurementMode != CapoMeasurementMode.VoltageSweep && MeasurementMode != CapoMeasurementMode.ConfigSweep))
         {
           return "Start";
         }
@@ -503,7 +502,8 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                && SweepValues != null
                && SweepValues.Length > 0
                && IsConnected
-               && ((mMeasurementController.IsMeasuring && MeasurementMode == CapoMeasurementMode.FrequencySweep)
+               && ((mMeasurementController.IsMeasuring && (MeasurementMode == CapoMeasurementMode.FrequencySweep
+                   || MeasurementMode == CapoMeasurementMode.VoltageSweep || MeasurementMode == CapoMeasurementMode.ConfigSweep))
                || !mMeasurementController.IsMeasuring);
       }
     }
