@@ -293,10 +293,15 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                 {
                     // Runs before the null check so a missing group also empties the serials that
                     // the availability check compares against.
-                    currentAtosDeviceSerials.Clear();
+                    lock (configCollectionSyncRoot)
+                    {
+                        currentAtosDeviceSerials.Clear();
+                    }
 
                     if (r != null)
                     {
+                        try
+                        {
                         using (var context = new ToolboxDatabaseEntities())
                         {
                             var atosDevice = await context.AtosDeviceSet
@@ -317,6 +322,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                                 {
                                     log.Info($"Adding ATOS selection item {atosDevice.Name}");
 
+                                    currentAtosDeviceSerials.Clear();
                                     currentAtosDeviceSerials.AddRange(serials);
 
                                     ConfigurationParameter conf = new ConfigurationParameter(
@@ -328,9 +334,20 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 
                                     // Inserted at index zero so the group entry stays first even
                                     // if the USB entries were added before the query finished.
+                                    var existingAtos = this.ConfigurationSelectionSource.FirstOrDefault(p => p.Mode == ConfigurationMode.ATOS);
+                                    if (existingAtos != null)
+                                    {
+                                        this.ConfigurationSelectionSource.Remove(existingAtos);
+                                    }
+
                                     this.ConfigurationSelectionSource.Insert(0, conf);
                                 }
                             }
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            log.Error("Failed to load ATOS selection item", ex);
                         }
                     }
                 });
