@@ -38,6 +38,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
         private Dictionary<string, BitmapImage> popupImageSource;
         private string popupText;
         private BitmapImage pupupImage;
+        private int popupGeneration;
 
         private IMessenger atosMessengerInstance;
 
@@ -401,6 +402,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
         {
             // Any open popup is closed before the new message is shown, so only one popup is
             // visible at a time.
+            popupGeneration++;
             if (IsPopupOpen)
             {
                 IsPopupOpen = false;
@@ -966,6 +968,8 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 
             PopupText = text;
 
+            var generation = popupGeneration;
+
             var stopWatch = new Stopwatch();
 
             stopWatch.Start();
@@ -982,9 +986,12 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                 }
             }));
 
-            // This runs back on the calling context after the await. It closes whatever popup is
-            // open at that moment.
-            IsPopupOpen = false;
+            // This runs back on the calling context after the await. It closes the popup only if
+            // no newer popup message has arrived in the meantime.
+            if (generation == popupGeneration)
+            {
+                IsPopupOpen = false;
+            }
 
             stopWatch.Stop();
         }
