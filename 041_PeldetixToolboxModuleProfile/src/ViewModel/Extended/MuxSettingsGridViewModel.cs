@@ -56,14 +56,13 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel.Extended
             this.D3 = new MuxConfigCombi("f:0-3");
             this.D3.SetPosition(3, 2);
 
-            // Must run before the loop below, because setting ShowNeutrals builds
+            // Must run before the calls below, because setting ShowNeutrals builds
             // ConfigurationCollection.
             this.ShowNeutrals = showNeutrals;
 
-            // Handlers are attached only to the cells in the collection at this moment; with
-            // showNeutrals false the six neutral cells get none, even if ShowNeutrals is later set
-            // true.
-            foreach (MuxConfigCombi item in this.ConfigurationCollection)
+            // Handlers are attached to all twelve cells, so neutral cells work even if
+            // ShowNeutrals is later set true.
+            foreach (MuxConfigCombi item in new[] { this.A2, this.B1, this.B3, this.C2, this.C1, this.A3, this.A4, this.D1, this.B4, this.D2, this.C4, this.D3 })
             {
                 item.PropertyChanged += (a, e) =>
                 {
