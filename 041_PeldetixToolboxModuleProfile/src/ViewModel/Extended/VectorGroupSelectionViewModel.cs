@@ -308,8 +308,14 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel.Extended
                                 // Silent so restoring a repeated measurement's selection neither
                                 // calls the controller nor sends notifications; Single throws if
                                 // the kept key is no longer present.
-                                VectorGroupSelection = CaptionExpression.Single(c => c.Key == selectionToKeep);
-                                SilentVectorGroupSelection = false;
+                                try
+                                {
+                                    VectorGroupSelection = CaptionExpression.Single(c => c.Key == selectionToKeep);
+                                }
+                                finally
+                                {
+                                    SilentVectorGroupSelection = false;
+                                }
                             }
                             else
                             {
@@ -326,9 +332,9 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel.Extended
                             var newItem = wsSelectionCollection.SingleOrDefault(nt => nt.Key == currentSelectedItemId);
                             var oldItem = CaptionExpression.SingleOrDefault(oi => oi.Key == currentSelectedItemId);
   
-                            // When the key is missing from both collections, both values are null
-                            // and the reload stops without changes.
-                            if (newItem.Value == oldItem.Value) return;
+                            // When the key is missing from the new data, or its caption is
+                            // unchanged, the reload stops without changes.
+                            if (newItem.Value == null || newItem.Value == oldItem.Value) return;
 
                             CaptionExpression[newItem.Key] = newItem.Value;
                             VectorGroupSelection = CaptionExpression.Single(x => x.Key == newItem.Key);
@@ -349,6 +355,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel.Extended
                     isUpdate = false;
                     // Both flags apply to one load only and are reset even when loading throws.
                     KeepVectorGroupSelection = false;
+                    CheckWarning();
                 }
             }
         }
@@ -378,7 +385,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel.Extended
             // check second triple
             if (prmChannel != null && prmChannel.WsSelection != 0 && prmChannel.WsSelection < terChannel?.WsSelection && secChannel?.WsSelection < terChannel.WsSelection)
             {
-                var datastring = $"{prmChannel.WsSource.ElementAt(prmChannel.WsSelection).Key.WS}:{secChannel.WsSource.ElementAt(terChannel.WsSelection).Key.WS}";
+                var datastring = $"{prmChannel.WsSource.ElementAt(prmChannel.WsSelection).Key.WS}:{terChannel.WsSource.ElementAt(terChannel.WsSelection).Key.WS}";
                 combinations.Add(datastring);
                 HandleMuxArgumenCollection(3, dict.Values.Single(v => v.StartsWith(datastring)));
             }
