@@ -102,11 +102,11 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel.Extended
         }
         /// <summary>
         /// Uses SelectedItem, not SelectedIndex, so the key written is whatever the view bound to
-        /// SelectedItem; correction is passed as disabled.
+        /// SelectedItem; correction is passed as enabled or disabled according to Activated.
         /// </summary>
         public void WriteConfigurationValues(ref WRxxConfiguration configuration)
         {
-            configuration.SetLenghtCorrection(false,SelectedItem.Key, LenghtTestObject);
+            configuration.SetLenghtCorrection(Activated,SelectedItem.Key, LenghtTestObject);
         }
     }
 }
