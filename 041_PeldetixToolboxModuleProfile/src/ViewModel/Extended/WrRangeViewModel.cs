@@ -394,9 +394,10 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel.Extended
             set
             {
                 // The event fires on every assignment, including a repeat of the same value, and
-                // does not raise PropertyChanged. Bindings to SelectedValue and HeaderContent
-                // refresh only through FireMultiPropertyChangeEvent.
+                // PropertyChanged is raised for SelectedValue and HeaderContent.
                 selectedValue = value;
+                RaisePropertyChanged(() => this.SelectedValue);
+                RaisePropertyChanged(() => this.HeaderContent);
                 SelectionChanged?.Invoke(this, EventArgs.Empty);
             }
         }
@@ -636,15 +637,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel.Extended
         {
             var currentRanges = Helper.SettingsObj.DefaultCurrentRanges;
 
-            float[] values;
-            if (!string.IsNullOrEmpty(wrxx.DeviceName) && currentRanges.Collection.ContainsKey(wrxx.DeviceName))
-            {
-                values = currentRanges.Collection[wrxx.DeviceName];
-            }
-            else
-            {
-                values = wrxx.DefaultRangeValues;
-            }
+            var values = new[] { Caption_1, Caption_2, Caption_3, Caption_4, Caption_5, Caption_6, Caption_7, Caption_8, Caption_9, Caption_10, Caption_11 }.Select(GetValidFloat).ToArray();
 
             float selected;
             if (!string.IsNullOrEmpty(wrxx.DeviceName) && currentRanges.SelectedValue.ContainsKey(wrxx.DeviceName))
@@ -658,9 +651,8 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel.Extended
 
             // Exact float equality is used to match the saved selection against the slot values. A
             // saved value that no longer equals any slot, for example after the range values were
-            // edited, falls through to the default index below. The values are compared in stored
-            // order, not sorted order, so a match checks the matching value and its caption only
-            // when the stored array is already ascending.
+            // edited, falls through to the default index below. The values are taken from the
+            // captions in their shown order, so a match checks the option showing that value.
             if (selected == values[0])
             {
                 Checked_1 = true;
