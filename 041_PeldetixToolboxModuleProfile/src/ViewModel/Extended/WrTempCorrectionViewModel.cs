@@ -60,6 +60,8 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel.Extended
             // This subscription keeps the view model reachable from the controller until Cleanup
             // removes it.
             controller.MeasurementStateChanged += Controller_MeasurementStateChanged;
+            SetRefTempString();
+            InitializeMessenger();
         }
 
         private void Controller_MeasurementStateChanged(object sender, MeasurementStateEventArgs e)
