@@ -202,15 +202,17 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 
             using (var context = new ToolboxDatabaseEntities())
             {
-                // The check uses a new context, so it depends on how that context tracks the
-                // existing profile; only a Modified state triggers a save.
-                if (context.Entry(this.profile).State == EntityState.Modified)
+                // The stored row is loaded and given the controller's current profile values; only
+                // a Modified state of that row triggers a save, stamped with the change time.
+                var item = await context.Profiles.SingleOrDefaultAsync(p => p.Id == this.controller.CurrentProfile.Id);
+                if (item != null)
+                {
+                    context.Entry(item).CurrentValues.SetValues(this.controller.CurrentProfile);
+                }
+                if (item != null && context.Entry(item).State == EntityState.Modified)
                 {
                     this.profile.LastChangeTime = DateTime.Now;
-                    // The stored row is loaded again and overwritten with the controller's current
-                    // profile values, stamped with the change time above.
-                    var item = await context.Profiles.SingleAsync(p => p.Id == this.controller.CurrentProfile.Id);
-                    context.Entry(item).CurrentValues.SetValues(this.controller.CurrentProfile);
+                    item.LastChangeTime = this.profile.LastChangeTime;
                     await LongTimeoutSaver.SaveAsync(context);
                 }
             }
