@@ -100,7 +100,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                     this.iNom = value;
                     // A null value clears the text to an empty string.
                     INomString = this.iNom.HasValue
-                        ? iNom.Value.ToString(CultureInfo.InvariantCulture)
+                        ? iNom.Value.ToString(CultureInfo.CurrentCulture)
                         : string.Empty;
                 }
             }
