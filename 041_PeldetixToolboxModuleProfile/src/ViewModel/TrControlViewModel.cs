@@ -700,6 +700,8 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
             if (vectorGoupUpdated)
             {
                 await SendTrHeaderUpdateMessageAsync();
+                driver.OnMeasurementOver -= DriverOnMeasurementOverAsync;
+                driver.OnSendExecutionData -= DriverOnSendExecutionDataAsync;
                 lastUsedStartMeasurementAction?.Invoke();
             }
             else
@@ -983,9 +985,21 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                 driver.OnMeasurementOver += DriverOnMeasurementOverAsync;
                 driver.OnSendExecutionData += DriverOnSendExecutionDataAsync;
 
-                // The result of the configuration check is ignored, so the measurement is started
-                // even when setting the configuration failed.
-                await SetConfigurationAsync();
+                // The measurement is not started when setting the configuration failed. A run
+                // restarted after a vector group change keeps its handlers, so its end is still
+                // handled; a new start is undone.
+                if (!await SetConfigurationAsync())
+                {
+                    if (!controller.IsMeasuring)
+                    {
+                        driver.OnMeasurementOver -= DriverOnMeasurementOverAsync;
+                        driver.OnSendExecutionData -= DriverOnSendExecutionDataAsync;
+                        driver.SafeUnsafeChecker.Start();
+                        MessengerInstance.Send(new NotificationMessage("{ECBB1DA0-D34E-45E1-A6E8-3C82DEA2A65E}"));
+                    }
+                    return;
+                }
+
                 // measurementAction is an async lambda passed as Action, so it is not awaited.
                 // Busy flags and status are set while the start may still be running, and
                 // exceptions from it are not caught by this try block.
