@@ -126,9 +126,9 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 		public void Reset()
 		{
 			MeasurementValue = "---";
-			// Writes the field directly, so no change notification is raised for ITestValue on
+			// Writes through the property, so a change notification is raised for ITestValue on
 			// reset.
-			iTestValue = "---";
+			ITestValue = "---";
 			DeviationValue = "---";
 			PassValue = "---";
 			Angle = "---";
