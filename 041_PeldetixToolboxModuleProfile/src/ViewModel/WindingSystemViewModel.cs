@@ -396,7 +396,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 
         public override void Cleanup()
         {
-            DataGridItemSource.Dispose();
+            DataGridItemSource?.Dispose();
             if (controller != null)
             {
                 controller.SavingChanges -= controller_SavingChangesAsync;
@@ -681,19 +681,19 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                             setupTap.Description = label;
                             hasChanges = true;
                         }
-                        var unom = row.Field<float>("Unom");
+                        float? unom = float.IsNaN(row.Field<float>("Unom")) ? (float?)null : row.Field<float>("Unom");
                         if (setupTap.Unom != unom)
                         {
                             setupTap.Unom = unom;
                             hasChanges = true;
                         }
-                        var inom = row.Field<float>("Inom");
+                        float? inom = float.IsNaN(row.Field<float>("Inom")) ? (float?)null : row.Field<float>("Inom");
                         if (setupTap.Inom != inom)
                         {
                             setupTap.Inom = inom;
                             hasChanges = true;
                         }
-                        var rnom = row.Field<float>("Rnom");
+                        float? rnom = float.IsNaN(row.Field<float>("Rnom")) ? (float?)null : row.Field<float>("Rnom");
                         if (setupTap.Rnom != rnom)
                         {
                             setupTap.Rnom = rnom;
@@ -710,11 +710,11 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                         .Where(ws => ws.ProfileId == controller.CurrentProfile.Id)
                         .Where(ws => ws.WS == (short)WindingSystem)
                         .FirstOrDefaultAsync();
-                    if (string.IsNullOrEmpty(windingSystem.WizardSettings))
+                    if (windingSystem != null && string.IsNullOrEmpty(windingSystem.WizardSettings))
                     {
                         windingSystem.WizardSettings = string.Empty;
                     }
-                    if (AreTerminalNamesValid())
+                    if (windingSystem != null && AreTerminalNamesValid())
                     {
                         var builder = new StringBuilder();
                         builder.Append(FirstTerminalName);
@@ -743,7 +743,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                             await LongTimeoutSaver.SaveAsync(context);
                         }
                     }
-                    if (string.Compare(windingSystem.WRConfigs, MuxGridModel.WrConfigString, StringComparison.OrdinalIgnoreCase) != 0)
+                    if (windingSystem != null && string.Compare(windingSystem.WRConfigs, MuxGridModel.WrConfigString, StringComparison.OrdinalIgnoreCase) != 0)
                     {
                         windingSystem.WRConfigs = MuxGridModel.WrConfigString;
                         await LongTimeoutSaver.SaveAsync(context);
