@@ -63,8 +63,8 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
    
             Validator.AddRequiredRule(() => LastTap, "Field can't be empty.");
             Validator.AddRule(nameof(LastTap), () => RuleResult.Assert(ConvertToNullableInt(LastTap).HasValue, "Invalid value."));
-            // Range rules are attached only to LastTap, so after editing FirstTap, LastTap has to
-            // be validated again before errors show.
+            // Range rules are attached only to LastTap, so the FirstTap setter validates LastTap
+            // again so that errors show.
             Validator.AddRule(nameof(LastTap), AssertTapValues);
         }
 
@@ -148,6 +148,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                 firstTap = value;
                 RaisePropertyChanged(nameof(FirstTap));
                 ValidateProperty(nameof(FirstTap));
+                ValidateProperty(nameof(LastTap));
             }
         }
 
