@@ -522,22 +522,22 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                     bool display = false;
                     if (FirstDisplayContext != null)
                     {
-                        // Each assignment to display replaces the previous one, so the last
-                        // existing context decides the result. An inactive panel counts as ready;
-                        // an active panel needs at least one caption item.
+                        // Every existing context must be ready for the result to be true. An
+                        // inactive panel counts as ready; an active panel needs at least one
+                        // caption item.
                         display = !FirstDisplayContext.IsActivated || FirstDisplayContext.CaptionItemsSource.Count >= 1;
                     }
                     if (SecondDisplayContext != null)
                     {
-                        display = !SecondDisplayContext.IsActivated || SecondDisplayContext.CaptionItemsSource.Count >= 1;
+                        display &= !SecondDisplayContext.IsActivated || SecondDisplayContext.CaptionItemsSource.Count >= 1;
                     }
                     if (ThirdDisplayContext != null)
                     {
-                        display = !ThirdDisplayContext.IsActivated || ThirdDisplayContext.CaptionItemsSource.Count >= 1;
+                        display &= !ThirdDisplayContext.IsActivated || ThirdDisplayContext.CaptionItemsSource.Count >= 1;
                     }
                     if (FourthDisplayContext != null)
                     {
-                        display = !FourthDisplayContext.IsActivated || FourthDisplayContext.CaptionItemsSource.Count >= 1;
+                        display &= !FourthDisplayContext.IsActivated || FourthDisplayContext.CaptionItemsSource.Count >= 1;
                     }
                     result = (serial || usb) && display;
                 }
