@@ -648,9 +648,9 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 				if (wsSelection != value)
 				{
 					wsSelection = value;
-					// FillSourcesAsync still indexes WsSource with this value, so -1 reaches
-					// ElementAt unless WsSource is null.
-					if (value >= -1)
+					// FillSourcesAsync indexes WsSource with this value, so -1 is not passed
+					// on to it.
+					if (value >= 0)
 					{
 						FillSourcesAsync();
 					}
@@ -761,8 +761,12 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 
 		public void UpdateTapsSelectionSource()
 		{
-			TapChangerCollectionView.CurrentChanging -= TapChangerCollectionView_CurrentChanging;
-			TapChangerCollectionView.CurrentChanged -= TapChangerCollectionView_CurrentChangedAsync;
+			// A channel switched off outside ATOS control has no tap view.
+			if (TapChangerCollectionView != null)
+			{
+				TapChangerCollectionView.CurrentChanging -= TapChangerCollectionView_CurrentChanging;
+				TapChangerCollectionView.CurrentChanged -= TapChangerCollectionView_CurrentChangedAsync;
+			}
 			FillSourcesAsync();
 		}
 
@@ -1044,7 +1048,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 
 		private bool GoToLastTapCommandCanExecute()
 		{
-			if (TapChangerCollectionView.CurrentItem == null)
+			if (TapChangerCollectionView == null || TapChangerCollectionView.CurrentItem == null)
 			{
 				return false;
 			}
