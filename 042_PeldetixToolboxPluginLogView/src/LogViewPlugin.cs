@@ -82,7 +82,7 @@ namespace Peldetix.Toolbox.Plugin.LogView
             {
                 var startInfo = new ProcessStartInfo(path)
                 {
-                    Arguments = Path.Combine(localAppDataPath, "Peldetix", "Log", "Pro")
+                    Arguments = "\"" + Path.Combine(localAppDataPath, "Peldetix", "Log", "Pro") + "\""
                 };
 
                 log.Info($"Starting log viewer at location \"{path}\" with argument: \"{startInfo.Arguments}\"");
