@@ -144,7 +144,7 @@ namespace Peldetix.Toolbox.RemoteApp
 		{
 			if (base.Simulation == false)
 			{
-				base.Execute(String.Format("cdemag {0}", Isoll));
+				base.Execute(String.Format(System.Globalization.CultureInfo.InvariantCulture, "cdemag {0}", Isoll));
 			}
 			// Any status other than Off makes GetValuesDemag step through its simulated phases.
 			_deviceStatusSimulation = DeviceStatus.On;
@@ -415,7 +415,7 @@ namespace Peldetix.Toolbox.RemoteApp
 			{
 				// Field order is time, resistance, then the enable flag as 0 or 1. Example:
 				// enabled, time 10, R 0.5 gives "SETMODE Q,10,0.5,1".
-				string cmd = String.Format("SETMODE Q,{0},{1},{2}", AutoStopTime, AutoStopR, Convert.ToInt32(AutoStopEnable).ToString());
+				string cmd = String.Format(System.Globalization.CultureInfo.InvariantCulture, "SETMODE Q,{0},{1},{2}", AutoStopTime, AutoStopR, Convert.ToInt32(AutoStopEnable).ToString());
 				base.Execute(cmd);
 			}
 			else
@@ -497,13 +497,13 @@ namespace Peldetix.Toolbox.RemoteApp
 						case TempCorrectionMaterial.UserDefined:
 							// For a user-defined material, the coefficient itself replaces the
 							// material letter.
-							mtrl = corrCoefficient.ToString();
+							mtrl = corrCoefficient.ToString(System.Globalization.CultureInfo.InvariantCulture);
 							break;
 					}
 				}
 				// Example: active copper, reference 20, T1 and T3 gives "settc c, 20, T1, T3". An
 				// external temperature is appended last as a bare number.
-				string cmd = string.Format("settc {0}, {1}", mtrl, referenceTemp);
+				string cmd = string.Format(System.Globalization.CultureInfo.InvariantCulture, "settc {0}, {1}", mtrl, referenceTemp);
 				if (t1 == true)
 				{
 					cmd += ", T1";
@@ -518,7 +518,7 @@ namespace Peldetix.Toolbox.RemoteApp
 				}
 				if (tExt == true)
 				{
-					cmd += string.Format(", {0}", extTemp);
+					cmd += string.Format(System.Globalization.CultureInfo.InvariantCulture, ", {0}", extTemp);
 				}
 				base.Execute(cmd);
 			}
