@@ -225,7 +225,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
 
         /// <summary>
         /// Copies the relay configuration and the latest reading into the result row, then saves
-        /// the measurement. Any exception is swallowed, so a failed evaluation never stops the run.
+        /// the measurement. Any exception is shown to the user, and a failed evaluation never stops the run.
         /// </summary>
         private void ResultEvaluate(Peldetix.DataAdapter.TrafoProfilStructure.TRResultsRow Result, Transformer Transformer)
         {
@@ -301,8 +301,9 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
                 this.dGMeasurement.RefreshDataSource();
                 this.dGMeasurement.Update();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                XtraMessageBox.Show(ex.Message);
             }
         }
 
@@ -376,6 +377,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
         /// </summary>
         private void MeasureStart(string OptionX)
         {
+            bool ControlsDisabled = false;
             try
             {
                 if (Connected)
@@ -389,6 +391,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
                     }
 
                     EnableControls(false, true);
+                    ControlsDisabled = true;
                     this.cBVoltages.Enabled = false;
                     OnMeasureStarted(null);
                     SetRemote();
@@ -419,8 +422,13 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
                     XtraMessageBox.Show("Connection Failed");
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                XtraMessageBox.Show(ex.Message);
+                if (ControlsDisabled && (this.threadMeasure == null || !this.threadMeasure.IsAlive))
+                {
+                    Main_MeasurementFinished(this, EventArgs.Empty);
+                }
             }
         }
 
