@@ -37,6 +37,11 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
         /// </summary>
         public virtual void SelectMeasurement(DataRow Measurement, Transformer Transformer)
         {
+            if (this.Transformer != null)
+            {
+                this.Transformer._structure.SetupTaps.ColumnChanged -= new DataColumnChangeEventHandler(SetupTaps_ColumnChanged);
+                this.Transformer._structure.Profiles.ColumnChanged -= new DataColumnChangeEventHandler(Profiles_ColumnChanged);
+            }
             this.Transformer = Transformer;
             tapChangerExtended = new TapChangerExt(Transformer);
             this.SelectMeasurement((TrafoProfilStructure.TRHeaderRow)Measurement);
@@ -58,6 +63,8 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
                     cBVector.Properties.Items.Add(new DevExpress.XtraEditors.Controls.ImageComboBoxItem(vectorGroup.Caption, vectorGroup));
                 }
                 cBVector.SelectedIndex = 0;
+                Transformer._structure.SetupTaps.ColumnChanged -= new DataColumnChangeEventHandler(SetupTaps_ColumnChanged);
+                Transformer._structure.Profiles.ColumnChanged -= new DataColumnChangeEventHandler(Profiles_ColumnChanged);
                 Transformer._structure.SetupTaps.ColumnChanged += new DataColumnChangeEventHandler(SetupTaps_ColumnChanged);
                 Transformer._structure.Profiles.ColumnChanged += new DataColumnChangeEventHandler(Profiles_ColumnChanged);
                 // Loads results, voltages and tap captions for the selected group whether or not
