@@ -399,7 +399,13 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
                         if (ApplicationMode ==
              DataAdapter.DataAdapter.WRMode.Interval)
                         {
-                            _measurementStart =
+                            if (_ModeIntervalTimerActivated && _ModeIntervalTimer == 0)
+                            {
+                                _ModeIntervalStartTime = DateTime.Now;
+                                _ModeIntervalTimer = 1;
+                                _ModeIntervalStartTimeTicks = System.Environment.TickCount;
+                            }
+                            _measurementStart = (_ModeIntervalTimer == 0) ? DateTime.Now :
              _ModeIntervalStartTime;
                         }
                         else
@@ -535,14 +541,9 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
                     int sig = Convert.ToInt32(ts.TotalSeconds);
                     if (sig > 0) _ModeIntervalTimer = sig;
 
-                    string timeSeparator = System.Globalization.CultureInfo.
-         CurrentCulture.DateTimeFormat.TimeSeparator;
                     // Rebuilds the elapsed time without fractional seconds for the button text,
                     // e.g. "00:01:05.2" shows as "00:01:05".
-                    string[] times = ts.ToString().Split(timeSeparator[0]);
-                    int seconds = Convert.ToInt32(Convert.ToDouble(times[2], System.Globalization.CultureInfo.InvariantCulture));
-                    ts = new TimeSpan(0, Convert.ToInt32(times[0]),
-         Convert.ToInt32(times[1]), seconds, 0);
+                    ts = new TimeSpan(ts.Days, ts.Hours, ts.Minutes, ts.Seconds);
                     btnStore.Text = ts.ToString();
 
                 }
@@ -763,6 +764,8 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
             // not connected.
             StopGettingRes();
 
+            try
+            {
             if (this.Connected)
             {
                 this.SetRange(CurrentRangeApplication);
@@ -784,7 +787,11 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
                 // while this is true.
                 this.measureStarted = true;
             }
-            StartGettingRes();
+            }
+            finally
+            {
+                StartGettingRes();
+            }
         }
 
         private DateTime _NextAutoMeasurement;
@@ -924,8 +931,14 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
         protected override void btnSetRange_Click(object sender, EventArgs e)
         {
             StopGettingRes();
-            this.SetRange(CurrentRangeApplication);
-            StartGettingRes();
+            try
+            {
+                this.SetRange(CurrentRangeApplication);
+            }
+            finally
+            {
+                StartGettingRes();
+            }
         }
 
         bool measureStarted = false;
