@@ -203,6 +203,19 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers
         {
             RemoteApp.DeviceValues RetVal = this.Driver.GetValues();
 
+            // Store the current temperatures first so the correction below uses this reading.
+            CurrentResult = new DeviceValues((IWindingResistance.DeviceStatus)RetVal.Status,
+                                               RetVal.Current,
+                                               RetVal.R1,
+                                               RetVal.R2,
+                                               RetVal.R3,
+                                               RetVal.R1,
+                                               RetVal.R2,
+                                               RetVal.R3,
+                                               RetVal.Temp1,
+                                               RetVal.Temp2,
+                                               RetVal.Temp3);
+
             CurrentResult = new DeviceValues((IWindingResistance.DeviceStatus)RetVal.Status,
                                                RetVal.Current,
                                                RetVal.R1,
