@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Collections.Generic;
 using System.Drawing;
 using DevExpress.XtraEditors;
 using System.Windows.Forms;
@@ -57,6 +58,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote
             
 			PrintRow(workSheet, Transformer.Profil, 1, 2);
 
+			List<string> usedNames = new List<string>();
 			foreach (TrafoProfilStructure.TrafoCheckRow CheckRow in Transformer.TrafoChecks)
 			{
 				int row = 0;
@@ -64,7 +66,12 @@ namespace Peldetix.Toolbox.RemoteApp.Remote
 				// order of TrafoChecks, with the profile sheet first.
 				workSheet = (Excel.Worksheet)workbook.Worksheets.Add(misValue, (Excel.Worksheet)workSheet, misValue, misValue);
 				string str = string.Format("Check {0}", CheckRow.Date.ToString("MMddyy"));
-				workSheet.Name=str; 
+				string sheetName = str;
+				int n = 2;
+				while (usedNames.Contains(sheetName))
+					sheetName = str + " (" + n++ + ")";
+				usedNames.Add(sheetName);
+				workSheet.Name=sheetName; 
 				workSheet.Cells[1,1] = "Trafo Check";
                 row = PrintRow(workSheet, CheckRow, 1, 2);
                 // Leaves a five-row gap after the check details. For example, a check row with 12
