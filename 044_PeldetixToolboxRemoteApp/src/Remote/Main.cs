@@ -411,7 +411,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote {
         }
 
         /// <summary>
-        /// Yes saves, and a failed save still closes. No discards. Cancel aborts the close before
+        /// Yes saves, and a failed save reports the error and aborts the close. No discards. Cancel aborts the close before
         /// the device is disconnected.
         /// </summary>
         protected override void OnClosing( CancelEventArgs e ) {
@@ -420,7 +420,11 @@ namespace Peldetix.Toolbox.RemoteApp.Remote {
                 case DialogResult.Yes:
                     try {
                         _adapter.Save();
-                    } catch { }
+                    } catch ( Exception ex ) {
+                        XtraMessageBox.Show( ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error );
+                        e.Cancel = true;
+                        return;
+                    }
                     break;
 
                 case DialogResult.Cancel:
@@ -597,7 +601,9 @@ namespace Peldetix.Toolbox.RemoteApp.Remote {
         private void mnuDataSave_ItemClick( object sender, ItemClickEventArgs e ) {
             try {
                 _adapter.Save();
-            } catch { }
+            } catch ( Exception ex ) {
+                XtraMessageBox.Show( ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error );
+            }
         }
 
         private void mnuExtrasSettings_ItemClick( object sender, ItemClickEventArgs e ) {
