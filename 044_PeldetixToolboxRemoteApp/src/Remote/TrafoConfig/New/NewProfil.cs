@@ -132,6 +132,8 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.New
                             {
                                 ValidateWindingSystem(lSchaltgruppe[0]);
                                 _StepControls.WindingPrimary.Schaltgruppe = ((ProfilTypes.strWinding)lSchaltgruppe[0]).PrimId;
+                                foreach (VectorEditor item in Vectors)
+                                    item.Use = false;
                                 int i = 1, v = 0;
                                 DataAdapter.DataAdapter.WS WS = DataAdapter.DataAdapter.WS.Secondary;
                                 while (i < lSchaltgruppe.Count)
