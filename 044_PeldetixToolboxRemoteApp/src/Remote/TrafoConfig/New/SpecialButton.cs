@@ -304,7 +304,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.New
 				{
 					double EndAngle=StartAngle+sizeangle;
 					if((CurrentMouseAngle>StartAngle && CurrentMouseAngle<EndAngle) 
-						|| (((CurrentMouseAngle-sizeangle)<0)&&(EndAngle>360)))
+						|| ((CurrentMouseAngle<(EndAngle-360))&&(EndAngle>360)))
 					{
 						SetNewId(bv.id);
 						Refresh();
