@@ -710,6 +710,8 @@ namespace CE_Serial_Interface
         /// </summary>
         void LoggingData(char x, int Port)
         {
+            lock (Buf)
+            {
             if (Port != LastPort)
             {
                 LastPort = Port;
@@ -754,6 +756,7 @@ namespace CE_Serial_Interface
                 Buf.Append("%");
                 Buf.Append(System.Convert.ToByte(x).ToString("X2"));
                 NewLine();
+            }
             }
         }
 
