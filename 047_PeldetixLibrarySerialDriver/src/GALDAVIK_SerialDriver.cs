@@ -531,9 +531,9 @@ namespace Peldetix.Library.SerialDriver
                 else // no chars in pipe -> loop till timeout
                 {
                     now--;
-                    // A timeout under 5 ms gives now = 0, which is decremented to -1 and never
-                    // equals 0, so the loop waits until a status byte arrives.
-                    if (now == 0)
+                    // A timeout under 5 ms gives now = 0, which is decremented to -1 and ends
+                    // the loop at once.
+                    if (now <= 0)
                         break;
                     Thread.Sleep(5);
                 }
@@ -622,9 +622,9 @@ namespace Peldetix.Library.SerialDriver
 
         public static void LogBinary(byte dat)
         {
-            // Appends only when the buffer already holds text, and the byte is appended as its
+            // Appends only when a binary log file is set, and the byte is appended as its
             // decimal number, e.g. 77 becomes "77".
-            if ((LogFileBin != null) && (LogBufferBin.Length != 0))
+            if (LogFileBin != null)
             {
                 LogBufferBin.Append(dat);
             }
