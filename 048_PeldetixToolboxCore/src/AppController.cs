@@ -493,7 +493,10 @@ namespace Peldetix.Toolbox.Core
                             }
                             finally
                             {
-                                dialog.Closing -= handler;
+                                if (!message.IsAsync)
+                                {
+                                    dialog.Closing -= handler;
+                                }
                             }
                         });
                     });
