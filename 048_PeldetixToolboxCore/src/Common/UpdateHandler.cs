@@ -323,7 +323,7 @@ namespace Peldetix.Toolbox.Core.Common
             var updateProcess = new ProcessStartInfo(updaterExecutable);
             updateProcess.Arguments = string.Format(
                 CultureInfo.InvariantCulture,
-                "-v {0} -l {1} -f {2} -u {3} -r -d",
+                "-v {0} -l \"{1}\" -f {2} -u {3} -r -d",
                 currentApplicationVersion, tempDirectory, serverFilename, downloadUrl);
 
             Process.Start(updateProcess);
