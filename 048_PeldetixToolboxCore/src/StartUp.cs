@@ -74,11 +74,12 @@ namespace Peldetix.Toolbox.Core
                     Application.Current.Exit += handler;
                     Application.Current.Shutdown();
                 }
-                finally
+                catch
                 {
-                    // Removing the handler in finally means a later Exit cannot launch a second
-                    // process.
+                    // Removing the handler when Shutdown fails means a later Exit cannot launch an
+                    // unexpected process.
                     Application.Current.Exit -= handler;
+                    throw;
                 }
             }
             else
