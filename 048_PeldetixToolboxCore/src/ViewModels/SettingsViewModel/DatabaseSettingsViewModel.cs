@@ -327,13 +327,15 @@ namespace Peldetix.Toolbox.Core.ViewModels.SettingsViewModel
                                         // saved.
                                         if (this.connectionTestSuccess)
                                         {
-                                            // This call already saves and asks about a restart.
-                                            // The command on line 309 runs the same method again,
-                                            // so the restart question can appear twice.
-                                            this.CheckAndChangeExternalDbSettings();
+                                            // The save command saves and asks about a restart
+                                            // once; the direct call is used only when it cannot run.
                                             if (this.SaveConnectionCommand.CanExecute(null))
                                             {
                                                 this.SaveConnectionCommand.Execute(null);
+                                            }
+                                            else
+                                            {
+                                                this.CheckAndChangeExternalDbSettings();
                                             }
                                         }
                                     });
@@ -369,8 +371,8 @@ namespace Peldetix.Toolbox.Core.ViewModels.SettingsViewModel
             // The value is encrypted before storage; lines 97 and 342 must use the same Security
             // pair.
             this.settings.Password = Library.Data.Security.Encrypt(this.Password);
-            // This is the string built by the last TestConnectionAsync, not one built from the
-            // current field values.
+            // The string is built from the current field values, so it matches the saved fields.
+            this.sqlConnectionString = this.GetConnectionString();
             this.settings.SqlDatabaseConnectionString = this.sqlConnectionString;
             this.SaveAndReload();
         }
@@ -503,8 +505,8 @@ namespace Peldetix.Toolbox.Core.ViewModels.SettingsViewModel
             try
             {
                 this.IsBusy = true;
-                // The built string is kept so that a later save stores exactly the string that was
-                // tested.
+                // The string is built from the current field values; the save builds it again from
+                // the fields, so edits made after the test are stored as well.
                 this.sqlConnectionString = this.GetConnectionString();
 
                 using (var context = new ToolboxDatabaseEntities(this.sqlConnectionString))
@@ -585,15 +587,31 @@ namespace Peldetix.Toolbox.Core.ViewModels.SettingsViewModel
                                     Directory.CreateDirectory(this.DataDirectory);
                                 }
 
-                                if (File.Exists(newDbFile))
+                                try
                                 {
-                                    // Overwriting needs an explicit delete first, because
-                                    // File.Move throws if the target file exists.
-                                    File.Delete(newDbFile);
+                                    // The source must be free before the target is removed.
+                                    using (File.Open(actualDbFile, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                                    {
+                                    }
+
+                                    if (File.Exists(newDbFile))
+                                    {
+                                        // Overwriting needs an explicit delete first, because
+                                        // File.Move throws if the target file exists.
+                                        File.Delete(newDbFile);
+                                    }
+
+                                    File.Move(actualDbFile, newDbFile);
+                                    Log.Info("Database moved.");
+                                }
+                                catch (Exception ex)
+                                {
+                                    Log.Error("Database could not be moved.", ex);
+                                    this.MessengerInstance.Send(new ErrorDialogMessage(ex.Message));
+                                    this.DataDirectory = currentPath;
+                                    canceled = true;
                                 }
 
-                                File.Move(actualDbFile, newDbFile);
-                                Log.Info("Database moved.");
                                 break;
 
                             case MessageBoxResult.Cancel:
