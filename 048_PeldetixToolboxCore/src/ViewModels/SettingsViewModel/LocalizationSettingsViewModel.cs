@@ -266,8 +266,11 @@ namespace Peldetix.Toolbox.Core.ViewModels.SettingsViewModel
                     item.NativeName, 
                     DateTime.Now.ToString(item));
 
-                // The key is the LCID. Add throws if two installed cultures share an LCID.
-                this.DateFormats.Add(item.LCID, dateString);
+                // The key is the LCID. If two installed cultures share an LCID, the first is kept.
+                if (!this.DateFormats.ContainsKey(item.LCID))
+                {
+                    this.DateFormats.Add(item.LCID, dateString);
+                }
             }
 
             foreach (var item in CultureInfo.GetCultures(CultureTypes.InstalledWin32Cultures))
@@ -281,7 +284,10 @@ namespace Peldetix.Toolbox.Core.ViewModels.SettingsViewModel
                     123456789.9f, 
                     -123456789.9f);
 
-                this.NumberFormats.Add(item.LCID, numberString);
+                if (!this.NumberFormats.ContainsKey(item.LCID))
+                {
+                    this.NumberFormats.Add(item.LCID, numberString);
+                }
             }
 
             this.RaisePropertyChanged(() => this.DateFormats);
