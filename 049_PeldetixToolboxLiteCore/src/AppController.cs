@@ -343,7 +343,14 @@ namespace Peldetix.Toolbox.Lite.Core
                 string message = "Unhandled exception:" + reasonMessage;
                 log.Error(message, e.ExceptionObject as Exception);
 
-                MessageBox.Show(this.mainView, "Error: " + reasonMessage, Resources.TBASE_LITE, MessageBoxButton.OK, MessageBoxImage.Error);
+                if (this.mainView != null && !this.mainView.Dispatcher.CheckAccess())
+                {
+                    MessageBox.Show("Error: " + reasonMessage, Resources.TBASE_LITE, MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+                else
+                {
+                    MessageBox.Show(this.mainView, "Error: " + reasonMessage, Resources.TBASE_LITE, MessageBoxButton.OK, MessageBoxImage.Error);
+                }
             }
             finally
             {
