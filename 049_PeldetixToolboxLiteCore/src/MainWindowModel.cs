@@ -192,8 +192,8 @@ namespace Peldetix.Toolbox.Lite.Core
             string[] args = e.ProfileXmlData;
 
             var deviceController = (IDeviceController)sender;
-            // The file work runs off the UI thread, and any exception ends the task without being
-            // caught here because the handler is async void.
+            // The file work runs off the UI thread, and any exception is caught and logged inside
+            // the task because the handler is async void.
             await Task.Run(() =>
             {
                 log.Debug("Started new import data task.");
@@ -260,6 +260,10 @@ namespace Peldetix.Toolbox.Lite.Core
                         }).Wait();
                     }
                     
+                }
+                catch (Exception ex)
+                {
+                    log.Error("Import data task failed.", ex);
                 }
                 finally
                 {
