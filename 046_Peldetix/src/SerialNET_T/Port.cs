@@ -241,8 +241,9 @@ namespace SerialNETT
         public void Purge(bool InBuf, bool OutBuf)
         {
             m_check_port_enabled(true);
-            int purge_flags = 0x0004; // Clear the output buffer.
-            purge_flags |= 0x0008; // Clear the input buffer.
+            int purge_flags = 0;
+            if (OutBuf) purge_flags |= 0x0004; // Clear the output buffer.
+            if (InBuf) purge_flags |= 0x0008; // Clear the input buffer.
             Win32.PurgeComm(m_handle, purge_flags);
         }
 
@@ -270,7 +271,7 @@ namespace SerialNETT
                 {
                   
 
-                    Win32.OVERLAPPED overlapped;
+                    Win32.OVERLAPPED overlapped = new Win32.OVERLAPPED();
 
                     res = Win32.ReadFile(m_handle, InBufPtr, num, ref bytes_read, &overlapped);
 
@@ -280,7 +281,7 @@ namespace SerialNETT
 
                         if (err == 997)
                         {
-                            res = Win32.GetOverlappedResult(m_handle, &overlapped, ref bytes_read,false);
+                            res = Win32.GetOverlappedResult(m_handle, &overlapped, ref bytes_read,true);
                             if (!res)
                             {
                                 err = Win32.GetLastError();
@@ -331,13 +332,13 @@ namespace SerialNETT
                 }
                 else
                 {
-                    Win32.OVERLAPPED OS;
+                    Win32.OVERLAPPED OS = new Win32.OVERLAPPED();
                     flag = Win32.ReadFile(this.m_handle, pointer1, 1, ref num1, &OS);
                     if (!flag)
                     {
                         if (Win32.GetLastError() == 0x3e5)
                         {
-                            flag = Win32.GetOverlappedResult(this.m_handle, &OS, ref num1, false);
+                            flag = Win32.GetOverlappedResult(this.m_handle, &OS, ref num1, true);
                             if (!flag)
                             {
                                 err_code = Win32.GetLastError();
@@ -404,15 +405,18 @@ namespace SerialNETT
             {
                 Win32.OVERLAPPED os;
                 
-
+                fixed (byte* pin = buffer1)
+                {
+                    os = new Win32.OVERLAPPED();
                     are_written = Win32.WriteFile(m_handle, buffer1, len, ref req_len, &os);
                     if (!are_written)
                     {
                         if (Win32.GetLastError() == 0x3e5)
                         {
-                            are_written = Win32.GetOverlappedResult(m_handle, &os, ref req_len, false);
+                            are_written = Win32.GetOverlappedResult(m_handle, &os, ref req_len, true);
                         }
                     }
+                }
             }
 
             if (!are_written)
@@ -452,13 +456,17 @@ namespace SerialNETT
             {
                 Win32.OVERLAPPED os;
 
-                are_written = Win32.WriteFile(m_handle, OutBuf, 1, ref req_len, &os);
-
-                if (!are_written)
+                fixed (byte* pin = OutBuf)
                 {
-                    if (Win32.GetLastError() == 0x3e5)
+                    os = new Win32.OVERLAPPED();
+                    are_written = Win32.WriteFile(m_handle, OutBuf, 1, ref req_len, &os);
+
+                    if (!are_written)
                     {
-                        are_written = Win32.GetOverlappedResult(m_handle, &os, ref req_len, false);
+                        if (Win32.GetLastError() == 0x3e5)
+                        {
+                            are_written = Win32.GetOverlappedResult(m_handle, &os, ref req_len, true);
+                        }
                     }
                 }
             }
@@ -693,7 +701,7 @@ namespace SerialNETT
                     }
 
 
-                    if (this.m_dtr)
+                    if (this.m_dtr && (this.m_handshake & Handshake.DTR) != Handshake.DTR)
                     {
                         this.DTR = this.m_dtr;
                     }
