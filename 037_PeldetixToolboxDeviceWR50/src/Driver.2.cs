@@ -417,15 +417,15 @@ namespace Peldetix.Toolbox.Device.WR50
                             prfString = @"c";
                             break;
                         case TempCorrectionMaterial.UserDefined:
-                            // The coefficient is formatted with the current culture.
-                            prfString = corrCoefficient.ToString();
+                            // The coefficient is formatted with the invariant culture.
+                            prfString = corrCoefficient.ToString(System.Globalization.CultureInfo.InvariantCulture);
                             break;
                     }
                 }
 
                 // Example: active, Copper, reference 20, T1 selected and external 25 gives "settc
                 // c, 20, T1, 25".
-                string cmd = String.Format("settc {0}, {1}", prfString, referenceTemp);
+                string cmd = String.Format(System.Globalization.CultureInfo.InvariantCulture, "settc {0}, {1}", prfString, referenceTemp);
 
                 // wenn Temperatursensoren berücksichtigt werden sollen
                 if (t1 == true)
@@ -437,7 +437,7 @@ namespace Peldetix.Toolbox.Device.WR50
                 // The external temperature is added only when tExt is set; otherwise the command
                 // ends after the sensors.
                 if (tExt == true)
-                    cmd += String.Format(@", {0}", extTemp);
+                    cmd += String.Format(System.Globalization.CultureInfo.InvariantCulture, @", {0}", extTemp);
 
                 Execute(cmd);
             }
