@@ -119,6 +119,18 @@ public class GaldavikTests
     }
 
     [Fact]
+    public void ATimeoutUnderFiveMsOnASilentLineEndsWithATimeout()
+    {
+        var port = new FakePort();
+        var drv = new GALDAVIK_SerialDriver(port, GALDAVIK_Module.ModIU);
+
+        var run = System.Threading.Tasks.Task.Run(() => drv.ExecCmd("m", out string text, 3));
+
+        Assert.True(run.Wait(TimeSpan.FromSeconds(5)), "RecData did not return");
+        Assert.Equal(GALDAVIK_Responds.cGALDAVIK_Error, run.Result);
+    }
+
+    [Fact]
     public void AClosedPortSendsNothingAndAnswersNoCom()
     {
         var port = new FakePort { Open_ = false };
