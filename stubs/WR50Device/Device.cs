@@ -19,6 +19,8 @@ namespace Peldetix.Stubs.WR50Device
         public string Version = "1.2.0.0";
         public string SerialNumber = "100206";
         public readonly List<string> Blocks = new List<string>();
+        /// <summary>Every command line received, in order.</summary>
+        public readonly List<string> Commands = new List<string>();
 
         /// <summary>Stores a block of measured resistances (Ohm) taken at one second intervals.</summary>
         public void Store(string dateTime, float range, params float[] resistances)
@@ -45,6 +47,7 @@ namespace Peldetix.Stubs.WR50Device
         /// <summary>Answers one command line.</summary>
         public string Handle(string cmd)
         {
+            Commands.Add(cmd);
             if (cmd == "?siver")
                 return Name + "," + Version + "," + SerialNumber;
             if (cmd == "db count")

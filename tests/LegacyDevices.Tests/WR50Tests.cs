@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using Peldetix.Toolbox.Device.WR50;
 using Xunit;
 using WR50Device = Peldetix.Stubs.WR50Device;
@@ -44,5 +46,30 @@ public class WR50Tests
                 driver.Disconnect();
             }
         }
+    }
+
+    [Fact]
+    public void SettingsGoOutWithADecimalPointUnderACommaCulture()
+    {
+        var device = new WR50Device.Device();
+        CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        using (var port = new PtyPort(p => WR50Device.Program.Run(p, device)))
+        {
+            var driver = new Driver { PortName = port.PortName };
+            Assert.True(driver.Connect());
+            Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
+            try
+            {
+                driver.SetModeSettingsAutoStop(true, 2.5f, 0.5f);
+                driver.SetTempCorrection(true, TempCorrectionMaterial.UserDefined, 234.5f, 20.5f, false, false, false, true, 25.5f);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                driver.Disconnect();
+            }
+        }
+        Assert.Contains("SETMODE Q,True,2.5,0.5", device.Commands);
+        Assert.Contains("settc 234.5, 20.5, 25.5", device.Commands);
     }
 }
