@@ -84,5 +84,27 @@ namespace CESerialInterface.Tests
                 }
             }
         }
+
+        /// <summary>
+        /// SerialNETT.Port: mit DTR-Handshake öffnet der Port, und Purge(false, true) leert nur den
+        /// Ausgangspuffer, so dass schon empfangene Bytes lesbar bleiben.
+        /// </summary>
+        [Fact]
+        public void Port_OpensWithDtrHandshake_AndPurgeKeepsTheInput()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "ceser_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("CE_DEVDIR", dir);
+            using (var dev = new Pty(Path.Combine(dir, "COM4")))
+            using (var port = new SerialNETT.Port { ComPort = 4, Handshake = SerialNET.Handshake.DTR })
+            {
+                port.Enabled = true;
+                dev.WriteLine("DATA");
+                Thread.Sleep(200);
+                port.Purge(false, true);
+                Assert.Equal("DATA\r", port.Read(50, 0));
+            }
+            try { Directory.Delete(dir, true); } catch { }
+        }
     }
 }
