@@ -1556,7 +1556,7 @@ namespace SerialNET
                                 InfraRed = true;
                             // DTR is reapplied after the DCB is written, because the DCB's
                             // fDtrControl sets the line state when the port opens.
-                            if (m_dtr)              // DTR
+                            if (m_dtr && (m_handshake & Handshake.DTR) != Handshake.DTR) // DTR
                                 DTR = m_dtr;
                         }
                         catch (Exception x)
