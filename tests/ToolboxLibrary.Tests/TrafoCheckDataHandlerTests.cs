@@ -27,18 +27,23 @@ namespace ToolboxLibrary.Tests
         }
 
         [Fact]
-        public void CapoMeasurementsKeepTheirReferences()
+        public void ResultsBesideCapoMeasurementsAreRemappedToo()
         {
+            // CAPO measurements alone have nothing to remap and fit any profile
+            var capoOnly = new TrafoCheck();
+            capoOnly.CAPOHeaders.Add(new CAPOHeader());
+            Invoke(capoOnly, NewProfile(1, 10, 20, 30), new Profile());
+
             var check = new TrafoCheck();
             check.CAPOHeaders.Add(new CAPOHeader());
-            var result = new TRResult { SetupTapId = 11 };
+            var result = new TRResult { SetupTapId = 11, SetupTapId1 = 20, VectorGroupId = 30 };
             var header = new TRHeader();
             header.TRResults.Add(result);
             check.TRHeaders.Add(header);
 
-            Invoke(check, NewProfile(1, 10, 20, 30), new Profile());
+            Invoke(check, NewProfile(1, 10, 20, 30), NewProfile(2, 110, 120, 130));
 
-            Assert.Null(result.SetupTap);
+            Assert.Equal(111, result.SetupTap.Id);
         }
 
         private static void Invoke(TrafoCheck check, Profile source, Profile destination)
