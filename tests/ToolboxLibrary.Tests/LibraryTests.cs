@@ -3,6 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using GalaSoft.MvvmLight.Messaging;
 using Peldetix.Toolbox.Database.Entities;
@@ -293,6 +297,50 @@ namespace ToolboxLibrary.Tests
             Assert.Equal("T1", (string)profile.Element("Name"));
             Assert.Equal(Path.GetFullPath(Path.Combine(sub, "profil.xml")), (string)profile.Element("Filename"));
             Assert.Throws<DirectoryNotFoundException>(() => XmlFileHandler.GetXmlProfileFiles(Path.Combine(root, "missing")));
+        }
+    }
+
+    public class AssemblySupportTests
+    {
+        [Fact]
+        public void AClassIsFoundInALibraryBesideFilesWhoseTypesCannotBeListed()
+        {
+            // Peldetix.Toolbox.Library beside it holds WPF types, which Mono cannot list
+            var support = new AssemblySupport("Peldetix.Toolbox.Communication.RAPI");
+            Assert.Equal("Peldetix.Toolbox.Communication", support.Assembly.GetName().Name);
+        }
+    }
+
+    public class ActiveSyncTcpServerTests
+    {
+        [Fact]
+        public void AnAnswerArrivingInPiecesIsReadWhole()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var type = typeof(AssemblySupport).Assembly.GetType("Peldetix.Toolbox.Library.Communication.ActiveSyncTcpServer");
+            using (var server = (IDisposable)Activator.CreateInstance(type, port))
+            using (var bridge = new TcpClient("127.0.0.1", port))
+            {
+                Assert.True((bool)type.GetMethod("WaitForClient").Invoke(server, new object[] { 5000 }));
+                var device = Task.Run(() =>
+                {
+                    var stream = bridge.GetStream();
+                    var request = new byte[4 + 4];
+                    for (int n = 0; n < request.Length; n += stream.Read(request, n, request.Length - n)) { }
+                    stream.Write(BitConverter.GetBytes(10), 0, 4);
+                    stream.Write(System.Text.Encoding.ASCII.GetBytes("01234"), 0, 5);
+                    Thread.Sleep(300);
+                    stream.Write(System.Text.Encoding.ASCII.GetBytes("56789"), 0, 5);
+                });
+
+                var args = new object[] { "ping", true, null };
+                Assert.True((bool)type.GetMethod("Send").Invoke(server, args));
+                device.Wait();
+                Assert.Equal("0123456789", args[2]);
+            }
         }
     }
 }
