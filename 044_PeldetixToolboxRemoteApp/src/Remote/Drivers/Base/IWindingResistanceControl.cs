@@ -2041,6 +2041,11 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
         public virtual void SelectMeasurement(System.Data.DataRow Measurement, Peldetix.DataAdapter.Transformer Transformer)
         {
             CurrentMeasurement = Measurement as Peldetix.DataAdapter.TrafoProfilStructure.WRHeaderRow;
+            if (this.Transformer != null)
+            {
+                this.Transformer._structure.SetupTaps.ColumnChanged -= new System.Data.DataColumnChangeEventHandler(SetupTaps_ColumnChanged);
+                this.Transformer._structure.Profiles.ColumnChanged -= new System.Data.DataColumnChangeEventHandler(Profiles_ColumnChanged);
+            }
             this.Transformer = Transformer;
 
             // Lets the grid follow edits made elsewhere to the taps and profiles of this
