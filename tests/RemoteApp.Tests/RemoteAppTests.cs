@@ -371,4 +371,25 @@ public sealed class RemoteAppTests : IDisposable
         TrafoProfilStructure.SetupTapsRow[] taps = t.GetTaps(t.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.Primary));
         Assert.Equal(new[] { 109000f, 110000f, 111000f, 112000f, 113000f }, taps.Select(r => r.Unom));
     }
+
+    [Fact]
+    public void WizardStoresOnlyTheSecondariesOfTheTypeLastEntered()
+    {
+        using (new ModalWindows(f =>
+        {
+            LibMain.ProfilIdentificationExt id = Ui.Field<LibMain.ProfilIdentificationExt>(Ui.Field<object>(f, "_StepControls"), "ProfilIdentification");
+            Ui.Field<TextEdit>(id, "txtName").Text = "T10";
+            id.TrafoType = "Dyn5d0";
+            Ui.Field<SimpleButton>(f, "btnNext").PerformClick();
+            Ui.Field<SimpleButton>(f, "btnBack").PerformClick();
+            id.TrafoType = "Dyn5";
+            Ui.Field<SimpleButton>(f, "btnNext").PerformClick();
+            Ui.Field<SimpleButton>(f, "btnFinish").PerformClick();
+        }))
+        {
+            Ui.Call(main, "btnTransformerAddWizard_ItemClick", null, null);
+        }
+        Assert.Equal("T10", CurrentTransformer.Profil.Name);
+        Assert.Single(CurrentTransformer.VectorGroups);
+    }
 }
