@@ -392,4 +392,22 @@ public sealed class RemoteAppTests : IDisposable
         Assert.Equal("T10", CurrentTransformer.Profil.Name);
         Assert.Single(CurrentTransformer.VectorGroups);
     }
+
+    [Fact]
+    public void ExcelExportNamesTwoChecksOfOneDayApart()
+    {
+        Transformer t = NewProfile("T11");
+        Field<SimpleButton>("btnNewTrafoCheck").PerformClick();
+        string file = Path.Combine(dataDir, "t11.xls");
+
+        using (new ModalWindows(DialogResult.OK))
+        {
+            new Exporter().Export(t, file);
+            Ui.Pump(500);
+        }
+
+        System.Xml.Linq.XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
+        string check = "Check " + t.TrafoChecks[0].Date.ToString("MMddyy");
+        Assert.Equal(new[] { "Profil", check, check + " (2)" }, System.Xml.Linq.XDocument.Load(file).Root.Elements(ss + "Worksheet").Select(w => (string)w.Attribute(ss + "Name")));
+    }
 }
