@@ -410,4 +410,23 @@ public sealed class RemoteAppTests : IDisposable
         string check = "Check " + t.TrafoChecks[0].Date.ToString("MMddyy");
         Assert.Equal(new[] { "Profil", check, check + " (2)" }, System.Xml.Linq.XDocument.Load(file).Root.Elements(ss + "Worksheet").Select(w => (string)w.Attribute(ss + "Name")));
     }
+
+    [Fact]
+    public void FailedSaveIsReportedAndKeepsTheWindowOpen()
+    {
+        Transformer t = NewProfile("T12");
+        // A file where the transformer's folder belongs makes the save fail.
+        if (Directory.Exists(t.TransformerFolder))
+            Directory.Delete(t.TransformerFolder, true);
+        File.WriteAllText(t.TransformerFolder, "");
+
+        using (ModalWindows windows = new ModalWindows(f => f.Text == "Error" ? DialogResult.OK : DialogResult.Yes))
+        {
+            Field<BarButtonItem>("mnuDataSave").PerformClick();
+            main.Close();
+            Assert.Equal(new[] { "Error", "Warning", "Error" }, windows.Texts.Select(x => x.Split(':')[0]));
+        }
+        Assert.True(main.Visible);
+        File.Delete(t.TransformerFolder);
+    }
 }
