@@ -432,8 +432,6 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 
                 if (oldTrModel != null)
                 {
-                    oldTrModel.Disconnect();
-                    oldTrModel.SetControllerToClose();
                     this.controller.ModuleControllerInstance.UnregisterMeasurementController(oldTrModel.Controller);
                     ViewModelBase oldVm = (ViewModelBase)oldTrModel;
                     oldVm.PropertyChanged -= AtosIntegratedControlViewModel_PropertyChanged;
