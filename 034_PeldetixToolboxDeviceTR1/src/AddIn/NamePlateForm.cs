@@ -118,9 +118,9 @@ namespace Peldetix.Toolbox.Device.TR1.AddIn
 					txtT2.Text=t.Subscriber;
 					txtT3.Text=t.Manufacturer;
 					txtT4.Text= t.ManuDate;
-					txtPrimVolt.Text= FormatNumber((double) t.RatHighVoltage)  ;
-					txbSecVolt.Text = FormatNumber((double) t.RatLowVoltage);
-					txbRatio.Text = FormatNumber((double) t.RatedRatio)  ; 
+					txtPrimVolt.Text= FormatNumber(t.RatHighVoltage)  ;
+					txbSecVolt.Text = FormatNumber(t.RatLowVoltage);
+					txbRatio.Text = FormatNumber(t.RatedRatio)  ; 
 				}
 				catch
 				{
