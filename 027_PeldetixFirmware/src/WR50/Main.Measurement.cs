@@ -304,7 +304,7 @@ namespace Peldetix.Firmware.WR50
         {
             // Demag can only be shown once the device reports a safe state. If it is not safe,
             // neither Demag nor Stop visibility is changed.
-            if ((bool)EnStop == true) if (!_dc.isSafeWR4Change()) return;
+            if (EnStop == true) if (!_dc.isSafeWR4Change()) return;
             btnDemag.Visible = EnStop;
             btnDemag.Enabled = EnStop;
             

@@ -541,7 +541,7 @@ namespace Peldetix.Firmware.WR50
                 this.batterySymbol1.CurrentSymbol = Peldetix.Controls.eBatterySymbol.None;
                 if (this._BatStateMessage != null)
                 {
-                    ((Control) this._BatStateMessage).Hide();
+                    this._BatStateMessage.Hide();
                 }
                 return true;
             }
@@ -554,7 +554,7 @@ namespace Peldetix.Firmware.WR50
                 this._BatLowStart = DateTime.Now;
                 this._BatTooLowStart = DateTime.Now;
                 this._BatLowMessage = false;
-                ((Control) this._BatStateMessage).Hide();
+                this._BatStateMessage.Hide();
             }
             else
             {
@@ -563,7 +563,7 @@ namespace Peldetix.Firmware.WR50
                 if (!onBattery)
                 {
                     this.batterySymbol1.CurrentSymbol = Peldetix.Controls.eBatterySymbol.PS;
-                    ((Control) this._BatStateMessage).Hide();
+                    this._BatStateMessage.Hide();
                 }
                 else
                 {
