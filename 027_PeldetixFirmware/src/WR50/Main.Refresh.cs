@@ -43,7 +43,7 @@ namespace Peldetix.Firmware.WR50
                 // this block runs on every call.
                 if (bForceRefresh || (status != this._LastStatus) || (this._dc.Status != this._LastDeviceStatus))
                 {
-                    string lblStatusValue;
+                    string statusValueText;
                     bool startEnabled;
                     bool storeEnabled;
                     bool demagEnabled;
@@ -92,7 +92,7 @@ namespace Peldetix.Firmware.WR50
                     switch (functionStatus)
                     {
                         case eFunctionStatus.Init:
-                            lblStatusValue = MainRes.Main_StatusInit;
+                            statusValueText = MainRes.Main_StatusInit;
                             this.lblStatusText.Text = MainRes.Main_StatusSafe;
                             this.lblStatusText.ForeColor = Color.Black;
                             this.pnlStatus.BackColor = Color.Lime;
@@ -105,7 +105,7 @@ namespace Peldetix.Firmware.WR50
                             break;
 
                         case eFunctionStatus.On:
-                            lblStatusValue = MainRes.Main_StatusOn;
+                            statusValueText = MainRes.Main_StatusOn;
                             this.lblStatusText.Text = MainRes.Main_StatusUnsafe;
                             this.lblStatusText.ForeColor = Color.White;
                             this.pnlStatus.BackColor = Color.Red;
@@ -121,7 +121,7 @@ namespace Peldetix.Firmware.WR50
                             break;
 
                         case eFunctionStatus.Ramp:
-                            lblStatusValue = MainRes.Main_StatusCharge;
+                            statusValueText = MainRes.Main_StatusCharge;
                             this.lblStatusText.Text = MainRes.Main_StatusUnsafe;
                             this.lblStatusText.ForeColor = Color.White;
                             this.pnlStatus.BackColor = Color.Red;
@@ -138,7 +138,7 @@ namespace Peldetix.Firmware.WR50
                             // in progress shows "safe" even when isSave is false.
                             if (isSave || this.SuppressUpdateDuringWR14Printing())
                             {
-                                lblStatusValue = MainRes.Main_StatusOff;
+                                statusValueText = MainRes.Main_StatusOff;
                                 this.lblStatusText.Text = MainRes.Main_StatusSafe;
                                 this.lblStatusText.ForeColor = Color.Black;
                                 this.pnlStatus.BackColor = Color.Lime;
@@ -152,11 +152,11 @@ namespace Peldetix.Firmware.WR50
                                 {
                                     // If the protection came from a multiplexer, the label names
                                     // the last mux, e.g. WrMuxLast 2 gives "Prot Mux2".
-                                    lblStatusValue = "Prot Mux" + this._dc._Result.ATOS.WrMuxLast;
+                                    statusValueText = "Prot Mux" + this._dc._Result.ATOS.WrMuxLast;
                                 }
                                 else
                                 {
-                                    lblStatusValue = MainRes.Main_StatusOff;
+                                    statusValueText = MainRes.Main_StatusOff;
                                 }
                             }
                             // Start and demag depend on the WR side being safe, not on the ATOS
@@ -209,7 +209,7 @@ namespace Peldetix.Firmware.WR50
                             if (wrStatus.FunctionStatus == eFunctionStatus.ProtectCircuit)
                             {
                                 message = MainRes.Main_ProtectCircuitActivated;
-                                lblStatusValue = MainRes.Main_StatusProtect;
+                                statusValueText = MainRes.Main_StatusProtect;
                                 this._dc._Result.ATOS.ReportProtect = DeviceControl.Result.eAtosReport.No;
                             }
                             else
@@ -225,7 +225,7 @@ namespace Peldetix.Firmware.WR50
                                 }
                                 message = source + "\r\n" + MainRes.Main_ProtectCircuitActivated;
                                 this._dc._Result.ATOS.ReportProtect = DeviceControl.Result.eAtosReport.No;
-                                lblStatusValue = source + MainRes.Main_StatusProtect;
+                                statusValueText = source + MainRes.Main_StatusProtect;
                             }
                             this.lblStatusText.Text = MainRes.Main_StatusWarning;
                             this.lblStatusText.ForeColor = Color.Black;
@@ -240,13 +240,13 @@ namespace Peldetix.Firmware.WR50
                         case eFunctionStatus.Emergency:
                             if (wrStatus.FunctionStatus == eFunctionStatus.Emergency)
                             {
-                                lblStatusValue = MainRes.Main_StatusEmergency;
+                                statusValueText = MainRes.Main_StatusEmergency;
                                 message = MainRes.Main_EmergencyPressed;
                             }
                             else
                             {
                                 string wrName = "WR" + this._dc._Result.ATOS.AtosAdr;
-                                lblStatusValue = wrName + " Emerg";
+                                statusValueText = wrName + " Emerg";
                                 // Another WR's emergency produces a message only when a report is
                                 // pending. The label changes regardless.
                                 if (this._dc._Result.ATOS.ReportProtect != DeviceControl.Result.eAtosReport.No)
@@ -270,7 +270,7 @@ namespace Peldetix.Firmware.WR50
                             break;
 
                         case eFunctionStatus.Hot:
-                            lblStatusValue = MainRes.Main_StatusHot;
+                            statusValueText = MainRes.Main_StatusHot;
                             this.lblStatusText.Text = MainRes.Main_StatusWarning;
                             this.lblStatusText.ForeColor = Color.Black;
                             this.pnlStatus.BackColor = Color.Orange;
@@ -283,7 +283,7 @@ namespace Peldetix.Firmware.WR50
                             break;
 
                         case eFunctionStatus.PowerFail:
-                            lblStatusValue = MainRes.Main_StatusPowerFail;
+                            statusValueText = MainRes.Main_StatusPowerFail;
                             this.lblStatusText.Text = MainRes.Main_StatusWarning;
                             this.lblStatusText.ForeColor = Color.Black;
                             this.pnlStatus.BackColor = Color.Orange;
@@ -296,7 +296,7 @@ namespace Peldetix.Firmware.WR50
                             break;
 
                         default:
-                            lblStatusValue = MainRes.Main_StatusUnknown;
+                            statusValueText = MainRes.Main_StatusUnknown;
                             this.lblStatusText.Text = MainRes.Main_StatusWarning;
                             this.lblStatusText.ForeColor = Color.Black;
                             this.pnlStatus.BackColor = Color.Orange;
@@ -308,7 +308,7 @@ namespace Peldetix.Firmware.WR50
                             message = string.Empty;
                             break;
                     }
-                    this.lblStatusValue.Text = lblStatusValue;
+                    this.lblStatusValue.Text = statusValueText;
                     // On a WR14 the aux power states block measuring. Units without WR14 are never
                     // blocked by power state.
                     powerStateAllowsMeasurement = !this._cfg.bWR14 || ((this._dc.WR14PowerState != ePowerStates.ePwrOnAux) && (this._dc.WR14PowerState != ePowerStates.ePwrOnPSAux));
@@ -489,12 +489,12 @@ namespace Peldetix.Firmware.WR50
                 // An invalid temperature forces the inactive symbol. Otherwise a symbol already
                 // showing "active, not corrected" is kept, and anything else becomes "active,
                 // corrected".
-                TempCorrSymbol.Symbol symbol = !isValid ? TempCorrSymbol.Symbol.InactiveValueNotCorr : ((this.ctlTempCorrR1.CurrentSymbol == TempCorrSymbol.Symbol.ActiveValueNotCorr) ? TempCorrSymbol.Symbol.ActiveValueNotCorr : TempCorrSymbol.Symbol.ActiveValueCorr);
-                TempCorrSymbol.Symbol symbol2 = !isValid ? TempCorrSymbol.Symbol.InactiveValueNotCorr : ((this.ctlTempCorrR2.CurrentSymbol == TempCorrSymbol.Symbol.ActiveValueNotCorr) ? TempCorrSymbol.Symbol.ActiveValueNotCorr : TempCorrSymbol.Symbol.ActiveValueCorr);
-                TempCorrSymbol.Symbol symbol3 = !isValid ? TempCorrSymbol.Symbol.InactiveValueNotCorr : ((this.ctlTempCorrR3.CurrentSymbol == TempCorrSymbol.Symbol.ActiveValueNotCorr) ? TempCorrSymbol.Symbol.ActiveValueNotCorr : TempCorrSymbol.Symbol.ActiveValueCorr);
-                this.ctlTempCorrR1.CurrentSymbol = symbol;
-                this.ctlTempCorrR2.CurrentSymbol = symbol2;
-                this.ctlTempCorrR3.CurrentSymbol = symbol3;
+                TempCorrSymbol.Symbol symbolR1 = !isValid ? TempCorrSymbol.Symbol.InactiveValueNotCorr : ((this.ctlTempCorrR1.CurrentSymbol == TempCorrSymbol.Symbol.ActiveValueNotCorr) ? TempCorrSymbol.Symbol.ActiveValueNotCorr : TempCorrSymbol.Symbol.ActiveValueCorr);
+                TempCorrSymbol.Symbol symbolR2 = !isValid ? TempCorrSymbol.Symbol.InactiveValueNotCorr : ((this.ctlTempCorrR2.CurrentSymbol == TempCorrSymbol.Symbol.ActiveValueNotCorr) ? TempCorrSymbol.Symbol.ActiveValueNotCorr : TempCorrSymbol.Symbol.ActiveValueCorr);
+                TempCorrSymbol.Symbol symbolR3 = !isValid ? TempCorrSymbol.Symbol.InactiveValueNotCorr : ((this.ctlTempCorrR3.CurrentSymbol == TempCorrSymbol.Symbol.ActiveValueNotCorr) ? TempCorrSymbol.Symbol.ActiveValueNotCorr : TempCorrSymbol.Symbol.ActiveValueCorr);
+                this.ctlTempCorrR1.CurrentSymbol = symbolR1;
+                this.ctlTempCorrR2.CurrentSymbol = symbolR2;
+                this.ctlTempCorrR3.CurrentSymbol = symbolR3;
             }
             else
             {
@@ -897,11 +897,11 @@ namespace Peldetix.Firmware.WR50
             if (this._cfg.SnapScreen.Value)
             {
                 bool input1 = GetBoard.Input1;
-                bool wR14InContact = this._dc.WR14InContact;
+                bool wr14InContact = this._dc.WR14InContact;
                 // A screenshot is taken on the rising edge of Input1 or of WR14 contact. The first
                 // pass after enabling only records the current input states, so a level that is
                 // already high does not trigger a capture.
-                if ((((this._TapInputOld != input1) && input1) || ((this._TapInputWR14Old != wR14InContact) && wR14InContact)) && this._Initialized)
+                if ((((this._TapInputOld != input1) && input1) || ((this._TapInputWR14Old != wr14InContact) && wr14InContact)) && this._Initialized)
                 {
                     try
                     {
@@ -912,7 +912,7 @@ namespace Peldetix.Firmware.WR50
                     catch { }
                 }
                 this._TapInputOld = input1;
-                this._TapInputWR14Old = wR14InContact;
+                this._TapInputWR14Old = wr14InContact;
                 this._Initialized = true;
             }
         }
