@@ -501,11 +501,9 @@ namespace Peldetix.Firmware.WR50
         {
             try
             {
-                EventHandler proc;
-                proc = new EventHandler(InvokeNotificationProc);
                 // Device notifications arrive off the UI thread. Invoke failures are ignored so
                 // that a notification during shutdown does not throw.
-                this.Invoke(proc);
+                this.Invoke(new EventHandler(InvokeNotificationProc));
             }
             catch
             {

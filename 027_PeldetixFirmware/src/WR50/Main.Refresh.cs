@@ -785,8 +785,7 @@ namespace Peldetix.Firmware.WR50
             // Results are enabled on the UI thread through Invoke.
             Thread.Sleep(0x3e8);
             this._ResultCtrl.LoadMeasurements(this.sbrMain);
-            EventHandler method = new EventHandler(this.InvokeDatabaseProc);
-            base.Invoke(method);
+            base.Invoke(new EventHandler(this.InvokeDatabaseProc));
         }
 
         private void InvokeDatabaseProc(object o, EventArgs ea)
@@ -828,8 +827,7 @@ namespace Peldetix.Firmware.WR50
                     // Blocks until DeviceControl signals new results. The handler then runs on the
                     // UI thread, using 0x4b0 (1200) as the workaround's parameter.
                     this._dc.AuxThreadResultWaitOne();
-                    EventHandler method = new EventHandler(this.InvokeProcResult);
-                    this.InvokeWorkAround(this, method, 0x4b0);
+                    this.InvokeWorkAround(this, new EventHandler(this.InvokeProcResult), 0x4b0);
                     // Remote hosts that asked for results get the full result set written back
                     // after each update.
                     if (Host.SendResults)
@@ -875,8 +873,7 @@ namespace Peldetix.Firmware.WR50
                         break;
                     }
                     this._dc.AuxThreadStatusWaitOne();
-                    EventHandler method = new EventHandler(this.InvokeProcStatus);
-                    this.InvokeWorkAround(this, method, 0x4b0);
+                    this.InvokeWorkAround(this, new EventHandler(this.InvokeProcStatus), 0x4b0);
                 }
             }
             catch { }
@@ -933,8 +930,7 @@ namespace Peldetix.Firmware.WR50
                     }
 
                     this._dc.AuxThreadDebugWaitOne();
-                    EventHandler method = new EventHandler(this.InvokeProcDebug);
-                    this.InvokeWorkAround(this, method, 0x4b0);
+                    this.InvokeWorkAround(this, new EventHandler(this.InvokeProcDebug), 0x4b0);
                 }
             }
             catch { }
