@@ -429,7 +429,7 @@ namespace Peldetix.Firmware.WR50
                                 {
                                     object loopValue;
                                     string text;
-                                    bool tExtUsed = false;
+                                    bool tempSourceSelected = false;
 
                                     //no temperature
                                     _cfg.TempCorrChannelT1.Value = false;
@@ -446,17 +446,17 @@ namespace Peldetix.Firmware.WR50
                                         if (text.IndexOf("t1") != -1)
                                         {
                                             _cfg.TempCorrChannelT1.Value = true;
-                                            tExtUsed = true;
+                                            tempSourceSelected = true;
                                         }
                                         else if (text.IndexOf("t2") != -1)
                                         {
                                             _cfg.TempCorrChannelT2.Value = true;
-                                            tExtUsed = true;
+                                            tempSourceSelected = true;
                                         }
                                         else if (text.IndexOf("t3") != -1)
                                         {
                                             _cfg.TempCorrChannelT3.Value = true;
-                                            tExtUsed = true;
+                                            tempSourceSelected = true;
                                         }
                                         else
                                         {
@@ -470,13 +470,13 @@ namespace Peldetix.Firmware.WR50
                                                 }
                                                 _cfg.TempCorrTExtTemperature.Value = fTemp;
                                                 _cfg.TempCorrChannelTExt.Value = true;
-                                                tExtUsed = true;
+                                                tempSourceSelected = true;
                                             }
                                             catch { }
                                         }
                                     }
 
-                                    if (tExtUsed)
+                                    if (tempSourceSelected)
                                     {
                                         _cfg.Save();
 
