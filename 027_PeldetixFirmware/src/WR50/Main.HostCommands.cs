@@ -427,7 +427,6 @@ namespace Peldetix.Firmware.WR50
 
                                 if (prms.Length >= 3)
                                 {
-                                    object loopValue;
                                     string text;
                                     bool tempSourceSelected = false;
 
@@ -440,8 +439,7 @@ namespace Peldetix.Firmware.WR50
                                     for (int i = 2; i < prms.Length; i++)
                                     {
                                         //check text
-                                        loopValue = prms[i];
-                                        text = loopValue.ToString().ToLower();
+                                        text = prms[i].ToString().ToLower();
 
                                         if (text.IndexOf("t1") != -1)
                                         {
