@@ -52,8 +52,7 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		{
 			if (FlashBootLoader.instance == null)
 			{
-				object obj = FlashBootLoader.mLock;
-				lock (obj)
+				lock (FlashBootLoader.mLock)
 				{
 					if (FlashBootLoader.instance == null)
 					{
@@ -113,12 +112,12 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		/// </summary>
 		public bool Download(string FileName)
 		{
-			int i = 0;
-			int num = 0;
-			bool flag = false;
-			string text = string.Empty;
-			bool flag2 = false;
-			bool flag3 = false;
+			int fileSize = 0;
+			int progress = 0;
+			bool fileIsValid = false;
+			string appName = string.Empty;
+			bool monitorReady = false;
+			bool downloadComplete = false;
 			if (!this.mblnSimulation)
 			{
 				EventHandler<DownloadStatusEventArgs> eventHandler = this.firmwareDownloadStatusHandler;
@@ -141,32 +140,32 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 					// The ignore flag is set only around the file check and reset right after it.
 					this.mblnIgnoreExecutingFlag = true;
 					DateTime fileDate = DateTime.FromOADate(0.0);
-					FlashBootEnums.FILE_TYPE file_TYPE = FlashBootEnums.FILE_TYPE.FT_UNKNOWN;
-					this.GetFileInformation(FileName, ref flag, ref file_TYPE, ref i, ref fileDate, ref text);
+					FlashBootEnums.FILE_TYPE fileType = FlashBootEnums.FILE_TYPE.FT_UNKNOWN;
+					this.GetFileInformation(FileName, ref fileIsValid, ref fileType, ref fileSize, ref fileDate, ref appName);
 					this.mblnIgnoreExecutingFlag = false;
-					if (flag)
+					if (fileIsValid)
 					{
 						EventHandler<DownloadStatusEventArgs> eventHandler4 = this.firmwareDownloadStatusHandler;
 						if (eventHandler4 != null)
 						{
 							eventHandler4(this, new DownloadStatusEventArgs(1, new int?(1), MainRes.STEP_2_DESCRIPTION));
 						}
-						FlashBootEnums.MONITOR_TYPE monitor_TYPE = FlashBootEnums.MONITOR_TYPE.MT_NOT_SUPPORTED;
+						FlashBootEnums.MONITOR_TYPE monitorType = FlashBootEnums.MONITOR_TYPE.MT_NOT_SUPPORTED;
 						// Puts the device into its monitor or programming mode and chooses the
 						// protocol version. When the monitor is ready but the type is neither
 						// version, no download runs and the method returns false.
-						this.CheckMonitorStatus(ref flag2, ref monitor_TYPE);
-						if (flag2)
+						this.CheckMonitorStatus(ref monitorReady, ref monitorType);
+						if (monitorReady)
 						{
-							if (monitor_TYPE == FlashBootEnums.MONITOR_TYPE.MT_VER_1)
+							if (monitorType == FlashBootEnums.MONITOR_TYPE.MT_VER_1)
 							{
-								flag3 = this.StartDownload1(FileName, file_TYPE);
+								downloadComplete = this.StartDownload1(FileName, fileType);
 							}
-							else if (monitor_TYPE == FlashBootEnums.MONITOR_TYPE.MT_VER_2)
+							else if (monitorType == FlashBootEnums.MONITOR_TYPE.MT_VER_2)
 							{
-								flag3 = this.StartDownload2(FileName, file_TYPE);
+								downloadComplete = this.StartDownload2(FileName, fileType);
 							}
-							if (flag3 && this.firmwareDownloadStatusHandler != null)
+							if (downloadComplete && this.firmwareDownloadStatusHandler != null)
 							{
 								this.firmwareDownloadStatusHandler(this, new DownloadStatusEventArgs(1, new int?(1), Resources.MainRes.STEP_8_DESCRIPTION));
 							}
@@ -214,8 +213,8 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 				Thread.Sleep(1200);
 				// The simulated progress loop runs 51 times (0, 2, ..., 100), about 12.75 seconds
 				// at 250 ms each.
-				num = 0;
-				while (num <= 100)
+				progress = 0;
+				while (progress <= 100)
 				{
 					EventHandler<DownloadStatusEventArgs> eventHandler9 = this.firmwareDownloadStatusHandler;
 					if (eventHandler9 != null)
@@ -223,7 +222,7 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 						eventHandler9(this, new DownloadStatusEventArgs(0, new int?(0), MainRes.STEP_5_DESCRIPTION));
 					}
 					Thread.Sleep(250);
-					num += 2;
+					progress += 2;
 				}
 				EventHandler<DownloadStatusEventArgs> eventHandler10 = this.firmwareDownloadStatusHandler;
 				if (eventHandler10 != null)
@@ -237,9 +236,9 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 					eventHandler11(this, new DownloadStatusEventArgs(0, new int?(0), MainRes.STEP_8_DESCRIPTION));
 				}
 				Thread.Sleep(2500);
-				flag3 = true;
+				downloadComplete = true;
 			}
-			return flag3;
+			return downloadComplete;
 		}
 		public void AbortUpdate()
 		{
@@ -256,8 +255,8 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 			FlashBootEnums.FILE_TYPE FileType = FlashBootEnums.FILE_TYPE.FT_UNKNOWN;
 			int FileSize = 0;
 			DateTime FileDate = DateTime.Now;
-			string text = string.Empty;
-			this.GetFileInformation(filename, ref FileIsValid, ref FileType, ref FileSize, ref FileDate, ref text);
+			string AppName = string.Empty;
+			this.GetFileInformation(filename, ref FileIsValid, ref FileType, ref FileSize, ref FileDate, ref AppName);
 			return FileIsValid;
 		}
 		[SuppressMessage("Microsoft.Design", "CA1059:MembersShouldNotExposeCertainConcreteTypes", MessageId = "System.IO.FileInfo", Justification = "only used inside this class")]
@@ -266,17 +265,17 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		{
 			try
 			{
-				string text = string.Empty;
-				int num = 0;
-				string text2 = string.Empty;
-				byte b = 0;
-				int num2 = 0;
+				string appName = string.Empty;
+				int fileNumber = 0;
+				string extension = string.Empty;
+				byte firstByte = 0;
+				int fileMarker = 0;
 				if (File.Exists(FileName))
 				{
 					this.flashFileInfo = new FileInfo(FileName);
-					text2 = this.flashFileInfo.Extension;
+					extension = this.flashFileInfo.Extension;
 					// The extension comparison is case-sensitive, so ".A20" counts as unknown.
-					switch (text2)
+					switch (extension)
 					{
 					case ".a20":
 						FileType = FlashBootEnums.FILE_TYPE.FT_HEX;
@@ -288,16 +287,16 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 						FileType = FlashBootEnums.FILE_TYPE.FT_UNKNOWN;
 						break;
 					}
-					num = FileSystem.FreeFile();
-					FileSystem.FileOpen(num, FileName, OpenMode.Binary, OpenAccess.Default, OpenShare.Default, -1);
+					fileNumber = FileSystem.FreeFile();
+					FileSystem.FileOpen(fileNumber, FileName, OpenMode.Binary, OpenAccess.Default, OpenShare.Default, -1);
 					if (FileType != FlashBootEnums.FILE_TYPE.FT_UNKNOWN)
 					{
 						if (FileType == FlashBootEnums.FILE_TYPE.FT_HEX)
 						{
 							// VB file positions are 1-based. For a hex file, the first byte must
 							// be 83, the character every S-record line begins with.
-							FileSystem.FileGet(num, ref b, 1L);
-							if (b != 83)
+							FileSystem.FileGet(fileNumber, ref firstByte, 1L);
+							if (firstByte != 83)
 							{
 								FileType = FlashBootEnums.FILE_TYPE.FT_UNKNOWN;
 							}
@@ -306,15 +305,15 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 						{
 							// For a binary file, the first 4-byte integer must equal the marker
 							// that ConvertToBinaryFile writes at position 1.
-							FileSystem.FileGet(num, ref num2, 1L);
-							if (num2 != 305419896)
+							FileSystem.FileGet(fileNumber, ref fileMarker, 1L);
+							if (fileMarker != 305419896)
 							{
 								FileType = FlashBootEnums.FILE_TYPE.FT_UNKNOWN;
 							}
 						}
 						FileSystem.FileClose(new int[]
 						{
-							num
+							fileNumber
 						});
 						if (FileType != FlashBootEnums.FILE_TYPE.FT_UNKNOWN)
 						{
@@ -324,9 +323,9 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 							{
 								// The application name sits at image address 16640. Only a name
 								// starting with "SPY " (case-insensitive) makes the file valid.
-								text = this.GetStringFromFlashData(16640, 16);
-								Application = text;
-								if (Strings.Left(text, "SPY ".Length).ToUpper() == "SPY ".ToUpper())
+								appName = this.GetStringFromFlashData(FlashBootLoaderCommands.FLASH_ADR_APPNAME, 16);
+								Application = appName;
+								if (Strings.Left(appName, FlashBootLoaderCommands.FLASH_APPNAME_COMPARE.Length).ToUpper() == FlashBootLoaderCommands.FLASH_APPNAME_COMPARE.ToUpper())
 								{
 									FileIsValid = true;
 								}
@@ -336,7 +335,7 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 					}
 					FileSystem.FileClose(new int[]
 					{
-						num
+						fileNumber
 					});
 				}
 				else
@@ -356,31 +355,31 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		[SuppressMessage("Microsoft.Design", "CA1059:MembersShouldNotExposeCertainConcreteTypes", MessageId = "System.IO.FileInfo", Justification = "only used inside this class")]
 		public void GetFileInformation_VBScript(string FileName, ref bool FileIsValid, ref FlashBootEnums.FILE_TYPE FileType, ref int FileSize, ref DateTime FileDate, ref string Application)
 		{
-			bool flag = false;
-			FlashBootEnums.FILE_TYPE file_TYPE = FlashBootEnums.FILE_TYPE.FT_UNKNOWN;
-			int num = 0;
-			DateTime date_TIME = DateTime.FromOADate(0.0);
-			string text = string.Empty;
-			this.GetFileInformation(FileName, ref flag, ref file_TYPE, ref num, ref date_TIME, ref text);
-			FileIsValid = flag;
-			FileType = file_TYPE;
-			FileSize = num;
-			FileDate = date_TIME;
-			Application = text;
+			bool fileIsValid = false;
+			FlashBootEnums.FILE_TYPE fileType = FlashBootEnums.FILE_TYPE.FT_UNKNOWN;
+			int fileSize = 0;
+			DateTime fileDate = DateTime.FromOADate(0.0);
+			string appName = string.Empty;
+			this.GetFileInformation(FileName, ref fileIsValid, ref fileType, ref fileSize, ref fileDate, ref appName);
+			FileIsValid = fileIsValid;
+			FileType = fileType;
+			FileSize = fileSize;
+			FileDate = fileDate;
+			Application = appName;
 		}
 		public string GetVersion()
 		{
 			string result = string.Empty;
 			try
 			{
-				string text = string.Empty;
+				string reply = string.Empty;
 				if (!this.mblnSimulation)
 				{
 					// An empty reply leaves the result as an empty string rather than throwing.
-					text = this.SendCommand("GV F");
-					if (text.Length > 0)
+					reply = this.SendCommand(FlashBootLoaderCommands.CMD_GET_FLASH_BOOT_LOADER_VERSION);
+					if (reply.Length > 0)
 					{
-						result = text.Trim();
+						result = reply.Trim();
 					}
 				}
 				else
@@ -398,58 +397,58 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		public bool ConvertToBinaryFile(string FirmwareHexFile)
 		{
 			bool result = false;
-			bool flag = false;
-			FlashBootEnums.FILE_TYPE fILE_TYPE = FlashBootEnums.FILE_TYPE.FT_UNKNOWN;
-			int num = 0;
-			DateTime date_TIME = DateTime.FromOADate(0.0);
-			string text = string.Empty;
-			string text2 = string.Empty;
-			CRC cRC = null;
-			int num2 = 0;
-			int num3 = 0;
-			int num4 = 0;
+			bool fileIsValid = false;
+			FlashBootEnums.FILE_TYPE fileType = FlashBootEnums.FILE_TYPE.FT_UNKNOWN;
+			int fileSize = 0;
+			DateTime fileDate = DateTime.FromOADate(0.0);
+			string appName = string.Empty;
+			string binaryFileName = string.Empty;
+			CRC crc = null;
+			int fileNumber = 0;
+			int highestAdr = 0;
+			int calculatedCrc = 0;
 			try
 			{
-				this.GetFileInformation(FirmwareHexFile, ref flag, ref fILE_TYPE, ref num, ref date_TIME, ref text);
-				if (flag && fILE_TYPE == FlashBootEnums.FILE_TYPE.FT_HEX && this.LoadFlashData(FirmwareHexFile, fILE_TYPE))
+				this.GetFileInformation(FirmwareHexFile, ref fileIsValid, ref fileType, ref fileSize, ref fileDate, ref appName);
+				if (fileIsValid && fileType == FlashBootEnums.FILE_TYPE.FT_HEX && this.LoadFlashData(FirmwareHexFile, fileType))
 				{
 					// Strips the 4-character extension (".a20") and appends the resource extension
 					// without its first character. The file is assumed to end in a dot plus three
 					// letters.
-					text2 = string.Format("{0}{1}", Strings.Left(FirmwareHexFile, FirmwareHexFile.Length - 4), Strings.Mid(MainRes.SPF_FILE_TYPE, 2));
-					num3 = this.FindHighestDataByte();
-					cRC = new CRC();
+					binaryFileName = string.Format("{0}{1}", Strings.Left(FirmwareHexFile, FirmwareHexFile.Length - 4), Strings.Mid(MainRes.SPF_FILE_TYPE, 2));
+					highestAdr = this.FindHighestDataByte();
+					crc = new CRC();
 					// The CRC covers addresses 16384 up to the highest non-erased byte. Example:
 					// if the highest byte is at 20000, the length is 3616.
-					num4 = cRC.CalcCRC(16384, num3 - 16384, this.mabytFlashData);
-					cRC = null;
-					num2 = FileSystem.FreeFile();
-					FileSystem.FileOpen(num2, text2, OpenMode.Binary, OpenAccess.Default, OpenShare.Default, -1);
+					calculatedCrc = crc.CalcCRC(16384, highestAdr - 16384, this.mabytFlashData);
+					crc = null;
+					fileNumber = FileSystem.FreeFile();
+					FileSystem.FileOpen(fileNumber, binaryFileName, OpenMode.Binary, OpenAccess.Default, OpenShare.Default, -1);
 					checked
 					{
 						// Zero-fills the first 64 header positions first, so gaps between fields
 						// are defined.
 						for (int i = 1; i <= 64; i++)
 						{
-							FileSystem.FilePutObject(num2, 0, Conversion.Int(i));
+							FileSystem.FilePutObject(fileNumber, 0, Conversion.Int(i));
 						}
-						FileSystem.FilePutObject(num2, 305419896, Conversion.Int(1));
-						FileSystem.FilePutObject(num2, 256, Conversion.Int(5));
-						FileSystem.FilePutObject(num2, 65, Conversion.Int(9));
-						FileSystem.FilePutObject(num2, 16384, Conversion.Int(13));
-						FileSystem.FilePutObject(num2, num3 - 16384, Conversion.Int(17));
-						FileSystem.FilePutObject(num2, num4, Conversion.Int(21));
-						FileSystem.FilePutObject(num2, "Peldetix Firmware", Conversion.Int(33));
-						FileSystem.FilePutObject(num2, text, 0L);
-						FileSystem.FilePutObject(num2, 0, Conversion.Int(64));
+						FileSystem.FilePutObject(fileNumber, 305419896, Conversion.Int(1));
+						FileSystem.FilePutObject(fileNumber, 256, Conversion.Int(5));
+						FileSystem.FilePutObject(fileNumber, 65, Conversion.Int(9));
+						FileSystem.FilePutObject(fileNumber, 16384, Conversion.Int(13));
+						FileSystem.FilePutObject(fileNumber, highestAdr - 16384, Conversion.Int(17));
+						FileSystem.FilePutObject(fileNumber, calculatedCrc, Conversion.Int(21));
+						FileSystem.FilePutObject(fileNumber, "Peldetix Firmware", Conversion.Int(33));
+						FileSystem.FilePutObject(fileNumber, appName, 0L);
+						FileSystem.FilePutObject(fileNumber, 0, Conversion.Int(64));
 						// Data is written from 16384 through highest + 2.
-						for (int j = 16384; j <= num3 + 2; j++)
+						for (int j = 16384; j <= highestAdr + 2; j++)
 						{
-							FileSystem.FilePutObject(num2, this.mabytFlashData[j], 0L);
+							FileSystem.FilePutObject(fileNumber, this.mabytFlashData[j], 0L);
 						}
 						FileSystem.FileClose(new int[]
 						{
-							num2
+							fileNumber
 						});
 						result = true;
 					}
@@ -468,18 +467,18 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		/// </summary>
 		private bool LoadFlashData(string strFileName, FlashBootEnums.FILE_TYPE enmFileType)
 		{
-			bool flag = false;
-			int num = 0;
-			int num2 = 0;
-			int num3 = 0;
-			CRC cRC = null;
-			int num4 = 0;
-			int num5 = 0;
-			int num6 = 0;
-			string text = string.Empty;
-			int num7 = 0;
-			bool flag2 = false;
-			bool flag3 = false;
+			bool result = false;
+			int fileNumber = 0;
+			int storedCrc = 0;
+			int calculatedCrc = 0;
+			CRC crc = null;
+			int dataLength = 0;
+			int startAdr = 0;
+			int highestAdr = 0;
+			string line = string.Empty;
+			int adr = 0;
+			bool dataValid = false;
+			bool isDataRecord = false;
 			checked
 			{
 				try
@@ -487,83 +486,83 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 					try
 					{
 						this.ClearFlashData();
-						num = FileSystem.FreeFile();
+						fileNumber = FileSystem.FreeFile();
 						if (enmFileType == FlashBootEnums.FILE_TYPE.FT_HEX)
 						{
-							FileSystem.FileOpen(num, strFileName, OpenMode.Input, OpenAccess.Default, OpenShare.Default, -1);
+							FileSystem.FileOpen(fileNumber, strFileName, OpenMode.Input, OpenAccess.Default, OpenShare.Default, -1);
 							do
 							{
 								// Lines other than S1, S2 and S3 (headers, counts, terminators)
 								// pass the checksum check but store nothing. A checksum failure
 								// stops reading and leaves the result false.
-								text = FileSystem.LineInput(num);
-								if (!this.CheckSRECCRC(text))
+								line = FileSystem.LineInput(fileNumber);
+								if (!this.CheckSRECCRC(line))
 								{
-									flag2 = false;
+									dataValid = false;
 									break;
 								}
-								flag3 = false;
-								string text2 = text.Substring(0, 2);
-								switch (text2)
+								isDataRecord = false;
+								string recordType = line.Substring(0, 2);
+								switch (recordType)
 								{
 								case "S1":
-									flag3 = true;
+									isDataRecord = true;
 									// Address width follows the record type: S1 uses 4 hex digits,
 									// S2 uses 6, S3 uses 8. Data starts right after the address
 									// field.
-									num7 = Convert.ToInt32(text.Substring(4, 4), 16);
-									flag2 = this.ExtractData(text.Substring(8), num7);
+									adr = Convert.ToInt32(line.Substring(4, 4), 16);
+									dataValid = this.ExtractData(line.Substring(8), adr);
 									break;
 								case "S2":
-									flag3 = true;
-									num7 = Convert.ToInt32(text.Substring(4, 6), 16);
-									flag2 = this.ExtractData(text.Substring(10), num7);
+									isDataRecord = true;
+									adr = Convert.ToInt32(line.Substring(4, 6), 16);
+									dataValid = this.ExtractData(line.Substring(10), adr);
 									break;
 								case "S3":
-									flag3 = true;
-									num7 = Convert.ToInt32(text.Substring(4, 8), 16);
-									flag2 = this.ExtractData(text.Substring(12), num7);
+									isDataRecord = true;
+									adr = Convert.ToInt32(line.Substring(4, 8), 16);
+									dataValid = this.ExtractData(line.Substring(12), adr);
 									break;
 								}
-								if (flag3 && !flag2)
+								if (isDataRecord && !dataValid)
 								{
 									break;
 								}
 							}
-							while (!FileSystem.EOF(num));
+							while (!FileSystem.EOF(fileNumber));
 							FileSystem.FileClose(new int[]
 							{
-								num
+								fileNumber
 							});
 						}
 						else if (enmFileType == FlashBootEnums.FILE_TYPE.FT_BIN)
 						{
-							FileSystem.FileOpen(num, strFileName, OpenMode.Binary, OpenAccess.Read, OpenShare.Default, -1);
-							FileSystem.FileGet(num, ref num2, 21L);
-							FileSystem.FileGet(num, ref num4, 17L);
-							FileSystem.FileGet(num, ref num5, 13L);
-							FileSystem.Seek(num, 65L);
+							FileSystem.FileOpen(fileNumber, strFileName, OpenMode.Binary, OpenAccess.Read, OpenShare.Default, -1);
+							FileSystem.FileGet(fileNumber, ref storedCrc, 21L);
+							FileSystem.FileGet(fileNumber, ref dataLength, 17L);
+							FileSystem.FileGet(fileNumber, ref startAdr, 13L);
+							FileSystem.Seek(fileNumber, 65L);
 							// Reads length + 1 bytes, start through start + length inclusive, into
 							// the image at their own addresses.
-							for (num7 = num5; num7 <= num5 + num4; num7++)
+							for (adr = startAdr; adr <= startAdr + dataLength; adr++)
 							{
-								FileSystem.FileGet(num, ref this.mabytFlashData[num7], -1L);
+								FileSystem.FileGet(fileNumber, ref this.mabytFlashData[adr], -1L);
 							}
 							FileSystem.FileClose(new int[]
 							{
-								num
+								fileNumber
 							});
-							num6 = this.FindHighestDataByte();
-							cRC = new CRC();
+							highestAdr = this.FindHighestDataByte();
+							crc = new CRC();
 							// The CRC is computed up to the highest non-FF byte, not the stored
 							// length, so trailing FF bytes in the file do not change it.
-							num3 = cRC.CalcCRC(num5, num6 - num5, this.mabytFlashData);
-							cRC = null;
-							flag2 = (num3 == num2);
+							calculatedCrc = crc.CalcCRC(startAdr, highestAdr - startAdr, this.mabytFlashData);
+							crc = null;
+							dataValid = (calculatedCrc == storedCrc);
 						}
-						if (flag2)
+						if (dataValid)
 						{
-							flag = true;
+							result = true;
 						}
 					}
 					catch (FirmwareException ex)
@@ -579,10 +578,10 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 				{
 					FileSystem.FileClose(new int[]
 					{
-						num
+						fileNumber
 					});
 				}
-				return flag;
+				return result;
 			}
 		}
 		/// <summary>
@@ -591,7 +590,7 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		/// </summary>
 		private void ClearFlashData()
 		{
-			for (int i = 0; i <= 524288; i = checked(i + 1))
+			for (int i = 0; i <= FlashBootLoaderCommands.FLASH_SIZE; i = checked(i + 1))
 			{
 				this.mabytFlashData[i] = byte.MaxValue;
 			}
@@ -604,22 +603,21 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		private bool CheckSRECCRC(string strLine)
 		{
 			bool result = false;
-			int num = 0;
+			int sum = 0;
 			checked
 			{
 				try
 				{
 					int length = strLine.Length;
-					string value = strLine.Substring(2, 2);
-					int num2 = Convert.ToInt32(value, 16);
-					num = 0;
-					if (length == (num2 + 2) * 2)
+					int byteCount = Convert.ToInt32(strLine.Substring(2, 2), 16);
+					sum = 0;
+					if (length == (byteCount + 2) * 2)
 					{
 						for (int i = 2; i < length; i += 2)
 						{
-							num += Convert.ToInt32(strLine.Substring(i, 2), 16);
+							sum += Convert.ToInt32(strLine.Substring(i, 2), 16);
 						}
-						if ((num & 255) == 255)
+						if ((sum & 255) == 255)
 						{
 							result = true;
 						}
@@ -640,8 +638,8 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 				try
 				{
 					// The last two hex digits are the record checksum and are not stored.
-					int num = strLine.Length - 2;
-					for (int i = 0; i < num; i += 2)
+					int dataEnd = strLine.Length - 2;
+					for (int i = 0; i < dataEnd; i += 2)
 					{
 						this.mabytFlashData[lngAdr] = (byte)Convert.ToInt32(strLine.Substring(i, 2), 16);
 						lngAdr++;
@@ -661,18 +659,18 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		/// </summary>
 		private int FindHighestDataByte()
 		{
-			int num = 524288;
+			int highestAdr = FlashBootLoaderCommands.FLASH_SIZE;
 			checked
 			{
-				while (num > 0)
+				while (highestAdr > 0)
 				{
-					if (this.mabytFlashData[num] != 255)
+					if (this.mabytFlashData[highestAdr] != 255)
 					{
 						break;
 					}
-					num--;
+					highestAdr--;
 				}
-				return num;
+				return highestAdr;
 			}
 		}
 		/// <summary>
@@ -682,10 +680,10 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		private string GetStringFromFlashData(int lngAdr, int lngMaxLen)
 		{
 			StringBuilder stringBuilder = new StringBuilder();
-			int num = lngAdr;
+			int startAdr = lngAdr;
 			checked
 			{
-				while ((int)this.mabytFlashData[lngAdr] > 0 && (lngAdr - num <= lngMaxLen || lngMaxLen == 0))
+				while ((int)this.mabytFlashData[lngAdr] > 0 && (lngAdr - startAdr <= lngMaxLen || lngMaxLen == 0))
 				{
 					stringBuilder.Append(Strings.Chr((int)this.mabytFlashData[lngAdr]));
 					lngAdr++;
@@ -705,40 +703,40 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		private FlashBootEnums.DEVICE_STATUS GetDeviceStatus()
 		{
 			FlashBootEnums.DEVICE_STATUS result = FlashBootEnums.DEVICE_STATUS.DS_NOT_FOUND;
-			int num = 0;
-			string text;
+			int attempts = 0;
+			string reply;
 			do
 			{
-				text = this.SendCommand(string.Empty, true, false, 2000);
+				reply = this.SendCommand(string.Empty, true, false, 2000);
 				Thread.Sleep(100);
-				text = this.serialPort.ReadExisting();
+				reply = this.serialPort.ReadExisting();
 				checked
 				{
-					num++;
+					attempts++;
 				}
-				if (num > 10)
+				if (attempts > 10)
 				{
 					throw new FirmwareException("");
 				}
 			}
-			while (text.Length == 0);
-			if (text.IndexOf("*1") >= 0)
+			while (reply.Length == 0);
+			if (reply.IndexOf("*1") >= 0)
 			{
 				result = FlashBootEnums.DEVICE_STATUS.DS_APPLICATION;
 			}
-			else if (text.IndexOf("**") >= 0)
+			else if (reply.IndexOf("**") >= 0)
 			{
 				result = FlashBootEnums.DEVICE_STATUS.DS_MONITOR;
 			}
-			else if (text.IndexOf("##") >= 0)
+			else if (reply.IndexOf("##") >= 0)
 			{
 				result = FlashBootEnums.DEVICE_STATUS.DS_PROG_MODE;
 			}
 			else
 			{
 				this.SetHighSpeedDownload(true);
-				text = this.SendCommand("M", true, true, 500);
-				if (text.IndexOf("##") >= 0)
+				reply = this.SendCommand("M", true, true, 500);
+				if (reply.IndexOf("##") >= 0)
 				{
 					result = FlashBootEnums.DEVICE_STATUS.DS_PROG_MODE;
 				}
@@ -751,9 +749,9 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		}
 		private void CheckMonitorStatus(ref bool blnReady, ref FlashBootEnums.MONITOR_TYPE enmType)
 		{
-			int num = 0;
-			FlashBootEnums.DEVICE_STATUS device_STATUS = FlashBootEnums.DEVICE_STATUS.DS_NOT_FOUND;
-			string text = string.Empty;
+			int attempts = 0;
+			FlashBootEnums.DEVICE_STATUS monitorStatus = FlashBootEnums.DEVICE_STATUS.DS_NOT_FOUND;
+			string reply = string.Empty;
 			FlashBootEnums.DEVICE_STATUS deviceStatus = this.GetDeviceStatus();
 			if (deviceStatus == FlashBootEnums.DEVICE_STATUS.DS_NOT_FOUND)
 			{
@@ -762,15 +760,15 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 			else if (deviceStatus == FlashBootEnums.DEVICE_STATUS.DS_APPLICATION)
 			{
 				// Tries up to three times to switch from the application into the monitor.
-				num = 3;
+				attempts = 3;
 				do
 				{
 					this.StartMonitor();
-					num--;
-					device_STATUS = this.GetDeviceStatus();
+					attempts--;
+					monitorStatus = this.GetDeviceStatus();
 				}
-				while (device_STATUS != FlashBootEnums.DEVICE_STATUS.DS_MONITOR && num != 0);
-				if (device_STATUS == FlashBootEnums.DEVICE_STATUS.DS_MONITOR)
+				while (monitorStatus != FlashBootEnums.DEVICE_STATUS.DS_MONITOR && attempts != 0);
+				if (monitorStatus == FlashBootEnums.DEVICE_STATUS.DS_MONITOR)
 				{
 					blnReady = true;
 				}
@@ -806,10 +804,10 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 				{
 					if (!this.mblnDisableHighSpeed)
 					{
-						text = this.SendCommand("Y", false, true, 500);
+						reply = this.SendCommand("Y", false, true, 500);
 						// The baud rate is raised only if the device's reply to "Y" contains
 						// "384".
-						if (text.IndexOf(384.ToString(CultureInfo.InvariantCulture)) >= 0)
+						if (reply.IndexOf(384.ToString(CultureInfo.InvariantCulture)) >= 0)
 						{
 							this.SetHighSpeedDownload(true);
 						}
@@ -824,11 +822,11 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 					}
 					else
 					{
-						text = this.SendCommand("X", false, true, 500);
+						reply = this.SendCommand("X", false, true, 500);
 						this.WriteDisplay2("Mode  ", 6);
 					}
-					text = this.SendCommand("M", false, true, 500);
-					if (text.IndexOf("##") >= 0)
+					reply = this.SendCommand("M", false, true, 500);
+					if (reply.IndexOf("##") >= 0)
 					{
 						enmType = FlashBootEnums.MONITOR_TYPE.MT_VER_2;
 						blnReady = true;
@@ -843,41 +841,41 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		[SuppressMessage("Microsoft.Reliability", "CA2201:DoNotRaiseReservedExceptionTypes")]
 		private long GetMonitorVersion()
 		{
-			long num = 0L;
-			int num2 = 0;
-			string str = string.Empty;
-			int num3 = 0;
-			int num4 = 0;
-			string text = this.SendCommand("Q", false, true, 2000);
-			int num5 = text.IndexOf("FBL") + 1;
+			long version = 0L;
+			int spacePos = 0;
+			string versionText = string.Empty;
+			int major = 0;
+			int minor = 0;
+			string reply = this.SendCommand("Q", false, true, 2000);
+			int fblPos = reply.IndexOf("FBL") + 1;
 			checked
 			{
-				if (num5 > 0)
+				if (fblPos > 0)
 				{
-					num2 = Strings.InStr(num5 + 5, text, " ", CompareMethod.Binary);
-					if (num2 > 0)
+					spacePos = Strings.InStr(fblPos + 5, reply, " ", CompareMethod.Binary);
+					if (spacePos > 0)
 					{
-						str = Strings.Mid(text, num5 + 4, num2 - num5 - 4);
-						if (str.IndexOf('.') >= 0)
+						versionText = Strings.Mid(reply, fblPos + 4, spacePos - fblPos - 4);
+						if (versionText.IndexOf('.') >= 0)
 						{
-							num3 = Convert.ToInt32(double.Parse(str.Split(new char[]
+							major = Convert.ToInt32(double.Parse(versionText.Split(new char[]
 							{
 								'.'
 							})[0]));
-							num4 = Convert.ToInt32(double.Parse(str.Split(new char[]
+							minor = Convert.ToInt32(double.Parse(versionText.Split(new char[]
 							{
 								'.'
 							})[1]));
 						}
 					}
 				}
-				num = (long)(num3 * 100 + num4);
+				version = (long)(major * 100 + minor);
 				// UseFBL1 overrides the reported version so that protocol 1 is always chosen.
 				if (this.mblnUseFBL1)
 				{
-					num = 100L;
+					version = 100L;
 				}
-				return num;
+				return version;
 			}
 		}
 		private void StartMonitor()
@@ -899,18 +897,18 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		/// </summary>
 		private string SendCommand(string strCommand, bool blnSendTermination, bool blnReceiveData, int intTimeout)
 		{
-			string text = string.Empty;
+			string reply = string.Empty;
 			checked
 			{
 				if (blnSendTermination)
 				{
 					strCommand += "\r";
 				}
-				int num = strCommand.Length;
-				byte[] array = new byte[num];
-				for (int i = 0; i <= num - 1; i++)
+				int commandLength = strCommand.Length;
+				byte[] commandBytes = new byte[commandLength];
+				for (int i = 0; i <= commandLength - 1; i++)
 				{
-					array[i] = (byte)Strings.Asc(Strings.Mid(strCommand, i + 1, 1).ToCharArray()[0]);
+					commandBytes[i] = (byte)Strings.Asc(Strings.Mid(strCommand, i + 1, 1).ToCharArray()[0]);
 				}
 				if (blnReceiveData)
 				{
@@ -918,39 +916,38 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 					// reply cannot be taken for this one.
 					this.serialPort.DiscardInBuffer();
 				}
-				this.serialPort.Write(array, 0, array.Length);
+				this.serialPort.Write(commandBytes, 0, commandBytes.Length);
 				if (blnReceiveData)
 				{
 					Thread.Sleep(100);
-					int num2 = intTimeout;
-					text = string.Empty;
-					char c = '\0';
+					int timeLeft = intTimeout;
+					reply = string.Empty;
+					char receivedChar = '\0';
 					do
 					{
 						if (this.serialPort.BytesToRead > 0)
 						{
-							int num3 = this.serialPort.ReadByte();
-							c = (char)num3;
-							text += c.ToString(CultureInfo.InvariantCulture);
+							receivedChar = (char)this.serialPort.ReadByte();
+							reply += receivedChar.ToString(CultureInfo.InvariantCulture);
 						}
 						else
 						{
 							Thread.Sleep(5);
-							num2 -= 5;
+							timeLeft -= 5;
 						}
 					}
-					while (num2 >= 0 && c != '\r' && c != '\n');
-					text += this.serialPort.ReadExisting();
-					text = text.TrimEnd(new char[]
+					while (timeLeft >= 0 && receivedChar != '\r' && receivedChar != '\n');
+					reply += this.serialPort.ReadExisting();
+					reply = reply.TrimEnd(new char[]
 					{
 						'\r'
 					});
-					text = text.TrimEnd(new char[]
+					reply = reply.TrimEnd(new char[]
 					{
 						'\n'
 					});
 				}
-				return text;
+				return reply;
 			}
 		}
 		private string SendCommand(string strCommand, bool blnSendTermination, bool blnReceiveData)
@@ -1028,10 +1025,10 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 			bool result = false;
 			if (this.CheckProgMode2())
 			{
-				string text = this.SendCommand("EA", true, true, 8000);
+				string reply = this.SendCommand("EA", true, true, 8000);
 				// Erase counts as successful only on a "#0" reply followed by a blank check
 				// without "not" in its answer.
-				if (text.IndexOf("#0") >= 0 && this.BlankCheck2())
+				if (reply.IndexOf("#0") >= 0 && this.BlankCheck2())
 				{
 					result = true;
 				}
@@ -1041,8 +1038,8 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		private bool BlankCheck2()
 		{
 			this.serialPort.ReadExisting();
-			string text = this.SendCommand("B", true, true, 2500);
-			return text.IndexOf("not") + 1 == 0;
+			string reply = this.SendCommand("B", true, true, 2500);
+			return reply.IndexOf("not") + 1 == 0;
 		}
 		private bool ProgFlash2(string strFileName, FlashBootEnums.FILE_TYPE enmFileType)
 		{
@@ -1078,22 +1075,22 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		}
 		private bool CheckProgMode2()
 		{
-			string text = this.SendCommand("M", true, true, 500);
-			return text.IndexOf("##") >= 0;
+			string reply = this.SendCommand("M", true, true, 500);
+			return reply.IndexOf("##") >= 0;
 		}
 		private bool ProgFlashData2(string strFileName, FlashBootEnums.FILE_TYPE enmFileType, int intMode)
 		{
 			bool result = false;
-			int num = 0;
+			int highestAdr = 0;
 			if (intMode == 0)
 			{
 				if (this.LoadFlashData(strFileName, enmFileType))
 				{
-					num = this.FindHighestDataByte();
+					highestAdr = this.FindHighestDataByte();
 					checked
 					{
 						// Images whose highest byte lies below 16400 are rejected.
-						if (num >= 16400 && this.ProgramData2(16400, num - 16400))
+						if (highestAdr >= 16400 && this.ProgramData2(16400, highestAdr - 16400))
 						{
 							result = true;
 						}
@@ -1113,16 +1110,16 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		/// </summary>
 		private bool ProgramData2(int lngAdr, int Cnt, bool blnNoDisplayOutput)
 		{
-			double num = 0.0;
+			double percentPerBlock = 0.0;
 			string text = string.Empty;
-			bool flag = false;
-			byte[] array = new byte[16];
+			bool transferFailed = false;
+			byte[] block = new byte[16];
 			checked
 			{
-				int num2 = Cnt / 16 + 1;
-				if (num2 > 0)
+				int blockCount = Cnt / 16 + 1;
+				if (blockCount > 0)
 				{
-					num = unchecked(100.0 / (double)num2);
+					percentPerBlock = unchecked(100.0 / (double)blockCount);
 				}
 				this.SetProgAdr2(lngAdr);
 				if (!blnNoDisplayOutput)
@@ -1135,18 +1132,18 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 				{
 					this.firmwareDownloadStatusHandler(this, new DownloadStatusEventArgs(0, new int?(100), MainRes.STEP_4_DESCRIPTION));
 				}
-				for (int i = 1; i <= num2; i++)
+				for (int i = 1; i <= blockCount; i++)
 				{
 					this.serialPort.Write("Q");
 					for (int j = 0; j <= 15; j++)
 					{
-						array[j] = this.mabytFlashData[lngAdr + j];
+						block[j] = this.mabytFlashData[lngAdr + j];
 					}
-					this.serialPort.Write(array, 0, array.Length);
+					this.serialPort.Write(block, 0, block.Length);
 					lngAdr += 16;
 					if (this.serialPort.BytesToRead > 0)
 					{
-						flag = true;
+						transferFailed = true;
 						this.serialPort.ReadExisting();
 						throw new FirmwareException(MainRes.UNKNOWN_ERROR);
 					}
@@ -1158,19 +1155,19 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 						{
 							if (this.firmwareDownloadStatusHandler != null)
 							{
-								int num3 = int.Parse(string.Format("{0:F0}", unchecked((double)i * num)));
-								this.firmwareDownloadStatusHandler(this, new DownloadStatusEventArgs(num3, new int?(100), MainRes.STEP_4_DESCRIPTION));
+								int percent = int.Parse(string.Format("{0:F0}", unchecked((double)i * percentPerBlock)));
+								this.firmwareDownloadStatusHandler(this, new DownloadStatusEventArgs(percent, new int?(100), MainRes.STEP_4_DESCRIPTION));
 							}
 							if (!blnNoDisplayOutput)
 							{
-								this.WriteDisplay2(string.Format("Progress: {0:F0} % ", unchecked((double)i * num)), 7, false);
+								this.WriteDisplay2(string.Format("Progress: {0:F0} % ", unchecked((double)i * percentPerBlock)), 7, false);
 							}
 							Application.DoEvents();
 						}
 					}
 				}
 				Thread.Sleep(1000);
-				if (!flag)
+				if (!transferFailed)
 				{
 					if (!blnNoDisplayOutput)
 					{
@@ -1202,7 +1199,7 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		private bool SetProgAdr2(int lngAdr)
 		{
 			bool result = false;
-			int num = 0;
+			int echoedAdr = 0;
 			checked
 			{
 				string command = string.Format("A{0}{1}{2}", new object[]
@@ -1211,17 +1208,17 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 					Strings.Chr((lngAdr & 65280) / 256),
 					Strings.Chr(lngAdr & 255)
 				});
-				string text = this.SendCommand(command, true, true, 500);
-				int num2 = text.IndexOf("0x0");
-				if (num2 >= 0)
+				string reply = this.SendCommand(command, true, true, 500);
+				int hexPos = reply.IndexOf("0x0");
+				if (hexPos >= 0)
 				{
-					num = Convert.ToInt32(text.Substring(num2 + 2), 16);
+					echoedAdr = Convert.ToInt32(reply.Substring(hexPos + 2), 16);
 				}
 				else
 				{
-					num = -1;
+					echoedAdr = -1;
 				}
-				result = (num == lngAdr);
+				result = (echoedAdr == lngAdr);
 				Thread.Sleep(50);
 				return result;
 			}
@@ -1230,8 +1227,8 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		{
 			// A "#1" reply means the reboot was refused. On success the port returns to 19200 baud
 			// so it can talk to the restarted application.
-			string text = this.SendCommand("R", false, true, 150);
-			if (text.IndexOf("#1") >= 0)
+			string reply = this.SendCommand("R", false, true, 150);
+			if (reply.IndexOf("#1") >= 0)
 			{
 				return false;
 			}
@@ -1240,14 +1237,14 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		}
 		private bool CheckCRC2(int intMode)
 		{
-			byte[] array = new byte[17];
-			int num = 0;
+			byte[] savedBytes = new byte[17];
+			int flashSize = 0;
 			if (this.firmwareDownloadStatusHandler != null)
 			{
 				this.firmwareDownloadStatusHandler(this, new DownloadStatusEventArgs(0, new int?(100), MainRes.STEP_2_DESCRIPTION));
 			}
-			CRC cRC = new CRC();
-			this.GetFlashSize2(ref num);
+			CRC crc = new CRC();
+			this.GetFlashSize2(ref flashSize);
 			checked
 			{
 				if (intMode == 0)
@@ -1257,22 +1254,22 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 					// then restored.
 					for (int i = 0; i <= 15; i++)
 					{
-						array[i] = this.mabytFlashData[16384 + i];
+						savedBytes[i] = this.mabytFlashData[16384 + i];
 						this.mabytFlashData[16384 + i] = byte.MaxValue;
 					}
 				}
 				// The CRC runs from 16384 to the flash size reported by "I". If that query fails,
 				// the size stays 0 and the length becomes negative.
-				int num2 = cRC.CalcCRC(16384, num - 16384, this.mabytFlashData);
+				int calculatedCrc = crc.CalcCRC(16384, flashSize - 16384, this.mabytFlashData);
 				if (intMode == 0)
 				{
 					for (int i = 0; i <= 15; i++)
 					{
-						this.mabytFlashData[16384 + i] = array[i];
+						this.mabytFlashData[16384 + i] = savedBytes[i];
 					}
 				}
 				int flashCRC = this.GetFlashCRC2();
-				if (flashCRC == num2)
+				if (flashCRC == calculatedCrc)
 				{
 					this.WriteDisplay2("CRC " + flashCRC.ToString(CultureInfo.InvariantCulture) + " ok", 8, true);
 					return true;
@@ -1286,11 +1283,11 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 			bool result = false;
 			if (this.CheckProgMode2())
 			{
-				string text = this.SendCommand("I", true, true, 500);
-				if (text.StartsWith("I"))
+				string reply = this.SendCommand("I", true, true, 500);
+				if (reply.StartsWith("I"))
 				{
 					// The flash size is the sixth comma-separated field of the "I" reply, in hex.
-					lngFlashSize = Convert.ToInt32(text.Split(new char[]
+					lngFlashSize = Convert.ToInt32(reply.Split(new char[]
 					{
 						','
 					})[5], 16);
@@ -1302,14 +1299,14 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		private int GetFlashCRC2()
 		{
 			int result = 0;
-			string text = this.SendCommand("Z", true, true, 2500);
+			string reply = this.SendCommand("Z", true, true, 2500);
 			checked
 			{
-				int num = text.IndexOf("0x") + 1;
-				if (num > 0)
+				int hexPos = reply.IndexOf("0x") + 1;
+				if (hexPos > 0)
 				{
 					// Parses the hex digits after "0x". Returns 0 when the reply has none.
-					result = Convert.ToInt32(text.Substring(num + 1), 16);
+					result = Convert.ToInt32(reply.Substring(hexPos + 1), 16);
 				}
 				return result;
 			}
@@ -1385,12 +1382,12 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 			bool result = false;
 			this.SendCommand("P", true, true, 2500);
 			Thread.Sleep(500);
-			string text = this.SendCommand("SE0A000701020304050607D2", true, true, 5000);
-			if (text.IndexOf("S9") >= 0)
+			string reply = this.SendCommand("SE0A000701020304050607D2", true, true, 5000);
+			if (reply.IndexOf("S9") >= 0)
 			{
 				this.StopSkipping1();
 			}
-			if (text.IndexOf("Code: 0") >= 0)
+			if (reply.IndexOf("Code: 0") >= 0)
 			{
 				result = true;
 			}
@@ -1402,20 +1399,20 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		/// </summary>
 		private void StopSkipping1()
 		{
-			string text = string.Empty;
-			int num = unchecked(Environment.TickCount + 3000);
-			int num2;
+			string reply = string.Empty;
+			int deadline = unchecked(Environment.TickCount + 3000);
+			int timedOut;
 			do
 			{
-				text = this.SendCommand("SS9", true, true, 2500);
+				reply = this.SendCommand("SS9", true, true, 2500);
 				Application.DoEvents();
-				if (text.IndexOf("##") >= 0)
+				if (reply.IndexOf("##") >= 0)
 				{
 					break;
 				}
-				num2 = ((Environment.TickCount <= num) ? 0 : -1);
+				timedOut = ((Environment.TickCount <= deadline) ? 0 : -1);
 			}
-			while ((num2 | ((text.IndexOf("**") >= 0) ? 1 : 0)) == 0);
+			while ((timedOut | ((reply.IndexOf("**") >= 0) ? 1 : 0)) == 0);
 		}
 		private bool ProgFlash1(string strFileName, FlashBootEnums.FILE_TYPE enmFileType)
 		{
@@ -1444,15 +1441,15 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		private bool ProgFlashData1(string strFileName, FlashBootEnums.FILE_TYPE enmFileType, int intMode)
 		{
 			bool result = false;
-			int num = 0;
+			int highestAdr = 0;
 			if (intMode == 0)
 			{
 				if (this.LoadFlashData(strFileName, enmFileType))
 				{
-					num = this.FindHighestDataByte();
+					highestAdr = this.FindHighestDataByte();
 					checked
 					{
-						if (num >= 16400 && this.ProgramData1(16400, num - 16400))
+						if (highestAdr >= 16400 && this.ProgramData1(16400, highestAdr - 16400))
 						{
 							result = true;
 						}
@@ -1467,16 +1464,16 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		}
 		private bool ProgramData1(int lngAdr, int Cnt, bool blnNoDisplayOutput)
 		{
-			double num = 0.0;
-			string text = string.Empty;
-			bool flag = false;
+			double percentPerBlock = 0.0;
+			string reply = string.Empty;
+			bool transferFailed = false;
 			string strData = string.Empty;
 			checked
 			{
-				int num2 = Cnt / 16 + 1;
-				if (num2 > 0)
+				int blockCount = Cnt / 16 + 1;
+				if (blockCount > 0)
 				{
-					num = unchecked(100.0 / (double)num2);
+					percentPerBlock = unchecked(100.0 / (double)blockCount);
 				}
 				Thread.Sleep(1000);
 				this.SendCommand("P", false, true, 2000);
@@ -1487,7 +1484,7 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 				}
 				// Each block becomes one S2 record with no reply read. Any incoming byte is taken
 				// as an error.
-				for (int i = 1; i <= num2; i++)
+				for (int i = 1; i <= blockCount; i++)
 				{
 					strData = string.Empty;
 					for (int j = 0; j <= 15; j++)
@@ -1506,19 +1503,19 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 						{
 							if (this.firmwareDownloadStatusHandler != null)
 							{
-								this.firmwareDownloadStatusHandler(this, new DownloadStatusEventArgs(i, new int?(Convert.ToInt32(i * num)), MainRes.STEP_4_DESCRIPTION));
+								this.firmwareDownloadStatusHandler(this, new DownloadStatusEventArgs(i, new int?(Convert.ToInt32(i * percentPerBlock)), MainRes.STEP_4_DESCRIPTION));
 							}
 							Application.DoEvents();
 						}
 					}
 				}
 				Thread.Sleep(500);
-				if (!flag)
+				if (!transferFailed)
 				{
 					// The S9 record ends the transfer. If it is echoed back, skipping mode is
 					// stopped.
-					text = this.SendCommand("S9030000FC", true, true, 2000);
-					if (text.IndexOf("S9") >= 0)
+					reply = this.SendCommand("S9030000FC", true, true, 2000);
+					if (reply.IndexOf("S9") >= 0)
 					{
 						this.StopSkipping1();
 					}
@@ -1548,31 +1545,31 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		public string MakeSRECString1(int lngAdr, string strData)
 		{
 			string result = string.Empty;
-			string text = "S214";
-			int num = 20;
+			string record = "S214";
+			int sum = 20;
 			checked
 			{
-				byte b = (byte)((long)Conversion.Int((double)lngAdr / Math.Pow(2.0, 16.0)) & 255L);
-				text += this.ToHex2(b);
-				num += (int)b;
-				b = (byte)((long)Conversion.Int((double)lngAdr / Math.Pow(2.0, 8.0)) & 255L);
-				text += this.ToHex2(b);
-				num += (int)b;
-				b = (byte)(lngAdr & 255);
-				text += this.ToHex2(b);
-				num += (int)b;
+				byte dataByte = (byte)((long)Conversion.Int((double)lngAdr / Math.Pow(2.0, 16.0)) & 255L);
+				record += this.ToHex2(dataByte);
+				sum += (int)dataByte;
+				dataByte = (byte)((long)Conversion.Int((double)lngAdr / Math.Pow(2.0, 8.0)) & 255L);
+				record += this.ToHex2(dataByte);
+				sum += (int)dataByte;
+				dataByte = (byte)(lngAdr & 255);
+				record += this.ToHex2(dataByte);
+				sum += (int)dataByte;
 				for (int i = 1; i <= 16; i++)
 				{
-					b = (byte)Strings.Asc(Strings.Mid(strData, i, 1).ToCharArray()[0]);
-					text += this.ToHex2(b);
-					num += (int)b;
+					dataByte = (byte)Strings.Asc(Strings.Mid(strData, i, 1).ToCharArray()[0]);
+					record += this.ToHex2(dataByte);
+					sum += (int)dataByte;
 				}
-				text += this.ToHex2((byte)(255 - (num & 255)));
+				record += this.ToHex2((byte)(255 - (sum & 255)));
 				unchecked
 				{
-					if (this.CheckSRECCRC(text))
+					if (this.CheckSRECCRC(record))
 					{
-						result = text;
+						result = record;
 					}
 					return result;
 				}
@@ -1580,8 +1577,8 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Firmware
 		}
 		private bool Reboot1()
 		{
-			string text = this.SendCommand("R", false, true, 150);
-			return text.IndexOf("not") + 1 == 0;
+			string reply = this.SendCommand("R", false, true, 150);
+			return reply.IndexOf("not") + 1 == 0;
 		}
 		protected override void ConfigureSerialPort(Serial port)
 		{
