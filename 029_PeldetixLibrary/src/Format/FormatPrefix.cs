@@ -71,10 +71,10 @@ namespace Peldetix.Library.Format
 			{
 				if (this.typ != FormatPrefix.Prefixes.PrefixType.NoPrefix)
 				{
-					FormatPrefix.Prefixes.Prefix[] array = this.Tab;
-					for (int i = 0; i < array.Length; i++)
+					FormatPrefix.Prefixes.Prefix[] tab = this.Tab;
+					for (int i = 0; i < tab.Length; i++)
 					{
-						FormatPrefix.Prefixes.Prefix prefix = array[i];
+						FormatPrefix.Prefixes.Prefix prefix = tab[i];
 						if (Val > prefix.Limit)
 						{
 							return prefix;
@@ -169,7 +169,7 @@ namespace Peldetix.Library.Format
 			}
 			if (s >= -9 && s <= 9)
 			{
-				f *= FormatPrefix.ArrExp10Faktoren[(int)(s + 9)];
+				f *= FormatPrefix.ArrExp10Faktoren[s + 9];
 			}
 			return f;
 		}
@@ -212,18 +212,18 @@ namespace Peldetix.Library.Format
 		/// </summary>
 		public static sbyte AdjustNumber(ref float f, float Max)
 		{
-			sbyte b = 0;
+			sbyte steps = 0;
 			while (f > Max)
 			{
 				f *= 0.1f;
-				b -= 1;
+				steps -= 1;
 			}
 			while (f < Max && f > 0f)
 			{
 				f *= 10f;
-				b += 1;
+				steps += 1;
 			}
-			return b;
+			return steps;
 		}
 		private static void ExtractLastDigit(ref char t, ref long z)
 		{
@@ -246,37 +246,37 @@ namespace Peldetix.Library.Format
 		/// </summary>
 		public static string FormatNumber(float Val, FormatPrefix.FormatCmd fmtinfo, bool SpacePrefix, bool TrimBegin, float _ValMinFmt, float _ValOvldFmt)
 		{
-			float num = Math.Abs(Val);
-			if (num >= _ValOvldFmt)
+			float absVal = Math.Abs(Val);
+			if (absVal >= _ValOvldFmt)
 			{
 				return fmtinfo.Ovld;
 			}
-			float num2 = Math.Max(num, _ValMinFmt);
-			char[] array = new char[16];
-			int num3 = array.Length - 1;
-			for (int num4 = 0; num4 < array.Length; num4++)
+			float mantissa = Math.Max(absVal, _ValMinFmt);
+			char[] chars = new char[16];
+			int pos = chars.Length - 1;
+			for (int i = 0; i < chars.Length; i++)
 			{
-				array[num4] = ' ';
+				chars[i] = ' ';
 			}
-			FormatPrefix.Prefixes.Prefix prefix = fmtinfo.PrFix.FindPrefix(num2);
-			num2 /= prefix.Faktor;
+			FormatPrefix.Prefixes.Prefix prefix = fmtinfo.PrFix.FindPrefix(mantissa);
+			mantissa /= prefix.Faktor;
 			// exp counts the decimal places needed so the mantissa reaches MinReso, e.g. 1.234
 			// with MinReso 1000 gives 1234 and exp 3.
-			sbyte exp = FormatPrefix.AdjustNumber(ref num2, fmtinfo.MinReso);
+			sbyte exp = FormatPrefix.AdjustNumber(ref mantissa, fmtinfo.MinReso);
 			// The printed value is the original |Val| shifted by the same power of ten, minus the
 			// prefix exponent.
-			num = FormatPrefix.MultPow10(num, (sbyte)(exp - prefix.Exp10));
-			long num6 = (long)num2;
+			absVal = FormatPrefix.MultPow10(absVal, (sbyte)(exp - prefix.Exp10));
+			long mantissaInt = (long)mantissa;
 			FormatPrefix.FormatCmd.Reso reso = fmtinfo.reso;
 			if (reso == FormatPrefix.FormatCmd.Reso.Auto)
 			{
-				if (num6 >= fmtinfo.MaxVal_5)
+				if (mantissaInt >= fmtinfo.MaxVal_5)
 				{
 					reso = FormatPrefix.FormatCmd.Reso.e5;
 				}
 				else
 				{
-					if (num6 >= fmtinfo.MaxVal_2)
+					if (mantissaInt >= fmtinfo.MaxVal_2)
 					{
 						reso = FormatPrefix.FormatCmd.Reso.e2;
 					}
@@ -288,75 +288,75 @@ namespace Peldetix.Library.Format
 			}
 			// Doubling keeps a half step so that +1 then /2 rounds half up. e2 rounds to a
 			// multiple of 2 and e5 to a multiple of 5 of the last digit.
-			long num7 = (long)(num * 2f);
-			int num8 = FormatPrefix.NumDigits(num7 / 2L);
+			long number = (long)(absVal * 2f);
+			int digitCount = FormatPrefix.NumDigits(number / 2L);
 			switch (reso)
 			{
 			case FormatPrefix.FormatCmd.Reso.e2:
-				num7 += 2L;
-				num7 /= 4L;
-				num7 *= 2L;
-				num8 = FormatPrefix.NumDigits(num7);
+				number += 2L;
+				number /= 4L;
+				number *= 2L;
+				digitCount = FormatPrefix.NumDigits(number);
 				break;
 			case FormatPrefix.FormatCmd.Reso.e5:
-				num7 += 5L;
-				num7 /= 10L;
-				num7 *= 5L;
-				num8 = FormatPrefix.NumDigits(num7);
+				number += 5L;
+				number /= 10L;
+				number *= 5L;
+				digitCount = FormatPrefix.NumDigits(number);
 				break;
 			default:
-				num7 += 1L;
-				num7 /= 2L;
-				num8 = FormatPrefix.NumDigits(num7);
+				number += 1L;
+				number /= 2L;
+				digitCount = FormatPrefix.NumDigits(number);
 				break;
 			}
 			// A negative exp gives no decimals; the powers of ten it removed are restored.
-			byte b = (byte)Math.Max((int)exp, 0);
-			for (int num11 = exp; num11 < 0; num11++)
+			byte decimals = (byte)Math.Max((int)exp, 0);
+			for (int shift = exp; shift < 0; shift++)
 			{
-				num7 *= 10L;
+				number *= 10L;
 			}
 			// Rounding that adds a digit, e.g. 9999.6 to 10000, drops one decimal place.
-			if (num8 < FormatPrefix.NumDigits(num7) && b > 0)
+			if (digitCount < FormatPrefix.NumDigits(number) && decimals > 0)
 			{
-				b -= 1;
-				num7 /= 10L;
+				decimals -= 1;
+				number /= 10L;
 			}
 			// Remembers the last prefix used in a static field shared by all calls.
 			FormatPrefix._LastUnit = prefix;
-			array[num3] = prefix.Bez;
+			chars[pos] = prefix.Bez;
 			if (SpacePrefix)
 			{
-				array[--num3] = ' ';
+				chars[--pos] = ' ';
 			}
-			int num9 = (int)b;
-			while (num9 > 0)
+			int decimalsLeft = (int)decimals;
+			while (decimalsLeft > 0)
 			{
-				num3--;
-				FormatPrefix.ExtractLastDigit(ref array[num3], ref num7);
-				num9--;
+				pos--;
+				FormatPrefix.ExtractLastDigit(ref chars[pos], ref number);
+				decimalsLeft--;
 			}
-			array[--num3] = '.';
+			chars[--pos] = '.';
 			// At most 8 integer digits are written, stopping once no digits are left, so at least
 			// one digit comes before the point.
-			int num10 = 8;
-			while (num10 > 0)
+			int intDigitsLeft = 8;
+			while (intDigitsLeft > 0)
 			{
-				num3--;
-				FormatPrefix.ExtractLastDigit(ref array[num3], ref num7);
-				if (num7 == 0L)
+				pos--;
+				FormatPrefix.ExtractLastDigit(ref chars[pos], ref number);
+				if (number == 0L)
 				{
 					break;
 				}
-				num10--;
+				intDigitsLeft--;
 			}
-			array[--num3] = ((Val < 0f) ? '-' : fmtinfo.PosSign);
-			string text = new string(array, num3, array.Length - num3);
+			chars[--pos] = ((Val < 0f) ? '-' : fmtinfo.PosSign);
+			string result = new string(chars, pos, chars.Length - pos);
 			if (TrimBegin)
 			{
-				return text.TrimStart(new char[0]);
+				return result.TrimStart(new char[0]);
 			}
-			return text;
+			return result;
 		}
 	}
 }
