@@ -143,7 +143,7 @@ namespace Peldetix.FlashLoader
 			} while (i <= FlashSize);
         }
 
-        static string c;
+        static string appName;
         public static string LoadAppNameFromSRec()
 		{
 			string functionReturnValue = "";
@@ -151,18 +151,18 @@ namespace Peldetix.FlashLoader
 			short Cnt;
 			Adr = 16640;
 			Cnt = 0;
-			c = "";
-			// Reads a zero-terminated name at 16640, at most 17 characters; the shared field c is
-			// reset on each call.
+			appName = "";
+			// Reads a zero-terminated name at 16640, at most 17 characters; the shared field appName
+			// is reset on each call.
 			while (FlashData[Adr] != 0) {
-				c += Conversions.ToString(Strings.Chr(FlashData[Adr]));
+				appName += Conversions.ToString(Strings.Chr(FlashData[Adr]));
 				Cnt += 1;
 				if (Cnt > 16) {
 					break;
 				}
 				Adr += 1;
 			}
-			functionReturnValue = c;
+			functionReturnValue = appName;
 			return functionReturnValue;
 		}
 		//========================  Searc for last byte != 0x00 (for FBL20x)
@@ -183,23 +183,23 @@ namespace Peldetix.FlashLoader
 
         public static void LogText(ref string text)
         {
-            string c;
+            string ch;
             short i;
-            short k;
+            short len;
 
-            string t = "";
-            k = (short) (Strings.Len(text));
-            for (i = 1; i <= k; i++) {
-                c = Strings.Mid(text, i, 1);
+            string printable = "";
+            len = (short) (Strings.Len(text));
+            for (i = 1; i <= len; i++) {
+                ch = Strings.Mid(text, i, 1);
                 // Only printable ASCII from 0x20 to 0x7F is kept, so CR, LF and the display
                 // control character 8 never reach the log.
-                if (string.CompareOrdinal(c, Conversions.ToString(Strings.Chr(0x1F))) > 0 & string.CompareOrdinal(c, Conversions.ToString(Strings.Chr(128))) < 0) {
-                    t += c;
+                if (string.CompareOrdinal(ch, Conversions.ToString(Strings.Chr(0x1F))) > 0 & string.CompareOrdinal(ch, Conversions.ToString(Strings.Chr(128))) < 0) {
+                    printable += ch;
                 }
             }
 
-            if (My.MyProject.Forms.FormMain.LogFile != null) My.MyProject.Forms.FormMain.LogFile.WriteLine(t);
-            My.MyProject.Forms.FormMain.List1.Items.Add(t);
+            if (My.MyProject.Forms.FormMain.LogFile != null) My.MyProject.Forms.FormMain.LogFile.WriteLine(printable);
+            My.MyProject.Forms.FormMain.List1.Items.Add(printable);
             // The on-screen list keeps the last 100 entries, while the log file gets every line.
             if (My.MyProject.Forms.FormMain.List1.Items.Count > 100)
                 My.MyProject.Forms.FormMain.List1.Items.RemoveAt(0);
@@ -209,51 +209,51 @@ namespace Peldetix.FlashLoader
         //================================  Wait_n_50ms ========= Modified for Timer
         public static void Wait_n_50ms(ref short wait)
 		{
-            long ts1;
-			long ts2;
-			ts1 = Environment.TickCount;
+            long start;
+			long deadline;
+			start = Environment.TickCount;
 			// Each unit waits 80 ms on the tick count, not 50, so Wait_n_50ms(10) takes about 800
 			// ms while the UI keeps processing events.
-			ts2 = Environment.TickCount + wait * 80;
+			deadline = Environment.TickCount + wait * 80;
 			do {
                 System.Windows.Forms.Application.DoEvents();
 				System.Threading.Thread.Sleep(10);
-			} while (Environment.TickCount < ts2);
-			long ms = Environment.TickCount - ts1;
+			} while (Environment.TickCount < deadline);
+			long ms = Environment.TickCount - start;
 		}
 		//================================
 		public static string RecString(ref short TimeOut)
 		{
 			
 			//Listen to serial port for $TimeOut *100ms
-			string b;
+			string reply;
 			// The timeout counts only while no new data arrives; a stream without CR or LF that
 			// keeps coming never times out. The end of a line is detected by CR or LF.
-			long ts2 = Environment.TickCount + TimeOut * 100;
-			b = string.Empty;
+			long deadline = Environment.TickCount + TimeOut * 100;
+			reply = string.Empty;
 			do {
 				string newData = My.MyProject.Forms.FormMain.MSComm1.ReadExisting();
-				b += newData;
+				reply += newData;
 				System.Threading.Thread.Sleep(2);
-				if (String.IsNullOrEmpty(newData) && Environment.TickCount > ts2)
-					return b;
-			} while (!((Strings.InStr(b, "\r", CompareMethod.Binary) | Strings.InStr(b, "\n", CompareMethod.Binary)) != 0));
+				if (String.IsNullOrEmpty(newData) && Environment.TickCount > deadline)
+					return reply;
+			} while (!((Strings.InStr(reply, "\r", CompareMethod.Binary) | Strings.InStr(reply, "\n", CompareMethod.Binary)) != 0));
 			// TrimEnd with an empty array removes trailing white space, including the CR/LF.
-			b = b.TrimEnd(new char[] { });
+			reply = reply.TrimEnd(new char[] { });
 			
-			return b;
+			return reply;
 		}
 		//================================
 		public static string SendCommand(ref string cmd, ref short TimeOut)
 		{
 			
 			//Send a command and kook for echo
-			string b;
+			string reply;
 			do {
 				My.MyProject.Forms.FormMain.MSComm1.Write(cmd + "\r");
-				b = RecString(ref TimeOut);
-			} while (Strings.InStr(b, "*7", CompareMethod.Binary) != 0);
-			return b;
+				reply = RecString(ref TimeOut);
+			} while (Strings.InStr(reply, "*7", CompareMethod.Binary) != 0);
+			return reply;
 		}
 		//================================
 		public static void FindAppInfo()
@@ -273,46 +273,46 @@ namespace Peldetix.FlashLoader
 				return;
 			
 			string s;
-			string b;
-			string c;
+			string reply;
+			string fblVersion;
 			
 			s = "";
 			short TimeOut = 40;
-			b = SendCommand(ref s, ref TimeOut);
+			reply = SendCommand(ref s, ref TimeOut);
 			
 			//cmd OK?
-			if (Strings.InStr(b, "*1", CompareMethod.Binary) != 0) {
+			if (Strings.InStr(reply, "*1", CompareMethod.Binary) != 0) {
 				s = "GV";
 				TimeOut = 40;
-				b = SendCommand(ref s, ref TimeOut);
-				if (Strings.Len(b) > 0)
-					instance.lblEquipApp.Text = b;
+				reply = SendCommand(ref s, ref TimeOut);
+				if (Strings.Len(reply) > 0)
+					instance.lblEquipApp.Text = reply;
 				s = "GV 1";
 				TimeOut = 40;
-				b = SendCommand(ref s, ref TimeOut);
-				if (Strings.Len(b) > 0) {
-					AppVersionText = b;
-					instance.lblEquipVers.Text = b;
+				reply = SendCommand(ref s, ref TimeOut);
+				if (Strings.Len(reply) > 0) {
+					AppVersionText = reply;
+					instance.lblEquipVers.Text = reply;
 				}
 				s = "GS";
 				TimeOut = 40;
-				b = SendCommand(ref s, ref TimeOut);
-				if (Strings.InStr(b, "GS", CompareMethod.Binary) != 0)
-					instance.lblEquipSN.Text = Strings.Mid(b, Strings.InStr(b, "GS", CompareMethod.Binary) + 3);
+				reply = SendCommand(ref s, ref TimeOut);
+				if (Strings.InStr(reply, "GS", CompareMethod.Binary) != 0)
+					instance.lblEquipSN.Text = Strings.Mid(reply, Strings.InStr(reply, "GS", CompareMethod.Binary) + 3);
 				s = "Appl:" + instance.lblEquipApp.Text + "," + instance.lblEquipSN.Text;
 				LogText(ref s);
 			} else {
 				
 				//Get FBL Info
-				if (Strings.InStr(b, "**", CompareMethod.Binary) != 0) {
+				if (Strings.InStr(reply, "**", CompareMethod.Binary) != 0) {
 					instance.MSComm1.Write("Q");
 					TimeOut = 40;
-					b = RecString(ref TimeOut);
-					if (Strings.InStr(b, "FBL", CompareMethod.Binary) != 0) {
-						c = Strings.Mid(b, Strings.InStr(b, "FBL", CompareMethod.Binary) + 4, 4);
-						FBLVersionText = c;
-                        instance.lblEqupFBL.Text = c;
-						s = "Appl:" + c;
+					reply = RecString(ref TimeOut);
+					if (Strings.InStr(reply, "FBL", CompareMethod.Binary) != 0) {
+						fblVersion = Strings.Mid(reply, Strings.InStr(reply, "FBL", CompareMethod.Binary) + 4, 4);
+						FBLVersionText = fblVersion;
+                        instance.lblEqupFBL.Text = fblVersion;
+						s = "Appl:" + fblVersion;
 						LogText(ref s);
 					}
 				}
@@ -334,17 +334,17 @@ namespace Peldetix.FlashLoader
 			My.MyProject.Forms.FormMain.MSComm1.DiscardInBuffer();
 			
 			string s;
-			short i;
+			short TimeOut;
 			s = "";
-			i = 40;
+			TimeOut = 40;
 			// The empty command is sent twice, and only the second reply is judged, so the first
 			// one flushes stale input.
-			s = SendCommand(ref s, ref i);
+			s = SendCommand(ref s, ref TimeOut);
 			
 			//send '' to Application and Look for ** or *1
 			s = "";
-			i = 40;
-			s = SendCommand(ref s, ref i);
+			TimeOut = 40;
+			s = SendCommand(ref s, ref TimeOut);
 			
 			if (Strings.InStr(s, "*1", CompareMethod.Binary) != 0) {
 				functionReturnValue = 1;
@@ -362,8 +362,8 @@ namespace Peldetix.FlashLoader
 					Misc.SetCommToHighSpeed(ref HighSpeed);
 					
 					My.MyProject.Forms.FormMain.MSComm1.Write("M");
-					i = 10;
-					s = Misc.RecString(ref i);
+					TimeOut = 10;
+					s = Misc.RecString(ref TimeOut);
 					if (Strings.InStr(s, "##", CompareMethod.Binary) != 0) {
 						functionReturnValue = 3;
 					} else {
@@ -379,8 +379,8 @@ namespace Peldetix.FlashLoader
 		}
         public static void CallMonitor()
         {
-            bool q = false;
-			SetCommToHighSpeed(ref q);
+            bool HighSpeed = false;
+			SetCommToHighSpeed(ref HighSpeed);
 			
 			switch (FindDevicePresent()) {
 				//=== nothing Detected
@@ -470,28 +470,28 @@ namespace Peldetix.FlashLoader
 		
 		public static void DetectFBLVersion()
 		{
-			string b;
-			string c;
+			string reply;
+			string fblVersion;
 			short i;
 			My.MyProject.Forms.FormMain.MSComm1.Write("Q");
 			i = 40;
-			b = RecString(ref i);
+			reply = RecString(ref i);
 			i = 40;
-			b = b + RecString(ref i);
-			if (Strings.InStr(b, "FBL", CompareMethod.Binary) != 0) {
-				c = Strings.Mid(b, Strings.InStr(b, "FBL", CompareMethod.Binary));
-				i = (short) (Strings.InStr(c, "\r", CompareMethod.Binary));
+			reply = reply + RecString(ref i);
+			if (Strings.InStr(reply, "FBL", CompareMethod.Binary) != 0) {
+				fblVersion = Strings.Mid(reply, Strings.InStr(reply, "FBL", CompareMethod.Binary));
+				i = (short) (Strings.InStr(fblVersion, "\r", CompareMethod.Binary));
 				// The text is cut two characters before CR, dropping one more character besides
 				// the CR.
 				if (i != 0)
-					c = Strings.Left(c, i - 2);
-				FBLVersionText = c;
+					fblVersion = Strings.Left(fblVersion, i - 2);
+				FBLVersionText = fblVersion;
 				// The version is read as 4 characters after "FBL " in the form major.minor; for
 				// example "2.05" gives 205.
-				c = Strings.Mid(c, 5, 4);
-				FBLVersionMajor = Conversions.ToShort(Strings.Split(c, ".", -1, CompareMethod.Binary)[0]);
-				FBLVersionMinor = Conversions.ToShort(Strings.Split(c, ".", -1, CompareMethod.Binary)[1]);
-                My.MyProject.Forms.FormMain.lblEqupFBL.Text = c;
+				fblVersion = Strings.Mid(fblVersion, 5, 4);
+				FBLVersionMajor = Conversions.ToShort(Strings.Split(fblVersion, ".", -1, CompareMethod.Binary)[0]);
+				FBLVersionMinor = Conversions.ToShort(Strings.Split(fblVersion, ".", -1, CompareMethod.Binary)[1]);
+                My.MyProject.Forms.FormMain.lblEqupFBL.Text = fblVersion;
 			} else {
 				FBLVersionMajor = 0;
 				FBLVersionMinor = 0;
@@ -499,7 +499,7 @@ namespace Peldetix.FlashLoader
 			FBLVersionNum = (short) (FBLVersionMajor * 100 + FBLVersionMinor);
 			
 			// The number is logged as it is (205, not 2.05), despite the 0.00 format.
-			string s = string.Format(System.Globalization.CultureInfo.InvariantCulture, "FBL Version {0:0.00} {1}", FBLVersionNum, b);
+			string s = string.Format(System.Globalization.CultureInfo.InvariantCulture, "FBL Version {0:0.00} {1}", FBLVersionNum, reply);
 			LogText(ref s);
 		}
 
@@ -528,7 +528,7 @@ namespace Peldetix.FlashLoader
         }
         public static void CallFBL1xx2xx()
 		{
-			string b;
+			string reply;
 			short i;
 			bool HighSpeed;
 			
@@ -545,10 +545,10 @@ namespace Peldetix.FlashLoader
 				i = 6;
 				Misc.Wait_n_50ms(ref i);
 				i = 10;
-				b = Misc.RecString(ref i);
+				reply = Misc.RecString(ref i);
 				// The "Y" reply says whether the boot loader runs at 38400; the port follows only
 				// when "384" appears in it.
-				if (Strings.InStr(b, "384", CompareMethod.Binary) != 0) {
+				if (Strings.InStr(reply, "384", CompareMethod.Binary) != 0) {
 					HighSpeed = true;
 					Misc.SetCommToHighSpeed(ref HighSpeed);
 				}
@@ -562,8 +562,8 @@ namespace Peldetix.FlashLoader
 				// ModeFBL becomes 2 only if "M" is confirmed by "##"; otherwise it is reset to 0.
 				My.MyProject.Forms.FormMain.MSComm1.Write("M");
 				i = 10;
-				b = Misc.RecString(ref i);
-				if (Strings.InStr(b, "##", CompareMethod.Binary) != 0) {
+				reply = Misc.RecString(ref i);
+				if (Strings.InStr(reply, "##", CompareMethod.Binary) != 0) {
 					Misc.ModeFBL = 2;
 				} else {
                     Misc.ModeFBL = 0;
