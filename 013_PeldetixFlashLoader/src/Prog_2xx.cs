@@ -16,7 +16,7 @@ namespace Peldetix.FlashLoader
 		public static bool ProgAll_200()
 		{
 			bool functionReturnValue = false;
-			short i;
+			short typ;
 			string s;
 			
 			// Everything below assumes the device answered "M" with "##"; otherwise nothing is
@@ -28,12 +28,12 @@ namespace Peldetix.FlashLoader
 				LoadFBLInfo200();
 				
 				//==== First Proggramm Main Data (0)
-				i = 0;
-				ProgData_200(ref i);
-				i = 0;
+				typ = 0;
+				ProgData_200(ref typ);
+				typ = 0;
 				// The first check runs with typ 0, so the block at 16384 is counted as 0xFF,
 				// matching a device that has not received that block yet.
-				if (CheckCRC(ref i) != 0) {
+				if (CheckCRC(ref typ) != 0) {
 					s = "CRC1: Fail " + FBL_CRC_HexStr + " <> RAM:" + RAM_CRC_HexStr;
 					Misc.LogText(ref s);
 					functionReturnValue = true;
@@ -43,16 +43,16 @@ namespace Peldetix.FlashLoader
 					
 					//==== Then Bootblock
 					if (! Misc.Break) {
-						i = 1;
-						ProgData_200(ref i);
+						typ = 1;
+						ProgData_200(ref typ);
 					}
 				}
 				
 				//==== All Done check CRC
-				i = 1;
+				typ = 1;
 				// The second check always runs, even after a first failure, so its result
 				// overwrites the one from the first check.
-				if (CheckCRC(ref i) != 0) {
+				if (CheckCRC(ref typ) != 0) {
 					s = "CRC2: Fail " + FBL_CRC_HexStr + " <> RAM:" + RAM_CRC_HexStr;
 					Misc.LogText(ref s);
 					functionReturnValue = true;
@@ -72,28 +72,28 @@ namespace Peldetix.FlashLoader
 			FormMain instance = My.MyProject.Forms.FormMain;
 			
 			instance.Cursor = Cursors.WaitCursor;
-			int j;
-			int k;
-			int m;
+			int highestAdr;
+			int startAdr;
+			int count;
 			// FindHighestDataByte returns the index of the last byte that is not 0xFF, so a buffer
 			// with nothing above 16400 is treated as no file loaded.
-			j = Misc.FindHighestDataByte();
-			if (j < 16400) {
-				j = 16400;
+			highestAdr = Misc.FindHighestDataByte();
+			if (highestAdr < 16400) {
+				highestAdr = 16400;
 				Microsoft.VisualBasic.Interaction.MsgBox("No File loaded", MsgBoxStyle.Exclamation);
 				Misc.Break = true;
 			} else if (i == 0) {
 				// Main data starts at 16400, just past the 16 bytes at 16384 that the second pass
 				// writes, so the 16-byte block at 16384 is written last.
-				k = 16400;
-				m = j - 16400;
-				FBLProgrammData_2xx(ref k, ref m);
+				startAdr = 16400;
+				count = highestAdr - 16400;
+				FBLProgrammData_2xx(ref startAdr, ref count);
 			} else {
 				// The second pass writes exactly one 16-byte block at 16384; with Cnt 16 the loop
 				// still runs twice (16/16+1), so 16400 is sent again as well.
-				m = 16384;
-				k = 16;
-				FBLProgrammData_2xx(ref m, ref k);
+				startAdr = 16384;
+				count = 16;
+				FBLProgrammData_2xx(ref startAdr, ref count);
 			}
 			instance.Cursor = Cursors.Default;
 		}
@@ -103,12 +103,11 @@ namespace Peldetix.FlashLoader
 			//Program Flash with Loaded Data
 			//SAdr = source start address
 			//Cnt  = Numver of byte to program
-			string c;
-			double w = 0;
-			int j;
-			bool b;
+			string received;
+			double percentPerBlock = 0;
+			int blockCount;
+			bool setAdr;
 			int i;
-			string test;
 			short errcnt;
 			FormMain instance = My.MyProject.Forms.FormMain;
 			
@@ -120,25 +119,25 @@ namespace Peldetix.FlashLoader
 			
 			//First fill the Progress bar
 			
-			j = Cnt / 16 + 1;
-			if (j != 0) {
-				w = 100.0 / j;
+			blockCount = Cnt / 16 + 1;
+			if (blockCount != 0) {
+				percentPerBlock = 100.0 / blockCount;
 			}
 			FBLSetPrgAdr(ref SAdr);
-			b = true;
-			int loopTo = j;
-			short Arg5 = 0;
-			bool Arg7 = false;
+			setAdr = true;
+			int loopTo = blockCount;
+			short displayLine = 0;
+			bool clearLine = false;
 			for (i = 1; i <= loopTo; i++) {
 				//===================== Send 16 Bytens
 				if (EmptyByteArray(Misc.FlashData, SAdr, 16)) {
 					//make auxiliay point
-					b = true;
+					setAdr = true;
 				} else {
-					if (b) {
+					if (setAdr) {
 						FBLSetPrgAdr(ref SAdr);
 					}
-					b = false;
+					setAdr = false;
 					instance.MSComm1.Write("Q");
 					FBLSendData(ref Misc.FlashData, SAdr, 16);
 				}
@@ -149,7 +148,7 @@ namespace Peldetix.FlashLoader
 				while (true) {
 					//if read buffer not empty, there is communication problem
 					if (instance.MSComm1.BytesToRead > 0) {
-						c = instance.MSComm1.ReadExisting();
+						received = instance.MSComm1.ReadExisting();
 						instance.MSComm1.DiscardOutBuffer();
 						// The counter starts at 10 and is never reset, so the eleventh error in
 						// one call ends programming without the "Finished" text.
@@ -162,7 +161,7 @@ namespace Peldetix.FlashLoader
 							System.Threading.Thread.Sleep(2);
 						} //delay the characters
 						System.Threading.Thread.Sleep(200);
-						c = instance.MSComm1.ReadExisting();
+						received = instance.MSComm1.ReadExisting();
 						// When i is 1 or 2, SAdr drops by i*16, which is back to the first block;
 						// for example i 2 takes SAdr from base+48 back to base+16, because it has
 						// already moved past block 2.
@@ -173,7 +172,7 @@ namespace Peldetix.FlashLoader
 							SAdr -= 32;
 							i -= 2;
 						}
-						b = true;
+						setAdr = true;
 						s = "Prog200: ReProg 0x" + Strings.Right("00000" + Conversion.Hex(SAdr), 5);
 						Misc.LogText(ref s);
 					}
@@ -181,9 +180,9 @@ namespace Peldetix.FlashLoader
 						s = "User Break";
 						Misc.LogText(ref s);
 						s = "Prog: User Break   ";
-						Arg5 = 6;
-						Arg7 = true;
-						FBLWriteText(ref s, ref Arg5, ref Arg7);
+						displayLine = 6;
+						clearLine = true;
+						FBLWriteText(ref s, ref displayLine, ref clearLine);
 						goto Done;
 					}
 					// Up to 4 bytes may still be waiting in the output buffer, so the next block
@@ -200,21 +199,20 @@ namespace Peldetix.FlashLoader
 				// text does not slow the transfer; remaining time is estimated at 0.00577 s per
 				// block.
 				if (i % 256 == 1) {
-					test = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0}% done (Remaining Time {1:0} sec)", i * w, (j - i) * 0.00577);
-					instance.Lbl_Remaining.Text = test;
-					s = string.Format(System.Globalization.CultureInfo.InvariantCulture, "Prog: {0:0}%", i * w);
-					Arg5 = 6;
-					Arg7 = false;
-					FBLWriteText(ref s, ref Arg5, ref Arg7);
+					instance.Lbl_Remaining.Text = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0}% done (Remaining Time {1:0} sec)", i * percentPerBlock, (blockCount - i) * 0.00577);
+					s = string.Format(System.Globalization.CultureInfo.InvariantCulture, "Prog: {0:0}%", i * percentPerBlock);
+					displayLine = 6;
+					clearLine = false;
+					FBLWriteText(ref s, ref displayLine, ref clearLine);
 					System.Windows.Forms.Application.DoEvents();
 				}
 			}
 			
 			//Update Text at end
 			s = "Prog: Finished  ";
-			Arg5 = 6;
-			Arg7 = true;
-			FBLWriteText(ref s, ref Arg5, ref Arg7);
+			displayLine = 6;
+			clearLine = true;
+			FBLWriteText(ref s, ref displayLine, ref clearLine);
 			
 			// Both user break and too many errors jump here and skip the "Finished" message, but
 			// the remaining-time label is still cleared.
@@ -224,19 +222,19 @@ namespace Peldetix.FlashLoader
 		public static void FBLSendData(ref string data)
 		{
 			short i;
-			SerPort comm_obj = My.MyProject.Forms.FormMain.MSComm1;
-			comm_obj.ReceivedBytesThreshold = 1;
+			SerPort comm = My.MyProject.Forms.FormMain.MSComm1;
+			comm.ReceivedBytesThreshold = 1;
 			GoAhead = false;
 			// Characters go out one at a time, and sending stops as soon as the device sends
 			// anything back.
 			for (i = 0; i <= Strings.Len(data) - 1; i++) {
-				comm_obj.Write(data.ToCharArray(), i, 1);
-				if (comm_obj.BytesToRead > 0) {
-					comm_obj.DiscardOutBuffer();
+				comm.Write(data.ToCharArray(), i, 1);
+				if (comm.BytesToRead > 0) {
+					comm.DiscardOutBuffer();
 					System.Threading.Thread.Sleep(1);
 					return;
 				}
-				while (comm_obj.BytesToWrite > 0) {
+				while (comm.BytesToWrite > 0) {
 					System.Windows.Forms.Application.DoEvents();
 				}
 				if (! GoAhead) {
@@ -253,23 +251,23 @@ namespace Peldetix.FlashLoader
 		/// <param name="length">Number of bytes to send.</param>
 		public static void FBLSendData(ref byte[] data, int Start, int length)
 		{
-			SerPort comm_obj = My.MyProject.Forms.FormMain.MSComm1;
-			comm_obj.ReceivedBytesThreshold = 1;
+			SerPort comm = My.MyProject.Forms.FormMain.MSComm1;
+			comm.ReceivedBytesThreshold = 1;
 			GoAhead = false;
-			comm_obj.Write(data, Start, length);
+			comm.Write(data, Start, length);
 			// If the device has already answered, the pending output is discarded and the wait for
 			// sending is skipped; the caller's loop then sees the input bytes and runs its error
 			// handling.
-			if (comm_obj.BytesToRead > 0) {
-				comm_obj.DiscardOutBuffer();
+			if (comm.BytesToRead > 0) {
+				comm.DiscardOutBuffer();
 				System.Threading.Thread.Sleep(1);
 			} else {
-				while (comm_obj.BytesToWrite > 0) {
+				while (comm.BytesToWrite > 0) {
 					
 					//wait until all bytes have been sent
 					System.Windows.Forms.Application.DoEvents();
 				}
-				comm_obj = null;
+				comm = null;
 			}
 		}
 		
@@ -280,10 +278,10 @@ namespace Peldetix.FlashLoader
 		{
 			
 			//Adjust Prog Address
-			short i;
+			short hexPos;
 			int AdrResp;
 			string s;
-			byte[] b = new byte[4];
+			byte[] adrBytes = new byte[4];
 			short TimeOut;
 			
 			FormMain instance = My.MyProject.Forms.FormMain;
@@ -291,11 +289,11 @@ namespace Peldetix.FlashLoader
 			
 			// The address is sent as 3 bytes, high byte first; for example 0x014010 goes out as 01
 			// 40 10, and bits above 23 are dropped.
-			b[0] = (byte) ((Adr & 0xff0000) / 65536);
-			b[1] = (byte) ((Adr & 0xff00) / 256);
-			b[2] = (byte) (Adr & 0xff);
+			adrBytes[0] = (byte) ((Adr & 0xff0000) / 65536);
+			adrBytes[1] = (byte) ((Adr & 0xff00) / 256);
+			adrBytes[2] = (byte) (Adr & 0xff);
 			
-			instance.MSComm1.Write(b, 0, 3);
+			instance.MSComm1.Write(adrBytes, 0, 3);
 
 			s = "";
 			TimeOut = 10;
@@ -303,9 +301,9 @@ namespace Peldetix.FlashLoader
 
 			// The reply is expected to hold "0x0" followed by hex digits; with none present
 			// AdrResp is -1, so any mismatch only beeps and the caller goes on.
-			i = (short) (Strings.InStr(s, "0x0", CompareMethod.Binary));
-			if (i != 0) {
-				AdrResp = Conversions.ToInteger("&h0" + Strings.Mid(s, i + 2));
+			hexPos = (short) (Strings.InStr(s, "0x0", CompareMethod.Binary));
+			if (hexPos != 0) {
+				AdrResp = Conversions.ToInteger("&h0" + Strings.Mid(s, hexPos + 2));
 			} else {
 				AdrResp = -1;
 			}
@@ -316,26 +314,26 @@ namespace Peldetix.FlashLoader
 		public static void FBLEraseFlash_2xx()
 		{
 			string s;
-			string b = "FlashErase200:";
+			string logPrefix = "FlashErase200:";
 			if (! FBLProgrammMode()) {
 				return;
 			}
 			
 			s = "EA";
-			short Arg1 = 50;
-			s = Misc.SendCommand(ref s, ref Arg1);
+			short TimeOut = 50;
+			s = Misc.SendCommand(ref s, ref TimeOut);
 			if (Strings.InStr(s, "#0", CompareMethod.Binary) != 0) {
 				if (FBLBlankCheck_2xx()) {
-					s = b + "Flash Blank";
+					s = logPrefix + "Flash Blank";
 					Misc.LogText(ref s);
 				} else {
-					s = b + "Flash not Blank";
+					s = logPrefix + "Flash not Blank";
 					Misc.LogText(ref s);
 				}
 			} else if (Strings.InStr(s, "#1", CompareMethod.Binary) != 0) {
 				return;
 			} else {
-				s = b + "Error:" + s;
+				s = logPrefix + "Error:" + s;
 				Misc.LogText(ref s);
 			}
 		}
@@ -346,8 +344,8 @@ namespace Peldetix.FlashLoader
 			My.MyProject.Forms.FormMain.MSComm1.DiscardInBuffer();
 			
 			s = "B";
-			short Arg1 = 50;
-			s = Misc.SendCommand(ref s, ref Arg1);
+			short TimeOut = 50;
+			s = Misc.SendCommand(ref s, ref TimeOut);
 			if (Strings.InStr(s, "not", CompareMethod.Binary) != 0) {
 				return false;
 			} else {
@@ -359,7 +357,7 @@ namespace Peldetix.FlashLoader
 			
 			//Write a text to the Display
 			string s;
-			short i;
+			short TimeOut;
 			// Line 0 maps to display line 9, and any other value is lowered by one; the change is
 			// made to the caller's variable because it is passed by ref.
 			if (line == 0) {
@@ -369,12 +367,12 @@ namespace Peldetix.FlashLoader
 			}
 			if (clr) {
 				s = "C" + Conversions.ToString(line);
-				i = 2;
-				Misc.SendCommand(ref s, ref i);
+				TimeOut = 2;
+				Misc.SendCommand(ref s, ref TimeOut);
 			}
 			s = "D" + Conversions.ToString(line) + text + Conversions.ToString(Strings.Chr(8));
-			i = 2;
-			Misc.SendCommand(ref s, ref i);
+			TimeOut = 2;
+			Misc.SendCommand(ref s, ref TimeOut);
 		}
 		public static short CheckCRC(ref short typ)
 		{
@@ -383,9 +381,9 @@ namespace Peldetix.FlashLoader
 			//calculates CRC of the FLash Data and Checks it to the PUR Crc
 			//typ = 0: bootblock is cleared for the calculation
 			
-			byte[] bb = new byte[16 + 1];
+			byte[] savedBytes = new byte[16 + 1];
 			short i;
-			int ret;
+			int ramCrc;
 			int crc;
 			CRC_Calc.MakeCRCLookUpTable();
 			
@@ -394,7 +392,7 @@ namespace Peldetix.FlashLoader
 				// The 16 bytes at 16384 are saved and set to 0xFF for the calculation, then
 				// restored, so FlashData is unchanged once the method returns.
 				for (i = 0; i <= 15; i++) {
-					bb[i] = Misc.FlashData[16384 + i];
+					savedBytes[i] = Misc.FlashData[16384 + i];
 					Misc.FlashData[16384 + i] = 0xff;
 				}
 			}
@@ -402,25 +400,25 @@ namespace Peldetix.FlashLoader
 			int CRCRamStart = 0x4000;
 			// The checksum covers 0x4000 up to FBLFlashSize as reported by the device's "I" reply.
 			int CRCRamSize = Misc.FBLFlashSize - 0x4000;
-			ret = CRC_Calc.CalcCRC(ref CRCRamStart, ref CRCRamSize, ref Misc.FlashData);
+			ramCrc = CRC_Calc.CalcCRC(ref CRCRamStart, ref CRCRamSize, ref Misc.FlashData);
 			
 			//restore bootblock
 			if (typ == 0) {
 				for (i = 0; i <= 15; i++) {
-					Misc.FlashData[16384 + i] = bb[i];
+					Misc.FlashData[16384 + i] = savedBytes[i];
 				}
 			}
 			
 			//CalcCRC PUR and compace to Result
 			crc = FBLCRCCheck();
-			if (crc == ret) {
+			if (crc == ramCrc) {
 				functionReturnValue = 0; //OK
 			} else {
 				functionReturnValue = 1; //Compare fail
 			}
 			// Right("000"+hex,4) pads to 4 hex digits; for example 0x3A gives "003Ah".
 			FBL_CRC_HexStr = Strings.Right("000" + Conversion.Hex(crc), 4) + "h";
-			RAM_CRC_HexStr = Strings.Right("000" + Conversion.Hex(ret), 4) + "h";
+			RAM_CRC_HexStr = Strings.Right("000" + Conversion.Hex(ramCrc), 4) + "h";
 			
 			My.MyProject.Forms.FormMain.Label11[0].Text = "RAM: " + RAM_CRC_HexStr;
 			My.MyProject.Forms.FormMain.Label11[1].Text = "FBL: " + FBL_CRC_HexStr;
@@ -429,27 +427,27 @@ namespace Peldetix.FlashLoader
 		}
 	    public static void LoadFBLInfo200()
 	    {
-	        string ff;
-	        string f;
+	        string info;
+	        string versionNumber;
 	        if (FBLProgrammMode()) {
-	            ff = "I";
-	            short i = 10;
-	            ff = Misc.SendCommand(ref ff, ref i);
+	            info = "I";
+	            short TimeOut = 10;
+	            info = Misc.SendCommand(ref info, ref TimeOut);
 	            // The reply is split on commas: field 1 is the version, whose text after the first
 	            // space is major.minor; fields 4 and 5 are hex. For example version "x 2.05" gives
 	            // FBLVersionNum 205.
-	            if (string.CompareOrdinal(Strings.Mid(ff, 1, 1), "I") == 0) {
-	                Misc.FBLVersion = Strings.Split(ff, ",", -1, CompareMethod.Binary)[1];
-	                Misc.FBLBoard = Strings.Split(ff, ",", -1, CompareMethod.Binary)[2];
-	                Misc.FBLFlashType = Strings.Split(ff, ",", -1, CompareMethod.Binary)[3];
-	                Misc.FBLFlashBegin = Conversions.ToInteger("&H" + Strings.Split(ff, ",", -1, CompareMethod.Binary)[4]);
-	                Misc.FBLFlashSize = Conversions.ToInteger("&H" + Strings.Split(ff, ",", -1, CompareMethod.Binary)[5]);
-	                f = Strings.Split(Misc.FBLVersion, " ", -1, CompareMethod.Binary)[1];
-	                Misc.FBLVersionMajor = Conversions.ToShort(Strings.Split(f, ".", -1, CompareMethod.Binary)[0]);
-	                Misc.FBLVersionMinor = Conversions.ToShort(Strings.Split(f, ".", -1, CompareMethod.Binary)[1]);
+	            if (string.CompareOrdinal(Strings.Mid(info, 1, 1), "I") == 0) {
+	                Misc.FBLVersion = Strings.Split(info, ",", -1, CompareMethod.Binary)[1];
+	                Misc.FBLBoard = Strings.Split(info, ",", -1, CompareMethod.Binary)[2];
+	                Misc.FBLFlashType = Strings.Split(info, ",", -1, CompareMethod.Binary)[3];
+	                Misc.FBLFlashBegin = Conversions.ToInteger("&H" + Strings.Split(info, ",", -1, CompareMethod.Binary)[4]);
+	                Misc.FBLFlashSize = Conversions.ToInteger("&H" + Strings.Split(info, ",", -1, CompareMethod.Binary)[5]);
+	                versionNumber = Strings.Split(Misc.FBLVersion, " ", -1, CompareMethod.Binary)[1];
+	                Misc.FBLVersionMajor = Conversions.ToShort(Strings.Split(versionNumber, ".", -1, CompareMethod.Binary)[0]);
+	                Misc.FBLVersionMinor = Conversions.ToShort(Strings.Split(versionNumber, ".", -1, CompareMethod.Binary)[1]);
 	                Misc.FBLVersionNum = (short) (Misc.FBLVersionMajor * 100 + Misc.FBLVersionMinor);
-	                ff = Misc.FBLVersion + " on " + Misc.FBLBoard + " Type " + Misc.FBLFlashType + " Size: " + Conversions.ToString(Misc.FBLFlashSize / 1024.0) + "k";
-	                Misc.LogText(ref ff);
+	                info = Misc.FBLVersion + " on " + Misc.FBLBoard + " Type " + Misc.FBLFlashType + " Size: " + Conversions.ToString(Misc.FBLFlashSize / 1024.0) + "k";
+	                Misc.LogText(ref info);
 	            }
 	        }
 	    }
@@ -457,8 +455,8 @@ namespace Peldetix.FlashLoader
 		{
 			string s;
 			s = "M";
-			short Arg1 = 10;
-			s = Misc.SendCommand(ref s, ref Arg1);
+			short TimeOut = 10;
+			s = Misc.SendCommand(ref s, ref TimeOut);
 			if (Strings.InStr(s, "##", CompareMethod.Binary) != 0) {
 				return true;
 			} else {
