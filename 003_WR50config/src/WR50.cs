@@ -80,7 +80,7 @@ namespace WR50.config
         private const string LogFileBin = "WR50.bin";
         private static bool bLoggingRespond = false;
         private static string LogBinBuffer;
-        private static double h;
+        private static double LogBinFlushTime;
         public static void LogBinary(ref string a)
         {
             if (ModLogging != 0)
@@ -88,9 +88,9 @@ namespace WR50.config
                 LogBinBuffer += a;
                 // The binary log is flushed at most about every 2 seconds. Math.Abs also triggers
                 // a flush when Timer restarts from zero at midnight.
-                if (Math.Abs(h - DateAndTime.Timer) > 2.0d)
+                if (Math.Abs(LogBinFlushTime - DateAndTime.Timer) > 2.0d)
                 {
-                    h = DateAndTime.Timer;
+                    LogBinFlushTime = DateAndTime.Timer;
                     LogBinaryFlush();
                 }
             }
@@ -116,9 +116,9 @@ namespace WR50.config
         {
             if (ModLogging != 0)
             {
-                int argd = adr;
-                byte argc = 2;
-                LogBuffer = LogBuffer + WR50.GetHex(ref argd, ref argc) + " " + WR50.CopyString(ref Data) + Constants.vbCrLf;
+                int number = adr;
+                byte digits = 2;
+                LogBuffer = LogBuffer + WR50.GetHex(ref number, ref digits) + " " + WR50.CopyString(ref Data) + Constants.vbCrLf;
             }
         }
 
@@ -163,7 +163,7 @@ namespace WR50.config
 
         public static void SendCmd(ref byte adr, ref string Data, [Optional][DefaultParameterValue(true)] ref bool f)
         {
-            string temp;
+            string discarded;
 
             // Leftover input is thrown away, with a beep, before sending, so the next RecData
             // reads only the reply to this command.
@@ -171,7 +171,7 @@ namespace WR50.config
             {  // EingabebuffeR (input buffer)
                //// clear buffer
                 Interaction.Beep();
-                temp = Conversions.ToString(comPort.ReadByte());
+                discarded = Conversions.ToString(comPort.ReadByte());
                 if (comPort.BytesToRead > 0) comPort.ReadExisting(); // werfe alles weg
             }
 
@@ -186,14 +186,14 @@ namespace WR50.config
             }
 
             // Datenlogger
-            string aaa = Conversions.ToString(Strings.Chr(adr)) + Data;
+            string frame = Conversions.ToString(Strings.Chr(adr)) + Data;
             // The raw frame always goes to the binary log; the readable command log depends on f.
-            WR50.LogBinary(ref aaa);
+            WR50.LogBinary(ref frame);
             if (f)
                 WR50.LogCmd(ref adr, ref Data);
         }
 
-        public static WR50.GALDAVIK_Responds RecData(ref string t, [Optional][DefaultParameterValue((bool)true)] ref bool Logging)
+        public static WR50.GALDAVIK_Responds RecData(ref string t, [Optional][DefaultParameterValue(true)] ref bool Logging)
         {
             // Receive response from UUx-Module
 
@@ -201,18 +201,18 @@ namespace WR50.config
 
             int retryCount;
             int loop_count = 0;
-            bool b = false;
+            bool parityError = false;
             WR50.GALDAVIK_Responds retval = WR50.GALDAVIK_Responds.GALDAVIK_Error;
-            double t1;
-            string bbb;
-            WR50.GALDAVIK_Responds aaa;
+            double deadline;
+            string logData;
+            WR50.GALDAVIK_Responds logResult;
 
             // Timeout 150ms
-            t1 = DateAndTime.Timer + 0.15d;
+            deadline = DateAndTime.Timer + 0.15d;
             // 75 empty polls at 2 ms each give about 150 ms. The count is not reset when a byte
             // arrives, so this is the total idle time for the whole reply.
             retryCount = 75;
-            b = false;
+            parityError = false;
 
             // Clears the VB Err state so a value left from an earlier call cannot be mistaken for
             // this one.
@@ -240,8 +240,8 @@ namespace WR50.config
                         GALDAVIK_C = checked((byte)comPort.ReadByte());
 
                         // Datenlogger
-                        bbb = Conversions.ToString(Strings.Chr(GALDAVIK_C));
-                        WR50.LogBinary(ref bbb);  // bBuffer buffert für log
+                        logData = Conversions.ToString(Strings.Chr(GALDAVIK_C));
+                        WR50.LogBinary(ref logData);  // bBuffer buffert für log
 
                         // Check terminator
                         if (GALDAVIK_C < 16)
@@ -253,7 +253,7 @@ namespace WR50.config
                             // Check parity error
                             if (GALDAVIK_C == ParityChar)
                             {
-                                b = true;
+                                parityError = true;
                                 t += "?";
                             }
                             else
@@ -272,9 +272,9 @@ namespace WR50.config
                             retval = WR50.GALDAVIK_Responds.GALDAVIK_Error;
                             if (Logging)
                             {
-                                aaa = retval;
-                                bbb = "";
-                                WR50.LogRespond(ref aaa, ref bbb);
+                                logResult = retval;
+                                logData = "";
+                                WR50.LogRespond(ref logResult, ref logData);
                             }
                             if (comPort.BytesToRead > 0) comPort.ReadExisting(); // werf alles weg
                             return retval;
@@ -297,7 +297,7 @@ namespace WR50.config
                 if (comPort.BytesToRead > 0) comPort.ReadExisting(); // werf alles weg
 
                 // Overwrite return with parity error
-                if (b)
+                if (parityError)
                     retval = WR50.GALDAVIK_Responds.GALDAVIK_ParityErr;
 
                 // Datenlogger
@@ -311,8 +311,8 @@ namespace WR50.config
                 t = "Fail";
                 if (Logging)
                 {
-                    aaa = retval;
-                    WR50.LogRespond(ref aaa, ref t);
+                    logResult = retval;
+                    WR50.LogRespond(ref logResult, ref t);
                 }
                 Microsoft.VisualBasic.CompilerServices.ProjectData.ClearProjectError();
             }
@@ -322,7 +322,7 @@ namespace WR50.config
 
         public static void LogRespond(ref WR50.GALDAVIK_Responds Typ, ref string Data)
         {
-            string tmp;
+            string resultName;
 
             // Response lines are written only while bLoggingRespond is set; otherwise this returns
             // before any beep.
@@ -332,54 +332,54 @@ namespace WR50.config
             switch (Typ)
             {
                 case WR50.GALDAVIK_Responds.GALDAVIK_Ok:
-                    tmp = "Ok";
+                    resultName = "Ok";
 
                     break;
                 case WR50.GALDAVIK_Responds.GALDAVIK_Fail:
-                    tmp = "Fail";
+                    resultName = "Fail";
 
                     break;
                 case WR50.GALDAVIK_Responds.GALDAVIK_Range:
-                    tmp = "Range";
+                    resultName = "Range";
 
                     break;
                 case WR50.GALDAVIK_Responds.GALDAVIK_NoResult:
-                    tmp = "No Result";
+                    resultName = "No Result";
 
                     break;
                 case WR50.GALDAVIK_Responds.GALDAVIK_Ovld:
-                    tmp = "Overload";
+                    resultName = "Overload";
 
                     break;
                 case WR50.GALDAVIK_Responds.GALDAVIK_Calib:
-                    tmp = "Calib";
+                    resultName = "Calib";
 
                     break;
                 case WR50.GALDAVIK_Responds.GALDAVIK_Terminator:
-                    tmp = ">";
+                    resultName = ">";
 
                     break;
                 case WR50.GALDAVIK_Responds.GALDAVIK_ParityErr:
-                    tmp = "PE";
+                    resultName = "PE";
                     Interaction.Beep();
 
                     break;
                 case WR50.GALDAVIK_Responds.GALDAVIK_Error:
-                    tmp = "Err";
+                    resultName = "Err";
                     Interaction.Beep();
 
                     break;
                 case WR50.GALDAVIK_Responds.GALDAVIK_NoCom:
-                    tmp = "No Comm";
+                    resultName = "No Comm";
 
                     break;
                 default:
-                    tmp = "???";
+                    resultName = "???";
 
                     break;
             }
             // Each line is the result name followed directly by the data, e.g. "OkABC".
-            LogBuffer = LogBuffer + tmp + Data + Constants.vbCrLf;
+            LogBuffer = LogBuffer + resultName + Data + Constants.vbCrLf;
         }
 
         public static void LogText(ref string a)
@@ -397,45 +397,41 @@ namespace WR50.config
             // c        = number of adress digits
             // d        = number to convert
 
-            string temp;
             // Left pads with zeros and keeps the last c digits, e.g. d = 10 and c = 2 give "0x0A".
             // A value with more than c hex digits loses its leading digits.
-            temp = "0x" + Strings.Right("0000000" + Conversion.Hex(d), c);
-            return temp;
+            return "0x" + Strings.Right("0000000" + Conversion.Hex(d), c);
         }
 
         public static string CopyString(ref string Data)
         {
-            string local;
-            byte c;
+            byte code;
             short i;
-            string Str;
-            Str = "";
+            string result;
+            result = "";
             var loopTo = (short)Strings.Len(Data);
             for (i = 1; i <= loopTo; i++)
             {
-                c = checked((byte)Strings.Asc(Strings.Mid(Data, i, 1)));
+                code = checked((byte)Strings.Asc(Strings.Mid(Data, i, 1)));
 
                 // CR is shown as a literal backslash-n and other control characters as hex, so the
                 // log stays on one line. Example: 27 gives "0x1B".
-                if (c == 13)  // 0x0D = CR
+                if (code == 13)  // 0x0D = CR
                 {
-                    Str = Str + "\\n";
+                    result = result + "\\n";
                 }
-                else if (c < 32)
+                else if (code < 32)
                 {
-                    int argd = c;
-                    byte argc = 2;
-                    Str = Str + WR50.GetHex(ref argd, ref argc);
-                    c = (byte)argd;
+                    int number = code;
+                    byte digits = 2;
+                    result = result + WR50.GetHex(ref number, ref digits);
+                    code = (byte)number;
                 }
                 else
                 {
-                    Str = Str + Conversions.ToString(Strings.Chr(c));
+                    result = result + Conversions.ToString(Strings.Chr(code));
                 }
             }
-            local = Str;
-            return local;
+            return result;
         }
 
     }
