@@ -122,17 +122,17 @@ internal partial class FrmSetupIU
         var answer = "";
         byte address = 75;
         var cmd = "vc\r";
-        var flag = true;
-        WR50.SendCmd(ref address, ref cmd, ref flag);
-        flag = true;
-        WR50.RecData(ref VersionPCB, ref flag);
+        var logging = true;
+        WR50.SendCmd(ref address, ref cmd, ref logging);
+        logging = true;
+        WR50.RecData(ref VersionPCB, ref logging);
 
         address = 77;
         cmd = "v1\r";
-        flag = true;
-        WR50.SendCmd(ref address, ref cmd, ref flag);
-        flag = true;
-        if (WR50.RecData(ref answer, ref flag) == WR50.GALDAVIK_Responds.GALDAVIK_Terminator)
+        logging = true;
+        WR50.SendCmd(ref address, ref cmd, ref logging);
+        logging = true;
+        if (WR50.RecData(ref answer, ref logging) == WR50.GALDAVIK_Responds.GALDAVIK_Terminator)
         {
             // Only the second comma-separated field is parsed, using the current culture.
             VersionPCU = Convert.ToSingle(answer.Split(',')[1]);
@@ -140,10 +140,10 @@ internal partial class FrmSetupIU
 
         address = 76;
         cmd = "v\r";
-        flag = true;
-        WR50.SendCmd(ref address, ref cmd, ref flag);
-        flag = true;
-        if (WR50.RecData(ref answer, ref flag) == WR50.GALDAVIK_Responds.GALDAVIK_Terminator)
+        logging = true;
+        WR50.SendCmd(ref address, ref cmd, ref logging);
+        logging = true;
+        if (WR50.RecData(ref answer, ref logging) == WR50.GALDAVIK_Responds.GALDAVIK_Terminator)
         {
             VersionLDU = Convert.ToSingle(answer);
         }
@@ -168,10 +168,10 @@ internal partial class FrmSetupIU
         WR50.GALDAVIK_Responds Query(string cmd)
         {
             byte address = 75;
-            var flag = true;
-            WR50.SendCmd(ref address, ref cmd, ref flag);
-            flag = true;
-            return WR50.RecData(ref answer, ref flag);
+            var logging = true;
+            WR50.SendCmd(ref address, ref cmd, ref logging);
+            logging = true;
+            return WR50.RecData(ref answer, ref logging);
         }
 
         if (Query("v1\r") == WR50.GALDAVIK_Responds.GALDAVIK_Terminator)
@@ -303,10 +303,10 @@ internal partial class FrmSetupIU
         WR50.GALDAVIK_Responds Query(string cmd)
         {
             byte address = 75;
-            var flag = true;
-            WR50.SendCmd(ref address, ref cmd, ref flag);
-            flag = true;
-            return WR50.RecData(ref answer, ref flag);
+            var logging = true;
+            WR50.SendCmd(ref address, ref cmd, ref logging);
+            logging = true;
+            return WR50.RecData(ref answer, ref logging);
         }
 
         if (Query("T" + txtPSRem.Text + "\r") == WR50.GALDAVIK_Responds.GALDAVIK_Terminator)
