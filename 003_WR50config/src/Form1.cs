@@ -90,11 +90,11 @@ namespace WR50.config
         {
             byte adr;
             string Data;
-            bool f;
+            bool logging;
             adr = (byte)WR50.Modules.ModGlbA;
             Data = "UnlockAll" + Constants.vbCr;
-            f = true;
-            WR50.SendCmd(ref adr, ref Data, ref f);
+            logging = true;
+            WR50.SendCmd(ref adr, ref Data, ref logging);
         }
 
         private bool T20;
@@ -190,9 +190,9 @@ namespace WR50.config
             }
             else
             {
-                Command4.Enabled = (bool)true;
-                Command10.Enabled = (bool)true;
-                Timer3.Enabled = (bool)false;
+                Command4.Enabled = true;
+                Command10.Enabled = true;
+                Timer3.Enabled = false;
             }
         }
         private string outBuf;
@@ -237,14 +237,14 @@ namespace WR50.config
         private void Form1_Load(object eventSender, EventArgs eventArgs)
         {
             // One port for all: the module objects drive it through SerialPort2, WR50 through MsComm1.
-            ISerialPort2 MsComm1_2 = new SerialPort2();
-            MsComm1 = MsComm1_2.SerPort;
-            objUU[0] = new ClModuleUU(MsComm1_2, GALDAVIK_Module.ModUUa);
-            objUU[1] = new ClModuleUU(MsComm1_2, GALDAVIK_Module.ModUUb);
-            objUU[2] = new ClModuleUU(MsComm1_2, GALDAVIK_Module.ModUUc);
-            objIU = new ClModuleIU(MsComm1_2, GALDAVIK_Module.ModIU);
-            objPCU = new ClModulePCU(MsComm1_2, GALDAVIK_Module.ModPCU);
-            objLDU = new ClModuleLDU(MsComm1_2, GALDAVIK_Module.ModLDU);
+            ISerialPort2 modulePort = new SerialPort2();
+            MsComm1 = modulePort.SerPort;
+            objUU[0] = new ClModuleUU(modulePort, GALDAVIK_Module.ModUUa);
+            objUU[1] = new ClModuleUU(modulePort, GALDAVIK_Module.ModUUb);
+            objUU[2] = new ClModuleUU(modulePort, GALDAVIK_Module.ModUUc);
+            objIU = new ClModuleIU(modulePort, GALDAVIK_Module.ModIU);
+            objPCU = new ClModulePCU(modulePort, GALDAVIK_Module.ModPCU);
+            objLDU = new ClModuleLDU(modulePort, GALDAVIK_Module.ModLDU);
 
             // Init Com Select List
             {
@@ -309,27 +309,27 @@ namespace WR50.config
             ProgRunning = !ProgRunning;
             if (ProgRunning)
             {
-                Command4.Enabled = (bool)false;
-                Command10.Enabled = (bool)false;
-                Command8.Enabled = (bool)true;
+                Command4.Enabled = false;
+                Command10.Enabled = false;
+                Command8.Enabled = true;
                 if (bExit)
                     Close();
             }
             else
             {
-                Command4.Enabled = (bool)true;
-                Command10.Enabled = (bool)true;
-                Timer3.Enabled = (bool)false;
+                Command4.Enabled = true;
+                Command10.Enabled = true;
+                Timer3.Enabled = false;
             }
         }
 
         public void ScanBus()
         {
-            string s;
+            string reply;
             byte i;
             byte adr;
             string Data;
-            bool f;
+            bool logging;
 
             // Clear List
             List1.Items.Clear();
@@ -345,25 +345,25 @@ namespace WR50.config
             // Unlock sercive card
             adr = (byte)WR50.Modules.ModGlbA;
             Data = "UnlockAll" + Constants.vbCr;
-            f = true;
+            logging = true;
             // Do not log UnlockAll
-            WR50.SendCmd(ref adr, ref Data, ref f);
+            WR50.SendCmd(ref adr, ref Data, ref logging);
 
             // Scan all modules
             var moduleAdr = 0;
             do
             {
-                s = "";
+                reply = "";
                 // Bus address = module number + 64. The loop runs 0 to 13, so it covers 64 (UUa)
                 // to 77 (PCU); the global addresses 78 and 79 are never polled.
                 adr = Conversions.ToByte(moduleAdr + 64); // 64= 0x40 Global  Address
                 Data = "v1" + Constants.vbCr; // Version Command
-                f = true; // Do not log commands
-                WR50.SendCmd(ref adr, ref Data, ref f);
-                f = true;
+                logging = true; // Do not log commands
+                WR50.SendCmd(ref adr, ref Data, ref logging);
+                logging = true;
                 // Only Error (timeout) and NoCom replies are left out of the list; every other
                 // reply, including Fail or parity error, is listed with its text.
-                switch (WR50.RecData(ref s, ref f))
+                switch (WR50.RecData(ref reply, ref logging))
                 {
                     case WR50.GALDAVIK_Responds.GALDAVIK_Error:
                     case WR50.GALDAVIK_Responds.GALDAVIK_NoCom:
@@ -375,7 +375,7 @@ namespace WR50.config
                     default:
                         {
                             // The address is shown in decimal, e.g. "[75]" for IU.
-                            List1.Items.Add(s + "  [" + Conversions.ToString(moduleAdr + 64) + "]");
+                            List1.Items.Add(reply + "  [" + Conversions.ToString(moduleAdr + 64) + "]");
                             Application.DoEvents();
                             break;
                         }
