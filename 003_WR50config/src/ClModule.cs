@@ -49,13 +49,13 @@ namespace WR50.config
             string strResult;
             // Cleared before parsing, so a failed command returns "?" with version 0 rather than
             // null fields.
-            sVersion v = default;
-            v.Clear();
+            sVersion version = default;
+            version.Clear();
             if (Drv.ExecCmd("v1", out strResult).IfTerminator())
             {
-                v.Parse(strResult);
+                version.Parse(strResult);
             }
-            return v;
+            return version;
         }
 
         public void UnlockModul()
@@ -397,8 +397,7 @@ namespace WR50.config
             public global::Peldetix.Library.SerialDriver.GALDAVIK_Responds SetParameter(string cmd, TextBox txb)
             {
                 // The text is appended to cmd exactly as typed, without any check.
-                var respond = drv.ExecCmd(cmd + txb.Text);
-                return respond;
+                return drv.ExecCmd(cmd + txb.Text);
             }
 
         }
