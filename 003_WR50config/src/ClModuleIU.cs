@@ -80,7 +80,7 @@ namespace WR50.config
         public new void Init()
         {
             string resp = "";
-            string[] p = new string[2];
+            string[] fields = new string[2];
             base.Init();
             // Sets normal averaging after the reset.
             Drv.ExecCmd("MN");
@@ -97,9 +97,9 @@ namespace WR50.config
             // A reply without a numeric first field leaves the version at 0.
             try
             {
-                if (Drv.ExecCmdPara("vp", out p).IfTerminator())
+                if (Drv.ExecCmdPara("vp", out fields).IfTerminator())
                 {
-                    dblVersionPS = Convert.ToDouble(p[0]);
+                    dblVersionPS = Convert.ToDouble(fields[0]);
                 }
 
             }
@@ -109,9 +109,9 @@ namespace WR50.config
             dblVersionBoard = 0;
             try
             {
-                if (Drv.ExecCmdPara("vb", out p).IfTerminator())
+                if (Drv.ExecCmdPara("vb", out fields).IfTerminator())
                 {
-                    dblVersionBoard = Convert.ToDouble(p[0]);
+                    dblVersionBoard = Convert.ToDouble(fields[0]);
                 }
             }
             catch (Exception)
@@ -161,7 +161,7 @@ namespace WR50.config
         public void Control()
         {
             string resp = "";
-            string[] p = new string[2];
+            string[] fields = new string[2];
             if (!bModulePresent)
             {
                 return;
@@ -205,10 +205,10 @@ namespace WR50.config
                 {
                     // The reply must hold three numeric fields. Fewer or unparsable ones set all
                     // three to the -100 marker.
-                    Drv.ExecCmdPara("z\r", out p);
-                    Temp[0] = Conversions.ToDouble(p[0]);
-                    Temp[1] = Conversions.ToDouble(p[1]);
-                    Temp[2] = Conversions.ToDouble(p[2]);
+                    Drv.ExecCmdPara("z\r", out fields);
+                    Temp[0] = Conversions.ToDouble(fields[0]);
+                    Temp[1] = Conversions.ToDouble(fields[1]);
+                    Temp[2] = Conversions.ToDouble(fields[2]);
                     bNewTemps = true;
                 }
                 catch (Exception)
@@ -230,14 +230,14 @@ namespace WR50.config
         {
             string rec = "";
             int cnt = 0;
-            int ms = System.Environment.TickCount + 280;
-            global::Peldetix.Library.SerialDriver.GALDAVIK_Responds r;
+            int deadline = System.Environment.TickCount + 280;
+            global::Peldetix.Library.SerialDriver.GALDAVIK_Responds respond;
             do
             {
                 Drv.SendCmd(GALDAVIK_C_IU_NewDataRdy, "", true);
                 System.Threading.Thread.Sleep(0);
-                r = Drv.RecData(out rec, 10, true);
-                switch (r.Code)
+                respond = Drv.RecData(out rec, 10, true);
+                switch (respond.Code)
                 {
                     case 2:
                         cnt += 1;
@@ -248,7 +248,7 @@ namespace WR50.config
                         break;
                 }
             }
-            while (!(ms < System.Environment.TickCount | cnt >= 200 | r.Code == 1));
+            while (!(deadline < System.Environment.TickCount | cnt >= 200 | respond.Code == 1));
 
             // Logs the poll command once, together with the last response and the number of
             // counted tries.
@@ -256,7 +256,7 @@ namespace WR50.config
             if (global::Peldetix.Library.SerialDriver.Logging.bLogBinary)
             {
                 global::Peldetix.Library.SerialDriver.Logging.LogCommand(GALDAVIK_C_IU_NewDataRdy, "");
-                global::Peldetix.Library.SerialDriver.Logging.LogRespond(r, "-(" + Conversions.ToString(cnt) + "x)");
+                global::Peldetix.Library.SerialDriver.Logging.LogRespond(respond, "-(" + Conversions.ToString(cnt) + "x)");
             }
 
         }
@@ -280,22 +280,22 @@ namespace WR50.config
                     lst.Items.Add("Module not found");
                     return;
                 }
-                var Q = new ClModule.QueryItem(lst, Drv, Unit);
-                Q.g("i", "i: ");
-                Q.g("m", "m: ");
+                var queryItem = new ClModule.QueryItem(lst, Drv, Unit);
+                queryItem.g("i", "i: ");
+                queryItem.g("m", "m: ");
                 // Uses no format, so a failing version query still shows a line.
-                Q.g("v1");
-                Q.g("vb", "vb: ");
-                Q.g("vc", "vc: ");
-                Q.g("vn", "vn: ");
-                Q.g("vp", "vp: ");
-                Q.g("vt", "vt: ");
-                Q.g("f", "f:  ");
-                Q.g("t", "t:  ");
-                Q.g("ga", "ga:  ");
-                Q.g("gb", "gb:  ");
-                Q.g("gc", "gc:  ");
-                Q.g("gd", "gd:  ");
+                queryItem.g("v1");
+                queryItem.g("vb", "vb: ");
+                queryItem.g("vc", "vc: ");
+                queryItem.g("vn", "vn: ");
+                queryItem.g("vp", "vp: ");
+                queryItem.g("vt", "vt: ");
+                queryItem.g("f", "f:  ");
+                queryItem.g("t", "t:  ");
+                queryItem.g("ga", "ga:  ");
+                queryItem.g("gb", "gb:  ");
+                queryItem.g("gc", "gc:  ");
+                queryItem.g("gd", "gd:  ");
             }
         }
 
@@ -321,33 +321,33 @@ namespace WR50.config
         /// </summary>
         public string FormatIx(ref double a)
         {
-            double b = Math.Abs(a);
-            string s;
-            if ((double)b < 0.002100d)
+            double magnitude = Math.Abs(a);
+            string result;
+            if (magnitude < 0.002100d)
             {
-                s = string.Format("{0:0.00} uA", a * 1000000d);
+                result = string.Format("{0:0.00} uA", a * 1000000d);
             }
-            else if (b < 0.021d)
+            else if (magnitude < 0.021d)
             {
-                s = string.Format("{0:0.0000} mA", a * 1000d);
+                result = string.Format("{0:0.0000} mA", a * 1000d);
             }
-            else if (b < 0.21d)
+            else if (magnitude < 0.21d)
             {
-                s = string.Format("{0:0.000} mA", a * 1000d);
+                result = string.Format("{0:0.000} mA", a * 1000d);
             }
-            else if (b < 0.95d)
+            else if (magnitude < 0.95d)
             {
-                s = string.Format("{0:0.00} mA", a * 1000d);
+                result = string.Format("{0:0.00} mA", a * 1000d);
             }
-            else if (b < 21d)
+            else if (magnitude < 21d)
             {
-                s = string.Format("{0:0.0000} A", a * 1d);
+                result = string.Format("{0:0.0000} A", a * 1d);
             }
             else
             {
-                s = string.Format("{0:0.000} A", a);
+                result = string.Format("{0:0.000} A", a);
             }
-            return s;
+            return result;
         }
 
         public string FormatTemp(double temp)
@@ -383,7 +383,7 @@ namespace WR50.config
         public eWRxxTypes DetectWRxxType()
         {
             string res = "";
-            double d;
+            double meterConstant;
             eWRxxTypes wr = default;
             try
             {
@@ -392,12 +392,12 @@ namespace WR50.config
                 // default, which is WR50, and a non-numeric reply gives WRUnkn.
                 if (Drv.ExecCmd(global::Peldetix.Library.SerialDriver.GALDAVIK_Module.ModPCU, "m6\r", out res).IfTerminator())
                 {
-                    d = Convert.ToDouble(res);
-                    if (d >= 100)
+                    meterConstant = Convert.ToDouble(res);
+                    if (meterConstant >= 100)
                     {
                         wr = eWRxxTypes.WR100;
                     }
-                    else if (d <= 16)
+                    else if (meterConstant <= 16)
                     {
                         wr = eWRxxTypes.WR14;
                     }
@@ -419,8 +419,7 @@ namespace WR50.config
         public global::Peldetix.Library.SerialDriver.GALDAVIK_Responds SafeParameterEEPROM()
         {
             // Stores the current shunt values in the module's EEPROM.
-            global::Peldetix.Library.SerialDriver.GALDAVIK_Responds resp = Drv.ExecCmd("Safe");
-            return resp;
+            return Drv.ExecCmd("Safe");
         }
 
         #endregion
