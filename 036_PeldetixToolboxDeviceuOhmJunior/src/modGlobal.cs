@@ -41,9 +41,9 @@ namespace Peldetix.Toolbox.Device.uOhmJunior
 					result = checked(Strings.Left(result, start - 1) + Strings.Chr(Convert.ToInt32(Conversion.Val("&H" + Strings.Mid(result, start + 2, 2)))).ToString() + Strings.Mid(result, start + 4));
 					start = checked(result.IndexOf("\\h") + 1);
 				}
-				int num = Params.GetLowerBound(0);
-				int num2 = Params.GetUpperBound(0);
-				for (int i = num; i <= num2; i = checked(i + 1))
+				int lowerBound = Params.GetLowerBound(0);
+				int upperBound = Params.GetUpperBound(0);
+				for (int i = lowerBound; i <= upperBound; i = checked(i + 1))
 				{
 					// Placeholders are one-based, so Params[0] fills "[1]".
 					result = Strings.Replace(result, "[" + checked(i + 1).ToString() + "]", Convert.ToString(Params[i]), 1, -1, CompareMethod.Binary);
