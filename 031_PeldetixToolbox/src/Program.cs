@@ -21,7 +21,7 @@ namespace Peldetix.Toolbox
             do
             {
                 int productLanguage = Config.GetInstance().GetValueAsInteger("Toolbox", "ProductLanguage");
-                Thread.CurrentThread.CurrentUICulture = new CultureInfo(productLanguage == 1033 ? "en-US" : "de-DE");
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo(productLanguage == (int)Language.English ? "en-US" : "de-DE");
                 form = new MainForm();
                 Application.Run(form);
             } while (form.ReloadForm);
