@@ -10,8 +10,8 @@ namespace Peldetix.Toolbox.Library.Common
     /// <summary>
     /// Support mail to Peldetix: the sender's address, the text and the attached files go over the
     /// support SMTP account. The attachments are copied, so files added to <see cref="Attachments"/>
-    /// do not reach the caller's list. The account's host, port and address are placeholders of
-    /// this build (the originals are not in the source); a run points them at its own server.
+    /// do not reach the caller's list. The account's host, port and address are placeholders
+    /// (the real account is not in the source); a run points them at its own server.
     /// </summary>
     public class EmailHandler : IEmailHandler
     {

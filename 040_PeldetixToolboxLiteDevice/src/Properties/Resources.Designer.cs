@@ -1,5 +1,5 @@
-// Written for the build: the strings DeviceController reads (the first commit has no resource file
-// for 040). Shaped like a StronglyTypedResourceBuilder class.
+// The strings DeviceController reads (Resources.resx), written by hand in the shape of a
+// StronglyTypedResourceBuilder class.
 namespace Peldetix.Toolbox.Lite.Device.Properties {
     
     
