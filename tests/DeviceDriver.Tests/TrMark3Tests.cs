@@ -69,10 +69,10 @@ namespace DeviceDriver.Tests
 
         /// <summary>
         /// The Toolbox logs every driver diagnostic (AppController: DriverBase.DiagnosticMessage); the
-        /// start line names mode and display as the first commit's enums do.
+        /// start line names mode and display by their enum value names.
         /// </summary>
         [Fact]
-        public void The_start_is_logged_with_the_first_commits_names()
+        public void The_start_is_logged_with_the_enum_value_names()
         {
             var log = new ConcurrentQueue<string>();
             EventHandler<DiagnosticEventArgs> logger = (s, e) => log.Enqueue(e.Message);

@@ -80,10 +80,10 @@ namespace DeviceDriver.Tests
         /// <summary>
         /// What the Toolbox log writes for a WR: the driver's diagnostics (device type, start) and the
         /// configuration the profile module logs (WrAtosControlBase.ConfigurationsAreEqual) name the
-        /// values as the first commit's enums do.
+        /// values by their enum value names.
         /// </summary>
         [Fact]
-        public void The_log_names_type_configuration_and_start_as_the_first_commit()
+        public void The_log_names_type_configuration_and_start_by_their_enum_values()
         {
             var log = new ConcurrentQueue<string>();
             EventHandler<DiagnosticEventArgs> logger = (s, e) => log.Enqueue(e.Message);

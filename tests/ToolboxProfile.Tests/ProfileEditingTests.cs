@@ -152,7 +152,7 @@ namespace ToolboxProfile.Tests
         }
 
         [Fact]
-        public void The_log_names_the_mode_a_profile_is_opened_in_as_the_first_commit_does()
+        public void The_log_names_the_mode_a_profile_is_opened_in()
         {
             var logger = (Logger)LogManager.GetLogger(typeof(ModuleController)).Logger;
             var appender = new MemoryAppender();
