@@ -781,12 +781,12 @@ namespace Peldetix.Toolbox.Module.Sequence.ViewModel
         /// </summary>
         private void WriteNotifications(Dictionary<object, SourceLocation> wfElementToSourceLocationMap, TrackingEventArgs trackingEventArgs)
         {
-            string luminaTimeStamp = string.Format(
+            string trackingRecordLine = string.Format(
             CultureInfo.InvariantCulture,
             "SEQUENCE: Activity Tracking Record, ActivityId: {0}, record: {1} ",
             trackingEventArgs.Activity == null ? "---" : trackingEventArgs.Activity.Id,
             trackingEventArgs.Record);
-            logBuilder.AppendLine(luminaTimeStamp);
+            logBuilder.AppendLine(trackingRecordLine);
             if (trackingEventArgs.Activity != null)
             {
                 ShowDebug(wfElementToSourceLocationMap[trackingEventArgs.Activity]);
