@@ -123,8 +123,8 @@ namespace Peldetix.Firmware.Capo.MeasurementData
                 // "\USBDisk"; a path without a leading backslash makes strDir[1] the second
                 // segment or throws.
                 string[] strDir = pfad.Split('\\');
-                string _striveName = '\\' + strDir[1];
-                if (!Directory.Exists(_striveName))
+                string _driveName = '\\' + strDir[1];
+                if (!Directory.Exists(_driveName))
                 {
                     // With no USB stick mounted nothing is written and no message is shown.
                     return;
