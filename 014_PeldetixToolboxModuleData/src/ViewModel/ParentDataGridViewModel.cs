@@ -191,9 +191,9 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
                     {
                         // Each test is projected to its four header counts, so only the counts are
                         // queried, not the headers themselves.
-                        var checqNames = dbContext.TrafoChecks.Include(t => t.TRHeaders).Include(t => t.WRHeaders).Include(t => t.CTHeaders).Include(t => t.CAPOHeaders).Where(t => t.ProfileId == profile.Id).Select(t => new { trHeaderCount = t.TRHeaders.Count, wrHeaderCount = t.WRHeaders.Count, ctHeaderCount = t.CTHeaders.Count, capoHeaderCount = t.CAPOHeaders.Count }).ToListAsync();
+                        var headerCountsTask = dbContext.TrafoChecks.Include(t => t.TRHeaders).Include(t => t.WRHeaders).Include(t => t.CTHeaders).Include(t => t.CAPOHeaders).Where(t => t.ProfileId == profile.Id).Select(t => new { trHeaderCount = t.TRHeaders.Count, wrHeaderCount = t.WRHeaders.Count, ctHeaderCount = t.CTHeaders.Count, capoHeaderCount = t.CAPOHeaders.Count }).ToListAsync();
 
-                        var results = await checqNames;
+                        var results = await headerCountsTask;
 
                         int trResults = 0;
                         int wrResults = 0;
