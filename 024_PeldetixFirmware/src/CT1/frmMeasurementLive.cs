@@ -1134,11 +1134,11 @@ namespace Peldetix.Firmware.CT1
                 // forced to be stored, so the ratio result is not lost. This must run before
                 // StoreResult below.
                 MeasurementResultValuesSerie series = _ExcGraph.ActiveSerie.GetValuesAll(MeasurementState.Turnsratio);
-                int counterrorenous = 0;
+                int storedCount = 0;
                 if (series.Count > 0)
                 {
-                    foreach (MeasurementResultValues td in series) { if (!td.SkipStore) { counterrorenous += 1; } }
-                    if (counterrorenous == 0)
+                    foreach (MeasurementResultValues td in series) { if (!td.SkipStore) { storedCount += 1; } }
+                    if (storedCount == 0)
                     { series.Last().SkipStore = false; };
                 }
             }
