@@ -228,12 +228,12 @@ public class NumericKeyboard : Form
 	public static string Show(string strTitle)
 	{
 		_input = string.Empty;
-		NumericKeyboard nertyKeyboard = new NumericKeyboard();
-		nertyKeyboard.Text = strTitle;
+		NumericKeyboard numericKeyboard = new NumericKeyboard();
+		numericKeyboard.Text = strTitle;
 		// Centres the form on a 320 x 240 area; for example a width of 160 gives x = 80.
-		nertyKeyboard.Location = new System.Drawing.Point((int)Math.Round((320 - nertyKeyboard.Width) / 2.0), (int)Math.Round((240 - nertyKeyboard.Height) / 2.0));
-		nertyKeyboard.ShowDialog();
-		if (nertyKeyboard.DialogResult == DialogResult.OK)
+		numericKeyboard.Location = new System.Drawing.Point((int)Math.Round((320 - numericKeyboard.Width) / 2.0), (int)Math.Round((240 - numericKeyboard.Height) / 2.0));
+		numericKeyboard.ShowDialog();
+		if (numericKeyboard.DialogResult == DialogResult.OK)
 			return _input;
 		// A cancelled dialog cannot be told apart from OK with nothing typed.
 		return string.Empty;
