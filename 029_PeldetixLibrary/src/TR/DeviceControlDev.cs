@@ -2644,14 +2644,14 @@ namespace Peldetix.Library.TR
 				// applied.
 				if (!ValuesNotValid)
 				{
-					TRex_tsincos entalpie = new TRex_tsincos(res.Angle);
+					TRex_tsincos tsincos = new TRex_tsincos(res.Angle);
 					// Positive angles use the coefficients fitted from +90/+30 (Koeff_2), and all
 					// other angles use those from -90/-30 (Koeff_1).
 					TRexKoeff ent = res.Angle > 0f ? Koeff_2 : Koeff_1;
 					// The ratio is divided by 1 + K_R_s·sin2φ + K_R_c·sin²φ, and the angle is
 					// moved by the matching phase terms.
-					res.TurnRatio /= 1f + ent.K_R_s * entalpie.tsin + ent.K_R_c * entalpie.tcos;
-					res.Angle += ent.K_P_s * entalpie.tsin + ent.K_P_c * entalpie.tcos;
+					res.TurnRatio /= 1f + ent.K_R_s * tsincos.tsin + ent.K_R_c * tsincos.tcos;
+					res.Angle += ent.K_P_s * tsincos.tsin + ent.K_P_c * tsincos.tcos;
 				}
 				// The order matters: first the CCW mirror, then the 30° even-group offset, then
 				// the optional inversion, and last the wrap into ±180°.
