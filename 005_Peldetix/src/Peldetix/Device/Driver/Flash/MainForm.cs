@@ -9,7 +9,7 @@ namespace TinyFlashLoaderDev
     /// <summary>
     /// Fortschrittsanzeige einer Programmierung: hält den Loader für Port, Board und Image,
     /// zeigt die Meldungen und den Fortschritt des Loaders (Loader.EventProgress).
-    /// Aufrufer: StartForm (TinyFlashLoaderDev) und die Board-Updates der Firmware 024-027.
+    /// Aufrufer: StartForm (TinyFlashLoaderDev) und die Board-Updates der Geräte-Firmwares.
     /// </summary>
     public class MainForm : Form
     {

@@ -37,7 +37,7 @@ namespace Peldetix.Device.Driver.Flash
             mATOS_Main,
             mATOS_TR = 14,
             TR4,
-            // Namen, unter denen die Firmware 024-027 dieselben Boards aufruft
+            // Namen, unter denen die Firmwares (CT1, Capo, TR, WR50) dieselben Boards aufrufen
             Nothing = unkn,
             MSP = CTT1,
             CapoSL = CAPO25_Main,
@@ -63,7 +63,7 @@ namespace Peldetix.Device.Driver.Flash
             H8_3687,
             RX210_F52106,
             RX660_F56604,
-            // Namen aus der Firmware 024/025 (RAN 80066/80059 = RX210, 80102/80100 = RX660)
+            // Namen aus der CT1- und der Capo-Firmware (RAN 80066/80059 = RX210, 80102/80100 = RX660)
             H8_3069F = RX210_F52106,
             H8_38069 = RX210_F52106,
             H8_3048F = RX660_F56604,
