@@ -1,5 +1,3 @@
-// Written for the build: the strings the editor reads (the first commit has no resource file for
-// 007). Shaped like a StronglyTypedResourceBuilder class.
 namespace Peldetix.Toolbox.Lite.Edit.Properties {
     
     

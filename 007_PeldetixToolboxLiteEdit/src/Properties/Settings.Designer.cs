@@ -1,5 +1,3 @@
-// Written for the build: the user settings the editor reads (the first commit has no settings file
-// for 007). Shaped like a SettingsSingleFileGenerator class.
 namespace Peldetix.Toolbox.Lite.Edit.Properties {
     
     
