@@ -8,7 +8,7 @@ using System.Drawing;
 
 namespace Peldetix.Controls
 {
-    // Peldetix.Control (017) verdeckt sonst System.Windows.Forms.Control
+    // Peldetix.Control verdeckt sonst System.Windows.Forms.Control
     using Control = System.Windows.Forms.Control;
     /// <summary>
     /// Builds one button per caption and places the buttons row by row on a fixed grid.

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace Peldetix.Controls
 {
-    // Peldetix.Control (017) verdeckt sonst System.Windows.Forms.Control
+    // Peldetix.Control verdeckt sonst System.Windows.Forms.Control
     using Control = System.Windows.Forms.Control;
     /// <summary>
     /// Vertical bar filled from the bottom: green up to the marker, orange for any part above it.

@@ -16,7 +16,7 @@ using System.Timers;
 
 namespace Peldetix.Controls.CAPO.Main
 {
-	// Peldetix.Control (017) verdeckt sonst System.Windows.Forms.Control
+	// Peldetix.Control verdeckt sonst System.Windows.Forms.Control
 	using Control = System.Windows.Forms.Control;
 
 	public class ucMainResults : UserControl

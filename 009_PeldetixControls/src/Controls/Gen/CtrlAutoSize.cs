@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace Peldetix.Controls.Controls.Gen
 {
-    // Peldetix.Control (017) verdeckt sonst System.Windows.Forms.Control
+    // Peldetix.Control verdeckt sonst System.Windows.Forms.Control
     using Control = System.Windows.Forms.Control;
     public static class CtrlAutoSize
     {

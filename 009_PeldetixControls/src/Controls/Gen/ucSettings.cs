@@ -4,7 +4,7 @@ using Peldetix.Library.CE.Settings;
 using System.Windows.Forms;
 
 namespace Peldetix.Controls.Controls.Gen {
-    // Peldetix.Control (017) verdeckt sonst System.Windows.Forms.Control
+    // Peldetix.Control verdeckt sonst System.Windows.Forms.Control
     using Control = System.Windows.Forms.Control;
     public class ucSettings : UserControl {
         /// <summary>
