@@ -10,7 +10,7 @@ namespace Peldetix.Toolbox.Module.Data.View
 {
     /// <summary>
     /// Main view of the data module: the navigation tree, the profile details, the measurement data
-    /// and graphs of 008 and the measurement description.
+    /// and graphs of Peldetix.Toolbox.Graphics and the measurement description.
     /// </summary>
     public partial class ApplicationView : UserControl
     {
