@@ -967,15 +967,15 @@ namespace Peldetix.Library.CTD
         {
             string buff;
             GALDAVIK_Responds rec = _Drv.ExecCmd(cmd, out buff, 300);
-            string[] list1 = buff.Split(',');
-            if (rec.IfTerminator() && list1[0].StartsWith(sig) && list1.Length > 4)
+            string[] fields = buff.Split(',');
+            if (rec.IfTerminator() && fields[0].StartsWith(sig) && fields.Length > 4)
             {
-                ParameterHandling.GetValue(list1[1], ref hw.Name);
-                ParameterHandling.GetValue(list1[2], ref hw.RAN);
+                ParameterHandling.GetValue(fields[1], ref hw.Name);
+                ParameterHandling.GetValue(fields[2], ref hw.RAN);
                 Version vers;
-                ParameterHandling.GetValue(list1[3], out vers);
+                ParameterHandling.GetValue(fields[3], out vers);
                 hw.Vers = vers;
-                ParameterHandling.GetValue(list1[4], ref hw.iSN);
+                ParameterHandling.GetValue(fields[4], ref hw.iSN);
             }
             else
             {
