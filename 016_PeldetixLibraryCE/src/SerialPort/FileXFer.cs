@@ -51,8 +51,6 @@ namespace Peldetix.Library.CE.SerialPort
             {
                 byte[] buff = System.Convert.FromBase64String(data);
 
-                // Appends the block. (A BinaryWriter inside a StreamWriter closed the file before the
-                // StreamWriter flushed it, which desktop frameworks report as an error.)
                 using (FileStream fs = new FileStream(TmpXfer, FileMode.Append, FileAccess.Write))
                 {
                     fs.Write(buff, 0, buff.Length);

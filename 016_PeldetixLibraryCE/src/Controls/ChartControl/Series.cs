@@ -23,7 +23,7 @@ namespace Peldetix.Library.CE.Controls.ChartControl
     }
 
     /// <summary>
-    /// Form der Punkte; die Varianten mit F sind gefüllt gezeichnet (Kreis: umgekehrt).
+    /// Form der Punkte; die Varianten mit F sind hohl gezeichnet (Kreis: umgekehrt).
     /// Empty und None zeichnen keinen Punkt.
     /// </summary>
     public enum ScatterShape

@@ -7,8 +7,8 @@ namespace Peldetix.Library.CE.SerialPort.WR
 {
     /// <summary>
     /// Optimierter Provider über SerialNETT.Port (liest zeichenweise mit kurzem Timeout).
-    /// Aus der Fassung für die alte Schnittstelle (SerialPort/SerialPortOptimizedProvider.cs)
-    /// auf die Aufzählungen von System.IO.Ports umgestellt.
+    /// Gegenstück zu SerialPort/SerialPortOptimizedProvider.cs (alte Schnittstelle), mit den
+    /// Aufzählungen von System.IO.Ports.
     /// </summary>
     public sealed class SerialPortOptimizedProvider : SerialPortBase, ISerialPortProvider
     {

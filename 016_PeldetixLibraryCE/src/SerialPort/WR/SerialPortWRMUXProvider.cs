@@ -72,9 +72,9 @@ namespace Peldetix.Library.CE.SerialPort.WR
 
         /// <summary>
         /// Ein Zeichen je Byte (Latin-1): die Antworten der Mux-Einheiten (RecOk = 0xF0 | Adresse)
-        /// werden als Zeichen mit den Bytes verglichen. Auf dem Gerät war das Encoding.Default
-        /// (Codepage 1252, gleiche Zeichen für 0xA0..0xFF); unter Mono ist Encoding.Default UTF-8
-        /// und machte aus diesen Bytes U+FFFD.
+        /// werden als Zeichen mit den Bytes verglichen. Encoding.Default ist auf dem Gerät die
+        /// Codepage 1252 (gleiche Zeichen für 0xA0..0xFF), unter Mono aber UTF-8, das aus diesen
+        /// Bytes U+FFFD macht.
         /// </summary>
         private static readonly Encoding PortEncoding = Encoding.GetEncoding(28591);
 
