@@ -30,7 +30,7 @@ namespace Peldetix.Device.Driver.Common
         Usb = 2,
         All = 3,
 
-        // The profile module's (041) ATOS group, whose members are connected each on its own.
+        // The profile module's ATOS group, whose members are connected each on its own.
         AtosConnection = 4,
     }
 

@@ -44,7 +44,7 @@ namespace Peldetix.Device.Driver.WRxx
         i_600s = 600,
         i_900s = 900,
 
-        // Names the profile module (041) uses.
+        // Names the profile module uses.
         Time1 = i_1s, Time2 = i_2s, Time3 = i_3s, Time4 = i_4s, Time5 = i_5s, Time10 = i_10s, Time15 = i_15s,
         Time30 = i_30s, Time60 = i_60s, Time90 = i_90s, Time120 = i_120s, Time180 = i_180s, Time240 = i_240s,
         Time300 = i_300s, Time360 = i_360s, Time600 = i_600s, Time900 = i_900s
@@ -100,7 +100,7 @@ namespace Peldetix.Device.Driver.WRxx
         Fair = 3,
         Good = 4,
 
-        // Names the profile module (041) uses.
+        // Names the profile module uses.
         Moderate = Fair,
         // The profile module's best level; no device reports it.
         Excellent = 5
