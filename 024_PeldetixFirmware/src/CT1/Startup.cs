@@ -39,7 +39,7 @@ namespace Peldetix.Firmware.CT1
 
         /// <summary>
         /// Placeholder for line breaks in the crash report, because the report travels as
-        /// command-line text; it must match the literal used when the report is built.
+        /// command-line text.
         /// </summary>
         private const string NLSubstitude = "#NewLine";
         static void Main(string[] args)
@@ -217,7 +217,7 @@ namespace Peldetix.Firmware.CT1
                     }
                     // Must come after all appends so every line break becomes the placeholder
                     // before the text goes on the command line.
-                    sb.Replace(System.Environment.NewLine, @"#NewLine");
+                    sb.Replace(System.Environment.NewLine, NLSubstitude);
 
                     WinCE.SetTaskBarVisibility(true);
                     WinCE.ExecuteApplication(appPath, sb.ToString(), false, false); //aktuelles Programm wieder starten
