@@ -7,7 +7,7 @@ namespace Peldetix.Firmware.BaseBoards.CT1
     /// <summary>
     /// Board ohne Hardware (kein Colibri erkannt): Ein- und Ausgänge ohne Wirkung; die Ordner
     /// wie auf dem CT-T1 unter PathDisk und die Schnittstellen wie auf seinem T20-Board
-    /// (Hauptboard COM2, PC COM1, Drucker COM3, USB COM4), damit Stand-ins dort anschließen können.
+    /// (Hauptboard COM2, PC COM1, Drucker COM3, USB COM4), damit Nachbildungen der Geräte dort anschließen können.
     /// </summary>
     public class CT1NullBoard : NullBoard, IBoard
     {
