@@ -58,7 +58,9 @@ namespace FirmwareTR.Tests
 
         static void Start()
         {
-            foreach (string d in new[] { "SD Card", "FlashDisk", "USB HD" })
+            // The device's registry (rent time) is its own, fresh like its folders: Mono keeps it in a folder beside them.
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "Registry"));
+            foreach (string d in new[] { "SD Card", "FlashDisk", "USB HD", "Registry" })
             {
                 string p = Path.Combine(Root, d);
                 if (Directory.Exists(p)) Directory.Delete(p, true);

@@ -83,7 +83,9 @@ namespace FirmwareWR50.Tests
         /// <summary>Fresh board folders and the simulation configuration (also used by tests that run without the main form).</summary>
         public static void PrepareFolders()
         {
-            foreach (string d in new[] { "FlashDisk", "SD Card", "USB HD", "Config" })
+            // The device's registry (rent time) is its own, fresh like its folders: Mono keeps it in a folder beside them.
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "Registry"));
+            foreach (string d in new[] { "FlashDisk", "SD Card", "USB HD", "Registry", "Config" })
             {
                 string p = Path.Combine(Root, d);
                 if (Directory.Exists(p)) Directory.Delete(p, true);
