@@ -66,7 +66,7 @@ namespace Peldetix.DataAdapter.Diagramm
 			static Punkt()
 			{
 				// Entry k is sin(k·30°). Both GetSin and GetCos read from this table.
-				float[] array = new float[]
+				VectorDiagrams.Punkt.SinTab = new float[]
 				{
 					0f,
 					0.5f,
@@ -81,7 +81,6 @@ namespace Peldetix.DataAdapter.Diagramm
 					-0.866025379f,
 					-0.5f
 				};
-				VectorDiagrams.Punkt.SinTab = array;
 			}
 
 			public System.Drawing.Point GetPoint(float Scale)
@@ -132,17 +131,17 @@ namespace Peldetix.DataAdapter.Diagramm
 
 			public static string ArrToString(Linie[] Lines)
 			{
-				string text = string.Empty;
+				string s = string.Empty;
 				if (Lines != null)
 				{
 					foreach (Linie linie in Lines)
 					{
-						text += $"{linie.ToString()}:";
+						s += $"{linie.ToString()}:";
 					}
 				}
 				// TrimEnd removes every trailing ':', not just the separator after the last line.
 				// A null array gives an empty string.
-				return text.TrimEnd(new char[1] { ':' });
+				return s.TrimEnd(new char[1] { ':' });
 			}
 
 			public override string ToString()
@@ -165,21 +164,21 @@ namespace Peldetix.DataAdapter.Diagramm
 
 			public static string ArrToString(VGLabel[] lbls)
 			{
-				string text = string.Empty;
+				string s = string.Empty;
 				if (lbls != null)
 				{
-					foreach (VGLabel vGLabel in lbls)
+					foreach (VGLabel lbl in lbls)
 					{
 						// Labels with empty text come from centre-placeholder points and are left
 						// out. Every label kept is followed by a space, including the last one.
-						if (!string.IsNullOrEmpty(vGLabel.Text))
+						if (!string.IsNullOrEmpty(lbl.Text))
 						{
-							text += vGLabel.ToString();
-							text += " ";
+							s += lbl.ToString();
+							s += " ";
 						}
 					}
 				}
-				return text;
+				return s;
 			}
 
 			public override string ToString()
@@ -227,9 +226,9 @@ namespace Peldetix.DataAdapter.Diagramm
 			{
 				return 0f;
 			}
-			string text = WS.ToLower();
+			string wsLower = WS.ToLower();
 			// Single-phase and split windings get no vertical offset. The comparison ignores case.
-			if (text == "c" || text == "cm" || text == "s" || text == "sa" || text == "sd")
+			if (wsLower == "c" || wsLower == "cm" || wsLower == "s" || wsLower == "sa" || wsLower == "sd")
 			{
 				return 0f;
 			}
@@ -333,21 +332,19 @@ namespace Peldetix.DataAdapter.Diagramm
 
 		public void ToListBox(System.Windows.Forms.ListBox lb, VectorDiagrams.VGLabel[][] lbls)
 		{
-			VectorDiagrams.VGLabel[][] array = lbls;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < lbls.Length; i++)
 			{
-				VectorDiagrams.VGLabel[] lbls2 = array[i];
-				lb.Items.Add(VectorDiagrams.VGLabel.ArrToString(lbls2));
+				VectorDiagrams.VGLabel[] Arr = lbls[i];
+				lb.Items.Add(VectorDiagrams.VGLabel.ArrToString(Arr));
 			}
 		}
 
 		public void ToListBox(System.Windows.Forms.ListBox lb, VectorDiagrams.Linie[][] lbls)
 		{
-			VectorDiagrams.Linie[][] array = lbls;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < lbls.Length; i++)
 			{
-				VectorDiagrams.Linie[] lbls2 = array[i];
-				lb.Items.Add(VectorDiagrams.Linie.ArrToString(lbls2));
+				VectorDiagrams.Linie[] Arr = lbls[i];
+				lb.Items.Add(VectorDiagrams.Linie.ArrToString(Arr));
 			}
 		}
 
@@ -356,23 +353,23 @@ namespace Peldetix.DataAdapter.Diagramm
 		/// </summary>
 		private VectorDiagrams.Punkt[] Rotate(VectorDiagrams.Punkt[] Pkts, int Rot)
 		{
-			VectorDiagrams.Punkt[] array = new VectorDiagrams.Punkt[Pkts.Length];
+			VectorDiagrams.Punkt[] R = new VectorDiagrams.Punkt[Pkts.Length];
 			for (int i = 0; i < Pkts.Length; i++)
 			{
-				array[i] = Pkts[i].P30(Rot);
+				R[i] = Pkts[i].P30(Rot);
 			}
-			return array;
+			return R;
 		}
 
 		private VectorDiagrams.Linie[] Rotate(VectorDiagrams.Linie[] Lines, int Rot)
 		{
-			VectorDiagrams.Linie[] array = new VectorDiagrams.Linie[Lines.Length];
+			VectorDiagrams.Linie[] R = new VectorDiagrams.Linie[Lines.Length];
 			for (int i = 0; i < Lines.Length; i++)
 			{
-				array[i].P1 = Lines[i].P1.P30(Rot);
-				array[i].P2 = Lines[i].P2.P30(Rot);
+				R[i].P1 = Lines[i].P1.P30(Rot);
+				R[i].P2 = Lines[i].P2.P30(Rot);
 			}
-			return array;
+			return R;
 		}
 
 		public float[] AlignY()
@@ -383,34 +380,34 @@ namespace Peldetix.DataAdapter.Diagramm
 		public VectorDiagrams.VGLabel[] GetLabels(ProfilTypes.strWinding WS1, int KZ, DataAdapter.Standards Std, DataAdapter.WS ws)
 		{
 			clStandard standard = clStandard.Get(Std);
-			VectorDiagrams.VGLabel[] array = new VectorDiagrams.VGLabel[4];
+			VectorDiagrams.VGLabel[] Labels = new VectorDiagrams.VGLabel[4];
 			// Clock number −1 yields null labels.
 			if (KZ == -1)
 			{
 				return null;
 			}
-			VectorDiagrams.Punkt[] array2;
+			VectorDiagrams.Punkt[] PktLabels;
 			// These type checks are case-sensitive, unlike those in GetLines.
 			if (WS1.PrimText == "Sd")
 			{
-				array2 = VectorDiagrams.PktLabelsd3;
+				PktLabels = VectorDiagrams.PktLabelsd3;
 			}
 			else if (WS1.PrimText == "CTm")
 			{
-				array2 = VectorDiagrams.PktLabels2;
+				PktLabels = VectorDiagrams.PktLabels2;
 			}
 			else if (WS1.PrimId != "Zn")
 			{
 				switch (WS1.Terminals)
 				{
 				case 4:
-					array2 = VectorDiagrams.PktLabels4;
+					PktLabels = VectorDiagrams.PktLabels4;
 					break;
 				case 3:
-					array2 = VectorDiagrams.PktLabels3;
+					PktLabels = VectorDiagrams.PktLabels3;
 					break;
 				case 2:
-					array2 = VectorDiagrams.PktLabels2;
+					PktLabels = VectorDiagrams.PktLabels2;
 					break;
 				// Only windings with 2, 3 or 4 terminals get labels.
 				default:
@@ -419,24 +416,24 @@ namespace Peldetix.DataAdapter.Diagramm
 			}
 			else
 			{
-				array2 = VectorDiagrams.PktLabels4Zn;
+				PktLabels = VectorDiagrams.PktLabels4Zn;
 			}
-			array2 = this.Rotate(array2, KZ);
-			for (int i = 0; i < array.Length; i++)
+			PktLabels = this.Rotate(PktLabels, KZ);
+			for (int i = 0; i < Labels.Length; i++)
 			{
 				// Points at the centre get empty text, which ArrToString then skips.
-				if (array2[i].L == eL.N)
+				if (PktLabels[i].L == eL.N)
 				{
-					array[i] = new VectorDiagrams.VGLabel("", array2[i]);
+					Labels[i] = new VectorDiagrams.VGLabel("", PktLabels[i]);
 				}
 				else
 				{
 					// Terminal index i is passed as the character '0' + i, so the values run
 					// '0'..'3'.
-					array[i] = new VectorDiagrams.VGLabel(standard.GetTermName((char)(48 + i), ws), array2[i]);
+					Labels[i] = new VectorDiagrams.VGLabel(standard.GetTermName((char)(48 + i), ws), PktLabels[i]);
 				}
 			}
-			return array;
+			return Labels;
 		}
 
 		public VectorDiagrams.Linie[] GetLines(ProfilTypes.strWinding Wdg, int KZ)
@@ -492,18 +489,17 @@ namespace Peldetix.DataAdapter.Diagramm
 
 		public void Test(System.Windows.Forms.ListBox lb, DataAdapter.Standards Std)
 		{
-			ProfilTypes.strWinding[] obj = new ProfilTypes.strWinding[3]
+			ProfilTypes.strWinding[] windings = new ProfilTypes.strWinding[3]
 			{
 				ProfilTypes.strWinding.Winding_D_,
 				ProfilTypes.strWinding.Winding_Y_,
 				ProfilTypes.strWinding.Winding_ZN
 			};
-			ProfilTypes.strWinding[] array = obj;
-			foreach (ProfilTypes.strWinding Wdg in array)
+			foreach (ProfilTypes.strWinding Wdg in windings)
 			{
-				for (int j = 0; j < 4; j++)
+				for (int KZ = 0; KZ < 4; KZ++)
 				{
-					this.AddItem(lb, Wdg, j, Std);
+					this.AddItem(lb, Wdg, KZ, Std);
 				}
 			}
 			this.AddItem(lb, ProfilTypes.strWinding.Winding_S_, 0, Std);
