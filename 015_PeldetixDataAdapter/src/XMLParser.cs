@@ -100,8 +100,8 @@ namespace Peldetix.DataAdapter {
 				}
 				object o = row[table.Columns[i].ColumnName];
 
-				bool dummy = o.GetType() == typeof(System.Single) && Single.IsNaN((System.Single)o);
-				if (dummy) continue;
+				bool isNAN = o.GetType() == typeof(System.Single) && Single.IsNaN((System.Single)o);
+				if (isNAN) continue;
 
 				string s = String.Format(CultureInfo.InvariantCulture, "{0}", o);
 				// A comma inside a value becomes a semicolon so the row splits correctly, which
@@ -144,8 +144,7 @@ namespace Peldetix.DataAdapter {
                 DataRow[] childRows = dT.Select(filter);
                 foreach (DataRow row in childRows) {
                     xtw.WriteStartElement(dT.TableName);
-                    DataColumnCollection dataColumns = row.Table.Columns;
-                    foreach (DataColumn pCol in dataColumns) {
+                    foreach (DataColumn pCol in row.Table.Columns) {
                         string val = String.Format(CultureInfo.InvariantCulture, "{0}", row[pCol.ColumnName]);
                         // DBNull formats as empty, so null columns produce no element at all.
                         if (!String.IsNullOrEmpty(val)) {
@@ -315,9 +314,9 @@ namespace Peldetix.DataAdapter {
 			string TableName = string.Empty;
 			string[] DataRowHeader = new string[0];
 
-			object[] DataRow = null;
+			object[] row = null;
 			
-			DataColumn[] dc = null;
+			DataColumn[] ColHeader = null;
 
 			StreamReader sr = null;
 
@@ -342,8 +341,8 @@ namespace Peldetix.DataAdapter {
 				// With no resolver, no external resources are fetched while reading.
 				xtr.XmlResolver = null;
 			
-				bool breakit = false;
-				bool _enforceConstraints = false;
+				bool stopAtNextTable = false;
+				bool stopReading = false;
 				do {
 					try {
 	                	xtr.Read();
@@ -354,29 +353,29 @@ namespace Peldetix.DataAdapter {
 	                        if (xtr.NodeType==XmlNodeType.Element && NAMEHEADERRESULTS==Name && !String.IsNullOrEmpty(TableName) ){
 								// reading header must be the first row
 								DataRowHeader = xtr.ReadElementContentAsString().Split(new char[]{','});
-								DataTable x = RelStruct.Tables[TableName];
+								DataTable table = RelStruct.Tables[TableName];
 								// The row returned here is discarded.
-								x.NewRow();
-								DataColumnCollection dataColumns = x.Columns;
-								dc = new DataColumn[DataRowHeader.Length];
+								table.NewRow();
+								DataColumnCollection dataColumns = table.Columns;
+								ColHeader = new DataColumn[DataRowHeader.Length];
 								// Maps each header position to a column by caption. Captions with
 								// no match leave null entries, which are skipped below.
 								for (int i = 0; i < DataRowHeader.Length; i++) {
 									foreach (DataColumn pCol in dataColumns) {
-										if (pCol.Caption == DataRowHeader[i]) dc[i] = pCol;
+										if (pCol.Caption == DataRowHeader[i]) ColHeader[i] = pCol;
 									}
 								}
-								DataRow = null;
+								row = null;
 
 							// Values of  new DataRow (table row)
 	                        } else if (xtr.NodeType==XmlNodeType.Element && NAMERESULTS==Name && !String.IsNullOrEmpty(TableName)){
 								// table row of values
-								if (null == dc) continue;
-								string[] attribs = xtr.ReadElementContentAsString().Split(new char[]{','});
+								if (null == ColHeader) continue;
+								string[] fields = xtr.ReadElementContentAsString().Split(new char[]{','});
 								// Values are indexed by column ordinal, not by header position, so
 								// the file's column order must match the table's order.
-								DataRow = new object[DataRowHeader.Length];
-								foreach (DataColumn pCol in dc) {
+								row = new object[DataRowHeader.Length];
+								foreach (DataColumn pCol in ColHeader) {
 									if (null != pCol) {
 										int idxDataRow= pCol.Ordinal;
 										Type tDataType = pCol.DataType;
@@ -384,23 +383,23 @@ namespace Peldetix.DataAdapter {
 										if (tDataType.Name=="Int32") {
 											try {
 												// An empty or unparsable integer becomes 0.
-												DataRow[idxDataRow] = string.IsNullOrEmpty(attribs[idxDataRow]) ? 0:int.Parse(attribs[idxDataRow], CultureInfo.InvariantCulture);
+												row[idxDataRow] = string.IsNullOrEmpty(fields[idxDataRow]) ? 0:int.Parse(fields[idxDataRow], CultureInfo.InvariantCulture);
 											} catch {
-												DataRow[idxDataRow] = 0;
+												row[idxDataRow] = 0;
 											}
 											continue;
 										}
 										if (tDataType.Name=="Int16") {
 											try {
-												DataRow[idxDataRow] = string.IsNullOrEmpty(attribs[idxDataRow]) ? (Int16)0:Int16.Parse(attribs[idxDataRow]);
+												row[idxDataRow] = string.IsNullOrEmpty(fields[idxDataRow]) ? (Int16)0:Int16.Parse(fields[idxDataRow]);
 											} catch {
-												DataRow[idxDataRow] = 0;
+												row[idxDataRow] = 0;
 											}
 											continue;
 										}
 										if (tDataType.Name=="DateTime") {
-											DateTime d = ParseDateTime(attribs[idxDataRow]);
-											DataRow[idxDataRow] = d;
+											DateTime d = ParseDateTime(fields[idxDataRow]);
+											row[idxDataRow] = d;
 											// A header id date becomes the fallback for later
 											// blank dates.
 											if ((TableName=="CTHeader" && DataRowHeader[idxDataRow]=="CTHeaderId") ||
@@ -411,83 +410,81 @@ namespace Peldetix.DataAdapter {
 											continue;
 										}
 										if (tDataType.Name=="String") {
-											DataRow[idxDataRow] = attribs[idxDataRow];
+											row[idxDataRow] = fields[idxDataRow];
 											continue;
 										}
 										if (tDataType.Name=="Char") {
-											DataRow[idxDataRow] = attribs[idxDataRow].Length>0? attribs[idxDataRow][0]: '0';
+											row[idxDataRow] = fields[idxDataRow].Length>0? fields[idxDataRow][0]: '0';
 											continue;
 										}
 										if (tDataType.Name=="Boolean") {
 											// True only when the text starts with "True", in any
 											// case.
-											DataRow[idxDataRow] = attribs[idxDataRow].StartsWith("True", StringComparison.InvariantCultureIgnoreCase);
+											row[idxDataRow] = fields[idxDataRow].StartsWith("True", StringComparison.InvariantCultureIgnoreCase);
 											continue;
 										}
 										if (tDataType.Name=="Single") {
 											try {
 												// Empty text restores the NaN that was written as a
 												// blank slot.
-												if (string.IsNullOrEmpty(attribs[idxDataRow]) || attribs[idxDataRow].IndexOf("NaN") >= 0) {
-													DataRow[idxDataRow] = Single.NaN;
+												if (string.IsNullOrEmpty(fields[idxDataRow]) || fields[idxDataRow].IndexOf("NaN") >= 0) {
+													row[idxDataRow] = Single.NaN;
 												} else {
-													DataRow[idxDataRow] = System.Convert.ToSingle(attribs[idxDataRow], CultureInfo.InvariantCulture);
+													row[idxDataRow] = System.Convert.ToSingle(fields[idxDataRow], CultureInfo.InvariantCulture);
 												}
 											} catch {
-												DataRow[idxDataRow] = Single.NaN;
+												row[idxDataRow] = Single.NaN;
 											}
 											continue;
 										}
 										if (tDataType.Name=="Double") {
 											try {
-												if (string.IsNullOrEmpty(attribs[idxDataRow]) || attribs[idxDataRow].IndexOf("NaN") >= 0) {
-													DataRow[idxDataRow] = Double.NaN;
+												if (string.IsNullOrEmpty(fields[idxDataRow]) || fields[idxDataRow].IndexOf("NaN") >= 0) {
+													row[idxDataRow] = Double.NaN;
 												} else {
-													DataRow[idxDataRow] = System.Convert.ToDouble(attribs[idxDataRow], CultureInfo.InvariantCulture);
+													row[idxDataRow] = System.Convert.ToDouble(fields[idxDataRow], CultureInfo.InvariantCulture);
 												}
 											} catch {
-												DataRow[idxDataRow] = Double.NaN;
+												row[idxDataRow] = Double.NaN;
 											}
 											continue;
 										}
 										if (tDataType.Name=="TimeSpan") {
-											DataRow[idxDataRow] = attribs[idxDataRow];
+											row[idxDataRow] = fields[idxDataRow];
 											continue;
 										}
 									}
 								}
 
 								// A ConstraintException here ends reading of the whole file.
-								RelStruct.Tables[TableName].Rows.Add(DataRow);
-						        DataRow = null;
+								RelStruct.Tables[TableName].Rows.Add(row);
+						        row = null;
 							} else if (xtr.NodeType==XmlNodeType.Element && TableContains(Tables, Name)){
 								// header start
-								if (breakit) break;
+								if (stopAtNextTable) break;
 								TableName = Name;
-								DataRow = new object[RelStruct.Tables[TableName].Columns.Count];
-								if (FirstRowExit) breakit = true;
+								row = new object[RelStruct.Tables[TableName].Columns.Count];
+								if (FirstRowExit) stopAtNextTable = true;
 
 							} else if (xtr.NodeType==XmlNodeType.EndElement && !string.IsNullOrEmpty(TableName)) {
 								// add row
-								if (null!=DataRow) RelStruct.Tables[TableName].Rows.Add(DataRow);
+								if (null!=row) RelStruct.Tables[TableName].Rows.Add(row);
 								TableName = string.Empty;
-								DataRow = null;
+								row = null;
 							} else if (!string.IsNullOrEmpty(Name) && !string.IsNullOrEmpty(TableName) && RelStruct.Tables[TableName].Columns.Contains(Name)) {
 								Type tDataType = RelStruct.Tables[TableName].Columns[Name].DataType;
 								object value;
 								if (tDataType.Name=="DateTime") {
-									string _s = xtr.ReadElementContentAsString();
-									value = ParseDateTime(_s);
+									value = ParseDateTime(xtr.ReadElementContentAsString());
 									if ("HeaderId"==Name && ("TRHeader"==TableName || "WRHeader"==TableName)) {
 										DefaultDateTime = (DateTime)value;
 									}
 								} else if (tDataType.Name=="Single") {
-									string _s = xtr.ReadElementContentAsString();
-									value = System.Convert.ToSingle(_s, CultureInfo.InvariantCulture);
+									value = System.Convert.ToSingle(xtr.ReadElementContentAsString(), CultureInfo.InvariantCulture);
 								} else {
 									value = xtr.ReadElementContentAsObject();
 								}
-								DataRow[RelStruct.Tables[TableName].Columns.IndexOf(Name)] = value;
+								row[RelStruct.Tables[TableName].Columns.IndexOf(Name)] = value;
 				            } else if (xtr.NodeType==XmlNodeType.Element  && string.IsNullOrEmpty(TableName) && !TableContains(Tables,Name) && TableContains(NameTables,Name))
 				            {
 				                xtr.Skip();
@@ -497,9 +494,9 @@ namespace Peldetix.DataAdapter {
                     } catch (ConstraintException) {
                         // Constraint and IO errors stop the loop. An InvalidConstraintException
                         // only drops the current step.
-                        _enforceConstraints = true;
+                        stopReading = true;
                     } catch (IOException) {
-                        _enforceConstraints = true;
+                        stopReading = true;
                     } catch (Exception ex) {
                         // Skip unknown nodes an log
                         System.Diagnostics.Debug.WriteLine(ex.Message);
@@ -508,7 +505,7 @@ namespace Peldetix.DataAdapter {
                     }
                     // Stops at end of file or after a reader error.
                     if (xtr.ReadState != ReadState.Interactive && xtr.ReadState != ReadState.Initial) break;
-                } while (!_enforceConstraints);
+                } while (!stopReading);
 			} catch {
 			}
 			try {
