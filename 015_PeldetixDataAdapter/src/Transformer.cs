@@ -764,11 +764,11 @@ namespace Peldetix.DataAdapter
         public TrafoProfilStructure.CAPOResultRow[] GetCAPOResults(TrafoProfilStructure.CAPOHeaderRow Header)
         {
             List<TrafoProfilStructure.CAPOResultRow> Ret = new List<TrafoProfilStructure.CAPOResultRow>();
-            foreach (TrafoProfilStructure.CAPOResultRow h in _structure.CAPOResult.Rows)
+            foreach (TrafoProfilStructure.CAPOResultRow r in _structure.CAPOResult.Rows)
             {
-                if (h.CAPOHeaderId == Header.CAPOHeaderId)
+                if (r.CAPOHeaderId == Header.CAPOHeaderId)
                 {
-                    Ret.Add(h);
+                    Ret.Add(r);
                 }
             }
             return Ret.ToArray();
@@ -799,11 +799,11 @@ namespace Peldetix.DataAdapter
         public TrafoProfilStructure.CTResultsRow[] GetCTResults(TrafoProfilStructure.CTHeaderRow Header)
         {
             List<TrafoProfilStructure.CTResultsRow> Ret = new List<TrafoProfilStructure.CTResultsRow>();
-            foreach (TrafoProfilStructure.CTResultsRow h in _structure.CTResults.Rows)
+            foreach (TrafoProfilStructure.CTResultsRow r in _structure.CTResults.Rows)
             {
-                if (h.CTHeaderId == Header.CTHeaderId)
+                if (r.CTHeaderId == Header.CTHeaderId)
                 {
-                    Ret.Add(h);
+                    Ret.Add(r);
                 }
             }
             return Ret.ToArray();
@@ -815,35 +815,35 @@ namespace Peldetix.DataAdapter
         }
         public void DeleteCTResults(TrafoProfilStructure.SetupTapsRow setuptap)
         {
-            foreach (TrafoProfilStructure.CTResultsRow h in _structure.CTResults.Select())
+            foreach (TrafoProfilStructure.CTResultsRow r in _structure.CTResults.Select())
             {
-                if (h.SetupTapsRow == setuptap)
-                    h.Delete();
+                if (r.SetupTapsRow == setuptap)
+                    r.Delete();
             }
         }
         public void DeleteCTResults(TrafoProfilStructure.SetupTapsRow setuptap, ICollection<string> Entries)
         {
-            foreach (TrafoProfilStructure.CTResultsRow h in _structure.CTResults.Select())
+            foreach (TrafoProfilStructure.CTResultsRow r in _structure.CTResults.Select())
             {
-                if (h.SetupTapsRow == setuptap)
+                if (r.SetupTapsRow == setuptap)
                 {
                     if (Entries == null)
-                        h.Delete();
-                    else if (Entries.Contains(h.ResultType))
-                        h.Delete();
+                        r.Delete();
+                    else if (Entries.Contains(r.ResultType))
+                        r.Delete();
                 } 
             }
         }
         public void DeleteCTResultsExcept(TrafoProfilStructure.SetupTapsRow setuptap, ICollection<string> Entries)
         {
-            foreach (TrafoProfilStructure.CTResultsRow h in _structure.CTResults.Select())
+            foreach (TrafoProfilStructure.CTResultsRow r in _structure.CTResults.Select())
             {
-                if (h.SetupTapsRow == setuptap)
+                if (r.SetupTapsRow == setuptap)
                 {
                     if (Entries == null)
-                        h.Delete();
-                    else if (!Entries.Contains(h.ResultType))
-                        h.Delete();
+                        r.Delete();
+                    else if (!Entries.Contains(r.ResultType))
+                        r.Delete();
                 }
             }
         }
@@ -919,13 +919,11 @@ namespace Peldetix.DataAdapter
 
         public string[] GetMeasurementFiles(TrafoProfilStructure.TrafoCheckRow tc)
         {
-            string[] f = Directory.GetFiles(TransformerFolder, GetMeasurementMask(tc.Date));
-            return f;
+            return Directory.GetFiles(TransformerFolder, GetMeasurementMask(tc.Date));
         }
         public string[] GetMeasurementFiles(DateTime date)
         {
-            string[] f = Directory.GetFiles(TransformerFolder, GetMeasurementMask(date));
-            return f;
+            return Directory.GetFiles(TransformerFolder, GetMeasurementMask(date));
         }
 
 
@@ -1130,8 +1128,8 @@ namespace Peldetix.DataAdapter
 
         public TrafoProfilStructure.TrafoCheckRow GetTrafoCheck(DataRow MeasurementHeader)
         {
-             DeviceType dt = GetMeasurementDeviceType(MeasurementHeader);
-            switch (dt)
+             DeviceType deviceType = GetMeasurementDeviceType(MeasurementHeader);
+            switch (deviceType)
             {
                 case DeviceType.TurnRatio:
                     return ((TrafoProfilStructure.TRHeaderRow)MeasurementHeader).TrafoCheckRow;
@@ -1222,8 +1220,7 @@ namespace Peldetix.DataAdapter
         {
             // The mask uses tc.Date while measurement names use TrafoCheckId. AddTrafoCheck and
             // recovery set both to the same value, so they match unless Date is changed later.
-            string[] f = GetMeasurementFiles(TrafoCheck);
-            foreach (string strFileName in f)
+            foreach (string strFileName in GetMeasurementFiles(TrafoCheck))
             {
                 // Accepting first makes GetChanges below return only the WR header rows added by
                 // this one file.
@@ -1262,9 +1259,9 @@ namespace Peldetix.DataAdapter
             this.CheckTrafoChecks();
             if (bLoadMeasurements)
             {
-                foreach (DataRow m in _structure.TrafoCheck.Select())
+                foreach (DataRow row in _structure.TrafoCheck.Select())
                 {
-                    TrafoProfilStructure.TrafoCheckRow tc = (TrafoProfilStructure.TrafoCheckRow)m;
+                    TrafoProfilStructure.TrafoCheckRow tc = (TrafoProfilStructure.TrafoCheckRow)row;
                     LoadMeasurements(tc, load);
                 }
             }
@@ -1334,11 +1331,11 @@ namespace Peldetix.DataAdapter
         {
             if (TrafoCheck != null)
             {
-                int i = 0;
-                int j = 0;
-                i = this.GetMeasurementsWR(TrafoCheck).Length;
-                j = this.GetMeasurementsTR(TrafoCheck).Length;
-                if (i == 0 && j == 0)
+                int cntWR = 0;
+                int cntTR = 0;
+                cntWR = this.GetMeasurementsWR(TrafoCheck).Length;
+                cntTR = this.GetMeasurementsTR(TrafoCheck).Length;
+                if (cntWR == 0 && cntTR == 0)
                 {
                     XMLParser.LoadXML(GetTrafoCheckFileSRC(TrafoCheck), ResultTables, _structure);
                 }
@@ -1481,23 +1478,23 @@ namespace Peldetix.DataAdapter
         {
             // The mask only finds measurement files (ending "M.xml"); session files end "H.xml"
             // and are never touched here.
-            List<string> allTrafosCheck = new List<string>(Directory.GetFiles(TransformerFolder, "TC_*M.xml"));
+            List<string> measurementFiles = new List<string>(Directory.GetFiles(TransformerFolder, "TC_*M.xml"));
             // This narrows the list to files whose name does not contain any loaded session's
             // prefix. With no loaded sessions, every measurement file counts as stray.
-            foreach (DataRow d1 in _structure.TrafoCheck.Select())
+            foreach (DataRow row in _structure.TrafoCheck.Select())
             {
-                TrafoProfilStructure.TrafoCheckRow r = (TrafoProfilStructure.TrafoCheckRow)d1;
-                List<string> l1 = new List<string>();
-                string strFile = GetTrafoCheckFileNameBegin(r.TrafoCheckId);
-                foreach (string f1 in allTrafosCheck)
+                TrafoProfilStructure.TrafoCheckRow tc = (TrafoProfilStructure.TrafoCheckRow)row;
+                List<string> unmatched = new List<string>();
+                string strFileBegin = GetTrafoCheckFileNameBegin(tc.TrafoCheckId);
+                foreach (string file in measurementFiles)
                 {
-                    if (f1.IndexOf(strFile) == -1)
-                        l1.Add(f1);
+                    if (file.IndexOf(strFileBegin) == -1)
+                        unmatched.Add(file);
                 }
-                allTrafosCheck = l1;
+                measurementFiles = unmatched;
             }
             //  verbleibende falsche Messungen müssen an die richtige Stelle gebracht werden wenn eines der Header existiert
-            if (allTrafosCheck.Count > 0)
+            if (measurementFiles.Count > 0)
             {
                 // The header tables sit in a separate DataSet, so recovered rows never reach
                 // _structure directly; only the TrafoCheck rows derived from them do.
@@ -1510,24 +1507,24 @@ namespace Peldetix.DataAdapter
                 ds.Tables.Add(dttr);
                 ds.Tables.Add(dtcapo);
                 ds.Tables.Add(dtctt);
-                List<string> l2 = new List<string>();
-                foreach (string f2 in allTrafosCheck)
+                List<string> remaining = new List<string>();
+                foreach (string file in measurementFiles)
                 {
 
                     // Abfrage da faslche UTF .. xml: stopt den Recovery-Prozess...
-                    FileInfo fi = new FileInfo(f2);
+                    FileInfo fi = new FileInfo(file);
                     // Zero-length files are dropped before parsing. An empty file would stop the
                     // recovery loading below.
                     if (fi.Length != 0)
                     {
-                        l2.Add(f2);
+                        remaining.Add(file);
                     }
                     else
                     {
                         fi.Attributes = FileAttributes.Normal;
                         try
                         {
-                            File.Delete(f2);
+                            File.Delete(file);
                         }
                         catch
                         {
@@ -1535,49 +1532,49 @@ namespace Peldetix.DataAdapter
                         }
                     }
                 }
-                allTrafosCheck = l2;
-                l2 = new List<string>();
-                foreach (string f2 in allTrafosCheck)
+                measurementFiles = remaining;
+                remaining = new List<string>();
+                foreach (string file in measurementFiles)
                 {
                     // Only CAPO headers are read in this pass. Their file name is rebuilt from the
                     // TrafoCheckId and CAPOHeaderId stored inside the file.
-                    XMLParser.LoadXML(f2, new String[] { "CAPOHeader" }, ds);
+                    XMLParser.LoadXML(file, new String[] { "CAPOHeader" }, ds);
                     if (dtcapo.Count > 0)
                     {
-                        string m = Path.Combine(TransformerFolder, GetMeasurementFileName(dtcapo.Rows[0].Field<DateTime>("TrafoCheckId"), dtcapo.Rows[0].Field<DateTime>("CAPOHeaderId")));
-                        if (m != f2)
+                        string newFile = Path.Combine(TransformerFolder, GetMeasurementFileName(dtcapo.Rows[0].Field<DateTime>("TrafoCheckId"), dtcapo.Rows[0].Field<DateTime>("CAPOHeaderId")));
+                        if (newFile != file)
                         {
                             // If a file with the correct name already exists, the stray copy is
                             // deleted instead of overwriting the existing one.
-                            if (File.Exists(m))
+                            if (File.Exists(newFile))
                             {
-                                File.Delete(f2);
+                                File.Delete(file);
                             }
                             else
                             {
-                                File.Move(f2, m);
-                                l2.Add(m);
+                                File.Move(file, newFile);
+                                remaining.Add(newFile);
                             }
                         }
                         else
                         {
                             // A CAPO file that already has its correct name is kept as it is.
-                            l2.Add(f2);
+                            remaining.Add(file);
                         }
                     }
                     else
                     {
-                        l2.Add(f2);
+                        remaining.Add(file);
                     }
                     // Clearing after each file keeps Rows[0] pointing at the file just loaded.
                     dtcapo.Clear();
                 }
                 // From here on, files that held a CAPO header carry their correct name. Stray files
                 // without one keep their name and still take part in the header load below.
-                allTrafosCheck = l2;
-                foreach (string f2 in allTrafosCheck)
+                measurementFiles = remaining;
+                foreach (string file in measurementFiles)
                 {
-                    XMLParser.LoadXML(f2, new String[] { "WRHeader", "TRHeader", "CTHeader", "CAPOHeader" }, ds);
+                    XMLParser.LoadXML(file, new String[] { "WRHeader", "TRHeader", "CTHeader", "CAPOHeader" }, ds);
                 }
                 DataRow[] dr_wr = dtwr.Select();
                 DataRow[] dr_tr = dttr.Select();
@@ -1590,25 +1587,25 @@ namespace Peldetix.DataAdapter
                 if (dr_wr.Length == 0 && dr_tr.Length == 0 && dr_capo.Length == 0 && dr_ctt.Length == 0)
                 {
                     // delete files not TrafoChecks before all TrafoChecks deleted
-                    foreach (string f2 in allTrafosCheck)
+                    foreach (string file in measurementFiles)
                     {
                         // Abfrage da faslche UTF .. xml: stopt den Recovery-Prozess...
                         try
                         {
-                            (new FileInfo(f2)).Attributes = FileAttributes.Normal;
+                            (new FileInfo(file)).Attributes = FileAttributes.Normal;
 
-                            string text;
-                            using (StreamReader reader = new StreamReader(f2, System.Text.Encoding.UTF8))
+                            string fileStart;
+                            using (StreamReader reader = new StreamReader(file, System.Text.Encoding.UTF8))
                             {
                                 // Only the first 16 characters are read. That is enough to hold
                                 // "<?xml version", which is 13 characters.
                                 char[] header = new char[16];
                                 reader.Read(header, 0, header.Length);
-                                text = new string(header, 0, header.Length);
+                                fileStart = new string(header, 0, header.Length);
                             }
-                            if (!text.StartsWith("<?xml version", StringComparison.InvariantCulture))
+                            if (!fileStart.StartsWith("<?xml version", StringComparison.InvariantCulture))
                             {
-                                File.Delete(f2);
+                                File.Delete(file);
                             }
                         }
                         catch
@@ -1620,73 +1617,73 @@ namespace Peldetix.DataAdapter
                 // The four loops below are the same check per header type. A session row is added
                 // only when no loaded session has the same TrafoCheckId. The id is reused as the
                 // Date, so the session file name matches the measurement prefix.
-                foreach (DataRow d in dr_wr)
+                foreach (DataRow row in dr_wr)
                 {
-                    TrafoProfilStructure.WRHeaderRow d1 = (TrafoProfilStructure.WRHeaderRow)d;
+                    TrafoProfilStructure.WRHeaderRow headerRow = (TrafoProfilStructure.WRHeaderRow)row;
                     bool bFound = false;
-                    foreach (DataRow dtc1 in _structure.TrafoCheck.Select())
+                    foreach (DataRow tcRow in _structure.TrafoCheck.Select())
                     {
-                        TrafoProfilStructure.TrafoCheckRow w1 = (TrafoProfilStructure.TrafoCheckRow)dtc1;
+                        TrafoProfilStructure.TrafoCheckRow tc = (TrafoProfilStructure.TrafoCheckRow)tcRow;
                         // Session ids are compared as exact DateTime values, down to the tick.
-                        bFound = d1.TrafoCheckId == w1.TrafoCheckId;
+                        bFound = headerRow.TrafoCheckId == tc.TrafoCheckId;
                         if (bFound) break;
                     }
                     if (!bFound)
                     {
-                        _structure.TrafoCheck.AddTrafoCheckRow(d1.TrafoCheckId, Profil, d1.TrafoCheckId, "", "", "", "", "recovery");
+                        _structure.TrafoCheck.AddTrafoCheckRow(headerRow.TrafoCheckId, Profil, headerRow.TrafoCheckId, "", "", "", "", "recovery");
                     }
                 }
-                foreach (DataRow d in dr_tr)
+                foreach (DataRow row in dr_tr)
                 {
-                    TrafoProfilStructure.TRHeaderRow d1 = (TrafoProfilStructure.TRHeaderRow)d;
+                    TrafoProfilStructure.TRHeaderRow headerRow = (TrafoProfilStructure.TRHeaderRow)row;
                     bool bFound = false;
-                    foreach (DataRow dtc1 in _structure.TrafoCheck.Select())
+                    foreach (DataRow tcRow in _structure.TrafoCheck.Select())
                     {
-                        TrafoProfilStructure.TrafoCheckRow w1 = (TrafoProfilStructure.TrafoCheckRow)dtc1;
-                        bFound = d1.TrafoCheckId == w1.TrafoCheckId;
+                        TrafoProfilStructure.TrafoCheckRow tc = (TrafoProfilStructure.TrafoCheckRow)tcRow;
+                        bFound = headerRow.TrafoCheckId == tc.TrafoCheckId;
                         if (bFound) break;
                     }
                     if (!bFound)
                     {
-                        _structure.TrafoCheck.AddTrafoCheckRow(d1.TrafoCheckId, Profil, d1.TrafoCheckId, "", "", "", "", "recovery");
+                        _structure.TrafoCheck.AddTrafoCheckRow(headerRow.TrafoCheckId, Profil, headerRow.TrafoCheckId, "", "", "", "", "recovery");
                     }
                 }
-                foreach (DataRow d in dr_capo)
+                foreach (DataRow row in dr_capo)
                 {
-                    TrafoProfilStructure.CAPOHeaderRow d1 = (TrafoProfilStructure.CAPOHeaderRow)d;
+                    TrafoProfilStructure.CAPOHeaderRow headerRow = (TrafoProfilStructure.CAPOHeaderRow)row;
                     bool bFound = false;
-                    foreach (DataRow dtc1 in _structure.TrafoCheck.Select())
+                    foreach (DataRow tcRow in _structure.TrafoCheck.Select())
                     {
-                        TrafoProfilStructure.TrafoCheckRow w1 = (TrafoProfilStructure.TrafoCheckRow)dtc1;
-                        bFound = d1.TrafoCheckId == w1.TrafoCheckId;
+                        TrafoProfilStructure.TrafoCheckRow tc = (TrafoProfilStructure.TrafoCheckRow)tcRow;
+                        bFound = headerRow.TrafoCheckId == tc.TrafoCheckId;
                         if (bFound) break;
                     }
                     if (!bFound)
                     {
-                        _structure.TrafoCheck.AddTrafoCheckRow(d1.TrafoCheckId, Profil, d1.TrafoCheckId, "", "", "", "", "recovery");
+                        _structure.TrafoCheck.AddTrafoCheckRow(headerRow.TrafoCheckId, Profil, headerRow.TrafoCheckId, "", "", "", "", "recovery");
                     }
                 }
-                foreach (DataRow d in dr_ctt)
+                foreach (DataRow row in dr_ctt)
                 {
-                    TrafoProfilStructure.CTHeaderRow d1 = (TrafoProfilStructure.CTHeaderRow)d;
+                    TrafoProfilStructure.CTHeaderRow headerRow = (TrafoProfilStructure.CTHeaderRow)row;
                     bool bFound = false;
-                    foreach (DataRow dtc1 in _structure.TrafoCheck.Select())
+                    foreach (DataRow tcRow in _structure.TrafoCheck.Select())
                     {
-                        TrafoProfilStructure.TrafoCheckRow w1 = (TrafoProfilStructure.TrafoCheckRow)dtc1;
-                        bFound = d1.TrafoCheckId == w1.TrafoCheckId;
+                        TrafoProfilStructure.TrafoCheckRow tc = (TrafoProfilStructure.TrafoCheckRow)tcRow;
+                        bFound = headerRow.TrafoCheckId == tc.TrafoCheckId;
                         if (bFound) break;
                     }
                     if (!bFound)
                     {
-                        _structure.TrafoCheck.AddTrafoCheckRow(d1.TrafoCheckId, Profil, d1.TrafoCheckId, "", "", "", "", "recovery");
+                        _structure.TrafoCheck.AddTrafoCheckRow(headerRow.TrafoCheckId, Profil, headerRow.TrafoCheckId, "", "", "", "", "recovery");
                     }
                 }
                 // Every session is saved, not only the recovered ones, and without measurements.
                 // This gives each recovered session a session file.
-                foreach (DataRow d in _structure.TrafoCheck.Select())
+                foreach (DataRow row in _structure.TrafoCheck.Select())
                 {
-                    TrafoProfilStructure.TrafoCheckRow d1 = (TrafoProfilStructure.TrafoCheckRow)d;
-                    SaveTrafoCheck(d1, false);
+                    TrafoProfilStructure.TrafoCheckRow tc = (TrafoProfilStructure.TrafoCheckRow)row;
+                    SaveTrafoCheck(tc, false);
                 }
             }
         }
@@ -1735,13 +1732,13 @@ namespace Peldetix.DataAdapter
         {
             // The combination is looked up from the two Schaltgruppe values and the profile's
             // standard. Profil must exist before a vector group is added.
-            ProfilTypes.TrafoCombinations c = ProfilTypes.GetTrafoCombination(WS1.Schaltgruppe, WS2.Schaltgruppe, Profil.Standard);
+            ProfilTypes.TrafoCombinations trafoCombi = ProfilTypes.GetTrafoCombination(WS1.Schaltgruppe, WS2.Schaltgruppe, Profil.Standard);
             TrafoProfilStructure.VectorGroupsRow Vector = _structure.VectorGroups.NewVectorGroupsRow();
             string strStandard = clStandard.Get(Profil.Standard).GetNameWs(WS2.WindingSystem);
             Vector.ProfilesRow = Profil;
             Vector.WindingSystemRowByWindingSystem_VectorGroups = WS1;
             Vector.WindingSystemRowByWindingSystem_VectorGroups1 = WS2;
-            Vector.FakVRTR = c.FakTR2VR;
+            Vector.FakVRTR = trafoCombi.FakTR2VR;
             Vector.Kennzahl = VectorGroup;
             Vector.TRUtest = Utest;
             Vector.Caption = string.Format("{0} {1}{2}{3}", strStandard, WS1.Schaltgruppe, WS2.Schaltgruppe, VectorGroup);
@@ -1995,9 +1992,9 @@ namespace Peldetix.DataAdapter
         {
             // Old relay rows are deleted before new ones are generated, so each limb ends up with
             // one fresh set.
-            foreach (TrafoProfilStructure.VGRelaisConfsRow v in GetVectorGroupRelais(Vector))
+            foreach (TrafoProfilStructure.VGRelaisConfsRow relais in GetVectorGroupRelais(Vector))
             {
-                v.Delete();
+                relais.Delete();
             }
             AddVectorGroupRelais(Vector);
         }
@@ -2030,19 +2027,19 @@ namespace Peldetix.DataAdapter
 
         private void AddVectorGroupRelais(TrafoProfilStructure.VectorGroupsRow Vector)
         {
-            ProfilTypes.TrafoCombinations tc = ProfilTypes.GetTrafoCombination(Vector.WSPrimary.Schaltgruppe, Vector.WSSecondary.Schaltgruppe, Vector.ProfilesRow.Standard);
+            ProfilTypes.TrafoCombinations trafoCombi = ProfilTypes.GetTrafoCombination(Vector.WSPrimary.Schaltgruppe, Vector.WSSecondary.Schaltgruppe, Vector.ProfilesRow.Standard);
             Standards Standard = Vector.ProfilesRow.Standard;
             // An unknown vector group "?" still gets one relay row per limb, marked "unknown".
             if (Vector.VectorGroup == "?")
             {
-                for (int i = 0; i < tc.WindingCombi.Limbs; i++)
+                for (int i = 0; i < trafoCombi.WindingCombi.Limbs; i++)
                 {
                     _structure.VGRelaisConfs.AddVGRelaisConfsRow(Vector, ProfilTypes.Phases[i], "unknown");
                 }
                 return;
             }
-            RelaisCombination relcomb = ProfilTypes.GetRelaisCombination(tc, ProfilTypes.VectorGroups.Get(Vector.VectorGroup));
-            for (int i = 0; i < tc.WindingCombi.Limbs; i++)
+            RelaisCombination relcomb = ProfilTypes.GetRelaisCombination(trafoCombi, ProfilTypes.VectorGroups.Get(Vector.VectorGroup));
+            for (int i = 0; i < trafoCombi.WindingCombi.Limbs; i++)
             {
                 _structure.VGRelaisConfs.AddVGRelaisConfsRow(Vector, ProfilTypes.Phases[i],
                     ProfilTypes.GetRelaisConfig(ProfilTypes.Phases[i], relcomb, Standard, (WS)Vector.WindingSystemRowByWindingSystem_VectorGroups.WS,
