@@ -1438,12 +1438,12 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 
             // Temperatures are looked up from the member whose serial matches the sending driver.
             // First throws if no member matches.
-            TempSensorConfig[] array = AtosMasterDevice.AtosMember
+            TempSensorConfig[] tempConfigs = AtosMasterDevice.AtosMember
                 .Where(m => DriverHelper.SerialsAreEqual(m.Device.Serial, ((IDriverBase)driver).DeviceSerial))
                 .Select(d => d.TempSensorConfig).First()
                 .ToArray();
 
-            UpdateTempView(result, array);
+            UpdateTempView(result, tempConfigs);
         }
 
         /// <summary>
@@ -1615,26 +1615,26 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 
                 // The three slots stand for WR channels 1 to 3 of one adapter. An adapter with no
                 // active slot is left out of the handler entirely, so it does not measure.
-                var flag = new bool[3];
+                var activeChannels = new bool[3];
 
                 foreach (var item in displayContextList.Where(p => p.DriverInstance.Equals(drv)))
                 {
                     switch (item.WrChannel)
                     {
                         case 1:
-                            flag[0] = true;
+                            activeChannels[0] = true;
                             break;
                         case 2:
-                            flag[1] = true;
+                            activeChannels[1] = true;
                             break;
                         case 3:
-                            flag[2] = true;
+                            activeChannels[2] = true;
                             break;
                     }
                 }
 
-                if (flag.Any(v => v))
-                    atosMeasurementHandler.AdapterActiveChannels.Add(Tuple.Create(drv, flag[0], flag[1], flag[2]));
+                if (activeChannels.Any(v => v))
+                    atosMeasurementHandler.AdapterActiveChannels.Add(Tuple.Create(drv, activeChannels[0], activeChannels[1], activeChannels[2]));
             }
         }
 
