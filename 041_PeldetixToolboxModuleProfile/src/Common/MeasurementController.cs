@@ -517,14 +517,14 @@ namespace Peldetix.Toolbox.Module.Profile.Common
                     else
                     {
                         //relai already exist, update it
-                        var vg = vgRelaisConfig.First();
+                        var relaisConfig = vgRelaisConfig.First();
 
                         // An existing relay configuration is only filled in when empty; a
                         // non-empty value is never overwritten by a later reading.
-                        if (string.IsNullOrEmpty(vg.RelaisConfig))
+                        if (string.IsNullOrEmpty(relaisConfig.RelaisConfig))
                         {
-                            vg.RelaisConfig = valueArray[6];
-                            vg.LastChangeTime = DateTime.Now;
+                            relaisConfig.RelaisConfig = valueArray[6];
+                            relaisConfig.LastChangeTime = DateTime.Now;
                         }
                     }
 
@@ -666,9 +666,9 @@ namespace Peldetix.Toolbox.Module.Profile.Common
                         // One result per tap of the first winding, per tap of the second winding,
                         // per limb: 3 taps × 5 taps × 3 limbs gives 45 rows, all starting with NaN
                         // values and empty text.
-                        foreach (var item in setupTapsRef)
+                        foreach (var setupTap in setupTapsRef)
                         {
-                            foreach (var item2 in await context.SetupTaps.Where(st => st.WindingSystemId == vg.WindingSystemId1).ToListAsync())
+                            foreach (var setupTap1 in await context.SetupTaps.Where(st => st.WindingSystemId == vg.WindingSystemId1).ToListAsync())
                             {
                                 for (var j = 0; j < combi.Limbs; j++)
                                 {
@@ -676,8 +676,8 @@ namespace Peldetix.Toolbox.Module.Profile.Common
                                     {
                                         TRHeaderId = header.Id,
                                         VectorGroupId = vg.Id,
-                                        SetupTapId = item.Id,
-                                        SetupTapId1 = item2.Id,
+                                        SetupTapId = setupTap.Id,
+                                        SetupTapId1 = setupTap1.Id,
                                         Phase = ProfilTypes.Phases[j].ToString(),
                                         Guid = Guid.NewGuid(),
                                         LastChangeTime = DateTime.Now,
@@ -739,8 +739,8 @@ namespace Peldetix.Toolbox.Module.Profile.Common
 
                             if (ex != null)
                             {
-                                var company = Peldetix.Toolbox.Database.Common.Helpers.GetValidationErrorMessage(ex);
-                                Messenger.Default.Send(new ErrorDialogMessage(company));
+                                var errorMessage = Peldetix.Toolbox.Database.Common.Helpers.GetValidationErrorMessage(ex);
+                                Messenger.Default.Send(new ErrorDialogMessage(errorMessage));
                             }
                             else if (exc is OperationCanceledException == false)
                             {
@@ -919,11 +919,11 @@ namespace Peldetix.Toolbox.Module.Profile.Common
                     if (dateCheckFlag && checkIsNotEmpty)
                     {
                         var ts = DateTime.Now - check.Date;
-                        var days2 = ts.Days;
+                        var ageDays = ts.Days;
                         var hours = ts.Hours;
 
                         var msgResult = MessageBoxResult.None;
-                        var view = new OpenOrCreateCheckDialogView(days2, hours);
+                        var view = new OpenOrCreateCheckDialogView(ageDays, hours);
 
                         Messenger.Default.Send(new CustomContentDialog("", new Size(500, 200), view, (parameters) =>
                         {
@@ -1031,7 +1031,7 @@ namespace Peldetix.Toolbox.Module.Profile.Common
 
         private async Task<bool> GetCheckCurrentProfileTaskAsync()
         {
-            var value = false;
+            var isCompatible = false;
 
             switch (Configuration.Mode)
             {
@@ -1047,23 +1047,23 @@ namespace Peldetix.Toolbox.Module.Profile.Common
                             throw new ArgumentNullException(nameof(trafoProfile));
                         }
 
-                        value = trafoProfile.VectorGroups.Count >= 1;
+                        isCompatible = trafoProfile.VectorGroups.Count >= 1;
                     }
 
                     break;
 
                 case ConfigurationMode.WindingResistance:
-                    value = true;
+                    isCompatible = true;
                     break;
 
                 case ConfigurationMode.ATOS:
-                    value = true;
+                    isCompatible = true;
                     break;
 
             }
 
-            log.Info($"Profile compatibility check result: {value}");
-            return value;
+            log.Info($"Profile compatibility check result: {isCompatible}");
+            return isCompatible;
         }
 
         private TRHeader GetTrHeader()
