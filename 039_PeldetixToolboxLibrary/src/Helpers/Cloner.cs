@@ -19,7 +19,7 @@ namespace Peldetix.Toolbox.Library.Helpers
                 throw new ArgumentException("'source' must be serializable.", "source");
             }
 
-            BinaryFormatter bf = new BinaryFormatter();
+            BinaryFormatter formatter = new BinaryFormatter();
 
             if (source == null)
             {
@@ -28,9 +28,9 @@ namespace Peldetix.Toolbox.Library.Helpers
 
             using (System.IO.Stream stream = new System.IO.MemoryStream())
             {
-                bf.Serialize(stream, source);
+                formatter.Serialize(stream, source);
                 stream.Seek(0, System.IO.SeekOrigin.Begin);
-                return (T)bf.Deserialize(stream);
+                return (T)formatter.Deserialize(stream);
             }
         }
 
@@ -130,7 +130,7 @@ namespace Peldetix.Toolbox.Library.Helpers
         {
             log.Info(string.Format("Cloning values for objects from source {0} to destination {1}", source, destination));
             // if true case insensitive, if false ordinal is used
-            StringComparison sc = ignorePropertyNameCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal;
+            StringComparison nameComparison = ignorePropertyNameCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal;
             var properties = source.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public);
             var destinationType = destination.GetType();
             var success = true;
@@ -138,10 +138,10 @@ namespace Peldetix.Toolbox.Library.Helpers
             foreach (var sourceProperty in properties)
             {
                 log.Info(string.Format("Cloning property {0}", sourceProperty.Name));
-                var destinationPropertiesCount = destinationType.GetProperties();
-                if (destinationPropertiesCount.Count(p => p.Name.Equals(sourceProperty.Name, sc)) <= 1)
+                var destinationProperties = destinationType.GetProperties();
+                if (destinationProperties.Count(p => p.Name.Equals(sourceProperty.Name, nameComparison)) <= 1)
                 {
-                    var destinationProperty = destinationType.GetProperties().SingleOrDefault(p => p.Name.Equals(sourceProperty.Name, sc));
+                    var destinationProperty = destinationType.GetProperties().SingleOrDefault(p => p.Name.Equals(sourceProperty.Name, nameComparison));
                     if (destinationProperty == null)
                     {
                         log.Warn(string.Format("Destination property {0} on object {1} not found.", sourceProperty.Name, destination));
@@ -151,18 +151,18 @@ namespace Peldetix.Toolbox.Library.Helpers
                     //  "destinationProperty.CanWrite" doesn't seem to return the right value on controls.
                     if (destinationProperty.GetSetMethod() != null)
                     {
-                        var v = sourceProperty.GetValue(source, null);
+                        var value = sourceProperty.GetValue(source, null);
 
-                        if (v == null && ignoreNullValue)
+                        if (value == null && ignoreNullValue)
                             continue;
 
                         try
                         {
-                            destinationProperty.SetValue(destination, v, null);
-                            var vAfter = destinationProperty.GetValue(destination, null);
-                            var s = v == null ? vAfter == null : vAfter != null;
-                            if (!s) log.Error(string.Format("Failed to set property {0} with current value {1} to new value {2}", destinationProperty, v, vAfter));
-                            success &= s;
+                            destinationProperty.SetValue(destination, value, null);
+                            var valueAfter = destinationProperty.GetValue(destination, null);
+                            var valueWasSet = value == null ? valueAfter == null : valueAfter != null;
+                            if (!valueWasSet) log.Error(string.Format("Failed to set property {0} with current value {1} to new value {2}", destinationProperty, value, valueAfter));
+                            success &= valueWasSet;
                         }
                         catch (TargetInvocationException e)
                         {
