@@ -154,11 +154,11 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                             // Navigation properties are read in Task.Run so the UI thread is not
                             // held. A header without results is still added, with its Vector
                             // unchanged.
-                            TRResult r = await Task.Run(() => h.TRResults.FirstOrDefault());
-                            if (r != null)
+                            TRResult firstResult = await Task.Run(() => h.TRResults.FirstOrDefault());
+                            if (firstResult != null)
                             {
-                                await Task.Run(() => r.VectorGroup);
-                                h.Vector = SelectionDataFactory.GetWsExpressionString(r.VectorGroup);
+                                await Task.Run(() => firstResult.VectorGroup);
+                                h.Vector = SelectionDataFactory.GetWsExpressionString(firstResult.VectorGroup);
                             }
 
                             headers.Add(h);
@@ -322,9 +322,9 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
             }
         }
 
-        private void NotificationMessageActionReceived(NotificationMessageAction<TRHeader[]> obj)
+        private void NotificationMessageActionReceived(NotificationMessageAction<TRHeader[]> notification)
         {
-            if (obj.Notification == "{1C6A474C-0577-49E4-83BD-59D9FCE22514}" &&
+            if (notification.Notification == "{1C6A474C-0577-49E4-83BD-59D9FCE22514}" &&
                 headerCollection != null)
             {
                 lock (headerSyncRoot)
@@ -333,7 +333,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                     {
                         // Only a non-empty list is handed to the callback. With no headers the
                         // callback is never run.
-                        obj.Execute(headerCollection.ToArray());
+                        notification.Execute(headerCollection.ToArray());
                     }
                 }
             }
@@ -419,12 +419,12 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
             }
         }
 
-        private void NotificationMessageWithStringReceived(NotificationMessage<string> obj)
+        private void NotificationMessageWithStringReceived(NotificationMessage<string> notification)
         {
-            if (obj.Notification == "{08DA6FC3-3A6F-4F92-B197-7C8CCE5C7641}")
+            if (notification.Notification == "{08DA6FC3-3A6F-4F92-B197-7C8CCE5C7641}")
             {
                 TRHeader header =
-                    headerCollection.FirstOrDefault(h => h.Testvoltage.Equals(obj.Content, StringComparison.OrdinalIgnoreCase));
+                    headerCollection.FirstOrDefault(h => h.Testvoltage.Equals(notification.Content, StringComparison.OrdinalIgnoreCase));
                 if (header != null)
                 {
                     HeaderCollectionView.MoveCurrentTo(header);
@@ -667,10 +667,10 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
                     break;
                 case "{08DA6FC3-3A6F-4F92-B197-7C8CCE5C7641}":
                     // SingleOrDefault throws if two headers share an Id.
-                    TRHeader measurement60 = headerCollection.SingleOrDefault(h => h.Id == m.Content.Id);
-                    if (measurement60 != null && HeaderCollectionView.CurrentItem != measurement60)
+                    TRHeader listedHeader = headerCollection.SingleOrDefault(h => h.Id == m.Content.Id);
+                    if (listedHeader != null && HeaderCollectionView.CurrentItem != listedHeader)
                     {
-                        HeaderCollectionView.MoveCurrentTo(measurement60);
+                        HeaderCollectionView.MoveCurrentTo(listedHeader);
                     }
 
                     break;
