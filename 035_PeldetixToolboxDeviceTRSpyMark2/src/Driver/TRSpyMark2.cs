@@ -905,11 +905,11 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
                     // "primary:secondary-vectorgroup", and fields 2 to 4 hold the relay
                     // configuration for phases A, B and C.
                     strResult = strResult[0].Split(' ');
-                    string[] tempStr = strResult[1].Split(':');
-                    PrimSetup = tempStr[0];
-                    tempStr = tempStr[1].Split('-');
-                    SecSetup = tempStr[0];
-                    VectorGroup = tempStr[1];
+                    string[] strSetupParts = strResult[1].Split(':');
+                    PrimSetup = strSetupParts[0];
+                    strSetupParts = strSetupParts[1].Split('-');
+                    SecSetup = strSetupParts[0];
+                    VectorGroup = strSetupParts[1];
                     RelaisConfig_PhA = strResult[2];
                     RelaisConfig_PhB = strResult[3];
                     RelaisConfig_PhC = strResult[4];
@@ -940,11 +940,11 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
                         // "primary:secondary-vectorgroup". The voltage, tap count and first tap
                         // follow as separate comma fields.
                         string strTrafoSetup = strResult[0].Split(' ')[1];
-                        string[] tempStr = strTrafoSetup.Split(':');
-                        PrimSetup = tempStr[0];
-                        tempStr = tempStr[1].Split('-');
-                        SecSetup = tempStr[0];
-                        VectorGroup = tempStr[1];
+                        string[] strSetupParts = strTrafoSetup.Split(':');
+                        PrimSetup = strSetupParts[0];
+                        strSetupParts = strSetupParts[1].Split('-');
+                        SecSetup = strSetupParts[0];
+                        VectorGroup = strSetupParts[1];
                         TestVoltage = strResult[1];
                         TapCount = Convert.ToInt16(strResult[2]);
                         FirstTap = Convert.ToInt16(strResult[3]);
@@ -1298,8 +1298,8 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
         {
             string[] strTrafoData = null;
             string strComm = string.Empty;
-            int n1 = 0;
-            int n2 = 0;
+            int afterColonPos = 0;
+            int dashPos = 0;
 
             try
             {
@@ -1315,20 +1315,20 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
                             strTrafoData = tempArr;
                             if (Convert.ToInt32(strTrafoData[1]) == Record)
                             {
-                                // The type field has the form "primary:secondary-vectorgroup". n1
-                                // points just past the colon.
-                                n1 = strTrafoData[2].IndexOf(':') + 1;
-                                if (n1 > 0)
+                                // The type field has the form "primary:secondary-vectorgroup".
+                                // afterColonPos points just past the colon.
+                                afterColonPos = strTrafoData[2].IndexOf(':') + 1;
+                                if (afterColonPos > 0)
                                 {
-                                    PrimaryGroup = strTrafoData[2].Substring(0, n1 - 1).Trim();
+                                    PrimaryGroup = strTrafoData[2].Substring(0, afterColonPos - 1).Trim();
                                     PrimaryUnit = getGroupUnit(PrimaryGroup);
                                 }
-                                n2 = strTrafoData[2].IndexOf("-", n1 + 1);
-                                if (n2 > 0)
+                                dashPos = strTrafoData[2].IndexOf("-", afterColonPos + 1);
+                                if (dashPos > 0)
                                 {
-                                    SecondaryGroup = strTrafoData[2].Substring(n1 + 1, n2 - n1 - 1);
+                                    SecondaryGroup = strTrafoData[2].Substring(afterColonPos + 1, dashPos - afterColonPos - 1);
                                     SecondaryUnit = getGroupUnit(SecondaryGroup);
-                                    VectorGroup = strTrafoData[2].Substring(n2 + 1);
+                                    VectorGroup = strTrafoData[2].Substring(dashPos + 1);
                                     // Vector group 12 is shown as "?". A non-numeric vector group
                                     // throws here and is reported through OnDriverError.
                                     if (Convert.ToInt32(VectorGroup) == 12)
@@ -1535,29 +1535,29 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
                         // "?DA,2,\"TT5\",\"PM1\"" splits into "?DA,2", "TT5\"" and "PM1\"".
                         var separator = string.Format("{0}{1}", ',', '"');
 
-                        var strings = strData.Split(new[] { separator }, StringSplitOptions.None);
+                        var chunks = strData.Split(new[] { separator }, StringSplitOptions.None);
 
                         // The record id is the number after the command in the first chunk. If it
                         // does not parse, id stays 0.
-                        int.TryParse(strings[0].Split(',')[1], out var id);
+                        int.TryParse(chunks[0].Split(',')[1], out var id);
 
-                        List<string> tmp = new List<string>();
+                        List<string> fields = new List<string>();
 
                         // The first chunk, which holds the command echo, is dropped. In the rest,
                         // ';' becomes '.' and the closing quote is removed. An empty chunk would
                         // make the index [Length - 1] throw.
-                        foreach (var s in strings.Where(s=> !s.Contains("?DA")))
+                        foreach (var chunk in chunks.Where(s=> !s.Contains("?DA")))
                         {
-                            var str = s.Replace(";", ".");
-                            if (str[str.Length - 1].Equals('"'))
-                                str = str.Remove(str.Length - 1);
-                            tmp.Add(str.Trim());
+                            var field = chunk.Replace(";", ".");
+                            if (field[field.Length - 1].Equals('"'))
+                                field = field.Remove(field.Length - 1);
+                            fields.Add(field.Trim());
                         }
 
-                        strAdditionalData = tmp.ToArray();
+                        strAdditionalData = fields.ToArray();
                         separator = null;
-                        tmp = null;
-                        strings = null;
+                        fields = null;
+                        chunks = null;
                         // At least five text fields are needed, in the order device type, serial
                         // number, operator, location and remarks.
                         if (id == Record)
@@ -1786,28 +1786,28 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
             {
                 string[,] strData = null;
                 string strComm = string.Empty;
-                int n = 0;
+                int rowCount = 0;
                 if (!mblnExecuting)
                 {
                     mblnExecuting = true;
                     strComm = "?DM " + Record;
                     if (!mblnPropSimulation)
                     {
-                        n = ExecuteArray(strComm, out strData);
-                        if (n > 0)
+                        rowCount = ExecuteArray(strComm, out strData);
+                        if (rowCount > 0)
                         {
-                            Tap = new int[n];
-                            RatioA = new float[n];
-                            PhaseA = new float[n];
-                            CurrentA = new float[n];
-                            RatioB = new float[n];
-                            PhaseB = new float[n];
-                            CurrentB = new float[n];
-                            RatioC = new float[n];
-                            PhaseC = new float[n];
-                            CurrentC = new float[n];
-                            RecordCount = n;
-                            for (var i = 0; i <= n - 1; i++)
+                            Tap = new int[rowCount];
+                            RatioA = new float[rowCount];
+                            PhaseA = new float[rowCount];
+                            CurrentA = new float[rowCount];
+                            RatioB = new float[rowCount];
+                            PhaseB = new float[rowCount];
+                            CurrentB = new float[rowCount];
+                            RatioC = new float[rowCount];
+                            PhaseC = new float[rowCount];
+                            CurrentC = new float[rowCount];
+                            RecordCount = rowCount;
+                            for (var i = 0; i <= rowCount - 1; i++)
                             {
                                 // Rows whose record field does not match are skipped, and their
                                 // entries stay 0 or default. RecordCount still counts every line
@@ -2139,45 +2139,45 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
         /// </summary>
         private int ExecuteArray(string strCommand, out string[,] astrData)
         {
-            int n = 0;
+            int rowCount = 0;
             astrData = null;
             try
             {
-                string[] tempStr = null;
-                string[] str123 = null;
+                string[] strLines = null;
+                string[] strFields = null;
                 string strCommandPrefix = string.Empty;
-                int n1 = 0;
+                int afterSpacePos = 0;
                 int iRow = 0;
                 // The prefix before the first space is computed here, but the received lines are
                 // not checked against it.
-                n1 = strCommand.IndexOf(' ') + 1;
-                if (n1 > 0)
+                afterSpacePos = strCommand.IndexOf(' ') + 1;
+                if (afterSpacePos > 0)
                 {
-                    strCommandPrefix = strCommand.Substring(0, n1 - 1);
+                    strCommandPrefix = strCommand.Substring(0, afterSpacePos - 1);
                 }
                 if (Send(strCommand))
                 {
-                    string[] tempArr = tempStr;
+                    string[] tempArr = strLines;
                     if (ReceiveArray(ref tempArr))
                     {
-                        tempStr = tempArr;
-                        if (GetArrayDims(tempStr) > 0)
+                        strLines = tempArr;
+                        if (GetArrayDims(strLines) > 0)
                         {
-                            astrData = new string[tempStr[0].Split(',').Length, tempStr.Length];
-                            for (iRow = 0; iRow < tempStr.Length; iRow++)
+                            astrData = new string[strLines[0].Split(',').Length, strLines.Length];
+                            for (iRow = 0; iRow < strLines.Length; iRow++)
                             {
-                                str123 = tempStr[iRow].Split(',');
-                                for (var i = 0; i < str123.Length; i++)
+                                strFields = strLines[iRow].Split(',');
+                                for (var i = 0; i < strFields.Length; i++)
                                 {
-                                    astrData[i, iRow] = str123[i];
+                                    astrData[i, iRow] = strFields[i];
                                 }
                             }
-                            n = iRow;
+                            rowCount = iRow;
                         }
                     }
                     else
                     {
-                        tempStr = tempArr;
+                        strLines = tempArr;
                     }
                 }
             }
@@ -2189,7 +2189,7 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
                     OnDriverError(this, new DriverErrorEventArgs(0, e.Message, "ExecuteArray"));
                 }
             }
-            return n;
+            return rowCount;
         }
 
         /// <summary>
@@ -2623,7 +2623,7 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
                                 RelaisConfig_PhC = strData[4];
                                 // Fields 2 to 5 hold the relay configuration for phases A, B and
                                 // C, followed by the winding-system number.
-                                WindingSystem = (Int16)Convert.ToInt32(Convert.ToInt32(strData[5]));
+                                WindingSystem = (Int16)Convert.ToInt32(strData[5]);
                             }
                             Receive(ref strComm, false);
                         }
@@ -2695,27 +2695,27 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
             {
                 string[,] strData = null;
                 string strComm = string.Empty;
-                int n = 0;
+                int rowCount = 0;
                 if (!mblnExecuting)
                 {
                     mblnExecuting = true;
                     strComm = "?DN " + Record;
                     if (!mblnPropSimulation)
                     {
-                        n = ExecuteArray(strComm, out strData);
-                        if (n > 0)
+                        rowCount = ExecuteArray(strComm, out strData);
+                        if (rowCount > 0)
                         {
-                            Tap = new int[n];
-                            PrimVolt = new float[n];
-                            SecVolt = new float[n];
-                            NomTurnRatio = new float[n];
-                            NomVoltRatio = new float[n];
-                            RecordCount = n;
-                            for (var i = 0; i <= n - 1; i++)
+                            Tap = new int[rowCount];
+                            PrimVolt = new float[rowCount];
+                            SecVolt = new float[rowCount];
+                            NomTurnRatio = new float[rowCount];
+                            NomVoltRatio = new float[rowCount];
+                            RecordCount = rowCount;
+                            for (var i = 0; i <= rowCount - 1; i++)
                             {
                                 if (Convert.ToInt32(strData[1, i]) == Record)
                                 {
-                                    Tap[i] = Convert.ToInt32(Convert.ToInt32(strData[2, i]));
+                                    Tap[i] = Convert.ToInt32(strData[2, i]);
                                     PrimVolt[i] = CFloat(strData[3, i]);
                                     SecVolt[i] = CFloat(strData[4, i]);
                                     NomTurnRatio[i] = CFloat(strData[5, i]);
@@ -2898,7 +2898,7 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
         /// </summary>
         private float CFloat(string args)
         {
-            float n = 0.0f;
+            float result = 0.0f;
 
             try
             {
@@ -2912,14 +2912,14 @@ namespace Peldetix.Toolbox.Device.TRSpyMark2.Driver
                 {
                     dnArg = -1.0E+10;
                 }
-                n = (float)dnArg;
+                result = (float)dnArg;
             }
             catch (Exception e)
             {
                 logfile.writeError(this.GetType(), "CFloat", e.Message, e.StackTrace.ToString());
                 //  Fehler bei der Konvertierung
             }
-            return n;
+            return result;
         }
     }
 }
