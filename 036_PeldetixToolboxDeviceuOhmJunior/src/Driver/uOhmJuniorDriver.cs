@@ -986,9 +986,9 @@ namespace Peldetix.Toolbox.Device.uOhmJunior.Driver
         {
             int lngCount = 0;
             DatabaseRecord[] astrDatabaseRecord = null;
-            object[] astrOld = new object[11];
-            object[] astrNew = new object[7];
-            object[] astrNewArr = null;
+            object[] astrRecord = new object[11];
+            object[] astrMeasurement = new object[7];
+            object[] astrMeasurements = null;
             
             this.GetMeasurements(ref lngCount, ref astrDatabaseRecord);
 
@@ -1001,40 +1001,40 @@ namespace Peldetix.Toolbox.Device.uOhmJunior.Driver
                 {
                     // A fresh array per record, so no measurements from an earlier record are
                     // carried over.
-                    astrOld = new object[11];
-                    astrOld[0] = astrDatabaseRecord[i].RecordNumber;
-                    astrOld[1] = astrDatabaseRecord[i].ModeAvailable;
-                    astrOld[2] = astrDatabaseRecord[i].Mode;
-                    astrOld[3] = astrDatabaseRecord[i].DateTimeAvailable;
-                    astrOld[4] = astrDatabaseRecord[i].DateTime;
-                    astrOld[5] = astrDatabaseRecord[i].Range;
-                    astrOld[6] = astrDatabaseRecord[i].SerialNumberAvailable;
-                    astrOld[7] = astrDatabaseRecord[i].SerialNumber;
-                    astrOld[8] = astrDatabaseRecord[i].TemperatureAvailable;
-                    astrOld[9] = astrDatabaseRecord[i].RecordCount;
+                    astrRecord = new object[11];
+                    astrRecord[0] = astrDatabaseRecord[i].RecordNumber;
+                    astrRecord[1] = astrDatabaseRecord[i].ModeAvailable;
+                    astrRecord[2] = astrDatabaseRecord[i].Mode;
+                    astrRecord[3] = astrDatabaseRecord[i].DateTimeAvailable;
+                    astrRecord[4] = astrDatabaseRecord[i].DateTime;
+                    astrRecord[5] = astrDatabaseRecord[i].Range;
+                    astrRecord[6] = astrDatabaseRecord[i].SerialNumberAvailable;
+                    astrRecord[7] = astrDatabaseRecord[i].SerialNumber;
+                    astrRecord[8] = astrDatabaseRecord[i].TemperatureAvailable;
+                    astrRecord[9] = astrDatabaseRecord[i].RecordCount;
                     if (astrDatabaseRecord[i].RecordCount > 0)
                     {
-                        astrNewArr = new object[astrDatabaseRecord[i].RecordCount];
+                        astrMeasurements = new object[astrDatabaseRecord[i].RecordCount];
                         for (int j = 0; j <= astrDatabaseRecord[i].RecordCount - 1; j++)
                         {
-                            astrNew = new object[7];
-                            astrNew[0] = astrDatabaseRecord[i].Measurements[j].DateTime;
-                            astrNew[1] = astrDatabaseRecord[i].Measurements[j].Seconds;
-                            astrNew[2] = astrDatabaseRecord[i].Measurements[j].ValueResistance;
-                            astrNew[3] = astrDatabaseRecord[i].Measurements[j].ValueTemp1;
-                            astrNew[4] = astrDatabaseRecord[i].Measurements[j].ValueTemp2;
-                            astrNew[5] = astrDatabaseRecord[i].Measurements[j].ValueTemp3;
-                            astrNew[6] = astrDatabaseRecord[i].Measurements[j].Valid;
-                            astrNewArr[j] = astrNew;
+                            astrMeasurement = new object[7];
+                            astrMeasurement[0] = astrDatabaseRecord[i].Measurements[j].DateTime;
+                            astrMeasurement[1] = astrDatabaseRecord[i].Measurements[j].Seconds;
+                            astrMeasurement[2] = astrDatabaseRecord[i].Measurements[j].ValueResistance;
+                            astrMeasurement[3] = astrDatabaseRecord[i].Measurements[j].ValueTemp1;
+                            astrMeasurement[4] = astrDatabaseRecord[i].Measurements[j].ValueTemp2;
+                            astrMeasurement[5] = astrDatabaseRecord[i].Measurements[j].ValueTemp3;
+                            astrMeasurement[6] = astrDatabaseRecord[i].Measurements[j].Valid;
+                            astrMeasurements[j] = astrMeasurement;
                         }
-                        astrOld[10] = astrNewArr;
+                        astrRecord[10] = astrMeasurements;
                     }
                     else
                     {
-                        if (!(astrOld[10] == null))
-                            Array.Clear(astrOld[10] as Array, 0, astrOld[10].ToString().Length);
+                        if (!(astrRecord[10] == null))
+                            Array.Clear(astrRecord[10] as Array, 0, astrRecord[10].ToString().Length);
                     }
-                    Records[i] = astrOld;
+                    Records[i] = astrRecord;
                 }
                 RecordCount = lngCount;
             }
@@ -2961,7 +2961,7 @@ namespace Peldetix.Toolbox.Device.uOhmJunior.Driver
         private void resize2DStringArray(ref string[,] arr, int columnes, int rows)
         {
             string[,] resized = new string[columnes, rows];
-            Array.Copy(arr, resized, (long)arr.LongLength);
+            Array.Copy(arr, resized, arr.LongLength);
             
             arr = resized;
         }
@@ -2999,7 +2999,7 @@ namespace Peldetix.Toolbox.Device.uOhmJunior.Driver
                     {
                        // The array grows by one per line. astrData must be null or an array whose
                        // rows are kept, since existing entries are copied into the new one.
-                       resizeArray(ref astrData, (int)(lngCount + 1));
+                       resizeArray(ref astrData, lngCount + 1);
                     }
                     astrData[lngCount] = strData;
                     lngCount = lngCount + 1;
