@@ -403,7 +403,7 @@ namespace SerialNET
         private static byte[] m_port_list_ce()
         {
             RegKey registry = 
-                new RegKey((uint)Win32.HKEY_LOCAL_MACHINE); // Open Registry
+                new RegKey(Win32.HKEY_LOCAL_MACHINE); // Open Registry
 
             RegKey actives = registry.OpenSubKey(@"Drivers\Active", true);
             
@@ -417,13 +417,13 @@ namespace SerialNET
             ArrayList ports = new ArrayList();
             RegKey current = null;
             string name = null;
-            object obj = null;
+            object value = null;
             byte port = 0;
             for (int x = 0; x < names.Length; x++)
             {
                 current = actives.OpenSubKey(names[x], true);
-                obj = ((current != null) ? current.GetValue("Name") : null);
-                name = (obj != null) ? obj.ToString() : null;
+                value = ((current != null) ? current.GetValue("Name") : null);
+                name = (value != null) ? value.ToString() : null;
                 if (name != null)
                 {
                     try
@@ -462,7 +462,7 @@ namespace SerialNET
         private static byte[] m_port_list_xp()
         {
             RegKey registry =
-                new RegKey((uint)Win32.HKEY_LOCAL_MACHINE); // Open Registry
+                new RegKey(Win32.HKEY_LOCAL_MACHINE); // Open Registry
 
             RegKey list =
                 registry.OpenSubKey(@"Hardware\DeviceMap\SerialComm", true);
@@ -478,19 +478,19 @@ namespace SerialNET
             
             ArrayList result = new ArrayList();
             string entry = null;
-            object obj = null;
+            object value = null;
             byte port = 0;
             
             for (int x = 0; x < entries; x++)
             {
-                obj = list.GetValue(ports[x]);      // Get data
+                value = list.GetValue(ports[x]);    // Get data
 
-                if (obj != null)                    // Data read ok
+                if (value != null)                  // Data read ok
                 {
                     try
                     {
 
-                        entry = obj.ToString();     // Port name..
+                        entry = value.ToString();   // Port name..
                         // Values such as "COM12" lose the "COM" prefix. A value that gives 0 is
                         // left out of the list.
                         entry = entry.Substring(3); // ..only numbers
@@ -505,12 +505,12 @@ namespace SerialNET
                 }
             }
             result.Sort();
-            byte[] array = (byte[])result.ToArray(typeof(byte));
+            byte[] port_list = (byte[])result.ToArray(typeof(byte));
 
             registry.Dispose();                     // Release registry
             list.Dispose();                         // Release registry
 
-            return array;
+            return port_list;
 
         }
 

@@ -254,13 +254,13 @@ namespace SerialNETT
             int bytes_read = 0;
             bool res = false;
             // At most 50 bytes are read per call; for example, BufferSize 200 still reads 50.
-            int num = Math.Min(BufferSize, 50);
+            int bytes_to_read = Math.Min(BufferSize, 50);
 
             fixed (byte* InBufPtr = InBuf)
             {
                 if (Win32.Platform == Platform.WinCE)
                 {
-                    res = Win32.ReadFile(m_handle, InBufPtr, num, ref bytes_read, null);
+                    res = Win32.ReadFile(m_handle, InBufPtr, bytes_to_read, ref bytes_read, null);
 
                     if (!res)
                     {
@@ -273,13 +273,13 @@ namespace SerialNETT
 
                     Win32.OVERLAPPED overlapped = new Win32.OVERLAPPED();
 
-                    res = Win32.ReadFile(m_handle, InBufPtr, num, ref bytes_read, &overlapped);
+                    res = Win32.ReadFile(m_handle, InBufPtr, bytes_to_read, ref bytes_read, &overlapped);
 
                     if (!res)
                     {
                         int err = Win32.GetLastError();
 
-                        if (err == 997)
+                        if (err == Win32.ERROR_IO_PENDING)
                         {
                             res = Win32.GetOverlappedResult(m_handle, &overlapped, ref bytes_read,true);
                             if (!res)
@@ -313,19 +313,19 @@ namespace SerialNETT
            
         }
 
-        public unsafe int Read_1Ch(out byte Ch, out int num1)
+        public unsafe int Read_1Ch(out byte Ch, out int BytesRead)
         {
-            num1 = 0;
+            BytesRead = 0;
             int err_code = 0;
 
 
-            bool flag;
-            fixed (byte* pointer1 = this._InBuf)
+            bool res;
+            fixed (byte* InBufPtr = this._InBuf)
             {
                 if (Win32.Platform == Platform.WinCE)
                 {
-                    flag = Win32.ReadFile(this.m_handle, pointer1, 1, ref num1, null);
-                    if (!flag)
+                    res = Win32.ReadFile(this.m_handle, InBufPtr, 1, ref BytesRead, null);
+                    if (!res)
                     {
                         err_code = Win32.GetLastError();
                     }
@@ -333,13 +333,13 @@ namespace SerialNETT
                 else
                 {
                     Win32.OVERLAPPED OS = new Win32.OVERLAPPED();
-                    flag = Win32.ReadFile(this.m_handle, pointer1, 1, ref num1, &OS);
-                    if (!flag)
+                    res = Win32.ReadFile(this.m_handle, InBufPtr, 1, ref BytesRead, &OS);
+                    if (!res)
                     {
-                        if (Win32.GetLastError() == 0x3e5)
+                        if (Win32.GetLastError() == Win32.ERROR_IO_PENDING)
                         {
-                            flag = Win32.GetOverlappedResult(this.m_handle, &OS, ref num1, true);
-                            if (!flag)
+                            res = Win32.GetOverlappedResult(this.m_handle, &OS, ref BytesRead, true);
+                            if (!res)
                             {
                                 err_code = Win32.GetLastError();
                             }
@@ -352,7 +352,7 @@ namespace SerialNETT
                 }
             }
             // If nothing arrived, this is the byte left from an earlier read. The caller must
-            // check num1, not Ch, to see whether a byte came in.
+            // check BytesRead, not Ch, to see whether a byte came in.
             Ch = this._InBuf[0];
 
             // Returns 0 on success, otherwise the Win32 error code.
@@ -375,7 +375,7 @@ namespace SerialNETT
             return this.Write(SerialParser.StringToByteArray(Data), Data.Length);
         }
 
-        public unsafe int Write(byte[] buffer1, int len)
+        public unsafe int Write(byte[] buffer, int len)
         {
             int req_len;
 
@@ -399,19 +399,19 @@ namespace SerialNETT
             
             if (Win32.Platform == Platform.WinCE)
             {
-                are_written = Win32.WriteFile(m_handle, buffer1, len, ref req_len, null);
+                are_written = Win32.WriteFile(m_handle, buffer, len, ref req_len, null);
             }
             else
             {
                 Win32.OVERLAPPED os;
                 
-                fixed (byte* pin = buffer1)
+                fixed (byte* pin = buffer)
                 {
                     os = new Win32.OVERLAPPED();
-                    are_written = Win32.WriteFile(m_handle, buffer1, len, ref req_len, &os);
+                    are_written = Win32.WriteFile(m_handle, buffer, len, ref req_len, &os);
                     if (!are_written)
                     {
-                        if (Win32.GetLastError() == 0x3e5)
+                        if (Win32.GetLastError() == Win32.ERROR_IO_PENDING)
                         {
                             are_written = Win32.GetOverlappedResult(m_handle, &os, ref req_len, true);
                         }
@@ -463,7 +463,7 @@ namespace SerialNETT
 
                     if (!are_written)
                     {
-                        if (Win32.GetLastError() == 0x3e5)
+                        if (Win32.GetLastError() == Win32.ERROR_IO_PENDING)
                         {
                             are_written = Win32.GetOverlappedResult(m_handle, &os, ref req_len, true);
                         }
