@@ -58,15 +58,15 @@ namespace Peldetix.Firmware.CT1.MeasurementData
                 this.TRHeader = false;
                 this.CapoHeader = false;
                 this.CTHeader = false;
-                string text1 = Config.GetInstance.UserDateTimeFormat.ToStringDateTime(chk.Date);
+                string date = Config.GetInstance.UserDateTimeFormat.ToStringDateTime(chk.Date);
                 TrafoProfilStructure.TRHeaderRow[] measurementsTR = Transformer.GetMeasurementsTR(chk);
                 if (measurementsTR.Length > 0)
                 {
                     this.TRHeader = true;
                     // The nominal voltage is padded to 6 characters so dates line up: "10kV"
                     // becomes "10kV  ".
-                    string str = Transformer.GetResultTRUNomVG(Transformer.GetResultsTR(measurementsTR[0])).PadRight(6);
-                    this.lblTitle.Text = $"{str} {text1}";
+                    string nomVoltage = Transformer.GetResultTRUNomVG(Transformer.GetResultsTR(measurementsTR[0])).PadRight(6);
+                    this.lblTitle.Text = $"{nomVoltage} {date}";
                     // Device name and serial are shown only for measurements from another
                     // instrument; otherwise the operators are shown.
                     if ((measurementsTR.Length > 0) && (measurementsTR[0].DeviceSerial != Config.GetInstance.SerialNumber))
@@ -90,31 +90,31 @@ namespace Peldetix.Firmware.CT1.MeasurementData
                     TrafoProfilStructure.WRHeaderRow[] measurementsWR = Transformer.GetMeasurementsWR(chk);
                     if (measurementsWR.Length > 0)
                     {
-                        this.lblTitle.Text = $" {text1}";
+                        this.lblTitle.Text = $" {date}";
                         this.lblDes.Text = $"({measurementsWR[0].DeviceName} {measurementsWR[0].DeviceSerial})";
                     }
                     else
                     {
-                        TrafoProfilStructure.CAPOHeaderRow[] cAPOHeaders = Transformer.GetCAPOHeaders(chk);
-                        if (cAPOHeaders.Length > 0)
+                        TrafoProfilStructure.CAPOHeaderRow[] capoHeaders = Transformer.GetCAPOHeaders(chk);
+                        if (capoHeaders.Length > 0)
                         {
                             this.CapoHeader = true;
-                            this.lblTitle.Text = $" {text1}";
-                            this.lblDes.Text = $"({cAPOHeaders[0].DeviceName} {cAPOHeaders[0].DeviceSerial})";
+                            this.lblTitle.Text = $" {date}";
+                            this.lblDes.Text = $"({capoHeaders[0].DeviceName} {capoHeaders[0].DeviceSerial})";
                         }
                         else
                         {
                             // CT headers are read for the whole transformer, not for this check.
-                            TrafoProfilStructure.CTHeaderRow[] cTHeaders = Transformer.GetCTHeaders();
-                            if (cTHeaders.Length > 0)
+                            TrafoProfilStructure.CTHeaderRow[] ctHeaders = Transformer.GetCTHeaders();
+                            if (ctHeaders.Length > 0)
                             {
                                 this.CTHeader = true;
-                                this.lblTitle.Text = $" {text1}";
-                                this.lblDes.Text = $"({cTHeaders[0].DeviceName} {cTHeaders[0].DeviceSerial})";
+                                this.lblTitle.Text = $" {date}";
+                                this.lblDes.Text = $"({ctHeaders[0].DeviceName} {ctHeaders[0].DeviceSerial})";
                             }
                             else
                             {
-                                this.lblTitle.Text = " " + text1;
+                                this.lblTitle.Text = " " + date;
                                 this.lblDes.Text = "?";
                             }
                         }
