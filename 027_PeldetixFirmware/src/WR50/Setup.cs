@@ -764,14 +764,14 @@ namespace Peldetix.Firmware.WR50
 				return;
 			try
 			{
-				Int32 num=(Int32)(Convert.ToDouble(txtModeIntervalCount.Text));
-				if(num>2000)
+				Int32 count=(Int32)(Convert.ToDouble(txtModeIntervalCount.Text));
+				if(count>Config.MAXMEASUREMENTCOUNT)
 				{
-					MessageBox.Show(string.Format("Max Count = {0} !",2000));
-					num=2000;
-					txtModeIntervalCount.Text=num.ToString();
+					MessageBox.Show(string.Format("Max Count = {0} !",Config.MAXMEASUREMENTCOUNT));
+					count=Config.MAXMEASUREMENTCOUNT;
+					txtModeIntervalCount.Text=count.ToString();
 				}
-				_cfg.MeasurementModeIntervalCount.Value=num;
+				_cfg.MeasurementModeIntervalCount.Value=count;
 			}
 			catch
 			{
@@ -857,9 +857,9 @@ namespace Peldetix.Firmware.WR50
             if (Itest == 0)
                 d = 0.0000005f;
             else if (System.Math.Abs(Itest) == 0.01f)
-                d = (Single)Rel * 0.0125f / Itest;
+                d = Rel * 0.0125f / Itest;
             else
-                d = (Single)Rel * 0.0125f / Itest;
+                d = Rel * 0.0125f / Itest;
 
             Int32 nt = Math.Misc.LimitNumber(SelAutoStop/16, 0, fAutoStopTimes.Length - 1);
             Int32 t = fAutoStopTimes[nt];
