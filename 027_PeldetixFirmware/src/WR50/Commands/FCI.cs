@@ -57,25 +57,25 @@ namespace Peldetix.Firmware.WR50.Commands
                     {
                         int j = 0;
                         int cnt = 0;
-                        int com = 0;
-                        string[] spl = ResponseSplitted;
+                        int commas = 0;
+                        string[] s = ResponseSplitted;
                         // Convert.ToInt16 throws on values outside the 16-bit range. The catch
                         // below then returns a partly filled result.
-                        ret.First = Convert.ToInt16(spl[0]);
-                        ret.Last = Convert.ToInt16(spl[1]);
+                        ret.First = Convert.ToInt16(s[0]);
+                        ret.Last = Convert.ToInt16(s[1]);
 
                         // Everything after the second comma is copied into IData, one char per
                         // byte, so the sample payload may itself contain commas. With no second
                         // comma, IData stays null.
                         for (cnt = 0; cnt < Response.Length; cnt++)
                         {
-                            if (com < 2)
+                            if (commas < 2)
                             {
                                 if (Response[cnt] == ',')
-                                    com++;
-                                if (com == 2)
+                                    commas++;
+                                if (commas == 2)
                                 {
-                                    com++;
+                                    commas++;
                                     // Bytes left after the second comma. For a response of 20
                                     // chars whose second comma is at index 7, len is 20 - 7 - 1 =
                                     // 12.
@@ -154,10 +154,10 @@ namespace Peldetix.Firmware.WR50.Commands
             if (Execute(cmd))
                 if (HasResponse)
                 {
-                    string[] x = ResponseSplitted;
-                    trigger.Time_x = GetInt(x[0]);
-                    trigger.Level_rel = GetInt(x[1]);
-                    trigger.ClockRate_us = GetInt(x[2]);
+                    string[] s = ResponseSplitted;
+                    trigger.Time_x = GetInt(s[0]);
+                    trigger.Level_rel = GetInt(s[1]);
+                    trigger.ClockRate_us = GetInt(s[2]);
                 }
             return trigger;
         }
