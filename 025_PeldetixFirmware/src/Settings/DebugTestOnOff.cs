@@ -40,13 +40,13 @@ namespace Peldetix.Firmware.Settings
          /// </summary>
          static public DialogResult ShowFormWin7()
         {
-            using (DebugTestOnOff obj = new DebugTestOnOff(null,1))
+            using (DebugTestOnOff dlg = new DebugTestOnOff(null,1))
             {
-                obj.FullScreen = false;
-                obj.FormBorderStyle = FormBorderStyle.FixedSingle;
-                obj.Size = new Size(340, 280);
-                obj.WindowState = FormWindowState.Normal;
-                obj.ShowDialog();
+                dlg.FullScreen = false;
+                dlg.FormBorderStyle = FormBorderStyle.FixedSingle;
+                dlg.Size = new Size(340, 280);
+                dlg.WindowState = FormWindowState.Normal;
+                dlg.ShowDialog();
             }
             return DialogResult.OK;
         }
@@ -242,10 +242,10 @@ namespace Peldetix.Firmware.Settings
 
                 case 82:
                     //1;500;20;27;9,2;307,8;24,8;23,5;2
-                    StringBuilder str = new StringBuilder();
+                    StringBuilder row = new StringBuilder();
                     // One semicolon-separated row per cycle, in the order of the header written in
                     // state 0.
-                    str.AppendFormat("{0};{1};{2};{3};{4};{5};{6};{7};{8}",
+                    row.AppendFormat("{0};{1};{2};{3};{4};{5};{6};{7};{8}",
                         Counter, RndVolt.Actual(), RndFreq.Actual(),
                         (results != null) ? results.Ux.ToString("F0") : "",
                         (results != null) ? results.Itrms_mA.ToString("F1") : "",
@@ -254,7 +254,7 @@ namespace Peldetix.Firmware.Settings
                         _dc.Device.CapoDevice.FormatTemp.Format(TempIntern, "{0}"),
                         (results != null) ? results.Gain.ToString() : ""
                         );
-                    Log(str.ToString());
+                    Log(row.ToString());
                     break;
 
                 case 83:
