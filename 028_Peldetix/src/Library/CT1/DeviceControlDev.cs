@@ -1870,17 +1870,17 @@ namespace Peldetix.Library.CT1 {
 
             string buff = string.Empty;
             GALDAVIK_Responds rec = _Drv.ExecCmd(cmd, out buff);
-            string[] list1 = buff.Split(',');
+            string[] fields = buff.Split(',');
             // Needs at least five comma fields; a shorter reply that still matches the signature
             // throws when the fields are indexed.
-            if (list1[0].StartsWith(sig) && rec.IfTerminator())
+            if (fields[0].StartsWith(sig) && rec.IfTerminator())
             {
-                ParameterHandling.GetValue(list1[1], ref hw.Name);
-                ParameterHandling.GetValue(list1[2], ref hw.RAN);
+                ParameterHandling.GetValue(fields[1], ref hw.Name);
+                ParameterHandling.GetValue(fields[2], ref hw.RAN);
                 System.Version vers;
-                ParameterHandling.GetValue(list1[3], out vers);
+                ParameterHandling.GetValue(fields[3], out vers);
                 hw.Vers = vers;
-                ParameterHandling.GetValue(list1[4], ref hw.iSN);
+                ParameterHandling.GetValue(fields[4], ref hw.iSN);
                 if (bLogSysInfo)
                     SendInfo(DCMessage.InfoSys, cmd, hw);
             }
