@@ -69,9 +69,9 @@ namespace Peldetix.Firmware.Settings
             content.AppendLine(this._config.GetApplicationVersion.ToString(4));
             try
             {
-                foreach (object obj2 in this.lstBox.Items)
+                foreach (object item in this.lstBox.Items)
                 {
-                    content.AppendLine(obj2.ToString());
+                    content.AppendLine(item.ToString());
                 }
             }
             catch
@@ -166,11 +166,11 @@ namespace Peldetix.Firmware.Settings
                     DCMessage.Data data = (DCMessage.Data)Q.Dequeue();
                     // The category is forced to exactly 5 characters so messages line up in the
                     // fixed-width font: "ERR" becomes "ERR  " and "WARNING" becomes "WARNI".
-                    string str = DCMessage.ToCatName(data.Kat).PadRight(5).Substring(0, 5);
-                    StringBuilder builder1 = new StringBuilder();
-                    builder1.Append(str);
-                    builder1.Append(data.Message);
-                    this.lstBox.Items.Add(builder1.ToString());
+                    string category = DCMessage.ToCatName(data.Kat).PadRight(5).Substring(0, 5);
+                    StringBuilder line = new StringBuilder();
+                    line.Append(category);
+                    line.Append(data.Message);
+                    this.lstBox.Items.Add(line.ToString());
                     // Keeps only the newest 100 lines by dropping the oldest.
                     if (this.lstBox.Items.Count > 100)
                     {
