@@ -231,8 +231,8 @@ namespace Peldetix.Toolbox.Database.Common
 
     public static void BulkSaveWrResults(string connectionString, ICollection<WRResult> results)
     {
-      // The column set must match the WRResults table; only the temperature columns allow null, so
-      // every other field must be set for each row.
+      // The column set must match the WRResults table; only the temperature columns and IRange allow
+      // null, so every other field must be set for each row.
       using (DataTable tbl = NewWrResultsTable)
       {
         foreach (WRResult result in results)
@@ -261,9 +261,8 @@ namespace Peldetix.Toolbox.Database.Common
           row["RValue"] = result.RValue;
           row["R"] = result.R;
           row["I"] = result.I;
-          // DataTable column lookup ignores case when the name is unique, so "Irange" resolves to
-          // the "IRange" column. The value written is result.I.
-          row["Irange"] = result.I;
+          if (result.IRange.HasValue)
+            row["IRange"] = result.IRange.Value;
           row["WRHeaderId"] = result.WRHeaderId;
           row["SetupTapsId"] = result.SetupTapId;
           row["Guid"] = result.Guid;
