@@ -76,6 +76,17 @@ namespace ToolboxLibrary.Tests
         }
     }
 
+    public class DatabaseTests
+    {
+        [Fact]
+        public void WrResultsWithoutCurrentOrOwnValueGoThroughTheTableCopy()
+        {
+            // no measured current and R equal to its pre-value leave I, IRange and RValue null
+            var result = new WRResult { Date = DateTime.Now, TimeRel = "00:10", Connect = "1U-1V", R = "1.000 Ohm", RPreValue = 1f, Phase = "U", Guid = Guid.NewGuid(), LastChangeTime = DateTime.Now };
+            Peldetix.Toolbox.Database.Common.Helpers.BulkSaveWrResults("Data Source=tb.sdf", new[] { result });
+        }
+    }
+
     public class ExcelTests : IDisposable
     {
         private readonly string file = Path.Combine(Path.GetTempPath(), "tbx-" + Guid.NewGuid().ToString("N") + ".xlsx");

@@ -231,8 +231,8 @@ namespace Peldetix.Toolbox.Database.Common
 
     public static void BulkSaveWrResults(string connectionString, ICollection<WRResult> results)
     {
-      // The column set must match the WRResults table; only the temperature columns and IRange allow
-      // null, so every other field must be set for each row.
+      // The column set must match the WRResults table; only the temperature, RPreValue, RValue, I
+      // and IRange columns allow null, so every other field must be set for each row.
       using (DataTable tbl = NewWrResultsTable)
       {
         foreach (WRResult result in results)
@@ -257,10 +257,13 @@ namespace Peldetix.Toolbox.Database.Common
             row["Temp6"] = result.Temp6.Value;
           if (result.TempExt.HasValue)
             row["TempExt"] = result.TempExt.Value;
-          row["RPreValue"] = result.RPreValue;
-          row["RValue"] = result.RValue;
+          if (result.RPreValue.HasValue)
+            row["RPreValue"] = result.RPreValue.Value;
+          if (result.RValue.HasValue)
+            row["RValue"] = result.RValue.Value;
           row["R"] = result.R;
-          row["I"] = result.I;
+          if (result.I.HasValue)
+            row["I"] = result.I.Value;
           if (result.IRange.HasValue)
             row["IRange"] = result.IRange.Value;
           row["WRHeaderId"] = result.WRHeaderId;
