@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Entity.Migrations;
+using System.Data.Entity.Migrations.Model;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
@@ -84,6 +87,16 @@ namespace ToolboxLibrary.Tests
             // no measured current and R equal to its pre-value leave I, IRange and RValue null
             var result = new WRResult { Date = DateTime.Now, TimeRel = "00:10", Connect = "1U-1V", R = "1.000 Ohm", RPreValue = 1f, Phase = "U", Guid = Guid.NewGuid(), LastChangeTime = DateTime.Now };
             Peldetix.Toolbox.Database.Common.Helpers.BulkSaveWrResults("Data Source=tb.sdf", new[] { result });
+        }
+
+        [Fact]
+        public void CapoAndCtRollbackUndoesOnlyWhatItsUpDid()
+        {
+            // Up creates tables and adds keys, and leaves HRTSettings as it is
+            var migration = new Peldetix.Toolbox.Database.Migrations.CreateCapoAndCtTables();
+            migration.Down();
+            var operations = (IEnumerable<MigrationOperation>)typeof(DbMigration).GetProperty("Operations", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(migration);
+            Assert.DoesNotContain(operations, o => o is AddForeignKeyOperation || o is PrimaryKeyOperation || (o as DropColumnOperation)?.Table == "dbo.HRTSettings");
         }
     }
 

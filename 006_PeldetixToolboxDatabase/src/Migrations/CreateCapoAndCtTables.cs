@@ -154,16 +154,11 @@ namespace Peldetix.Toolbox.Database.Migrations
 			DropIndex("dbo.CTHeaders", new[] { "TrafoCheckId" });
 			DropIndex("dbo.CAPOResults", new[] { "CAPOHeaderId" });
 			DropIndex("dbo.CAPOHeaders", new[] { "TrafoCheckId" });
-			DropPrimaryKey("dbo.HRTSettings");
 			DropColumn("dbo.TrafoChecks", "Pass");
-			DropColumn("dbo.HRTSettings", "Id");
 			DropTable("dbo.CTResult");
 			DropTable("dbo.CTHeaders");
 			DropTable("dbo.CAPOResults");
 			DropTable("dbo.CAPOHeaders");
-			AddPrimaryKey("dbo.HRTSettings", "WRHeaderId");
-			AddForeignKey("dbo.TempSensorConfigSet", "DeviceId", "dbo.DeviceSet", "Id");
-			AddForeignKey("dbo.TempSensorConfigSet", "AtosMemberId", "dbo.AtosMemberSet", "Id");
 		}
 	}
 }
