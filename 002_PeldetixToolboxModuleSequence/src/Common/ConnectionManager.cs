@@ -82,7 +82,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Common
             var atos = GetAtosMasterModel(profileController);
             if (atos == null)
             {
-                atos = await TryOpenAtosDeviceAsync(profileController);
+                atos = await TryOpenAtosDeviceAsync(profileController, timeout);
             }
 
             if (atos == null)
@@ -162,7 +162,7 @@ namespace Peldetix.Toolbox.Module.Sequence.Common
             return connect ? controllerList.All(c => c.IsConnected) : controllerList.All(c => !c.IsConnected);
         }
 
-        private static async Task<IAtosControlViewModel> TryOpenAtosDeviceAsync(IModuleController profileController)
+        private static async Task<IAtosControlViewModel> TryOpenAtosDeviceAsync(IModuleController profileController, int timeout)
         {
             IAtosControlViewModel atos = null;
             bool initializationOk = true;
@@ -200,14 +200,15 @@ namespace Peldetix.Toolbox.Module.Sequence.Common
              {
                  if (atos != null)
                  {
-                     // Waits with no time limit until AtosConnected fires.
+                     // Waits until AtosConnected fires, at most timeout seconds: the event may have
+                     // fired before the model was found, and the caller checks the state again.
                      using (var autoReset = new AutoResetEvent(false))
                      {
                          EventHandler callback = (s, e) => { autoReset.Set(); };
                          try
                          {
                              atos.AtosConnected += callback;
-                             autoReset.WaitOne();
+                             autoReset.WaitOne(TimeSpan.FromSeconds(timeout));
                          }
                          finally
                          {
