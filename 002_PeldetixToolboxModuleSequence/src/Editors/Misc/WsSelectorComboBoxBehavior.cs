@@ -82,13 +82,13 @@ namespace Peldetix.Toolbox.Module.Sequence.Editors.Misc
         {
             var controller = BehaviorHelper.FindProfileControllerObject(AssociatedObject);
 
-            // BUG-470
-            profileId = controller.CurrentProfile.Id;
-
             IDictionary<WindingSystem, string> list;
 
             if(controller != null)
             {
+                // BUG-470
+                profileId = controller.CurrentProfile.Id;
+
                 list = null;
                 if(loadedData.ContainsKey(profileId))
                 {
