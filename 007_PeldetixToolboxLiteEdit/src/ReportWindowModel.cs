@@ -341,12 +341,12 @@ namespace Peldetix.Toolbox.Lite.Edit
             IsBusy = true;
             BusyContent = Resources.SAVING_WAIT_MESSAGE;
 
-            // update the changed fields in current profile
-            await ApplyChangesAsync();
-
             string tempPath = null;
             try
             {
+                // update the changed fields in current profile
+                await ApplyChangesAsync();
+
                 // redirect to async
                 await Task.Run(() =>
                 {
