@@ -223,11 +223,11 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
 
         protected void SetLeftAxisLimits(IEnumerable<IdentDataSource<WrResultCalculated>> resultList)
         {
-            if (resultList.Any() == true)
+            if (resultList.Any(v => v.Key.Result.RPreValue.HasValue) == true)
             {
-                // Minimum and maximum consider only results with a pre-value; if none has one, Min
-                // throws InvalidOperationException even though the list is not empty. The average
-                // current reads IRange.Value without a null check.
+                // Minimum and maximum consider only results with a pre-value; if none has one, no
+                // point is drawn and the limits are left as they are. The average current reads
+                // IRange.Value without a null check.
                 float avgI = resultList.Average(v => v.Key.Result.IRange.Value);
                 float minR = resultList.Where(v => v.Key.Result.RPreValue.HasValue).Min(v => v.Key.Result.RPreValue.Value);
                 float maxR = resultList.Where(v => v.Key.Result.RPreValue.HasValue).Max(v => v.Key.Result.RPreValue.Value);
