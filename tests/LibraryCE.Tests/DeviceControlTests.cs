@@ -51,6 +51,11 @@ namespace LibraryCE.Tests
             // Niemand übernimmt: nach der Wartezeit kommt Timeout (= NoRequest).
             var lonely = new ExecAsync();
             Assert.Equal(ExecAsync.eResp.NoRequest, lonely.GOandWAIT(100, 0, false));
+            // Der Arbeiter meldet das Ende mit Fehler: der Wartende bekommt Error, nicht Ok.
+            var failing = new ExecAsync();
+            failing.OnGo += () => failing.FINISH(true);
+            Assert.Equal(ExecAsync.eResp.Error, failing.GOandWAIT(100, 0));
+            Assert.Equal(ExecAsync.eResp.Error, failing.GOandWAIT(100, 0, false));
 
             // StateGroup: Off -> On -> Measuring (Unterzustand) und zurück.
             var off = new StateItem("Off");

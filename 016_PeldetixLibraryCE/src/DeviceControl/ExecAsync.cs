@@ -119,9 +119,7 @@ namespace  Peldetix.Library.CE.DeviceControl
             {
                 if (isFinished())
                 {
-                    // A FINISH(true) sets Error to Error, but success is reported here regardless
-                    // of that flag.
-                    Error   = eResp.Ok;
+                    // Error is what FINISH set: Error after FINISH(true), else Ok.
                     return Error;
                 }
                 Thread.Sleep(5);
@@ -146,7 +144,6 @@ namespace  Peldetix.Library.CE.DeviceControl
             {
                 if (isFinished())
                 {
-                    Error   = eResp.Ok;
                     return Error;
                 }
                 if (DoEvents) Application.DoEvents();
