@@ -27,9 +27,9 @@ namespace Peldetix.Library.CE
             uint zero = 0;
             // A file without a version resource gives a size of 0 and ends as version 0.0.0.0.
             uint versionInfoSize = GetFileVersionInfoSize(filename, ref zero);
-            // Flag 2 asks for movable memory under the desktop LocalAlloc convention; freed below
+            // Flag 0 asks for fixed memory, whose handle is the pointer used directly below; freed
             // on every path.
-            IntPtr buffer = LocalAlloc(2, versionInfoSize);
+            IntPtr buffer = LocalAlloc(0, versionInfoSize);
             bool rc = GetFileVersionInfo(filename, zero, versionInfoSize, buffer);
 
             Int16 maj = default(Int16);
