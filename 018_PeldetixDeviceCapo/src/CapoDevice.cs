@@ -27,6 +27,7 @@ namespace Peldetix.Device.Capo
 
         private const string DEVICE_NAME = "CAPO";
         private const int TIMEOUT = 2000;
+        private const int UNZIP_TIMEOUT = 5 * 60 * 1000; // unzip, loader install and reboot message on the device
         private string longVersionString;
         private readonly object mGetStatusLock = new object();
         private readonly object firmwareUpdateLock = new object();
@@ -471,16 +472,20 @@ namespace Peldetix.Device.Capo
                         // Seeds the loop with the command's own status, so an immediate status 2
                         // from UNZIPFU aborts without waiting for an async message.
                         lastStatusCode = finalStatus.StatusCode;
+                        DateTime until = DateTime.UtcNow.AddMilliseconds(UNZIP_TIMEOUT);
 
                         // Busy-waits until a device message containing "reboot" arrives through
-                        // OnFirmwareMessage. Status code 2 aborts the wait; a device that never
-                        // sends "reboot" or code 2 keeps this loop and firmwareUpdateLock held
-                        // indefinitely.
+                        // OnFirmwareMessage. Status code 2 aborts the wait; a device that sends
+                        // neither "reboot" nor code 2 within UNZIP_TIMEOUT ends it with an exception.
                         while (!lastDeviceMessage.ToLowerInvariant().Contains("reboot"))
                         {
                             if (lastStatusCode == 2)
                             {
                                 throw new DriverException($"{"Firmware file transfer failed with status code"} {lastStatusCode}, message: {lastDeviceMessage}");
+                            }
+                            else if (DateTime.UtcNow > until)
+                            {
+                                throw new CommunicationException($"Firmware update got no reboot message within {UNZIP_TIMEOUT} ms, message: {lastDeviceMessage}");
                             }
                             else
                             {

@@ -175,7 +175,7 @@ namespace DeviceDriver.Tests
                 driver.OnFirmwareUpdateStatus += (s, e) => status.Add(e);
 
                 Assert.Equal(file, driver.LocateFirmwareUpdateArchive(Path.GetTempPath()));
-                // the driver waits for the device's reboot message without a time limit
+                // the driver waits up to five minutes for the device's reboot message
                 Task<bool> update = Task.Run(() => driver.StartFirmwareUpdate(file));
                 Assert.True(update.Wait(10000), "no reboot message");
                 Assert.True(update.Result);
