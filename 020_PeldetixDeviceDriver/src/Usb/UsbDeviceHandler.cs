@@ -115,9 +115,13 @@ namespace Peldetix.Device.Driver.Usb
                             devices.Add(dev);
                         }
                     }
+                    else if (usbDevice != null)
+                    {
+                        // Releases the devices the scan opened but does not keep. UsbDevice.Exit()
+                        // would close all open devices, the listed ones included.
+                        usbDevice.Close();
+                    }
                 }
-                // Releases LibUsbDotNet resources after each scan.
-                UsbDevice.Exit();
             }
         }
         private bool CheckDevice(DeviceNotifyEventArgs e)
