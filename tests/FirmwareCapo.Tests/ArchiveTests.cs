@@ -184,6 +184,33 @@ namespace FirmwareCapo.Tests
                 Assert.Contains((1e12 * res.fCx).ToString("F2"), csv);
         }
 
+        /// <summary>
+        /// Results view "Show" of a test object with two checks: the measurement list opens on the chosen
+        /// (second) check's Capo measurement, not on the first one.
+        /// </summary>
+        [Fact]
+        public void ShowMeasurement_PreselectsTheChosenChecksMeasurement()
+        {
+            Main m = App.Main;
+            App.NewTestObject();
+            DataAdapterMeasurement da = DataAdapterMeasurement.GetInstance;
+            System.Threading.Thread.Sleep(20); // the check id is the time of day
+            bool selected = App.Ui(() =>
+            {
+                // a second check with its measurement, as a test object measured twice holds them
+                TrafoProfilStructure.TrafoCheckRow second = da.AddTrafoCheck("A", "B");
+                da.AddCapoHeader(second, "1", "Capo", "", "");
+                using (var sm = new Peldetix.Firmware.TR.MeasurementData.ShowMeasurement2(da, second))
+                {
+                    object combo = App.Field(sm, "cBMeasurements");
+                    var h = combo.GetType().GetProperty("SelectedItem").GetValue(combo, null) as TrafoProfilStructure.CAPOHeaderRow;
+                    return h != null && h.TrafoCheckId == second.TrafoCheckId;
+                }
+            });
+            App.NewTestObject();
+            Assert.True(selected);
+        }
+
         /// <summary>Print (no USB printer): the measurement goes to the serial thermal printer (COM3).</summary>
         [Fact]
         public void PrintToSerialThermalPrinter()

@@ -215,7 +215,7 @@ namespace Peldetix.Firmware.TR.MeasurementData
 			// otherwise the first entry is used.
 			if (ActualResult != null)
 			{
-				TRHeaderRow[] rows = CurrentTransformer.GetMeasurementsTR(ActualResult);
+				CAPOHeaderRow[] rows = CurrentTransformer.GetCAPOHeaders(ActualResult);
 				if (rows.Length > 0)
 				{
 					cBMeasurements.SelectedItem = rows[0];
