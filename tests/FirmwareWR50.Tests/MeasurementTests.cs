@@ -160,6 +160,45 @@ namespace FirmwareWR50.Tests
         }
 
         /// <summary>
+        /// A new range set while charging is in sub-status Wait2 (Wait1 has already read the range), as the host's
+        /// SetRange sets it: the measurement runs on the new set current, not on the one read in Wait1.
+        /// </summary>
+        [Fact]
+        public void RangeSetDuringChargeWait2_IsApplied()
+        {
+            App.Main.ToString();
+            DeviceControl dc = Meas.DC;
+            Config cfg = Config.GetInstance;
+            float saved = cfg.MeasurementRange.Value;
+            bool set = false;
+            try
+            {
+                Meas.WaitIdle();
+                cfg.MeasurementRange.Value = 5f;
+                dc.Range = 5f;
+                dc.OnMainLoop = () =>
+                {
+                    if (!set && dc.Status == DeviceControl.eDeviceStatus.Charge && dc.SubStatus == DeviceControl.eDeviceSubStatus.Wait2)
+                    {
+                        cfg.MeasurementRange.Value = 4f;
+                        dc.Range = 4f;
+                        set = true;
+                    }
+                };
+                Meas.Start();
+                Assert.True(set);
+                Assert.Equal(4f, dc.GetPCUData().Isoll);
+            }
+            finally
+            {
+                dc.OnMainLoop = null;
+                Meas.Stop();
+                cfg.MeasurementRange.Value = saved;
+                dc.Range = saved;
+            }
+        }
+
+        /// <summary>
         /// Channels taken out of the measurement (check boxes of R2 and R3 cleared on the main form): Store writes
         /// only channel 1's row.
         /// </summary>

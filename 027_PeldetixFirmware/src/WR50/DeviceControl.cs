@@ -1265,12 +1265,12 @@ namespace Peldetix.Firmware.WR50
             #endregion
 
             // A range change during charging is turned into ChangeIset only once the charge
-            // sequence is past Wait2 (or while On). Earlier changes are dropped, because Charge
+            // sequence is past Wait1 (or while On). Earlier changes are dropped, because Charge
             // reads Range itself in Wait1.
             if (_NewRangeValue && (Status == DeviceStatus.Charge || Status == DeviceStatus.On))
             {
-                // DeviceSubStatus order matters here: Wait3 and Ready are the values above Wait2.
-                if (Status == DeviceStatus.On || SubStatus > DeviceSubStatus.Wait2)
+                // DeviceSubStatus order matters here: Wait2, Wait3 and Ready are the values above Wait1.
+                if (Status == DeviceStatus.On || SubStatus > DeviceSubStatus.Wait1)
                 {
                     Status = DeviceStatus.ChangeIset;
                 }

@@ -2095,10 +2095,10 @@ namespace Peldetix.Firmware.WR50.DevControl
         switch (this.Status)
         {
           case eDeviceStatus.Charge:
-            // Relies on the declared order of eDeviceSubStatus. Up to Wait2 the flag is only
+            // Relies on the declared order of eDeviceSubStatus. Up to Wait1 the flag is only
             // cleared; later in Charge, and always in On, the new current is applied through
             // ChangeIset.
-            if (this._Status.SubStatus <= eDeviceSubStatus.Wait2)
+            if (this._Status.SubStatus <= eDeviceSubStatus.Wait1)
             {
               this._NewRangeValue = false;
             }
