@@ -371,9 +371,9 @@ namespace Peldetix.Library.CE
             // The size is 0 when the file has no version resource; LocalAlloc and the later reads
             // then find nothing and the result is 0.0.0.0.
             uint versionInfoSize = GetFileVersionInfoSize(fileName, ref zero);
-            // Flag 2 asks for movable memory under the desktop LocalAlloc convention; the pointer
-            // is used directly and released with LocalFree below.
-            IntPtr buffer = LocalAlloc(2, versionInfoSize);
+            // Flag 0 asks for fixed memory, whose handle is the pointer used directly and
+            // released with LocalFree below.
+            IntPtr buffer = LocalAlloc(0, versionInfoSize);
             bool rc = GetFileVersionInfo(fileName, zero, versionInfoSize, buffer);
 
             Int16 majorVersion = default(Int16);
