@@ -135,9 +135,13 @@ namespace Peldetix.Toolbox.Library.USB
                             devices.Add(device);
                         }
                     }
+                    else if (usbDevice != null)
+                    {
+                        // Releases the devices the scan opened but does not keep. UsbDevice.Exit()
+                        // would close all open devices, the listed ones included.
+                        usbDevice.Close();
+                    }
                 }
-
-                UsbDevice.Exit();
             }
         }
     }
