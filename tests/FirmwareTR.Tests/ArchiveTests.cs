@@ -11,13 +11,13 @@ namespace FirmwareTR.Tests
 {
     public class ArchiveTests
     {
-        internal static TrafoProfilStructure.TRResultsRow[] NewYnd(Main m, string name, int lastTap)
+        internal static TrafoProfilStructure.TRResultsRow[] NewYnd(Main m, string name, int lastTap, int lastTapSecondary = 0)
         {
             return App.Ui(() =>
             {
                 Assert.Equal(System.Windows.Forms.DialogResult.OK, Archive.CreateTransformator(true,
                     ProfilTypes.GetTrafoCombination(ProfilTypes.strWindingCombi.Combi_Ynd_, DataAdapter.Standards.IEC),
-                    ProfilTypes.VoltageType.Voltage_40V, ProfilTypes.VectorGroups.V5, 1, lastTap, 0, 0,
+                    ProfilTypes.VoltageType.Voltage_40V, ProfilTypes.VectorGroups.V5, 1, lastTap, 0, lastTapSecondary,
                     null, null, null, 0, 0, false, -1));
                 Archive.AddMeasurement(DataAdapterMeasurement.GetInstance);
                 DataAdapterMeasurement.GetInstance.Profil.Name = name;

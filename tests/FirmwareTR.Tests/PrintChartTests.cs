@@ -66,5 +66,40 @@ namespace FirmwareTR.Tests
             Assert.InRange(ratioA, axis[0], axis[1]);
             Assert.True(axis[2] > 0);
         }
+
+        /// <summary>
+        /// Ref Tap (several taps on both windings) closed with OK unchanged: the tap changer and the reference tap
+        /// stay on different windings, so the ratio chart still fits the measured ratios.
+        /// </summary>
+        [Fact]
+        public void ChartRefTap_OkKeepsTheTapChangerAndTheReferenceApart()
+        {
+            Main m = App.Main;
+            ArchiveTests.NewYnd(m, "RefTapTrafo", 3, 2);
+            MeasureABC(m);
+            float ratioA = App.Ui(() => m.CurrentResults[0].RatioMeasValue);
+            ShowChart chart = App.Ui(() => new ShowChart(DataAdapterMeasurement.GetInstance, Config.GetInstance.CurrentMeasurement));
+            bool ok = false;
+            try
+            {
+                ModesTests.WithDialogs(() => App.Call(App.Field(chart, "btnTCRef"), "OnClick", EventArgs.Empty), f =>
+                {
+                    if (f is TCRefChanger && !ok)
+                    {
+                        ok = true;
+                        f.BeginInvoke((Action)(() => ((System.Windows.Forms.Button)App.Field(f, "btnOK")).PerformClick()));
+                    }
+                });
+                Assert.True(ok);
+                var tapSec = (TrafoProfilStructure.SetupTapsRow)App.Field(chart, "TapSec");
+                Assert.NotSame(App.Field(chart, "TapChangerWS"), tapSec.WindingSystemRow);
+                var c = (Peldetix.Library.CE.Controls.ChartControl.Chart)App.Field(chart, "ChartRatio");
+                Assert.InRange(ratioA, App.Ui(() => c.YAxisMin), App.Ui(() => c.YAxisMax));
+            }
+            finally
+            {
+                App.Ui(() => chart.Dispose());
+            }
+        }
     }
 }

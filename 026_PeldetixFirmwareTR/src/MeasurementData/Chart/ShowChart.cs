@@ -755,7 +755,7 @@ namespace Peldetix.Firmware.TR.MeasurementData.Chart
 			this.TCRefChanger.ShowDialog();
 			// The dialog result is not checked. The charts are redrawn with the changer's current
 			// values even after a cancel.
-			SetTCRef(this.TCRefChanger.TC == DataAdapter.DataAdapter.WS.Primary ? Vector.WSPrimary : Vector.WSSecondary, this.TCRefChanger.RefTap);
+			SetTCRef(this.TCRefChanger.TC == DataAdapter.DataAdapter.WS.Primary ? Vector.WSSecondary : Vector.WSPrimary, this.TCRefChanger.RefTap);
 		}
 
 		private void btnClose_Click(object sender, EventArgs e)
