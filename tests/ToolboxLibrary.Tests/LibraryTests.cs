@@ -86,7 +86,7 @@ namespace ToolboxLibrary.Tests
         {
             // no measured current and R equal to its pre-value leave I, IRange and RValue null
             var result = new WRResult { Date = DateTime.Now, TimeRel = "00:10", Connect = "1U-1V", R = "1.000 Ohm", RPreValue = 1f, Phase = "U", Guid = Guid.NewGuid(), LastChangeTime = DateTime.Now };
-            Peldetix.Toolbox.Database.Common.Helpers.BulkSaveWrResults("Data Source=tb.sdf", new[] { result });
+            Assert.Null(Record.Exception(() => Peldetix.Toolbox.Database.Common.Helpers.BulkSaveWrResults("Data Source=tb.sdf", new[] { result })));
         }
 
         [Fact]
