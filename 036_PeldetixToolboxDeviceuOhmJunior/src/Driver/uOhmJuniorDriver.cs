@@ -273,7 +273,7 @@ namespace Peldetix.Toolbox.Device.uOhmJunior.Driver
         private string mstrPropTraceFileName = string.Empty;
         private bool mblnPropFirmwareAvailable = false;
         private string mstrPropInvalidFirmwareVersion = string.Empty;
-        private int mlngPropComInitializeTimeOut = 0;
+        private int mlngPropComInitializeTimeOut = COM_INITIALIZE_TIMEOUT;
         //
         // Events
         //
