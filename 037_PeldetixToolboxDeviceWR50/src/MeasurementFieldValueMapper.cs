@@ -16,7 +16,8 @@ namespace Peldetix.Toolbox.Device.WR50
 
         /// <summary>
         /// Both lines must be wrapped in double quotes, with entries separated by quote, comma,
-        /// space, quote. The n-th name is paired with the n-th value.
+        /// quote, with or without a space after the comma. The n-th name is paired with the n-th
+        /// value.
         /// </summary>
         public MeasurementFieldValueMapper(string field, string values)
         {
@@ -28,17 +29,17 @@ namespace Peldetix.Toolbox.Device.WR50
             // A null line throws on Trim. A trimmed line shorter than two characters makes
             // Substring throw ArgumentOutOfRangeException.
             field = field.Substring(1, field.Length - 2);       // Entfernen 1. und letztes Zeichen (hochkommas)
-            // Only the quote-comma-space-quote sequence is a separator, so commas inside a value,
-            // such as the decimal comma in "11,04", survive the split. Example: "a", "b,1" becomes
-            // a\0b,1 and splits into a and b,1.
-            field = field.Replace(@""", """, "\0");             // Ersetzen nach aussen "," Zeichen (mit Null-Zeichen damit es nicht als Separation zu anderen "" interpretiert wird)
+            // Only the quote-comma-quote sequence (with or without a space after the comma) is a
+            // separator, so commas inside a value, such as the decimal comma in "11,04", survive
+            // the split. Example: "a", "b,1" or "a","b,1" becomes a\0b,1 and splits into a and b,1.
+            field = field.Replace(@""", """, "\0").Replace(@""",""", "\0");             // Ersetzen nach aussen "," Zeichen (mit Null-Zeichen damit es nicht als Separation zu anderen "" interpretiert wird)
             string[] fields = field.Split('\0');      // Split  an nach aussen "," Zeichen
 
             // Aufbereiten der Feldwerte 
             // '"2007-10-28 20:55:28","100001","14,0 Ohm","R<","20:36:14","11,04Ω","11,04Ω","11,01Ω","2,00u","2,019Ω","1,999Ω","-5u","23,3 C","23,4 C"   '
             values = values.Trim();         // Entfernen Leerzeichen am Anfang und am Ende
             values = values.Substring(1, values.Length - 2);     // Entfernen 1. und letztes Zeichen (hochkommas)
-            values = values.Replace(@""", """, "\0");            // Ersetzen nach aussen "," Zeichen (mit Null-Zeichen damit es nicht als Separation zu anderen "" interpretiert wird)
+            values = values.Replace(@""", """, "\0").Replace(@""",""", "\0");            // Ersetzen nach aussen "," Zeichen (mit Null-Zeichen damit es nicht als Separation zu anderen "" interpretiert wird)
 
             // Split der Werte an den einzelnen Nach-Aussen-Kommata
             string[] valuess = values.Split('\0');

@@ -28,6 +28,19 @@ public class WR50Tests
     }
 
     [Fact]
+    public void MeasurementBlockWithoutSpaceAfterTheCommaGivesHeaderAndDetails()
+    {
+        var device = new WR50Device.Device();
+        device.Store("2010-03-01 10:00:00", 14f, 11.04f, 11.03f);
+
+        var measurement = new Measurement(device.Handle("db get 0").Replace("\", \"", "\",\""));
+
+        Assert.Equal("100206", measurement.Header.SerialNumber);
+        Assert.Equal(14f, measurement.Header.Range);
+        Assert.Equal(new float?[] { 11.04f, 11.03f }, measurement.Details.Select(d => d.R1Value));
+    }
+
+    [Fact]
     public void DbGetOverTheSerialLineReadsTheWholeBlock()
     {
         var device = new WR50Device.Device();
