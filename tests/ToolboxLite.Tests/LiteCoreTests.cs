@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Text;
 using System.Threading;
 using Microsoft.Win32;
@@ -77,6 +79,28 @@ namespace ToolboxLite.Tests
             Assert.Equal(TrMark3LiteInstrument.HeaderId, Assert.Single(cleaned.TRHeader.Cast<TrafoProfilStructure.TRHeaderRow>()).HeaderId);
             Assert.Equal(3, cleaned.TRResults.Count);
             Assert.Equal(2, ds.TrafoCheck.Count);
+        }
+
+        [Fact]
+        public void Synchronize_lists_a_check_with_TR_and_WR_measurements_once()
+        {
+            TrafoProfilStructure ds = TrMark3LiteInstrument.Archive();
+            var wr = ds.WRHeader.NewWRHeaderRow();
+            wr.HeaderId = wr.Date = TrMark3LiteInstrument.HeaderId.AddMinutes(5);
+            wr.TrafoCheckRow = ds.TrafoCheck[0];
+            ds.WRHeader.AddWRHeaderRow(wr);
+            ds.WRResults.AddWRResultsRow(wr, wr.Date, ds.SetupTaps[0], "", "", 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 1f, "1", 1f, 1f, 1, "A", "");
+            var controller = new Peldetix.Toolbox.Lite.Device.DeviceController();
+            typeof(Peldetix.Toolbox.Lite.Device.DeviceController).GetProperty("DeviceData").SetValue(controller, new Peldetix.Toolbox.Lite.Device.DeviceActivityHandler());
+            object model = FormatterServices.GetUninitializedObject(typeof(DataImportViewModel));
+            typeof(DataImportViewModel).GetField("mode", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(model, DataImportMode.Synchronize);
+            typeof(DataImportViewModel).GetField("deviceController", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(model, controller);
+            var list = new System.Collections.Generic.List<MeasurementItem>();
+
+            typeof(DataImportViewModel).GetMethod("HandleAddItemToList", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(model, new object[] { list, new MeasurementItem(ds) { MeasurementDate = TrMark3LiteInstrument.CheckId, Import = true } });
+
+            Assert.Single(list);
         }
 
         [Fact]

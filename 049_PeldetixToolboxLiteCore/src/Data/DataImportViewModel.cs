@@ -364,8 +364,8 @@ namespace Peldetix.Toolbox.Lite.Core.Data
 		{
 			int profileGuid = item.DataSet.Profiles[0].Guid;
 
-			// In Import mode every item is listed; in Synchronize mode each type can add the same
-			// item again, so one check with WR and TR data appears twice.
+			// In Import mode every item is listed; in Synchronize mode it is listed once when any
+			// of its types has newer data than the stored entry.
 			switch (mode)
 			{
 				case DataImportMode.Import:
@@ -439,7 +439,7 @@ namespace Peldetix.Toolbox.Lite.Core.Data
 					.Where(x => x.TrafoCheckId == item.MeasurementDate)
 					.Max(x => x.Date);
 
-				if (!deviceCheckDateTime.HasValue || deviceCheckDateTime < importCheckDateTime)
+				if ((!deviceCheckDateTime.HasValue || deviceCheckDateTime < importCheckDateTime) && !list.Contains(item))
 				{
 					list.Add(item);
 				}
@@ -459,7 +459,7 @@ namespace Peldetix.Toolbox.Lite.Core.Data
 					.Where(x => x.TrafoCheckId == item.MeasurementDate)
 					.Max(x => x.CTHeaderId);
 
-				if (!deviceCheckDateTime.HasValue || deviceCheckDateTime < importCheckDateTime)
+				if ((!deviceCheckDateTime.HasValue || deviceCheckDateTime < importCheckDateTime) && !list.Contains(item))
 				{
 					list.Add(item);
 				}
@@ -479,7 +479,7 @@ namespace Peldetix.Toolbox.Lite.Core.Data
 					.Where(x => x.TrafoCheckId == item.MeasurementDate)
 					.Max(x => x.Date);
 
-				if (!deviceCheckDateTime.HasValue || deviceCheckDateTime < importCheckDateTime)
+				if ((!deviceCheckDateTime.HasValue || deviceCheckDateTime < importCheckDateTime) && !list.Contains(item))
 				{
 					list.Add(item);
 				}
@@ -498,7 +498,7 @@ namespace Peldetix.Toolbox.Lite.Core.Data
 					.Where(x => x.TrafoCheckId == item.MeasurementDate)
 					.Max(x => x.Date);
 
-				if (!deviceCheckDateTime.HasValue || deviceCheckDateTime < importCheckDateTime)
+				if ((!deviceCheckDateTime.HasValue || deviceCheckDateTime < importCheckDateTime) && !list.Contains(item))
 				{
 					list.Add(item);
 				}
