@@ -82,7 +82,7 @@ namespace ToolboxLite.Tests
         }
 
         [Fact]
-        public void Synchronize_lists_a_check_with_TR_and_WR_measurements_once()
+        public void Synchronize_lists_each_check_once_by_its_own_measurements()
         {
             TrafoProfilStructure ds = TrMark3LiteInstrument.Archive();
             var wr = ds.WRHeader.NewWRHeaderRow();
@@ -96,11 +96,19 @@ namespace ToolboxLite.Tests
             typeof(DataImportViewModel).GetField("mode", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(model, DataImportMode.Synchronize);
             typeof(DataImportViewModel).GetField("deviceController", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(model, controller);
             var list = new System.Collections.Generic.List<MeasurementItem>();
+            MethodInfo add = typeof(DataImportViewModel).GetMethod("HandleAddItemToList", BindingFlags.Instance | BindingFlags.NonPublic);
 
-            typeof(DataImportViewModel).GetMethod("HandleAddItemToList", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(model, new object[] { list, new MeasurementItem(ds) { MeasurementDate = TrMark3LiteInstrument.CheckId, Import = true } });
-
+            add.Invoke(model, new object[] { list, new MeasurementItem(ds) { MeasurementDate = TrMark3LiteInstrument.CheckId, TRResultCount = 3, WRResultCount = 1 } });
             Assert.Single(list);
+
+            // A second check with TR data only is judged by its own measurements, not by the WR
+            // data of the first check.
+            DateTime other = TrMark3LiteInstrument.CheckId.AddDays(1);
+            var check = ds.TrafoCheck.AddTrafoCheckRow(other, ds.Profiles[0], other, "", "", "", "", "");
+            var header = ds.TRHeader.AddTRHeaderRow(other.AddMinutes(1), check, other.AddMinutes(1), "TR III", "4711", "8V", "");
+            ds.TRResults.AddTRResultsRow(header, ds.VectorGroups[0], ds.SetupTaps[0], ds.SetupTaps[1], 'A', "8V", 1f, 0f, 10f, "", "", "", "", 8f);
+            add.Invoke(model, new object[] { list, new MeasurementItem(ds) { MeasurementDate = other, TRResultCount = 1 } });
+            Assert.Equal(2, list.Count);
         }
 
         [Fact]

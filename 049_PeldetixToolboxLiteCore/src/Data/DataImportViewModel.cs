@@ -425,7 +425,7 @@ namespace Peldetix.Toolbox.Lite.Core.Data
 
 		private void AddCapoItemsToImportList(IList<MeasurementItem> list, MeasurementItem item, int profileGuid)
 		{
-			if (item.DataSet.CAPOResult.Rows.Count > 0)
+			if (item.CAPOResultCount > 0)
 			{
 				// Max over an empty sequence of nullable values yields null, so a check never
 				// imported before is always added.
@@ -434,7 +434,7 @@ namespace Peldetix.Toolbox.Lite.Core.Data
 							x => x.ProfileGuid == profileGuid && x.CheckId == item.MeasurementDate)
 						.Max(x => x.LastMeasurement);
 
-				// Max over non-nullable dates throws when no header matches this check.
+				// The check has results of this type, so at least one of its headers matches.
 				DateTime importCheckDateTime = item.DataSet.CAPOHeader.Cast<TrafoProfilStructure.CAPOHeaderRow>()
 					.Where(x => x.TrafoCheckId == item.MeasurementDate)
 					.Max(x => x.Date);
@@ -448,7 +448,7 @@ namespace Peldetix.Toolbox.Lite.Core.Data
 
 		private void AddCTItemToImportList(IList<MeasurementItem> list, MeasurementItem item, int profileGuid)
 		{
-			if (item.DataSet.CTResults.Rows.Count > 0)
+			if (item.CTResultCount > 0)
 			{
 				DateTime? deviceCheckDateTime =
 					deviceController.DeviceData.ImportedData.Where(
@@ -468,7 +468,7 @@ namespace Peldetix.Toolbox.Lite.Core.Data
 
 		private void AddTRItemsToImportList(List<MeasurementItem> list, MeasurementItem item, int profileGuid)
 		{
-			if (item.DataSet.TRResults.Rows.Count > 0)
+			if (item.TRResultCount > 0)
 			{
 				DateTime? deviceCheckDateTime =
 					deviceController.DeviceData.ImportedData.Where(
@@ -488,7 +488,7 @@ namespace Peldetix.Toolbox.Lite.Core.Data
 
 		private void AddWrItemsToImportList(List<MeasurementItem> list, MeasurementItem item, int profileGuid)
 		{
-			if (item.DataSet.WRResults.Rows.Count > 0)
+			if (item.WRResultCount > 0)
 			{
 				DateTime? deviceCheckDateTime =
 					deviceController.DeviceData.ImportedData.Where(
