@@ -450,7 +450,9 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
         private void ApplyCommandExecuted()
         {
             RebuildData();
-            HasChanges = false;
+            // Settings that fail validation are not applied, so they stay pending and OK stays
+            // disabled.
+            HasChanges = !SettingsAreValid;
 
             ApplyCommand.RaiseCanExecuteChanged();
         }
