@@ -118,10 +118,11 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
             // In offline mode the method returns before clearing, so any models already shown stay
             // in place.
             if (controller.Mode == Library.MVVM.CommonMessages.NavigationAction.Offline) return;
-            // Both views are emptied before the awaited query, so stale models are not displayed
-            // while loading.
+            // Both views are emptied and the flag reset before the awaited query, so stale models
+            // are not displayed while loading.
             Windings.Clear();
             SpecialCurrentTransformerWinding = null;
+            IsSpecialCurrentTransformerWinding = false;
             using (var context = new ToolboxDatabaseEntities())
             {
                 var entries = await context.WindingSystems
@@ -131,7 +132,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                     .ToListAsync();
                 // The dedicated layout is considered only for exactly two windings, where the
                 // first has one setup tap and the second has ten. Any other shape leaves the flag
-                // as it currently stands.
+                // false.
                 if (entries.Count == 2 && entries[0].SetupTaps.Count == 1 && entries[1].SetupTaps.Count == 10)
                 {
                     var winding2Id = entries[1].Id;
