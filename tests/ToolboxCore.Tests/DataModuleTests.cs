@@ -176,6 +176,22 @@ namespace ToolboxCore.Tests
             Assert.False(templateCopy.OkCommand.CanExecute(null));
         }
 
+        [Fact]
+        public void ATreeNodeWithoutLazyLoadingKeepsItsChildrenWhenExpandedOrCollapsed()
+        {
+            var node = new TreeViewItemViewModel(null, null, false);
+            var child = new TreeViewItemViewModel(node, node, false);
+            node.Children.Add(child);
+
+            // Expanding the child expands its parent as well.
+            child.IsExpanded = true;
+            Assert.True(node.IsExpanded);
+            Assert.Same(child, Assert.Single(node.Children));
+
+            node.IsExpanded = false;
+            Assert.Same(child, Assert.Single(node.Children));
+        }
+
         private static int[] Filter(IEnumerable<Profile> profiles, IRibbonFilterParameterContainer filter)
         {
             // No trafo check dates are set, so the filter does not query the database.

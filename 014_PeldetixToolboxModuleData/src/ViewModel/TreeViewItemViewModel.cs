@@ -260,15 +260,13 @@ namespace Peldetix.Toolbox.Module.Data.ViewModel
                 Children.Remove(dummyChild);
                 await Task.Run(LoadChildren).ConfigureAwait(false);
             }
-            else
+            else if (lazyLoadChildren)
             {
-                // Every other change, collapsing included, discards the loaded subtree; lazy nodes
-                // get the placeholder back so the next expand loads from the data again.
+                // Every other change of a lazy node, collapsing included, discards the loaded
+                // subtree and puts the placeholder back so the next expand loads from the data
+                // again. Other nodes keep their children, as nothing would load them again.
                 RemoveChildren();
-                if (lazyLoadChildren)
-                {
-                    Children.Add(dummyChild);
-                }
+                Children.Add(dummyChild);
             }
         }
 
