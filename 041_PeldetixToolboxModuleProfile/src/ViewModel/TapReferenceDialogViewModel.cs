@@ -474,11 +474,10 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
             builder.Append(";");
             builder.Append(this.SelectedRefTapIndex);
             builder.Append(";");
-            // Floats are appended with the current culture while RestoreSettings parses them with
-            // the invariant culture.
-            builder.Append(this.TapValue);
+            // Floats are appended with the invariant culture that RestoreSettings parses them with.
+            builder.Append(this.TapValue.ToString(CultureInfo.InvariantCulture));
             builder.Append(";");
-            builder.Append(this.StepValue);
+            builder.Append(this.StepValue.ToString(CultureInfo.InvariantCulture));
             builder.Append(";");
             builder.Append(this.StepTypeSelectionIndex);
             builder.Append(";");
