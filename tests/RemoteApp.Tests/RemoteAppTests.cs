@@ -412,6 +412,40 @@ public sealed class RemoteAppTests : IDisposable
     }
 
     [Fact]
+    public void TemperatureCorrectionUsesTheWindingOfEachChannel()
+    {
+        Transformer t = NewProfile("T13");
+        t.Profil.WRTCRef = 75f;
+        TrafoProfilStructure.WindingSystemRow prim = t.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.Primary);
+        TrafoProfilStructure.WindingSystemRow sec = t.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.Secondary);
+        prim.Material = 235f;
+        sec.Material = 225f;
+
+        using (WRxx wr = new WRxx())
+        {
+            wr.SetPort(new NetDCU { Simulation = true });
+            foreach (string combo in new[] { "cBWindingR1", "cBWindingR2", "cBWindingR3" })
+            {
+                ImageComboBoxEdit c = Ui.Field<ImageComboBoxEdit>(wr, combo);
+                c.Properties.Items.Add(new DevExpress.XtraEditors.Controls.ImageComboBoxItem("Prim", prim));
+                c.Properties.Items.Add(new DevExpress.XtraEditors.Controls.ImageComboBoxItem("Sec", sec));
+            }
+            Ui.Field<ImageComboBoxEdit>(wr, "cBWindingR1").EditValue = prim;
+            Ui.Field<ImageComboBoxEdit>(wr, "cBWindingR2").EditValue = sec;
+            Ui.Field<ImageComboBoxEdit>(wr, "cBWindingR3").EditValue = sec;
+            Ui.Field<CheckEdit>(wr, "chkTempCorrectionActivated").Checked = true;
+            Ui.Field<CheckEdit>(wr, "chkT1").Checked = true;
+
+            // The simulated device reads 112.59, 110.49 and 111.53 Ohm at 21 °C on sensor 1.
+            Ui.Call(wr, "GetValues");
+            IWindingResistance.DeviceValues values = (IWindingResistance.DeviceValues)typeof(IWindingResistance).GetProperty("CurrentResult", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(wr);
+            Assert.Equal(112.59f * 310f / 256f, values.R1TC, 3);
+            Assert.Equal(110.49f * 300f / 246f, values.R2TC, 3);
+            Assert.Equal(111.53f * 300f / 246f, values.R3TC, 3);
+        }
+    }
+
+    [Fact]
     public void FailedSaveIsReportedAndKeepsTheWindowOpen()
     {
         Transformer t = NewProfile("T12");

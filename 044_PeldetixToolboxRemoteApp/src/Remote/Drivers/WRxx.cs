@@ -222,8 +222,8 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers
                                                RetVal.R2,
                                                RetVal.R3,
                                                GetTempCorr(WindingCh1, RetVal.R1),
-                                               GetTempCorr(WindingCh1, RetVal.R2),
-                                               GetTempCorr(WindingCh1, RetVal.R3),
+                                               GetTempCorr(WindingCh2, RetVal.R2),
+                                               GetTempCorr(WindingCh3, RetVal.R3),
                                                RetVal.Temp1,
                                                RetVal.Temp2,
                                                RetVal.Temp3);
