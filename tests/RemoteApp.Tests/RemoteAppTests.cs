@@ -373,6 +373,39 @@ public sealed class RemoteAppTests : IDisposable
     }
 
     [Fact]
+    public void TapWizardTakesTheStepOfTheLastTapFromTheTapBefore()
+    {
+        Transformer t = NewProfile("T14");
+        TrafoProfilStructure.SetupTapsRow[] taps = t.GetTaps(t.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.Primary));
+        for (int i = 0; i < taps.Length; i++)
+            taps[i].Unom = 100000f + 1000f * i;
+        Control editor = Field<Control>("trafoEditor");
+        var windings = editor.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).SelectMany(c => c.Controls.Cast<Control>())
+            .OfType<Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.Modify.WindingEditor>().ToArray();
+
+        string value = null, step = null;
+        object dir = null;
+        using (new ModalWindows(f =>
+        {
+            // The last tap as reference, then the unit changed and set back.
+            Ui.Field<ImageComboBoxEdit>(f, "cBRefTap").SelectedIndex = taps.Length - 1;
+            Ui.Field<ImageComboBoxEdit>(f, "cBUnit").SelectedIndex = 1;
+            Ui.Field<ImageComboBoxEdit>(f, "cBUnit").SelectedIndex = 0;
+            value = Ui.Field<TextEdit>(f, "txtRefValue").Text;
+            step = Ui.Field<TextEdit>(f, "txtRefStep").Text;
+            dir = Ui.Field<ImageComboBoxEdit>(f, "cBStepDir").EditValue;
+            Ui.Field<SimpleButton>(f, "btnCancel").PerformClick();
+        }))
+        {
+            Ui.Call(windings[0], "btnWizard_Click", null, EventArgs.Empty);
+        }
+
+        Assert.Equal("104000", value);
+        Assert.Equal("1000", step);
+        Assert.Equal("Up", dir.ToString());
+    }
+
+    [Fact]
     public void WizardStoresOnlyTheSecondariesOfTheTypeLastEntered()
     {
         using (new ModalWindows(f =>

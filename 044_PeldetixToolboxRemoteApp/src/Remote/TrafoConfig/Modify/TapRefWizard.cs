@@ -157,10 +157,11 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.Modify
             if (this.m_init) return;
             this.UpdateRefValue();
 
-            // Step and direction come from the reference tap and the tap after it, so a tap must
-            // follow the reference tap. Example: 230 then 225 gives Down with step 5.
-            float tap0 = Convert.ToSingle(this.Taps[this.cBRefTap.SelectedIndex][this.cRefColumn.ColumnName]);
-            float tap1 = Convert.ToSingle(this.Taps[this.cBRefTap.SelectedIndex+1][this.cRefColumn.ColumnName]);
+            // Step and direction come from the reference tap and the tap after it; for the last tap
+            // from the tap before it and the last tap. Example: 230 then 225 gives Down with step 5.
+            int iRef = Math.Min(this.cBRefTap.SelectedIndex, this.Taps.Length - 2);
+            float tap0 = Convert.ToSingle(this.Taps[iRef][this.cRefColumn.ColumnName]);
+            float tap1 = Convert.ToSingle(this.Taps[iRef+1][this.cRefColumn.ColumnName]);
             float dTap = (tap1 - tap0);
 
             this.cBStepDir.EditValue = (dTap >= 0 ? eTapStepDir.Up : eTapStepDir.Down);
