@@ -185,6 +185,32 @@ namespace FirmwareCapo.Tests
         }
 
         /// <summary>
+        /// CSV export of a measurement whose remarks are empty in the data (DBNull): the export stops, and the
+        /// save shows its write error, not "successfully exported" over a cut-off file.
+        /// </summary>
+        [Fact]
+        public void CsvExportThatFails_IsNotShownAsSuccess()
+        {
+            Main m = App.Main;
+            HaveResult(m);
+            var header = Config.GetInstance.CurrentMeasurement;
+            string remarks = header.Remarks;
+            using (Redirect r = new Redirect())
+            {
+                App.Ui(() =>
+                {
+                    header.SetRemarksNull();
+                    var sb = new Peldetix.Firmware.Capo.Drivers.Export.ExportCSVCAPO(Config.GetInstance.CSVSep.Value)
+                        .CSVExportMeasurement(DataAdapterMeasurement.GetInstance, new[] { header });
+                    header.Remarks = remarks;
+                    Archive.SaveCurrentTransformerAsCSV(Archive.ExportPathCSV, "CAPO_cut.csv", sb);
+                });
+                Assert.DoesNotContain(Peldetix.Firmware.Res.MainRes.Result_CSVSuccessfullyExported, r.All);
+                Assert.Contains(Peldetix.Firmware.Res.MainRes.USBKey_WriteError, r.All);
+            }
+        }
+
+        /// <summary>
         /// Results view "Show" of a test object with two checks: the measurement list opens on the chosen
         /// (second) check's Capo measurement, not on the first one.
         /// </summary>

@@ -35,8 +35,8 @@ namespace Peldetix.Firmware.Capo.Drivers.Export
         {
         }
         /// <summary>
-        /// Every call starts a new builder. With no headers the result is empty. An exception keeps
-        /// whatever text was built up to that point.
+        /// Every call starts a new builder. With no headers the result is empty. An exception gives
+        /// null, so the caller's writing fails and shows its error instead of a cut-off export.
         /// </summary>
         public StringBuilder CSVExportMeasurement(Transformer Transformer, TrafoProfilStructure.CAPOHeaderRow[] headers)
         {
@@ -61,6 +61,7 @@ namespace Peldetix.Firmware.Capo.Drivers.Export
                 }
                 catch
                 {
+                    return null;
                 }
             }
 
