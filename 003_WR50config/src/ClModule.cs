@@ -101,8 +101,8 @@ namespace WR50.config
             public string strDate;
             public double dblVersion;
             /// <summary>
-            /// Expects "type,version[,date]" separated by commas, with the version read in the
-            /// current culture's number format. Fewer than two fields, a null string or a
+            /// Expects "type,version[,date]" separated by commas, with the version read with the
+            /// module's decimal point in any culture. Fewer than two fields, a null string or a
             /// non-numeric version all end in Clear, so dblVersion stays 0. strDate is written only
             /// when a third field exists.
             /// </summary>
@@ -113,7 +113,7 @@ namespace WR50.config
                     strVersion = v;
                     var fld = v.Split(',');
                     Type = fld[0];
-                    dblVersion = Convert.ToDouble(fld[1]);
+                    dblVersion = Convert.ToDouble(fld[1], System.Globalization.CultureInfo.InvariantCulture);
                     if (fld.Length > 2)
                         strDate = fld[2];
                 }

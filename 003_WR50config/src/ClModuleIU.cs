@@ -99,7 +99,7 @@ namespace WR50.config
             {
                 if (Drv.ExecCmdPara("vp", out fields).IfTerminator())
                 {
-                    dblVersionPS = Convert.ToDouble(fields[0]);
+                    dblVersionPS = Convert.ToDouble(fields[0], System.Globalization.CultureInfo.InvariantCulture);
                 }
 
             }
@@ -111,7 +111,7 @@ namespace WR50.config
             {
                 if (Drv.ExecCmdPara("vb", out fields).IfTerminator())
                 {
-                    dblVersionBoard = Convert.ToDouble(fields[0]);
+                    dblVersionBoard = Convert.ToDouble(fields[0], System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
             catch (Exception)

@@ -134,8 +134,8 @@ internal partial class FrmSetupIU
         logging = true;
         if (WR50.RecData(ref answer, ref logging) == WR50.GALDAVIK_Responds.GALDAVIK_Terminator)
         {
-            // Only the second comma-separated field is parsed, using the current culture.
-            VersionPCU = Convert.ToSingle(answer.Split(',')[1]);
+            // Only the second comma-separated field is parsed, with the module's decimal point.
+            VersionPCU = Convert.ToSingle(answer.Split(',')[1], System.Globalization.CultureInfo.InvariantCulture);
         }
 
         address = 76;
@@ -145,7 +145,7 @@ internal partial class FrmSetupIU
         logging = true;
         if (WR50.RecData(ref answer, ref logging) == WR50.GALDAVIK_Responds.GALDAVIK_Terminator)
         {
-            VersionLDU = Convert.ToSingle(answer);
+            VersionLDU = Convert.ToSingle(answer, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         // Example: PCU 2.07 and LDU 3 set all four flags; PCU 2.0 clears bNewWR50_12 because that
@@ -220,7 +220,7 @@ internal partial class FrmSetupIU
                         gain.txtX.Text = parts[1];
                         try
                         {
-                            gain.txtX.Text = Convert.ToSingle(parts[1]).ToString("F6");
+                            gain.txtX.Text = Convert.ToSingle(parts[1], System.Globalization.CultureInfo.InvariantCulture).ToString("F6", System.Globalization.CultureInfo.InvariantCulture);
                         }
                         catch (Exception ex)
                         {
@@ -230,7 +230,7 @@ internal partial class FrmSetupIU
                         gain.txtXc.Text = parts[0];
                         try
                         {
-                            gain.txtXc.Text = Convert.ToSingle(parts[0]).ToString("F6");
+                            gain.txtXc.Text = Convert.ToSingle(parts[0], System.Globalization.CultureInfo.InvariantCulture).ToString("F6", System.Globalization.CultureInfo.InvariantCulture);
                         }
                         catch (Exception ex)
                         {

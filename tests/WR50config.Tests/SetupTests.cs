@@ -1,5 +1,10 @@
+using System.Globalization;
 using System.IO.Ports;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Peldetix.Library.SerialDriver;
+using Peldetix.Stubs.WR50ModuleBus;
 using WR50.config;
 using Xunit;
 
@@ -42,6 +47,33 @@ namespace WR50config.Tests
                 var iu = line.Bus.Modules[11].Values;
                 Assert.Equal(new[] { "0.015,1.00e-1,1A", "3" }, new[] { iu["gb"], iu["vt"] });
                 Assert.Equal(new[] { "IU VT3", "IU Safe" }, line.Frames.Skip(line.Frames.Length - 2).ToArray());
+            }
+        }
+
+        [Fact]
+        public void Versions_and_IU_gains_keep_their_dot_in_a_comma_culture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                using (BusLine line = new BusLine())
+                using (SerialPort p = line.OpenPort())
+                {
+                    // PCU 2.05 is below 2.07, not 205.
+                    line.Bus.Modules[13].Values["v1"] = "PCU,2.05,30.05.05";
+                    FrmSetupIU f = new FrmSetupIU();
+                    f.SetupGetIU();
+                    Assert.False((bool)typeof(FrmSetupIU).GetField("bPCU207", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+                    Assert.Equal(new[] { "0.001000", "0.023000" }, new[] { f.txtShuntA1.Text, f.txtShuntA1c.Text });
+                }
+                ClModuleUU uu = new ClModuleUU(new FakePort(ModuleBus.WR50()), GALDAVIK_Module.ModUUb);
+                uu.Init();
+                Assert.Equal(1.95, uu.Version.dblVersion);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
 
