@@ -76,10 +76,12 @@ namespace SerialNET
         public void Dispose() { Dispose(true);
                               GC.SuppressFinalize(this); }
         /// <summary>
-        /// Clearing Created lets the read thread see VPort_GetCreated return false and exit before
-        /// the native object is deleted. The finalizer takes this path as well.
+        /// Clearing Created lets the read thread see VPort_GetCreated return false and exit; it is
+        /// waited for (pumping messages for its Invoke to the Parent) before the native object is
+        /// deleted. The finalizer takes this path as well.
         /// </summary>
         protected virtual void Dispose(bool disposing) { if(!m_disposed) { this.Created = false;
+                                                                         if(m_read_thread != null && m_read_thread != Thread.CurrentThread) while(!m_read_thread.Join(5)) if(m_parent != null) Application.DoEvents();
                                                                          VPort_Delete(); }
                                                        m_disposed = true; }
         /// <summary>
