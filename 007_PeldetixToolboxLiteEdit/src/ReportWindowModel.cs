@@ -342,6 +342,7 @@ namespace Peldetix.Toolbox.Lite.Edit
             BusyContent = Resources.SAVING_WAIT_MESSAGE;
 
             string tempPath = null;
+            string backupFile = null;
             try
             {
                 // update the changed fields in current profile
@@ -359,7 +360,7 @@ namespace Peldetix.Toolbox.Lite.Edit
                     log.Info("Profile data exported to: " + tempPath);
 
                     // rename the original file
-                    var backupFile = BackupCurrentFile();
+                    backupFile = BackupCurrentFile();
 
                     // there will be only one directory under the temp folder
                     var exportPath = Directory.GetDirectories(tempPath).Single();
@@ -377,6 +378,13 @@ namespace Peldetix.Toolbox.Lite.Edit
             }
             finally
             {
+                // the backup is left only when the new file was not completed: restore the original file
+                if (File.Exists(backupFile))
+                {
+                    File.Delete(sourceFileName);
+                    File.Move(backupFile, sourceFileName);
+                }
+
                 // clear changes made flag
                 HasChanges = false;
 
