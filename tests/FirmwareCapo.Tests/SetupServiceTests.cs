@@ -48,6 +48,33 @@ namespace FirmwareCapo.Tests
         }
 
         /// <summary>
+        /// Operators: deleting a stored operator takes it out of the list, and the dialog closes with OK.
+        /// </summary>
+        [Fact]
+        public void Setup_OperatorDelete_RemovesTheOperator()
+        {
+            App.Ui(() => { Setup.Operators.Operator.AddOperatorRow("Anna", "Berg"); Setup.Operators.Operator.AcceptChanges(); });
+            IAsyncResult r = App.Begin(() => App.Click(App.Find(App.Main, "btnSetup")));
+            Setup s = App.Dialog<Setup>();
+            ListBox lbx = (ListBox)App.Find(s, "lbxOperators");
+            try
+            {
+                App.Ui(() =>
+                {
+                    ((Resco.Controls.CommonControls.TabControl)App.Field(s, "tabSetup")).SelectedTab = (Resco.Controls.CommonControls.TabPage)App.Field(s, "tpgOperators");
+                    lbx.SelectedIndex = lbx.Items.Count - 1;
+                    App.Click((Button)App.Field(s, "btnOperatorDelete"));
+                });
+                Assert.DoesNotContain("Anna Berg", App.Ui(() => lbx.Items.Cast<string>().ToArray()));
+            }
+            finally
+            {
+                App.Ui(() => App.Click(App.Find(s, "btnOK")));
+                App.End(r);
+            }
+        }
+
+        /// <summary>
         /// Service codes: a known code runs its action (125 "Show Series Value", confirmed with its default answer Yes,
         /// switches the series values on); an unknown code finds nothing.
         /// </summary>

@@ -448,7 +448,9 @@ namespace Peldetix.Firmware.Capo
 		}
 
 		/// <summary>
-		/// Die Liste wird nie leer: nach dem letzten Löschen kommt eine leere Zeile dazu.
+		/// Die Löschung wird sofort gespeichert, das übernimmt sie und entfernt die Zeile aus der Tabelle,
+		/// so passen die Listenindizes weiter. Die Liste wird nie leer: nach dem letzten Löschen kommt eine
+		/// leere Zeile dazu.
 		/// </summary>
 		private void btnOperatorDelete_Click(object sender, EventArgs e)
 		{
@@ -456,6 +458,7 @@ namespace Peldetix.Firmware.Capo
 			try
 			{
 				Operators.Operator.Rows[sel].Delete();
+				SaveOperators();
 			}
 			catch (Exception) { }
 			if (Operators.Operator.Rows.Count == 0)
