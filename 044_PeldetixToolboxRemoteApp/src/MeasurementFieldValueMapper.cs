@@ -21,20 +21,21 @@ namespace Peldetix.Toolbox.RemoteApp
         /// <param name="values">Werte der Felder</param>
         public MeasurementFieldValueMapper(String field, String values)
         {
-            // Both lines must look like "A", "B", "C". The outer quotes are cut off, and only the
-            // exact sequence quote, comma, space splits. Example: "A", "B" becomes A and B.
+            // Both lines must look like "A", "B", "C" or "A","B","C". The outer quotes are cut off,
+            // and only quote, comma, quote splits, with or without a space after the comma.
+            // Example: "A", "B" or "A","B" becomes A and B.
             this._Dictionary = new Dictionary<string, string>();
             field = field.Trim();
             // A line shorter than two characters after trimming makes Substring throw
             // ArgumentOutOfRangeException.
             field = field.Substring(1, field.Length - 2);
-            field = field.Replace("\", \"", "\x0");
+            field = field.Replace("\", \"", "\x0").Replace("\",\"", "\x0");
             String[] columns = field.Split(new char[] { '\x0' });
 
             values = values.Trim();
             values = values.Substring(1, values.Length - 2);
-            // A value that itself contains quote, comma, space is split there too.
-            values = values.Replace("\", \"", "\x0");
+            // A value that itself contains quote, comma, quote is split there too.
+            values = values.Replace("\", \"", "\x0").Replace("\",\"", "\x0");
             String[] fields = values.Split(new char[] { '\x0' });
 
             // Differing counts throw here, and a repeated field name makes Add throw

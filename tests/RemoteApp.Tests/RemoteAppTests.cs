@@ -479,6 +479,15 @@ public sealed class RemoteAppTests : IDisposable
     }
 
     [Fact]
+    public void DbGetBlockWithoutSpaceAfterTheCommaGivesTheHeader()
+    {
+        // The WR50 firmware's "db get" writes its lines as "A","B" without a space.
+        Measurement m = new Measurement("\"DTM\",\"SN\",\"Range\"\r\n\"2010-03-01 10:00:00\",\"100206\",\"14.0\"\r\n");
+        Assert.Equal("100206", m.Header.SerialNumber);
+        Assert.Equal(14f, m.Header.Range);
+    }
+
+    [Fact]
     public void FailedSaveIsReportedAndKeepsTheWindowOpen()
     {
         Transformer t = NewProfile("T12");
