@@ -190,11 +190,11 @@ namespace WR50.config
                 {
                     if (para.Length > 0)
                     {
-                        dblKorrValue = Convert.ToDouble(para[0]);
+                        dblKorrValue = Convert.ToDouble(para[0], System.Globalization.CultureInfo.InvariantCulture);
                     }
                     if (para.Length > 1)
                     {
-                        dblNomValue = Convert.ToDouble(para[1]);
+                        dblNomValue = Convert.ToDouble(para[1], System.Globalization.CultureInfo.InvariantCulture);
                     }
 
                     if (para.Length > 2)
@@ -254,7 +254,7 @@ namespace WR50.config
             public void SetShunt(global::Peldetix.Library.SerialDriver.GALDAVIK_SerialDriver drv)
             {
                 string res = string.Empty;
-                if (drv.ExecCmd(string.Format("G{0} {1:F8}", char.ToUpper(GainChar), dblKorrValue), out res).IfOk())
+                if (drv.ExecCmd(string.Format(System.Globalization.CultureInfo.InvariantCulture, "G{0} {1:F8}", char.ToUpper(GainChar), dblKorrValue), out res).IfOk())
                 {
                     NewGain = false;
                 }

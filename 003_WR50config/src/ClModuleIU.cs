@@ -392,7 +392,7 @@ namespace WR50.config
                 // default, which is WR50, and a non-numeric reply gives WRUnkn.
                 if (Drv.ExecCmd(global::Peldetix.Library.SerialDriver.GALDAVIK_Module.ModPCU, "m6\r", out res).IfTerminator())
                 {
-                    meterConstant = Convert.ToDouble(res);
+                    meterConstant = Convert.ToDouble(res, System.Globalization.CultureInfo.InvariantCulture);
                     if (meterConstant >= 100)
                     {
                         wr = eWRxxTypes.WR100;

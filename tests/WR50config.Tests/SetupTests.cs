@@ -70,6 +70,12 @@ namespace WR50config.Tests
                 ClModuleUU uu = new ClModuleUU(new FakePort(ModuleBus.WR50()), GALDAVIK_Module.ModUUb);
                 uu.Init();
                 Assert.Equal(1.95, uu.Version.dblVersion);
+                // A UU gain read, changed and written back keeps its value.
+                uu.QueryUUGains();
+                uu.GainA.dblKorrValue += 0.0003;
+                uu.GainA.NewGain = true;
+                uu.Control();
+                Assert.Equal(0.0015, uu.GainA.dblKorrValue, 6);
             }
             finally
             {
