@@ -61,7 +61,7 @@ namespace FirmwareCapo.Tests
             {
                 App.Ui(() =>
                 {
-                    ((Resco.Controls.CommonControls.TabControl)App.Field(s, "tabSetup")).SelectedTab = (Resco.Controls.CommonControls.TabPage)App.Field(s, "tpgOperators");
+                    Tab(s, "tpgOperators");
                     lbx.SelectedIndex = lbx.Items.Count - 1;
                     App.Click((Button)App.Field(s, "btnOperatorDelete"));
                 });
@@ -69,9 +69,15 @@ namespace FirmwareCapo.Tests
             }
             finally
             {
-                App.Ui(() => App.Click(App.Find(s, "btnOK")));
+                // The setup form is kept: it opens again on the general tab, as the other tests expect.
+                App.Ui(() => { Tab(s, "tpgGeneral"); App.Click(App.Find(s, "btnOK")); });
                 App.End(r);
             }
+        }
+
+        static void Tab(Setup s, string page)
+        {
+            ((Resco.Controls.CommonControls.TabControl)App.Field(s, "tabSetup")).SelectedTab = (Resco.Controls.CommonControls.TabPage)App.Field(s, page);
         }
 
         /// <summary>
