@@ -365,7 +365,7 @@ public sealed class RemoteAppTests : IDisposable
             Ui.Field<SimpleButton>(f, "btnOK").PerformClick();
         }))
         {
-            Ui.Call(windings[0], "btnWizard_Click", null, EventArgs.Empty);
+            Ui.Field<SimpleButton>(windings[0], "btnWizard").PerformClick();
         }
 
         TrafoProfilStructure.SetupTapsRow[] taps = t.GetTaps(t.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.Primary));
@@ -397,7 +397,7 @@ public sealed class RemoteAppTests : IDisposable
             Ui.Field<SimpleButton>(f, "btnCancel").PerformClick();
         }))
         {
-            Ui.Call(windings[0], "btnWizard_Click", null, EventArgs.Empty);
+            Ui.Field<SimpleButton>(windings[0], "btnWizard").PerformClick();
         }
 
         Assert.Equal("104000", value);
