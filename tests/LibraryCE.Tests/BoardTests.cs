@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Peldetix.Library.CE.BaseBoards;
 using Xunit;
@@ -44,6 +45,24 @@ namespace LibraryCE.Tests
 
                 // Der Ordner der Anwendung ist ein Pfad (kein file:-URI).
                 Assert.True(Directory.Exists(b.PathAppExe.TrimEnd('\\')));
+            }
+        }
+
+        /// <summary>
+        /// Ein Fehler der TdxLib-Übertragung (hier ein txBuffer kürzer als numberOfFrames) kommt
+        /// beim Aufrufer an, statt als Erfolg mit einem Puffer aus einer Null zu enden.
+        /// </summary>
+        [Fact]
+        public void TdxSpi_TransferErrorReachesTheCaller()
+        {
+            using (var dir = new TempDir())
+            {
+                ActualBaseBoard.ActBaseBoard = new TestBoard(dir.Path);
+                var spi = new ColibriSPI(ColibriFamily.TdxLib_T20);
+                Assert.True(spi.SPIInit(8, false, ColibriSPILib.SPIMode.SPI_MODE_0));
+                uint[] rx;
+                Assert.Throws<IndexOutOfRangeException>(() => spi.SPIReadWritePolling(out rx, new uint[1], 3));
+                spi.SPIDeinit();
             }
         }
     }

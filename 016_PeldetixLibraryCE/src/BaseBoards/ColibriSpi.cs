@@ -232,12 +232,10 @@ namespace Peldetix.Library.CE.BaseBoards
                 }
                 catch (Exception)
                 {
-                    // An exception still ends in a return of 0, with rxBuffer holding a single
-                    // zero frame instead of numberOfFrames entries.
-                    rxBuffer = new uint[1] { 0 };
+                    // An exception goes on to the caller, as on the native path, instead of a
+                    // return of 0 with made-up data.
+                    throw;
                 }
-
-                return 0;
             }
             else
             {
