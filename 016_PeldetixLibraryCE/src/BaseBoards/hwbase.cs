@@ -253,6 +253,8 @@ namespace Peldetix.Library.CE.BaseBoards
 		{
 			switch (Family)
 			{
+				case ColibriFamily.PXA270:
+				case ColibriFamily.PXA320:
 				case ColibriFamily.T20: GPIOHdl = ColibriGPIOHandler.GetInstance; break;
 				case ColibriFamily.TdxLib_iMX6:
 				case ColibriFamily.TdxLib_T20:
@@ -288,6 +290,8 @@ namespace Peldetix.Library.CE.BaseBoards
 		{
 			switch (Family)
 			{
+				case ColibriFamily.PXA270:
+				case ColibriFamily.PXA320:
 				case ColibriFamily.T20:
 					GPIONr = GPIO;
 					Level = StartLevel > 0 ? 1u : 0u;
@@ -412,8 +416,8 @@ namespace Peldetix.Library.CE.BaseBoards
 							break;
 					}
                     break;
-                // PXA pins use the shared handle, which the static constructor only sets for T20,
-                // so it must be assigned before Init is called here.
+                // PXA pins use the shared handle, which the static constructor sets for T20 and
+                // PXA alike.
                 case ColibriFamily.PXA270:
                 case ColibriFamily.PXA320:
                     switch (IoDirection)
