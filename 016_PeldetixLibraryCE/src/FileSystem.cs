@@ -376,10 +376,10 @@ namespace Peldetix.Library.CE
             IntPtr buffer = LocalAlloc(0, versionInfoSize);
             bool rc = GetFileVersionInfo(fileName, zero, versionInfoSize, buffer);
 
-            Int16 majorVersion = default(Int16);
-            Int16 minorVersion = default(Int16);
-            Int16 majorMinorVersion = default(Int16);
-            Int16 minorMinorVersion = default(Int16);
+            UInt16 majorVersion = default(UInt16);
+            UInt16 minorVersion = default(UInt16);
+            UInt16 majorMinorVersion = default(UInt16);
+            UInt16 minorMinorVersion = default(UInt16);
 
             if (rc)
             {
@@ -392,18 +392,18 @@ namespace Peldetix.Library.CE
                 {
                     // Each 32-bit word stores the low half first, so offset 8 holds the minor and
                     // offset 10 the major number; 12 and 14 hold the build and revision parts.
-                    minorVersion = Marshal.ReadInt16(block, 8);
-                    majorVersion = Marshal.ReadInt16(block, 10);
-                    minorMinorVersion = Marshal.ReadInt16(block, 12);
-                    majorMinorVersion = Marshal.ReadInt16(block, 14);
+                    minorVersion = (UInt16)Marshal.ReadInt16(block, 8);
+                    majorVersion = (UInt16)Marshal.ReadInt16(block, 10);
+                    minorMinorVersion = (UInt16)Marshal.ReadInt16(block, 12);
+                    majorMinorVersion = (UInt16)Marshal.ReadInt16(block, 14);
                 }
             }
 
             // The buffer is freed on every path, including when the version query fails.
             LocalFree(buffer);
 
-            // Version rejects negative parts, so a stored half above 32767 read as Int16 would
-            // throw here.
+            // Version rejects negative parts; the halves are read as unsigned, so one above 32767
+            // stays positive.
             return new Version(majorVersion, minorVersion, majorMinorVersion, minorMinorVersion);
         }
 

@@ -32,10 +32,10 @@ namespace Peldetix.Library.CE
             IntPtr buffer = LocalAlloc(0, versionInfoSize);
             bool rc = GetFileVersionInfo(filename, zero, versionInfoSize, buffer);
 
-            Int16 maj = default(Int16);
-            Int16 min = default(Int16);
-            Int16 majminor = default(Int16);
-            Int16 minminor = default(Int16);
+            UInt16 maj = default(UInt16);
+            UInt16 min = default(UInt16);
+            UInt16 majminor = default(UInt16);
+            UInt16 minminor = default(UInt16);
 
             if (rc)
             {
@@ -46,17 +46,17 @@ namespace Peldetix.Library.CE
                 {
                     // Low halves come first in each 32-bit word: offset 8 is minor, 10 major, 12
                     // build, 14 revision.
-                    min = Marshal.ReadInt16(block, 8);
-                    maj = Marshal.ReadInt16(block, 10);
-                    minminor = Marshal.ReadInt16(block, 12);
-                    majminor = Marshal.ReadInt16(block, 14);
+                    min = (UInt16)Marshal.ReadInt16(block, 8);
+                    maj = (UInt16)Marshal.ReadInt16(block, 10);
+                    minminor = (UInt16)Marshal.ReadInt16(block, 12);
+                    majminor = (UInt16)Marshal.ReadInt16(block, 14);
                 }
             }
 
             LocalFree(buffer);
 
-            // A part above 32767 read as Int16 comes out negative, and Version throws on negative
-            // parts.
+            // The parts are read as unsigned 16-bit values, so one above 32767 stays positive
+            // for Version.
             return new Version(maj, min, majminor, minminor);
         }
     }
