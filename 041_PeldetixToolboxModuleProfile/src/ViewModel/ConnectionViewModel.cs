@@ -527,7 +527,9 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                             if (dfc != null)
                             {
                                 log.Info($"Found device control {dfc.Metadata.Name}");
-                                DeviceControlApplicationSelection = dfc.Metadata.Name;
+                                // The setter refills the bound USB device list, so it runs on the
+                                // UI thread like the IsConnected assignment below.
+                                ExtendedDispatcher.CheckBeginInvokeOnUI(() => DeviceControlApplicationSelection = dfc.Metadata.Name);
                             }
                             break;
 
@@ -555,7 +557,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 
                             if (usbModule != null)
                             {
-                                DeviceControlApplicationSelection = usbModule.Metadata.Name;
+                                ExtendedDispatcher.CheckBeginInvokeOnUI(() => DeviceControlApplicationSelection = usbModule.Metadata.Name);
                             }
                             else
                             {
