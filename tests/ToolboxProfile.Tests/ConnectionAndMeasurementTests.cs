@@ -16,6 +16,7 @@ using Peldetix.Device.Driver.WRxx;
 using Peldetix.Toolbox.Database.Entities;
 using Peldetix.Toolbox.Library.MVVM.CommonMessages;
 using Peldetix.Toolbox.Module.Profile.Common;
+using Peldetix.Toolbox.Module.Profile.ViewModel.Extended;
 using Xunit;
 
 namespace ToolboxProfile.Tests
@@ -215,6 +216,20 @@ namespace ToolboxProfile.Tests
 
             Assert.Equal(new[] { "STATUS: Overtemp", "STATUS: Check cable", "ACTION: Close switch", "WARNING: Saved" }, console);
             Assert.Equal(new[] { MessageType.Error, MessageType.Warning }, popups.Select(p => p.MessageType).ToArray());
+        }
+
+        [Fact]
+        public void An_ATOS_master_forwards_a_vector_group_without_multiplexer_index_as_index_0()
+        {
+            var parameter = new ConfigurationParameter(ConfigurationMode.ATOS, CommunicationTypes.AtosConnection, "vgatos", string.Empty, "Setup 1");
+            var model = new VectorGroupSelectionViewModel(Controller("vgatos", parameter));
+            var sent = new List<string>();
+            parameter.AtosMessengerInstance.Register<NotificationMessage<string>>(this, m => sent.Add(m.Content));
+
+            model.VectorGroupSelection = new KeyValuePair<int, string>(1, "1:2 Yy0");
+
+            Assert.Equal(new[] { "0" }, sent);
+            model.Cleanup();
         }
 
         [Fact]

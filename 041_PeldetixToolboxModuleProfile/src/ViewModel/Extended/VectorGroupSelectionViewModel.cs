@@ -204,9 +204,9 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel.Extended
             // stop after the local notification.
             if (!cConfig.IsAtosSlave && cConfig.Mode != ConfigurationMode.ATOS) return;
 
-            // First throws if the current caption has no multiplexer index, so the filter must
-            // have registered it beforehand.
-            var vgIndex = selectionMuxArgumentCollection.First(s => s.Value == VectorGroupSelection.Value).Key;
+            // Only a slave's filter registers multiplexer indices; a caption without one, as on the
+            // master, yields the default pair and so index 0, as in CurrentSelectionParameter.
+            var vgIndex = selectionMuxArgumentCollection.FirstOrDefault(s => s.Value == VectorGroupSelection.Value).Key;
             cConfig.AtosMessengerInstance.Send(new NotificationMessage<string>(vgIndex.ToString(CultureInfo.InvariantCulture),
                         "{A9600A54-796A-476E-9A9B-3A11E7B60967}"));
         }
