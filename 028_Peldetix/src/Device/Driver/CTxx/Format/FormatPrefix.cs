@@ -352,7 +352,7 @@ namespace Peldetix.Device.Driver.CTxx.Format
       
       for(int i = Decimal;i>0;i--)  
       {
-        p--;
+        if (i < Decimal) p--;
         ExtractLastDigit(ref s[p],ref v);
       }
 
