@@ -90,6 +90,12 @@ public class TRMark3FormatTests
     }
 
     [Fact]
+    public void TinyValuesDropTheDecimalsTheBufferCannotHold()
+    {
+        Assert.Equal(" 0.00000010000 n", Peldetix.Library.Format.FormatPrefix.FormatNumber(1e-16f, Peldetix.Library.Format.FormatPrefix.FormatCmd.Format20000_S));
+    }
+
+    [Fact]
     public void CheckPhasesABC_NamesThePhasesOutsideTheLimit()
     {
         var v = ProfilTypes.VoltageType.Voltage_100V;

@@ -329,6 +329,13 @@ namespace Peldetix.Library.Format
 			{
 				chars[--pos] = ' ';
 			}
+			// Decimals that do not fit the buffer beside '.', the integer digits and the sign are
+			// dropped.
+			while ((int)decimals + 2 + Math.Max(1, FormatPrefix.NumDigits(number) - (int)decimals) > pos)
+			{
+				decimals -= 1;
+				number /= 10L;
+			}
 			int decimalsLeft = (int)decimals;
 			while (decimalsLeft > 0)
 			{
