@@ -344,9 +344,9 @@ internal partial class FrmSetupIU
             bError = true;
         }
 
-        // An item must be selected; with none, reading N throws.
-        var type = ((sNString)cbxWRType.SelectedItem).N;
-        if (Query("VT" + type.ToString() + "\r") != WR50.GALDAVIK_Responds.GALDAVIK_Terminator)
+        // With no item selected (the unit reported an unknown type number) the type is not written.
+        var type = (cbxWRType.SelectedItem as sNString)?.N;
+        if (type != null && Query("VT" + type.ToString() + "\r") != WR50.GALDAVIK_Responds.GALDAVIK_Terminator)
         {
             bError = true;
         }

@@ -51,6 +51,23 @@ namespace WR50config.Tests
         }
 
         [Fact]
+        public void Setup_IU_with_an_unknown_type_still_stores_the_gains()
+        {
+            using (BusLine line = new BusLine())
+            using (SerialPort p = line.OpenPort())
+            {
+                line.Bus.Modules[11].Values["vt"] = "7";
+                FrmSetupIU f = new FrmSetupIU();
+                f.SetupGetIU();
+                Assert.Null(f.cbxWRType.SelectedItem);
+                f.txtShuntB1c.Text = "0.015";
+                f.SetupSetIU();
+                Assert.Equal(new[] { "0.015,1.00e-1,1A", "7" }, new[] { line.Bus.Modules[11].Values["gb"], line.Bus.Modules[11].Values["vt"] });
+                Assert.Equal("IU Safe", line.Frames.Last());
+            }
+        }
+
+        [Fact]
         public void Versions_and_IU_gains_keep_their_dot_in_a_comma_culture()
         {
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;
