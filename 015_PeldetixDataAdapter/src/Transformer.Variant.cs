@@ -491,7 +491,7 @@ namespace Peldetix.DataAdapter
       CreateTransformerFolder();
     }
 
-    public bool isTemplate()
+    public override bool isTemplate()
     {
       // A template is recognised only by the AddInfoTrafoSN prefix, compared case-insensitively.
       return Profil != null && Profil.AddInfoTrafoSN.StartsWith(STR_TEMPLATE, StringComparison.OrdinalIgnoreCase);

@@ -336,7 +336,7 @@ namespace Peldetix.DataAdapter
             CreateTransformerFolder();
         }
 
-        public bool isTemplate()
+        public override bool isTemplate()
         {
             // This needs AddInfoTrafoSN to be set. A profile whose serial starts with
             // STR_TEMPLATE, in any case, counts as a template.

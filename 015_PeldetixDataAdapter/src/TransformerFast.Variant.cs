@@ -31,7 +31,7 @@ namespace Peldetix.DataAdapter
             this.ProfilRow.DateLastResult = default(DateTime);
         }
 
-        public bool isTemplate()
+        public override bool isTemplate()
         {
             return ((ProfilRow != null) && ProfilRow.AddInfoTrafoSN.StartsWith(TransformerBase.STR_TEMPLATE, StringComparison.OrdinalIgnoreCase));
         }

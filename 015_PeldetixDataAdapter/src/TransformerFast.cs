@@ -40,7 +40,7 @@ namespace Peldetix.DataAdapter
         /// TC_*ProTemplate.xml
         /// </summary>
         /// <returns></returns>
-        public bool isTemplate()
+        public override bool isTemplate()
         {
             return ProfilRow != null && ProfilRow.AddInfoTrafoSN.StartsWith(TransformerBase.STR_TEMPLATE, StringComparison.OrdinalIgnoreCase);
         }

@@ -91,5 +91,20 @@ namespace DataAdapter.Tests
                 Assert.Equal(Peldetix.DataAdapter.DataAdapter.Standards.ANSI, fast.Standard);
             }
         }
+
+        [Fact]
+        public void TemplateIsRecognisedAlsoThroughTheBaseType()
+        {
+            using (var tmp = new TempFolder())
+            {
+                var fast = new TransformerFast(new TrafoProfilStructure().Profiles);
+                fast.ProfilRow.AddInfoTrafoSN = TransformerBase.STR_TEMPLATE + "1";
+                Transformer t = new TestAdapter(tmp.Path).AddTransformer("T3", Peldetix.DataAdapter.DataAdapter.Standards.IEC);
+                t.Profil.AddInfoTrafoSN = TransformerBase.STR_TEMPLATE + "2";
+                // als Basistyp gehalten, wie ihn die Vorlagenprüfung sehen kann
+                Assert.True(((TransformerBase)fast).isTemplate());
+                Assert.True(((TransformerBase)t).isTemplate());
+            }
+        }
     }
 }
