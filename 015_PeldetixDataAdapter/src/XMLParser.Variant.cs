@@ -321,7 +321,7 @@ namespace Peldetix.DataAdapter
 
 
                 // The root table needs a primary key, and only its first column selects the row.
-                // Without a key the catch below ends writing after the root start element.
+                // Without a key the error reaches the caller.
                 DataColumn DCID = RelationRow.Table.PrimaryKey[0];
                 // The root table itself is written only when listed in Tables; its child relations
                 // are followed either way.
@@ -343,11 +343,10 @@ namespace Peldetix.DataAdapter
 
                 xtw.WriteEndDocument();
             }
-            catch (Exception)
+            finally
             {
+                GC.Collect();
             }
-            
-            GC.Collect();
         }
 
         /// <summary>

@@ -225,7 +225,7 @@ namespace Peldetix.DataAdapter {
 		}
 
 		/// <summary>
-		/// Errors opening, flushing or closing the file reach the caller. Afterwards the folder gets
+		/// Errors opening, writing, flushing or closing the file reach the caller. Afterwards the folder gets
 		/// the Archive flag unless it is a root.
 		/// </summary>
 		public static void WriteXML(string FileName, string[] Tables, DataRow RelationRow) {
@@ -247,8 +247,8 @@ namespace Peldetix.DataAdapter {
 			}
 		}
 		/// <summary>
-		/// The row's table needs a primary key. If it has none, PrimaryKey[0] throws, the error is
-		/// swallowed, and the document is left unfinished.
+		/// The row's table needs a primary key. If it has none, PrimaryKey[0] throws and the error
+		/// reaches the caller, as does any other write failure.
 		/// </summary>
 		public static void WriteXML(XmlTextWriter xtw, string[] Tables, DataRow RelationRow) {
 			try {
@@ -276,10 +276,9 @@ namespace Peldetix.DataAdapter {
 
 				xtw.WriteEndElement();
 				xtw.WriteEndDocument();
-			} catch(Exception) {
+			} finally {
+				GC.Collect();
 			}
-
-			GC.Collect();
 		}
 
 		public static void LoadXML(string DirPath, string FileNamePattern, string[] Tables, DataSet RelStruct) {

@@ -47,5 +47,18 @@ namespace DataAdapter.Tests
                 Assert.Equal("1U-1V:2N-2U", vgBack.GetVGRelaisConfsRows()[0].RelaisConfig);
             }
         }
+
+        [Fact]
+        public void WritingARowOfATableWithoutPrimaryKeyReportsTheFailure()
+        {
+            using (var tmp = new TempFolder())
+            {
+                var table = new System.Data.DataTable("Notiz");
+                table.Columns.Add("Text", typeof(string));
+                var row = table.Rows.Add("a");
+                // die Datei bliebe unvollständig; der Aufrufer muss das erfahren
+                Assert.Throws<IndexOutOfRangeException>(() => XMLParser.WriteXML(Path.Combine(tmp.Path, "Notiz.xml"), new[] { "Notiz" }, row));
+            }
+        }
     }
 }
