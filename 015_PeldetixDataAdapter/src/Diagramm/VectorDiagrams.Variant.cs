@@ -210,13 +210,14 @@ namespace Peldetix.DataAdapter.Diagramm
         }
 
         public VectorDiagrams(string sPrim, string sSec, string sTert, int iKzSec, int iKzTert, DataAdapter.Standards Std)
+            : this()
         {
             ProfilTypes.strWinding WS0 = null, WS1 = null, WS2 = null;
             int kzsec = 0, kztert = 0;
             _AlignY = new float[3];
-            // Any failure while parsing the windings or looking up a combination is swallowed;
-            // windings not yet resolved stay null and the clock numbers not yet set stay 0, so the
-            // diagram is built from what was reached.
+            // Any failure while parsing the windings or looking up a combination leaves the
+            // diagram empty, with no rows and no vertical offsets, instead of building it from
+            // what was reached.
             try
             {
                 WS0 = ProfilTypes.GetWinding(sPrim);
@@ -248,10 +249,12 @@ namespace Peldetix.DataAdapter.Diagramm
                     WS2 = ProfilTypes.GetWinding(sTert);
                 }
             }
-            catch { }
+            catch
+            {
+                _AlignY = new float[3];
+                return;
+            }
 
-            // Runs even after a swallowed failure; a null primary winding will fail inside
-            // GetLabels.
             VectorDiagramsConstructor(WS0, WS1, WS2, kzsec, kztert, Std);
         }
 
