@@ -64,14 +64,14 @@ public sealed class RemoteAppTests : IDisposable
     }
 
     /// <summary>Adds a profile through "New" (quick setup) and returns its transformer.</summary>
-    Transformer NewProfile(string name, string type = "Dyn5")
+    Transformer NewProfile(string name, string type = "Dyn5", string lastTap = "5")
     {
         using (new ModalWindows(f =>
         {
             LibMain.ProfilIdentificationExt id = Ui.Field<LibMain.ProfilIdentificationExt>(f, "profilIdentification");
             id.TrafoType = type;
             Ui.Field<TextEdit>(id, "txtName").Text = name;
-            Ui.Field<TextEdit>(f, "txtLastTap").Text = "5";
+            Ui.Field<TextEdit>(f, "txtLastTap").Text = lastTap;
             Ui.Field<SimpleButton>(f, "btnFinish").PerformClick();
         }))
         {
@@ -403,6 +403,27 @@ public sealed class RemoteAppTests : IDisposable
         Assert.Equal("104000", value);
         Assert.Equal("1000", step);
         Assert.Equal("Up", dir.ToString());
+    }
+
+    [Fact]
+    public void TurnRatioGridRecalculatesTheCachedRowOnRefresh()
+    {
+        Transformer t = NewProfile("T16", "Ss0", "1");
+        ITurnRatioControl control = (ITurnRatioControl)Field<SplitContainer>("sCMeasurement").Panel2.Controls[0];
+        DevExpress.XtraGrid.Views.Grid.GridView view = Ui.Field<DevExpress.XtraGrid.Views.Grid.GridView>(control, "gridView1");
+        Assert.Equal(1, view.DataRowCount);
+        TrafoProfilStructure.TRResultsRow result = (TrafoProfilStructure.TRResultsRow)view.GetRow(0);
+        result.SetupTapsRowBySetupTaps_TRResults1.Unom = 1000f;
+        result.SetupTapsRowBySetupTaps_TRResults2.Unom = 100f;
+        float calc = 0, dev = 0;
+        bool passed = false;
+        t.GetResultCalcTR(result, ref calc, ref dev, ref passed);
+
+        // The row is measured, then the allowed deviation changes and the grid is refreshed.
+        t.UpdateResultTurnRatio(result, 0f, 5f, calc);
+        t.Profil.MaxRatioDev = 2f;
+
+        Assert.Equal(true, view.GetRowCellValue(0, Ui.Field<DevExpress.XtraGrid.Columns.GridColumn>(control, "colPassed")));
     }
 
     [Fact]

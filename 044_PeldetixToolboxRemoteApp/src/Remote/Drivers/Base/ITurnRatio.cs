@@ -280,6 +280,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
                     Result.Angle = CurrentDevice.FormatAngle(Result.AngleValue);
                     Result.RatioMeas = CurrentDevice.FormatTurnRatio(Result.RatioMeasValue, Result.Voltage);
 
+                    _oldColumnRow = null;
                     this.dGMeasurement.Refresh();
                 }
 

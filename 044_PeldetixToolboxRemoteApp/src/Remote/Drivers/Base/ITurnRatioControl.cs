@@ -85,6 +85,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
             // changing either one redraws the grid.
             if (e.Column == Transformer._structure.SetupTaps.UnomColumn || e.Column == Transformer._structure.SetupTaps.BezeichnungColumn)
             {
+                _oldColumnRow = null;
                 dGMeasurement.RefreshDataSource();
             }
         }
@@ -94,6 +95,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
             // The allowed ratio deviation decides pass/fail, so it is redrawn too.
             if (e.Column == Transformer._structure.Profiles.MaxRatioDevColumn)
             {
+                _oldColumnRow = null;
                 dGMeasurement.RefreshDataSource();
             }
         }
@@ -238,7 +240,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
         protected Transformer Transformer;
         protected TrafoProfilStructure.TRHeaderRow CurrentMeasurement;
         protected TapChangerExt tapChangerExtended;
-        private TrafoProfilStructure.TRResultsRow _oldColumnRow;
+        protected TrafoProfilStructure.TRResultsRow _oldColumnRow;
 
         /// <summary>
         /// These hold the calculation for _oldColumnRow only. CalcRatioFailure starts true so
@@ -336,7 +338,8 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
             {
                 // The grid requests unbound values one column at a time, so the ratio calculation
                 // runs only when the row changes and the results are cached in the fields below
-                // for that row's remaining columns.
+                // for that row's remaining columns. A change to the data sets _oldColumnRow to null
+                // before the grid is refreshed, so the cached row is calculated again.
                 TrafoProfilStructure.TRResultsRow currentRow = (TrafoProfilStructure.TRResultsRow)dGMeasurement.DefaultView.GetRow(e.RowHandle);
                 if (currentRow != _oldColumnRow)
                 {
