@@ -406,6 +406,28 @@ public sealed class RemoteAppTests : IDisposable
     }
 
     [Fact]
+    public void TapWizardWritesTheTapsForADeviceTypeWithoutPresetUnit()
+    {
+        Transformer t = NewProfile("T15");
+        TrafoProfilStructure.SetupTapsRow[] taps = t.GetTaps(t.GetWindingSystem(Peldetix.DataAdapter.DataAdapter.WS.Primary));
+        Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.Modify.TapRefWizard wizard = new Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.Modify.TapRefWizard(Peldetix.DataAdapter.DataAdapter.DeviceType.CAPO, taps);
+
+        using (new ModalWindows(f =>
+        {
+            // OK without choosing a unit.
+            Ui.Field<TextEdit>(f, "txtRefValue").Text = "110000";
+            Ui.Field<TextEdit>(f, "txtRefStep").Text = "1000";
+            Ui.Field<ImageComboBoxEdit>(f, "cBStepDir").SelectedIndex = 0;
+            Ui.Field<SimpleButton>(f, "btnOK").PerformClick();
+        }))
+        {
+            wizard.SetTapRef(t);
+        }
+
+        Assert.Equal(new[] { 109000f, 110000f, 111000f, 112000f, 113000f }, taps.Select(r => r.Unom));
+    }
+
+    [Fact]
     public void TurnRatioGridRecalculatesTheCachedRowOnRefresh()
     {
         Transformer t = NewProfile("T16", "Ss0", "1");

@@ -66,9 +66,10 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.TrafoConfig.Modify
 
             // Setting the unit runs cBUnit_EditValueChanged, which fills value, step and
             // direction. The reference tap is chosen above so that handler can read it. Other
-            // device types leave the unit empty.
+            // device types start with Unom, as SpyMark2 does.
             switch (CurrentDeviceType)
             {
+                default:
                 case DataAdapter.DataAdapter.DeviceType.SpyMark2:
                     cBUnit.EditValue = cRefUnom;
                     break;
