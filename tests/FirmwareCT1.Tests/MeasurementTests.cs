@@ -72,6 +72,37 @@ namespace FirmwareCT1.Tests
         }
 
         /// <summary>
+        /// A finish with an empty knee-point list during a run still ends it: the results are stored and the view
+        /// shows them (the live view turns to view-only).
+        /// </summary>
+        [Fact]
+        public void FinishWithoutKneePointsEndsTheRun()
+        {
+            Main m = App.Main;
+            IAsyncResult r = App.Begin(() => App.Call(m, "uctrMeasurementStarter1_ActionGo", null, EventArgs.Empty));
+            frmMeasurementLive live = App.Dialog<frmMeasurementLive>();
+            var graph = (Peldetix.Controls.CT1.ExcGraph)App.Field(live, "_ExcGraph");
+            Assert.True(App.WaitFor(() => App.Ui(() => graph.ActiveSerie != null && graph.ActiveSerie.Count > 0), 60000), "no samples");
+            var finish = new Peldetix.Library.CT1.DeviceControl.GotResultEventArgs
+            {
+                MeasureState = MeasurementState.Ok,
+                ResultValues = new MeasurementResultValues(MeasurementState.Ok),
+                ResultKP = new System.Collections.Generic.List<Peldetix.Library.CT1.Calculate.CalcKnP>()
+            };
+            var remote = Peldetix.Library.CT1.Serial.LiveMeasurementControlMode.Remote;
+            bool ended = App.Ui(() =>
+            {
+                bool running = !Equals(App.Field(live, "_mode"), remote);
+                live.ProcessData(finish);
+                return running && Equals(App.Field(live, "_mode"), remote);
+            });
+            Assert.True(App.WaitFor(() => App.Board.Board.Commands.Last(c => c != "gif" && c != "gACK") == "gMSTP", 60000));
+            App.Click(live, Peldetix.Firmware.CT1.Res.MainResCT.MB_btnBack);
+            App.End(r);
+            Assert.True(ended, "run not ended");
+        }
+
+        /// <summary>
         /// The board stops the ramp with a limit error (Uh limit): the error is shown to the user and the run ends.
         /// </summary>
         [Fact]

@@ -710,9 +710,8 @@ namespace Peldetix.Firmware.CT1
                             Func<MeasurementState, MeasurementResultValues> cResMode = sel =>
                             {
                                 // DefaultIfEmpty yields a single null for an empty list, so the
-                                // Where clause must test kp for null. As written it dereferences
-                                // kp, so that null element would throw.
-                                CalcKnP knp = e.ResultKP.DefaultIfEmpty().Where(kp => kp.MeasResAsExci != null && kp.MeasResAsExci.MeasurementResultMode == sel).FirstOrDefault();
+                                // Where clause tests kp for null.
+                                CalcKnP knp = e.ResultKP.DefaultIfEmpty().Where(kp => kp != null && kp.MeasResAsExci != null && kp.MeasResAsExci.MeasurementResultMode == sel).FirstOrDefault();
                                 if (knp == null) return null;
                                 return knp.MeasResAsExci;
                             };
