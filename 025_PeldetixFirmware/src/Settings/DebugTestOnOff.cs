@@ -199,14 +199,15 @@ namespace Peldetix.Firmware.Settings
                     Collection<MeasureParameter> mp = new Collection<MeasureParameter>();
                     // Voltage and frequency rotations advance together once per cycle. With 5
                     // voltages and 9 frequencies, a pairing repeats only every 45 cycles.
-                    RndVolt.Next();
+                    var volt = RndVolt.Next();
                     var freq = RndFreq.Next();
-                    // The voltage applied is Umax of the chosen frequency. TestType 0 measures
-                    // continuously and TestType 1 takes a single short shot.
+                    // The rotated voltage is applied; the device control caps it by frequency
+                    // (CalcReduction). TestType 0 measures continuously and TestType 1 takes a
+                    // single short shot.
                     mp.Add(new MeasureParameter(
                         (TestType == 0)?CapoMeasureMode.ContNormal : CapoMeasureMode.SingleShort ,
                         Capo25.Mode_UST_A_,
-                        new Capo25.CapoTestVoltage( Capo25.Umax(freq) ),
+                        volt,
                         freq,
                         CapoGainMode.Gain_Nauto ,
                         CapoGainMode.Gain_Xauto,
