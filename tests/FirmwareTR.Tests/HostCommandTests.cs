@@ -96,6 +96,17 @@ namespace FirmwareTR.Tests
             Assert.Contains(Peldetix.Firmware.TR.Res.MainRes.PrtRep_ColTitle_Phase, csv);
         }
 
+        /// <summary>TS with taps beyond the last on both windings: the tap changer stays on real taps (the last ones).</summary>
+        [Fact]
+        public void SetTap_BeyondTheLast_StaysOnTheLastTaps()
+        {
+            Main m = App.Main;
+            ArchiveTests.NewYnd(m, "TapTrafo", 3, 2);
+            App.Ui(() => Exec("TS 9,9"));
+            Assert.Same(App.Ui(() => m.tapChanger.TapsPrimary.Last()), App.Ui(() => m.tapChanger.CurrentTapPrimary));
+            Assert.Same(App.Ui(() => m.tapChanger.TapsSecondary.Last()), App.Ui(() => m.tapChanger.CurrentTapSecondary));
+        }
+
         /// <summary>
         /// Over the serial host link: GS answers with the serial number, MF starts the three phases ("*6 Wait"),
         /// the results come as M lines and the end as "*0 ok".

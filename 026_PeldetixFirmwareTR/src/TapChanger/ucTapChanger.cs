@@ -287,13 +287,13 @@ namespace Peldetix.Firmware.TR.TapChanger
         }
 
         /// <summary>
-        /// Indexes are stored as given, without clamping. Out-of-range values make
-        /// CurrentTapPrimary or CurrentTapSecondary return null.
+        /// Indexes are clamped into range like CurrentTapIndex, so CurrentTapPrimary and
+        /// CurrentTapSecondary keep pointing at a tap.
         /// </summary>
         public void SetTap(int TapPrim, int TapSec)
         {
-            _Settings.CurrentTapPrimaryIndex = TapPrim;
-            _Settings.CurrentTapSecondaryIndex = TapSec;
+            _Settings.CurrentTapPrimaryIndex = Misc.LimitNumber(TapPrim, 0, TapsPrimary.Length - 1);
+            _Settings.CurrentTapSecondaryIndex = Misc.LimitNumber(TapSec, 0, TapsSecondary.Length - 1);
             SetTaps();
         }
 
