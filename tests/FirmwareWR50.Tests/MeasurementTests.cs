@@ -45,6 +45,17 @@ namespace FirmwareWR50.Tests
             finally { System.Threading.Thread.CurrentThread.CurrentCulture = old; }
         }
 
+        /// <summary>GetSupplyIset2 queries the low-range current setting (index 2, set by "MM2"), not the one GetSupplyIset reads.</summary>
+        [Fact]
+        public void PCU_GetSupplyIset2_QueriesTheLowRangeSetting()
+        {
+            var pcu = new Peldetix.Firmware.WR50.Commands.PCU(null, true);
+            string sent = null;
+            pcu.Executing += (cmd, prm) => sent = cmd.Command;
+            pcu.GetSupplyIset2();
+            Assert.Equal("Mm2", sent);
+        }
+
         /// <summary>
         /// Start, Store, Stop on the main form with the simulated WR50-12 and three channels (UChannels=3): each
         /// channel's resistance shows, Store writes one row per channel into the measurement file of the

@@ -44,10 +44,9 @@ namespace Peldetix.Firmware.WR50.BaseCommands
         public static BaseCommand GetSupplyUmax = new BaseCommand("PCU.GetSupplyUmax", "Mm0", false, ResponseCode.Terminator, "55.00");
         public static BaseCommand GetSupplyIset = new BaseCommand("PCU.GetSupplyIset", "Mm1", false, ResponseCode.Terminator, "1.00");
         /// <summary>
-        /// Sends the same "Mm1" query as GetSupplyIset under a second name, so both commands return
-        /// the same reply.
+        /// Reads back the low-range current setting (index 2), which SetSupplyIset_Low ("MM2") sets.
         /// </summary>
-        public static BaseCommand GetSupplyIset2 = new BaseCommand("PCU.GetSupplyIset2", "Mm1", false, ResponseCode.Terminator, "1.00");
+        public static BaseCommand GetSupplyIset2 = new BaseCommand("PCU.GetSupplyIset2", "Mm2", false, ResponseCode.Terminator, "1.00");
         public static BaseCommand GetSupplydidt = new BaseCommand("PCU.GetSupplydidt", "Mm3", false, ResponseCode.Terminator, "10.00");
         public static BaseCommand GetSupplyRampTime = new BaseCommand("PCU.GetSupplyRampTime", "Mm4", false, ResponseCode.Terminator, "0.10");
         public static BaseCommand GetSupplyRampRemainingTime = new BaseCommand("PCU.GetSupplyRampRemainingTime", "Mm5", false, ResponseCode.Terminator, "0.08");
