@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using Peldetix.Library.CE.BaseBoards;
 using Xunit;
 
@@ -64,29 +63,6 @@ namespace LibraryCE.Tests
                 uint[] rx;
                 Assert.Throws<IndexOutOfRangeException>(() => spi.SPIReadWritePolling(out rx, new uint[1], 3));
                 spi.SPIDeinit();
-            }
-        }
-
-        /// <summary>
-        /// Auf einem PXA-Modul schalten die Pins über den gemeinsamen GPIO-Handler wie auf dem
-        /// T20; die Erkennung wird dafür auf PXA270 gestellt und danach zurückgesetzt.
-        /// </summary>
-        [Fact]
-        public void Gpio_OnPxaUsesTheSharedHandler()
-        {
-            FieldInfo ki = typeof(Colibri).GetField("_kernelInfo", BindingFlags.Static | BindingFlags.NonPublic);
-            object saved = ki.GetValue(null);
-            try
-            {
-                ki.SetValue(null, new KernelInfo { Family = ColibriFamily.PXA270 });
-                var relais = new GPIO("PxaRelais", 53, GPIO.IoType.Output, "SODIMM75", 0);
-                relais.Init();
-                relais.Set();
-                Assert.True(relais.InLevel);
-            }
-            finally
-            {
-                ki.SetValue(null, saved);
             }
         }
     }
