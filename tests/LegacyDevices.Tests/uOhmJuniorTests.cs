@@ -65,4 +65,22 @@ public class uOhmJuniorTests
         lock (commands)
             Assert.Contains("GS", commands);
     }
+
+    [Fact]
+    public void OpenPortOnAnOpenPortReportsAnError()
+    {
+        using (var port = new PtyPort(p => Meter(p, new List<string>())))
+        {
+            var driver = new uOhmJuniorDriver { PortName = port.PortName };
+            Assert.True(driver.Connect());
+            try
+            {
+                Assert.Equal(uOhmJuniorDriver.OPEN_STATUS.OPS_COMMUNICATION_ERROR, driver.OpenPort());
+            }
+            finally
+            {
+                driver.ClosePort();
+            }
+        }
+    }
 }

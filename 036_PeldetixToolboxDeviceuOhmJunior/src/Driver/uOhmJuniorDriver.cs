@@ -664,6 +664,9 @@ namespace Peldetix.Toolbox.Device.uOhmJunior.Driver
                 {
                     OnDriverError(this, new DriverErrorEventArgs(0, e.Message, "OpenPort"));
                 }
+                // A failed open is a communication error, and like it leaves the port closed.
+                result = OPEN_STATUS.OPS_COMMUNICATION_ERROR;
+                ClosePort();
             }
             finally
             {
