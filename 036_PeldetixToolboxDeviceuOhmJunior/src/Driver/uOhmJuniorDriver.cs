@@ -1329,12 +1329,10 @@ namespace Peldetix.Toolbox.Device.uOhmJunior.Driver
                                         }
                                         else
                                         {
-                                            // A record without measurements gets the previous
-                                            // record's array object after it has been cleared to
-                                            // default entries. It does not get null unless no
-                                            // earlier record had measurements.
-                                            if (astrNewMeasurementStruct != null)
-                                                Array.Clear(astrNewMeasurementStruct, 0, astrNewMeasurementStruct.Length);
+                                            // A record without measurements gets null, so the
+                                            // array already stored in the previous record stays
+                                            // as it is.
+                                            astrNewMeasurementStruct = null;
                                             lngMeasureCount = 0;
                                         }
                                         structOldRecord.Measurements = astrNewMeasurementStruct;
