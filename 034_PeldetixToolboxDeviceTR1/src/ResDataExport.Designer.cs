@@ -196,6 +196,15 @@ namespace Peldetix.Toolbox.Device.TR1 {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Subscriber.
+        /// </summary>
+        internal static string Tit_Subscriber {
+            get {
+                return ResourceManager.GetString("Tit_Subscriber", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Secondary voltage.
         /// </summary>
         internal static string Tit_SV {

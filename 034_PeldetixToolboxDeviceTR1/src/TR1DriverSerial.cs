@@ -316,7 +316,7 @@ namespace Peldetix.Toolbox.Device.TR1
 			string[] theResult = new string[9];
 			theResult[0] = ResDataExport.Tit_Number;
 			theResult[1] = ResDataExport.Tit_SN;
-			theResult[2] = ResDataExport.Tit_SN;
+			theResult[2] = ResDataExport.Tit_Subscriber;
 			theResult[3] = ResDataExport.Tit_Manu;
 			theResult[4] = ResDataExport.Tit_ManuDate;
 

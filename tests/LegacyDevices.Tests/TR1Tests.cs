@@ -59,6 +59,19 @@ public sealed class TR1Tests : IDisposable
     }
 
     [Fact]
+    public void TextExportTitlesTheSubscriberColumnAsSuch()
+    {
+        var export = new DataExport();
+        export.Run2(driver);
+        string file = TempFile(".csv");
+
+        string error;
+        Assert.True(export.Export(file, DataExportTypes.CSV, out error), error);
+
+        Assert.StartsWith("\"Data set\";\"Serial number\";\"Subscriber\";\"Manufacturer\";", File.ReadAllLines(file)[0]);
+    }
+
+    [Fact]
     public void ExcelExportPutsEachMeasurementOnOneRowOfTheSheet()
     {
         var export = new DataExport();
