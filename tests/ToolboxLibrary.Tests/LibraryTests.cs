@@ -366,5 +366,31 @@ namespace ToolboxLibrary.Tests
                 Assert.Equal("0123456789", args[2]);
             }
         }
+
+        [Fact]
+        public void ABridgeThatClosesInsteadOfAnsweringEndsTheWait()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var type = typeof(AssemblySupport).Assembly.GetType("Peldetix.Toolbox.Library.Communication.ActiveSyncTcpServer");
+            using (var server = (IDisposable)Activator.CreateInstance(type, port))
+            using (var bridge = new TcpClient("127.0.0.1", port))
+            {
+                Assert.True((bool)type.GetMethod("WaitForClient").Invoke(server, new object[] { 5000 }));
+                var device = Task.Run(() =>
+                {
+                    var stream = bridge.GetStream();
+                    var request = new byte[4 + 4];
+                    for (int n = 0; n < request.Length; n += stream.Read(request, n, request.Length - n)) { }
+                    bridge.Close();
+                });
+
+                var send = Task.Run(() => (bool)type.GetMethod("Send").Invoke(server, new object[] { "ping", true, null }));
+                Assert.True(send.Wait(5000));
+                Assert.False(send.Result);
+            }
+        }
     }
 }

@@ -88,10 +88,13 @@ namespace Peldetix.Toolbox.Library.Communication
 				if (waitForAnswer)
 				{
 					// Waits with no time limit until the 4-byte length header of the answer has
-					// arrived.
+					// arrived. A socket that is readable with no bytes means the client has closed
+					// the connection, which ends the wait as a failure.
 					do
 					{
 						Application.DoEvents();
+						if (_remoteClient.Poll(0, SelectMode.SelectRead) && _remoteClient.Available == 0)
+							throw new Exception("Receive failed.");
 					} while (_remoteClient.Available < 4);
 
 					buffer = new byte[4];
