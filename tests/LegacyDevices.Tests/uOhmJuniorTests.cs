@@ -51,8 +51,10 @@ public class uOhmJuniorTests
             Assert.True(driver.Connect());
             driver.ClosePort();
             // A line left in the input buffer, which OpenPort drops before its probe (Mono's
-            // ReadExisting waits for a byte).
+            // ReadExisting waits for a byte and, finding none yet, takes none).
+            SpinWait.SpinUntil(() => meter != null, 2000);
             meter.Write(Encoding.ASCII.GetBytes("*0 ok\r"));
+            Thread.Sleep(200);
             try
             {
                 Assert.Equal(uOhmJuniorDriver.OPEN_STATUS.OPS_OK, driver.OpenPort());
