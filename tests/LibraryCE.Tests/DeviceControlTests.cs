@@ -78,6 +78,23 @@ namespace LibraryCE.Tests
         }
 
         /// <summary>
+        /// Ein Oberzustand ohne eigene Aktion führt die Aktion seines aktiven Unterzustands aus.
+        /// </summary>
+        [Fact]
+        public void Exec_RunsTheSubStateOfAParentWithoutOwnAction()
+        {
+            var on = new StateItem("On");
+            var measuring = new StateItem("Measuring");
+            var main = new StateGroup("Main", null, on);
+            new StateGroup("OnSub", on, measuring);
+            int runs = 0;
+            measuring.ExecState += () => runs++;
+            main.NewState(on);
+            on.Exec();
+            Assert.Equal(1, runs);
+        }
+
+        /// <summary>
         /// Die Meldungsliste der Firmware (DebugMessages2) schreibt jede Meldung mit dem Namen ihrer
         /// Kategorie (DCMessage.ToCatName): Error, Warning, Info, keine weiteren Namen der Firmwares.
         /// </summary>

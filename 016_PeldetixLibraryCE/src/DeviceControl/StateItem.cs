@@ -60,10 +60,10 @@ namespace Peldetix.Library.CE.DeviceControl
 			if (ExecState != null)
 			{
 				ExecState();
-				// Sub-states run only when this state has an ExecState handler of its own.
-				if ((SubGrp != null) && (SubGrp.Actual != null))
-					SubGrp.Actual.Exec();
 			}
+			// The active sub-state runs after this state's own handler, also when it has none.
+			if ((SubGrp != null) && (SubGrp.Actual != null))
+				SubGrp.Actual.Exec();
 		}
 
 		public override string ToString()
