@@ -1388,8 +1388,8 @@ namespace Peldetix.DataAdapter
         foreach (String file in allfiles)
         {
           // A CAPO file is moved to the name derived from its own ids. If that name already
-          // exists, the orphan copy is deleted. Only files holding a CAPO header stay in the list
-          // for the steps below.
+          // exists, the orphan copy is deleted. Files without a CAPO header keep their name and
+          // stay in the list for the steps below.
           XMLParser.LoadXML(file, new String[] { "CAPOHeader" }, ds);
           if (capoheader.Count > 0)
           {
@@ -1409,6 +1409,8 @@ namespace Peldetix.DataAdapter
             else
               badfiles.Add(file);
           }
+          else
+            badfiles.Add(file);
           // Cleared so the next file's check sees only its own row.
           capoheader.Clear();
 
