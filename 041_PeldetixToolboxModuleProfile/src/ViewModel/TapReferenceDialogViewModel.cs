@@ -1151,9 +1151,9 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
             // Uses the start of the neutral band, which SetNeutralRange must have set before this
             // runs.
             var refTap = this.LabelCollection.ElementAt(selectedRefTapIndexFirst);
-            // Matches by Contains, so the first row whose label includes the reference label, e.g.
-            // "N" inside "NL", gives the value.
-            var taps = Data.AsEnumerable().Where(d=> d.Field<string>("Label").Contains(refTap)).Select(d => d.Field<float>(Unit.ToString()));
+            // Matches the whole label, so "-10" or "NL" are not taken for the reference label "0" or
+            // "N".
+            var taps = Data.AsEnumerable().Where(d=> d.Field<string>("Label").Equals(refTap)).Select(d => d.Field<float>(Unit.ToString()));
             this.TapValue = taps.FirstOrDefault();
         }
 
