@@ -118,6 +118,9 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 				// Commands are created last; SetHasChanges returns before touching ApplyCommand
 				// while constructing, so the earlier setters do not need it.
 				InitializeCommands();
+				// From here on every change of the neutral count or label pattern is handled.
+				neutralsSet = true;
+				tapsSet = true;
 			}
 			finally
 			{
@@ -821,8 +824,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
                 SetNeutralRange();
                 SetHasChanges();
             }
-            // Only becomes true once construction ends, so the first change after it is still
-            // ignored.
+            // Stays true once construction has ended, so every change after it is handled.
             neutralsSet = !isConstructing;
         }
 
