@@ -936,6 +936,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 					StepTypeSelectionIndex = (int)resoredState[2];
 					TapDirSelectedIndex = (int)resoredState[3];
 					RatedValueLabel = (string)resoredState[4];
+					RatedValueUnit = (string)resoredState[5];
 
 					functionResult = true;
 				}
@@ -995,7 +996,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
         private void SaveGroupState()
         {
             // Order must match the indices read in RestoreGroupState.
-            object[] savedState = { TapValue, StepValue, StepTypeSelectionIndex, TapDirSelectedIndex, RatedValueLabel };
+            object[] savedState = { TapValue, StepValue, StepTypeSelectionIndex, TapDirSelectedIndex, RatedValueLabel, RatedValueUnit };
             if (UnomChecked)
             {
                 saveAndRestoreValues[UNOM] = savedState;
