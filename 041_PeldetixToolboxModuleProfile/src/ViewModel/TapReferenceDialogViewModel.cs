@@ -1191,7 +1191,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 				};
 
 				// The first rows cannot hold neutrals that would extend to the left of row 0; e.g.
-				// ref 1 allows at most 2 neutrals.
+				// ref 1 allows at most 3 neutrals.
 				switch (refTapIndex)
 				{
 					case 0:
@@ -1201,17 +1201,24 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
 						}
 						break;
 					case 1:
-						if (neutralsCount > 2)
-						{
-							doInvalidation();
-						}
-						break;
-					case 2:
 						if (neutralsCount > 3)
 						{
 							doInvalidation();
 						}
 						break;
+					case 2:
+						if (neutralsCount > 5)
+						{
+							doInvalidation();
+						}
+						break;
+				}
+
+				// Nor may they extend to the right of the last row; e.g. the last row as ref allows
+				// at most 2 neutrals.
+				if (settingsAreValid && refTapIndex + ((neutralsCount - 1) / 2) >= LabelCollection.Count())
+				{
+					doInvalidation();
 				}
 
 				//if not valid => use default settings
