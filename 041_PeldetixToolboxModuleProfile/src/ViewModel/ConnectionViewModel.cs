@@ -75,7 +75,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
             CommunicationType = Enum.GetName(typeof(CommunicationTypes), measurementController.CommunicationType).ToLowerInvariant();
             connectionParameter = measurementController.Configuration;
             // Runs the setter, which fills DeviceControlApplications and sets IsConnectionEnabled.
-            // FillSelectionComboSources later adds the same items again to the collection.
+            // FillSelectionComboSources later fills the collection anew, so no item is listed twice.
             ActiveConfiguration = connectionParameter.Mode;
             IsDriverSelectionEnabled = true;
             IsConnectionButtonEnabled = true;
@@ -615,6 +615,7 @@ namespace Peldetix.Toolbox.Module.Profile.ViewModel
             {
                 GetConnectionTypesItems().ToList().ForEach(ConnectionTypes.Add);
                 DriverHelper.SerialPortNames.ToList().ForEach(ComPorts.Add);
+                DeviceControlApplications.Clear();
                 GetDeviceAppsItems().ToList().ForEach(DeviceControlApplications.Add);
                 GetConnectedUsbDevicesItems().ToList().ForEach(ConnectedUsbDevices.Add);
             }
