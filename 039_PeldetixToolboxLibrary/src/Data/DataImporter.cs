@@ -600,7 +600,8 @@ namespace Peldetix.Toolbox.Library.Data
             IList<SetupTap> foreignList = new List<SetupTap>();
             foreach (WindingSystem w in destinationProfile.WindingSystems.OrderBy(x => x.WS))
             {
-                foreach (SetupTap s in w.SetupTaps.OrderBy(x => x.Id))
+                int count = localProfile.WindingSystems.Where(x => x.WS == w.WS).Sum(x => x.SetupTaps.Count);
+                foreach (SetupTap s in w.SetupTaps.OrderBy(x => x.Id).Take(count))
                     foreignList.Add(s);
             }
 
@@ -614,9 +615,10 @@ namespace Peldetix.Toolbox.Library.Data
             for (int i = 0; i < foreignList.Count; i++)
             {
                 // Pairs taps by position: the i-th tap of the destination profile (ordered by WS,
-                // then Id) is mapped from the import id of the i-th local tap. Both profiles must
-                // therefore have the same winding layout; if the local list is shorter, the
-                // indexer throws, and a repeated ImportId throws on Add.
+                // then Id) is mapped from the import id of the i-th local tap. Of each destination
+                // winding only as many taps are listed as the local winding with the same WS has,
+                // so a destination with more taps or windings keeps the pairs within each winding;
+                // a repeated ImportId throws on Add.
                 stDict.Add((int)localList[i].ImportId, foreignList[i]);
             }
 
@@ -629,10 +631,10 @@ namespace Peldetix.Toolbox.Library.Data
             var vgDict = new Dictionary<int, VectorGroup>();
             foreach (VectorGroup vg in destinationProfile.VectorGroups)
             {
-                // Single throws when the local profile has no vector group with this caption, or
-                // more than one, so appending requires matching captions on both sides.
-                VectorGroup localVg = localProfile.VectorGroups.Single(x => x.Caption == vg.Caption);
-                if (localVg.ImportId.HasValue)
+                // A destination vector group without one of the same caption in the local profile
+                // (e.g. of a winding the local profile lacks) gets no entry; more than one throws.
+                VectorGroup localVg = localProfile.VectorGroups.SingleOrDefault(x => x.Caption == vg.Caption);
+                if (localVg?.ImportId.HasValue == true)
                     vgDict.Add(localVg.ImportId.Value, vg);
             }
 
