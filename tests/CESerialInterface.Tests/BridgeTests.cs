@@ -106,5 +106,28 @@ namespace CESerialInterface.Tests
             }
             try { Directory.Delete(dir, true); } catch { }
         }
+
+        /// <summary>
+        /// SerialNETT.Port: WaitForNewData meldet ein empfangenes Zeichen (EV_RXCHAR) nur, wenn
+        /// WaitCommEvent gelingt; auf einem geschlossenen Port (etwa nach einem fehlgeschlagenen
+        /// Read) gibt es 0 zurück.
+        /// </summary>
+        [Fact]
+        public void Port_WaitForNewData_ReportsDataOnlyWhenTheWaitSucceeds()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "ceser_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("CE_DEVDIR", dir);
+            using (var dev = new Pty(Path.Combine(dir, "COM5")))
+            using (var port = new SerialNETT.Port { ComPort = 5 })
+            {
+                port.Enabled = true;
+                dev.WriteLine("DATA");
+                Assert.Equal(1, port.WaitForNewData());
+                port.Enabled = false;
+                Assert.Equal(0, port.WaitForNewData());
+            }
+            try { Directory.Delete(dir, true); } catch { }
+        }
     }
 }

@@ -364,7 +364,12 @@ namespace SerialNETT
         {
             int mask = 1;
 
-            Win32.WaitCommEvent(m_handle, ref mask);
+            // Without an event mask WaitCommEvent reports nothing; a failed wait returns 0.
+            Win32.SetCommMask(m_handle, Win32.EV_RXCHAR);
+            if (!Win32.WaitCommEvent(m_handle, ref mask))
+            {
+                mask = 0;
+            }
 
             return mask;
         }

@@ -419,16 +419,20 @@ namespace SerialNET
 
 		internal static bool WaitCommEvent(IntPtr handle, ref int mask)
 		{
-			// A null OVERLAPPED makes this a wait on the calling thread until an event in the
-			// current mask occurs.
+			// Waits on the calling thread until an event in the current mask occurs. On CE a null
+			// OVERLAPPED does this; the desktop handle is opened overlapped, so there a pending
+			// wait is finished with GetOverlappedResult.
 			unsafe 
 			{
 				if ( Platform == Platform.WinCE ) 
 					// wait for event without overlapped ( as signal is implemented in xp as well as ce )
 					return 0 != Win32.WaitCommEventCE( handle ,ref mask, (Win32.OVERLAPPED *) 0 );
 
-				// wait for event without overlapped ( as signal is implemented in xp as well as ce )
-				return 0 != Win32.WaitCommEventXP( handle ,ref mask, (Win32.OVERLAPPED *) 0  );
+				Win32.OVERLAPPED overlapped = new Win32.OVERLAPPED();
+				int transferred = 0;
+				if ( 0 != Win32.WaitCommEventXP( handle ,ref mask, &overlapped ) )
+					return true;
+				return GetLastError() == ERROR_IO_PENDING && GetOverlappedResult( handle, &overlapped, ref transferred, true );
 
 			} // unsafe
 		} // WaitCommEvent
