@@ -337,7 +337,7 @@ namespace Peldetix.Toolbox.Lite.Device
         private void ChangeConnectionCommandExecuted()
         {
             IsConnected = !IsConnected;
-            log.Info($"{Driver.DeviceName} connection state changed: {IsConnected}");
+            log.Info($"{Driver?.DeviceName} connection state changed: {IsConnected}");
         }
 
         private void SyncDataCommandExecuted()

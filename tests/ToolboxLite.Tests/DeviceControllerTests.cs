@@ -65,6 +65,21 @@ namespace ToolboxLite.Tests
         }
 
         [Fact]
+        public void The_connect_button_on_a_device_without_driver_leaves_it_not_connected()
+        {
+            sim.PlugUsb(5840, 1451, "XY-Meter,4711", "4711");
+            controller = new DeviceController(Lite.UsbDevice("XY-Meter,4711"));
+
+            Lite.InProgramContext(() => controller.ChangeConnectionStatusCommand.Execute(null));
+
+            Assert.Null(controller.Driver);
+            Assert.False(controller.IsBusy);
+            Assert.Equal("Not connected", controller.Status);
+            // The program's dispatcher shows the reason.
+            Assert.True(Wait.Until(() => Lite.Failures.Any(f => f is DeviceException && f.Message == "Driver instance not found")));
+        }
+
+        [Fact]
         public void Close_disconnects_the_device()
         {
             Connect();
