@@ -291,9 +291,9 @@ namespace Peldetix.Toolbox.Lite.Device
         /// <returns></returns>
         public Task<IEnumerable<TrafoProfilStructure>> GetAllDataAsync()
         {
-            // The task returns the unenumerated sequence, so the device reads happen on the
-            // caller's thread during enumeration.
-            return Task.Run(() => GetAllData());
+            // The task enumerates the sequence, so the device reads happen on the pool thread and
+            // not on the caller's thread.
+            return Task.Run<IEnumerable<TrafoProfilStructure>>(() => GetAllData().ToList());
         }
 
         /// <summary>

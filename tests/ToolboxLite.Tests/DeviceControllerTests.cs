@@ -128,6 +128,17 @@ namespace ToolboxLite.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task All_profiles_are_read_by_the_task_not_by_the_caller()
+        {
+            Connect();
+
+            var all = await controller.GetAllDataAsync();
+
+            Assert.Contains("DATAEXCHANGEGETTRAFOS 0", sim.Commands);
+            Assert.Equal("T1", Assert.Single(all).Profiles[0].Name);
+        }
+
+        [Fact]
         public async System.Threading.Tasks.Task Changes_are_found_when_the_device_holds_files_the_import_lacks()
         {
             Connect();
