@@ -643,8 +643,8 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
         }
 
         /// <summary>
-        /// Rnom comes from the tap of the first plotted point. Set with broadcast off avoids a
-        /// refit while Load is still running.
+        /// Rnom comes from the tap of the first plotted point, unless LoadSettingsAsync restored a
+        /// saved Rnom. Set with broadcast off avoids a refit while Load is still running.
         /// </summary>
         private void GetRnomValue()
         {
@@ -658,7 +658,7 @@ namespace Peldetix.Toolbox.Graphics.ViewModel
 
                     var rnomValue = firstResult?.Tap.Rnom;
 
-                    if (rnomValue.HasValue)
+                    if (rnomValue.HasValue && dbHrtSettings == null)
                     {
                         Set(() => Rnom, ref rnom, rnomValue.Value, false);
                     }
