@@ -24,10 +24,9 @@ namespace Peldetix.Toolbox.Component.Validation
             double decimalValue;
             ValidationResult errorResult = new ValidationResult(false, this.ErrorMessage);
 
-            // Only digits and a decimal point are accepted, always with '.' regardless of the UI
-            // culture. A sign, thousands separators and exponents all fail, so negative numbers
-            // never pass even if the range allows them.
-            if (!double.TryParse((value ?? string.Empty).ToString(), NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out decimalValue))
+            // Digits, a decimal point, a leading sign and surrounding spaces are accepted, always
+            // with '.' regardless of the UI culture. Thousands separators and exponents fail.
+            if (!double.TryParse((value ?? string.Empty).ToString(), NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign | NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite, CultureInfo.InvariantCulture, out decimalValue))
             {
                 return errorResult;
             }
