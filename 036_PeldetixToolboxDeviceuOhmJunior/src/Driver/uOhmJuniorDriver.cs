@@ -2080,10 +2080,10 @@ namespace Peldetix.Toolbox.Device.uOhmJunior.Driver
                     {
                         if (Extensions.GetArrayDims<string>(strRows) > 0)
                         {
-                            // The column count comes from the first row. A later row with more
-                            // fields throws and is caught below, leaving 0 as the result. Shorter
-                            // rows leave null entries.
-                            astrData = new string[strRows[0].Split(',').Length, strRows.Length];
+                            // The column count comes from the widest row, so a header with
+                            // fewer fields than its data rows fits. Shorter rows leave null
+                            // entries.
+                            astrData = new string[System.Linq.Enumerable.Max(strRows, strRow => strRow.Split(',').Length), strRows.Length];
                             for (lngRow = 0; lngRow <= strRows.GetUpperBound(0); lngRow++)
                             {
                                 strCols = strRows[lngRow].Split(',');
