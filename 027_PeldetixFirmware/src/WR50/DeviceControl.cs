@@ -1538,9 +1538,10 @@ namespace Peldetix.Firmware.WR50
                     {
                         if (_Result.PCU.Isoll != 0.01f)
                         {
-                            // On older types the new setpoint is at least 0.5 A, except when the
-                            // present setpoint is 0.01 A, which is left unchanged.
-                            _Result.PCU.Isoll = Math.Max(0.5f, Range);
+                            // On older types the new setpoint is at least 0.5 A in magnitude and
+                            // keeps the sign of Range, except when the present setpoint is 0.01 A,
+                            // which is left unchanged.
+                            _Result.PCU.Isoll = Range < 0 ? Math.Min(-0.5f, Range) : Math.Max(0.5f, Range);
                             _PCU.SetSupplyIset(_Result.PCU.Isoll);
                             _PCU.SetSupplydidt(10);     //37/9/28  Changed from 1.0 to 10
                         }

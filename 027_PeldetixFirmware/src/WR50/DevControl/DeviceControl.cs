@@ -2379,10 +2379,10 @@ namespace Peldetix.Firmware.WR50.DevControl
           else
           {
             // A set current of 0.01 is left unchanged; otherwise the new current is at least 0.5 A
-            // on this hardware branch.
+            // in magnitude on this hardware branch and keeps the sign of Range.
             if (this._Result.PCU.Isoll != 0.01f)
             {
-              this._Result.PCU.Isoll = Math.Max(0.5f, this.Range);
+              this._Result.PCU.Isoll = this.Range < 0 ? Math.Min(-0.5f, this.Range) : Math.Max(0.5f, this.Range);
 
               this._PCU.SetSupplyIset(this._Result.PCU.Isoll);
               this._PCU.SetSupplydidt(10f);
