@@ -103,6 +103,33 @@ namespace FirmwareCT1.Tests
         }
 
         /// <summary>
+        /// The measurement cannot be written at the end of the run (a folder stands where Measurement.xml goes): the
+        /// error is shown to the user, not passed over as a success.
+        /// </summary>
+        [Fact]
+        public void FailedStoreIsReported()
+        {
+            Main m = App.Main;
+            var trafo = Config.GetInstance.CurrentTransformer;
+            string file = System.IO.Path.Combine(App.FlashDisk, "MEASUREMENT", "Measurement.xml");
+            System.IO.File.Delete(file);
+            System.IO.Directory.CreateDirectory(file);
+            try
+            {
+                IAsyncResult r = App.Begin(() => App.Call(m, "uctrMeasurementStarter1_ActionGo", null, EventArgs.Empty));
+                frmMeasurementLive live = App.Dialog<frmMeasurementLive>();
+                App.Answer(App.DialogWith(Peldetix.Firmware.CT1.Res.MainResCT.MB_Title_Error, 60000), DialogResult.OK);
+                App.Click(live, Peldetix.Firmware.CT1.Res.MainResCT.MB_btnBack);
+                App.End(r);
+            }
+            finally
+            {
+                System.IO.Directory.Delete(file);
+                App.Ui(() => trafo.SaveAll());
+            }
+        }
+
+        /// <summary>
         /// The board stops the ramp with a limit error (Uh limit): the error is shown to the user and the run ends.
         /// </summary>
         [Fact]

@@ -612,8 +612,8 @@ namespace Peldetix.Firmware.CT1
                 }
 
                 // Every state handler below runs inside the surrounding try. Any exception,
-                // including a failed cast when data has an unexpected type, is swallowed and the
-                // sample is lost.
+                // including a failed cast when data has an unexpected type, is shown as an error
+                // and the sample is lost.
                 switch (e.MeasureState)
                 {
                     #region Degauss
@@ -795,7 +795,7 @@ namespace Peldetix.Firmware.CT1
                         #endregion
                 }
             }
-            catch (Exception ex) { }
+            catch (Exception ex) { MessageBox.Show(ex.Message, MainResCT.MB_Title_Error); }
 
         }
 
