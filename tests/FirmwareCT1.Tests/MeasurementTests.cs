@@ -130,6 +130,38 @@ namespace FirmwareCT1.Tests
         }
 
         /// <summary>
+        /// Result > Data: a point of the excitation curve tapped, Delete confirmed, then Save: the point is no longer
+        /// stored with the measurement.
+        /// </summary>
+        [Fact]
+        public void DeletedPointIsGoneAfterSave()
+        {
+            MeasurementSteps.EnsureResults();
+            Main m = App.Main;
+            var da = Config.GetInstance.CurrentTransformer;
+            App.Ui(() => { da.Profil.Name = "Feeder 7"; da.Profil.AddInfoTrafoSN = "SN-0815"; });
+            string exci = MeasurementState.Excitation.ToString();
+            int before = App.Ui(() => da.GetCTResults().Count(x => x.ResultType == exci));
+
+            IAsyncResult r = App.Begin(() => App.Call(m, "btnResult_Click", null, EventArgs.Empty));
+            frmMeasurementLive live = App.Dialog<frmMeasurementLive>();
+            var grid = ((Peldetix.Control.Controls.CT1.View.uCRawData)App.Field(live, "uCRawDataExci")).Grid;
+            App.Ui(() =>
+            {
+                ((Button)App.Field(live, "btnDataExci")).PerformClick();
+                App.Call(grid, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 20, grid.ColumnHeaderHeight + 5, 0));
+            });
+            IAsyncResult d = App.Begin(() => ((Button)App.Field(live, "btnDelete")).PerformClick());
+            App.Answer(App.Dialog<Peldetix.Library.CE.Forms.MessageBox2>(), DialogResult.Yes);
+            App.End(d);
+            App.End(App.Begin(() => ((Button)App.Field(live, "btnSave")).PerformClick()));
+            App.Click(live, Peldetix.Firmware.CT1.Res.MainResCT.MB_btnBack);
+            App.End(r);
+
+            Assert.Equal(before - 1, App.Ui(() => da.GetCTResults().Count(x => x.ResultType == exci)));
+        }
+
+        /// <summary>
         /// The board stops the ramp with a limit error (Uh limit): the error is shown to the user and the run ends.
         /// </summary>
         [Fact]

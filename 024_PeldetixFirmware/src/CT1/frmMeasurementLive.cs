@@ -1635,8 +1635,8 @@ namespace Peldetix.Firmware.CT1
 
         void SaveResults()
         {
-            // Results are rewritten only when normalisation touched them since the last store. The
-            // transformer archive is saved in both cases.
+            // Results are rewritten only when normalisation or a deletion touched them since the
+            // last store. The transformer archive is saved in both cases.
             if (bACTValuesModified)
             {
                 StoreResult();
@@ -1839,7 +1839,7 @@ namespace Peldetix.Firmware.CT1
                 {
                     MeasurementResultValues m = drw.Src as MeasurementResultValues;
 
-                    if (curvalues.Contains(m)) { curvalues.Remove(m); }
+                    if (curvalues.Contains(m)) { curvalues.Remove(m); bACTValuesModified = true; }
                 }
             }
             updateGrid(curvalues);
