@@ -162,6 +162,56 @@ namespace FirmwareCT1.Tests
         }
 
         /// <summary>
+        /// "Exci &amp; TR" on X1-X2 and X1-X3, where the ratio points of X1-X3 all come marked as not to be stored (as
+        /// from a manual run): the end of the run still stores the last ratio point of X1-X3, not only of X1-X2.
+        /// </summary>
+        [Fact]
+        public void ExciTRStoresRatioOfEveryWinding()
+        {
+            Main m = App.Main;
+            var trafo = Config.GetInstance.CurrentTransformer;
+            var x13 = (Peldetix.Controls.CT1.Tapconfig)App.Field(App.Field(m, "uctrTapconfig1"), "tcX13");
+            var modes = (ComboBox)App.Field(App.Field(m, "uctrMeasurementStarter1"), "cbxExTr");
+            App.Ui(() => { modes.SelectedIndex = 0; x13.Checked = true; });
+            try
+            {
+                IAsyncResult r = App.Begin(() => App.Call(m, "uctrMeasurementStarter1_ActionGo", null, EventArgs.Empty));
+                frmMeasurementLive live = App.Dialog<frmMeasurementLive>();
+                var graph = (Peldetix.Controls.CT1.ExcGraph)App.Field(live, "_ExcGraph");
+                Assert.True(App.WaitFor(() => App.Ui(() => graph.ActiveSerie != null && graph.ActiveSerie._Winding.ToString() == "X1-X3"), 60000), "X1-X3 not started");
+                bool noRatioYet = App.Ui(() =>
+                {
+                    bool none = !graph.ActiveSerie.ValuesAvailable(MeasurementState.Turnsratio);
+                    var tr = new MeasurementResultValuesAsTurnsratio(100, 2, 50, MeasurementState.Turnsratio, graph.ActiveSerie._Winding, 0.12) { SkipStore = true };
+                    live.ProcessData(new Peldetix.Library.CT1.DeviceControl.GotResultEventArgs { MeasureState = MeasurementState.Turnsratio, ResultValues = tr });
+                    live.ProcessData(new Peldetix.Library.CT1.DeviceControl.GotResultEventArgs
+                    {
+                        MeasureState = MeasurementState.Ok,
+                        ResultValues = new MeasurementResultValues(MeasurementState.Ok),
+                        ResultKP = new System.Collections.Generic.List<Peldetix.Library.CT1.Calculate.CalcKnP>()
+                    });
+                    return none;
+                });
+                Assert.True(App.WaitFor(() => App.Board.Board.Commands.Last(c => c != "gif" && c != "gACK") == "gMSTP", 60000));
+                App.Click(live, Peldetix.Firmware.CT1.Res.MainResCT.MB_btnBack);
+                App.End(r);
+                Assert.True(noRatioYet, "X1-X3 had ratio points before");
+                Assert.Contains(App.Ui(() => trafo.GetCTResults()), x => x.SetupTapsRow.Bezeichnung == "X1-X3" && x.ResultType == MeasurementState.Turnsratio.ToString());
+            }
+            finally
+            {
+                App.Ui(() =>
+                {
+                    x13.Checked = false;
+                    foreach (var t in trafo.GetTaps(trafo.WindingSystems[1]).Where(t => t.Bezeichnung == "X1-X3"))
+                        trafo.DeleteCTResults(t);
+                    trafo._structure.CTResults.AcceptChanges();
+                    trafo.SaveAll();
+                });
+            }
+        }
+
+        /// <summary>
         /// The board stops the ramp with a limit error (Uh limit): the error is shown to the user and the run ends.
         /// </summary>
         [Fact]

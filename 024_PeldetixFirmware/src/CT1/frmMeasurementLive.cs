@@ -1129,16 +1129,19 @@ namespace Peldetix.Firmware.CT1
             }
             if (_config.MeasureMode.Value == Config.eMeasureMode.ExciTR)
             {
-                // In ExciTR mode, if every TR point is still SkipStore, the last TR point is
-                // forced to be stored, so the ratio result is not lost. This must run before
-                // StoreResult below.
-                MeasurementResultValuesSerie series = _ExcGraph.ActiveSerie.GetValuesAll(MeasurementState.Turnsratio);
-                int storedCount = 0;
-                if (series.Count > 0)
+                // In ExciTR mode, if every TR point of a winding is still SkipStore, its last TR
+                // point is forced to be stored, so the ratio result is not lost. This must run
+                // before StoreResult below.
+                foreach (MeasurementResultValuesSerie row in _ExcGraph.GetResults())
                 {
-                    foreach (MeasurementResultValues td in series) { if (!td.SkipStore) { storedCount += 1; } }
-                    if (storedCount == 0)
-                    { series.Last().SkipStore = false; };
+                    MeasurementResultValuesSerie series = row.GetValuesAll(MeasurementState.Turnsratio);
+                    int storedCount = 0;
+                    if (series.Count > 0)
+                    {
+                        foreach (MeasurementResultValues td in series) { if (!td.SkipStore) { storedCount += 1; } }
+                        if (storedCount == 0)
+                        { series.Last().SkipStore = false; };
+                    }
                 }
             }
             // Order matters here: results are stored, then optionally printed, then
