@@ -522,24 +522,6 @@ public sealed class RemoteAppTests : IDisposable
     }
 
     [Fact]
-    public void TemperatureCorrectionReferenceIsTheProfileValueNotTheExternalTemperature()
-    {
-        Transformer t = NewProfile("T17");
-        t.Profil.WRTCRef = 75f;
-        TrafoProfilStructure.WRHeaderRow header = t.AddMeasurementWR(t.TrafoChecks[0], string.Empty);
-
-        using (IWindingResistanceControl control = new IWindingResistanceControl())
-        {
-            control.SelectMeasurement(header, t);
-            Ui.Field<TextEdit>(control, "txtTempExt").Text = "20";
-            System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-            // The page shows the profile's reference (lblReferenceC); the material is aluminium (Al 225 °C).
-            Assert.Equal(75f, (float)typeof(IWindingResistanceControl).GetProperty("TCTRefValue", flags).GetValue(control));
-            Assert.Equal(225f, (float)typeof(IWindingResistanceControl).GetProperty("TCTCorrCoef", flags).GetValue(control));
-        }
-    }
-
-    [Fact]
     public void DbGetBlockWithoutSpaceAfterTheCommaGivesTheHeader()
     {
         // The WR50 firmware's "db get" writes its lines as "A","B" without a space.

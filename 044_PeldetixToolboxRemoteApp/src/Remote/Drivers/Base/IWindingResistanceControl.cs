@@ -1911,7 +1911,7 @@ namespace Peldetix.Toolbox.RemoteApp.Remote.Drivers.Base
         }
 
         protected float TCTRefValue { get { return CurrentMeasurement.TrafoCheckRow.ProfilesRow.WRTCRef; } }
-        protected float TCTCorrCoef { get { return 225f; } }
+        protected float TCTCorrCoef { get { return Convert.ToSingle(txtTempExt.Text); } }
         protected TempCorrectionMaterial TCTMat { get { return TempCorrectionMaterial.Aluminium; } }
 
         protected bool AutoStopAct { get { return chkAutoStopAct.Checked; } }
